@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Model.Entity
+{
+    public class EGateGameCondition : EGameCondition
+    {
+    }
+}

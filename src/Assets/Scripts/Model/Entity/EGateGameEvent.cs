@@ -1,0 +1,16 @@
+using Assets.Scripts.Serialize;
+using Lemon.Hot.Attributes;
+
+namespace Assets.Scripts.Model.Entity
+{
+    /// <summary>
+    /// Gate event type with no data beyond the base game event.
+    /// </summary>
+    public class EGateGameEvent : EGameEvent
+    {
+        public EGateGameEvent()
+            : base()
+        {
+        }
+    }
+}

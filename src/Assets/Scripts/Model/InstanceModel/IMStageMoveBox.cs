@@ -1,0 +1,27 @@
+using System;
+using Lemon.Common.Model;
+using Lemon.Common.View;
+
+namespace Assets.Scripts.Model.InstanceModel
+{
+    /// <summary>
+    /// 移动箱子表现
+    /// </summary>
+    [Serializable]
+    public class IMStageMoveBox : IMObjectBase
+    {
+        public IMStageMoveBox()
+        {}
+
+        /// <summary>
+        /// Position stored as three doubles, converted to float when used by Unity.
+        /// </summary>
+        public double PositionX { get; set; }
+        public double PositionY { get; set; }
+        public double PositionZ { get; set; }
+        /// <summary>
+        /// Name of the object the box is placed under.
+        /// </summary>
+        public string ParentName { get; set; }
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using Assets.Scripts.Model.Controller;
+using Assets.Scripts.Model.Entity;
+using Lemon;
+using Lemon.Core.Plot.CharacterController;
+using LogicCore.Controller;
+using LogicCore.CheckPoint;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class AttributeNumberUpdate : MonoBehaviour
+{
+    /// <summary>
+    /// Handler for player data updates. Each of the two panels below is refilled only while it is
+    /// visible, so a hidden panel keeps its old label text until the next update arrives while it
+    /// is shown.
+    /// </summary>
+    public void OnPlayerInfoUpdate(object sender, PlayerEventArgs args)
+    {
+        // Both blocks look up the same label names in this one Interfaces list, so when both
+        // panels are visible the same labels are written twice with identical values and the
+        // interface is refreshed twice.
+        var interfaceController = InterfaceController.GetInterfaceController();
+        // Both counters stay at zero throughout the method, so both visibility checks below are
+        // always reached.
+        var count1 = 0;
+        var count2 = 0;
+        if (count1 == 0)
+        {
+            // List.Find returns null when no entry has ID 85, and reading IsVisable on that result
+            // then throws before any label is written.
+            var issue = interfaceController.Interfaces.Find(c => c.ID == 85);
+            if (issue.IsVisable == true)
+            {
+                // Labels are matched by exact name, including the spellings "Critial", "Destory"
+                // and "Derate"; renaming a label in the interface data without changing the string
+                // here makes Find return null and the cast line for it throws.
+                var java = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberHp");
+                var python = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberMp");
+                var cs = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberAttack");
+                var cpp = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDefence");
+                var lua = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberCritial");
+                var ml = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberCritialNumber");
+                var js = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberTolerance");
+                var php = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDestory");
+                var sql = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberSunder");
+                var go = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberHpRevertSpeed");
+                var haskell = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberMpRevertSpeed");
+                var swift = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberMoveSpeed");
+                var julia = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberJumpNumber");
+                var java2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberSwordDamageAdd");
+                var python2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberBlowDamageAdd");
+                var cs2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberBlowDamageDerate");
+                var cpp2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDamageAdd");
+                var lua2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDamageDerate");
+                ((MyText)((Component)java).GetComponent<MyText>()).Content = args.BasicInfo.HPBase.ToString();
+                ((MyText)((Component)python).GetComponent<MyText>()).Content = args.BasicInfo.MPBase.ToString();
+                ((MyText)((Component)cs).GetComponent<MyText>()).Content = args.BasicInfo.Attack.ToString();
+                ((MyText)((Component)cpp).GetComponent<MyText>()).Content = args.BasicInfo.Defence.ToString();
+                ((MyText)((Component)lua).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.Critial + 100f) / 100f);
+                ((MyText)((Component)ml).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.CritialNumber + 100f) / 100f);
+                ((MyText)((Component)js).GetComponent<MyText>()).Content = args.BasicInfo.Tolerance.ToString();
+                ((MyText)((Component)php).GetComponent<MyText>()).Content = args.BasicInfo.Destory.ToString();
+                ((MyText)((Component)sql).GetComponent<MyText>()).Content = args.BasicInfo.Sunder.ToString();
+                ((MyText)((Component)go).GetComponent<MyText>()).Content = args.BasicInfo.HpRevertSpeed.ToString();
+                ((MyText)((Component)haskell).GetComponent<MyText>()).Content = args.BasicInfo.MpRevertSpeed.ToString();
+                ((MyText)((Component)swift).GetComponent<MyText>()).Content = args.BasicInfo.MPMoveSpeed.ToString();
+                ((MyText)((Component)julia).GetComponent<MyText>()).Content = args.BasicInfo.MPJumpMaxNumber.ToString();
+                ((MyText)((Component)java2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.AttackIncrease * 100.0, "%");
+                ((MyText)((Component)python2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.BombDamageIncrease * 100.0, "%");
+                ((MyText)((Component)cs2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.BombDamageDerate * 100.0, "%");
+                ((MyText)((Component)cpp2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.DamageIncrease * 100.0, "%");
+                ((MyText)((Component)lua2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.DamageDerate * 100.0, "%");
+                // Runs only after every label above has been assigned, so the refresh shows the
+                // complete new set of values rather than a partly updated panel.
+                interfaceController.UpdateInterface((MonoBehaviour)null, null);
+            }
+        }
+        // Checked independently of the first block rather than as an else, so the ID 86 panel is
+        // also refilled when the ID 85 panel was visible.
+        if (count2 == 0)
+        {
+            // Same lookup pattern as above for the second panel; a missing ID 86 entry throws here
+            // even if the first panel was handled.
+            var issue = interfaceController.Interfaces.Find(c => c.ID == 86);
+            if (issue.IsVisable == true)
+            {
+                // The names, property sources and formats in this block must stay identical to the
+                // first block, or the two panels will show different text for the same player.
+                var java = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberHp");
+                var python = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberMp");
+                var cs = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberAttack");
+                var cpp = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDefence");
+                var lua = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberCritial");
+                var ml = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberCritialNumber");
+                var js = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberTolerance");
+                var php = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDestory");
+                var sql = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberSunder");
+                var go = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberHpRevertSpeed");
+                var haskell = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberMpRevertSpeed");
+                var swift = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberMoveSpeed");
+                var julia = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberJumpNumber");
+                var java2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberSwordDamageAdd");
+                var python2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberBlowDamageAdd");
+                var cs2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberBlowDamageDerate");
+                var cpp2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDamageAdd");
+                var lua2 = interfaceController.Interfaces.Find(c => c.Name == "AttributeNumberDamageDerate");
+                ((MyText)((Component)java).GetComponent<MyText>()).Content = args.BasicInfo.HPBase.ToString();
+                ((MyText)((Component)python).GetComponent<MyText>()).Content = args.BasicInfo.MPBase.ToString();
+                ((MyText)((Component)cs).GetComponent<MyText>()).Content = args.BasicInfo.Attack.ToString();
+                ((MyText)((Component)cpp).GetComponent<MyText>()).Content = args.BasicInfo.Defence.ToString();
+                ((MyText)((Component)lua).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.Critial + 100f) / 100f);
+                ((MyText)((Component)ml).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.CritialNumber + 100f) / 100f);
+                ((MyText)((Component)js).GetComponent<MyText>()).Content = args.BasicInfo.Tolerance.ToString();
+                ((MyText)((Component)php).GetComponent<MyText>()).Content = args.BasicInfo.Destory.ToString();
+                ((MyText)((Component)sql).GetComponent<MyText>()).Content = args.BasicInfo.Sunder.ToString();
+                ((MyText)((Component)go).GetComponent<MyText>()).Content = args.BasicInfo.HpRevertSpeed.ToString();
+                ((MyText)((Component)haskell).GetComponent<MyText>()).Content = args.BasicInfo.MpRevertSpeed.ToString();
+                ((MyText)((Component)swift).GetComponent<MyText>()).Content = args.BasicInfo.MPMoveSpeed.ToString();
+                ((MyText)((Component)julia).GetComponent<MyText>()).Content = args.BasicInfo.MPJumpMaxNumber.ToString();
+                ((MyText)((Component)java2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.AttackIncrease * 100.0, "%");
+                ((MyText)((Component)python2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.BombDamageIncrease * 100.0, "%");
+                ((MyText)((Component)cs2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.BombDamageDerate * 100.0, "%");
+                ((MyText)((Component)cpp2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.DamageIncrease * 100.0, "%");
+                ((MyText)((Component)lua2).GetComponent<MyText>()).Content = String.Concat(args.BasicInfo.DamageDerate * 100.0, "%");
+                // Refresh for the second panel, again issued after all of its labels are set.
+                interfaceController.UpdateInterface((MonoBehaviour)null, null);
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Writes the normalized direction from the parent to this object into the parent's
+/// CarculateDirResult every frame; the parent must have that component.
+/// </summary>
+public class CarculateDir : MonoBehaviour {
+    public Vector3 m_DirResult = Vector3.zero;
+
+    void Start() {
+        Vector3 one = new Vector3(0, 0, 0);
+        Vector3 two = new Vector3(5, 5, 5);
+        float f = 3.0f;
+    }
+    void Update() {
+        Vector3 DirVector = this.gameObject.transform.position - this.gameObject.transform.parent.position;
+        m_DirResult = Vector3.Normalize(DirVector);
+
+
+        GameObject dirtArrows = this.gameObject.transform.parent.gameObject;
+        dirtArrows.GetComponent<CarculateDirResult>().Result = m_DirResult;
+    }
+}

@@ -1,0 +1,369 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.Model;
+using Assets.Scripts.Model.DAL;
+using Assets.Scripts.Model.Entity;
+using Assets.Scripts.Model.InstanceModel;
+using Assets.Scripts.Model.Logic;
+using AssetBundles;
+using DG.Tweening;
+using Lemon;
+using Lemon.Core.UILib;
+using Lemon.Global;
+using OfflineResources;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class NewUICtr : MonoBehaviour
+{
+    /// <summary>
+    /// Coroutine that fills the achievement list and, only on its first run, the catalogue.
+    /// Finished achievements come first, sorted by ID, then unfinished and untracked ones sorted
+    /// together by ID. Each row sits 80 units below the one before, and the coroutine yields every
+    /// 10 rows so a long list is spread over frames.
+    /// </summary>
+    private IEnumerator ShowCJXQ()
+    {
+        List<EAchievement> list = new List<EAchievement>();
+        List<EAchievement> list2 = new List<EAchievement>();
+        List<IMAchievement> achievementlist = LAchievement.AchievementList();
+        for (int i = 0; i < this.EachievementList.Count; i++)
+        {
+            EAchievement ecment = this.EachievementList[i];
+            // An achievement with no record in LAchievement.AchievementList() has not been
+            // started. Such achievements are picked up by the third loop, not this one.
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
+            bool flag2 = imachievement != null && imachievement.IsFinished;
+            if (flag2)
+            {
+                list.Add(ecment);
+            }
+        }
+        list = list.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
+        for (int i = 0; i < this.EachievementList.Count; i++)
+        {
+            EAchievement ecment2 = this.EachievementList[i];
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment2.ID);
+            bool flag2 = imachievement != null && !imachievement.IsFinished;
+            if (flag2)
+            {
+                list2.Add(ecment2);
+            }
+        }
+        for (int i = 0; i < this.EachievementList.Count; i++)
+        {
+            EAchievement ecment3 = this.EachievementList[i];
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment3.ID);
+            bool flag2 = imachievement == null;
+            if (flag2)
+            {
+                list2.Add(ecment3);
+            }
+        }
+        // This sort merges unfinished and never-recorded achievements, so they interleave by ID
+        // rather than forming two separate blocks.
+        list2 = list2.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
+        // Batch size: one short pause after every 10 rows spawned, shared by all the loops below.
+        int num = 10;
+        // This row counter runs across both achievement loops, so the second list continues below
+        // the first. For example, the 12th row overall (num2 = 11) is placed at y = -880.
+        int num2 = 0;
+        for (int j = 0; j < list.Count; j++)
+        {
+            // Rows go under the object whose UIGrid is enabled only after every row exists, so the
+            // grid lays them out in a single pass.
+            GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
+            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+            gameObject.transform.localPosition = new Vector3(0f, (float)(num2 * -80), 0f);
+            int num3 = num2;
+            num2 = num3 + 1;
+            EAchievement ecment4 = list[j];
+            gameObject.name = ecment4.ID.ToString();
+            gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
+            gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment4.Description;
+            bool flag3 = ecment4.AwardPropsID != 0;
+            if (flag3)
+            {
+                EProps eprops = LBase.Get<EProps>(ecment4.AwardPropsID);
+                IMRole currentPlayerStatus = LPlayerStatus.GetCurrentPlayerStatus();
+                bool flag4 = false;
+                // A reward counts as already owned if it is in either the props list or the
+                // equipment list.
+                bool flag5 = currentPlayerStatus.PropsList.Any((IMRoleProps c) => c.PropID == ecment4.AwardPropsID) || currentPlayerStatus.EquipmentList.Any((IMRoleEquipment c) => c.PropsID == ecment4.AwardPropsID);
+                bool flag6 = flag5;
+                if (flag6)
+                {
+                    flag4 = true;
+                }
+                string text = string.Empty;
+                // The reward text uses NGUI colour markup: green while the reward is not yet
+                // owned, red once it is. "[-]" closes the colour.
+                bool flag7 = LGame.CurrentLanguage == "EN";
+                if (flag7)
+                {
+                    text = "[00ff00]Obter " + eprops.Name + "[-]";
+                    bool flag8 = flag4;
+                    if (flag8)
+                    {
+                        text = "[ff0000]Obter " + eprops.Name + "(Foi obtido)[-]";
+                    }
+                }
+                else
+                {
+                    text = "[00ff00]奖励 " + eprops.Name + "[-]";
+                    bool flag9 = flag4;
+                    if (flag9)
+                    {
+                        text = "[ff0000]奖励 " + eprops.Name + "(已获得)[-]";
+                    }
+                }
+                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = text;
+            }
+            else
+            {
+                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
+            }
+            IMAchievement imachievement2 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment4.ID);
+            bool flag10 = imachievement2 != null;
+            if (flag10)
+            {
+                // Only count-based achievement types show a "current/target" progress. Every other
+                // type leaves the progress label blank.
+                bool flag11 = ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum;
+                if (flag11)
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = imachievement2.Value.ToString() + "/" + ecment4.Value.ToString();
+                }
+                else
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                }
+            }
+            else
+            {
+                bool flag12 = ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum;
+                if (flag12)
+                {
+                    // With no record there is no progress value yet, so the count starts at 0.
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment4.Value.ToString();
+                }
+                else
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                }
+            }
+            bool flag13 = imachievement2 != null;
+            if (flag13)
+            {
+                bool isFinished = imachievement2.IsFinished;
+                if (isFinished)
+                {
+                    // Both branches set child 4 and all three colours, so a row's look depends
+                    // only on this achievement and not on whatever state the spawned object had.
+                    gameObject.transform.GetChild(4).gameObject.SetActive(true);
+                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
+                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                }
+                else
+                {
+                    gameObject.transform.GetChild(4).gameObject.SetActive(false);
+                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                }
+            }
+            else
+            {
+                gameObject.transform.GetChild(4).gameObject.SetActive(false);
+                gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+            }
+            // num2 has already been incremented, so the pause falls after the 10th, 20th, … row.
+            // WaitForSecondsRealtime ignores Time.timeScale, so the fill still progresses while
+            // the game is paused.
+            bool flag14 = num2 % num == 0;
+            if (flag14)
+            {
+                yield return new WaitForSecondsRealtime(0.006f);
+            }
+        }
+        // Rows in this list show the reward without any owned marker.
+        for (int j = 0; j < list2.Count; j++)
+        {
+            GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
+            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+            gameObject.transform.localPosition = new Vector3(0f, (float)(num2 * -80), 0f);
+            int num3 = num2;
+            num2 = num3 + 1;
+            EAchievement ecment5 = list2[j];
+            gameObject.name = ecment5.ID.ToString();
+            gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
+            gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment5.Description;
+            bool flag15 = ecment5.AwardPropsID != 0;
+            if (flag15)
+            {
+                EProps eprops2 = LBase.Get<EProps>(ecment5.AwardPropsID);
+                IMRole currentPlayerStatus2 = LPlayerStatus.GetCurrentPlayerStatus();
+                string text2 = string.Empty;
+                bool flag16 = LGame.CurrentLanguage == "EN";
+                if (flag16)
+                {
+                    text2 = "ganho " + eprops2.Name;
+                }
+                else
+                {
+                    text2 = "奖励 " + eprops2.Name;
+                }
+                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = text2;
+            }
+            else
+            {
+                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
+            }
+            IMAchievement imachievement3 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment5.ID);
+            bool flag17 = imachievement3 != null;
+            if (flag17)
+            {
+                bool flag18 = ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum;
+                if (flag18)
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = imachievement3.Value.ToString() + "/" + ecment5.Value.ToString();
+                }
+                else
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                }
+            }
+            else
+            {
+                bool flag19 = ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum;
+                if (flag19)
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment5.Value.ToString();
+                }
+                else
+                {
+                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                }
+            }
+            bool flag20 = imachievement3 != null;
+            if (flag20)
+            {
+                bool isFinished2 = imachievement3.IsFinished;
+                if (isFinished2)
+                {
+                    gameObject.transform.GetChild(4).gameObject.SetActive(true);
+                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
+                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                }
+                else
+                {
+                    gameObject.transform.GetChild(4).gameObject.SetActive(false);
+                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                }
+            }
+            else
+            {
+                gameObject.transform.GetChild(4).gameObject.SetActive(false);
+                gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+            }
+            bool flag21 = num2 % num == 0;
+            if (flag21)
+            {
+                yield return new WaitForSecondsRealtime(0.006f);
+            }
+        }
+        // Enabling the grid here arranges all rows at once after they have been spawned.
+        this.CJXQUI.transform.GetChild(0).GetChild(0).GetComponent<UIGrid>().enabled = true;
+        GameObject roleParent = this.PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
+        // The catalogue is built only when its parent has no children. Later runs keep the
+        // existing entries and do not refresh them.
+        bool flag22 = roleParent.transform.childCount <= 0;
+        if (flag22)
+        {
+            // The catalogue is split into discovered and undiscovered entries, keeping the order
+            // returned by ListAllObject.
+            List<EIllustrated> allilllist = LBase.ListAllObject<EIllustrated>();
+            List<int> illist = AchievementManager.Instance.AchievementData.IllustratedList;
+            List<EIllustrated> alreadyLight = new List<EIllustrated>();
+            List<EIllustrated> noneLight = new List<EIllustrated>();
+            for (int roleIndex = 0; roleIndex < allilllist.Count; roleIndex++)
+            {
+                bool none = true;
+                for (int i = 0; i < illist.Count; i++)
+                {
+                    // The Contains check stops an ID that appears several times in IllustratedList
+                    // from adding the same entry twice.
+                    bool flag23 = illist[i] == allilllist[roleIndex].ID && !alreadyLight.Contains(allilllist[roleIndex]);
+                    if (flag23)
+                    {
+                        alreadyLight.Add(allilllist[roleIndex]);
+                        none = false;
+                    }
+                }
+                bool flag24 = none && !noneLight.Contains(allilllist[roleIndex]);
+                if (flag24)
+                {
+                    noneLight.Add(allilllist[roleIndex]);
+                }
+            }
+            // Catalogue rows restart their own counter and are spaced 55 units apart.
+            num2 = 0;
+            for (int j = 0; j < alreadyLight.Count; j++)
+            {
+                // Discovered entries are positioned by index, so the first sits at y = 0. Because
+                // 0 % 10 == 0, the loop also pauses right after the first row.
+                num2 = j;
+                GameObject obj = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
+                obj.transform.GetChild(1).GetComponent<UISprite>().spriteName = alreadyLight[j].Face;
+                obj.transform.GetChild(2).GetComponent<UILabel>().text = alreadyLight[j].Name;
+                obj.name = alreadyLight[j].ID.ToString();
+                obj.transform.localScale = new Vector3(1f, 1f, 1f);
+                obj.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
+                bool flag25 = num2 % num == 0;
+                if (flag25)
+                {
+                    yield return new WaitForSecondsRealtime(0.006f);
+                }
+            }
+            // Only undiscovered monsters get a placeholder. Other undiscovered types produce no
+            // row.
+            for (int j = 0; j < noneLight.Count; j++)
+            {
+                bool flag26 = noneLight[j].Type == IllustratedType.Monster;
+                if (flag26)
+                {
+                    GameObject obj2 = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
+                    obj2.transform.GetChild(1).GetComponent<UISprite>().spriteName = "DontKnow";
+                    obj2.transform.GetChild(2).GetComponent<UILabel>().text = "? ? ? ?";
+                    obj2.name = noneLight[j].ID.ToString();
+                    obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+                    // The counter is incremented before positioning, so the first placeholder
+                    // lands one row below the last discovered entry.
+                    int num3 = num2;
+                    num2 = num3 + 1;
+                    obj2.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
+                }
+                bool flag27 = num2 % num == 0;
+                if (flag27)
+                {
+                    yield return new WaitForSecondsRealtime(0.006f);
+                }
+            }
+            roleParent.GetComponent<UIGrid>().enabled = true;
+            // The scroll bar is reset after the grid is enabled, so the catalogue opens at the
+            // start of its list.
+            this.PictureCJAllUI.transform.GetChild(0).GetComponent<UIScrollBar>().value = 0f;
+        }
+        yield break;
+    }
+}
