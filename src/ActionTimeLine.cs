@@ -2,7 +2,6 @@ using Assets.Scripts;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
-using Assets.Scripts.Model.CollectionManager;
 
 /// <summary>
 /// 动作的时间轴

@@ -4,16 +4,10 @@ using UnityEngine;
 using Assets.Scripts;
 using Assets.Scripts.Controller;
 using DG.Tweening;
-using Assets.Scripts.UI.Tutorial;
-using Assets.Scripts.GameSystem;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Sound;
-using Lemon.Collection.Trigger;
-using Lemon.Collection;
 using System.Linq;
 using Assets.Scripts.Model.Logic;
-using Lemon.Collection.Status;
 
 public class AreaDetectionCtr : MonoBehaviour {
     public GameObject m_Father;

@@ -1,7 +1,4 @@
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.UI.ScaleForm;
-using Assets.Scripts.UI.ScaleForm.AttributeFrame;
-using Assets.Scripts.UI.ScaleForm.ScaleEnum;
 using UnityEngine;
 using UnityEngine.UI;
 

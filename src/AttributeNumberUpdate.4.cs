@@ -1,9 +1,6 @@
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Runtime;
 using UnityEngine.UI;
 using UnityEngine;
-using Lemon.Attribute;
-using Lemon.Tools;
 using DG.Tweening;
 
  /// <summary>

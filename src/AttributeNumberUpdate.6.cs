@@ -1,5 +1,4 @@
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Unity.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 //---> 人物属性更新跳转UI

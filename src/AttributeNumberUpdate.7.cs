@@ -1,10 +1,6 @@
 using System;
-using Assets.Scripts.Model.Controller;
 using Assets.Scripts.Model.Entity;
 using Lemon;
-using Lemon.Core.Plot.CharacterController;
-using LogicCore.Controller;
-using LogicCore.CheckPoint;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.CommonMono;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.Attribute;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Assets.Scripts.Game.Event.UIEvent;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;

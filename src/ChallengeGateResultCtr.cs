@@ -1,12 +1,8 @@
-using Assets.Scripts.Act.LTreasureMap;
-using Assets.Scripts.Act.Treasure;
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.Configuration;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.UI;
 using Lemon;
 using System;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using Assets.Scripts;
 using Assets.Scripts.Model.Logic;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
-using GameRes;
-using Assets.Scripts.Model.Interface;
 
 /// <summary>
 /// Receives animation event callbacks. String parameters may carry a trailing ":EventID", which

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LansaBex;
 using Assets.Scripts.Model.Logic;
 using System.Linq;
 /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Framework.Event;
 using Assets.Scripts.Model.Logic;
 using DG.Tweening;
 

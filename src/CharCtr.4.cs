@@ -1,25 +1,9 @@
 using UnityEngine;
 using System;
-using ExcelLibrary.CompoundDocumentFormat;
-using ExcelLibrary.SpreadSheet;
 using Assets;
-using Assets.Scripts.Logic.Entity;
-using Assets.Scripts.Manager;
 using Assets.Scripts;
-using Assets.Scripts.Lemon.Event;
-using Assets.Scripts.Lemon.Json;
-using Assets.Scripts.Logic;
-using Assets.Scripts.Logic.Services;
-using Assets.Scripts.Logic.Services.Impl;
-using Assets.Scripts.Logic.Util;
-using Assets.Scripts.Managers;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.Json;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Service.Http.Response;
-using Assets.Scripts.UI;
-using Assets.UI.Model.Align;
-using Assets.Scripts.Model.Json.Tables;
 
 public partial class CharCtr : MonoBehaviour
 {

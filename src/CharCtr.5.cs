@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Timer = FrameWork.Tools.TimerHeap.Timer;
 
 public partial class CharCtr : MonoBehaviour
 {

@@ -8,10 +8,7 @@ using Assets.Scripts.Model;
 using Lemon;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.Entity.Fight;
-using Assets.Scripts.Assets.Scripts.UI;
 using Assets.Scripts.Model.DAL;
-using Assets.Scripts.Model.UI;
 using EventManager = Assets.Scripts.Model.Logic.EventManager;
 using StatManager = Assets.Scripts.Model.StatManager;
 // 角色cs脚本主方法

@@ -2,29 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Lemon.DOTweenPro;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Asura.Net.Rpc;
-using Assets.Scripts.Model.Net.Voip;
-using BehaviorTree;
-using Assets.Scripts.Logic;
 using System.Collections;
-using SpaceEngine;
-using Task = SpaceEngine.Task;
-using Assets.Scripts.Asura;
-using Lemon.Utils;
-using Assets.Scripts.Model.Entity.LMapEntity;
-using Assets.Scripts.Common.Language;
-using Assets.Scripts.Asura.MappedClass;
-using Assets.Scripts.Asura.CommonResData;
-using Assets.Scripts.Asura.InsideWorld;
-using Assets.Scripts.Asura.Refork;
-using Assets.Scripts.Model.Logic.Inside;
-using Lemon.Logic.Lua;
-using Assets.Scripts.Sound;
-using Assets.Scripts.Model.Ui.Data;
 
 public partial class CharCtr : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
 using System.Collections.Generic;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.Logic.BTAdaptor;
 
 /// <summary>
 /// Runs a char group's per-frame events while the player stays within the enable distance.

@@ -1,8 +1,6 @@
-using Assets.Scripts.Common;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Stage;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using Assets.Scripts;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model;
-using Assets.Scripts.Manager;
 
 /// <summary>
 /// 屏幕可交互对象显示提示

@@ -8,7 +8,6 @@ using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.Configuration;
 
 /// <summary>
 /// Keypad panel for a four-digit lock. It pauses the game while open, moves one selected UIToggle

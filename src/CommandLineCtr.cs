@@ -2,9 +2,7 @@ using UnityEngine;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
 using System.Collections.Generic;
-using Assets.Scripts.GameLogic.Event.Impl;
 using Assets.Scripts.Model;
-using Assets.Scripts.GameLogic.Common;
 
 /// <summary>
 /// Developer console panel. At most one instance exists at a time, held in the static field; Togge

@@ -1,10 +1,7 @@
 using Lemon;
-using Lemon.ConstValue;
-using Lemon.GameView;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Model.Entity;
-using Lemon.Utils;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
 

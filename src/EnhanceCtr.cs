@@ -7,8 +7,6 @@ using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using System.Linq;
-using Assets.Scripts.UI.Scene.DragItem;
-using Assets.Scripts.TitleRank.Scripts.UI;
 
 public class EnhanceCtr : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using Assets.Scripts;
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.Config;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
 using DG.Tweening;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Facade;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Lemon;
 using Assets.Scripts.Model.DAL;
-using Assets.Scripts.Model.Base.DataBase;
 using Assets.Scripts.Model.Logic;
 
 /// <summary>

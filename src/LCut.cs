@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

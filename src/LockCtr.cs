@@ -1,11 +1,8 @@
 using Assets.Scripts;
-using Assets.Scripts.Model.Config;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.UI.Common;
-using LemonHamster;
 using System;
 using System.Collections.Generic;
 using System.Linq;

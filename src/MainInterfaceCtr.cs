@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Shared.Logic.Model;
 using System.Collections.Generic;
 using System.Linq;
 

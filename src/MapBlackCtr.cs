@@ -1,6 +1,5 @@
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Shared.Logic.Model;
 using System.Collections.Generic;
 using UnityEngine;
 

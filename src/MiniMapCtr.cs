@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Common.Magic.LWindow;
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.ActorModel;
 using Assets.Scripts.Model.DAL;
-using Assets.Scripts.Model.DAL.Stores;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Logic.Trigger;
 using UnityEngine;
 using Lemon;
 
@@ -1641,20 +1637,4 @@ public class MiniMapCtr : MonoBehaviour
     }
 
     #endregion
-}
-
-/// <summary>
-/// Target of a base warp: the gate ID and the world position.
-/// </summary>
-public class ReturnData
-{
-    public int GateID;
-
-    public Vector3 Position;
-
-    public ReturnData(int i, float x,float y,float z)
-    {
-        GateID = i;
-        Position = new Vector3(x, y, z);
-    }
 }

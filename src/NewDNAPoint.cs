@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Lemon.Core;
 using Assets.Scripts.Model.Logic;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 
 using DG.Tweening;
 
-using Lemon.Core.UI;
 
 using Newtonsoft.Json;
 using UnityEngine;

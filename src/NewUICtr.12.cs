@@ -1,12 +1,10 @@
 using UnityEngine;
 using DG.Tweening;
-using Lemon.Framework;
 using UnityEngine.UI;
 using Lemon;
 using UnityStandardAssets.Effects;
 using XInputDotNetPure;
 using UnityStandardAssets.ImageEffects;
-using AppAdvisory.Ads;
 
 public partial class NewUICtr : MonoBehaviour {
 	/// <summary>

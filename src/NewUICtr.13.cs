@@ -3,16 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.DataFormat;
-using Assets.Scripts.Manager;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
 using DG.Tweening;
-using Lemon.Assists;
-using Lemon.GFrames;
-using Lemon.GPlatform;
-using Lemon.ModelViewCtrFrames;
 using UnityEngine;
 
 #endregion

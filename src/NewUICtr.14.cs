@@ -1,13 +1,10 @@
 using System;
 using DG.Tweening;
 using Lemon;
-using Lemon.UI;
-using Lemon.Utility;
 using UnityEngine;
 using System.Linq;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Net;
 using UnityEngine.UI;
 
 public partial class NewUICtr : MonoBehaviour

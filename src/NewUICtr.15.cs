@@ -5,11 +5,8 @@ using Newtonsoft.Json;
 using System;
 using Assets.Scripts.Model.InstanceModel;
 using DG.Tweening;
-using Assets.Scripts.Model.Extensions;
 public partial class NewUICtr : MonoBehaviour
 {
-    public enum EnumOperation { enumSkillsConfiguration, DNAPanel, DNA, DNAPassivity, CSEffectPropDiscardUI, CSEffectPropNum0UI, SkillGriddingConfiguration, SkillGridding, SkillsOption, PropUI, BodySkills, NoBodySkills }
-
     #region 基因图谱确认此事开启技能或未操作状态关闭打开图谱界面
 
     /// <summary>

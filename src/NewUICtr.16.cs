@@ -2,23 +2,9 @@ using UnityEngine;
 using System.Linq;
 using DG.Tweening;
 using System.Collections.Generic;
-using Assets.Scripts.Common;
-using Assets.Scripts.Common.Context;
-using Assets.Scripts.Global;
-using Assets.Scripts.Model.BLL;
-using Assets.Scripts.Model.Base;
 using Assets.Scripts.Model.DAL;
-using Assets.Scripts.Model.Entitys.Base;
-using Assets.Scripts.Model.Entitys.InstanceEntitys;
-using Assets.Scripts.Model.Entitys.Item;
-using Assets.Scripts.Model.Entitys.Server;
-using Assets.Scripts.Model.Interface;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.ObjectResource;
-using Assets.Scripts.Model.ObjectWidget;
-using Assets.Scripts.Model.UI;
 using Newtonsoft.Json;
-using Assets.Scripts.Model.Entitys.SkillDataEntitys;
 using Assets.Scripts.Model.InstanceModel;
 
 public partial class NewUICtr : MonoBehaviour

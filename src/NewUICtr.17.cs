@@ -1,5 +1,4 @@
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.BLL;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;

@@ -7,12 +7,8 @@ using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using AssetBundles;
 using DG.Tweening;
 using Lemon;
-using Lemon.Core.UILib;
-using Lemon.Global;
-using OfflineResources;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,17 +1,12 @@
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.Map;
-using Assets.Scripts.Helper;
 using DG.Tweening;
-using LemonJSON;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model;
-using Assets.Scripts.UI.utils;
-using Assets.Scripts.Model.InstanceModel.GameItem;
 using EnumDamageType = Assets.Scripts.Model.Entity.EnumDamageType;
 public partial class NewUICtr : MonoBehaviour
 {
@@ -181,6 +176,8 @@ public partial class NewUICtr : MonoBehaviour
         VBlank,
         Language,
 
-        SetControllerShaking
+        SetControllerShaking,
+
+        Hero
     }
 }

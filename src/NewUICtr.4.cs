@@ -1,77 +1,18 @@
-using Assets.Scripts.Controllers;
-using Assets.Scripts.Data;
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.ControllerShare;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.ModelShare;
-using Assets.Scripts.Utils;
 using Lemon;
-using Lemon.Core.PropertyTypeGenerator;
-using Lemon.Event;
-using Lemon.Framework;
-using Lemon.NGUI;
-using Lemon.Unity3d;
 using Newtonsoft.Json;
 using System;
 
-using LitJson;
 using DG.Tweening;
 using XInputDotNetPure;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Assets.Scripts.Model.NewEntity;
-using Assets.Scripts.UI.Global;
 
 
 public partial class NewUICtr : MonoBehaviour
 {
-    public EnumOperation Operation;
-
-    public string EnumOperationSelect;
-    
-    public GameObject EqumentUI;
-    
-    public GameObject ChoiseThreeGrid;
-    
-    public GameObject PropUI;
-    
-    public GameObject TaskPandectUI;
-    
-    public GameObject TaskUnderwayGrid;
-    
-    public GameObject TaskALLGrid;
-    
-    public GameObject EqumentFilterUI;
-    
-    public GameObject SkillsOptionGrid;
-    
-    public GameObject SkillsGriddingUI;
-    
-    public List<EMainInterface> EMainInterface;
-    
-    private GameObject UIEqment;
-    
-    private GameObject UICombatSkills;
-    
-    private GameObject UIRole;
-    
-    private GameObject UITask;
-    
-    private GameObject UISavaLoad;
-    
-    public int PointNum;
-    
-    public Single barvalue;
-    
-    public String Select;
-    
-    public Int32 SelectID;
-    
-    public String FatherID;
-    
-    public String SameSelect;
-    
     /// <summary>
     /// Moves the tab highlight to the entry named by the Right field of the current menu entry.
     /// Entries are looked up by ID in EMainInterface, and names are looked up as scene object

@@ -1,36 +1,13 @@
-using Assets.Scripts.FrameWork.Instance;
-using Assets.Scripts.FrameWork.NetWork.Entity;
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.DataBlock;
-using Assets.Scripts.Model.Dialog;
-using Assets.Scripts.Model.DialogInstance;
-using Assets.Scripts.Model.DirtyWordBlock;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.Entity.EntityScriptOrder;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.InteractEntity;
-using Assets.Scripts.Model.Interface;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.NetWork;
-using Assets.Scripts.UI.NGUI;
 using DG.Tweening;
-using Lemon.NetWork;
-using Lemon.NetWork.Entity;
-using Lemon.NetWork.Packets;
-using Lemon.NetWork.Player;
-using Lemon.StrTable;
-using Lemon.Unity3D.UI;
-using MiniJSON;
 using Newtonsoft.Json;
-using Org.Json.UnityPlayer;
-using Org.Json.UnityPlayer.Entity;
-using sc_msg_def;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using cs_msg_def;
-using Assets.Scripts.UI;
 
 public partial class NewUICtr : MonoBehaviour
 {

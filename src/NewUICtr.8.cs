@@ -1,9 +1,6 @@
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.Json.Utility;
-using Assets.Scripts.Presenter;
 using Lemon;
-using Lemon.Core;
 using System.Linq;
 using UnityEngine;
 public partial class NewUICtr : MonoBehaviour

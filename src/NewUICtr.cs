@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
 using Lemon;
-using Lemon.Framework.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using XInputDotNetPure;
 using Assets.Scripts.Model.DAL;

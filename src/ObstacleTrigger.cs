@@ -1,6 +1,4 @@
-using Assets.Scripts.GameLogic;
 using Assets.Scripts.Model.Logic;
-using Lemon.Common.Service;
 using UnityEngine;
 
 /// <summary>

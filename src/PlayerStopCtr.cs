@@ -1,5 +1,4 @@
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.WarScene;
 using System;
 using System.Collections.Generic;
 using System.Linq;

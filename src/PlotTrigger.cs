@@ -3,7 +3,6 @@ using DG.Tweening;
 using System;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
-using ModelDataLib.Table;
 
 public class PlotTrigger : MonoBehaviour {
 	/// <summary>

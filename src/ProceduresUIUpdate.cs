@@ -1,9 +1,6 @@
-using Assets.Scripts.Dictionary;
-using Assets.Scripts.Model.Base;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Ui.Observe;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;

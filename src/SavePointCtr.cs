@@ -9,6 +9,7 @@ using UnityEngine;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
+using Assets.Scripts.Model.InstanceModel;
 public class SavePointCtr : MonoBehaviour {
 
     /// <summary>

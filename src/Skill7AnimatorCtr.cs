@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG;
 using DG.Tweening;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.InstanceModel.Skill.Skill;
 
 /// <summary>
 /// A menu driven by its UIToggle. When the toggle turns on, four items under child 0/0/0 slide

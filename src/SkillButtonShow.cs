@@ -2,7 +2,6 @@ using UnityEngine;
 using Lemon;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.BLL;
 
 /// <summary>
 /// Drives the key-hint and gamepad-hint visibility for the four skill slots from the chosen control

@@ -1,7 +1,6 @@
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
-using Lemon.Unity3D;
 using UnityEngine;
 
 public partial class SkillEventsAct

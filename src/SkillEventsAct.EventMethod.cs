@@ -6,9 +6,7 @@ using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Tools;
 using DG.Tweening;
-using Lemon.LemonTools;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
 using System.Collections.Generic;
-using Assets.Scripts.Model.ClassModel;
 using System.Linq;
 public class SkillsGKUICtr :MonoBehaviour  {
 

@@ -1,7 +1,5 @@
 using System.Linq;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.LevelModel;
-using com.util;
 using UnityEngine;
 
 public enum SlingState

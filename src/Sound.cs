@@ -7,10 +7,7 @@ using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.DAL;
 using Newtonsoft.Json;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Common;
-using Assets.Scripts.Model.DTO;
 using Assets.Scripts;
-using Assets.Scripts.UI.CodeUI;
 
 public class Sound
 {

@@ -5,7 +5,6 @@ using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
 using XInputDotNetPure;
 using DG.Tweening;
-using Assets.PvrAsset;
 using UnityEngine;
 using Lemon;
 public partial class StartUICtr : MonoBehaviour

@@ -2,11 +2,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using System;
-using Assets.Scripts.View;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
 using Newtonsoft.Json;
-using Assets.Scripts.Model.Dto;
 using Lemon;
 
 

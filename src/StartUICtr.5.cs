@@ -2,8 +2,6 @@ using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.View;
-using Assets.Scripts.Model.View.UnityStuff;
 using Assets.Scripts;
 using System;
 using System.Collections;

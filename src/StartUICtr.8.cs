@@ -1,16 +1,10 @@
 using UnityEngine;
-using Lemon.Core;
 using XInputDotNetPure;
 using Lemon;
 using Assets.Scripts;
-using Lemon.UnityExtended;
 using DG.Tweening;
-using Assets.Scripts.Model.EventModel;
-using Assets.Scripts.Services;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.UI;
-using Assets.Scripts.GUI.Main;
 
 
 

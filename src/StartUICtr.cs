@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Assets.Scripts.ErrorInfo;
-using Assets.Scripts.LevelScriptControl.GateControl;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.MyHead.MyEnum;
-using Assets.Scripts.Tools.VideoPlayBack;
 using XInputDotNetPure;
 using Object = System.Object;
 

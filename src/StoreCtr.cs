@@ -7,7 +7,6 @@ using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.DAL;
-using FightingLayer;
 
 public class StoreCtr: MonoBehaviour
 {

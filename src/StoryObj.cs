@@ -3,16 +3,11 @@ using System.Linq;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.GameEvent;
 using Assets.Scripts.Model.DAL;
-using SEngine;
 using UnityEngine;
-using UnityScheduler;
 using Lemon;
 using DG.Tweening;
-using Lemon.Core;
 using Assets.Scripts;
-using Assets.Scripts.Model.GameLogic;
 
 public class StoryObj : MonoBehaviour {
     private int m_StoryID;

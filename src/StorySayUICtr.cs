@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Util;
 using Assets.Scripts.Model.Logic;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.Model.Adapter;
 using System.Collections.Generic;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;

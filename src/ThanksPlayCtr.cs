@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Model.Logic;
-using Assets.Scripts.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>

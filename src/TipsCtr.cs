@@ -2,10 +2,8 @@ using UnityEngine;
 using Assets.Scripts.Model.Entity;
 using UnityEngine.UI;
 using DG.Tweening;
-using Assets.Scripts.Message;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.LocalModel;
 using Assets.Scripts.Model.Logic;
 using Newtonsoft.Json.Linq;
 

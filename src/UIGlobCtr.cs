@@ -3,11 +3,9 @@ using System;
 using System.Collections;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.UI;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.UI.NewUI;
 
 /// <summary>
 /// UIGlobCtr 不能重复集中全部UI，都放进一个预制里

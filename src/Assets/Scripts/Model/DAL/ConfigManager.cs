@@ -1,6 +1,5 @@
 using CsvLib;
 using Lemon;
-using Lemon.Data;
 using Lemon.Security;
 using Assets.Scripts.Model.Logic;
 

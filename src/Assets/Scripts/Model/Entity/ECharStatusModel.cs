@@ -1,7 +1,6 @@
 using Assets.Scripts.Model.Logic;
 using Lemon;
 using Assets.Scripts.Model.DAL;
-using Assets.Scripts.Controller.DataDeal;
 using UnityEngine;
 namespace Assets.Scripts.Model.Entity
 {

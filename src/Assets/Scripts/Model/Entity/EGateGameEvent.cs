@@ -1,5 +1,3 @@
-using Assets.Scripts.Serialize;
-using Lemon.Hot.Attributes;
 
 namespace Assets.Scripts.Model.Entity
 {

@@ -1,4 +1,3 @@
-using Assets.Excel_common.Entity;
 
 namespace Assets.Scripts.Model.Entity
 {

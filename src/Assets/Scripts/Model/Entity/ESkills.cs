@@ -1,8 +1,6 @@
  using System;
  using System.Linq;
  using System.ComponentModel;
- using Assets.Scripts.Model.Interface;
- using Assets.Scripts.Model.Common;
 
 namespace Assets.Scripts.Model.Entity
 {

@@ -1,6 +1,4 @@
 using System;
-using Assets.Excel_common.Entity;
-using Lemon.Core;
 
 namespace Assets.Scripts.Model.Entity
 {

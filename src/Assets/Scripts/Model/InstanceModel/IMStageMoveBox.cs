@@ -1,6 +1,4 @@
 using System;
-using Lemon.Common.Model;
-using Lemon.Common.View;
 
 namespace Assets.Scripts.Model.InstanceModel
 {

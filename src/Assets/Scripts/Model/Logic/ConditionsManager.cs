@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using Assets.Scripts.Model.LocalModel;
 using Lemon;
 using System;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Model.DAL;
-using Assets.Scripts.UI.UiCtrl;
-using Assets.Scripts.Message;
 
 namespace Assets.Scripts.Model.Logic
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using Assets.Scripts.Model.Entity;
 using Lemon;
-using Lemon.Core;
 using Newtonsoft.Json;
 using Assets.Scripts.Model.InstanceModel;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LS;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.DAL;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Text;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using LIBK.WAnimationEventParams;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

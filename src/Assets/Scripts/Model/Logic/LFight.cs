@@ -1,8 +1,6 @@
 using System;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
-using LIBK.DACT;
-using LIBK.SACT;
 using UnityEngine;
 using System.Linq;
 using Assets.Scripts.Model.Logic;

@@ -1,6 +1,4 @@
 using Assets.Scripts.Model.DAL;
-using TelnoRio;
-using HutongGames.PlayMaker.TelnoRio;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -3,14 +3,9 @@ using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using DG.Tweening;
 using UnityEngine.UI;
-using Assets.Scripts.View.MainView;
-using Assets.Scripts.Common;
 using System;
 using System.Linq;
 using UnityEngine;
-using Assets.Scripts.View;
-using Assets.Scripts.ViewComponet;
-using Assets.Scripts.Model.InstanceModel.MapInstanceModels;
 
 /* 物品状态逻辑 */
 namespace Assets.Scripts.Model.Logic

@@ -6,7 +6,6 @@ using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using CsvLib;
 using Lemon;
-using Lemon.Data;
 using Newtonsoft.Json;
 using UnityEngine;
 using Lemon.Security;

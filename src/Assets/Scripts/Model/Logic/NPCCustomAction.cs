@@ -1,11 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Common;
-using Lemon.Controllers;
-using Lemon.Logositer.GateStatuses;
-using Lemon.Logositer;
-using Lemon.Logositer.Events;
-using Lemon.Navigation;
-using Assets.Scripts.Model.Enum;
 namespace Assets.Scripts.Model.Logic
 {
     /// <summary>

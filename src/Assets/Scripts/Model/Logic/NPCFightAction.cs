@@ -1,7 +1,5 @@
 using UnityEngine;
-using Lemon.Client;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.Structs;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Model.InstanceModel;

@@ -1,10 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Common;
-using Lemon.Controllers;
-using Lemon.Logositer.GateStatuses;
-using Lemon.Logositer;
-using Lemon.Logositer.Events;
-using Lemon.Navigation;
 namespace Assets.Scripts.Model.Logic
 {
     /// <summary>

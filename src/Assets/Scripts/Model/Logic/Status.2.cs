@@ -32,7 +32,7 @@ namespace Assets.Scripts.Model.Logic
 
             // Only the first entry with this model ID is cleared. Its time is set to 0 rather than
             // removing it, which leaves removal to whatever handles expired entries.
-            Assets.Scripts.Model.InstanceModel.CharStatusRes curStatus = cIm.m_CharStatusResList.FirstOrDefault(s => s.MoldeID == modelID);
+            CharStatusRes curStatus = cIm.m_CharStatusResList.FirstOrDefault(s => s.MoldeID == modelID);
             if (curStatus != null)
             {
                 if (curStatus.PassiveSkillID > 0)
@@ -75,7 +75,7 @@ namespace Assets.Scripts.Model.Logic
         //获得角色某一种类的状态
         public static List<CharStatusRes> GetStatusForType(GameObject Recevier, bool isDebuff)
         {
-            List<Assets.Scripts.Model.InstanceModel.CharStatusRes> cStatsRes = new List<Assets.Scripts.Model.InstanceModel.CharStatusRes>();
+            List<CharStatusRes> cStatsRes = new List<CharStatusRes>();
             CharInstanceModel CharModel = Recevier.GetComponent<CharInstanceModel>();
             if (CharModel == null)
             {
@@ -172,8 +172,8 @@ namespace Assets.Scripts.Model.Logic
         public static List<CharStatusRes> GetCharStatusInfo(StatusFuncType type, GameObject Receiver)
         {
             CharInstanceModel CharModel = Receiver.GetComponent<CharInstanceModel>();
-            List<Assets.Scripts.Model.InstanceModel.CharStatusRes> cStatsRes = new List<Assets.Scripts.Model.InstanceModel.CharStatusRes>();
-            Assets.Scripts.Model.InstanceModel.CharStatusRes status = null;
+            List<CharStatusRes> cStatsRes = new List<CharStatusRes>();
+            CharStatusRes status = null;
             for (int i = 0; i < CharModel.m_CharStatusResList.Count; i++)
             {
                 status = CharModel.m_CharStatusResList[i];

@@ -1,11 +1,9 @@
-using Assets.Scripts.Game;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Assets.Scripts.Menu;
 
 namespace Assets.Scripts.Model.Logic
 {

@@ -1,5 +1,4 @@
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Model.Generator;
 using Assets.Scripts.Model.InstanceModel;
 using System;
 using System.Collections.Generic;

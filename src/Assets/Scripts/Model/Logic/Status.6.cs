@@ -5,9 +5,6 @@ using Assets.Scripts.Model.InstanceModel;
 using DG.Tweening;
 using Lemon;
 using UnityEngine;
-using Lemon.UI;
-using Lemon.Utilty;
-using FMOD.Studio;
 using System.Linq;
 
 namespace Assets.Scripts.Model.Logic

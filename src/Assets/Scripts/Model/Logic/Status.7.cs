@@ -1,6 +1,4 @@
-using Anima2D;
 using Assets.Scripts.Model;
-using Assets.Scripts.Model.CatchingDemon;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;

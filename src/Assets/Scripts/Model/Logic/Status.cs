@@ -5,21 +5,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Assets.Scripts.Common;
 using Assets.Scripts.Model.Entity;
-using Assets.Scripts.Controller.CharController;
 using Assets.Scripts.Controller;
-using Assets.Scripts.UI.CommonUI.HeadUp;
-using Assets.Scripts.Common.Tools;
 
-using Lemon.Action;
-using Lemon.ActionEvent;
 using Assets.Scripts.Model.InstanceModel;
 using Newtonsoft.Json;
-using Lemon.Component.RawData.Skill;
-using Assets.Scripts.Controller.Skill;
-using Lemon.Component.Controller;
-using Lemon.Runtime;
 namespace Assets.Scripts.Model.Logic
 {
     public partial class Status
@@ -40,7 +30,7 @@ namespace Assets.Scripts.Model.Logic
             if (cmodel.m_CharStatusResList.Count == 0)
             {
                 //加载装备，穿装备后，获得被动技能时刷新角色属性 
-                if (cmodel.RoleStatus.PassiveSkillsList.Count > 0 && Receiver.GetComponent<Assets.Scripts.Controller.SceneObjectCtr.ReplisomeObj>() == null)
+                if (cmodel.RoleStatus.PassiveSkillsList.Count > 0 && Receiver.GetComponent<ReplisomeObj>() == null)
                 {
                     //状态加载装备角色属性
                     UpdateCharStatusForEquipment(Receiver, cmodel);

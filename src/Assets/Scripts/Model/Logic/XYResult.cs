@@ -1,6 +1,5 @@
 using CsvLib;
 using Lemon;
-using Lemon.Data;
 
 namespace Assets.Scripts.Model.Logic
 {

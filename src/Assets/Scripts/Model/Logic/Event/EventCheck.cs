@@ -2,7 +2,6 @@ using Assets.Scripts.Model.InstanceModel;
 using Lemon;
 using Assets.Scripts.Model.DAL;
 using Newtonsoft.Json;
-using Assets.Scripts.Model.Logic.Action;
 using Assets.Scripts.Model.Entity;
 using System.Linq;
 using UnityEngine;

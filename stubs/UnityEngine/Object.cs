@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Object (placeholder until the engine stand-in lands).
+namespace UnityEngine
+{
+    public class Object
+    {
+    }
+}
