@@ -80,7 +80,7 @@ public partial class AttributeNumberUpdate : MonoBehaviour
 		this.AttributeNumberMain.transform.GetChild(14).GetComponent<UILabel>().fontSize = 25;
 		this.AttributeNumberMain.GetComponent<UILabel>().fontSize = 27;
 		this.AttributeIntroduces.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().fontSize = 18;
-		UICtrType select = this.Father.GetComponent<NewUICtr>().Select;
+		string select = this.Father.GetComponent<NewUICtr>().Select;
 		int selectID = this.Father.GetComponent<NewUICtr>().SelectID;
 		// IDs 10 to 25 pass this test but do nothing more here. Only the two entries 180 and 181
 		// change the layout.

@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model;
-using EnumDamageType = Assets.Scripts.Model.Entity.EnumDamageType;
 public partial class NewUICtr : MonoBehaviour
 {
     /// <summary>

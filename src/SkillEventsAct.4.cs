@@ -3228,7 +3228,7 @@ public partial class SkillEventsAct
                                 // Only normal-range whole characters also give their y to the
                                 // caster. Part-based or other targets keep the caster's own
                                 // height.
-                                if (charInfo.roleEntity !=null &&  charInfo.roleEntity.ActivityRange == Assets.Scripts.Model.Entity.RoleActivityRange.Normal && nearestChar.GetComponent<CharPartCtr>() == null)
+                                if (charInfo.roleEntity !=null &&  charInfo.roleEntity.ActivityRange == Assets.Scripts.Model.SpaceRange.Land && nearestChar.GetComponent<CharPartCtr>() == null)
                                 {
                                     ActChar.transform.position = new Vector3(radius, nearestChar.transform.position.y, ActChar.transform.position.z);
                                 }

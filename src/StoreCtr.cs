@@ -1244,7 +1244,7 @@ public class StoreCtr: MonoBehaviour
             IMRoleTask roleTask = player.GetComponent<CharInstanceModel>().RoleStatus.TaskList[i];
             ETask tmp = LBase.Get<ETask>(roleTask.TaskTemplateID);
             //排除已经完成的
-            if (roleTask.State != Assets.Scripts.Model.InstanceModel.TaskState.UnCompleted)
+            if (roleTask.State != Assets.Scripts.Model.InstanceModel.IMRoleTaskState.Progress)
                 continue;
             if (tmp.ExcuteList == null)
                 continue;

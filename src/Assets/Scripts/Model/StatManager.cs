@@ -29,7 +29,7 @@ namespace Assets.Scripts.Model
                 // Values are inserted into the query without escaping. The request is started and
                 // not awaited, so server errors are not seen here; only building the request can
                 // throw.
-                string uri = string.Format("http://203.0.113.10:8088/Stat/SetIntStat?uid={0}&type={1}&intValue={2}&otherInfo={3}", guid, type, intValue, otherInfo);
+                string uri = string.Format("http://" + Logic.LConfig.ServerAddress + "/Stat/SetIntStat?uid={0}&type={1}&intValue={2}&otherInfo={3}", guid, type, intValue, otherInfo);
                 WWW wwwClient = new WWW(uri);
             }
             catch (Exception ex)
@@ -43,7 +43,7 @@ namespace Assets.Scripts.Model
             try
             {
                 // The float is formatted with the current culture.
-                string uri = string.Format("http://203.0.113.10:8088/Stat/SetFloatStat?uid={0}&type={1}&floatValue={2}&otherInfo={3}", guid, type, floatValue, otherInfo);
+                string uri = string.Format("http://" + Logic.LConfig.ServerAddress + "/Stat/SetFloatStat?uid={0}&type={1}&floatValue={2}&otherInfo={3}", guid, type, floatValue, otherInfo);
                 WWW wwwClient = new WWW(uri);
             }
             catch (Exception ex)
@@ -56,7 +56,7 @@ namespace Assets.Scripts.Model
         {
             try
             {
-                string uri = string.Format("http://203.0.113.10:8088/Stat/SetStringStat?uid={0}&type={1}&stringValue={2}&otherInfo={3}", guid, type, stringValue, otherInfo);
+                string uri = string.Format("http://" + Logic.LConfig.ServerAddress + "/Stat/SetStringStat?uid={0}&type={1}&stringValue={2}&otherInfo={3}", guid, type, stringValue, otherInfo);
                 WWW wwwClient = new WWW(uri);
             }
             catch (Exception ex)

@@ -22,6 +22,14 @@ namespace Assets.Scripts.Model.Logic
             get { return GetValue("SerialNumber"); }
         }
 
+        /// <summary>
+        /// Host and port of the invitation, visit-log and stats server.
+        /// </summary>
+        public static string ServerAddress
+        {
+            get { return GetValue("ServerAddress"); }
+        }
+
         public static string Language
         {
             get { return GetValue("Language"); }

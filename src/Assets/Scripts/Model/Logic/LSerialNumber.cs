@@ -25,7 +25,7 @@ namespace Assets.Scripts.Model.Logic
             string mac = GetMacByNetworkInterface();
 
             string clientSign = Utility.MakeSign(number, mac);
-            string url = string.Format("http://203.0.113.10:8088/Visit/VisitLog?machineInfo={0}&macaddress={1}&clientSign={2}", number, mac, clientSign);
+            string url = string.Format("http://" + LConfig.ServerAddress + "/Visit/VisitLog?machineInfo={0}&macaddress={1}&clientSign={2}", number, mac, clientSign);
             WWW request = new WWW(url);
 
             yield return request;
@@ -54,7 +54,7 @@ namespace Assets.Scripts.Model.Logic
             string mac = GetMacByNetworkInterface();
 
             string clientSign = Utility.MakeSign(code, number, debug, machineInfo, mac);
-            string url = string.Format("http://203.0.113.10:8088/SerialNumber/Check?code={0}&randomNum={1}&isDebug={2}&machineInfo={3}&macaddress={4}&clientSign={5}", code, number, debug, machineInfo, mac, clientSign);
+            string url = string.Format("http://" + LConfig.ServerAddress + "/SerialNumber/Check?code={0}&randomNum={1}&isDebug={2}&machineInfo={3}&macaddress={4}&clientSign={5}", code, number, debug, machineInfo, mac, clientSign);
             WWW request = new WWW(url);
 
             yield return request;

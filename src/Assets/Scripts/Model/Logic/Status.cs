@@ -655,7 +655,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 // An attribute with a PreStatus applies only while the character holds that
                 // status.
-                if (addFight.PreStatus == PreStatusType.None || (addFight.PreStatus != PreStatusType.None && charInstanceModel.IsHaveCurrentStatus(addFight.PreStatus)))
+                if (addFight.PreStatus == StatusFuncType.None || (addFight.PreStatus != StatusFuncType.None && charInstanceModel.IsHaveCurrentStatus(addFight.PreStatus)))
                 {
                     fightAttrResult = fightAttrResult + addFight.ConvertToEntity(account);
                 }

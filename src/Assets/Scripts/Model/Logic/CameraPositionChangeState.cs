@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Model.Logic
+{
+    /// <summary>
+    /// What the gameplay camera follows.
+    /// </summary>
+    public enum CameraPositionChangeState
+    {
+        Follow,
+        FocusObj
+    }
+}

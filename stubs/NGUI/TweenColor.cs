@@ -1,0 +1,21 @@
+// Stand-in for NGUI's TweenColor: tweens the colour of the object's UIWidget.
+using UnityEngine;
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+
+    public Color to = Color.white;
+
+    UIWidget mWidget;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        if (mWidget == null) mWidget = GetComponent<UIWidget>();
+        if (mWidget != null)
+        {
+            mWidget.color = new Color(Lerp(from.r, to.r, factor), Lerp(from.g, to.g, factor),
+                Lerp(from.b, to.b, factor), Lerp(from.a, to.a, factor));
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for Unity's UnityEngine.Behaviour: a component that can be enabled or disabled (OnEnable/OnDisable for scripts).
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        internal bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                UnityHost.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
+        }
+    }
+}
