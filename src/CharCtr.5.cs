@@ -442,7 +442,7 @@ public partial class CharCtr : MonoBehaviour
     /// Replaces every material on the character with one material. An NPC using "Hide" fades out
     /// first instead. Type -2 tells RecoverSkinnedMesh to use the whole-character defaults.
     /// </summary>
-    public void UpdateAllSkinnedMesh(string name, float time)
+    public void UpdateAllSkinnedMesh(string name, float time = 10000)
     {
         SkinnedMeshRenderer[] sms = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
         Material mt = new Material(RENNETIXResource.Load("DynamicArtRes/" + name) as Material);

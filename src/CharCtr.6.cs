@@ -184,7 +184,7 @@ public partial class CharCtr : MonoBehaviour
     /// Runs the death bookkeeping once. The heavier work goes to CharDeadInvoke one frame later,
     /// through Invoke. Errors inside the try block are logged, and they do not stop that call.
     /// </summary>
-    public void CharDead(GameObject attacker, Vector3 ForceDir, int Force, bool isForce = true)
+    public void CharDead(GameObject attacker, Vector3 ForceDir = default(Vector3), int Force = 0, bool isForce = true)
     {
         // A character with a pending death skill does not die here.
         if (!string.IsNullOrEmpty(GetCharStateParams().m_DeadSkill))
@@ -593,7 +593,7 @@ public partial class CharCtr : MonoBehaviour
                 UIGlobCtr.Instance.ShowDialog();
                 // This plays the death slow-motion and colour effect, then focuses the camera on
                 // the corpse.
-                SharedBattleCtr.GetSharedBattleCtr().TimeScaleChange(timeScaleLastTimer: 3.5f, lerpTime: 0.25f, IsShowColorCorrect: false);
+                SharedBattleCtr.GetSharedBattleCtr().TimeScaleChange(0.25f, 3.5f);
                 SharedBattleCtr.GetSharedEffectMgr().PlayColorCorrectEff(1f, false);
                 LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>().SetCameraFocus(obj, 2f, new Vector3(0.3f, 2.2f, -9), false, 10);
             }

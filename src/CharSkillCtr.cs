@@ -395,7 +395,7 @@ public class CharSkillCtr : MonoBehaviour
 
                     if (skillNew != skill.ID)//如果替换技能ID存在,则返回替换技能进行释放,否则生成一个技能连招
                     {
-                        IMRoleSkillCast skillInfo = charModel.RoleStatus.SkillCastList.FirstOrDefault(s => s.SkillID == skillNew);//从该角色的技能连段LIST中(RoleStatus.SkillCastList )查找对应的替换技能
+                        IMRoleSkillCast skillInfo = charModel.RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == skillNew);//从该角色的技能连段LIST中(RoleStatus.SkillCastList )查找对应的替换技能
 
                         if (skillInfo == null)//如果替换ID不存在,则生成一个技能连招
                         {

@@ -51,7 +51,7 @@ public class Effect
     }
     #endregion
     #region 根绑定 特效绑定点   point 骨骼名，全挂
-    public static GameObject PlayEffectByBindObj(string EffPrefabName, GameObject GameObjectPos, bool IsFollow, bool IsUnScale, string pointName = null, int effType = 0, int CasterID = 0, float delayTime = 0, bool showBoxTop = false)
+    public static GameObject PlayEffectByBindObj(string EffPrefabName, GameObject GameObjectPos, bool IsFollow = true, bool IsUnScale = true, string pointName = null, int effType = 0, int CasterID = 0, float delayTime = 0, bool showBoxTop = false)
     {
         // "@Run" resolves to the role's run effect for the current ground type and falls back to
         // the role's default run effect when no prefab exists at that path.
@@ -221,7 +221,7 @@ public class Effect
 
     #region 世界坐标绑定 点
 
-    public static GameObject PlayEffectByWorldPos(string EffPrefabName, Vector3 WorldPos, GameObject targetObj, bool IsUnScale, bool forword = true, int skillID = 0, float delayTime = 0, bool isStatus = false)
+    public static GameObject PlayEffectByWorldPos(string EffPrefabName, Vector3 WorldPos, GameObject targetObj = null, bool IsUnScale = true, bool forword = true, int skillID = 0, float delayTime = 0, bool isStatus = false)
     {
         // When IsUnScale is true the effect is pooled as a player effect whatever the target is,
         // and when it is false the target's "Player" tag decides.

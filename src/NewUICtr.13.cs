@@ -379,7 +379,7 @@ public partial class NewUICtr : MonoBehaviour
     //命运女神黑丝栅格
     skillMasterylist = LBase.ListAllObject<ESkillMastery>().Where(c=>c.RoleName == "Lachesis").ToList();
     // RoleSkillPointa is read here and not used again further down in this method.
-    List<int> RoleSkillPointa = RoleStatus.SkillCastList;
+    var RoleSkillPointa = RoleStatus.SkillCastList;
     for (int i = 0; i < SkillsGriddingGrid.transform.childCount; i++)
     {
         GameObject obj = SkillsGriddingGrid.transform.GetChild(i).gameObject;

@@ -456,7 +456,7 @@ public partial class NewUICtr : MonoBehaviour
     }
 
     /*UI声音*/
-    public GameObject PlayUISoundClip(string soundName, float soundTime, string address = "SoundClips/UISoundClips/")
+    public GameObject PlayUISoundClip(string soundName, float soundTime = 0f, string address = "SoundClips/UISoundClips/")
     {
         GameObject soundEffObj = new GameObject();
         AudioClip soundEffect = Sound.AddAudioSource(soundEffObj, soundName, address);

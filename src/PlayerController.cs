@@ -872,7 +872,7 @@ public class PlayerController : MonoBehaviour
     /// has a Rigidbody without gravity and a RobotCtr. The object survives scene loads.
     /// Deactivating keeps the reference, and the positioning below runs in both cases.
     /// </summary>
-    public void ActiveRobotBall(bool isActive, GameObject ball)
+    public void ActiveRobotBall(bool isActive, GameObject ball = null)
     {
         if (isActive)
         {

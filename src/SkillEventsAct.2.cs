@@ -9,7 +9,7 @@ public partial class SkillEventsAct
     /// Floating damage text. i selects the style: 1 white, 2 orange, 3 green. The player's hits
     /// show in red for styles 1 and 2. A zero amount shows nothing.
     /// </summary>
-    public static void HpFace(int i, Vector3 position, int HpNumber, bool isPlayer)
+    public static void HpFace(int i, Vector3 position, int HpNumber, bool isPlayer = false)
     {
 		if (HpNumber == 0)
 		{
@@ -221,8 +221,8 @@ public partial class SkillEventsAct
 			reciverStatus.RoleStatus.CurMP += Change;
 			// MP is clamped to [0, EnergyLimit]. Example: 90 + 30 with a limit of 100 gives 100,
 			// and 20 - 50 gives 0.
-			reciverStatus.RoleStatus.CurMP = Mathf.Min(reciverStatus.RoleStatus.CurMP, reciverStatus.RoleStatus.FightAttribute.EnergyLimit);
-			reciverStatus.RoleStatus.CurMP = Mathf.Max(reciverStatus.RoleStatus.CurMP, 0);
+			reciverStatus.RoleStatus.CurMP = Mathf.Min((float)reciverStatus.RoleStatus.CurMP, reciverStatus.RoleStatus.FightAttribute.EnergyLimit);
+			reciverStatus.RoleStatus.CurMP = Mathf.Max((float)reciverStatus.RoleStatus.CurMP, 0);
 		}
 	}
 
@@ -260,7 +260,7 @@ public partial class SkillEventsAct
 	/// Interrupts the receiver's current action when the attack's force beats its toughness,
 	/// picking the hit animation from its climbing, floating, crouching or current animator state.
 	/// </summary>
-	public static void Interuption(GameObject Launcher, GameObject Receiver, int InteruptForce, float DisableTime, bool isIgnoreInvincible, bool isJudgeTorlence = true, bool isRelatedCombo = false, int MaxForce = 0, int MinForce = 0)
+	public static void Interuption(GameObject Launcher, GameObject Receiver, int InteruptForce, float DisableTime, bool isIgnoreInvincible = false, bool isJudgeTorlence = true, bool isRelatedCombo = false, int MaxForce = 0, int MinForce = 0)
 	{
 		if (Receiver != null && Receiver.layer != 8)
 		{

@@ -423,7 +423,7 @@ public partial class SkillEventsAct
     /// 播放去色
     /// </summary>
     /// <param name="LastTime"></param>
-    static public void PlayNegativeColor(float LastTime, bool isRealTime)
+    static public void PlayNegativeColor(float LastTime, bool isRealTime = false)
     {
         EffectMgr sharedEffectMgr = SharedBattleCtr.GetSharedEffectMgr();
         if (sharedEffectMgr == null)

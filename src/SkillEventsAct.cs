@@ -8,7 +8,7 @@ using Assets.Scripts.Model.Logic;
 
 public partial class SkillEventsAct
 {
-	public static void HPChange(GameObject launcher, GameObject receiverChar, bool isLast,int change,float changeScale, int skillID, float volumeRatio,string attMaterialType = "Blade", string specify = "Default#Default",GameObject ShootArea = null,List<GameObject> allReceviers = null, float loseHpDamageAddPer = 0,float comboAttackAdd =0,int comboCount = 0,float comboAttackPerMax =0,bool isClearCombaCount = false,bool isCanNotDead = false,float lowestLifePer = 0,bool IsTriggerCombo = true)
+	public static void HPChange(GameObject launcher, GameObject receiverChar, bool isLast,int change,float changeScale, int skillID, float volumeRatio = 1f,string attMaterialType = "Blade", string specify = "Default#Default",GameObject ShootArea = null,List<GameObject> allReceviers = null, float loseHpDamageAddPer = 0,float comboAttackAdd =0,int comboCount = 0,float comboAttackPerMax =0,bool isClearCombaCount = false,bool isCanNotDead = false,float lowestLifePer = 0,bool IsTriggerCombo = true)
     {
 		// The attack UI is switched on whenever the player is targeted, before any of the checks
 		// below can cancel the hit.

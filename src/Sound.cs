@@ -35,7 +35,7 @@ public class Sound
     /// <param name="z">声音添加位置的坐标z</param>
     /// <param name="LodeAddress">音效文件夹的路径</param>
     /// <returns></returns>
-    public static GameObject PlaySoundEffect(string ResName, GameObject obj, bool repeatPlay, string LodeAddress = "SoundClips/", float x = 0, float y = 0, float z = 0, float volumeRatio = 1f,
+    public static GameObject PlaySoundEffect(string ResName, GameObject obj, bool repeatPlay = true, string LodeAddress = "SoundClips/", float x = 0, float y = 0, float z = 0, float volumeRatio = 1f,
         bool needCharName = true, bool isLoop = false, float maxDistance = 0, float minDistance = -1)
     {
         if (string.IsNullOrEmpty(ResName))
@@ -137,7 +137,7 @@ public class Sound
 
     //统一添加AudioSource组件的过程
     //本方法还负责创建SoundCtr对象，用于控制音效的周期
-    public static AudioClip AddAudioSource(GameObject soundobj, string soundName, string address, bool repeatPlay, bool addSoundCtr = true, bool isloop = false, float volumeRatio = 1f, bool fastfading = false, float maxDistance = 0, float minDistance = -1)
+    public static AudioClip AddAudioSource(GameObject soundobj, string soundName, string address, bool repeatPlay = false, bool addSoundCtr = true, bool isloop = false, float volumeRatio = 1f, bool fastfading = false, float maxDistance = 0, float minDistance = -1)
     {
         // The clip is loaded before the sound switch is checked. Either a missing clip or sound
         // turned off returns null, and callers then discard their object.
@@ -622,7 +622,7 @@ public class Sound
     }
 
     //播放UI音效，用于播放其它类音效
-    public static GameObject PlayUISoundClip(string soundName, float soundTime, string address = "SoundClips/UISoundClips/", bool isLoop = false)
+    public static GameObject PlayUISoundClip(string soundName, float soundTime = 0f, string address = "SoundClips/UISoundClips/", bool isLoop = false)
     {
         GameObject obj = new GameObject();
         // The SoundCtr argument is false here because a SoundCtr is added after the object is

@@ -215,7 +215,7 @@ public partial class StartUICtr : MonoBehaviour
         // The music source must be the second child of StartSecene. The volume is master times
         // music; for example, 0.8 × 0.5 = 0.4.
         AudioSource _Music =StartSecene.transform.GetChild(1).GetComponent<AudioSource>();
-         _Music.volume = (SingletonBase<GameSettingManager>.Instance.GameSetting.MainVolume) * (SingletonBase<GameSettingManager>.Instance.GameSetting.MusicVolume);
+         _Music.volume = (float)((SingletonBase<GameSettingManager>.Instance.GameSetting.MainVolume) * (SingletonBase<GameSettingManager>.Instance.GameSetting.MusicVolume));
         // Only the "steam" and "tencent" platform names show the DLC button. All other platforms
         // hide it and use one fewer menu button.
         if (LConfig.PlatformName == "steam" || LConfig.PlatformName == "tencent")

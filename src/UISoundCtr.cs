@@ -19,7 +19,7 @@ public class UISoundCtr : MonoBehaviour {
 	}
 
 	//播放多语言格斗士名字音效
-	public GameObject PlayUISoundClip(string soundName,float soundTime,string address = "SoundClips/UISoundClips/")
+	public GameObject PlayUISoundClip(string soundName,float soundTime = 0f,string address = "SoundClips/UISoundClips/")
 	{
 		GameObject soundObeject = new GameObject();					
 		AudioClip sound = Sound.GetAudioClip(address+soundName);

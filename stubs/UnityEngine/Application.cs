@@ -8,17 +8,9 @@ namespace UnityEngine
         public static string dataPath { get { return UnityHost.DataPath; } }
         public static string persistentDataPath { get { return UnityHost.PersistentDataPath; } }
         public static string streamingAssetsPath { get { return UnityHost.StreamingAssetsPath; } }
-        public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool isFocused { get { return true; } }
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
-        public static string productName { get { return "Game"; } }
-        public static string companyName { get { return ""; } }
-        public static string unityVersion { get { return "5.6.0f3"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 
         /// <summary>Records the request (UnityHost.QuitRequested) and sends OnApplicationQuit to the scripts once.</summary>
@@ -29,22 +21,11 @@ namespace UnityEngine
             UnityHost.Broadcast("OnApplicationQuit");
         }
 
-        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-
         [Obsolete("Use SceneManager.LoadSceneAsync")]
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             return SceneManagement.SceneManager.LoadSceneAsync(levelName);
         }
-
-        [Obsolete("Use SceneManager.LoadScene")]
-        public static void LoadLevel(string levelName)
-        {
-            SceneManagement.SceneManager.LoadScene(levelName);
-        }
-
-        [Obsolete("Use SceneManager.GetActiveScene().name")]
-        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
     }
 
     public enum RuntimePlatform

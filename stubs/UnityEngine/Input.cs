@@ -18,7 +18,6 @@ namespace UnityEngine
         public static string inputString { get; internal set; } = "";
         public static bool anyKey { get { return s_Held.Count > 0; } }
         public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-        public static bool multiTouchEnabled { get; set; }
 
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }

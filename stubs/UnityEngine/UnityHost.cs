@@ -129,7 +129,7 @@ namespace UnityEngine
                 if (handler == null || c.m_Destroyed || (b != null && !b.enabled)) continue;
                 try
                 {
-                    handler.OnPointerClick(new PointerEventData(EventSystem.current));
+                    handler.OnPointerClick(new PointerEventData(EventSystem.current) { pointerPress = go });
                 }
                 catch (Exception e)
                 {

@@ -240,7 +240,7 @@ namespace Assets.Scripts
         /// 播放特效用
         /// </summary>
         /// <param name="effectObj"></param>
-        public static void EffectBegin(GameObject effectObj,bool isPlayerEffect)
+        public static void EffectBegin(GameObject effectObj,bool isPlayerEffect = false)
         {
             RayLineEffectCtr[] rlecs = effectObj.GetComponentsInChildren<RayLineEffectCtr>(true);
             foreach (RayLineEffectCtr rlec in rlecs)

@@ -46,6 +46,10 @@ namespace Assets.Scripts.Model.InstanceModel
         /// 屏幕截图。
         /// </summary>
         public string Screenshot { get; set; }
+        /// <summary>
+        /// 游戏完成度（百分比）。
+        /// </summary>
+        public int CompletionDegree { get; set; }
 
         #endregion
     }

@@ -24,13 +24,13 @@ namespace Assets.Scripts.Model.InstanceModel
         /// <summary>
         /// X坐标起始位置
         /// </summary>
-        public double StartX { get; set; }
+        public float StartX { get; set; }
 
 
         /// <summary>
         /// Y坐标起始位置
         /// </summary>
-        public double StartY { get; set; }
+        public float StartY { get; set; }
 
 
         /// <summary>

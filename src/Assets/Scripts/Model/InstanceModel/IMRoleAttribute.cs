@@ -14,13 +14,13 @@ namespace Assets.Scripts.Model.InstanceModel
         public int LifeLimit;
 
         //生命回复速率（秒）
-        public double LifeRevertSpeed;
+        public float LifeRevertSpeed;
 
         //能量上限
         public int EnergyLimit;
 
         //能量回复速率（秒）
-        public double EnergyRevertSpeed;
+        public float EnergyRevertSpeed;
 
         //攻击力
         public int Attack;
@@ -32,24 +32,24 @@ namespace Assets.Scripts.Model.InstanceModel
         public int Sunder;
 
         //暴击概率
-        public double CriticalStrikeOdds;
+        public float CriticalStrikeOdds;
         //暴击伤害加成 百分比%
-        public double Critical;
+        public float Critical;
         //穿透等级：大于此值穿透防御
         public int Penetrate;
         //穿透系数
-        public double PenetrateScale;
+        public float PenetrateScale;
 
         //基准攻击力系数
-        public double AttackScale;
+        public float AttackScale;
         //防御加成系数
-        public double DefendScale;
+        public float DefendScale;
 
         //基准生命值系数
-        public double LifeLimitScale;
+        public float LifeLimitScale;
 
         //移动速度
-        public double MoveSpeed;
+        public float MoveSpeed;
 
         //一段跳跃高度
         public int Jump1Height;
@@ -59,21 +59,21 @@ namespace Assets.Scripts.Model.InstanceModel
         public int Jump2Height;
 
         //ADForAPSpeedOfSword： 剑类技能伤害系数加成；
-        public double SwordDamageAdd;
+        public float SwordDamageAdd;
         //ADForAPSpeedOfBlow： 钝击技能伤害系数加成；
-        public double BlowDamageAdd;
+        public float BlowDamageAdd;
         //ADForAPSpeedOfEnergy： 能量类技能伤害系数加成；
-        public double EnergyDamageAdd;
+        public float EnergyDamageAdd;
         //ADForAPDefendOfSword： 所受剑类技能伤害减免系数;
-        public double SwordDamageDerate;
+        public float SwordDamageDerate;
         //ADForAPDefendOfBlow： 所受钝击类技能伤害减免系数；
-        public double BlowDamageDerate;
+        public float BlowDamageDerate;
         //ADForAPDefendOfEnergy： 所受能量类技能伤害减免系数
-        public double EnergyDamageDerate;
+        public float EnergyDamageDerate;
         //IDForChaos: 混沌伤害加成
-        public double ChaosDamageAdd;
+        public float ChaosDamageAdd;
         //IDForChaosDerate: 混沌伤害减免
-        public double ChaosDamageDerate;
+        public float ChaosDamageDerate;
 
         //状态属性
         public ArmorType ArmorType;

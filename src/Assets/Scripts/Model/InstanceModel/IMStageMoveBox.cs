@@ -14,9 +14,9 @@ namespace Assets.Scripts.Model.InstanceModel
         /// <summary>
         /// Position stored as three doubles, converted to float when used by Unity.
         /// </summary>
-        public double PositionX { get; set; }
-        public double PositionY { get; set; }
-        public double PositionZ { get; set; }
+        public float PositionX { get; set; }
+        public float PositionY { get; set; }
+        public float PositionZ { get; set; }
         /// <summary>
         /// Name of the object the box is placed under.
         /// </summary>

@@ -24,31 +24,31 @@ namespace Assets.Scripts.Model.InstanceModel
         /// <summary>
         /// 输出零件数量1输出最小值。
         /// </summary>
-        public double m_Indicator1_MinField { get; set; }
+        public float m_Indicator1_MinField { get; set; }
 
         /// <summary>
         /// 输出零件数量1输出最大值。
         /// </summary>
-        public double m_Indicator1_MaxField { get; set; }
+        public float m_Indicator1_MaxField { get; set; }
 
         /// <summary>
         /// 输出零件数量2输出最小值。
         /// </summary>
-        public double m_Indicator2_MinField { get; set; }
+        public float m_Indicator2_MinField { get; set; }
 
         /// <summary>
         /// 输出零件数量2输出最大值。
         /// </summary>
-        public double m_Indicator2_MaxField { get; set; }
+        public float m_Indicator2_MaxField { get; set; }
 
         /// <summary>
         /// 输出零件数量3输出最小值。
         /// </summary>
-        public double m_Indicator3_MinField { get; set; }
+        public float m_Indicator3_MinField { get; set; }
 
         /// <summary>
         /// 输出零件数量3输出最大值。
         /// </summary>
-        public double m_Indicator3_MaxField { get; set; }
+        public float m_Indicator3_MaxField { get; set; }
     }
 }

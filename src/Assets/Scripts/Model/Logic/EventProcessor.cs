@@ -1545,8 +1545,8 @@ namespace Assets.Scripts.Model.Logic
 
                 // Energy is clamped to the range 0 to EnergyLimit. For example, with a limit of
                 // 100, 90 plus 30 gives 100.
-                cim.RoleStatus.CurMP = Mathf.Min(cim.RoleStatus.CurMP, cim.RoleStatus.FightAttribute.EnergyLimit);
-                cim.RoleStatus.CurMP = Mathf.Max(cim.RoleStatus.CurMP, 0);
+                cim.RoleStatus.CurMP = Mathf.Min((float)cim.RoleStatus.CurMP, cim.RoleStatus.FightAttribute.EnergyLimit);
+                cim.RoleStatus.CurMP = Mathf.Max((float)cim.RoleStatus.CurMP, 0);
                 PlayEffect(oneEvent.Sender, AccuNodeName, effectNodeName);
             }
 

@@ -138,7 +138,7 @@ namespace Assets.Scripts.Model.Logic
         /// 事件触发器描述：
         /// Executor用来触发事件
         /// </summary>
-        public static void Executor(CharActionCallBacks charAction,string roleName, string skillName, int emphasisID, int frame)
+        public static void Executor(CharActionCallBacks charAction,string roleName, string skillName, int emphasisID = 0, int frame = 1)
         {
             var finalkey = new StringBuilder();
             finalkey.Append(roleName).Append("_").Append(skillName).Append("_").Append(frame).Append("_")

@@ -24,7 +24,7 @@ namespace Assets.Scripts.Model.Logic
         /// 0.7 × 1.5 × 1.1 = 115.5, and a +0.05 spread gives 121. The attacker must exist in the
         /// scene under its Name.
         /// </summary>
-        public static int Damage(IMRole attackerIMRole, IMRole defenderIMRole, int hp, float hpScale, AttackType attackType, out bool isCritical, int skillID)
+        public static int Damage(IMRole attackerIMRole, IMRole defenderIMRole, int hp, float hpScale, AttackType attackType, out bool isCritical, int skillID = 0)
         {
             CharInstanceModel charInstanceModel = GameObject.Find(attackerIMRole.Name).GetComponent<CharInstanceModel>();
             if (skillID > 0)

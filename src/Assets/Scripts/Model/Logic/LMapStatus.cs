@@ -191,7 +191,7 @@ namespace Assets.Scripts.Model.Logic
         /// read those fields later, possibly after a scene load. The player is paused until
         /// WarpGateEnd resumes it.
         /// </summary>
-        public static void WarpGateStart(int gateID, Vector3 targetPosition, bool isPlayEffect, bool forceReplace, string statusId)
+        public static void WarpGateStart(int gateID, Vector3 targetPosition, bool isPlayEffect, bool forceReplace, string statusId = null)
         {
             WarpGateStatusID = statusId;
 
@@ -1981,7 +1981,7 @@ namespace Assets.Scripts.Model.Logic
         /// three status lists already holds the name, and it never creates a stage or record. It
         /// returns false when saving is off or saveStatus is false.
         /// </summary>
-        public static bool IsHaveObjectStatus(string objName, bool saveStatus)
+        public static bool IsHaveObjectStatus(string objName, bool saveStatus = true)
         {
             if (!StatusManager.Instance.Enable)
             {

@@ -550,7 +550,7 @@ namespace Assets.Scripts.Model.Logic
         /// <summary>
         /// 分解装备
         /// </summary>
-        public static bool DecomposeEquipment(bool isInBody,IMRoleProps roleProps,IMRoleEquipment roleEquipment)
+        public static bool DecomposeEquipment(bool isInBody,IMRoleProps roleProps,IMRoleEquipment roleEquipment = null)
         {
             // 初始化数据
             int propId = 0;

@@ -1077,8 +1077,8 @@ namespace Assets.Scripts.Model.Logic
                 for (int i = 0; i < SkillList.Count; i++)
                 {
                     int id = int.Parse(SkillList[i].SkillCommand);
-                    IMRoleSkillCast skill = model.RoleStatus.SkillCastList.FirstOrDefault(s => s.CommandID == id);
-                    if (skill != null && skill.GetSkillInfo().IsCheckSilence)
+                    IMRoleSkillCast skillCast = model.RoleStatus.SkillCastList.FirstOrDefault(s => s.CommandID == id);
+                    if (skillCast != null && skillCast.GetSkillInfo().IsCheckSilence)
                     {
                         selectSkillList.Add(SkillList[i]);
                     }

@@ -810,7 +810,7 @@ namespace Assets.Scripts.Model.Logic
             return false;
         }
 
-        public static void PlayStatusEffect(GameObject Recevier, string EffectName, int statusID, EffectPlayPositionType type, int layerCount, bool isHitEffect)
+        public static void PlayStatusEffect(GameObject Recevier, string EffectName, int statusID, EffectPlayPositionType type, int layerCount, bool isHitEffect = false)
         {
             // An empty name and the placeholder "name" play nothing. They also skip the hit-effect
             // record below.

@@ -286,7 +286,7 @@ namespace Assets.Scripts.Model.Logic
         /// <param name="type">状态类型.</param>
         /// <param name="Launcher">状态添加者.</param>
         /// <param name="Recevier">状态的接受者.</param>
-        public static object TriggerStatusByReturnValue(StatusFuncType type, GameObject Launcher, GameObject Recevier, System.Collections.Generic.List<object> paramets = null)
+        public static object TriggerStatusByReturnValue(StatusFuncType type, GameObject Launcher, GameObject Recevier = null, System.Collections.Generic.List<object> paramets = null)
         {
             object obj = null;
             // Types not listed here return null, so callers must be ready for a null value.

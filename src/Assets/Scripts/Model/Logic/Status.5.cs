@@ -121,7 +121,7 @@ namespace Assets.Scripts.Model.Logic
         /// 状态持续时间增加
         /// </summary>
         /// <param name="Launcher"></param>
-        public static void GetStatusAddTime(GameObject Launcher,int skillId)
+        public static void GetStatusAddTime(GameObject Launcher,int skillId = 0)
         {
             var charModel = Launcher.GetComponent<CharInstanceModel>();
             if (charModel == null)

@@ -150,7 +150,7 @@ namespace Assets.Scripts.Model.Logic
         /// <param name="Recevier"></param>
         /// <param name="IsJudgeCurrentMotion"></param>
         /// <returns></returns>
-        public static bool IsSilenceReboundKnife(GameObject Recevier, bool IsJudgeCurrentMotion)
+        public static bool IsSilenceReboundKnife(GameObject Recevier, bool IsJudgeCurrentMotion = false)
         {
             bool flag = false;
             List<EStatusFuncEvent> sfEvents = GetCurrentStatusFuncEventList(StatusFuncType.Silence, Recevier);
@@ -1012,7 +1012,7 @@ namespace Assets.Scripts.Model.Logic
         /// <param name="Launcher"></param>
         /// <param name="type"></param>
         /// <param name="isTrigger"></param>
-        public static void RoleStatusTrigger(GameObject Launcher, StatusFuncType type, bool isTrigger)
+        public static void RoleStatusTrigger(GameObject Launcher, StatusFuncType type, bool isTrigger = true)
         {
             if (null == Launcher)
             {

@@ -45,7 +45,7 @@ namespace Assets.Scripts.Model.Logic
         /// <summary>
         /// PressType always starts as None and FrameCount as 0; Invert defaults to false.
         /// </summary>
-        public InputItem(InputType type, InputCode code, string name, bool canSet, bool invert = false)
+        public InputItem(InputType type, InputCode code, string name, bool canSet = false, bool invert = false)
         {
             PressType = KeyPressType.None;
             
