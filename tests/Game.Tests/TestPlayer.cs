@@ -1,0 +1,47 @@
+using System.Linq;
+using Assets.Scripts;
+using Assets.Scripts.Model.DAL;
+using Assets.Scripts.Model.Entity;
+using Assets.Scripts.Model.Logic;
+using Lemon;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The player as a gate scene makes it: the gate's ResourcePool holds the "Lachesis" model and a PlayerBorn names
+    /// it; then the game's own steps of LMapStatus.InitGate run: CharPoolManager.LoadGateCharToPool and
+    /// LMapStatus.LoadPlayer. The result is "Lachesis_Player" with its CharInstanceModel and IMRole.
+    /// </summary>
+    public static class TestPlayer
+    {
+        public static GateController Gate;
+
+        public static GameObject Create()
+        {
+            SingletonBase<StatusManager>.Instance.ClearMemoryAllStatus();
+            CharPoolManager.GateID = 0;
+            CharPoolManager.PoolManagerObject = null;
+
+            GameObject root = new GameObject("DepulateRoot");
+            GameObject pool = new GameObject("ResourcePool");
+            pool.transform.SetParent(root.transform);
+            GameObject model = new GameObject("Lachesis");
+            model.transform.SetParent(pool.transform);
+            model.AddComponent<Animator>();
+            model.AddComponent<Rigidbody>();
+            model.AddComponent<CapsuleCollider>();
+
+            GameObject active = new GameObject("Depulate");
+            active.transform.SetParent(root.transform);
+            Gate = active.AddComponent<GateController>();
+            Gate.enabled = false;
+            Gate.MyGate = LBase.ListAllObject<EGate>().First(g => g.Name == "Depulate");
+            new GameObject("PlayerBorn").AddComponent<PlayerBorn>().m_PlayerPrefab = "Lachesis";
+
+            CharPoolManager.LoadGateCharToPool(Gate);
+            LMapStatus.LoadPlayer(Gate);
+            return LPlayerStatus.GetCurrentPlayer();
+        }
+    }
+}
