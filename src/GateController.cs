@@ -102,7 +102,7 @@ public class GateController : MonoBehaviour
 
     /// <summary>
     /// Loads the gate in stages, yielding briefly between them so the loading screen can redraw;
-    /// bfb is the percentage shown and jumps from 5 to 8 after object creation.
+    /// bfb is the percentage shown; after object creation it goes 5, 6 (neighbours queued), 8.
     /// </summary>
     IEnumerator LoadGate()
     {
@@ -146,6 +146,11 @@ public class GateController : MonoBehaviour
         CreateGateObj();
         // Asset bundles are released once gate objects exist, before NPCs are mounted.
         RENNETIXResource.UnLoadAllAssetBundle();
+
+        // The first gate of an entry queues its neighbours once its own InitGate is done.
+        bfb = 6;
+        yield return new WaitForSeconds(0.02f);
+        LoadAroundGate();
 
         bfb = 8;
         yield return new WaitForSeconds(0.02f);

@@ -9,6 +9,7 @@ public partial class NewUICtr : MonoBehaviour
 {
     private void LateUpdate()
     {
+        MenuKeys();
 
         if (!ChoiseTwoGrid.activeInHierarchy)
         {

@@ -8,9 +8,11 @@ public partial class NewUICtr : MonoBehaviour
     /// Reads the menu keys each frame and hands the press to the handler of the current Operation.
     /// Operation is read once before any handler runs, so a handler that changes the mode does not
     /// get the same press again in its new mode. Cancel on a first-level tab in Common is left to
-    /// UIGlobCtr, which closes the menu.
+    /// UIGlobCtr, which closes the menu. LateUpdate calls this, after every Update: UIGlobCtr's
+    /// Update then sees the mode the Cancel was pressed in, so a Cancel that leaves a list for
+    /// Common does not also close the menu.
     /// </summary>
-    private void Update()
+    private void MenuKeys()
     {
         // A menu opened with the MiniMap key (TaskCtr sets tebbool) is closed with the same key.
         if (tebbool && InputManager.HaveInput(InputCode.MiniMap, KeyPressType.Down))

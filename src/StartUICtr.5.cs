@@ -443,13 +443,12 @@ public partial class StartUICtr : MonoBehaviour
     }
 
     /// <summary>
-    /// Only stageName is used. The position, the status ID and the effect flag are accepted but not
-    /// read.
+    /// Enters the stage through LoadGate with the slot's status ID, so the save is restored. The
+    /// position and the effect flag are accepted but not read.
     /// </summary>
     IEnumerator CoroutineLoadEnter(string stageName, Vector3 targetPosition, string statusID = null, bool isPlayEffect = false)
     {
-        AsyncOperation async = Application.LoadLevelAsync(stageName);
-        yield return async;
+        return LoadGate(stageName, statusID);
     }
 
     #region 加载存档

@@ -28,7 +28,7 @@ namespace Game.Tests
             Thread server = new Thread(() => SerialServer.Program.Main(new[] { "127.0.0.1:" + port }));
             server.IsBackground = true;
             server.Start();
-            LConfig.GetValue("ServerAddress");
+            string shipped = LConfig.GetValue("ServerAddress");
             LConfig.ConfigList.First(c => c.Key == "ServerAddress").Value = "127.0.0.1:" + port;
 
             GameObject scene = new GameObject("Launch");
@@ -50,6 +50,7 @@ namespace Game.Tests
             UnityHost.Click(launch.BtnCheck.gameObject);
             Assert.True(TestGame.RunUntil(() => launch.ErrMsg.text == "网络错误，请检查网络!"), launch.ErrMsg.text);
             Assert.True(launch.enabled);
+            LConfig.ConfigList.First(c => c.Key == "ServerAddress").Value = shipped;
         }
     }
 }

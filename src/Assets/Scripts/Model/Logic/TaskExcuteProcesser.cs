@@ -231,7 +231,7 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkill(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("enemyChar");
+            int curMoldeId = context.GetParamsValue<int>("skillid");
             if (int.Parse(excute.TargetValue) != curMoldeId)
             {
                 return false;
@@ -273,7 +273,7 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkillHit(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("enemyChar");
+            int curMoldeId = context.GetParamsValue<int>("skillid");
             if (int.Parse(excute.TargetValue) != curMoldeId)
             {
                 return false;

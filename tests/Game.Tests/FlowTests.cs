@@ -1,0 +1,1070 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Assets.Scripts;
+using Assets.Scripts.Model;
+using Assets.Scripts.Model.DAL;
+using Assets.Scripts.Model.Entity;
+using Assets.Scripts.Model.InstanceModel;
+using Assets.Scripts.Model.Logic;
+using Lemon;
+using RenderHeads.Media.AVProVideo;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What the title, gate and UI prefabs hold for the flow between menus and gates, built as the code finds them,
+    /// and the statics of that flow kept as a test found them.
+    /// </summary>
+    internal static class FlowFixture
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        /// <summary>The statics the flow sets (gate and game state, pools, gate singletons, scene light), read before a test.</summary>
+        public static List<Action> KeepStatics()
+        {
+            var restore = new List<Action>();
+            Type[] types =
+            {
+                typeof(LMapStatus), typeof(LGame), typeof(LWeather), typeof(GateController), typeof(MiniMapCtr), typeof(SharedBattleCtr),
+                typeof(CharPoolManager), typeof(SkillAreaPoolManager), typeof(EffectPoolManager), typeof(UIPoolManager), typeof(RenderSettings)
+            };
+            foreach (Type type in types)
+            {
+                foreach (FieldInfo f in type.GetFields(Any).Where(f => f.IsStatic && !f.IsInitOnly && !f.IsLiteral))
+                {
+                    object value = f.GetValue(null);
+                    IList list = value as IList;
+                    object[] items = list == null ? null : list.Cast<object>().ToArray();
+                    restore.Add(() =>
+                    {
+                        f.SetValue(null, value);
+                        if (list != null)
+                        {
+                            list.Clear();
+                            foreach (object item in items) list.Add(item);
+                        }
+                    });
+                }
+            }
+            foreach (FieldInfo f in typeof(LGateShare).GetFields())
+            {
+                object value = f.GetValue(LGateShare.Instance);
+                restore.Add(() => f.SetValue(LGateShare.Instance, value));
+            }
+            return restore;
+        }
+
+        public static GameObject Child(GameObject parent, string name, params Type[] components)
+        {
+            GameObject go = new GameObject(name, components);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent.transform);
+            }
+            return go;
+        }
+
+        /// <summary>Drops the cached manager so its next use reads this test's save files.</summary>
+        public static void Forget<T>() where T : class, new()
+        {
+            typeof(SingletonBase<T>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            Type type = target as Type ?? target.GetType();
+            return (T)type.GetField(field, Any).GetValue(target is Type ? null : target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, Any).SetValue(target, value);
+        }
+
+        public static void SetStatic(Type type, string field, object value)
+        {
+            type.GetField(field, Any).SetValue(null, value);
+        }
+
+        /// <summary>
+        /// A key pressed for one frame and released. The handler, if given, runs while the frame's key-down holds
+        /// (for a screen controller whose own Update is not the one under test).
+        /// </summary>
+        public static void Key(KeyCode key, Action handler = null)
+        {
+            UnityHost.Press(key);
+            UnityHost.Tick(TestGame.Frame);
+            if (handler != null)
+            {
+                handler();
+            }
+            UnityHost.Release(key);
+            UnityHost.Tick(TestGame.Frame);
+        }
+
+        public static void Event(GameEventType type, params string[] parameters)
+        {
+            OneEvent e = new OneEvent { Name = type };
+            e.Params.AddRange(parameters);
+            EventManager.ExcuteEvent(e);
+        }
+
+        /// <summary>
+        /// The title menu (StartScenUI prefab) with the panels the new-game and challenge flows go through. Its
+        /// Start (settings panel, save list) is not run: the test calls the panel handler its Update would call.
+        /// </summary>
+        public static StartUICtr TitleMenu()
+        {
+            GameObject root = new GameObject("StartUI");
+            StartUICtr ctr = root.AddComponent<StartUICtr>();
+            ctr.enabled = false;
+            Set(ctr, "UISoundCtr", root.AddComponent<UISoundCtr>());
+            Set(ctr, "BtnTotalNum", 8);
+            ctr.mainFace = Child(root, "mainFace");
+            foreach (string button in new[] { "con", "newgame", "loadgame", "options", "exitgame", "btn_dlc", "Btn_AboutMe" })
+            {
+                GameObject go = Child(ctr.mainFace, button, typeof(UIToggle), typeof(UISprite));
+                for (int i = 0; i < 3; i++)
+                {
+                    Child(go, button + i);
+                }
+                Set(ctr, button, go);
+            }
+            ctr.NewGameSelectJieMian = Child(root, "NewGameSelect", typeof(TweenAlpha));
+            Child(ctr.NewGameSelectJieMian, "Normal", typeof(UIToggle));
+            Child(ctr.NewGameSelectJieMian, "Hard", typeof(UIToggle));
+            ctr.NewGameSelectJieMian.SetActive(false);
+            ctr.NewGameSure = Child(root, "NewGameSure");
+            Child(ctr.NewGameSure, "Bg");
+            GameObject box = Child(ctr.NewGameSure, "Box");
+            Child(box, "Question", typeof(UILabel));
+            GameObject answers = Child(box, "Answers");
+            Child(answers, "Inherit", typeof(UIToggle));
+            Child(answers, "Fresh", typeof(UIToggle));
+            ctr.NewGameSure.SetActive(false);
+            ctr.FirstSettingPanel = Child(root, "FirstSettingPanel");
+            Child(ctr.FirstSettingPanel, "Title");
+            Child(ctr.FirstSettingPanel, "Bg");
+            GameObject plans = Child(ctr.FirstSettingPanel, "Plans");
+            Child(plans, "Preview", typeof(UISprite));
+            Child(plans, "Caption");
+            for (int i = 0; i < 3; i++)
+            {
+                Child(plans, "Plan" + i, typeof(UIToggle));
+            }
+            ctr.FirstSettingPanel.SetActive(false);
+            ctr.FirstSettingComfirm = Child(root, "FirstSettingComfirm");
+            Child(ctr.FirstSettingComfirm, "Text");
+            GameObject yesNo = Child(ctr.FirstSettingComfirm, "Answers");
+            Child(yesNo, "Yes", typeof(UIToggle));
+            Child(yesNo, "No", typeof(UIToggle));
+            ctr.FirstSettingComfirm.SetActive(false);
+
+            // The challenge list: twelve entries (level n's label object is named n) in a scroll view.
+            ctr.DlcFace = Child(root, "DlcFace", typeof(TweenAlpha));
+            GameObject view = Child(ctr.DlcFace, "ScrollView", typeof(UIScrollView));
+            view.GetComponent<UIScrollView>().verticalScrollBar = Child(ctr.DlcFace, "ScrollBar", typeof(UIScrollBar)).GetComponent<UIScrollBar>();
+            ctr.DlcGrid = Child(view, "DlcGrid");
+            for (int i = 1; i <= 12; i++)
+            {
+                Child(Child(ctr.DlcGrid, "DLCItem" + i, typeof(UIToggle)), i.ToString(), typeof(UILabel));
+            }
+            ctr.DlcFace.SetActive(false);
+
+            // The save slots: the autosave and slot 1, then the yes/no box.
+            ctr.loadFace = Child(root, "loadFace");
+            Child(ctr.loadFace, "Title");
+            Child(ctr.loadFace, "Bg");
+            Child(ctr.loadFace, "Fade", typeof(TweenAlpha));
+            ctr.LoadGameGrid = Child(ctr.loadFace, "LoadGameGrid");
+            Child(ctr.LoadGameGrid, "AutoSave", typeof(UIToggle));
+            Child(ctr.LoadGameGrid, "Slot1", typeof(UIToggle));
+            ctr.loadFace.SetActive(false);
+            ctr.confirmFace = Child(root, "confirmFace");
+            ctr.yesobj = Child(ctr.confirmFace, "yes", typeof(UIToggle));
+            ctr.noobj = Child(ctr.confirmFace, "no", typeof(UIToggle));
+            ctr.confirmFace.SetActive(false);
+            return ctr;
+        }
+
+        /// <summary>
+        /// What the boot scenes and an earlier gate leave for the next one: the weather rig with the gate camera, the
+        /// shared battle object, the menu (MainInterface), the battle UI ("UI Root") and the minimap window. The minimap's drawing (its
+        /// prefab's sprites) is left off: its controller is disabled.
+        /// </summary>
+        public static UIGlobCtr Shared()
+        {
+            GameObject rig = new GameObject(LWeather.GateWeatherName);
+            Child(rig, "Sun", typeof(Light));
+            Child(rig, "SunShafts");
+            GameObject camera = Child(rig, "Main Camera", typeof(Camera), typeof(Animator), typeof(GlobalFog), typeof(GamePlayCameraCtr));
+            Child(camera, "SoundListener", typeof(AudioSource));
+            LWeather.LoadWeather(rig);
+            GameObject shared = new GameObject("SharedBattleCtr", typeof(SharedBattleCtr), typeof(EffectMgr));
+            UnityEngine.Object.DontDestroyOnLoad(shared);
+            NewUICtr menu = Menu();
+            UIGlobCtr glob = BattleUI();
+            glob.ui = menu.gameObject;
+            GameObject miniMap = Child(null, "MiniMapWindow_Mini", typeof(MiniMapCtr));
+            miniMap.GetComponent<MiniMapCtr>().enabled = false;
+            GameObject panel = Child(miniMap, "MapPanel", typeof(UIPanel));
+            Child(Child(Child(panel, "MiniMapPanel", typeof(UIPanel)), "MiniMap", typeof(UISprite)), "PlayerPP", typeof(UISprite));
+            UnityEngine.Object.DontDestroyOnLoad(miniMap);
+            SetStatic(typeof(MiniMapCtr), "MiniMap", miniMap);
+            return glob;
+        }
+
+        /// <summary>
+        /// The battle UI prefab ("UI Root"): its camera, the global UI controller and the panels it shows (child 24
+        /// is the mastery notice), and the achievement notices.
+        /// </summary>
+        public static UIGlobCtr BattleUI()
+        {
+            GameObject root = new GameObject("UI Root", typeof(PlayTimer));
+            Child(Child(root, "Camera", typeof(Camera)), "UICamera");
+            for (int i = 1; i < 25; i++)
+            {
+                Child(root, "Panel" + i, typeof(UISprite), typeof(TweenAlpha));
+            }
+            UIGlobCtr glob = root.AddComponent<UIGlobCtr>();
+            glob.ImageDialogBox = Child(root, "ImageDialogBox").AddComponent<ImageDialogBox>();
+            glob.GifDialogBox = Child(root, "GifDialogBox").AddComponent<GifDialogBox>();
+            glob.ImageDialogBox.gameObject.SetActive(false);
+            glob.GifDialogBox.gameObject.SetActive(false);
+            glob.DLCTipObj = Child(root, "DLCTip");
+            Child(glob.DLCTipObj, "Bg");
+            Child(Child(glob.DLCTipObj, "Time"), "Label", typeof(UILabel));
+            glob.DLCTipObj.SetActive(false);
+            glob.DLCTipObj.AddComponent<DLCTipCtr>();
+            glob.DLCStartTipObj = Child(root, "DLCStartTip", typeof(DlcStartTipCtr));
+            glob.DLCStartTipObj.SetActive(false);
+            glob.InterationTips = Child(root, "InterationTips");
+            glob.InterationTips.SetActive(false);
+            glob.BalckPic = Child(root, "BalckPic", typeof(UIPanel), typeof(TweenAlpha));
+            glob.BalckPic.SetActive(false);
+            GameObject notices = Child(root, "AchievementLable");
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject slot = Child(notices, "Achievement" + i, typeof(TweenAlpha), typeof(TweenScale));
+                Child(slot, "Bg");
+                Child(slot, "Icon");
+                Child(slot, "Name", typeof(UILabel));
+                slot.SetActive(false);
+            }
+            LGateShare.Instance.BattleUI = root;
+            UnityEngine.Object.DontDestroyOnLoad(root);
+            return glob;
+        }
+
+        /// <summary>
+        /// The in-game menu (MainInterface prefab): child 0 the tab grids (ChoiseOneGrid's twelve tabs in the order
+        /// Start names them), child 1 the menu camera, child 2 a confirm box, and the pages LateUpdate keeps in step.
+        /// </summary>
+        public static NewUICtr Menu()
+        {
+            GameObject ui = new GameObject("MainInterface(Clone)", typeof(UIParticleUnsacleTime));
+            GameObject grids = Child(ui, "Grids");
+            Child(ui, "MenuCamera");
+            Child(ui, "Confirm").SetActive(false);
+            NewUICtr menu = ui.AddComponent<NewUICtr>();
+            menu.ChoiseOneGrid = Child(grids, "ChoiseOneGrid");
+            foreach (string tab in new[] { "UIComprehensive", "UIEqment", "UICombatSkills", "UIRole", "UIProp", "UITask", "UIStory", "UIData", "UISavaLoad", "UISet", "UIEsc", "UINoteBook" })
+            {
+                Child(menu.ChoiseOneGrid, tab, typeof(UIToggle));
+            }
+            menu.ChoiseTwoGrid = Child(grids, "ChoiseTwoGrid");
+            menu.ChoiseThreeGrid = Child(grids, "ChoiseThreeGrid");
+            menu.ChoiseThreeGrid.SetActive(false);
+            menu.SkillYuanHuan = Child(ui, "SkillYuanHuan");
+            menu.KeyTip = Child(ui, "KeyTip");
+            menu.ControllerTip = Child(ui, "ControllerTip");
+            menu.SkillsOptionGrid = Child(ui, "SkillsOptionGrid", typeof(UIGrid));
+            menu.PropOperationUI = Child(ui, "PropOperationUI", typeof(UISprite));
+            menu.PropOperationUI.SetActive(false);
+            menu.PropIntroduces = Child(ui, "PropIntroduces");
+            menu.PropIntroduces.SetActive(false);
+            menu.EqumentFilterUI = Page(ui, "EqumentFilterUI");
+            menu.PropUI = Page(ui, "PropUI");
+            menu.DNAobj = Child(ui, "DNAobj");
+            menu.DNAobj.SetActive(false);
+            menu.SkillsDisPlay = Child(ui, "SkillsDisPlay");
+            menu.SkillsDisPlay.SetActive(false);
+            menu.MiniMapWindow = Child(ui, "MiniMapWindow");
+            Child(menu.MiniMapWindow, "ReturnQueJieMian").SetActive(false);
+            menu.TaskPandectUI = Child(ui, "TaskPandectUI");
+            menu.TaskUnderwayGrid = Child(menu.TaskPandectUI, "TaskUnderwayGrid");
+            menu.TaskALLGrid = Child(menu.TaskPandectUI, "TaskALLGrid");
+            Child(menu.TaskPandectUI, "TaskPandectScrollBar", typeof(UIScrollBar));
+            ui.SetActive(false);
+            LGateShare.Instance.MainUI = ui;
+            UnityEngine.Object.DontDestroyOnLoad(ui);
+            return menu;
+        }
+
+        /// <summary>A list page: child 0 its frame, child 5 its scroll bar.</summary>
+        static GameObject Page(GameObject parent, string name)
+        {
+            GameObject page = Child(parent, name);
+            Child(page, "Frame", typeof(UISprite));
+            for (int i = 1; i < 5; i++)
+            {
+                Child(page, name + i);
+            }
+            Child(page, "ScrollBar", typeof(UIScrollBar));
+            page.SetActive(false);
+            return page;
+        }
+
+        /// <summary>
+        /// A gate scene as its file would hold it: the gate root with the models' ResourcePool, the Art and the
+        /// gate's own object (GateController, GateAreaTrigger); the gate entered first also has the PlayerBorn.
+        /// </summary>
+        public static void GateScene(string name, Vector3? playerBorn = null)
+        {
+            UnityHost.RegisterScene(name, () =>
+            {
+                GameObject root = new GameObject(name + "Root");
+                GameObject model = Child(Child(root, "ResourcePool"), "Lachesis", typeof(Animator), typeof(Rigidbody), typeof(CapsuleCollider));
+                Child(model, "LandingTrigger1");
+                Child(root, "Art");
+                GameObject gate = Child(root, name);
+                gate.AddComponent<GateController>();
+                Child(gate, "GateAreaTrigger", typeof(BoxCollider));
+                if (playerBorn != null)
+                {
+                    GameObject born = Child(gate, "PlayerBorn");
+                    born.transform.position = playerBorn.Value;
+                    born.AddComponent<PlayerBorn>().m_PlayerPrefab = "Lachesis";
+                }
+            });
+        }
+
+        /// <summary>
+        /// The MissionFails prefab with the controller OpenGameOver adds: child 1 the failure panel (background,
+        /// Continue, ReturnMain, ReStart), child 2 the save picker.
+        /// </summary>
+        public static GameOverCtr GameOverMenu(bool isPassDlc)
+        {
+            GameObject menu = new GameObject("MissionFails", typeof(UISoundCtr));
+            Child(menu, "Camera");
+            GameObject failure = Child(menu, "Failure");
+            Child(failure, "Bg", typeof(UISprite));
+            Child(failure, "Continue", typeof(UIToggle));
+            Child(failure, "ReturnMain", typeof(UIToggle));
+            Child(failure, "ReStart", typeof(UIToggle), typeof(UISprite));
+            Child(menu, "SelectSaveData", typeof(SelectSaveDataCtr)).SetActive(false);
+            GameOverCtr ctr = menu.AddComponent<GameOverCtr>();
+            ctr.IsPassDlcLevel = isPassDlc;
+            TestGame.Run(0.6f);
+            return ctr;
+        }
+
+        /// <summary>Runs the test with a Config key set to value, and puts the shipped value back after.</summary>
+        public static void WithConfig(string key, string value, Action test)
+        {
+            LConfig.GetValue(key);
+            EConfig row = LConfig.ConfigList.First(c => c.Key == key);
+            string shipped = row.Value;
+            row.Value = value;
+            try
+            {
+                test();
+            }
+            finally
+            {
+                row.Value = shipped;
+            }
+        }
+
+        /// <summary>What EnterGate's fade leaves when it ends (its BlackCtr prefab is not written): the gate to load next.</summary>
+        public static void FadeEndsInto(string gate)
+        {
+            LMapStatus.StatusID = null;
+            LMapStatus.IsFirstGateLoad = true;
+            LMapStatus.CurrentGateName = gate;
+            LMapStatus.LoadedGateList.Clear();
+            LMapStatus.LoadingAndLoadedGateList.Clear();
+            LMapStatus.LoadingAndLoadedGateList.Add(gate);
+            SceneManager.LoadScene(gate);
+        }
+    }
+
+    public class FlowTests : IDisposable
+    {
+        readonly List<Action> statics;
+
+        public FlowTests()
+        {
+            TestGame.Start();
+            statics = FlowFixture.KeepStatics();
+            FlowFixture.Forget<OtherStatusManager>();
+            FlowFixture.Forget<AchievementManager>();
+            SingletonBase<StatusManager>.Instance.ClearMemoryAllStatus();
+            LMapStatus.InGateChange = false;
+            LMapStatus.IsInDlcLevel = false;
+            LMapStatus.IsGameFirstOpened = true;
+            LMapStatus.CurrentGateName = "Depulate";
+            LGame.Run();
+            LGame.IsPaused = false;
+        }
+
+        public void Dispose()
+        {
+            UnityHost.Reset();
+            foreach (Action restore in statics)
+            {
+                restore();
+            }
+            FlowFixture.Forget<OtherStatusManager>();
+            FlowFixture.Forget<AchievementManager>();
+            SingletonBase<StatusManager>.Instance.ClearMemoryAllStatus();
+        }
+
+        [Fact]
+        public void NewGameTakesTheDifficultyAndPadLayoutThenTheOpeningFallsBackToDepulate()
+        {
+            StartUICtr title = FlowFixture.TitleMenu();
+            UnityHost.RegisterScene("opening", () =>
+            {
+                GameObject camera = new GameObject("OpeningCamera", typeof(Camera));
+                OpeningScene scene = camera.AddComponent<OpeningScene>();
+                scene.MediaPlayer = camera.AddComponent<MediaPlayer>();
+                scene.EnterGo = new GameObject("EnterGo").AddComponent<Text>();
+            });
+
+            // Title menu: Down to "new game", Enter opens the difficulty list on its first entry.
+            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "MainInterface"));
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            Assert.False(title.mainFace.activeSelf);
+            Assert.True(title.NewGameSelectJieMian.transform.GetChild(0).GetComponent<UIToggle>().value);
+
+            // Difficulty: Down to the second entry, Enter: difficulty 2; never set up, so the pad layout panel opens.
+            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "NewGameSelect"));
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "NewGameSelect"));
+            Assert.Equal(2, StatusManager.Instance.GStatus.DifficultyLevel);
+            Assert.True(title.FirstSettingPanel.activeSelf);
+            Assert.False(title.NewGameSelectJieMian.activeSelf);
+
+            // Layout: Down to layout 1, Enter asks, Enter confirms: the layout and the "set up" flag are saved.
+            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "FirstSettingCtr"));
+            Transform plans = title.FirstSettingPanel.transform.GetChild(2);
+            Assert.Equal("HandlePlan_1", plans.GetChild(0).GetComponent<UISprite>().spriteName);
+            Assert.True(plans.GetChild(3).GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "FirstSettingCtr"));
+            Assert.True(title.FirstSettingComfirm.activeSelf);
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "FirstSettingCtr"));
+            Assert.True(FlowFixture.Get<bool>(title, "startChangeSence"));
+            FlowFixture.Forget<OtherStatusManager>();
+            Assert.True(OtherStatusManager.Instance.OtherStatus.isFirstSetting);
+            Assert.Equal(1, OtherStatusManager.Instance.OtherStatus.HandlePlan);
+
+            // The countdown's end loads "opening". The video can't be opened, so the scene's fallback runs at once:
+            // a fresh game state that keeps the difficulty, and the entry to Depulate (which stops at its fade).
+            LPlayerStatus.GetCurrentPlayerStatus();
+            FlowFixture.Call(title, "NewGame");
+            TestGame.Run(0.1f);
+            Assert.Equal("opening", SceneManager.GetActiveScene().name);
+            Assert.Equal(Color.black, UnityEngine.Object.FindObjectOfType<Camera>().backgroundColor);
+            Assert.Equal("False", PlayerPrefs.GetString("IsFirstOpenGame"));
+            Assert.Equal(2, StatusManager.Instance.GStatus.DifficultyLevel);
+            Assert.True(LMapStatus.InGateChange);
+            Assert.False(LGame.IsPaused);
+        }
+
+        [Fact]
+        public void FinishingTheGameKeepsTheRoleAndTheNextNewGameCarriesItsGearOverWhenAsked()
+        {
+            // A game finished on hard with the Hall Blade worn and a tonic in the bag.
+            TestPlayer.Create();
+            FlowFixture.Shared();
+            LPlayerPropsStatus.GetProps(21001, 1, false);
+            LPlayerPropsStatus.GetProps(21002, 5, false);
+            IMRole finished = LPlayerStatus.GetCurrentPlayerStatus();
+            LPlayerPropsStatus.UseProps(finished.PropsList.First(p => p.PropID == 21001).ID, EquipmentSlot.Weapon);
+            StatusManager.Instance.GStatus.DifficultyLevel = 2;
+            FlowFixture.Event(GameEventType.GamePassAllGate);
+            Assert.True(AchievementManager.Instance.AchievementData.AchievementList.Single(a => a.ID == 21001).IsFinished);
+            Assert.Equal("Finished on hard", GameObject.Find("AchievementLable/Achievement0/Name").GetComponent<UILabel>().text);
+            FlowFixture.Forget<OtherStatusManager>();
+            Assert.Equal(new[] { 21001 }, OtherStatusManager.Instance.OtherStatus.PassGateIMRole.EquipmentList.Select(e => e.PropsID));
+
+            // Back at the title, a new game: Enter on the difficulty asks whether to carry the gear over, "no"
+            // preselected.
+            LGateShare.Instance.CloseGate();
+            StartUICtr title = FlowFixture.TitleMenu();
+            title.NewGameSelectJieMian.SetActive(true);
+            title.NewGameSelectJieMian.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "NewGameSelect"));
+            Transform answers = title.NewGameSure.transform.GetChild(1).GetChild(1);
+            Assert.True(title.NewGameSure.activeSelf);
+            Assert.False(answers.GetChild(0).GetComponent<UIToggle>().value);
+            Assert.True(answers.GetChild(1).GetComponent<UIToggle>().value);
+
+            // The question takes the keys from the next frame on (LateUpdate notes it is open): Left is "yes", Enter.
+            FlowFixture.Call(title, "LateUpdate");
+            FlowFixture.Key(KeyCode.A, () => FlowFixture.Call(title, "NewGameChooseJC"));
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "NewGameChooseJC"));
+            Assert.True(LGame.InheritEquipment);
+            Assert.False(title.NewGameSure.activeSelf);
+            Assert.True(FlowFixture.Get<bool>(title, "startChangeSence"));
+
+            // The new game's player wears the blade and keeps only the equipment of the bag; its attack counts it.
+            CharInstanceModel model = TestPlayer.Create().GetComponent<CharInstanceModel>();
+            IMRole role = model.RoleStatus;
+            Assert.Equal(new[] { 21001 }, role.EquipmentList.Select(e => e.PropsID));
+            Assert.DoesNotContain(role.PropsList, p => p.PropID == 21002);
+            double withBlade = role.FightAttribute.Attack;
+            role.EquipmentList.Clear();
+            Assert.Equal(40, withBlade - LPlayerStatus.RecalculateRoleAttribute(role, model, 0).Attack, 3);
+        }
+
+        [Fact]
+        public void PauseMenuKeyOpensTheMenuAndEachKeyReachesTheHandlerOfTheCurrentMode()
+        {
+            GameObject player = TestPlayer.Create();
+            FlowFixture.Call(TestPlayer.Gate, "ReadData");
+            UIGlobCtr glob = FlowFixture.Shared();
+            NewUICtr menu = glob.ui.GetComponent<NewUICtr>();
+            FlowFixture.Child(menu.TaskUnderwayGrid, "Task1", typeof(UIToggle));
+            FlowFixture.Child(menu.TaskUnderwayGrid, "Task2", typeof(UIToggle));
+            TestGame.Run(0.1f);
+
+            // The open key: the black overlay and a stopped game this frame, the menu on its equipment tab the next.
+            FlowFixture.Key(KeyCode.Escape);
+            Assert.True(menu.gameObject.activeSelf);
+            Assert.True(LGame.IsStop);
+            Assert.False(player.GetComponent<PlayerController>().enabled);
+            Assert.Equal((NewUICtr.EnumOperation.Common, "UIEqment", 7, "2"), (menu.Operation, menu.Select, menu.SelectID, menu.FatherID));
+            Assert.True(GameObject.Find("UIEqment").GetComponent<UIToggle>().value);
+            Assert.False(menu.transform.GetChild(1).gameObject.activeSelf);
+            Assert.False(GameObject.Find("MiniMapWindow_Mini"));
+            // Half a second (unscaled) in, the menu camera shows; the overlay is gone after a second more.
+            TestGame.Run(1.6f);
+            Assert.True(menu.transform.GetChild(1).gameObject.activeSelf);
+            Assert.False(glob.BalckPic.activeSelf);
+
+            // Common: the arrows move over the EMainInterface rows, the toggles following.
+            FlowFixture.Key(KeyCode.A);
+            Assert.Equal(("UIRole", 2, "2"), (menu.Select, menu.SelectID, menu.FatherID));
+            Assert.False(GameObject.Find("UIEqment").GetComponent<UIToggle>().value);
+            Assert.True(GameObject.Find("UIRole").GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.S);
+            FlowFixture.Key(KeyCode.S);
+            Assert.Equal(("UITask", 4, "4"), (menu.Select, menu.SelectID, menu.FatherID));
+            FlowFixture.Key(KeyCode.W);
+            FlowFixture.Key(KeyCode.S);
+            Assert.Equal("UITask", menu.Select);
+
+            // Right on the task tab enters its list; Down now moves in the list, not over the tabs.
+            FlowFixture.Key(KeyCode.D);
+            Assert.Equal(NewUICtr.EnumOperation.TaskUnderway, menu.Operation);
+            Assert.True(menu.TaskUnderwayGrid.transform.GetChild(0).GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.S);
+            Assert.Equal("Task2", menu.EnumOperationSelect);
+            Assert.Equal("UITask", menu.Select);
+
+            // Cancel in the list goes back to the tabs and leaves the menu open; Cancel on a tab closes it.
+            FlowFixture.Key(KeyCode.Escape);
+            Assert.Equal(NewUICtr.EnumOperation.Common, menu.Operation);
+            Assert.True(menu.gameObject.activeSelf);
+            Assert.False(menu.TaskUnderwayGrid.transform.GetChild(1).GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.Escape);
+            Assert.False(menu.gameObject.activeSelf);
+            Assert.False(LGame.IsStop);
+            Assert.True(player.GetComponent<PlayerController>().enabled);
+            Assert.Equal(("UIEqment", 7), (menu.Select, menu.SelectID));
+            Assert.True(GameObject.Find("MiniMapWindow_Mini").activeSelf);
+        }
+
+        [Fact]
+        public void ZeroHpOpensGameOverWhichClosesTheGateButNotInAChallengeGate()
+        {
+            GameObject player = TestPlayer.Create();
+            UIGlobCtr glob = FlowFixture.Shared();
+            glob.roleGameData = new RoleGameData();
+            // The HP bar of the battle UI; TopLeft's child 6 is the low-HP overlay.
+            GameObject topLeft = FlowFixture.Child(glob.gameObject, "TopLeft");
+            for (int i = 0; i < 7; i++)
+            {
+                FlowFixture.Child(topLeft, "Part" + i);
+            }
+            FlowFixture.Child(topLeft, "PlayerLv", typeof(UILabel));
+            FlowFixture.Child(topLeft, "PlayerEmpiricalValue", typeof(UILabel));
+            FlowFixture.Child(topLeft, "HPBarLiang", typeof(UISprite), typeof(TweenAlpha));
+            HpUIChange bar = FlowFixture.Child(topLeft, "HPBar", typeof(UIPanel)).AddComponent<HpUIChange>();
+            bar.HPBarPanelShow = FlowFixture.Child(topLeft, "HPBarShow", typeof(UIPanel));
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+            TestGame.Run(0.5f);
+            Assert.Equal(role.Level.ToString(), GameObject.Find("PlayerLv").GetComponent<UILabel>().text);
+
+            // In a challenge gate 0 HP is not the end.
+            LGame.InChallengeGate = true;
+            role.CurHP = 0;
+            TestGame.Run(0.5f);
+            Assert.NotNull(LGateShare.Instance.BattleUI);
+
+            // Elsewhere it is, 0.2 s on, while the fade is on screen: the gate is closed (battle UI gone, menu
+            // hidden, the game's state dropped, the next entry a first one). Its MissionFails prefab is not written,
+            // so no menu follows here.
+            LGame.InChallengeGate = false;
+            LMapStatus.IsGameFirstOpened = false;
+            new GameObject("BlackCtr");
+            TestGame.Run(0.1f);
+            Assert.NotNull(LGateShare.Instance.BattleUI);
+            TestGame.Run(0.2f);
+            Assert.Null(LGateShare.Instance.BattleUI);
+            Assert.False(glob);
+            Assert.False(glob.ui.activeSelf);
+            Assert.Empty(StatusManager.Instance.GStatus.RoleStatusList);
+            Assert.True(LMapStatus.IsGameFirstOpened);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<GameOverCtr>());
+        }
+
+        [Fact]
+        public void GameOverContinueEntersTheNewestSaveAndDoesNothingWithoutOne()
+        {
+            TestPlayer.Create();
+            UIGlobCtr glob = FlowFixture.Shared();
+
+            // No save: Enter on Continue loads nothing, and the menu keeps no further keys.
+            GameOverCtr menu = FlowFixture.GameOverMenu(false);
+            Assert.True(menu.transform.GetChild(1).GetChild(1).GetComponent<UIToggle>().value);
+            Assert.Equal("renwushibai", menu.transform.GetChild(1).GetChild(0).GetComponent<UISprite>().spriteName);
+            FlowFixture.Key(KeyCode.Return);
+            TestGame.Run(0.5f);
+            Assert.False(LMapStatus.InGateChange);
+            FlowFixture.Key(KeyCode.S);
+            Assert.False(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
+            UnityEngine.Object.DestroyImmediate(menu.gameObject);
+
+            // Two saves: Continue enters one 0.3 s on, as a save load (the battle UI is dropped for the save's).
+            TestPlayer.Create();
+            LMapStatus.SaveGame("SaveGameStatus1");
+            LMapStatus.SaveGame("SaveGameStatus2");
+            Assert.Equal(2, StatusManager.Instance.GetGameList().Count);
+            menu = FlowFixture.GameOverMenu(false);
+            FlowFixture.Key(KeyCode.Return);
+            Assert.False(LMapStatus.InGateChange);
+            TestGame.Run(0.3f);
+            Assert.True(LMapStatus.InGateChange);
+            Assert.Null(LGateShare.Instance.BattleUI);
+        }
+
+        [Fact]
+        public void GameOverReturnsToTheStartSceneAndAChallengePassGoesOnToTheNextLevel()
+        {
+            UnityHost.RegisterScene("StartScenUI", () => new GameObject("StartScenUILoad"));
+            GameOverCtr menu = FlowFixture.GameOverMenu(false);
+
+            // Down to ReturnMain, Enter: the menu fades out and the start scene loads 2 s on.
+            FlowFixture.Key(KeyCode.S);
+            Assert.True(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.Return);
+            TestGame.Run(1.5f);
+            Assert.NotEqual("StartScenUI", SceneManager.GetActiveScene().name);
+            TestGame.Run(0.6f);
+            Assert.Equal("StartScenUI", SceneManager.GetActiveScene().name);
+
+            // A passed challenge level offers only "go on", which enters the next level with the challenge's save.
+            LMapStatus.IsInDlcLevel = true;
+            LMapStatus.DlcLevelNum = 3;
+            LMapStatus.DlcLevelStatusID = "SaveGameStatus1";
+            menu = FlowFixture.GameOverMenu(true);
+            Transform failure = menu.transform.GetChild(1);
+            Assert.Equal("tiaozhanchenggong", failure.GetChild(0).GetComponent<UISprite>().spriteName);
+            Assert.Equal("ContinueChallenge", failure.GetChild(3).GetComponent<UISprite>().spriteName);
+            Assert.False(failure.GetChild(1).gameObject.activeSelf);
+            Assert.True(failure.GetChild(3).GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.Return);
+            Assert.Equal(4, LMapStatus.DlcLevelNum);
+            TestGame.Run(0.3f);
+            Assert.True(LMapStatus.InGateChange);
+        }
+
+        [Fact]
+        public void EnteringAGateLoadsThePlayerAndTheOpenNeighboursAndTheAreaTriggerChangesGate()
+        {
+            FlowFixture.Shared();
+            FlowFixture.SetStatic(typeof(GateController), "IsLoadMainUI", true);
+            FlowFixture.SetStatic(typeof(LMapStatus), "IsCreatedGateSharedObjects", false);
+            FlowFixture.GateScene("Depulate_Hall", new Vector3(5f, 2f, 0f));
+            FlowFixture.GateScene("Depulate_Yard");
+            FlowFixture.GateScene("Depulate_Vault");
+            GameObject title = FlowFixture.Child(GameObject.Find("UI Root"), "Titlebox");
+            FlowFixture.Child(title, "TitleboxLabel", typeof(UILabel));
+
+            // The fade of EnterGate ends in the Hall: LoadGate, InitGate and LoadPlayer run, then LoadComplated.
+            LMapStatus.InGateChange = true;
+            FlowFixture.FadeEndsInto("Depulate_Hall");
+            GateController hall = GameObject.Find("Depulate_Hall").GetComponent<GateController>();
+            Assert.True(TestGame.RunUntil(() => hall.IsAllLoadComplated, 5f));
+            GameObject player = LPlayerStatus.GetCurrentPlayer();
+            Assert.Equal("Lachesis_Player", player.name);
+            Assert.Equal("Player", player.tag);
+            Assert.Equal(new Vector3(5f, 2f, 0f), player.transform.position);
+            Assert.Equal(player.transform, LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>().m_TargetTransform);
+            Assert.NotNull(hall.transform.Find("GateAreaTrigger").GetComponent<GateAreaTrigger>());
+            Assert.False(LGame.IsStop);
+            Assert.True(GameObject.Find("MiniMapWindow_Mini").activeSelf);
+
+            // Its neighbours: the Yard loads beside it; the Vault's condition (level 99) is not met, so it stays out.
+            Assert.True(TestGame.RunUntil(() => LMapStatus.LoadedGateList.Contains("Depulate_Yard"), 5f));
+            Assert.False(LMapStatus.IsFirstGateLoad);
+            Assert.Equal(new[] { "Depulate_Hall", "Depulate_Yard" }, LMapStatus.LoadingAndLoadedGateList);
+            Assert.Null(GameObject.Find("Depulate_Vault"));
+            Assert.Equal(new Vector3(5f, 2f, 0f), player.transform.position);
+
+            // The player walks into the Yard's area: no change while the entry's fade is on, then the Yard is current.
+            Collider body = player.GetComponent<Collider>();
+            GateAreaTrigger yardArea = GameObject.Find("Depulate_Yard").transform.Find("GateAreaTrigger").GetComponent<GateAreaTrigger>();
+            FlowFixture.Call(yardArea, "OnTriggerEnter", body);
+            Assert.Equal("Depulate_Hall", LMapStatus.CurrentGateName);
+            LMapStatus.InGateChange = false;
+            FlowFixture.Call(yardArea, "OnTriggerEnter", body);
+            Assert.Equal(("Depulate_Yard", "Depulate_Hall"), (LMapStatus.CurrentGateName, LMapStatus.PreviousGateName));
+            Assert.Equal("Yard", GameObject.Find("TitleboxLabel").GetComponent<UILabel>().text);
+
+            // At level 99 the Vault opens: back in the Hall, its neighbours are checked again and the Vault loads.
+            LPlayerStatus.GetCurrentPlayerStatus().Level = 99;
+            TestGame.Run(0.1f);
+            FlowFixture.Call(hall.transform.Find("GateAreaTrigger").GetComponent<GateAreaTrigger>(), "OnTriggerEnter", body);
+            Assert.Equal("Depulate_Hall", LMapStatus.CurrentGateName);
+            Assert.True(TestGame.RunUntil(() => LMapStatus.LoadedGateList.Contains("Depulate_Vault"), 5f));
+            Assert.Equal(new Vector3(5f, 2f, 0f), player.transform.position);
+        }
+
+        [Fact]
+        public void ReturnToBaseFromTheMapWarpsToTheBaseOfTheRewardedTask()
+        {
+            GameObject player = TestPlayer.Create();
+            UIGlobCtr glob = FlowFixture.Shared();
+            NewUICtr menu = glob.ui.GetComponent<NewUICtr>();
+            // The map page of the open menu: its return prompt and tips.
+            GameObject map = menu.MiniMapWindow;
+            MiniMapCtr ctr = map.AddComponent<MiniMapCtr>();
+            ctr.enabled = false;
+            ctr.IsInMenu = true;
+            FlowFixture.Set(ctr, "gate", TestPlayer.Gate.MyGate);
+            GameObject tip = FlowFixture.Child(map, "MiniMapTip");
+            FlowFixture.Child(tip, "HandMove");
+            FlowFixture.Child(tip, "KeyMove");
+            GameObject returnTip = FlowFixture.Child(map, "ReturnCSDTip");
+            FlowFixture.Child(returnTip, "HandTip");
+            FlowFixture.Child(returnTip, "KeyTip");
+            GameObject warning = FlowFixture.Child(returnTip, "WarningMsg", typeof(UILabel));
+            Transform prompt = map.transform.Find("ReturnQueJieMian");
+            FlowFixture.Child(prompt.gameObject, "ReturnQueJYes", typeof(UIToggle));
+            FlowFixture.Child(prompt.gameObject, "ReturnQueJNo", typeof(UIToggle));
+            TestGame.Run(0.1f);
+            FlowFixture.Key(KeyCode.Escape);
+            TestGame.Run(1.6f);
+
+            // No base yet: the page warns and the return key does nothing.
+            FlowFixture.Call(ctr, "OnEnable");
+            Assert.True(warning.activeSelf);
+            Assert.Equal("Não tem Base para retornada agora.", warning.GetComponent<UILabel>().text);
+            FlowFixture.Key(KeyCode.U, () => FlowFixture.Call(ctr, "ReturnToBase"));
+            Assert.False(prompt.gameObject.activeSelf);
+
+            // Task 8000003 rewarded: its base (gate 8) is open. U asks, Enter on "yes" closes the menu and warps.
+            LPlayerStatus.GetCurrentPlayerStatus().TaskList.Add(new IMRoleTask { TaskTemplateID = 8000003, State = IMRoleTaskState.GetRewards });
+            FlowFixture.Call(ctr, "OnEnable");
+            Assert.False(warning.activeSelf);
+            FlowFixture.Key(KeyCode.U, () => FlowFixture.Call(ctr, "ReturnToBase"));
+            Assert.True(prompt.gameObject.activeSelf);
+            Assert.True(prompt.Find("ReturnQueJYes").GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(ctr, "KeyUpdate"));
+            Assert.False(prompt.gameObject.activeSelf);
+            Assert.False(menu.gameObject.activeSelf);
+            TestGame.Run(0.1f);
+            Assert.Equal(8, FlowFixture.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(new Vector3(940.61f, 98.35f, 0f), FlowFixture.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
+            Assert.NotNull(glob.roleGameData);
+            Assert.False(player.GetComponent<PlayerController>().enabled);
+            Assert.True(LMapStatus.InGateChange);
+        }
+
+        [Fact]
+        public void ChallengeModeOpensAfterAFinishedGameAndItsLevelsOpenOnePastTheClearedOnes()
+        {
+            TestPlayer.Create();
+            FlowFixture.Shared();
+            LMapStatus.SaveGame("SaveGameStatus1");
+            StartUICtr title = FlowFixture.TitleMenu();
+            title.mainFace.SetActive(true);
+            Func<int, bool> open = level => (bool)FlowFixture.Call(title, "IsPassDlc", level);
+
+            // The title's fifth entry: no finished game, no challenge list.
+            for (int i = 0; i < 4; i++)
+            {
+                FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "MainInterface"));
+            }
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            Assert.Equal("NDLC", FlowFixture.Get<GameObject>(title, "btn_dlc").GetComponent<UISprite>().spriteName);
+            Assert.False(title.DlcFace.activeSelf);
+
+            // After one, with levels 1 and 2 cleared: 1 to 3 are open (white), 4 on locked (grey).
+            OtherStatusManager.Instance.OtherStatus.PassGateIMRole = LPlayerStatus.GetCurrentPlayerStatus();
+            OtherStatusManager.Instance.OtherStatus.PassDlcList = new List<string> { "Map_DLCLevel_01_1", "Map_DLCLevel_02_2" };
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            Assert.True(title.DlcFace.activeSelf);
+            Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(1, 5).Select(open));
+            Assert.Equal(Color.white, title.DlcGrid.transform.GetChild(2).GetComponentInChildren<UILabel>().color);
+            Assert.NotEqual(Color.white, title.DlcGrid.transform.GetChild(3).GetComponentInChildren<UILabel>().color);
+            // A cleared entry opens the level its last part names, wherever it is in the list.
+            OtherStatusManager.Instance.OtherStatus.PassDlcList.Add("Map_DLCLevel_10_50");
+            Assert.True(open(50));
+            OtherStatusManager.Instance.OtherStatus.PassDlcList.RemoveAt(2);
+
+            // Level 4 is refused; level 3 goes on to the save slots.
+            for (int i = 0; i < 3; i++)
+            {
+                FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "DlcMoveCtr"));
+            }
+            Assert.True(title.DlcGrid.transform.GetChild(3).GetComponent<UIToggle>().value);
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "DlcMoveCtr"));
+            Assert.True(title.DlcFace.activeSelf);
+            FlowFixture.Key(KeyCode.W, () => FlowFixture.Call(title, "DlcMoveCtr"));
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "DlcMoveCtr"));
+            Assert.False(title.DlcFace.activeSelf);
+            Assert.True(title.loadFace.activeSelf);
+
+            // Slot 1, "yes": the challenge level 3 is entered with that save, 0.3 s on.
+            title.LoadGameGrid.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+            title.confirmFace.SetActive(true);
+            title.yesobj.GetComponent<UIToggle>().value = true;
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "Confirm"));
+            Assert.Equal(3, LMapStatus.DlcLevelNum);
+            TestGame.Run(0.3f);
+            Assert.True(LMapStatus.InGateChange);
+        }
+
+        [Fact]
+        public void ChallengeEndRecordsEachLevelOnceWithItsCount()
+        {
+            TestPlayer.Create();
+            FlowFixture.Shared();
+            LMapStatus.CurrentGateName = "DLCLevel03";
+            LMapStatus.IsInDlcLevel = true;
+            LMapStatus.DlcLevelNum = 3;
+            OtherStatusManager.Instance.OtherStatus.PassDlcList.Add("Map_DLCLevel_01_1");
+
+            // The level's end event, twice: the level is recorded once (and saved) and the count of cleared levels
+            // reaches the achievement's 2. On the Tencent platform the count also goes to its leaderboard: the rail
+            // stand-in has no platform to take it, and the game goes on.
+            FlowFixture.WithConfig("PlatformName", "tencent", () =>
+            {
+                FlowFixture.Event(GameEventType.DLCGameEnd);
+                FlowFixture.Event(GameEventType.DLCGameEnd);
+            });
+            FlowFixture.Forget<OtherStatusManager>();
+            Assert.Equal(new[] { "Map_DLCLevel_01_1", "Map_DLCLevel_03_3" }, OtherStatusManager.Instance.OtherStatus.PassDlcList);
+            IMAchievement challenger = AchievementManager.Instance.AchievementData.AchievementList.Single(a => a.ID == 21002);
+            Assert.True(challenger.IsFinished);
+            Assert.Equal(2, challenger.Value);
+            Assert.False(TencentSDKManager.IsRailInitialize);
+        }
+
+        [Fact]
+        public void ChallengeTimeLimitCountsDownAndEndsTheLevelInGameOver()
+        {
+            TestPlayer.Create();
+            UIGlobCtr glob = FlowFixture.Shared();
+            DLCTipCtr tip = glob.DLCTipObj.GetComponent<DLCTipCtr>();
+            LMapStatus.CurrentGateName = "DLCLevel03";
+            LMapStatus.IsInDlcLevel = true;
+
+            // The limit event: the countdown shows on the battle UI and runs, in whole seconds left.
+            FlowFixture.Event(GameEventType.SetDLCTime, "2");
+            TestGame.Run(0.1f);
+            Assert.True(glob.DLCTipObj.activeSelf);
+            Assert.Equal("Hora do Desafio: 1s", glob.DLCTipObj.GetComponentInChildren<UILabel>().text);
+
+            // Out of time (under half a second left), with the fade on screen: game over, which closes the gate.
+            new GameObject("BlackCtr");
+            TestGame.Run(1.2f);
+            Assert.NotNull(LGateShare.Instance.BattleUI);
+            TestGame.Run(0.5f);
+            Assert.True(tip.IsOver);
+            Assert.Null(LGateShare.Instance.BattleUI);
+        }
+
+        [Fact]
+        public void GameEndRecordsTheFinishedGameAndTheEndingSkipsBackToTheTitle()
+        {
+            // The stat server the game reports to (ServerAddress), on a loopback port of this test's own.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            var stats = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext visit = server.GetContext();
+                    stats[visit.Request.QueryString["type"]] = visit.Request.QueryString["intValue"];
+                    visit.Response.Close();
+                }
+            });
+            UnityHost.RegisterScene("StartScenUI", () => new GameObject("StartScenUILoad"));
+            UnityHost.RegisterScene("ending_EN", () =>
+            {
+                EnddingCtr ending = new GameObject("Ending", typeof(Animator)).AddComponent<EnddingCtr>();
+                ending.SkipTip = new GameObject("SkipTip").AddComponent<Text>();
+                ending.ShowSkipTime = 3f;
+            });
+            try
+            {
+                TestPlayer.Create();
+                FlowFixture.Shared();
+                IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+                StatusManager.Instance.GStatus.DifficultyLevel = 1;
+
+                // The last scene's event: the finished game's flags and role are saved, the achievements counted
+                // (the hard one only gets the difficulty 1), and the stats of a game finished on normal sent.
+                FlowFixture.WithConfig("ServerAddress", "127.0.0.1:" + port, () => FlowFixture.Event(GameEventType.GameEndScene));
+                FlowFixture.Forget<OtherStatusManager>();
+                Assert.True(OtherStatusManager.Instance.OtherStatus.IsPassGame);
+                Assert.Equal(role.Level, OtherStatusManager.Instance.OtherStatus.PassGateIMRole.Level);
+                IMAchievement hard = AchievementManager.Instance.AchievementData.AchievementList.Single(a => a.ID == 21001);
+                Assert.Equal((1, false), (hard.Value, hard.IsFinished));
+                Assert.True(TestGame.RunUntil(() => stats.Count == 3), string.Join(",", stats.Keys));
+                Assert.Equal("1", stats["passgame_simple"]);
+                Assert.Equal(role.Level.ToString(), stats["passgame_simple_playerlevel"]);
+                Assert.Equal("0", stats["passgame_equipmenttotallevel"]);
+
+                // The ending scene (its fade's prefab is not written: loaded here as the fade's end would): Enter is
+                // taken only once the skip prompt shows, then back to the title.
+                SceneManager.LoadScene("ending_" + LGame.CurrentLanguage);
+                TestGame.Run(0.1f);
+                Text skip = UnityEngine.Object.FindObjectOfType<EnddingCtr>().SkipTip;
+                Assert.False(skip.gameObject.activeSelf);
+                FlowFixture.Key(KeyCode.Return);
+                Assert.Equal("ending_EN", SceneManager.GetActiveScene().name);
+                TestGame.Run(3f);
+                Assert.True(skip.gameObject.activeSelf);
+                FlowFixture.Key(KeyCode.Return);
+                Assert.Equal("StartScenUI", SceneManager.GetActiveScene().name);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void ThanksScreenTakesAKeyAfterTwoSecondsAndClosesTheGameToTheTitle()
+        {
+            TestPlayer.Create();
+            FlowFixture.Shared();
+            UnityHost.RegisterScene("StartScenUI", () => new GameObject("StartScenUILoad"));
+            // The ThanksGame prefab's screen.
+            ThanksPlayCtr thanks = new GameObject("ThanksObj").AddComponent<ThanksPlayCtr>();
+            UnityEngine.Object.DontDestroyOnLoad(thanks.gameObject);
+
+            FlowFixture.Event(GameEventType.ThanksTrial);
+            Assert.True(thanks.Open);
+            Assert.True(LGame.IsPaused && LGame.InDrama);
+            TestGame.Run(1f);
+            FlowFixture.Key(KeyCode.J);
+            Assert.True(thanks.Open);
+            TestGame.Run(1f);
+            FlowFixture.Key(KeyCode.J);
+            Assert.False(LGame.IsPaused || LGame.InDrama);
+            Assert.Equal("StartScenUI", SceneManager.GetActiveScene().name);
+            Assert.False(thanks);
+            Assert.Null(LGateShare.Instance.BattleUI);
+            Assert.True(LMapStatus.IsGameFirstOpened);
+        }
+
+        [Fact]
+        public void TitleAboutPlaysTheCreditsAwayFromTheStartSceneAndExitQuits()
+        {
+            StartUICtr title = FlowFixture.TitleMenu();
+            title.mainFace.SetActive(true);
+            GameObject startScene = new GameObject("StartSecene");
+            Camera camera = FlowFixture.Child(startScene, "Camera", typeof(Camera), typeof(AudioListener)).GetComponent<Camera>();
+            AboutMeCtr about = new GameObject("AboutMe").AddComponent<AboutMeCtr>();
+            about.AboutMeAnimatorCH = FlowFixture.Child(about.gameObject, "CH", typeof(Animator)).GetComponent<Animator>();
+            about.AboutMeAnimatorEN = FlowFixture.Child(about.gameObject, "EN", typeof(Animator)).GetComponent<Animator>();
+            about.AboutMeAnimatorCH.gameObject.SetActive(false);
+            about.AboutMeAnimatorEN.gameObject.SetActive(false);
+
+            // Up from "continue" wraps to the last entries: "about" (6) plays the credits in the language's animator
+            // with the start scene moved away and its camera and listener off.
+            FlowFixture.Key(KeyCode.W, () => FlowFixture.Call(title, "MainInterface"));
+            FlowFixture.Key(KeyCode.W, () => FlowFixture.Call(title, "MainInterface"));
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            Assert.True(about.AboutMeAnimatorEN.gameObject.activeSelf);
+            Assert.False(title.mainFace.activeSelf);
+            Assert.Equal(new Vector3(-10000f, 0f, 0f), startScene.transform.position);
+            Assert.False(camera.enabled || camera.GetComponent<AudioListener>().enabled);
+            // The credits' state runs to its end: all is put back.
+            TestGame.Run(1.2f);
+            Assert.False(about.AboutMeAnimatorEN.gameObject.activeSelf);
+            Assert.True(title.mainFace.activeSelf);
+            Assert.Equal(Vector3.zero, startScene.transform.position);
+            Assert.True(camera.enabled && camera.GetComponent<AudioListener>().enabled);
+
+            // Down to "exit", Enter: the application quits.
+            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "MainInterface"));
+            Assert.False(UnityHost.QuitRequested);
+            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            Assert.True(UnityHost.QuitRequested);
+        }
+
+        [Fact]
+        public void TimeChangeSlowsTimeForItsSpanAndAWeatherZoneSetsTheLight()
+        {
+            GameObject player = TestPlayer.Create();
+            FlowFixture.Shared();
+            // TimeChange: half speed for a second of real time, then back.
+            FlowFixture.Event(GameEventType.TimeChange, "0.5", "1");
+            Assert.Equal(0.5f, Time.timeScale);
+            TestGame.Run(0.9f);
+            Assert.Equal(0.5f, Time.timeScale);
+            TestGame.Run(0.2f);
+            Assert.Equal(1f, Time.timeScale);
+
+            // A weather zone: the player's environment sensor entering it moves the light to the zone's over its
+            // fade; the weather state saved with the game holds the zone's at once.
+            WeatherTrigger zone = new GameObject("WeatherZone").AddComponent<WeatherTrigger>();
+            zone.AmbientIntensity = 0.3f;
+            zone.SunIntensity = 0.2f;
+            zone.FogSetting = new FogSetting { FogMode = FogMode.Linear, FogStartDistance = 5f, FogEndDistance = 50f };
+            GameObject sensor = FlowFixture.Child(player, "EnvironmentSensor", typeof(SphereCollider));
+            sensor.tag = "EnvironmentAware";
+            TestGame.Run(0.1f);
+            FlowFixture.Call(zone, "OnTriggerEnter", player.GetComponent<Collider>());
+            TestGame.Run(0.1f);
+            Assert.NotEqual(0.3, StatusManager.Instance.GStatus.WeatherStatus.AmbientLightIntensity, 3);
+            FlowFixture.Call(zone, "OnTriggerEnter", sensor.GetComponent<Collider>());
+            TestGame.Run(0.1f);
+            Assert.Equal(0.3, StatusManager.Instance.GStatus.WeatherStatus.AmbientLightIntensity, 3);
+            Assert.NotEqual(0.3f, RenderSettings.ambientIntensity, 3);
+            TestGame.Run(0.5f);
+            Assert.Equal(0.3f, RenderSettings.ambientIntensity, 3);
+            Assert.Equal(0.2f, LWeather.GetSunObj().GetComponent<Light>().intensity, 3);
+            Assert.Equal(FogMode.Linear, RenderSettings.fogMode);
+        }
+    }
+}

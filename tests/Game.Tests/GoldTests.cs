@@ -1,0 +1,423 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Model;
+using Assets.Scripts.Model.DAL;
+using Assets.Scripts.Model.Entity;
+using Assets.Scripts.Model.InstanceModel;
+using Assets.Scripts.Model.Logic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Gold and items: the store (buy, sell), paying an NPC, strengthen, dismantle and the smithy. Rows of issue 17:
+    /// props 17001 Vendor Blade (weapon, sells at 100), 17002 Iron Ore (weapon strengthen material), 17003 Repair Gel,
+    /// 17004 Family Locket (not for sale), 17005 Alloy Plate (smithy product); store 17000 sells the gel at 30;
+    /// formula 17301 (3 ore + 1 gel + 150 gold); Config IntensifyGold* 0.5 / 2 / 0.2.
+    /// </summary>
+    public class GoldTests : IDisposable
+    {
+        const int Blade = 17001, Ore = 17002, Gel = 17003, Locket = 17004, Plate = 17005;
+
+        public void Dispose()
+        {
+            // LWeather.LoadWeather pauses the audio listener; leave it as the other tests found it.
+            AudioListener.pause = false;
+        }
+
+        [Fact]
+        public void StoreBuy_ChargesThePriceForTheAffordableCount()
+        {
+            IMRole role = GoldFixture.Start(70);
+            StoreCtr store = GoldFixture.OpenStore();
+            GoldFixture.Select(store, 2, Gel.ToString());
+
+            GoldFixture.Key(store, KeyCode.Return);
+            Assert.True(store.tipPanel.activeSelf);
+            Assert.Equal("30", store.m_Consume.text);
+            GoldFixture.Key(store, KeyCode.RightArrow);
+            GoldFixture.Key(store, KeyCode.RightArrow);
+            Assert.Equal("2", store.m_SaleNum.text);  // 70 gold buys two at 30
+            GoldFixture.Key(store, KeyCode.Return);
+
+            Assert.False(store.tipPanel.activeSelf);
+            Assert.Equal(10, role.Gold);
+            Assert.Equal(2, GoldFixture.Count(role, Gel));
+            string stack = role.PropsList.Single(p => p.PropID == Gel).ID;
+            Assert.NotNull(store.myPropGrid.transform.Find(stack));
+        }
+
+        [Fact]
+        public void StoreBuy_RefusedWhenGoldIsShort()
+        {
+            IMRole role = GoldFixture.Start(20);
+            StoreCtr store = GoldFixture.OpenStore();
+            GoldFixture.Select(store, 2, Gel.ToString());
+
+            GoldFixture.Key(store, KeyCode.Return);
+
+            Assert.False(store.tipPanel.activeSelf);
+            Assert.Equal(20, role.Gold);
+            Assert.Equal(0, GoldFixture.Count(role, Gel));
+        }
+
+        [Fact]
+        public void StoreSell_PaysSellPriceTimesCount_AndOffersOnlySellableItems()
+        {
+            IMRole role = GoldFixture.Start(0);
+            LPlayerPropsStatus.GetProps(Ore, 5, false);
+            LPlayerPropsStatus.GetProps(Locket, 1, false);
+            StoreCtr store = GoldFixture.OpenStore();
+            IMRoleProps ore = role.PropsList.Single(p => p.PropID == Ore);
+            IMRoleProps locket = role.PropsList.Single(p => p.PropID == Locket);
+            Assert.NotNull(store.myPropGrid.transform.Find(ore.ID));
+            Assert.Null(store.myPropGrid.transform.Find(locket.ID));
+
+            GoldFixture.Select(store, 1, ore.ID);
+            GoldFixture.Key(store, KeyCode.Return);
+            GoldFixture.Key(store, KeyCode.RightArrow);
+            GoldFixture.Key(store, KeyCode.RightArrow);
+            GoldFixture.Key(store, KeyCode.Return);
+
+            Assert.Equal(30, role.Gold);  // 3 ore at 10
+            Assert.Equal(2, GoldFixture.Count(role, Ore));
+            Assert.Equal(1, GoldFixture.Count(role, Locket));
+        }
+
+        [Fact]
+        public void NpcBuyItem_RunsTheSuccessListWhenGoldSuffices_ElseTheFailList()
+        {
+            IMRole role = GoldFixture.Start(60);
+            UILabel dialog = GoldFixture.Subtitles();
+
+            GoldFixture.Event(GameEventType.BuyItem, "50", "17401", "17402");
+            Assert.Equal(10, role.Gold);
+            Assert.Equal(2, GoldFixture.Count(role, Gel));
+            Assert.Equal("", dialog.text);
+
+            GoldFixture.Event(GameEventType.BuyItem, "50", "17401", "17402");
+            Assert.Equal(10, role.Gold);
+            Assert.Equal(2, GoldFixture.Count(role, Gel));
+            Assert.Equal("Not enough gold.", dialog.text);
+        }
+
+        [Fact]
+        public void NpcBuyBuffer_ChargesAndAddsAKnownStatus()
+        {
+            IMRole role = GoldFixture.Start(100);
+            CharInstanceModel model = LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>();
+            model.gameObject.layer = (int)ModelLayer.Character;  // as the Lachesis prefab sits (statuses take only characters)
+
+            GoldFixture.Event(GameEventType.BuyBuffer, "17599", "40");  // no such status: nothing is sold
+            Assert.Equal(100, role.Gold);
+
+            GoldFixture.Event(GameEventType.BuyBuffer, "17501", "40");
+            Assert.Equal(60, role.Gold);
+            Assert.Contains(model.m_CharStatusResList, s => s.MoldeID == 17501);
+        }
+
+        [Fact]
+        public void Strengthen_ChargesGoldAndOre_RaisesTheLevel_RollsTheMaterialAttributeAtLevelOne()
+        {
+            IMRole role = GoldFixture.Start(1000);
+            UnityEngine.Random.InitState(1717);
+            LPlayerPropsStatus.GetProps(Blade, 1, false);
+            LPlayerPropsStatus.GetProps(Ore, 10, false);
+            IMRoleProps blade = role.PropsList.Single(p => p.PropID == Blade);
+            GoldFixture.Workshop<EnhanceCtr>();
+            Assert.Equal(70, blade.Attribute.Attack);
+
+            var materials = LPlayerPropsStatus.ListMaterial(false, blade, null);
+            Assert.Equal(Ore, materials.Single().Key.PropID);
+            Assert.True(materials.Single().Value);
+
+            // Level 1: 100 x 0.5 x 2^1 gold, 2 ore; attack +70/7, crit +0.01, and the ore's AttackScale is rolled.
+            LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
+            blade = role.PropsList.Single(p => p.PropID == Blade);
+            Assert.Equal(1, blade.Level);
+            Assert.Equal(900, role.Gold);
+            Assert.Equal(8, GoldFixture.Count(role, Ore));
+            Assert.Equal(80, blade.Attribute.Attack);
+            Assert.Equal(0.06f, blade.Attribute.CriticalStrikeOdds, 4);
+            Assert.Equal(0.05f, blade.Attribute.AttackScale, 4);
+            Assert.Contains("AttackScale_0.05", blade.Attribute.attrList);
+            Assert.Equal(new[] { "AttackScale" }, blade.IntensifyLevelMaterialLog);
+
+            // Level 2: 100 x 0.5 x 2^2 gold, 4 ore; no roll.
+            LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
+            Assert.Equal(2, blade.Level);
+            Assert.Equal(700, role.Gold);
+            Assert.Equal(4, GoldFixture.Count(role, Ore));
+            Assert.Equal(90, blade.Attribute.Attack);
+            Assert.Equal(0.05f, blade.Attribute.AttackScale, 4);
+            Assert.Equal(new[] { 2, 4 }, blade.IntensifyMaterialLog.Select(m => m.Num));
+        }
+
+        [Fact]
+        public void Strengthen_RefusedWithoutEnoughGoldOrOre()
+        {
+            IMRole role = GoldFixture.Start(99);
+            LPlayerPropsStatus.GetProps(Blade, 1, false);
+            LPlayerPropsStatus.GetProps(Ore, 10, false);
+            IMRoleProps blade = role.PropsList.Single(p => p.PropID == Blade);
+            GoldFixture.Workshop<EnhanceCtr>();
+
+            Assert.False(LPlayerPropsStatus.ListMaterial(false, blade, null).Single().Value);
+            LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
+            Assert.Equal(0, blade.Level);
+            Assert.Equal(99, role.Gold);
+            Assert.Equal(10, GoldFixture.Count(role, Ore));
+
+            role.Gold = 1000;
+            role.PropsList.Single(p => p.PropID == Ore).Num = 1;
+            Assert.False(LPlayerPropsStatus.ListMaterial(false, blade, null).Single().Value);
+            LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
+            Assert.Equal(0, blade.Level);
+            Assert.Equal(1000, role.Gold);
+            Assert.Equal(1, GoldFixture.Count(role, Ore));
+        }
+
+        [Fact]
+        public void Dismantle_ChargesTheLevelCost_ReturnsTheLoggedOre_AndAFreshBlade()
+        {
+            IMRole role = GoldFixture.Start(1000);
+            UnityEngine.Random.InitState(1718);
+            LPlayerPropsStatus.GetProps(Blade, 1, false);
+            LPlayerPropsStatus.GetProps(Ore, 10, false);
+            GoldFixture.Workshop<EnhanceCtr>();
+            IMRoleProps blade = role.PropsList.Single(p => p.PropID == Blade);
+            Assert.False(LPlayerPropsStatus.DecomposeEquipment(false, blade));  // level 0: nothing to take apart
+            LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
+            Assert.Equal(900, role.Gold);
+            Assert.Equal(8, GoldFixture.Count(role, Ore));
+
+            role.Gold = 99;
+            Assert.False(LPlayerPropsStatus.DecomposeEquipment(false, blade));
+            Assert.Equal(1, blade.Level);
+            Assert.Equal(8, GoldFixture.Count(role, Ore));
+
+            role.Gold = 900;
+            Assert.True(LPlayerPropsStatus.DecomposeEquipment(false, blade));
+            Assert.Equal(800, role.Gold);  // 100 x 0.5 x 2^1
+            Assert.Equal(10, GoldFixture.Count(role, Ore));
+            IMRoleProps fresh = role.PropsList.Single(p => p.PropID == Blade);
+            Assert.NotSame(blade, fresh);
+            Assert.Equal(0, fresh.Level);
+            Assert.Equal(70, fresh.Attribute.Attack);
+            Assert.Empty(fresh.IntensifyMaterialLog);
+        }
+
+        [Fact]
+        public void Smithy_CraftsWithMaterialsAndGold_RefusesWhenEitherIsShort()
+        {
+            IMRole role = GoldFixture.Start(200);
+            LPlayerPropsStatus.GetProps(Ore, 5, false);
+            LPlayerPropsStatus.GetProps(Gel, 1, false);
+            SmithyCtr smithy = GoldFixture.OpenSmithy(17301);
+            UnityEngine.UI.Text tip = smithy.TipKuang.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>();
+
+            GoldFixture.Call(smithy, "CreatProp");
+            Assert.Equal("合成成功", tip.text);
+            Assert.Equal(1, GoldFixture.Count(role, Plate));
+            Assert.Equal(2, GoldFixture.Count(role, Ore));
+            Assert.DoesNotContain(role.PropsList, p => p.PropID == Gel);
+            Assert.Equal(50, role.Gold);
+
+            GoldFixture.Call(smithy, "CreatProp");  // closes the tip
+            Assert.False(smithy.TipKuang.activeSelf);
+
+            // Missing materials: 2 ore and no gel.
+            role.Gold = 1000;
+            GoldFixture.Call(smithy, "CreatProp");
+            Assert.True(smithy.TipKuang.activeSelf);
+            Assert.NotEqual("合成成功", tip.text);
+            Assert.Equal(1, GoldFixture.Count(role, Plate));
+            Assert.Equal(1000, role.Gold);
+
+            // Materials there, gold short.
+            GoldFixture.Call(smithy, "CreatProp");  // closes the tip
+            LPlayerPropsStatus.GetProps(Ore, 1, false);
+            LPlayerPropsStatus.GetProps(Gel, 1, false);
+            role.Gold = 149;
+            GoldFixture.Call(smithy, "CreatProp");
+            Assert.NotEqual("合成成功", tip.text);
+            Assert.Equal(1, GoldFixture.Count(role, Plate));
+            Assert.Equal(3, GoldFixture.Count(role, Ore));
+            Assert.Equal(149, role.Gold);
+        }
+    }
+
+    /// <summary>
+    /// What the gate scene and the store/workshop screens hold for these jobs. The screens' prefabs are not written,
+    /// so each screen is its controller on a GameObject with the objects its methods read; the state its Start and
+    /// cursor would set (private fields) is set by name.
+    /// </summary>
+    internal static class GoldFixture
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        /// <summary>The player in a gate: the weather rig (pickup sounds play at its camera), the pickup label
+        /// list, and tutorial pop-ups off (the HUD is not built).</summary>
+        public static IMRole Start(double gold)
+        {
+            TestGame.Start();
+            // A new game's first open (the other branch of LoadPlayer wants the robot-ball prefab).
+            bool firstOpened = LMapStatus.IsGameFirstOpened;
+            LMapStatus.IsGameFirstOpened = true;
+            TestPlayer.Create();
+            LMapStatus.IsGameFirstOpened = firstOpened;
+            StatusManager.Instance.GStatus.NotNeedGuide = true;
+
+            GameObject rig = new GameObject(LWeather.GateWeatherName);
+            new GameObject("Sun").AddComponent<Light>().transform.SetParent(rig.transform);
+            new GameObject("SunShafts").transform.SetParent(rig.transform);
+            GameObject camera = new GameObject("Main Camera");
+            camera.transform.SetParent(rig.transform);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<GlobalFog>();
+            camera.AddComponent<GamePlayCameraCtr>();
+            new GameObject("SoundListener").transform.SetParent(camera.transform);
+            LWeather.LoadWeather(rig);
+            new GameObject("ItemsLable").AddComponent<ItemsLableCtr>();
+
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+            role.Gold = gold;
+            return role;
+        }
+
+        public static int Count(IMRole role, int propID)
+        {
+            return role.PropsList.Where(p => p.PropID == propID).Sum(p => p.Num);
+        }
+
+        public static void Event(GameEventType name, params string[] args)
+        {
+            EventManager.ExcuteEvent(new OneEvent { Name = name, Params = args.ToList(), Sender = LPlayerStatus.GetCurrentPlayer() });
+        }
+
+        /// <summary>The dialog line LPlayerStatus.ShowErrorTip writes into ("SubtitlesObject").</summary>
+        public static UILabel Subtitles()
+        {
+            GameObject subtitles = new GameObject("SubtitlesObject");
+            GameObject center = Child(subtitles, "PlotRootCenter");
+            Child(center, "Top");
+            Child(center, "Side");
+            GameObject dialog = Child(center, "MainDialog");
+            GameObject label = Child(dialog, "MainDialogLabel");
+            for (int i = 1; i < 6; i++)
+            {
+                Child(dialog, "Frame" + i);
+            }
+            return label.AddComponent<UILabel>();
+        }
+
+        /// <summary>The store screen for store 17000 (its goods and the player's stacks listed by UpdatePropList
+        /// from a StoreItemObj row). The controller is disabled: its Start would load the row prefab.</summary>
+        public static StoreCtr OpenStore()
+        {
+            GameObject ui = new GameObject("StoreUI");
+            StoreCtr store = ui.AddComponent<StoreCtr>();
+            store.enabled = false;
+            store.storeID = 17000;
+            store.tipPanel = Child(ui, "TipPanel");
+            store.errPanel = Child(ui, "ErrPanel");
+            store.myPropGrid = Child(ui, "MyPropGrid");
+            store.myPropGrid.AddComponent<UIGrid>();
+            store.storePropGrid = Child(ui, "StorePropGrid");
+            store.storePropGrid.AddComponent<UIGrid>();
+            store.bg_my = Child(ui, "bg_my");
+            store.bg_store = Child(ui, "bg_store");
+            store.m_NumPoint = Child(ui, "NumPoint");
+            store.m_SaleNum = Child(ui, "SaleNum").AddComponent<UILabel>();
+            store.m_Consume = Child(ui, "Consume").AddComponent<UILabel>();
+            store.tipPanel.SetActive(false);
+            store.errPanel.SetActive(false);
+
+            GameObject row = Child(ui, "StoreItemObj");
+            row.AddComponent<UIToggle>();
+            for (int i = 0; i < 8; i++)
+            {
+                GameObject part = Child(row, "Part" + i);
+                if (i == 2)
+                {
+                    part.AddComponent<UILabel>();
+                }
+                else if (i == 4 || i == 6 || i == 7)
+                {
+                    part.AddComponent<UISprite>();
+                }
+            }
+            row.SetActive(false);
+
+            Set(store, "player", GameObject.FindGameObjectWithTag("Player"));
+            Set(store, "storeGoodsList", LBase.ListAllObject<EStoreProps>().Where(c => c.StoreID == store.storeID).ToList());
+            Set(store, "propBar", Child(ui, "Prop Bar"));
+            Set(store, "storeBar", Child(ui, "Store Bar"));
+            Set(store, "m_template", row);
+            store.UpdatePropList();
+            return store;
+        }
+
+        /// <summary>The cursor on a row: side 1 the player's stacks (row named by stack ID), 2 the store's goods
+        /// (row named by prop ID).</summary>
+        public static void Select(StoreCtr store, int side, string rowName)
+        {
+            Set(store, "targetSideOfMy", side);
+            Set(store, "targetPropID", rowName);
+        }
+
+        /// <summary>One key press in a frame, then the store's key handling for that frame.</summary>
+        public static void Key(StoreCtr store, KeyCode key)
+        {
+            UnityHost.Press(key);
+            UnityHost.Release(key);
+            UnityHost.Tick(TestGame.Frame);
+            Call(store, "UpdateKey");
+        }
+
+        /// <summary>A workshop screen's controller in the scene (IntensifyEquipment reports to the EnhanceCtr it
+        /// finds), disabled: its Start would build rows from prefabs.</summary>
+        public static T Workshop<T>() where T : MonoBehaviour
+        {
+            T ctr = new GameObject(typeof(T).Name).AddComponent<T>();
+            ctr.enabled = false;
+            return ctr;
+        }
+
+        /// <summary>The smithy screen with a formula row chosen: the confirm and result panels, and what its Start
+        /// and CreatCL read from the tables.</summary>
+        public static SmithyCtr OpenSmithy(int formulaID)
+        {
+            SmithyCtr smithy = Workshop<SmithyCtr>();
+            smithy.SmithyID = 17000;
+            smithy.TanchuKuang = Child(smithy.gameObject, "TanchuKuang");
+            smithy.TipKuang = Child(smithy.gameObject, "TipKuang");
+            Child(smithy.TipKuang, "Text").AddComponent<UnityEngine.UI.Text>();
+            smithy.TipKuang.SetActive(false);
+            smithy.Selectpeifang = "propsFormulaObj_" + formulaID;
+            Set(smithy, "Player", GameObject.FindGameObjectWithTag("Player"));
+            Set(smithy, "propsFormulaList", LBase.ListAllObject<EPropsFormula>().Where(c => c.ShopID == smithy.SmithyID).ToList());
+            Set(smithy, "propsFormulaItemList", LBase.ListAllObject<EPropsFormulaItem>().Where(c => c.FormulaID == formulaID).ToList());
+            return smithy;
+        }
+
+        public static void Call(object target, string method)
+        {
+            target.GetType().GetMethod(method, Private).Invoke(target, null);
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, Private).SetValue(target, value);
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child;
+        }
+    }
+}

@@ -1,0 +1,378 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Model.DAL;
+using Assets.Scripts.Model.Entity;
+using Assets.Scripts.Model.InstanceModel;
+using Assets.Scripts.Model.Logic;
+using Lemon.Security;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What a gate scene and its prefabs hold for saving and loading: the player (on the Character layer, as its model
+    /// is), the gate's Art, the robot ball, the weather rig with the gate camera, the shared battle object, the battle
+    /// UI "UI Root" (play timer, UIGlobCtr, save tip) and the slot pages. Disposing puts back the statics the gate
+    /// entry and the loads change.
+    /// </summary>
+    internal sealed class SaveScene : IDisposable
+    {
+        public GameObject Player;
+        public UIGlobCtr Glob;
+        float m_Ambient;
+        bool m_AudioPaused;
+
+        public static SaveScene Enter(float playTime = 125f)
+        {
+            TestGame.Start();
+            LMapStatus.StatusID = null;
+            LMapStatus.IsFirstGateLoad = true;
+            LMapStatus.IsGameFirstOpened = true;
+            LMapStatus.InGateChange = false;
+            LMapStatus.CurrentGateName = "Depulate";
+            SaveScene scene = new SaveScene { m_Ambient = RenderSettings.ambientIntensity, m_AudioPaused = AudioListener.pause };
+            scene.Player = TestPlayer.Create();
+            scene.Player.layer = (int)ModelLayer.Character;
+
+            GameObject rig = new GameObject(LWeather.GateWeatherName);
+            Child(rig, "Sun").AddComponent<Light>();
+            Child(rig, "SunShafts");
+            GameObject camera = Child(rig, "Main Camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<GlobalFog>();
+            camera.AddComponent<GamePlayCameraCtr>();
+            camera.AddComponent<Animator>();
+            Child(camera, "SoundListener");
+            LWeather.LoadWeather(rig);
+            Child(TestPlayer.Gate.transform.parent.gameObject, "Art");
+            new GameObject("Lachesis_1009");
+
+            GameObject shared = new GameObject("SharedBattleCtr");
+            shared.AddComponent<SharedBattleCtr>();
+            shared.AddComponent<EffectMgr>();
+
+            GameObject uiRoot = new GameObject("UI Root");
+            uiRoot.AddComponent<PlayTimer>().time_All = playTime;
+            scene.Glob = uiRoot.AddComponent<UIGlobCtr>();
+            scene.Glob.enabled = false;
+            scene.Glob.SaveTipObj = Child(uiRoot, "SaveTip");
+            scene.Glob.SaveTipObj.SetActive(false);
+            scene.Glob.roleGameData = new RoleGameData();
+            LGateShare.Instance.BattleUI = uiRoot;
+            return scene;
+        }
+
+        public void Dispose()
+        {
+            LMapStatus.StatusID = null;
+            LMapStatus.IsFirstGateLoad = true;
+            LMapStatus.IsGameFirstOpened = true;
+            LMapStatus.InGateChange = false;
+            LMapStatus.CurrentGateName = null;
+            LGateShare.Instance.BattleUI = null;
+            LGame.Run();
+            StatusManager.Instance.ClearMemoryAllStatus();
+            RenderSettings.ambientIntensity = m_Ambient;
+            AudioListener.pause = m_AudioPaused;
+        }
+
+        public static string Prefs(string file)
+        {
+            return Path.Combine(UnityHost.PersistentDataPath, "PlayerPrefs", file);
+        }
+
+        /// <summary>The menu (MainInterface prefab) with its save and load pages.</summary>
+        public NewUICtr Menu()
+        {
+            GameObject ui = new GameObject("MainInterface(Clone)");
+            NewUICtr menu = ui.AddComponent<NewUICtr>();
+            menu.SaveGameUI = Page(ui, "SaveGameUI", "SaveGameGrid");
+            menu.SaveLoadUI = Page(ui, "SaveLoadUI", "LoadGameGrid");
+            Glob.ui = ui;
+            return menu;
+        }
+
+        /// <summary>A slot page: child 0 its scroll bar, then the grid of 20 slots.</summary>
+        public static GameObject Page(GameObject parent, string name, string gridName)
+        {
+            GameObject page = Child(parent, name);
+            Child(page, "ScrollBar").AddComponent<UIScrollBar>();
+            GameObject view = Child(page, "ScrollView");
+            view.AddComponent<UIScrollView>();
+            GameObject grid = Child(view, gridName);
+            for (int i = 0; i < 20; i++)
+            {
+                GameObject item = Child(grid, "SaveItem" + i);
+                item.AddComponent<UIToggle>();
+                item.AddComponent<UISprite>();
+                Child(item, "Select");
+                Child(item, "ObjPicture").AddComponent<UITexture>();
+                foreach (string label in new[] { "Name", "explanation", "Time", "completion" })
+                {
+                    Child(item, label).AddComponent<UILabel>();
+                }
+            }
+            return page;
+        }
+
+        public static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go;
+        }
+
+        public static Transform Slot(string gridName, int slot)
+        {
+            return GameObject.Find(gridName).transform.GetChild(slot);
+        }
+
+        /// <summary>A key pressed for one frame of the loop, then released.</summary>
+        public static void Press(KeyCode key)
+        {
+            UnityHost.Press(key);
+            UnityHost.Tick(TestGame.Frame);
+            UnityHost.Release(key);
+            UnityHost.Tick(TestGame.Frame);
+        }
+
+        public static IMGame ReadSave(string id)
+        {
+            return JsonConvert.DeserializeObject<IMGame>(CryptoHelper.HttpBase64Decode(File.ReadAllText(Prefs(id + "_GStatus.prefs"))));
+        }
+    }
+
+    public class SaveTests
+    {
+        [Fact]
+        public void SavingOnTheSavePageThenLoadingTheSlotRestoresThePlayerAndTheMap()
+        {
+            using SaveScene scene = SaveScene.Enter();
+            NewUICtr menu = scene.Menu();
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+            role.Gold = 340;
+            role.CurHP = 7;
+            scene.Player.transform.position = new Vector3(12f, 3f, 0f);
+            LWeather.ChangeAmbientLightIntensity(0.3f, 0);
+
+            // The save page as TaskCtr.OpenSaveGame leaves it; slot 1 chosen, Enter.
+            menu.Operation = NewUICtr.EnumOperation.SaveGameGrid;
+            menu.SaveLoadUI.SetActive(false);
+            SaveScene.Slot("SaveGameGrid", 1).GetComponent<UIToggle>().value = true;
+            SaveScene.Press(KeyCode.Return);
+
+            Assert.True(File.Exists(SaveScene.Prefs("SaveGameStatus1.png")));
+            IMGame onDisk = SaveScene.ReadSave("SaveGameStatus1");
+            Assert.Equal(12.0, onDisk.RoleStatusList.Single().PositionX);
+            IMGameTable slot = StatusManager.Instance.GetGameList().Single();
+            Assert.Equal(("SaveGameStatus1", "Depulate", 7, 125, "SaveGameStatus1.png"),
+                (slot.ID, slot.MapName, slot.PlayerHp, slot.PlayTime, slot.Screenshot));
+            Assert.Contains("Depulate", SaveScene.Slot("SaveGameGrid", 1).Find("Name").GetComponent<UILabel>().text);
+
+            // Play goes on; then the load page, slot 1, Enter: after 0.3 s the menu closes and the gate is entered
+            // with the slot's ID (EnterGate drops the role data only for a save).
+            role.Gold = 5;
+            scene.Player.transform.position = new Vector3(40f, 0f, 0f);
+            LWeather.ChangeAmbientLightIntensity(0.9f, 0);
+            menu.SaveGameUI.SetActive(false);
+            menu.SaveLoadUI.SetActive(true);
+            menu.PointNum = 1;
+            menu.SaveLoadUIEnter();
+            SaveScene.Press(KeyCode.Return);
+            TestGame.Run(0.4f);
+            Assert.False(menu.gameObject.activeSelf);
+            Assert.True(LMapStatus.InGateChange);
+            Assert.Null(scene.Glob.roleGameData);
+
+            // EnterGate's fade needs the BlackCtr prefab, which isn't written, so its callback is done here as it
+            // would be; then the gate scene runs InitGate, which stops at the BattleUI prefab after LoadPlayer.
+            LMapStatus.StatusID = slot.ID;
+            LMapStatus.CurrentGateName = slot.MapName;
+            LMapStatus.IsFirstGateLoad = true;
+            LMapStatus.InGateChange = false;
+            Assert.Throws<ArgumentException>(() => LMapStatus.InitGate(TestPlayer.Gate, TestPlayer.Gate.m_HaveMountObjList));
+
+            IMRole loaded = LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>().RoleStatus;
+            Assert.Equal(new Vector3(12f, 3f, 0f), LPlayerStatus.GetCurrentPlayer().transform.position);
+            Assert.Equal(340.0, loaded.Gold);
+            Assert.Equal(loaded.FightAttribute.LifeLimit, loaded.CurHP);
+            Assert.Equal(0.3f, RenderSettings.ambientIntensity);
+            Assert.False(LMapStatus.IsGameFirstOpened);
+        }
+
+        [Fact]
+        public void TheSavePointHealsAndSavesToTheAutosaveSlotOncePerFrameGap()
+        {
+            using SaveScene scene = SaveScene.Enter();
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+            role.CurHP = 10;
+            GameObject point = new GameObject("SavePoint");
+            point.AddComponent<SavePointCtr>().CheckItemIDs = string.Empty;
+
+            point.transform.position = scene.Player.transform.position + new Vector3(2.5f, 0f, 0f);
+            TestGame.Run(0.2f);
+            Assert.Empty(StatusManager.Instance.GetGameList());
+
+            point.transform.position = scene.Player.transform.position + new Vector3(1f, 0f, 0f);
+            UnityHost.Tick(TestGame.Frame);
+            Assert.Equal("AutoSaveGameStatus", StatusManager.Instance.GetGameList().Single().ID);
+            Assert.True(SaveScene.ReadSave("AutoSaveGameStatus").RoleStatusList.Single().CurHP < role.FightAttribute.LifeLimit);
+            Assert.True(scene.Glob.SaveTipObj.activeSelf);
+            TestGame.Run(1.2f);
+            Assert.Equal(role.FightAttribute.LifeLimit, role.CurHP);
+
+            // Within the 3600-frame gap the point neither heals nor saves again.
+            File.Delete(SaveScene.Prefs("AutoSaveGameStatus_GStatus.prefs"));
+            role.CurHP = 10;
+            TestGame.Run(1f);
+            Assert.False(File.Exists(SaveScene.Prefs("AutoSaveGameStatus_GStatus.prefs")));
+            Assert.True(role.CurHP < role.FightAttribute.LifeLimit);
+        }
+
+        [Fact]
+        public void TheSlotListKeepsOneEntryPerSlotRefusesADeadPlayerAndTheGameOverScreenLoadsTheChosenSlot()
+        {
+            using SaveScene scene = SaveScene.Enter(playTime: 60f);
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+            PlayTimer timer = GameObject.Find("UI Root").GetComponent<PlayTimer>();
+            role.CurHP = 30;
+            LMapStatus.SaveStatus(2);
+            role.CurHP = 20;
+            timer.time_All = 90f;
+            LMapStatus.SaveStatus(0);
+            role.CurHP = 10;
+            LMapStatus.SaveStatus(2);
+            role.CurHP = 0;
+            Assert.Null(LMapStatus.SaveStatus(3));
+
+            var slots = StatusManager.Instance.GetGameList().OrderBy(c => c.ID).ToList();
+            Assert.Equal(new[] { "AutoSaveGameStatus", "SaveGameStatus2" }, slots.Select(c => c.ID));
+            Assert.Equal(new[] { 20, 10 }, slots.Select(c => c.PlayerHp));
+            Assert.Equal(new[] { 90, 90 }, slots.Select(c => c.PlayTime));
+            Assert.True(slots[1].SaveTime > slots[0].SaveTime);
+            Assert.False(File.Exists(SaveScene.Prefs("SaveGameStatus3_GStatus.prefs")));
+
+            // The game-over load screen lists them (slot n is grid child n) and loads the chosen one.
+            GameObject screen = new GameObject("SelectSaveData");
+            screen.SetActive(false);
+            SelectSaveDataCtr select = screen.AddComponent<SelectSaveDataCtr>();
+            GameObject page = SaveScene.Page(screen, "LoadPage", "LoadGameGrid");
+            select.LoadGameGrid = page.transform.GetChild(1).GetChild(0).gameObject;
+            select.LoadGameScrollBar = page.transform.GetChild(0).gameObject;
+            select.DownPoint = SaveScene.Child(page, "DownPoint");
+            select.UpPoint = SaveScene.Child(page, "UpPoint");
+            page.AddComponent<TweenAlpha>().enabled = false;
+            select.ConfirmFace = SaveScene.Child(screen, "ConfirmFace");
+            select.YesObj = SaveScene.Child(select.ConfirmFace, "Yes");
+            select.YesObj.AddComponent<UIToggle>();
+            select.NoObj = SaveScene.Child(select.ConfirmFace, "No");
+            select.NoObj.AddComponent<UIToggle>();
+            screen.SetActive(true);
+            UnityHost.Tick(TestGame.Frame);
+
+            Func<int, string> shown = i => SaveScene.Slot("LoadGameGrid", i).Find("explanation").GetComponent<UILabel>().text;
+            Assert.Contains("10", shown(2));
+            Assert.Contains("20", shown(0));
+            Assert.Equal(string.Empty, shown(1));
+            SaveScene.Press(KeyCode.DownArrow);
+            SaveScene.Press(KeyCode.Return);
+            Assert.False(select.ConfirmFace.activeSelf);
+            SaveScene.Press(KeyCode.DownArrow);
+            SaveScene.Press(KeyCode.Return);
+            Assert.True(SaveScene.Slot("LoadGameGrid", 2).GetComponent<UIToggle>().value);
+            SaveScene.Press(KeyCode.Return);
+            TestGame.Run(0.4f);
+            Assert.True(select.isLoad);
+            Assert.True(LMapStatus.InGateChange);
+            Assert.Null(scene.Glob.roleGameData);
+        }
+
+        [Fact]
+        public void ContinueOnTheStartMenuEntersTheNewestSlotWithItsID()
+        {
+            using SaveScene scene = SaveScene.Enter();
+            LMapStatus.SaveStatus(1);
+            LMapStatus.SaveStatus(0);
+            GameObject battleUI = LGateShare.Instance.BattleUI;
+
+            // The start menu's main face with "continue" selected (what Start finds by name), then Enter.
+            GameObject menu = new GameObject("StartUI");
+            StartUICtr start = menu.AddComponent<StartUICtr>();
+            start.enabled = false;
+            Func<string, GameObject> button = name =>
+            {
+                GameObject b = SaveScene.Child(menu, name);
+                b.AddComponent<UIToggle>();
+                b.AddComponent<UISprite>();
+                SaveScene.Child(b, "Label");
+                SaveScene.Child(b, "Effect");
+                SaveScene.Child(b, "Lock");
+                return b;
+            };
+            foreach (string field in new[] { "con", "newgame", "loadgame", "options", "exitgame" })
+            {
+                typeof(StartUICtr).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, button(field));
+            }
+            start.btn_dlc = button("btn_dlc");
+            start.Btn_AboutMe = button("Btn_AboutMe");
+            typeof(StartUICtr).GetField("UISoundCtr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, menu.AddComponent<UISoundCtr>());
+
+            UnityHost.Press(KeyCode.Return);
+            UnityHost.Tick(TestGame.Frame);
+            typeof(StartUICtr).GetMethod("MainInterface", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
+            Assert.True(start.EnterGateBool);
+            Assert.Empty(StatusManager.Instance.GStatus.RoleStatusList);
+            TestGame.Run(0.4f);
+
+            Assert.True(LMapStatus.InGateChange);
+            Assert.Null(scene.Glob.roleGameData);
+            Assert.True(battleUI == null);
+        }
+
+        [Fact]
+        public void DamagedFilesAreHandledAsTheCodeSays()
+        {
+            using SaveScene scene = SaveScene.Enter();
+            LMapStatus.SaveStatus(1);
+
+            // An empty slot file leaves the state in memory as it is.
+            File.WriteAllText(SaveScene.Prefs("SaveGameStatus1_GStatus.prefs"), string.Empty);
+            IMGame before = StatusManager.Instance.GStatus;
+            StatusManager.Instance.LoadAllStatus("SaveGameStatus1");
+            Assert.Same(before, StatusManager.Instance.GStatus);
+
+            // A damaged slot list fails the next save before anything is written, and stays as it was.
+            File.WriteAllText(SaveScene.Prefs("GameStatusTable.prefs"), "%%not base64%%");
+            Assert.Throws<FormatException>(() => LMapStatus.SaveStatus(2));
+            Assert.False(File.Exists(SaveScene.Prefs("SaveGameStatus2_GStatus.prefs")));
+            Assert.Equal("%%not base64%%", File.ReadAllText(SaveScene.Prefs("GameStatusTable.prefs")));
+
+            // A damaged achievement file is logged and replaced by empty data.
+            File.WriteAllText(SaveScene.Prefs("Achievement.prefs"), CryptoHelper.HttpBase64Encode("{\"IllustratedList\":[1,"));
+            Assert.Empty(new AchievementManager().AchievementData.IllustratedList);
+        }
+
+        [Fact]
+        public void AchievementDataIsSavedTheSameWayAndReadAtTheNextStart()
+        {
+            using SaveScene scene = SaveScene.Enter();
+            OneEvent picture = new OneEvent();
+            picture.Params.Add("16001");
+            EventProcessor.AddPicture(picture);
+            try
+            {
+                string json = CryptoHelper.HttpBase64Decode(File.ReadAllText(SaveScene.Prefs("Achievement.prefs")));
+                Assert.Contains(16001, JsonConvert.DeserializeObject<IMAchievementData>(json).IllustratedList);
+                Assert.Contains(16001, new AchievementManager().AchievementData.IllustratedList);
+            }
+            finally
+            {
+                AchievementManager.Instance.AchievementData.IllustratedList.Remove(16001);
+            }
+        }
+    }
+}
