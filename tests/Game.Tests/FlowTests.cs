@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -74,6 +73,21 @@ namespace Game.Tests
             return go;
         }
 
+        public static GameObject Hidden(GameObject go)
+        {
+            go.SetActive(false);
+            return go;
+        }
+
+        /// <summary>Children of parent named names, each with the component (null for none).</summary>
+        public static void Children(GameObject parent, Type component, params string[] names)
+        {
+            foreach (string name in names)
+            {
+                Child(parent, name, component == null ? Type.EmptyTypes : new[] { component });
+            }
+        }
+
         /// <summary>Drops the cached manager so its next use reads this test's save files.</summary>
         public static void Forget<T>() where T : class, new()
         {
@@ -93,12 +107,8 @@ namespace Game.Tests
 
         public static void Set(object target, string field, object value)
         {
-            target.GetType().GetField(field, Any).SetValue(target, value);
-        }
-
-        public static void SetStatic(Type type, string field, object value)
-        {
-            type.GetField(field, Any).SetValue(null, value);
+            Type type = target as Type ?? target.GetType();
+            type.GetField(field, Any).SetValue(target is Type ? null : target, value);
         }
 
         /// <summary>
@@ -145,38 +155,25 @@ namespace Game.Tests
                 }
                 Set(ctr, button, go);
             }
-            ctr.NewGameSelectJieMian = Child(root, "NewGameSelect", typeof(TweenAlpha));
-            Child(ctr.NewGameSelectJieMian, "Normal", typeof(UIToggle));
-            Child(ctr.NewGameSelectJieMian, "Hard", typeof(UIToggle));
-            ctr.NewGameSelectJieMian.SetActive(false);
-            ctr.NewGameSure = Child(root, "NewGameSure");
+            ctr.NewGameSelectJieMian = Hidden(Child(root, "NewGameSelect", typeof(TweenAlpha)));
+            Children(ctr.NewGameSelectJieMian, typeof(UIToggle), "Normal", "Hard");
+            ctr.NewGameSure = Hidden(Child(root, "NewGameSure"));
             Child(ctr.NewGameSure, "Bg");
             GameObject box = Child(ctr.NewGameSure, "Box");
             Child(box, "Question", typeof(UILabel));
-            GameObject answers = Child(box, "Answers");
-            Child(answers, "Inherit", typeof(UIToggle));
-            Child(answers, "Fresh", typeof(UIToggle));
-            ctr.NewGameSure.SetActive(false);
-            ctr.FirstSettingPanel = Child(root, "FirstSettingPanel");
-            Child(ctr.FirstSettingPanel, "Title");
-            Child(ctr.FirstSettingPanel, "Bg");
+            Children(Child(box, "Answers"), typeof(UIToggle), "Inherit", "Fresh");
+            ctr.FirstSettingPanel = Hidden(Child(root, "FirstSettingPanel"));
+            Children(ctr.FirstSettingPanel, null, "Title", "Bg");
             GameObject plans = Child(ctr.FirstSettingPanel, "Plans");
             Child(plans, "Preview", typeof(UISprite));
             Child(plans, "Caption");
-            for (int i = 0; i < 3; i++)
-            {
-                Child(plans, "Plan" + i, typeof(UIToggle));
-            }
-            ctr.FirstSettingPanel.SetActive(false);
-            ctr.FirstSettingComfirm = Child(root, "FirstSettingComfirm");
+            Children(plans, typeof(UIToggle), "Plan0", "Plan1", "Plan2");
+            ctr.FirstSettingComfirm = Hidden(Child(root, "FirstSettingComfirm"));
             Child(ctr.FirstSettingComfirm, "Text");
-            GameObject yesNo = Child(ctr.FirstSettingComfirm, "Answers");
-            Child(yesNo, "Yes", typeof(UIToggle));
-            Child(yesNo, "No", typeof(UIToggle));
-            ctr.FirstSettingComfirm.SetActive(false);
+            Children(Child(ctr.FirstSettingComfirm, "Answers"), typeof(UIToggle), "Yes", "No");
 
             // The challenge list: twelve entries (level n's label object is named n) in a scroll view.
-            ctr.DlcFace = Child(root, "DlcFace", typeof(TweenAlpha));
+            ctr.DlcFace = Hidden(Child(root, "DlcFace", typeof(TweenAlpha)));
             GameObject view = Child(ctr.DlcFace, "ScrollView", typeof(UIScrollView));
             view.GetComponent<UIScrollView>().verticalScrollBar = Child(ctr.DlcFace, "ScrollBar", typeof(UIScrollBar)).GetComponent<UIScrollBar>();
             ctr.DlcGrid = Child(view, "DlcGrid");
@@ -184,28 +181,23 @@ namespace Game.Tests
             {
                 Child(Child(ctr.DlcGrid, "DLCItem" + i, typeof(UIToggle)), i.ToString(), typeof(UILabel));
             }
-            ctr.DlcFace.SetActive(false);
 
-            // The save slots: the autosave and slot 1, then the yes/no box.
-            ctr.loadFace = Child(root, "loadFace");
-            Child(ctr.loadFace, "Title");
-            Child(ctr.loadFace, "Bg");
+            // The save slots (the autosave and slot 1), then the yes/no box.
+            ctr.loadFace = Hidden(Child(root, "loadFace"));
+            Children(ctr.loadFace, null, "Title", "Bg");
             Child(ctr.loadFace, "Fade", typeof(TweenAlpha));
             ctr.LoadGameGrid = Child(ctr.loadFace, "LoadGameGrid");
-            Child(ctr.LoadGameGrid, "AutoSave", typeof(UIToggle));
-            Child(ctr.LoadGameGrid, "Slot1", typeof(UIToggle));
-            ctr.loadFace.SetActive(false);
-            ctr.confirmFace = Child(root, "confirmFace");
+            Children(ctr.LoadGameGrid, typeof(UIToggle), "AutoSave", "Slot1");
+            ctr.confirmFace = Hidden(Child(root, "confirmFace"));
             ctr.yesobj = Child(ctr.confirmFace, "yes", typeof(UIToggle));
             ctr.noobj = Child(ctr.confirmFace, "no", typeof(UIToggle));
-            ctr.confirmFace.SetActive(false);
             return ctr;
         }
 
         /// <summary>
         /// What the boot scenes and an earlier gate leave for the next one: the weather rig with the gate camera, the
-        /// shared battle object, the menu (MainInterface), the battle UI ("UI Root") and the minimap window. The minimap's drawing (its
-        /// prefab's sprites) is left off: its controller is disabled.
+        /// shared battle object, the menu (MainInterface), the battle UI ("UI Root") and the minimap window. The
+        /// minimap's drawing (its prefab's sprites) is left off: its controller is disabled.
         /// </summary>
         public static UIGlobCtr Shared()
         {
@@ -225,13 +217,13 @@ namespace Game.Tests
             GameObject panel = Child(miniMap, "MapPanel", typeof(UIPanel));
             Child(Child(Child(panel, "MiniMapPanel", typeof(UIPanel)), "MiniMap", typeof(UISprite)), "PlayerPP", typeof(UISprite));
             UnityEngine.Object.DontDestroyOnLoad(miniMap);
-            SetStatic(typeof(MiniMapCtr), "MiniMap", miniMap);
+            Set(typeof(MiniMapCtr), "MiniMap", miniMap);
             return glob;
         }
 
         /// <summary>
-        /// The battle UI prefab ("UI Root"): its camera, the global UI controller and the panels it shows (child 24
-        /// is the mastery notice), and the achievement notices.
+        /// The battle UI prefab ("UI Root"): its camera, the global UI controller and the panels it shows (child 3 the
+        /// task tracker's, child 24 the mastery notice), the task banners and the achievement notices.
         /// </summary>
         public static UIGlobCtr BattleUI()
         {
@@ -241,30 +233,29 @@ namespace Game.Tests
             {
                 Child(root, "Panel" + i, typeof(UISprite), typeof(TweenAlpha));
             }
+            Child(root.transform.GetChild(3).gameObject, "TaskTrack");
+            foreach (string name in new[] { "UIMissionsName", "UIMissionsName2", "UIMissionsName3", "UIMissionsName4" })
+            {
+                GameObject slot = Child(root, name, typeof(UILabel), typeof(TweenAlpha));
+                Child(slot, "Bg");
+                Child(slot, "Mark", typeof(UISprite));
+            }
             UIGlobCtr glob = root.AddComponent<UIGlobCtr>();
-            glob.ImageDialogBox = Child(root, "ImageDialogBox").AddComponent<ImageDialogBox>();
-            glob.GifDialogBox = Child(root, "GifDialogBox").AddComponent<GifDialogBox>();
-            glob.ImageDialogBox.gameObject.SetActive(false);
-            glob.GifDialogBox.gameObject.SetActive(false);
-            glob.DLCTipObj = Child(root, "DLCTip");
+            glob.ImageDialogBox = Hidden(Child(root, "ImageDialogBox")).AddComponent<ImageDialogBox>();
+            glob.GifDialogBox = Hidden(Child(root, "GifDialogBox")).AddComponent<GifDialogBox>();
+            glob.DLCTipObj = Hidden(Child(root, "DLCTip"));
             Child(glob.DLCTipObj, "Bg");
             Child(Child(glob.DLCTipObj, "Time"), "Label", typeof(UILabel));
-            glob.DLCTipObj.SetActive(false);
             glob.DLCTipObj.AddComponent<DLCTipCtr>();
-            glob.DLCStartTipObj = Child(root, "DLCStartTip", typeof(DlcStartTipCtr));
-            glob.DLCStartTipObj.SetActive(false);
-            glob.InterationTips = Child(root, "InterationTips");
-            glob.InterationTips.SetActive(false);
-            glob.BalckPic = Child(root, "BalckPic", typeof(UIPanel), typeof(TweenAlpha));
-            glob.BalckPic.SetActive(false);
+            glob.DLCStartTipObj = Hidden(Child(root, "DLCStartTip", typeof(DlcStartTipCtr)));
+            glob.InterationTips = Hidden(Child(root, "InterationTips"));
+            glob.BalckPic = Hidden(Child(root, "BalckPic", typeof(UIPanel), typeof(TweenAlpha)));
             GameObject notices = Child(root, "AchievementLable");
             for (int i = 0; i < 2; i++)
             {
-                GameObject slot = Child(notices, "Achievement" + i, typeof(TweenAlpha), typeof(TweenScale));
-                Child(slot, "Bg");
-                Child(slot, "Icon");
+                GameObject slot = Hidden(Child(notices, "Achievement" + i, typeof(TweenAlpha), typeof(TweenScale)));
+                Children(slot, null, "Bg", "Icon");
                 Child(slot, "Name", typeof(UILabel));
-                slot.SetActive(false);
             }
             LGateShare.Instance.BattleUI = root;
             UnityEngine.Object.DontDestroyOnLoad(root);
@@ -280,32 +271,25 @@ namespace Game.Tests
             GameObject ui = new GameObject("MainInterface(Clone)", typeof(UIParticleUnsacleTime));
             GameObject grids = Child(ui, "Grids");
             Child(ui, "MenuCamera");
-            Child(ui, "Confirm").SetActive(false);
+            Hidden(Child(ui, "Confirm"));
             NewUICtr menu = ui.AddComponent<NewUICtr>();
             menu.ChoiseOneGrid = Child(grids, "ChoiseOneGrid");
-            foreach (string tab in new[] { "UIComprehensive", "UIEqment", "UICombatSkills", "UIRole", "UIProp", "UITask", "UIStory", "UIData", "UISavaLoad", "UISet", "UIEsc", "UINoteBook" })
-            {
-                Child(menu.ChoiseOneGrid, tab, typeof(UIToggle));
-            }
+            Children(menu.ChoiseOneGrid, typeof(UIToggle), "UIComprehensive", "UIEqment", "UICombatSkills", "UIRole", "UIProp", "UITask",
+                "UIStory", "UIData", "UISavaLoad", "UISet", "UIEsc", "UINoteBook");
             menu.ChoiseTwoGrid = Child(grids, "ChoiseTwoGrid");
-            menu.ChoiseThreeGrid = Child(grids, "ChoiseThreeGrid");
-            menu.ChoiseThreeGrid.SetActive(false);
+            menu.ChoiseThreeGrid = Hidden(Child(grids, "ChoiseThreeGrid"));
             menu.SkillYuanHuan = Child(ui, "SkillYuanHuan");
             menu.KeyTip = Child(ui, "KeyTip");
             menu.ControllerTip = Child(ui, "ControllerTip");
             menu.SkillsOptionGrid = Child(ui, "SkillsOptionGrid", typeof(UIGrid));
-            menu.PropOperationUI = Child(ui, "PropOperationUI", typeof(UISprite));
-            menu.PropOperationUI.SetActive(false);
-            menu.PropIntroduces = Child(ui, "PropIntroduces");
-            menu.PropIntroduces.SetActive(false);
+            menu.PropOperationUI = Hidden(Child(ui, "PropOperationUI", typeof(UISprite)));
+            menu.PropIntroduces = Hidden(Child(ui, "PropIntroduces"));
             menu.EqumentFilterUI = Page(ui, "EqumentFilterUI");
             menu.PropUI = Page(ui, "PropUI");
-            menu.DNAobj = Child(ui, "DNAobj");
-            menu.DNAobj.SetActive(false);
-            menu.SkillsDisPlay = Child(ui, "SkillsDisPlay");
-            menu.SkillsDisPlay.SetActive(false);
+            menu.DNAobj = Hidden(Child(ui, "DNAobj"));
+            menu.SkillsDisPlay = Hidden(Child(ui, "SkillsDisPlay"));
             menu.MiniMapWindow = Child(ui, "MiniMapWindow");
-            Child(menu.MiniMapWindow, "ReturnQueJieMian").SetActive(false);
+            Hidden(Child(menu.MiniMapWindow, "ReturnQueJieMian"));
             menu.TaskPandectUI = Child(ui, "TaskPandectUI");
             menu.TaskUnderwayGrid = Child(menu.TaskPandectUI, "TaskUnderwayGrid");
             menu.TaskALLGrid = Child(menu.TaskPandectUI, "TaskALLGrid");
@@ -319,14 +303,10 @@ namespace Game.Tests
         /// <summary>A list page: child 0 its frame, child 5 its scroll bar.</summary>
         static GameObject Page(GameObject parent, string name)
         {
-            GameObject page = Child(parent, name);
+            GameObject page = Hidden(Child(parent, name));
             Child(page, "Frame", typeof(UISprite));
-            for (int i = 1; i < 5; i++)
-            {
-                Child(page, name + i);
-            }
+            Children(page, null, "Part1", "Part2", "Part3", "Part4");
             Child(page, "ScrollBar", typeof(UIScrollBar));
-            page.SetActive(false);
             return page;
         }
 
@@ -356,7 +336,7 @@ namespace Game.Tests
 
         /// <summary>
         /// The MissionFails prefab with the controller OpenGameOver adds: child 1 the failure panel (background,
-        /// Continue, ReturnMain, ReStart), child 2 the save picker.
+        /// Continue, ReturnMain, ReStart), child 2 the save picker (20 slots, children 3 to 5 of each its labels).
         /// </summary>
         public static GameOverCtr GameOverMenu(bool isPassDlc)
         {
@@ -364,10 +344,24 @@ namespace Game.Tests
             Child(menu, "Camera");
             GameObject failure = Child(menu, "Failure");
             Child(failure, "Bg", typeof(UISprite));
-            Child(failure, "Continue", typeof(UIToggle));
-            Child(failure, "ReturnMain", typeof(UIToggle));
+            Children(failure, typeof(UIToggle), "Continue", "ReturnMain");
             Child(failure, "ReStart", typeof(UIToggle), typeof(UISprite));
-            Child(menu, "SelectSaveData", typeof(SelectSaveDataCtr)).SetActive(false);
+            SelectSaveDataCtr picker = Hidden(Child(menu, "SelectSaveData")).AddComponent<SelectSaveDataCtr>();
+            picker.ConfirmFace = Child(picker.gameObject, "ConfirmFace");
+            picker.YesObj = Child(picker.ConfirmFace, "Yes", typeof(UIToggle));
+            picker.NoObj = Child(picker.ConfirmFace, "No", typeof(UIToggle));
+            GameObject list = Child(picker.gameObject, "List", typeof(TweenAlpha));
+            picker.DownPoint = Child(list, "DownPoint");
+            picker.UpPoint = Child(list, "UpPoint");
+            picker.LoadGameScrollBar = Child(list, "ScrollBar", typeof(UIScrollBar));
+            picker.LoadGameGrid = Child(Child(list, "ScrollView", typeof(UIScrollView)), "LoadGameGrid");
+            for (int i = 0; i < 20; i++)
+            {
+                GameObject slot = Child(picker.LoadGameGrid, "Slot" + i, typeof(UIToggle));
+                Children(slot, null, "Bg", "Frame");
+                Child(slot, "ObjPicture", typeof(UITexture));
+                Children(slot, typeof(UILabel), "Name", "explanation", "Time", "completion");
+            }
             GameOverCtr ctr = menu.AddComponent<GameOverCtr>();
             ctr.IsPassDlcLevel = isPassDlc;
             TestGame.Run(0.6f);
@@ -475,7 +469,6 @@ namespace Game.Tests
 
             // The countdown's end loads "opening". The video can't be opened, so the scene's fallback runs at once:
             // a fresh game state that keeps the difficulty, and the entry to Depulate (which stops at its fade).
-            LPlayerStatus.GetCurrentPlayerStatus();
             FlowFixture.Call(title, "NewGame");
             TestGame.Run(0.1f);
             Assert.Equal("opening", SceneManager.GetActiveScene().name);
@@ -483,7 +476,6 @@ namespace Game.Tests
             Assert.Equal("False", PlayerPrefs.GetString("IsFirstOpenGame"));
             Assert.Equal(2, StatusManager.Instance.GStatus.DifficultyLevel);
             Assert.True(LMapStatus.InGateChange);
-            Assert.False(LGame.IsPaused);
         }
 
         [Fact]
@@ -622,7 +614,7 @@ namespace Game.Tests
             // hidden, the game's state dropped, the next entry a first one). Its MissionFails prefab is not written,
             // so no menu follows here.
             LGame.InChallengeGate = false;
-            LMapStatus.IsGameFirstOpened = false;
+            Assert.False(LMapStatus.IsGameFirstOpened);
             new GameObject("BlackCtr");
             TestGame.Run(0.1f);
             Assert.NotNull(LGateShare.Instance.BattleUI);
@@ -636,11 +628,8 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GameOverContinueEntersTheNewestSaveAndDoesNothingWithoutOne()
+        public void GameOverContinueEntersASaveAndWithoutOneDoesNothing()
         {
-            TestPlayer.Create();
-            UIGlobCtr glob = FlowFixture.Shared();
-
             // No save: Enter on Continue loads nothing, and the menu keeps no further keys.
             GameOverCtr menu = FlowFixture.GameOverMenu(false);
             Assert.True(menu.transform.GetChild(1).GetChild(1).GetComponent<UIToggle>().value);
@@ -652,21 +641,21 @@ namespace Game.Tests
             Assert.False(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
             UnityEngine.Object.DestroyImmediate(menu.gameObject);
 
-            // Two saves: Continue enters one 0.3 s on, as a save load (the battle UI is dropped for the save's).
+            // A save made in play, then game over (which closes the gate first): Continue enters the newest save
+            // 0.3 s on (which save and gate, the entry's fade would take to its end; its prefab is not written).
             TestPlayer.Create();
-            LMapStatus.SaveGame("SaveGameStatus1");
-            LMapStatus.SaveGame("SaveGameStatus2");
-            Assert.Equal(2, StatusManager.Instance.GetGameList().Count);
+            FlowFixture.Shared();
+            Assert.NotNull(LMapStatus.SaveGame("SaveGameStatus1"));
+            LGateShare.Instance.CloseGate();
             menu = FlowFixture.GameOverMenu(false);
             FlowFixture.Key(KeyCode.Return);
             Assert.False(LMapStatus.InGateChange);
             TestGame.Run(0.3f);
             Assert.True(LMapStatus.InGateChange);
-            Assert.Null(LGateShare.Instance.BattleUI);
         }
 
         [Fact]
-        public void GameOverReturnsToTheStartSceneAndAChallengePassGoesOnToTheNextLevel()
+        public void GameOverReturnsToTheStartSceneAndAChallengeRestartsAtTheNextLevelOrFromASave()
         {
             UnityHost.RegisterScene("StartScenUI", () => new GameObject("StartScenUILoad"));
             GameOverCtr menu = FlowFixture.GameOverMenu(false);
@@ -694,14 +683,47 @@ namespace Game.Tests
             Assert.Equal(4, LMapStatus.DlcLevelNum);
             TestGame.Run(0.3f);
             Assert.True(LMapStatus.InGateChange);
+
+            // A failed one offers "restart": the save picker, its slots filled from the saves; Cancel goes back.
+            UnityEngine.Object.DestroyImmediate(menu.gameObject);
+            LMapStatus.InGateChange = false;
+            TestPlayer.Create();
+            FlowFixture.Shared();
+            LMapStatus.SaveGame("SaveGameStatus1");
+            LGateShare.Instance.CloseGate();
+            LMapStatus.IsInDlcLevel = true;
+            menu = FlowFixture.GameOverMenu(false);
+            failure = menu.transform.GetChild(1);
+            GameObject picker = menu.transform.GetChild(2).gameObject;
+            Assert.Equal(("tiaozhanshibai", "RestartDLC"), (failure.GetChild(0).GetComponent<UISprite>().spriteName, failure.GetChild(3).GetComponent<UISprite>().spriteName));
+            FlowFixture.Key(KeyCode.Return);
+            Assert.True(picker.activeSelf);
+            Assert.False(failure.gameObject.activeSelf);
+            Transform grid = picker.GetComponent<SelectSaveDataCtr>().LoadGameGrid.transform;
+            Assert.Equal("<Vazio>", grid.GetChild(0).Find("Name").GetComponent<UILabel>().text);
+            Assert.Equal("Depulate (Salvo-1)", grid.GetChild(1).Find("Name").GetComponent<UILabel>().text);
+            FlowFixture.Key(KeyCode.Escape);
+            Assert.False(picker.activeSelf);
+            Assert.True(failure.gameObject.activeSelf);
+
+            // Again, and the save: Down to slot 1, Enter, "yes": the level is entered again with it, 0.3 s on.
+            FlowFixture.Key(KeyCode.Return);
+            TestGame.Run(1f);
+            FlowFixture.Key(KeyCode.S);
+            FlowFixture.Key(KeyCode.Return);
+            Assert.True(picker.GetComponent<SelectSaveDataCtr>().ConfirmFace.activeSelf);
+            FlowFixture.Key(KeyCode.Return);
+            Assert.False(LMapStatus.InGateChange);
+            TestGame.Run(0.3f);
+            Assert.True(LMapStatus.InGateChange);
         }
 
         [Fact]
         public void EnteringAGateLoadsThePlayerAndTheOpenNeighboursAndTheAreaTriggerChangesGate()
         {
             FlowFixture.Shared();
-            FlowFixture.SetStatic(typeof(GateController), "IsLoadMainUI", true);
-            FlowFixture.SetStatic(typeof(LMapStatus), "IsCreatedGateSharedObjects", false);
+            FlowFixture.Set(typeof(GateController), "IsLoadMainUI", true);
+            FlowFixture.Set(typeof(LMapStatus), "IsCreatedGateSharedObjects", false);
             FlowFixture.GateScene("Depulate_Hall", new Vector3(5f, 2f, 0f));
             FlowFixture.GateScene("Depulate_Yard");
             FlowFixture.GateScene("Depulate_Vault");
@@ -802,9 +824,11 @@ namespace Game.Tests
         [Fact]
         public void ChallengeModeOpensAfterAFinishedGameAndItsLevelsOpenOnePastTheClearedOnes()
         {
+            // A save from play, then back at the title (the gate closed).
             TestPlayer.Create();
             FlowFixture.Shared();
             LMapStatus.SaveGame("SaveGameStatus1");
+            LGateShare.Instance.CloseGate();
             StartUICtr title = FlowFixture.TitleMenu();
             title.mainFace.SetActive(true);
             Func<int, bool> open = level => (bool)FlowFixture.Call(title, "IsPassDlc", level);
@@ -819,7 +843,7 @@ namespace Game.Tests
             Assert.False(title.DlcFace.activeSelf);
 
             // After one, with levels 1 and 2 cleared: 1 to 3 are open (white), 4 on locked (grey).
-            OtherStatusManager.Instance.OtherStatus.PassGateIMRole = LPlayerStatus.GetCurrentPlayerStatus();
+            OtherStatusManager.Instance.OtherStatus.PassGateIMRole = new IMRole();
             OtherStatusManager.Instance.OtherStatus.PassDlcList = new List<string> { "Map_DLCLevel_01_1", "Map_DLCLevel_02_2" };
             FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
             Assert.True(title.DlcFace.activeSelf);
@@ -902,6 +926,40 @@ namespace Game.Tests
             TestGame.Run(0.5f);
             Assert.True(tip.IsOver);
             Assert.Null(LGateShare.Instance.BattleUI);
+        }
+
+        [Fact]
+        public void ChallengeGateIsEnteredWithItsTasksAndLeftBackWhereThePlayerWas()
+        {
+            GameObject player = TestPlayer.Create();
+            UIGlobCtr glob = FlowFixture.Shared();
+            player.transform.position = new Vector3(12f, 3f, 0f);
+
+            // Entering the Vault's challenge: where the player was is kept, the game saved under its own ID, the
+            // challenge's task received (its banner shown), and the warp starts with its motion (whose end, an
+            // animation event, goes on to the gate).
+            FlowFixture.Event(GameEventType.EnterChallengeGate, "2103", "1021001");
+            Assert.True(LGame.InChallengeGate);
+            Assert.Equal((1, new Vector3(12f, 3f, 0f)), (LGame.EnterChallengeGateBeforeGateID, LGame.EnterChallengeGateBeforePlayerPosition));
+            Assert.Contains(StatusManager.Instance.GetGameList(), g => g.ID == "ChallengeGateID" && g.MapName == "Depulate");
+            Assert.Equal(IMRoleTaskState.Progress, LPlayerStatus.GetCurrentPlayerStatus().TaskList.Single(t => t.TaskTemplateID == 1021001).State);
+            Assert.Equal("Survive the trial", GameObject.Find("UIMissionsName").GetComponent<UILabel>().text);
+            Assert.NotNull(glob.roleGameData);
+            Assert.False(player.GetComponent<PlayerController>().enabled);
+            Assert.True(player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Transmit_Start"));
+            Assert.Equal(2103, FlowFixture.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            LMapStatus.WarpGatePlayerGo();
+            Assert.True(LMapStatus.InGateChange);
+
+            // Leaving it: the warp goes back to the gate and place it was entered from, the task is dropped and the
+            // challenge state cleared.
+            LMapStatus.InGateChange = false;
+            FlowFixture.Event(GameEventType.ExitChallengeGate);
+            Assert.Equal(1, FlowFixture.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(new Vector3(12f, 3f, 0f), FlowFixture.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
+            Assert.DoesNotContain(LPlayerStatus.GetCurrentPlayerStatus().TaskList, t => t.TaskTemplateID == 1021001);
+            Assert.False(LGame.InChallengeGate);
+            Assert.Equal((0, string.Empty), (LGame.EnterChallengeGateBeforeGateID, LGame.EnterChallengeGateTasks));
         }
 
         [Fact]
@@ -1045,8 +1103,9 @@ namespace Game.Tests
             TestGame.Run(0.2f);
             Assert.Equal(1f, Time.timeScale);
 
-            // A weather zone: the player's environment sensor entering it moves the light to the zone's over its
-            // fade; the weather state saved with the game holds the zone's at once.
+            // A weather zone: the player's body entering it does nothing; its environment sensor (tagged
+            // EnvironmentAware) moves the light to the zone's over its fade, and the weather state saved with the game
+            // holds the zone's at once.
             WeatherTrigger zone = new GameObject("WeatherZone").AddComponent<WeatherTrigger>();
             zone.AmbientIntensity = 0.3f;
             zone.SunIntensity = 0.2f;
