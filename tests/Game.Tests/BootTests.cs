@@ -3,13 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Lemon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -27,16 +24,8 @@ namespace Game.Tests
             UnityHost.RegisterScene("Logo_fh", () =>
             {
                 // The weather rig LWeather keeps for the whole game: sun, light shafts, the gate camera and its listener.
-                GameObject weather = new GameObject("Weather");
-                Child(weather, "Sun").AddComponent<Light>();
-                Child(weather, "SunShafts");
-                GameObject camera = Child(weather, "Main Camera");
-                camera.AddComponent<Camera>();
-                camera.AddComponent<GlobalFog>();
-                camera.AddComponent<SSAOPro>();
-                camera.AddComponent<ImageEffect_RadialBlur>();
-                camera.AddComponent<GamePlayCameraCtr>();
-                Child(camera, "SoundListener").AddComponent<AudioSource>();
+                GameObject weather = TestScene.WeatherRig(settings: true);
+                weather.name = "Weather";
 
                 LogoHFScene scene = new GameObject("LogoHFScene").AddComponent<LogoHFScene>();
                 scene.WeatherObj = weather;
@@ -63,36 +52,6 @@ namespace Game.Tests
             });
         }
 
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        /// <summary>Drops the cached manager so its next use reads the save file of this test's persistentDataPath.</summary>
-        public static void Forget<T>() where T : class, new()
-        {
-            typeof(SingletonBase<T>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        /// <summary>Runs the test with a Config key set to value, and puts the shipped value back after.</summary>
-        public static void WithConfig(string key, string value, Action test)
-        {
-            LConfig.GetValue(key);
-            var row = LConfig.ConfigList.First(c => c.Key == key);
-            string shipped = row.Value;
-            row.Value = value;
-            try
-            {
-                test();
-            }
-            finally
-            {
-                row.Value = shipped;
-            }
-        }
-
         /// <summary>
         /// Runs a test of the logo scene with the managers read afresh from this test's saves, then puts back what the
         /// scene changes in the statics that outlive a test (engine display and audio, the game's weather state).
@@ -103,16 +62,16 @@ namespace Game.Tests
             bool paused = AudioListener.pause;
             int width = Screen.width, height = Screen.height, quality = QualitySettings.GetQualityLevel(), vSync = QualitySettings.vSyncCount;
             bool fullScreen = Screen.fullScreen;
-            Forget<AchievementManager>();
-            Forget<GameSettingManager>();
+            TestGame.Forget<AchievementManager>();
+            TestGame.Forget<GameSettingManager>();
             try
             {
                 test();
             }
             finally
             {
-                Forget<AchievementManager>();
-                Forget<GameSettingManager>();
+                TestGame.Forget<AchievementManager>();
+                TestGame.Forget<GameSettingManager>();
                 StatusManager.Instance.GStatus.WeatherStatus = weather;
                 AudioListener.pause = paused;
                 Screen.SetResolution(width, height, fullScreen);
@@ -124,8 +83,7 @@ namespace Game.Tests
         /// <summary>LObjectIndex's built indexes: index name ("ERole_RoleName") to the objects it holds.</summary>
         public static Dictionary<string, int> IndexedCounts()
         {
-            FieldInfo field = typeof(LObjectIndex).GetField("objectIndex", BindingFlags.NonPublic | BindingFlags.Static);
-            var index = (Dictionary<string, Dictionary<string, List<object>>>)field.GetValue(null);
+            var index = TestScene.Get<Dictionary<string, Dictionary<string, List<object>>>>(typeof(LObjectIndex), "objectIndex");
             return index.ToDictionary(i => i.Key, i => i.Value.Values.Sum(v => v.Count));
         }
     }
@@ -188,17 +146,14 @@ namespace Game.Tests
             TestGame.Start();
             BootFixture.RegisterScenes();
             // The visit-log server: answers on loopback, at a port of this test's own.
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TestGame.FreePort();
             HttpListener server = new HttpListener();
             server.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server.Start();
             var visit = server.GetContextAsync();
             try
             {
-                BootFixture.KeepingStatics(() => BootFixture.WithConfig("ServerAddress", "127.0.0.1:" + port, () =>
+                BootFixture.KeepingStatics(() => TestGame.WithConfig("ServerAddress", "127.0.0.1:" + port, () =>
                 {
                     // The saves a player has: two achievements finished, display and sound settings of their own.
                     var achievements = new AchievementManager();
@@ -269,7 +224,7 @@ namespace Game.Tests
             // the scene goes straight on to the next logo.
             TestGame.Start();
             BootFixture.RegisterScenes();
-            BootFixture.KeepingStatics(() => BootFixture.WithConfig("PlatformName", "steam", () =>
+            BootFixture.KeepingStatics(() => TestGame.WithConfig("PlatformName", "steam", () =>
             {
                 SceneManager.LoadScene("Logo_fh");
                 TestGame.Run(0.1f);
@@ -281,7 +236,7 @@ namespace Game.Tests
             // Tencent: the Rail manager starts, its initialisation fails, and the game neither quits nor stops.
             TestGame.Start();
             BootFixture.RegisterScenes();
-            BootFixture.KeepingStatics(() => BootFixture.WithConfig("PlatformName", "tencent", () =>
+            BootFixture.KeepingStatics(() => TestGame.WithConfig("PlatformName", "tencent", () =>
             {
                 SceneManager.LoadScene("Logo_fh");
                 TestGame.Run(0.1f);

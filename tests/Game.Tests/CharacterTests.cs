@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.DAL;
@@ -10,6 +9,7 @@ using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
@@ -21,21 +21,16 @@ namespace Game.Tests
     /// </summary>
     internal static class CharacterFixture
     {
-        static readonly FieldInfo[] WeatherCache = typeof(LWeather).GetFields(BindingFlags.NonPublic | BindingFlags.Static);
-
         public static IDisposable Begin(out GameObject player, out IMRole role)
         {
-            object[] kept = WeatherCache.Select(f => f.GetValue(null)).ToArray();
+            Action weatherCache = TestGame.KeepStatics(new[] { typeof(LWeather) });
             bool audioPaused = AudioListener.pause;
             string gateName = LMapStatus.CurrentGateName;
             Restore restore = new Restore(() =>
             {
                 AudioListener.pause = audioPaused;
                 LMapStatus.CurrentGateName = gateName;
-                for (int i = 0; i < WeatherCache.Length; i++)
-                {
-                    WeatherCache[i].SetValue(null, kept[i]);
-                }
+                weatherCache();
             });
             try
             {
@@ -48,17 +43,7 @@ namespace Game.Tests
                 LMapStatus.CurrentGateName = TestPlayer.Gate.name;
                 StatusManager.Instance.GStatus.NotNeedGuide = true;
 
-                GameObject rig = new GameObject(LWeather.GateWeatherName);
-                Child(rig, "Sun").AddComponent<Light>();
-                Child(rig, "SunShafts");
-                GameObject camera = Child(rig, "Main Camera");
-                camera.AddComponent<Camera>();
-                camera.AddComponent<GlobalFog>();
-                camera.AddComponent<SSAOPro>();
-                camera.AddComponent<ImageEffect_RadialBlur>();
-                camera.AddComponent<GamePlayCameraCtr>();
-                Child(camera, "SoundListener").AddComponent<AudioSource>();
-                LWeather.LoadWeather(rig);
+                LWeather.LoadWeather(TestScene.WeatherRig(settings: true));
                 new GameObject("ItemsLable").AddComponent<ItemsLableCtr>();
                 return restore;
             }
@@ -67,13 +52,6 @@ namespace Game.Tests
                 restore.Dispose();
                 throw;
             }
-        }
-
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
 
         /// <summary>The pickup lines the HUD has queued.</summary>
@@ -223,18 +201,6 @@ namespace Game.Tests
             trigger.Quality = quality;
             trigger.Num = num;
             return drop;
-        }
-
-        public static void Raise(GameEventType name, GameObject sender, params string[] parameters)
-        {
-            EventManager.ExcuteEvent(new OneEvent { Name = name, Params = parameters.ToList(), Sender = sender });
-        }
-
-        sealed class Restore : IDisposable
-        {
-            readonly Action undo;
-            public Restore(Action undo) { this.undo = undo; }
-            public void Dispose() { undo(); }
         }
     }
 
@@ -404,12 +370,12 @@ namespace Game.Tests
         {
             using (CharacterFixture.Begin(out GameObject player, out IMRole role))
             {
-                CharacterFixture.Raise(GameEventType.AddPlayerExp, player, "150");
+                TestScene.Event(GameEventType.AddPlayerExp, player, "150");
                 Assert.Equal((1, 150), (role.Level, role.Experience));
 
                 // Level 3 is the role's last RoleLevel row.
                 role.Level = 3;
-                CharacterFixture.Raise(GameEventType.AddPlayerExp, player, "1000");
+                TestScene.Event(GameEventType.AddPlayerExp, player, "1000");
                 Assert.Equal((3, 1150, 0), (role.Level, role.Experience, role.MasteryNum));
             }
         }
@@ -419,7 +385,7 @@ namespace Game.Tests
         {
             using (CharacterFixture.Begin(out GameObject player, out IMRole role))
             {
-                CharacterFixture.Raise(GameEventType.OpenSkill, player, "1", "18002*Skill4");
+                TestScene.Event(GameEventType.OpenSkill, player, "1", "18002*Skill4");
 
                 // Both tier-1 masteries, in Location order: 1 + 2 of the 38 points the event grants.
                 Assert.Equal(new[] { 18001, 18002 }, role.OpenMasteryList);
@@ -434,7 +400,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { 18001 }, role.FightAttributeList);
                 Assert.Equal((130, 13), (role.FightAttribute.LifeLimit, role.FightAttribute.Attack));
 
-                CharacterFixture.Raise(GameEventType.ReclaimOneMastery, player, "1");
+                TestScene.Event(GameEventType.ReclaimOneMastery, player, "1");
                 Assert.Empty(role.OpenMasteryList);
                 Assert.Equal(38, role.MasteryNum);
                 Assert.False(rising.IsEnable);
@@ -496,7 +462,7 @@ namespace Game.Tests
         {
             using (CharacterFixture.Begin(out GameObject player, out IMRole role))
             {
-                CharacterFixture.Raise(GameEventType.OpenSkill, player, "1", "");
+                TestScene.Event(GameEventType.OpenSkill, player, "1", "");
                 IMRoleSkillCast rising = role.SkillCastList.Single(c => c.SkillID == 18001);
                 IMRoleSkillCast falling = role.SkillCastList.Single(c => c.SkillID == 18002);
                 // Rising Cut also has an entry cast from the air, in its display group, new to the player.
@@ -534,7 +500,7 @@ namespace Game.Tests
                 UnityEngine.Random.InitState(1801);
                 GameObject chest = new GameObject("Chest");
                 // Two of the three models: the shard cache and the blade cache (at most Rare); the urn is not rolled.
-                CharacterFixture.Raise(GameEventType.TreasureBox, chest, "2", "HuskChest|BladeCache|EmptyUrn");
+                TestScene.Event(GameEventType.TreasureBox, chest, "2", "HuskChest|BladeCache|EmptyUrn");
                 TestGame.Run(1.4f);
                 Assert.Empty(role.PropsList);
 
@@ -554,7 +520,7 @@ namespace Game.Tests
                 // The urn's only entry drops between 0 and 0 shards.
                 Assert.Empty(LPlayerStatus.OneModelDropProps("EmptyUrn"));
 
-                CharacterFixture.Raise(GameEventType.TreasureBox, new GameObject("Urn"), "1", "EmptyUrn");
+                TestScene.Event(GameEventType.TreasureBox, new GameObject("Urn"), "1", "EmptyUrn");
                 TestGame.Run(1.6f);
                 Assert.Empty(role.PropsList);
                 Assert.Empty(CharacterFixture.PickupTags());

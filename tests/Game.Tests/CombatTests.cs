@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
@@ -55,19 +54,11 @@ namespace Game.Tests
             active.transform.SetParent(root.transform);
             Gate = active.AddComponent<GateController>();
             Gate.enabled = false;
-            typeof(GateController).GetMethod("ReadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Gate, null);
+            TestScene.Call(Gate, "ReadData");
             new GameObject("PlayerBorn").AddComponent<PlayerBorn>().m_PlayerPrefab = "Lachesis";
 
-            GameObject weather = new GameObject(LWeather.GateWeatherName);
-            new GameObject("Sun").AddComponent<Light>().transform.SetParent(weather.transform);
-            new GameObject("SunShafts").transform.SetParent(weather.transform);
-            GameObject camera = new GameObject("Main Camera");
-            camera.AddComponent<Camera>();
-            camera.AddComponent<GlobalFog>();
-            camera.AddComponent<GamePlayCameraCtr>();
-            camera.transform.SetParent(weather.transform);
-            camera.transform.position = new Vector3(0, 1, -10);
-            new GameObject("SoundListener").transform.SetParent(camera.transform);
+            GameObject weather = TestScene.WeatherRig();
+            weather.transform.Find("Main Camera").position = new Vector3(0, 1, -10);
             LWeather.LoadWeather(weather);
 
             UIGlobCtr ui = new GameObject("UIGlobCtr").AddComponent<UIGlobCtr>();

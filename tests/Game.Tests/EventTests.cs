@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
@@ -9,6 +8,7 @@ using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
@@ -41,15 +41,7 @@ namespace Game.Tests
             Player.transform.Find("LandingTrigger1").GetComponent<LandingTriggerCtr>().enabled = false;
             Player.GetComponent<CharCtr>().GetCharStateParams().m_LandingTriggerState = true;
 
-            GameObject rig = new GameObject(LWeather.GateWeatherName);
-            Child(rig, "Sun").AddComponent<Light>();
-            Child(rig, "SunShafts");
-            GameObject camera = Child(rig, "Main Camera");
-            camera.AddComponent<Camera>();
-            camera.AddComponent<GlobalFog>();
-            camera.AddComponent<GamePlayCameraCtr>();
-            Child(camera, "SoundListener");
-            LWeather.LoadWeather(rig);
+            LWeather.LoadWeather(TestScene.WeatherRig());
 
             GameObject root = new GameObject("UI Root");
             Glob = root.AddComponent<UIGlobCtr>();
@@ -106,7 +98,7 @@ namespace Game.Tests
         public static void EnterGate()
         {
             LMapStatus.SetCurrentStage(TestPlayer.Gate.name);
-            typeof(GateController).GetMethod("ReadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TestPlayer.Gate, null);
+            TestScene.Call(TestPlayer.Gate, "ReadData");
             TestPlayer.Gate.IsSelfLoadComplated = true;
         }
 
@@ -148,21 +140,6 @@ namespace Game.Tests
             Child(dialog, "NickNameSton");
             Child(dialog, "PadTips");
             return plotRoot;
-        }
-
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        public static void Tap(KeyCode key)
-        {
-            UnityHost.Press(key);
-            UnityHost.Tick(TestGame.Frame);
-            UnityHost.Release(key);
-            UnityHost.Tick(TestGame.Frame);
         }
 
         public static void Frames(int count)
@@ -215,27 +192,27 @@ namespace Game.Tests
             double gold = EventFixture.Role.Gold;
 
             EventFixture.Frames(2);
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.Equal(gold, EventFixture.Role.Gold);
             Assert.Null(GameObject.Find("SubtitlesObject"));
 
             EventFixture.Player.transform.position = new Vector3(4.5f, 0, 0);
             EventFixture.Frames(1);
             Assert.Equal("Press Enter to use the terminal", Subtitle());
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.Equal(gold + 25, EventFixture.Role.Gold);
             Assert.Same(terminal, LGame.CurrentTipsObj);
 
             EventFixture.Player.transform.position = new Vector3(-4.5f, 0, 0);
             EventFixture.Frames(2);
             Assert.Null(GameObject.Find("SubtitlesObject"));
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.Equal(gold + 25, EventFixture.Role.Gold);
 
             EventFixture.Role.Gold = 100000;
             EventFixture.Frames(1);
             Assert.Equal("Only the rich may open the vault", Subtitle());
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.Equal(100000 + 99, EventFixture.Role.Gold);
         }
 
@@ -270,7 +247,7 @@ namespace Game.Tests
             Assert.True(LGame.InDrama);
 
             // Enter runs the line's events (GetGold 5) and moves on to its NextID, which offers two choices.
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             EventFixture.Frames(15);
             Assert.Equal(gold + 5, EventFixture.Role.Gold);
             Assert.Equal("Pay thirty coins to pass?", dialog.Find("MainDialogLabel").GetComponent<UILabel>().text);
@@ -279,7 +256,7 @@ namespace Game.Tests
             Assert.Equal("(30 coins)", grid.GetChild(0).GetChild(3).GetComponent<UILabel>().text);
 
             // Enter on the selected choice, "Pay": GetGold -30, then EscPlot closes the dialogue.
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             EventFixture.Frames(2);
             Assert.Equal(gold + 5 - 30, EventFixture.Role.Gold);
             Assert.Contains(1020001, EventFixture.Role.SelectedDramaItemList);
@@ -329,13 +306,13 @@ namespace Game.Tests
             // ShowPrompt shows the key of EPrompt's content and stops the game until a row of EPromptKey is held.
             GameObject prompt = new GameObject("PromptObj");
             prompt.SetActive(false);
-            EventFixture.Child(prompt, "Back");
-            GameObject keys = EventFixture.Child(EventFixture.Child(EventFixture.Child(prompt, "Front"), "Keys"), "Key");
-            EventFixture.Child(keys, "One").AddComponent<UISprite>();
-            GameObject two = EventFixture.Child(keys, "Two");
+            TestScene.Child(prompt, "Back");
+            GameObject keys = TestScene.Child(TestScene.Child(TestScene.Child(prompt, "Front"), "Keys"), "Key");
+            TestScene.Child(keys, "One").AddComponent<UISprite>();
+            GameObject two = TestScene.Child(keys, "Two");
             two.AddComponent<UISprite>();
-            EventFixture.Child(two, "Action").AddComponent<UILabel>();
-            EventFixture.Child(two, "Second").AddComponent<UISprite>();
+            TestScene.Child(two, "Action").AddComponent<UILabel>();
+            TestScene.Child(two, "Second").AddComponent<UISprite>();
             EventFixture.Glob.PromptObjCtr = prompt.AddComponent<PromptObjCtr>();
             double gold = EventFixture.Role.Gold;
 
@@ -347,9 +324,9 @@ namespace Game.Tests
             Assert.Equal("J", two.GetComponent<UISprite>().spriteName);
             Assert.Equal("Ataque com Espada", two.transform.GetChild(0).GetComponent<UILabel>().text);
 
-            EventFixture.Tap(KeyCode.K);
+            TestGame.Key(KeyCode.K);
             Assert.True(prompt.activeSelf);
-            EventFixture.Tap(KeyCode.J);
+            TestGame.Key(KeyCode.J);
             Assert.False(prompt.activeSelf);
             Assert.False(LGame.IsStop);
             Assert.Equal(gold + 15, EventFixture.Role.Gold);
@@ -380,7 +357,7 @@ namespace Game.Tests
             Assert.Equal(gold + 30, EventFixture.Role.Gold);
 
             // Enter speeds the rest (about 9.5 s of story) up to end within about 1.5 s.
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.False(EventFixture.Glob.SkipTip.activeSelf);
             TestGame.Run(1.6f);
             Assert.Null(GameObject.Find("StoryObj"));
@@ -430,7 +407,7 @@ namespace Game.Tests
             foreach (string key in digits.Select(c => c.ToString()).Concat(new[] { "Ok" }))
             {
                 codeLock.NumObjFather.transform.Find(key).GetComponent<UIToggle>().value = true;
-                EventFixture.Tap(KeyCode.Return);
+                TestGame.Key(KeyCode.Return);
             }
         }
 
@@ -438,30 +415,30 @@ namespace Game.Tests
         static CodeLockCtr CodeLockPanel()
         {
             GameObject panel = new GameObject("CodedLock(Clone)");
-            EventFixture.Child(panel, "Camera");
+            TestScene.Child(panel, "Camera");
             CodeLockCtr codeLock = panel.AddComponent<CodeLockCtr>();
-            codeLock.NumObjFather = EventFixture.Child(panel, "Keys");
+            codeLock.NumObjFather = TestScene.Child(panel, "Keys");
             var keys = new Dictionary<string, GameObject>();
             foreach (string name in new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "0", "Close", "Ok" })
             {
-                keys[name] = EventFixture.Child(codeLock.NumObjFather, name);
+                keys[name] = TestScene.Child(codeLock.NumObjFather, name);
                 keys[name].AddComponent<UIToggle>().group = 20;
             }
             codeLock.NumObj_1 = keys["1"]; codeLock.NumObj_2 = keys["2"]; codeLock.NumObj_3 = keys["3"];
             codeLock.NumObj_4 = keys["4"]; codeLock.NumObj_5 = keys["5"]; codeLock.NumObj_6 = keys["6"];
             codeLock.NumObj_7 = keys["7"]; codeLock.NumObj_8 = keys["8"]; codeLock.NumObj_9 = keys["9"];
             codeLock.NumObj_0 = keys["0"]; codeLock.NumObj_close = keys["Close"]; codeLock.NumObj_ok = keys["Ok"];
-            codeLock.LableFather = EventFixture.Child(panel, "Labels");
+            codeLock.LableFather = TestScene.Child(panel, "Labels");
             var labels = Enumerable.Range(1, 4).Select(i =>
             {
-                GameObject label = EventFixture.Child(codeLock.LableFather, "Lable" + i);
+                GameObject label = TestScene.Child(codeLock.LableFather, "Lable" + i);
                 label.AddComponent<UILabel>();
-                EventFixture.Child(label, "Marker").SetActive(false);
+                TestScene.Child(label, "Marker").SetActive(false);
                 return label;
             }).ToArray();
             codeLock.Lable1 = labels[0]; codeLock.Lable2 = labels[1]; codeLock.Lable3 = labels[2]; codeLock.Lable4 = labels[3];
-            codeLock.SuccessEffect = EventFixture.Child(panel, "SuccessEffect");
-            codeLock.FailureEffect = EventFixture.Child(panel, "FailureEffect");
+            codeLock.SuccessEffect = TestScene.Child(panel, "SuccessEffect");
+            codeLock.FailureEffect = TestScene.Child(panel, "FailureEffect");
             codeLock.SuccessEffect.SetActive(false);
             codeLock.FailureEffect.SetActive(false);
             return codeLock;
@@ -482,7 +459,7 @@ namespace Game.Tests
             EventFixture.Frames(1);
 
             // Enter on the start button, then the start effect; the dial's field is kept in the door's status.
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             TestGame.Run(1.5f);
             Assert.True(timingLock.process.gameObject.activeSelf);
             IMStageTreasureBox field = LMapStatus.FindObjectStatus<IMStageTreasureBox>("VaultDoor");
@@ -507,7 +484,7 @@ namespace Game.Tests
         {
             GameObject panel = new GameObject("SuoUI(Clone)");
             LockCtr timingLock = panel.AddComponent<LockCtr>();
-            Func<string, GameObject> child = name => EventFixture.Child(panel, name);
+            Func<string, GameObject> child = name => TestScene.Child(panel, name);
             Func<string, UILabel> label = name => child(name).AddComponent<UILabel>();
             timingLock.TeachIcon = child("TeachIcon");
             timingLock.TeachEnter = child("TeachEnter");
@@ -521,7 +498,7 @@ namespace Game.Tests
             {
                 GameObject dial = child("Indicator" + i);
                 dial.AddComponent<UISprite>();
-                EventFixture.Child(dial, "Pointer").AddComponent<UISprite>();
+                TestScene.Child(dial, "Pointer").AddComponent<UISprite>();
                 return dial;
             }).ToArray();
             timingLock.m_Indicator1 = dials[0]; timingLock.m_Indicator2 = dials[1]; timingLock.m_Indicator3 = dials[2];
@@ -549,19 +526,19 @@ namespace Game.Tests
             // The console as CommandLineCtr.Togge leaves it open: the game stopped, the panel's input selected.
             UIInput input = OpenConsole();
             input.value = "Teleport 3";
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.NotNull(CommandLineCtr._CommandLineCtr);
             Assert.Equal(gold, EventFixture.Role.Gold);
             Assert.True(LGame.IsStop);
 
             // Escape closes it (SharedBattleCtr).
-            EventFixture.Tap(KeyCode.Escape);
+            TestGame.Key(KeyCode.Escape);
             Assert.Null(CommandLineCtr._CommandLineCtr);
             Assert.False(LGame.IsStop);
 
             input = OpenConsole();
             input.value = "GetGold 40";
-            EventFixture.Tap(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.Equal(gold + 40, EventFixture.Role.Gold);
             Assert.Null(CommandLineCtr._CommandLineCtr);
             Assert.True(input == null);
@@ -574,7 +551,7 @@ namespace Game.Tests
             LGame.Stop();
             GameObject panel = new GameObject("CommandLinePanel(Clone)");
             CommandLineCtr console = panel.AddComponent<CommandLineCtr>();
-            console.InputCtr = EventFixture.Child(panel, "Input").AddComponent<UIInput>();
+            console.InputCtr = TestScene.Child(panel, "Input").AddComponent<UIInput>();
             console.InputCtr.isSelected = true;
             CommandLineCtr._CommandLineCtr = console;
             EventFixture.Player.GetComponent<PlayerController>().enabled = false;

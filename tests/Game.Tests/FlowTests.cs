@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Model;
@@ -17,6 +15,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
@@ -26,51 +25,21 @@ namespace Game.Tests
     /// </summary>
     internal static class FlowFixture
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-
         /// <summary>The statics the flow sets (gate and game state, pools, gate singletons, scene light), read before a test.</summary>
         public static List<Action> KeepStatics()
         {
-            var restore = new List<Action>();
             Type[] types =
             {
                 typeof(LMapStatus), typeof(LGame), typeof(LWeather), typeof(GateController), typeof(MiniMapCtr), typeof(SharedBattleCtr),
                 typeof(CharPoolManager), typeof(SkillAreaPoolManager), typeof(EffectPoolManager), typeof(UIPoolManager), typeof(RenderSettings)
             };
-            foreach (Type type in types)
-            {
-                foreach (FieldInfo f in type.GetFields(Any).Where(f => f.IsStatic && !f.IsInitOnly && !f.IsLiteral))
-                {
-                    object value = f.GetValue(null);
-                    IList list = value as IList;
-                    object[] items = list == null ? null : list.Cast<object>().ToArray();
-                    restore.Add(() =>
-                    {
-                        f.SetValue(null, value);
-                        if (list != null)
-                        {
-                            list.Clear();
-                            foreach (object item in items) list.Add(item);
-                        }
-                    });
-                }
-            }
+            var restore = new List<Action> { TestGame.KeepStatics(types, listItems: true) };
             foreach (FieldInfo f in typeof(LGateShare).GetFields())
             {
                 object value = f.GetValue(LGateShare.Instance);
                 restore.Add(() => f.SetValue(LGateShare.Instance, value));
             }
             return restore;
-        }
-
-        public static GameObject Child(GameObject parent, string name, params Type[] components)
-        {
-            GameObject go = new GameObject(name, components);
-            if (parent != null)
-            {
-                go.transform.SetParent(parent.transform);
-            }
-            return go;
         }
 
         public static GameObject Hidden(GameObject go)
@@ -86,52 +55,6 @@ namespace Game.Tests
             {
                 Child(parent, name, component == null ? Type.EmptyTypes : new[] { component });
             }
-        }
-
-        /// <summary>Drops the cached manager so its next use reads this test's save files.</summary>
-        public static void Forget<T>() where T : class, new()
-        {
-            typeof(SingletonBase<T>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        public static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, Any).Invoke(target, args);
-        }
-
-        public static T Get<T>(object target, string field)
-        {
-            Type type = target as Type ?? target.GetType();
-            return (T)type.GetField(field, Any).GetValue(target is Type ? null : target);
-        }
-
-        public static void Set(object target, string field, object value)
-        {
-            Type type = target as Type ?? target.GetType();
-            type.GetField(field, Any).SetValue(target is Type ? null : target, value);
-        }
-
-        /// <summary>
-        /// A key pressed for one frame and released. The handler, if given, runs while the frame's key-down holds
-        /// (for a screen controller whose own Update is not the one under test).
-        /// </summary>
-        public static void Key(KeyCode key, Action handler = null)
-        {
-            UnityHost.Press(key);
-            UnityHost.Tick(TestGame.Frame);
-            if (handler != null)
-            {
-                handler();
-            }
-            UnityHost.Release(key);
-            UnityHost.Tick(TestGame.Frame);
-        }
-
-        public static void Event(GameEventType type, params string[] parameters)
-        {
-            OneEvent e = new OneEvent { Name = type };
-            e.Params.AddRange(parameters);
-            EventManager.ExcuteEvent(e);
         }
 
         /// <summary>
@@ -201,11 +124,10 @@ namespace Game.Tests
         /// </summary>
         public static UIGlobCtr Shared()
         {
-            GameObject rig = new GameObject(LWeather.GateWeatherName);
-            Child(rig, "Sun", typeof(Light));
-            Child(rig, "SunShafts");
-            GameObject camera = Child(rig, "Main Camera", typeof(Camera), typeof(Animator), typeof(GlobalFog), typeof(GamePlayCameraCtr));
-            Child(camera, "SoundListener", typeof(AudioSource));
+            GameObject rig = TestScene.WeatherRig();
+            Transform camera = rig.transform.Find("Main Camera");
+            camera.gameObject.AddComponent<Animator>();
+            camera.Find("SoundListener").gameObject.AddComponent<AudioSource>();
             LWeather.LoadWeather(rig);
             GameObject shared = new GameObject("SharedBattleCtr", typeof(SharedBattleCtr), typeof(EffectMgr));
             UnityEngine.Object.DontDestroyOnLoad(shared);
@@ -250,13 +172,7 @@ namespace Game.Tests
             glob.DLCStartTipObj = Hidden(Child(root, "DLCStartTip", typeof(DlcStartTipCtr)));
             glob.InterationTips = Hidden(Child(root, "InterationTips"));
             glob.BalckPic = Hidden(Child(root, "BalckPic", typeof(UIPanel), typeof(TweenAlpha)));
-            GameObject notices = Child(root, "AchievementLable");
-            for (int i = 0; i < 2; i++)
-            {
-                GameObject slot = Hidden(Child(notices, "Achievement" + i, typeof(TweenAlpha), typeof(TweenScale)));
-                Children(slot, null, "Bg", "Icon");
-                Child(slot, "Name", typeof(UILabel));
-            }
+            TestScene.AchievementNotices(root, 2);
             LGateShare.Instance.BattleUI = root;
             UnityEngine.Object.DontDestroyOnLoad(root);
             return glob;
@@ -368,23 +284,6 @@ namespace Game.Tests
             return ctr;
         }
 
-        /// <summary>Runs the test with a Config key set to value, and puts the shipped value back after.</summary>
-        public static void WithConfig(string key, string value, Action test)
-        {
-            LConfig.GetValue(key);
-            EConfig row = LConfig.ConfigList.First(c => c.Key == key);
-            string shipped = row.Value;
-            row.Value = value;
-            try
-            {
-                test();
-            }
-            finally
-            {
-                row.Value = shipped;
-            }
-        }
-
         /// <summary>What EnterGate's fade leaves when it ends (its BlackCtr prefab is not written): the gate to load next.</summary>
         public static void FadeEndsInto(string gate)
         {
@@ -406,8 +305,8 @@ namespace Game.Tests
         {
             TestGame.Start();
             statics = FlowFixture.KeepStatics();
-            FlowFixture.Forget<OtherStatusManager>();
-            FlowFixture.Forget<AchievementManager>();
+            TestGame.Forget<OtherStatusManager>();
+            TestGame.Forget<AchievementManager>();
             SingletonBase<StatusManager>.Instance.ClearMemoryAllStatus();
             LMapStatus.InGateChange = false;
             LMapStatus.IsInDlcLevel = false;
@@ -424,8 +323,8 @@ namespace Game.Tests
             {
                 restore();
             }
-            FlowFixture.Forget<OtherStatusManager>();
-            FlowFixture.Forget<AchievementManager>();
+            TestGame.Forget<OtherStatusManager>();
+            TestGame.Forget<AchievementManager>();
             SingletonBase<StatusManager>.Instance.ClearMemoryAllStatus();
         }
 
@@ -442,34 +341,34 @@ namespace Game.Tests
             });
 
             // Title menu: Down to "new game", Enter opens the difficulty list on its first entry.
-            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "MainInterface"));
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.S, () => TestScene.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "MainInterface"));
             Assert.False(title.mainFace.activeSelf);
             Assert.True(title.NewGameSelectJieMian.transform.GetChild(0).GetComponent<UIToggle>().value);
 
             // Difficulty: Down to the second entry, Enter: difficulty 2; never set up, so the pad layout panel opens.
-            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "NewGameSelect"));
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "NewGameSelect"));
+            TestGame.Key(KeyCode.S, () => TestScene.Call(title, "NewGameSelect"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "NewGameSelect"));
             Assert.Equal(2, StatusManager.Instance.GStatus.DifficultyLevel);
             Assert.True(title.FirstSettingPanel.activeSelf);
             Assert.False(title.NewGameSelectJieMian.activeSelf);
 
             // Layout: Down to layout 1, Enter asks, Enter confirms: the layout and the "set up" flag are saved.
-            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "FirstSettingCtr"));
+            TestGame.Key(KeyCode.S, () => TestScene.Call(title, "FirstSettingCtr"));
             Transform plans = title.FirstSettingPanel.transform.GetChild(2);
             Assert.Equal("HandlePlan_1", plans.GetChild(0).GetComponent<UISprite>().spriteName);
             Assert.True(plans.GetChild(3).GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "FirstSettingCtr"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "FirstSettingCtr"));
             Assert.True(title.FirstSettingComfirm.activeSelf);
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "FirstSettingCtr"));
-            Assert.True(FlowFixture.Get<bool>(title, "startChangeSence"));
-            FlowFixture.Forget<OtherStatusManager>();
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "FirstSettingCtr"));
+            Assert.True(TestScene.Get<bool>(title, "startChangeSence"));
+            TestGame.Forget<OtherStatusManager>();
             Assert.True(OtherStatusManager.Instance.OtherStatus.isFirstSetting);
             Assert.Equal(1, OtherStatusManager.Instance.OtherStatus.HandlePlan);
 
             // The countdown's end loads "opening". The video can't be opened, so the scene's fallback runs at once:
             // a fresh game state that keeps the difficulty, and the entry to Depulate (which stops at its fade).
-            FlowFixture.Call(title, "NewGame");
+            TestScene.Call(title, "NewGame");
             TestGame.Run(0.1f);
             Assert.Equal("opening", SceneManager.GetActiveScene().name);
             Assert.Equal(Color.black, UnityEngine.Object.FindObjectOfType<Camera>().backgroundColor);
@@ -489,10 +388,10 @@ namespace Game.Tests
             IMRole finished = LPlayerStatus.GetCurrentPlayerStatus();
             LPlayerPropsStatus.UseProps(finished.PropsList.First(p => p.PropID == 21001).ID, EquipmentSlot.Weapon);
             StatusManager.Instance.GStatus.DifficultyLevel = 2;
-            FlowFixture.Event(GameEventType.GamePassAllGate);
+            TestScene.Event(GameEventType.GamePassAllGate);
             Assert.True(AchievementManager.Instance.AchievementData.AchievementList.Single(a => a.ID == 21001).IsFinished);
             Assert.Equal("Finished on hard", GameObject.Find("AchievementLable/Achievement0/Name").GetComponent<UILabel>().text);
-            FlowFixture.Forget<OtherStatusManager>();
+            TestGame.Forget<OtherStatusManager>();
             Assert.Equal(new[] { 21001 }, OtherStatusManager.Instance.OtherStatus.PassGateIMRole.EquipmentList.Select(e => e.PropsID));
 
             // Back at the title, a new game: Enter on the difficulty asks whether to carry the gear over, "no"
@@ -501,19 +400,19 @@ namespace Game.Tests
             StartUICtr title = FlowFixture.TitleMenu();
             title.NewGameSelectJieMian.SetActive(true);
             title.NewGameSelectJieMian.transform.GetChild(0).GetComponent<UIToggle>().value = true;
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "NewGameSelect"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "NewGameSelect"));
             Transform answers = title.NewGameSure.transform.GetChild(1).GetChild(1);
             Assert.True(title.NewGameSure.activeSelf);
             Assert.False(answers.GetChild(0).GetComponent<UIToggle>().value);
             Assert.True(answers.GetChild(1).GetComponent<UIToggle>().value);
 
             // The question takes the keys from the next frame on (LateUpdate notes it is open): Left is "yes", Enter.
-            FlowFixture.Call(title, "LateUpdate");
-            FlowFixture.Key(KeyCode.A, () => FlowFixture.Call(title, "NewGameChooseJC"));
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "NewGameChooseJC"));
+            TestScene.Call(title, "LateUpdate");
+            TestGame.Key(KeyCode.A, () => TestScene.Call(title, "NewGameChooseJC"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "NewGameChooseJC"));
             Assert.True(LGame.InheritEquipment);
             Assert.False(title.NewGameSure.activeSelf);
-            Assert.True(FlowFixture.Get<bool>(title, "startChangeSence"));
+            Assert.True(TestScene.Get<bool>(title, "startChangeSence"));
 
             // The new game's player wears the blade and keeps only the equipment of the bag; its attack counts it.
             CharInstanceModel model = TestPlayer.Create().GetComponent<CharInstanceModel>();
@@ -529,15 +428,15 @@ namespace Game.Tests
         public void PauseMenuKeyOpensTheMenuAndEachKeyReachesTheHandlerOfTheCurrentMode()
         {
             GameObject player = TestPlayer.Create();
-            FlowFixture.Call(TestPlayer.Gate, "ReadData");
+            TestScene.Call(TestPlayer.Gate, "ReadData");
             UIGlobCtr glob = FlowFixture.Shared();
             NewUICtr menu = glob.ui.GetComponent<NewUICtr>();
-            FlowFixture.Child(menu.TaskUnderwayGrid, "Task1", typeof(UIToggle));
-            FlowFixture.Child(menu.TaskUnderwayGrid, "Task2", typeof(UIToggle));
+            TestScene.Child(menu.TaskUnderwayGrid, "Task1", typeof(UIToggle));
+            TestScene.Child(menu.TaskUnderwayGrid, "Task2", typeof(UIToggle));
             TestGame.Run(0.1f);
 
             // The open key: the black overlay and a stopped game this frame, the menu on its equipment tab the next.
-            FlowFixture.Key(KeyCode.Escape);
+            TestGame.Key(KeyCode.Escape);
             Assert.True(menu.gameObject.activeSelf);
             Assert.True(LGame.IsStop);
             Assert.False(player.GetComponent<PlayerController>().enabled);
@@ -551,31 +450,31 @@ namespace Game.Tests
             Assert.False(glob.BalckPic.activeSelf);
 
             // Common: the arrows move over the EMainInterface rows, the toggles following.
-            FlowFixture.Key(KeyCode.A);
+            TestGame.Key(KeyCode.A);
             Assert.Equal(("UIRole", 2, "2"), (menu.Select, menu.SelectID, menu.FatherID));
             Assert.False(GameObject.Find("UIEqment").GetComponent<UIToggle>().value);
             Assert.True(GameObject.Find("UIRole").GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.S);
-            FlowFixture.Key(KeyCode.S);
+            TestGame.Key(KeyCode.S);
+            TestGame.Key(KeyCode.S);
             Assert.Equal(("UITask", 4, "4"), (menu.Select, menu.SelectID, menu.FatherID));
-            FlowFixture.Key(KeyCode.W);
-            FlowFixture.Key(KeyCode.S);
+            TestGame.Key(KeyCode.W);
+            TestGame.Key(KeyCode.S);
             Assert.Equal("UITask", menu.Select);
 
             // Right on the task tab enters its list; Down now moves in the list, not over the tabs.
-            FlowFixture.Key(KeyCode.D);
+            TestGame.Key(KeyCode.D);
             Assert.Equal(NewUICtr.EnumOperation.TaskUnderway, menu.Operation);
             Assert.True(menu.TaskUnderwayGrid.transform.GetChild(0).GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.S);
+            TestGame.Key(KeyCode.S);
             Assert.Equal("Task2", menu.EnumOperationSelect);
             Assert.Equal("UITask", menu.Select);
 
             // Cancel in the list goes back to the tabs and leaves the menu open; Cancel on a tab closes it.
-            FlowFixture.Key(KeyCode.Escape);
+            TestGame.Key(KeyCode.Escape);
             Assert.Equal(NewUICtr.EnumOperation.Common, menu.Operation);
             Assert.True(menu.gameObject.activeSelf);
             Assert.False(menu.TaskUnderwayGrid.transform.GetChild(1).GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.Escape);
+            TestGame.Key(KeyCode.Escape);
             Assert.False(menu.gameObject.activeSelf);
             Assert.False(LGame.IsStop);
             Assert.True(player.GetComponent<PlayerController>().enabled);
@@ -590,16 +489,16 @@ namespace Game.Tests
             UIGlobCtr glob = FlowFixture.Shared();
             glob.roleGameData = new RoleGameData();
             // The HP bar of the battle UI; TopLeft's child 6 is the low-HP overlay.
-            GameObject topLeft = FlowFixture.Child(glob.gameObject, "TopLeft");
+            GameObject topLeft = TestScene.Child(glob.gameObject, "TopLeft");
             for (int i = 0; i < 7; i++)
             {
-                FlowFixture.Child(topLeft, "Part" + i);
+                TestScene.Child(topLeft, "Part" + i);
             }
-            FlowFixture.Child(topLeft, "PlayerLv", typeof(UILabel));
-            FlowFixture.Child(topLeft, "PlayerEmpiricalValue", typeof(UILabel));
-            FlowFixture.Child(topLeft, "HPBarLiang", typeof(UISprite), typeof(TweenAlpha));
-            HpUIChange bar = FlowFixture.Child(topLeft, "HPBar", typeof(UIPanel)).AddComponent<HpUIChange>();
-            bar.HPBarPanelShow = FlowFixture.Child(topLeft, "HPBarShow", typeof(UIPanel));
+            TestScene.Child(topLeft, "PlayerLv", typeof(UILabel));
+            TestScene.Child(topLeft, "PlayerEmpiricalValue", typeof(UILabel));
+            TestScene.Child(topLeft, "HPBarLiang", typeof(UISprite), typeof(TweenAlpha));
+            HpUIChange bar = TestScene.Child(topLeft, "HPBar", typeof(UIPanel)).AddComponent<HpUIChange>();
+            bar.HPBarPanelShow = TestScene.Child(topLeft, "HPBarShow", typeof(UIPanel));
             IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
             TestGame.Run(0.5f);
             Assert.Equal(role.Level.ToString(), GameObject.Find("PlayerLv").GetComponent<UILabel>().text);
@@ -634,10 +533,10 @@ namespace Game.Tests
             GameOverCtr menu = FlowFixture.GameOverMenu(false);
             Assert.True(menu.transform.GetChild(1).GetChild(1).GetComponent<UIToggle>().value);
             Assert.Equal("renwushibai", menu.transform.GetChild(1).GetChild(0).GetComponent<UISprite>().spriteName);
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             TestGame.Run(0.5f);
             Assert.False(LMapStatus.InGateChange);
-            FlowFixture.Key(KeyCode.S);
+            TestGame.Key(KeyCode.S);
             Assert.False(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
             UnityEngine.Object.DestroyImmediate(menu.gameObject);
 
@@ -648,7 +547,7 @@ namespace Game.Tests
             Assert.NotNull(LMapStatus.SaveGame("SaveGameStatus1"));
             LGateShare.Instance.CloseGate();
             menu = FlowFixture.GameOverMenu(false);
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.False(LMapStatus.InGateChange);
             TestGame.Run(0.3f);
             Assert.True(LMapStatus.InGateChange);
@@ -661,9 +560,9 @@ namespace Game.Tests
             GameOverCtr menu = FlowFixture.GameOverMenu(false);
 
             // Down to ReturnMain, Enter: the menu fades out and the start scene loads 2 s on.
-            FlowFixture.Key(KeyCode.S);
+            TestGame.Key(KeyCode.S);
             Assert.True(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             TestGame.Run(1.5f);
             Assert.NotEqual("StartScenUI", SceneManager.GetActiveScene().name);
             TestGame.Run(0.6f);
@@ -679,7 +578,7 @@ namespace Game.Tests
             Assert.Equal("ContinueChallenge", failure.GetChild(3).GetComponent<UISprite>().spriteName);
             Assert.False(failure.GetChild(1).gameObject.activeSelf);
             Assert.True(failure.GetChild(3).GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.Equal(4, LMapStatus.DlcLevelNum);
             TestGame.Run(0.3f);
             Assert.True(LMapStatus.InGateChange);
@@ -696,23 +595,23 @@ namespace Game.Tests
             failure = menu.transform.GetChild(1);
             GameObject picker = menu.transform.GetChild(2).gameObject;
             Assert.Equal(("tiaozhanshibai", "RestartDLC"), (failure.GetChild(0).GetComponent<UISprite>().spriteName, failure.GetChild(3).GetComponent<UISprite>().spriteName));
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.True(picker.activeSelf);
             Assert.False(failure.gameObject.activeSelf);
             Transform grid = picker.GetComponent<SelectSaveDataCtr>().LoadGameGrid.transform;
             Assert.Equal("<Vazio>", grid.GetChild(0).Find("Name").GetComponent<UILabel>().text);
             Assert.Equal("Depulate (Salvo-1)", grid.GetChild(1).Find("Name").GetComponent<UILabel>().text);
-            FlowFixture.Key(KeyCode.Escape);
+            TestGame.Key(KeyCode.Escape);
             Assert.False(picker.activeSelf);
             Assert.True(failure.gameObject.activeSelf);
 
             // Again, and the save: Down to slot 1, Enter, "yes": the level is entered again with it, 0.3 s on.
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             TestGame.Run(1f);
-            FlowFixture.Key(KeyCode.S);
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.S);
+            TestGame.Key(KeyCode.Return);
             Assert.True(picker.GetComponent<SelectSaveDataCtr>().ConfirmFace.activeSelf);
-            FlowFixture.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             Assert.False(LMapStatus.InGateChange);
             TestGame.Run(0.3f);
             Assert.True(LMapStatus.InGateChange);
@@ -722,13 +621,13 @@ namespace Game.Tests
         public void EnteringAGateLoadsThePlayerAndTheOpenNeighboursAndTheAreaTriggerChangesGate()
         {
             FlowFixture.Shared();
-            FlowFixture.Set(typeof(GateController), "IsLoadMainUI", true);
-            FlowFixture.Set(typeof(LMapStatus), "IsCreatedGateSharedObjects", false);
+            TestScene.Set(typeof(GateController), "IsLoadMainUI", true);
+            TestScene.Set(typeof(LMapStatus), "IsCreatedGateSharedObjects", false);
             FlowFixture.GateScene("Depulate_Hall", new Vector3(5f, 2f, 0f));
             FlowFixture.GateScene("Depulate_Yard");
             FlowFixture.GateScene("Depulate_Vault");
-            GameObject title = FlowFixture.Child(GameObject.Find("UI Root"), "Titlebox");
-            FlowFixture.Child(title, "TitleboxLabel", typeof(UILabel));
+            GameObject title = TestScene.Child(GameObject.Find("UI Root"), "Titlebox");
+            TestScene.Child(title, "TitleboxLabel", typeof(UILabel));
 
             // The fade of EnterGate ends in the Hall: LoadGate, InitGate and LoadPlayer run, then LoadComplated.
             LMapStatus.InGateChange = true;
@@ -754,17 +653,17 @@ namespace Game.Tests
             // The player walks into the Yard's area: no change while the entry's fade is on, then the Yard is current.
             Collider body = player.GetComponent<Collider>();
             GateAreaTrigger yardArea = GameObject.Find("Depulate_Yard").transform.Find("GateAreaTrigger").GetComponent<GateAreaTrigger>();
-            FlowFixture.Call(yardArea, "OnTriggerEnter", body);
+            TestScene.Call(yardArea, "OnTriggerEnter", body);
             Assert.Equal("Depulate_Hall", LMapStatus.CurrentGateName);
             LMapStatus.InGateChange = false;
-            FlowFixture.Call(yardArea, "OnTriggerEnter", body);
+            TestScene.Call(yardArea, "OnTriggerEnter", body);
             Assert.Equal(("Depulate_Yard", "Depulate_Hall"), (LMapStatus.CurrentGateName, LMapStatus.PreviousGateName));
             Assert.Equal("Yard", GameObject.Find("TitleboxLabel").GetComponent<UILabel>().text);
 
             // At level 99 the Vault opens: back in the Hall, its neighbours are checked again and the Vault loads.
             LPlayerStatus.GetCurrentPlayerStatus().Level = 99;
             TestGame.Run(0.1f);
-            FlowFixture.Call(hall.transform.Find("GateAreaTrigger").GetComponent<GateAreaTrigger>(), "OnTriggerEnter", body);
+            TestScene.Call(hall.transform.Find("GateAreaTrigger").GetComponent<GateAreaTrigger>(), "OnTriggerEnter", body);
             Assert.Equal("Depulate_Hall", LMapStatus.CurrentGateName);
             Assert.True(TestGame.RunUntil(() => LMapStatus.LoadedGateList.Contains("Depulate_Vault"), 5f));
             Assert.Equal(new Vector3(5f, 2f, 0f), player.transform.position);
@@ -781,41 +680,41 @@ namespace Game.Tests
             MiniMapCtr ctr = map.AddComponent<MiniMapCtr>();
             ctr.enabled = false;
             ctr.IsInMenu = true;
-            FlowFixture.Set(ctr, "gate", TestPlayer.Gate.MyGate);
-            GameObject tip = FlowFixture.Child(map, "MiniMapTip");
-            FlowFixture.Child(tip, "HandMove");
-            FlowFixture.Child(tip, "KeyMove");
-            GameObject returnTip = FlowFixture.Child(map, "ReturnCSDTip");
-            FlowFixture.Child(returnTip, "HandTip");
-            FlowFixture.Child(returnTip, "KeyTip");
-            GameObject warning = FlowFixture.Child(returnTip, "WarningMsg", typeof(UILabel));
+            TestScene.Set(ctr, "gate", TestPlayer.Gate.MyGate);
+            GameObject tip = TestScene.Child(map, "MiniMapTip");
+            TestScene.Child(tip, "HandMove");
+            TestScene.Child(tip, "KeyMove");
+            GameObject returnTip = TestScene.Child(map, "ReturnCSDTip");
+            TestScene.Child(returnTip, "HandTip");
+            TestScene.Child(returnTip, "KeyTip");
+            GameObject warning = TestScene.Child(returnTip, "WarningMsg", typeof(UILabel));
             Transform prompt = map.transform.Find("ReturnQueJieMian");
-            FlowFixture.Child(prompt.gameObject, "ReturnQueJYes", typeof(UIToggle));
-            FlowFixture.Child(prompt.gameObject, "ReturnQueJNo", typeof(UIToggle));
+            TestScene.Child(prompt.gameObject, "ReturnQueJYes", typeof(UIToggle));
+            TestScene.Child(prompt.gameObject, "ReturnQueJNo", typeof(UIToggle));
             TestGame.Run(0.1f);
-            FlowFixture.Key(KeyCode.Escape);
+            TestGame.Key(KeyCode.Escape);
             TestGame.Run(1.6f);
 
             // No base yet: the page warns and the return key does nothing.
-            FlowFixture.Call(ctr, "OnEnable");
+            TestScene.Call(ctr, "OnEnable");
             Assert.True(warning.activeSelf);
             Assert.Equal("Não tem Base para retornada agora.", warning.GetComponent<UILabel>().text);
-            FlowFixture.Key(KeyCode.U, () => FlowFixture.Call(ctr, "ReturnToBase"));
+            TestGame.Key(KeyCode.U, () => TestScene.Call(ctr, "ReturnToBase"));
             Assert.False(prompt.gameObject.activeSelf);
 
             // Task 8000003 rewarded: its base (gate 8) is open. U asks, Enter on "yes" closes the menu and warps.
             LPlayerStatus.GetCurrentPlayerStatus().TaskList.Add(new IMRoleTask { TaskTemplateID = 8000003, State = IMRoleTaskState.GetRewards });
-            FlowFixture.Call(ctr, "OnEnable");
+            TestScene.Call(ctr, "OnEnable");
             Assert.False(warning.activeSelf);
-            FlowFixture.Key(KeyCode.U, () => FlowFixture.Call(ctr, "ReturnToBase"));
+            TestGame.Key(KeyCode.U, () => TestScene.Call(ctr, "ReturnToBase"));
             Assert.True(prompt.gameObject.activeSelf);
             Assert.True(prompt.Find("ReturnQueJYes").GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(ctr, "KeyUpdate"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(ctr, "KeyUpdate"));
             Assert.False(prompt.gameObject.activeSelf);
             Assert.False(menu.gameObject.activeSelf);
             TestGame.Run(0.1f);
-            Assert.Equal(8, FlowFixture.Get<int>(typeof(LMapStatus), "WarpGateID"));
-            Assert.Equal(new Vector3(940.61f, 98.35f, 0f), FlowFixture.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
+            Assert.Equal(8, TestScene.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(new Vector3(940.61f, 98.35f, 0f), TestScene.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
             Assert.NotNull(glob.roleGameData);
             Assert.False(player.GetComponent<PlayerController>().enabled);
             Assert.True(LMapStatus.InGateChange);
@@ -831,21 +730,21 @@ namespace Game.Tests
             LGateShare.Instance.CloseGate();
             StartUICtr title = FlowFixture.TitleMenu();
             title.mainFace.SetActive(true);
-            Func<int, bool> open = level => (bool)FlowFixture.Call(title, "IsPassDlc", level);
+            Func<int, bool> open = level => (bool)TestScene.Call(title, "IsPassDlc", level);
 
             // The title's fifth entry: no finished game, no challenge list.
             for (int i = 0; i < 4; i++)
             {
-                FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "MainInterface"));
+                TestGame.Key(KeyCode.S, () => TestScene.Call(title, "MainInterface"));
             }
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
-            Assert.Equal("NDLC", FlowFixture.Get<GameObject>(title, "btn_dlc").GetComponent<UISprite>().spriteName);
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "MainInterface"));
+            Assert.Equal("NDLC", TestScene.Get<GameObject>(title, "btn_dlc").GetComponent<UISprite>().spriteName);
             Assert.False(title.DlcFace.activeSelf);
 
             // After one, with levels 1 and 2 cleared: 1 to 3 are open (white), 4 on locked (grey).
             OtherStatusManager.Instance.OtherStatus.PassGateIMRole = new IMRole();
             OtherStatusManager.Instance.OtherStatus.PassDlcList = new List<string> { "Map_DLCLevel_01_1", "Map_DLCLevel_02_2" };
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "MainInterface"));
             Assert.True(title.DlcFace.activeSelf);
             Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(1, 5).Select(open));
             Assert.Equal(Color.white, title.DlcGrid.transform.GetChild(2).GetComponentInChildren<UILabel>().color);
@@ -858,13 +757,13 @@ namespace Game.Tests
             // Level 4 is refused; level 3 goes on to the save slots.
             for (int i = 0; i < 3; i++)
             {
-                FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "DlcMoveCtr"));
+                TestGame.Key(KeyCode.S, () => TestScene.Call(title, "DlcMoveCtr"));
             }
             Assert.True(title.DlcGrid.transform.GetChild(3).GetComponent<UIToggle>().value);
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "DlcMoveCtr"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "DlcMoveCtr"));
             Assert.True(title.DlcFace.activeSelf);
-            FlowFixture.Key(KeyCode.W, () => FlowFixture.Call(title, "DlcMoveCtr"));
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "DlcMoveCtr"));
+            TestGame.Key(KeyCode.W, () => TestScene.Call(title, "DlcMoveCtr"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "DlcMoveCtr"));
             Assert.False(title.DlcFace.activeSelf);
             Assert.True(title.loadFace.activeSelf);
 
@@ -872,7 +771,7 @@ namespace Game.Tests
             title.LoadGameGrid.transform.GetChild(1).GetComponent<UIToggle>().value = true;
             title.confirmFace.SetActive(true);
             title.yesobj.GetComponent<UIToggle>().value = true;
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "Confirm"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "Confirm"));
             Assert.Equal(3, LMapStatus.DlcLevelNum);
             TestGame.Run(0.3f);
             Assert.True(LMapStatus.InGateChange);
@@ -891,12 +790,12 @@ namespace Game.Tests
             // The level's end event, twice: the level is recorded once (and saved) and the count of cleared levels
             // reaches the achievement's 2. On the Tencent platform the count also goes to its leaderboard: the rail
             // stand-in has no platform to take it, and the game goes on.
-            FlowFixture.WithConfig("PlatformName", "tencent", () =>
+            TestGame.WithConfig("PlatformName", "tencent", () =>
             {
-                FlowFixture.Event(GameEventType.DLCGameEnd);
-                FlowFixture.Event(GameEventType.DLCGameEnd);
+                TestScene.Event(GameEventType.DLCGameEnd);
+                TestScene.Event(GameEventType.DLCGameEnd);
             });
-            FlowFixture.Forget<OtherStatusManager>();
+            TestGame.Forget<OtherStatusManager>();
             Assert.Equal(new[] { "Map_DLCLevel_01_1", "Map_DLCLevel_03_3" }, OtherStatusManager.Instance.OtherStatus.PassDlcList);
             IMAchievement challenger = AchievementManager.Instance.AchievementData.AchievementList.Single(a => a.ID == 21002);
             Assert.True(challenger.IsFinished);
@@ -914,7 +813,7 @@ namespace Game.Tests
             LMapStatus.IsInDlcLevel = true;
 
             // The limit event: the countdown shows on the battle UI and runs, in whole seconds left.
-            FlowFixture.Event(GameEventType.SetDLCTime, "2");
+            TestScene.Event(GameEventType.SetDLCTime, "2");
             TestGame.Run(0.1f);
             Assert.True(glob.DLCTipObj.activeSelf);
             Assert.Equal("Hora do Desafio: 1s", glob.DLCTipObj.GetComponentInChildren<UILabel>().text);
@@ -938,7 +837,7 @@ namespace Game.Tests
             // Entering the Vault's challenge: where the player was is kept, the game saved under its own ID, the
             // challenge's task received (its banner shown), and the warp starts with its motion (whose end, an
             // animation event, goes on to the gate).
-            FlowFixture.Event(GameEventType.EnterChallengeGate, "2103", "1021001");
+            TestScene.Event(GameEventType.EnterChallengeGate, "2103", "1021001");
             Assert.True(LGame.InChallengeGate);
             Assert.Equal((1, new Vector3(12f, 3f, 0f)), (LGame.EnterChallengeGateBeforeGateID, LGame.EnterChallengeGateBeforePlayerPosition));
             Assert.Contains(StatusManager.Instance.GetGameList(), g => g.ID == "ChallengeGateID" && g.MapName == "Depulate");
@@ -947,16 +846,16 @@ namespace Game.Tests
             Assert.NotNull(glob.roleGameData);
             Assert.False(player.GetComponent<PlayerController>().enabled);
             Assert.True(player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Transmit_Start"));
-            Assert.Equal(2103, FlowFixture.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(2103, TestScene.Get<int>(typeof(LMapStatus), "WarpGateID"));
             LMapStatus.WarpGatePlayerGo();
             Assert.True(LMapStatus.InGateChange);
 
             // Leaving it: the warp goes back to the gate and place it was entered from, the task is dropped and the
             // challenge state cleared.
             LMapStatus.InGateChange = false;
-            FlowFixture.Event(GameEventType.ExitChallengeGate);
-            Assert.Equal(1, FlowFixture.Get<int>(typeof(LMapStatus), "WarpGateID"));
-            Assert.Equal(new Vector3(12f, 3f, 0f), FlowFixture.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
+            TestScene.Event(GameEventType.ExitChallengeGate);
+            Assert.Equal(1, TestScene.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(new Vector3(12f, 3f, 0f), TestScene.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
             Assert.DoesNotContain(LPlayerStatus.GetCurrentPlayerStatus().TaskList, t => t.TaskTemplateID == 1021001);
             Assert.False(LGame.InChallengeGate);
             Assert.Equal((0, string.Empty), (LGame.EnterChallengeGateBeforeGateID, LGame.EnterChallengeGateTasks));
@@ -966,10 +865,7 @@ namespace Game.Tests
         public void GameEndRecordsTheFinishedGameAndTheEndingSkipsBackToTheTitle()
         {
             // The stat server the game reports to (ServerAddress), on a loopback port of this test's own.
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TestGame.FreePort();
             HttpListener server = new HttpListener();
             server.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server.Start();
@@ -999,8 +895,8 @@ namespace Game.Tests
 
                 // The last scene's event: the finished game's flags and role are saved, the achievements counted
                 // (the hard one only gets the difficulty 1), and the stats of a game finished on normal sent.
-                FlowFixture.WithConfig("ServerAddress", "127.0.0.1:" + port, () => FlowFixture.Event(GameEventType.GameEndScene));
-                FlowFixture.Forget<OtherStatusManager>();
+                TestGame.WithConfig("ServerAddress", "127.0.0.1:" + port, () => TestScene.Event(GameEventType.GameEndScene));
+                TestGame.Forget<OtherStatusManager>();
                 Assert.True(OtherStatusManager.Instance.OtherStatus.IsPassGame);
                 Assert.Equal(role.Level, OtherStatusManager.Instance.OtherStatus.PassGateIMRole.Level);
                 IMAchievement hard = AchievementManager.Instance.AchievementData.AchievementList.Single(a => a.ID == 21001);
@@ -1016,11 +912,11 @@ namespace Game.Tests
                 TestGame.Run(0.1f);
                 Text skip = UnityEngine.Object.FindObjectOfType<EnddingCtr>().SkipTip;
                 Assert.False(skip.gameObject.activeSelf);
-                FlowFixture.Key(KeyCode.Return);
+                TestGame.Key(KeyCode.Return);
                 Assert.Equal("ending_EN", SceneManager.GetActiveScene().name);
                 TestGame.Run(3f);
                 Assert.True(skip.gameObject.activeSelf);
-                FlowFixture.Key(KeyCode.Return);
+                TestGame.Key(KeyCode.Return);
                 Assert.Equal("StartScenUI", SceneManager.GetActiveScene().name);
             }
             finally
@@ -1039,14 +935,14 @@ namespace Game.Tests
             ThanksPlayCtr thanks = new GameObject("ThanksObj").AddComponent<ThanksPlayCtr>();
             UnityEngine.Object.DontDestroyOnLoad(thanks.gameObject);
 
-            FlowFixture.Event(GameEventType.ThanksTrial);
+            TestScene.Event(GameEventType.ThanksTrial);
             Assert.True(thanks.Open);
             Assert.True(LGame.IsPaused && LGame.InDrama);
             TestGame.Run(1f);
-            FlowFixture.Key(KeyCode.J);
+            TestGame.Key(KeyCode.J);
             Assert.True(thanks.Open);
             TestGame.Run(1f);
-            FlowFixture.Key(KeyCode.J);
+            TestGame.Key(KeyCode.J);
             Assert.False(LGame.IsPaused || LGame.InDrama);
             Assert.Equal("StartScenUI", SceneManager.GetActiveScene().name);
             Assert.False(thanks);
@@ -1060,18 +956,18 @@ namespace Game.Tests
             StartUICtr title = FlowFixture.TitleMenu();
             title.mainFace.SetActive(true);
             GameObject startScene = new GameObject("StartSecene");
-            Camera camera = FlowFixture.Child(startScene, "Camera", typeof(Camera), typeof(AudioListener)).GetComponent<Camera>();
+            Camera camera = TestScene.Child(startScene, "Camera", typeof(Camera), typeof(AudioListener)).GetComponent<Camera>();
             AboutMeCtr about = new GameObject("AboutMe").AddComponent<AboutMeCtr>();
-            about.AboutMeAnimatorCH = FlowFixture.Child(about.gameObject, "CH", typeof(Animator)).GetComponent<Animator>();
-            about.AboutMeAnimatorEN = FlowFixture.Child(about.gameObject, "EN", typeof(Animator)).GetComponent<Animator>();
+            about.AboutMeAnimatorCH = TestScene.Child(about.gameObject, "CH", typeof(Animator)).GetComponent<Animator>();
+            about.AboutMeAnimatorEN = TestScene.Child(about.gameObject, "EN", typeof(Animator)).GetComponent<Animator>();
             about.AboutMeAnimatorCH.gameObject.SetActive(false);
             about.AboutMeAnimatorEN.gameObject.SetActive(false);
 
             // Up from "continue" wraps to the last entries: "about" (6) plays the credits in the language's animator
             // with the start scene moved away and its camera and listener off.
-            FlowFixture.Key(KeyCode.W, () => FlowFixture.Call(title, "MainInterface"));
-            FlowFixture.Key(KeyCode.W, () => FlowFixture.Call(title, "MainInterface"));
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.W, () => TestScene.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.W, () => TestScene.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "MainInterface"));
             Assert.True(about.AboutMeAnimatorEN.gameObject.activeSelf);
             Assert.False(title.mainFace.activeSelf);
             Assert.Equal(new Vector3(-10000f, 0f, 0f), startScene.transform.position);
@@ -1084,9 +980,9 @@ namespace Game.Tests
             Assert.True(camera.enabled && camera.GetComponent<AudioListener>().enabled);
 
             // Down to "exit", Enter: the application quits.
-            FlowFixture.Key(KeyCode.S, () => FlowFixture.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.S, () => TestScene.Call(title, "MainInterface"));
             Assert.False(UnityHost.QuitRequested);
-            FlowFixture.Key(KeyCode.Return, () => FlowFixture.Call(title, "MainInterface"));
+            TestGame.Key(KeyCode.Return, () => TestScene.Call(title, "MainInterface"));
             Assert.True(UnityHost.QuitRequested);
         }
 
@@ -1096,7 +992,7 @@ namespace Game.Tests
             GameObject player = TestPlayer.Create();
             FlowFixture.Shared();
             // TimeChange: half speed for a second of real time, then back.
-            FlowFixture.Event(GameEventType.TimeChange, "0.5", "1");
+            TestScene.Event(GameEventType.TimeChange, "0.5", "1");
             Assert.Equal(0.5f, Time.timeScale);
             TestGame.Run(0.9f);
             Assert.Equal(0.5f, Time.timeScale);
@@ -1110,13 +1006,13 @@ namespace Game.Tests
             zone.AmbientIntensity = 0.3f;
             zone.SunIntensity = 0.2f;
             zone.FogSetting = new FogSetting { FogMode = FogMode.Linear, FogStartDistance = 5f, FogEndDistance = 50f };
-            GameObject sensor = FlowFixture.Child(player, "EnvironmentSensor", typeof(SphereCollider));
+            GameObject sensor = TestScene.Child(player, "EnvironmentSensor", typeof(SphereCollider));
             sensor.tag = "EnvironmentAware";
             TestGame.Run(0.1f);
-            FlowFixture.Call(zone, "OnTriggerEnter", player.GetComponent<Collider>());
+            TestScene.Call(zone, "OnTriggerEnter", player.GetComponent<Collider>());
             TestGame.Run(0.1f);
             Assert.NotEqual(0.3, StatusManager.Instance.GStatus.WeatherStatus.AmbientLightIntensity, 3);
-            FlowFixture.Call(zone, "OnTriggerEnter", sensor.GetComponent<Collider>());
+            TestScene.Call(zone, "OnTriggerEnter", sensor.GetComponent<Collider>());
             TestGame.Run(0.1f);
             Assert.Equal(0.3, StatusManager.Instance.GStatus.WeatherStatus.AmbientLightIntensity, 3);
             Assert.NotEqual(0.3f, RenderSettings.ambientIntensity, 3);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
@@ -8,6 +7,7 @@ using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
@@ -92,12 +92,12 @@ namespace Game.Tests
             IMRole role = GoldFixture.Start(60);
             UILabel dialog = GoldFixture.Subtitles();
 
-            GoldFixture.Event(GameEventType.BuyItem, "50", "17401", "17402");
+            TestScene.Event(GameEventType.BuyItem, LPlayerStatus.GetCurrentPlayer(), "50", "17401", "17402");
             Assert.Equal(10, role.Gold);
             Assert.Equal(2, GoldFixture.Count(role, Gel));
             Assert.Equal("", dialog.text);
 
-            GoldFixture.Event(GameEventType.BuyItem, "50", "17401", "17402");
+            TestScene.Event(GameEventType.BuyItem, LPlayerStatus.GetCurrentPlayer(), "50", "17401", "17402");
             Assert.Equal(10, role.Gold);
             Assert.Equal(2, GoldFixture.Count(role, Gel));
             Assert.Equal("Not enough gold.", dialog.text);
@@ -110,10 +110,10 @@ namespace Game.Tests
             CharInstanceModel model = LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>();
             model.gameObject.layer = (int)ModelLayer.Character;  // as the Lachesis prefab sits (statuses take only characters)
 
-            GoldFixture.Event(GameEventType.BuyBuffer, "17599", "40");  // no such status: nothing is sold
+            TestScene.Event(GameEventType.BuyBuffer, LPlayerStatus.GetCurrentPlayer(), "17599", "40");  // no such status: nothing is sold
             Assert.Equal(100, role.Gold);
 
-            GoldFixture.Event(GameEventType.BuyBuffer, "17501", "40");
+            TestScene.Event(GameEventType.BuyBuffer, LPlayerStatus.GetCurrentPlayer(), "17501", "40");
             Assert.Equal(60, role.Gold);
             Assert.Contains(model.m_CharStatusResList, s => s.MoldeID == 17501);
         }
@@ -218,30 +218,30 @@ namespace Game.Tests
             SmithyCtr smithy = GoldFixture.OpenSmithy(17301);
             UnityEngine.UI.Text tip = smithy.TipKuang.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>();
 
-            GoldFixture.Call(smithy, "CreatProp");
+            TestScene.Call(smithy, "CreatProp");
             Assert.Equal("合成成功", tip.text);
             Assert.Equal(1, GoldFixture.Count(role, Plate));
             Assert.Equal(2, GoldFixture.Count(role, Ore));
             Assert.DoesNotContain(role.PropsList, p => p.PropID == Gel);
             Assert.Equal(50, role.Gold);
 
-            GoldFixture.Call(smithy, "CreatProp");  // closes the tip
+            TestScene.Call(smithy, "CreatProp");  // closes the tip
             Assert.False(smithy.TipKuang.activeSelf);
 
             // Missing materials: 2 ore and no gel.
             role.Gold = 1000;
-            GoldFixture.Call(smithy, "CreatProp");
+            TestScene.Call(smithy, "CreatProp");
             Assert.True(smithy.TipKuang.activeSelf);
             Assert.NotEqual("合成成功", tip.text);
             Assert.Equal(1, GoldFixture.Count(role, Plate));
             Assert.Equal(1000, role.Gold);
 
             // Materials there, gold short.
-            GoldFixture.Call(smithy, "CreatProp");  // closes the tip
+            TestScene.Call(smithy, "CreatProp");  // closes the tip
             LPlayerPropsStatus.GetProps(Ore, 1, false);
             LPlayerPropsStatus.GetProps(Gel, 1, false);
             role.Gold = 149;
-            GoldFixture.Call(smithy, "CreatProp");
+            TestScene.Call(smithy, "CreatProp");
             Assert.NotEqual("合成成功", tip.text);
             Assert.Equal(1, GoldFixture.Count(role, Plate));
             Assert.Equal(3, GoldFixture.Count(role, Ore));
@@ -256,8 +256,6 @@ namespace Game.Tests
     /// </summary>
     internal static class GoldFixture
     {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
         /// <summary>The player in a gate: the weather rig (pickup sounds play at its camera), the pickup label
         /// list, and tutorial pop-ups off (the HUD is not built).</summary>
         public static IMRole Start(double gold)
@@ -270,16 +268,7 @@ namespace Game.Tests
             LMapStatus.IsGameFirstOpened = firstOpened;
             StatusManager.Instance.GStatus.NotNeedGuide = true;
 
-            GameObject rig = new GameObject(LWeather.GateWeatherName);
-            new GameObject("Sun").AddComponent<Light>().transform.SetParent(rig.transform);
-            new GameObject("SunShafts").transform.SetParent(rig.transform);
-            GameObject camera = new GameObject("Main Camera");
-            camera.transform.SetParent(rig.transform);
-            camera.AddComponent<Camera>();
-            camera.AddComponent<GlobalFog>();
-            camera.AddComponent<GamePlayCameraCtr>();
-            new GameObject("SoundListener").transform.SetParent(camera.transform);
-            LWeather.LoadWeather(rig);
+            LWeather.LoadWeather(TestScene.WeatherRig());
             new GameObject("ItemsLable").AddComponent<ItemsLableCtr>();
 
             IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
@@ -290,11 +279,6 @@ namespace Game.Tests
         public static int Count(IMRole role, int propID)
         {
             return role.PropsList.Where(p => p.PropID == propID).Sum(p => p.Num);
-        }
-
-        public static void Event(GameEventType name, params string[] args)
-        {
-            EventManager.ExcuteEvent(new OneEvent { Name = name, Params = args.ToList(), Sender = LPlayerStatus.GetCurrentPlayer() });
         }
 
         /// <summary>The dialog line LPlayerStatus.ShowErrorTip writes into ("SubtitlesObject").</summary>
@@ -401,23 +385,6 @@ namespace Game.Tests
             Set(smithy, "propsFormulaList", LBase.ListAllObject<EPropsFormula>().Where(c => c.ShopID == smithy.SmithyID).ToList());
             Set(smithy, "propsFormulaItemList", LBase.ListAllObject<EPropsFormulaItem>().Where(c => c.FormulaID == formulaID).ToList());
             return smithy;
-        }
-
-        public static void Call(object target, string method)
-        {
-            target.GetType().GetMethod(method, Private).Invoke(target, null);
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, Private).SetValue(target, value);
-        }
-
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child;
         }
     }
 }

@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
@@ -11,20 +9,11 @@ namespace Game.Tests
 {
     public class LaunchSceneTests
     {
-        static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void InvitationCheckRefusesEmptyWrongAndUnreachable()
         {
             TestGame.Start();
-            int port = FreePort();
+            int port = TestGame.FreePort();
             Thread server = new Thread(() => SerialServer.Program.Main(new[] { "127.0.0.1:" + port }));
             server.IsBackground = true;
             server.Start();
@@ -46,7 +35,7 @@ namespace Game.Tests
             UnityHost.Click(launch.BtnCheck.gameObject);
             Assert.True(TestGame.RunUntil(() => launch.ErrMsg.text == "邀请码不正确!"), launch.ErrMsg.text);
 
-            LConfig.ConfigList.First(c => c.Key == "ServerAddress").Value = "127.0.0.1:" + FreePort();
+            LConfig.ConfigList.First(c => c.Key == "ServerAddress").Value = "127.0.0.1:" + TestGame.FreePort();
             UnityHost.Click(launch.BtnCheck.gameObject);
             Assert.True(TestGame.RunUntil(() => launch.ErrMsg.text == "网络错误，请检查网络!"), launch.ErrMsg.text);
             Assert.True(launch.enabled);

@@ -1,15 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
-using Lemon;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
@@ -28,7 +27,8 @@ namespace Game.Tests
         public static void Start(bool withTaskCtr = true)
         {
             TestGame.Start();
-            ResetAchievements();
+            // AchievementManager reads its file once, when first used: make it read this test's.
+            TestGame.Forget<AchievementManager>();
             LGame.IsStop = false;
             LMapStatus.InGateChange = false;
             LMapStatus.IsInDlcLevel = false;
@@ -51,17 +51,7 @@ namespace Game.Tests
             }
             // The achievement notices: slots under "AchievementLable" whose third child is the label.
             root.AddComponent<UIGlobCtr>().enabled = false;
-            GameObject achievementNotices = Child(root, "AchievementLable");
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject slot = Child(achievementNotices, "Achievement" + i);
-                slot.AddComponent<TweenAlpha>().enabled = false;
-                slot.AddComponent<TweenScale>().enabled = false;
-                Child(slot, "Bg");
-                Child(slot, "Icon");
-                Child(slot, "Name").AddComponent<UILabel>();
-                slot.SetActive(false);
-            }
+            TestScene.AchievementNotices(root, 3);
             // Only its queue is read: the popups it would build are prefabs.
             Items = new GameObject("ItemsLable").AddComponent<ItemsLableCtr>();
             Items.enabled = false;
@@ -72,20 +62,6 @@ namespace Game.Tests
             }
             // One frame: the task controller starts listening, the tracker reads the player's tasks.
             TestGame.Run(TestGame.Frame);
-        }
-
-        /// <summary>AchievementManager reads its file once, when first used: make it read this test's.</summary>
-        public static void ResetAchievements()
-        {
-            typeof(SingletonBase<AchievementManager>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, null);
-        }
-
-        public static void Fire(GameEventType type, string param)
-        {
-            OneEvent e = new OneEvent { Name = type };
-            e.Params.Add(param);
-            EventManager.ExcuteEvent(e);
         }
 
         public static IMRoleTask Task(int id)
@@ -129,14 +105,7 @@ namespace Game.Tests
         {
             LMapStatus.IsInDlcLevel = false;
             UnityHost.Reset();
-            ResetAchievements();
-        }
-
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go;
+            TestGame.Forget<AchievementManager>();
         }
     }
 
@@ -151,7 +120,7 @@ namespace Game.Tests
                 IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
                 double gold = role.Gold;
 
-                QuestFixture.Fire(GameEventType.ReceiveTasks, "1019001");
+                TestScene.Event(GameEventType.ReceiveTasks, "1019001");
                 IMRoleTask task = QuestFixture.Task(1019001);
                 Assert.Equal(IMRoleTaskState.Progress, task.State);
                 Assert.NotNull(QuestFixture.Notice("Reach the east gate", "RWMain"));
@@ -169,7 +138,7 @@ namespace Game.Tests
                 // No step left to point at.
                 Assert.Equal(Vector3.zero, QuestFixture.Tracker.FindTargetPosition(true));
 
-                QuestFixture.Fire(GameEventType.HandoverTask, "1019001");
+                TestScene.Event(GameEventType.HandoverTask, "1019001");
                 Assert.Equal(IMRoleTaskState.GetRewards, task.State);
                 Assert.Equal(gold + 50, role.Gold);
                 Assert.Contains(QuestFixture.Items.InitList.Cast<string>(), s => s.Contains("+50"));
@@ -203,11 +172,11 @@ namespace Game.Tests
                 IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
 
                 // "Open the old chest" is offered only once "Reach the east gate" is handed over.
-                QuestFixture.Fire(GameEventType.ReceiveTasks, "1019002");
+                TestScene.Event(GameEventType.ReceiveTasks, "1019002");
                 Assert.Null(QuestFixture.Task(1019002));
-                QuestFixture.Fire(GameEventType.ReceiveTasks, "1019001");
-                QuestFixture.Fire(GameEventType.FinishTask, "1019001");
-                QuestFixture.Fire(GameEventType.HandoverTask, "1019001");
+                TestScene.Event(GameEventType.ReceiveTasks, "1019001");
+                TestScene.Event(GameEventType.FinishTask, "1019001");
+                TestScene.Event(GameEventType.HandoverTask, "1019001");
                 TestGame.Run(1f);
                 IMRoleTask task = QuestFixture.Task(1019002);
                 Assert.Equal(IMRoleTaskState.Progress, task.State);
@@ -237,7 +206,7 @@ namespace Game.Tests
             QuestFixture.Start(withTaskCtr: false);
             try
             {
-                QuestFixture.Fire(GameEventType.ReceiveTasks, "1019005");
+                TestScene.Event(GameEventType.ReceiveTasks, "1019005");
                 IMRoleTask task = QuestFixture.Task(1019005);
                 CharCtr dummy = new GameObject("Dummy").AddComponent<CharCtr>();
                 // What SkillEventsAct.HPChange hands the sweep when the player's skill hits.
@@ -269,7 +238,7 @@ namespace Game.Tests
             {
                 IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
                 double gold = role.Gold;
-                QuestFixture.Fire(GameEventType.ReceiveTasks, "1019003|1019004");
+                TestScene.Event(GameEventType.ReceiveTasks, "1019003|1019004");
                 IMRoleTask bridge = QuestFixture.Task(1019003);
                 IMRoleTask report = QuestFixture.Task(1019004);
                 Assert.Equal("1019003", QuestFixture.Tracker.UnMainTaskID);
@@ -285,13 +254,13 @@ namespace Game.Tests
                 // Its follow-up waits for the bridge task to be completed, which a failed one never is.
                 Assert.Equal(IMRoleTaskState.Progress, report.State);
 
-                QuestFixture.Fire(GameEventType.ReceiveTasks, "1019003");
+                TestScene.Event(GameEventType.ReceiveTasks, "1019003");
                 Assert.Equal(IMRoleTaskState.Failure, QuestFixture.Task(1019003).State);
 
-                QuestFixture.Fire(GameEventType.FinishTask, "1019004");
+                TestScene.Event(GameEventType.FinishTask, "1019004");
                 Assert.Equal(IMRoleTaskState.Completed, report.State);
-                QuestFixture.Fire(GameEventType.HandoverTask, "1019004");
-                QuestFixture.Fire(GameEventType.TasksFailed, "1019004");
+                TestScene.Event(GameEventType.HandoverTask, "1019004");
+                TestScene.Event(GameEventType.TasksFailed, "1019004");
                 Assert.Equal(IMRoleTaskState.GetRewards, report.State);
                 Assert.Equal(gold - 20 + 10, role.Gold);
             }
@@ -325,7 +294,7 @@ namespace Game.Tests
 
                 // Saved at once: a fresh manager reads it back from the file.
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "PlayerPrefs", "Achievement.prefs")));
-                QuestFixture.ResetAchievements();
+                TestGame.Forget<AchievementManager>();
                 IMAchievement saved = QuestFixture.Achievement(19001);
                 Assert.True(saved.IsFinished);
                 Assert.Equal("1019101|1019102", saved.StringValue);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
@@ -10,6 +9,7 @@ using Lemon.Security;
 using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
@@ -38,15 +38,8 @@ namespace Game.Tests
             scene.Player = TestPlayer.Create();
             scene.Player.layer = (int)ModelLayer.Character;
 
-            GameObject rig = new GameObject(LWeather.GateWeatherName);
-            Child(rig, "Sun").AddComponent<Light>();
-            Child(rig, "SunShafts");
-            GameObject camera = Child(rig, "Main Camera");
-            camera.AddComponent<Camera>();
-            camera.AddComponent<GlobalFog>();
-            camera.AddComponent<GamePlayCameraCtr>();
-            camera.AddComponent<Animator>();
-            Child(camera, "SoundListener");
+            GameObject rig = TestScene.WeatherRig();
+            rig.transform.Find("Main Camera").gameObject.AddComponent<Animator>();
             LWeather.LoadWeather(rig);
             Child(TestPlayer.Gate.transform.parent.gameObject, "Art");
             new GameObject("Lachesis_1009");
@@ -78,11 +71,6 @@ namespace Game.Tests
             StatusManager.Instance.ClearMemoryAllStatus();
             RenderSettings.ambientIntensity = m_Ambient;
             AudioListener.pause = m_AudioPaused;
-        }
-
-        public static string Prefs(string file)
-        {
-            return Path.Combine(UnityHost.PersistentDataPath, "PlayerPrefs", file);
         }
 
         /// <summary>The menu (MainInterface prefab) with its save and load pages.</summary>
@@ -119,30 +107,14 @@ namespace Game.Tests
             return page;
         }
 
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go;
-        }
-
         public static Transform Slot(string gridName, int slot)
         {
             return GameObject.Find(gridName).transform.GetChild(slot);
         }
 
-        /// <summary>A key pressed for one frame of the loop, then released.</summary>
-        public static void Press(KeyCode key)
-        {
-            UnityHost.Press(key);
-            UnityHost.Tick(TestGame.Frame);
-            UnityHost.Release(key);
-            UnityHost.Tick(TestGame.Frame);
-        }
-
         public static IMGame ReadSave(string id)
         {
-            return JsonConvert.DeserializeObject<IMGame>(CryptoHelper.HttpBase64Decode(File.ReadAllText(Prefs(id + "_GStatus.prefs"))));
+            return JsonConvert.DeserializeObject<IMGame>(CryptoHelper.HttpBase64Decode(File.ReadAllText(TestGame.Prefs(id + "_GStatus.prefs"))));
         }
     }
 
@@ -163,9 +135,9 @@ namespace Game.Tests
             menu.Operation = NewUICtr.EnumOperation.SaveGameGrid;
             menu.SaveLoadUI.SetActive(false);
             SaveScene.Slot("SaveGameGrid", 1).GetComponent<UIToggle>().value = true;
-            SaveScene.Press(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
 
-            Assert.True(File.Exists(SaveScene.Prefs("SaveGameStatus1.png")));
+            Assert.True(File.Exists(TestGame.Prefs("SaveGameStatus1.png")));
             IMGame onDisk = SaveScene.ReadSave("SaveGameStatus1");
             Assert.Equal(12.0, onDisk.RoleStatusList.Single().PositionX);
             IMGameTable slot = StatusManager.Instance.GetGameList().Single();
@@ -182,7 +154,7 @@ namespace Game.Tests
             menu.SaveLoadUI.SetActive(true);
             menu.PointNum = 1;
             menu.SaveLoadUIEnter();
-            SaveScene.Press(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             TestGame.Run(0.4f);
             Assert.False(menu.gameObject.activeSelf);
             Assert.True(LMapStatus.InGateChange);
@@ -226,10 +198,10 @@ namespace Game.Tests
             Assert.Equal(role.FightAttribute.LifeLimit, role.CurHP);
 
             // Within the 3600-frame gap the point neither heals nor saves again.
-            File.Delete(SaveScene.Prefs("AutoSaveGameStatus_GStatus.prefs"));
+            File.Delete(TestGame.Prefs("AutoSaveGameStatus_GStatus.prefs"));
             role.CurHP = 10;
             TestGame.Run(1f);
-            Assert.False(File.Exists(SaveScene.Prefs("AutoSaveGameStatus_GStatus.prefs")));
+            Assert.False(File.Exists(TestGame.Prefs("AutoSaveGameStatus_GStatus.prefs")));
             Assert.True(role.CurHP < role.FightAttribute.LifeLimit);
         }
 
@@ -254,7 +226,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 20, 10 }, slots.Select(c => c.PlayerHp));
             Assert.Equal(new[] { 90, 90 }, slots.Select(c => c.PlayTime));
             Assert.True(slots[1].SaveTime > slots[0].SaveTime);
-            Assert.False(File.Exists(SaveScene.Prefs("SaveGameStatus3_GStatus.prefs")));
+            Assert.False(File.Exists(TestGame.Prefs("SaveGameStatus3_GStatus.prefs")));
 
             // The game-over load screen lists them (slot n is grid child n) and loads the chosen one.
             GameObject screen = new GameObject("SelectSaveData");
@@ -263,13 +235,13 @@ namespace Game.Tests
             GameObject page = SaveScene.Page(screen, "LoadPage", "LoadGameGrid");
             select.LoadGameGrid = page.transform.GetChild(1).GetChild(0).gameObject;
             select.LoadGameScrollBar = page.transform.GetChild(0).gameObject;
-            select.DownPoint = SaveScene.Child(page, "DownPoint");
-            select.UpPoint = SaveScene.Child(page, "UpPoint");
+            select.DownPoint = TestScene.Child(page, "DownPoint");
+            select.UpPoint = TestScene.Child(page, "UpPoint");
             page.AddComponent<TweenAlpha>().enabled = false;
-            select.ConfirmFace = SaveScene.Child(screen, "ConfirmFace");
-            select.YesObj = SaveScene.Child(select.ConfirmFace, "Yes");
+            select.ConfirmFace = TestScene.Child(screen, "ConfirmFace");
+            select.YesObj = TestScene.Child(select.ConfirmFace, "Yes");
             select.YesObj.AddComponent<UIToggle>();
-            select.NoObj = SaveScene.Child(select.ConfirmFace, "No");
+            select.NoObj = TestScene.Child(select.ConfirmFace, "No");
             select.NoObj.AddComponent<UIToggle>();
             screen.SetActive(true);
             UnityHost.Tick(TestGame.Frame);
@@ -278,13 +250,13 @@ namespace Game.Tests
             Assert.Contains("10", shown(2));
             Assert.Contains("20", shown(0));
             Assert.Equal(string.Empty, shown(1));
-            SaveScene.Press(KeyCode.DownArrow);
-            SaveScene.Press(KeyCode.Return);
+            TestGame.Key(KeyCode.DownArrow);
+            TestGame.Key(KeyCode.Return);
             Assert.False(select.ConfirmFace.activeSelf);
-            SaveScene.Press(KeyCode.DownArrow);
-            SaveScene.Press(KeyCode.Return);
+            TestGame.Key(KeyCode.DownArrow);
+            TestGame.Key(KeyCode.Return);
             Assert.True(SaveScene.Slot("LoadGameGrid", 2).GetComponent<UIToggle>().value);
-            SaveScene.Press(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
             TestGame.Run(0.4f);
             Assert.True(select.isLoad);
             Assert.True(LMapStatus.InGateChange);
@@ -305,25 +277,25 @@ namespace Game.Tests
             start.enabled = false;
             Func<string, GameObject> button = name =>
             {
-                GameObject b = SaveScene.Child(menu, name);
+                GameObject b = TestScene.Child(menu, name);
                 b.AddComponent<UIToggle>();
                 b.AddComponent<UISprite>();
-                SaveScene.Child(b, "Label");
-                SaveScene.Child(b, "Effect");
-                SaveScene.Child(b, "Lock");
+                TestScene.Child(b, "Label");
+                TestScene.Child(b, "Effect");
+                TestScene.Child(b, "Lock");
                 return b;
             };
             foreach (string field in new[] { "con", "newgame", "loadgame", "options", "exitgame" })
             {
-                typeof(StartUICtr).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, button(field));
+                TestScene.Set(start, field, button(field));
             }
             start.btn_dlc = button("btn_dlc");
             start.Btn_AboutMe = button("Btn_AboutMe");
-            typeof(StartUICtr).GetField("UISoundCtr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, menu.AddComponent<UISoundCtr>());
+            TestScene.Set(start, "UISoundCtr", menu.AddComponent<UISoundCtr>());
 
             UnityHost.Press(KeyCode.Return);
             UnityHost.Tick(TestGame.Frame);
-            typeof(StartUICtr).GetMethod("MainInterface", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
+            TestScene.Call(start, "MainInterface");
             Assert.True(start.EnterGateBool);
             Assert.Empty(StatusManager.Instance.GStatus.RoleStatusList);
             TestGame.Run(0.4f);
@@ -340,19 +312,19 @@ namespace Game.Tests
             LMapStatus.SaveStatus(1);
 
             // An empty slot file leaves the state in memory as it is.
-            File.WriteAllText(SaveScene.Prefs("SaveGameStatus1_GStatus.prefs"), string.Empty);
+            File.WriteAllText(TestGame.Prefs("SaveGameStatus1_GStatus.prefs"), string.Empty);
             IMGame before = StatusManager.Instance.GStatus;
             StatusManager.Instance.LoadAllStatus("SaveGameStatus1");
             Assert.Same(before, StatusManager.Instance.GStatus);
 
             // A damaged slot list fails the next save before anything is written, and stays as it was.
-            File.WriteAllText(SaveScene.Prefs("GameStatusTable.prefs"), "%%not base64%%");
+            File.WriteAllText(TestGame.Prefs("GameStatusTable.prefs"), "%%not base64%%");
             Assert.Throws<FormatException>(() => LMapStatus.SaveStatus(2));
-            Assert.False(File.Exists(SaveScene.Prefs("SaveGameStatus2_GStatus.prefs")));
-            Assert.Equal("%%not base64%%", File.ReadAllText(SaveScene.Prefs("GameStatusTable.prefs")));
+            Assert.False(File.Exists(TestGame.Prefs("SaveGameStatus2_GStatus.prefs")));
+            Assert.Equal("%%not base64%%", File.ReadAllText(TestGame.Prefs("GameStatusTable.prefs")));
 
             // A damaged achievement file is logged and replaced by empty data.
-            File.WriteAllText(SaveScene.Prefs("Achievement.prefs"), CryptoHelper.HttpBase64Encode("{\"IllustratedList\":[1,"));
+            File.WriteAllText(TestGame.Prefs("Achievement.prefs"), CryptoHelper.HttpBase64Encode("{\"IllustratedList\":[1,"));
             Assert.Empty(new AchievementManager().AchievementData.IllustratedList);
         }
 
@@ -365,7 +337,7 @@ namespace Game.Tests
             EventProcessor.AddPicture(picture);
             try
             {
-                string json = CryptoHelper.HttpBase64Decode(File.ReadAllText(SaveScene.Prefs("Achievement.prefs")));
+                string json = CryptoHelper.HttpBase64Decode(File.ReadAllText(TestGame.Prefs("Achievement.prefs")));
                 Assert.Contains(16001, JsonConvert.DeserializeObject<IMAchievementData>(json).IllustratedList);
                 Assert.Contains(16001, new AchievementManager().AchievementData.IllustratedList);
             }

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Reflection.Emit;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Logic;
@@ -33,26 +31,25 @@ namespace Game.Tests
             typeof(Screen), typeof(QualitySettings), typeof(AudioListener), typeof(RenderSettings),
         };
 
-        static Dictionary<FieldInfo, object> engineAtLaunch;
+        static Action engineAtLaunch;
 
         public static IDisposable Begin()
         {
-            Dictionary<FieldInfo, object> kept = Capture(GameCaches.Concat(EngineValues));
-            engineAtLaunch = Capture(EngineValues);
+            Action kept = TestGame.KeepStatics(GameCaches.Concat(EngineValues));
+            engineAtLaunch = TestGame.KeepStatics(EngineValues);
             NextStart();
-            return new Scope(kept);
+            return new Restore(kept);
         }
 
         /// <summary>A restart: the engine's values as the process found them, the game's caches empty.</summary>
         public static void NextStart()
         {
-            Restore(engineAtLaunch);
+            engineAtLaunch();
             foreach (Type singleton in GameCaches.Where(t => t.IsGenericType))
             {
-                singleton.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                TestScene.Set(singleton, "instance", null);
             }
-            typeof(LGame).GetField("_CurrentRealLanguage", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, null);
+            TestScene.Set(typeof(LGame), "_CurrentRealLanguage", null);
             // InputManager builds its key table once, in its static constructor. Reflection's Invoke of a type
             // initializer does not run it a second time, so its body is called again.
             DynamicMethod rerun = new DynamicMethod("RerunInputManagerCctor", null, Type.EmptyTypes,
@@ -61,65 +58,6 @@ namespace Game.Tests
             il.Emit(OpCodes.Call, typeof(InputManager).TypeInitializer);
             il.Emit(OpCodes.Ret);
             ((Action)rerun.CreateDelegate(typeof(Action)))();
-        }
-
-        static Dictionary<FieldInfo, object> Capture(IEnumerable<Type> types)
-        {
-            const BindingFlags statics = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-            return types.SelectMany(t => t.GetFields(statics))
-                .Where(f => !f.IsLiteral && !f.IsInitOnly)
-                .ToDictionary(f => f, f => f.GetValue(null));
-        }
-
-        static void Restore(Dictionary<FieldInfo, object> values)
-        {
-            foreach (KeyValuePair<FieldInfo, object> pair in values)
-            {
-                pair.Key.SetValue(null, pair.Value);
-            }
-        }
-
-        sealed class Scope : IDisposable
-        {
-            readonly Dictionary<FieldInfo, object> kept;
-
-            public Scope(Dictionary<FieldInfo, object> kept)
-            {
-                this.kept = kept;
-            }
-
-            public void Dispose()
-            {
-                Restore(kept);
-            }
-        }
-
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child;
-        }
-
-        /// <summary>The weather rig LogoHFScene hands to LWeather: sun, shafts, gate camera, sound listener.</summary>
-        public static GameObject WeatherRig()
-        {
-            GameObject rig = new GameObject(LWeather.GateWeatherName);
-            Child(rig, "Sun").AddComponent<Light>();
-            Child(rig, "SunShafts");
-            GameObject camera = Child(rig, "Main Camera");
-            camera.AddComponent<Camera>();
-            camera.AddComponent<GlobalFog>();
-            camera.AddComponent<SSAOPro>();
-            camera.AddComponent<ImageEffect_RadialBlur>();
-            camera.AddComponent<GamePlayCameraCtr>();
-            Child(camera, "SoundListener").AddComponent<AudioSource>();
-            return rig;
-        }
-
-        public static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
     }
 
@@ -132,11 +70,6 @@ namespace Game.Tests
             InputCode.Skill3, InputCode.Skill4, InputCode.ShortcutUsed,
         };
 
-        static string PrefsFile(string name)
-        {
-            return Path.Combine(UnityHost.PersistentDataPath, "PlayerPrefs", name);
-        }
-
         [Fact]
         public void StartMenuSettingsAreSavedAndAppliedAtTheNextStart()
         {
@@ -145,8 +78,8 @@ namespace Game.Tests
             {
                 // The start menu's settings panel as the player left it (child 1: option rows; child 2: key rows).
                 GameObject setUI = new GameObject("setUI");
-                SettingsFixture.Child(setUI, "Tabs");
-                GameObject options = SettingsFixture.Child(setUI, "Options");
+                TestScene.Child(setUI, "Tabs");
+                GameObject options = TestScene.Child(setUI, "Options");
                 float[] volumes = { 0.8f, 0.3f, 0.5f }; // master, effect, music
                 // Rows 3-10: resolution, SSAO, motion blur, quality, full screen, vsync, language, vibration.
                 string[] labels =
@@ -156,7 +89,7 @@ namespace Game.Tests
                 };
                 for (int i = 0; i < 11; i++)
                 {
-                    GameObject value = SettingsFixture.Child(SettingsFixture.Child(options, "Row" + i), "Value");
+                    GameObject value = TestScene.Child(TestScene.Child(options, "Row" + i), "Value");
                     if (i < 3)
                     {
                         value.AddComponent<UISprite>().fillAmount = volumes[i];
@@ -166,36 +99,36 @@ namespace Game.Tests
                         value.AddComponent<UILabel>().text = i == 3 ? labels[0] : LOtherLanguageInfo.GetValue(labels[i - 3]);
                     }
                 }
-                GameObject keys = SettingsFixture.Child(setUI, "Keys");
+                GameObject keys = TestScene.Child(setUI, "Keys");
                 foreach (InputCode code in KeyRows)
                 {
-                    GameObject row = SettingsFixture.Child(keys, code.ToString());
-                    SettingsFixture.Child(row, "Name");
-                    SettingsFixture.Child(row, "Input").AddComponent<UIInput>().value =
+                    GameObject row = TestScene.Child(keys, code.ToString());
+                    TestScene.Child(row, "Name");
+                    TestScene.Child(row, "Input").AddComponent<UIInput>().value =
                         code == InputCode.Jump ? "X" : LGameSetting.GetInputKey(code).ToUpper();
                 }
                 StartUICtr menu = new GameObject("StartUI").AddComponent<StartUICtr>();
                 menu.setUI = setUI;
-                SettingsFixture.SetField(menu, "SetVBlank", options.transform.GetChild(8).gameObject);
-                SettingsFixture.SetField(menu, "SetLanguage", options.transform.GetChild(9).gameObject);
-                SettingsFixture.SetField(menu, "W", 1600);
-                SettingsFixture.SetField(menu, "H", 900);
-                SettingsFixture.SetField(menu, "QllEnum", QualityLevel.Good);
-                SettingsFixture.SetField(menu, "SelectPlan", 2);
+                TestScene.Set(menu, "SetVBlank", options.transform.GetChild(8).gameObject);
+                TestScene.Set(menu, "SetLanguage", options.transform.GetChild(9).gameObject);
+                TestScene.Set(menu, "W", 1600);
+                TestScene.Set(menu, "H", 900);
+                TestScene.Set(menu, "QllEnum", QualityLevel.Good);
+                TestScene.Set(menu, "SelectPlan", 2);
                 // The vibration row writes its choice straight into the settings.
                 GameSettingManager.Instance.GameSetting.IsControllerShaking = true;
 
                 menu.SavaSetCtr();
                 menu.SavaSetButton();
 
-                Assert.True(File.Exists(PrefsFile("GameSetting.prefs")));
-                Assert.True(File.Exists(PrefsFile("OtherStatus.prefs")));
+                Assert.True(File.Exists(TestGame.Prefs("GameSetting.prefs")));
+                Assert.True(File.Exists(TestGame.Prefs("OtherStatus.prefs")));
 
                 // The next start: LogoHFScene loads the weather rig and applies the saved settings.
                 UnityHost.Reset();
                 SettingsFixture.NextStart();
                 LogoHFScene logo = new GameObject("LogoHF").AddComponent<LogoHFScene>();
-                logo.WeatherObj = SettingsFixture.WeatherRig();
+                logo.WeatherObj = TestScene.WeatherRig(settings: true);
                 logo.UiPanel = new GameObject("UiPanel").AddComponent<UIPanel>();
                 UnityHost.Tick(TestGame.Frame);
 
@@ -254,8 +187,8 @@ namespace Game.Tests
         {
             TestGame.Start();
             // A settings file left empty by a write cut short, and no key bindings saved at all.
-            Directory.CreateDirectory(Path.GetDirectoryName(PrefsFile("GameSetting.prefs")));
-            File.WriteAllText(PrefsFile("GameSetting.prefs"), "");
+            Directory.CreateDirectory(Path.GetDirectoryName(TestGame.Prefs("GameSetting.prefs")));
+            File.WriteAllText(TestGame.Prefs("GameSetting.prefs"), "");
             using (SettingsFixture.Begin())
             {
                 LGameSetting.ReadSetting();

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
@@ -42,7 +41,7 @@ namespace Game.Tests
             active.transform.SetParent(root.transform);
             Gate = active.AddComponent<GateController>();
             Gate.enabled = false;
-            typeof(GateController).GetMethod("ReadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Gate, null);
+            TestScene.Call(Gate, "ReadData");
             LMapStatus.CurrentGateName = Gate.name;
             new GameObject("PlayerBorn").AddComponent<PlayerBorn>().m_PlayerPrefab = "Lachesis";
 
