@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
@@ -9,6 +10,21 @@ namespace Game.Tests
 {
     public class LaunchSceneTests
     {
+        static bool Listening(int port)
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", port))
+                {
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
         [Fact]
         public void InvitationCheckRefusesEmptyWrongAndUnreachable()
         {
@@ -17,6 +33,7 @@ namespace Game.Tests
             Thread server = new Thread(() => SerialServer.Program.Main(new[] { "127.0.0.1:" + port }));
             server.IsBackground = true;
             server.Start();
+            Assert.True(SpinWait.SpinUntil(() => Listening(port), 5000));
             string shipped = LConfig.GetValue("ServerAddress");
             LConfig.ConfigList.First(c => c.Key == "ServerAddress").Value = "127.0.0.1:" + port;
 
