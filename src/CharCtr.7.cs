@@ -43,18 +43,13 @@ public partial class CharCtr : MonoBehaviour
 
     /// <summary>
     /// Caches the Animator, Rigidbody and CharInstanceModel the other parts use, so a character
-    /// added at runtime (LMapStatus.CreateChar) can be driven before its first Update. The
-    /// rigidbody's own gravity stays off; UseGravity applies gravity by hand.
+    /// added at runtime (LMapStatus.CreateChar) can be driven before its first Update.
     /// </summary>
     public void Init()
     {
         ani = GetComponent<Animator>();
         body = GetComponent<Rigidbody>();
         model = GetComponent<CharInstanceModel>();
-        if (body != null)
-        {
-            body.useGravity = false;
-        }
     }
 
     /// <summary>
@@ -154,7 +149,6 @@ public partial class CharCtr : MonoBehaviour
         bool forword = IsRotationForword();
         m_CharStatesParams.IsCharForword = forword;
         m_CharStatesParams.m_LastFreamCharForword = forword;
-        m_CharStatesParams.m_LastClimbCharForword = forword;
         m_IsRunTurning = false;
         ApplyForwordRotation(forword);
     }
@@ -165,7 +159,8 @@ public partial class CharCtr : MonoBehaviour
     /// is paralysed, frozen or bound. isSkillTurn marks a turn made by the character's own skill
     /// (a QE break, a skill's SetForward event): during a skill it opens the short window in which
     /// the player may still steer. The rotation follows at once, except for characters that turn
-    /// with a run-turn (bosses), whose rotation PlayRunTurnMotion brings round unless isImmediately.
+    /// with a run-turn (bosses), whose rotation PlayRunTurnMotion brings round, and static
+    /// characters, whose AIContorller turns them gradually; isImmediately turns those at once too.
     /// </summary>
     public bool SetCharForword(bool isForword, bool isForce = false, bool isSkillTurn = false, bool isImmediately = false)
     {
@@ -184,8 +179,7 @@ public partial class CharCtr : MonoBehaviour
         {
             m_ChangeForwordInSkillLastTime = ChangeForwordInSkillWindow;
         }
-        // Static characters skip the per-frame turn logic, so they are turned here as well.
-        if (isImmediately || IsStatic || !IsRunTurnRole())
+        if (isImmediately || (!IsStatic && !IsRunTurnRole()))
         {
             m_IsRunTurning = false;
             ApplyForwordRotation(isForword);
@@ -371,15 +365,9 @@ public partial class CharCtr : MonoBehaviour
         {
             return;
         }
-        AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
-        ForcePlayMotionPrevName = GetCurrentPlayingAnimationClip();
-        ForcePlayMotionPrevTime = info.normalizedTime;
         InForcePlayMotion = true;
         ForcePlayMotionComplated = complated;
-        if (!info.IsName(motionName))
-        {
-            animator.Play(motionName, 0, 0f);
-        }
+        animator.Play(motionName, 0);
     }
 
     /// <summary>
@@ -593,7 +581,9 @@ public partial class CharCtr : MonoBehaviour
             {
                 continue;
             }
-            if (hit.transform.root == transform.root || hit.transform.root == target.transform.root)
+            // A character may sit under the same root as the ground and walls, so only the two
+            // characters' own hierarchies are left out.
+            if (hit.transform.IsChildOf(transform) || hit.transform.IsChildOf(target.transform))
             {
                 continue;
             }
@@ -1324,7 +1314,7 @@ public partial class CharCtr : MonoBehaviour
         {
             return false;
         }
-        return effObj.name == effectName || effObj.name.StartsWith(effectName);
+        return effObj.name.StartsWith(effectName);
     }
 
     /// <summary>

@@ -27,86 +27,181 @@ public partial class NewUICtr : MonoBehaviour
                 CommonKey();
                 break;
             case EnumOperation.PropGrid:
-                PropGridKey();
+                // Item list: Up and Down move in the shown category page, Left and Right change
+                // the category tab, Confirm opens the action menu and Cancel leaves the list.
+                RouteKeys(() => EnumUp(PropPageName(), PropUI.transform.GetChild(5).name),
+                    () => EnumDown(PropPageName(), PropUI.transform.GetChild(5).name),
+                    () => PropTagMove("Lift"), () => PropTagMove("Right"), PropCtrFunction, PropUILift);
                 break;
             case EnumOperation.PropDiscard:
-                PropDiscardKey();
+                // Yes/no question of the item action menu: Up and Down switch the answer, as in
+                // the other yes/no boxes of the game.
+                RouteKeys(() => EnumUp("PropDiscardUIGrid"), () => EnumDown("PropDiscardUIGrid"), null, null,
+                    PropDiscardEnter, PropDiscardNoFunction);
                 break;
             case EnumOperation.EqumentFilterGrid:
-                EqumentFilterGridKey();
+                // Equipment filter list of one slot.
+                RouteKeys(() => EnumUp("EqumentFilterGrid", EqumentFilterUI.transform.GetChild(5).name),
+                    () => EnumDown("EqumentFilterGrid", EqumentFilterUI.transform.GetChild(5).name),
+                    EqumentFilterLift, null, EqumentFilterGridCtr, EqumentFilterLift);
                 break;
             case EnumOperation.EqumentUIPassiveSkills:
-                EqumentUIPassiveSkillsKey();
+                // Passive skill list of the equipment page; Up on its first row hands back to
+                // Common.
+                RouteKeys(MoveUpEqmentUI, MoveDownEqmentUI, null, null, null, null);
                 break;
             case EnumOperation.TaskUnderway:
+                // The underway and the finished task lists share TaskPandectScrollBar.
+                RouteKeys(() => EnumUp("TaskUnderwayGrid", "TaskPandectScrollBar"),
+                    () => EnumDown("TaskUnderwayGrid", "TaskPandectScrollBar"),
+                    TaskUnderwayLift, null, TaskTrackUseUnderway, TaskUnderwayLift);
+                break;
             case EnumOperation.TaskALL:
-                TaskKey();
+                RouteKeys(() => EnumUp("TaskALLGrid", "TaskPandectScrollBar"),
+                    () => EnumDown("TaskALLGrid", "TaskPandectScrollBar"), TaskALLLift, null, null, TaskALLLift);
                 break;
             case EnumOperation.TaskTrackUnderwayFunction:
+                // Track button of the selected task: Confirm tracks it, Cancel goes back to the
+                // underway list.
+                RouteKeys(null, null, null, null, usreTrackUnderway, TaskTrackEsc);
+                break;
             case EnumOperation.TaskTrackFinshFunction:
-                TaskTrackKey();
+                RouteKeys(null, null, null, null, usreTrackFinsh, TaskTrackEsc);
                 break;
             case EnumOperation.StoryTask:
+                // One open story section; all four share StoryAllScrollBar.
+                RouteKeys(() => EnumUp("StoryTaskGrid", "StoryAllScrollBar"),
+                    () => EnumDown("StoryTaskGrid", "StoryAllScrollBar"), StoryTaskLift, null, null, StoryTaskLift);
+                break;
             case EnumOperation.StoryMaster:
+                RouteKeys(() => EnumUp("StoryMasterGrid", "StoryAllScrollBar"),
+                    () => EnumDown("StoryMasterGrid", "StoryAllScrollBar"), StoryMasterLift, null, null, StoryMasterLift);
+                break;
             case EnumOperation.StorySkills:
+                RouteKeys(() => EnumUp("StorySkillsGrid", "StoryAllScrollBar"),
+                    () => EnumDown("StorySkillsGrid", "StoryAllScrollBar"), StorySkillsLift, null, null, StorySkillsLift);
+                break;
             case EnumOperation.StoryRoutine:
-                StoryKey();
+                RouteKeys(() => EnumUp("StoryRoutineGrid", "StoryAllScrollBar"),
+                    () => EnumDown("StoryRoutineGrid", "StoryAllScrollBar"), StoryRoutineLift, null, null, StoryRoutineLift);
                 break;
             case EnumOperation.LoadGameGrid:
+                // Load and save slot lists; each panel's child 0 is its scroll bar. ChoiseLoad
+                // reads Confirm itself.
+                RouteKeys(() => LoadUp("LoadGameGrid", SaveLoadUI.transform.GetChild(0).name),
+                    () => LoadDown("LoadGameGrid", SaveLoadUI.transform.GetChild(0).name),
+                    SaveLoadUILift, null, ChoiseLoad, SaveLoadUILift);
+                break;
             case EnumOperation.SaveGameGrid:
-                SaveLoadKey();
+                RouteKeys(() => LoadUp("SaveGameGrid", SaveGameUI.transform.GetChild(0).name),
+                    () => LoadDown("SaveGameGrid", SaveGameUI.transform.GetChild(0).name),
+                    SaveGameUILift, null, SaveStatus, SaveGameUILift);
                 break;
             case EnumOperation.SkillDetailedGrid:
-                SkillDetailedGridKey();
+                RouteKeys(() => EnumUp("SkillDetailedGrid"), () => EnumDown("SkillDetailedGrid"), null, null, null,
+                    SkillDetailedGridEsc);
                 break;
             case EnumOperation.SkillsWhiteStripGrid:
-                SkillsWhiteStripGridKey();
+                RouteKeys(null, null, SkillsWhiteStripGridLift, SkillsWhiteStripGridRight, SkillsWhiteStripGridEnter, null);
                 break;
             case EnumOperation.DNA:
-                DNAKey();
+                // DNA chains: Up and Down step along the shown chain, Left and Right change chain.
+                RouteKeys(MoveDNAUp, MoveDNADown, MoveDNALift, MoveDNARight, AddSkillReturnCtr, CombatSkillsEffectEsc);
                 break;
             case EnumOperation.DNAPassivitySkill:
-                DNAPassivitySkillKey();
+                RouteKeys(MoveDnaPassivityUp, MoveDnaPassivityDown, null, null, DnaPassivityCtr, DNAPassivitySkillEsc);
                 break;
             case EnumOperation.enumSkillsConfiguration:
-                SkillsConfigurationKey();
+                RouteKeys(SkillsConfigurationMoveUp, SkillsConfigurationMoveDown, null, null, enumSkillsConfigurationCtr,
+                    enumSkillsConfigurationEsc);
                 break;
             case EnumOperation.SkillsOption:
-                SkillsOptionKey();
+                RouteKeys(() => EnumUp("SkillsOptionGrid", "SkillsOptionScrollBar"),
+                    () => EnumDown("SkillsOptionGrid", "SkillsOptionScrollBar"), null, null, SkillOptionCtrChangeSkill,
+                    SkillOptionEsc);
                 break;
             case EnumOperation.BodySkills:
             case EnumOperation.NoBodySkills:
-                BodySkillsKey();
+                // Body and passive skill lists of the configuration page; Cancel is the page's own
+                // Esc, which also clears the passive list toggles.
+                RouteKeys(null, null, null, null, null, enumSkillsConfigurationEsc);
                 break;
             case EnumOperation.SkillGridding:
-                SkillGriddingKey();
+                RouteKeys(() => SkillGriddingMove("Up"), () => SkillGriddingMove("Down"), () => SkillGriddingMove("Lift"),
+                    () => SkillGriddingMove("Right"), OpenSkillGridding, CombatSkillsEffectPropDiscardUIReturn);
                 break;
             case EnumOperation.CSEffectPropDiscardUI:
-                CSEffectPropDiscardUIKey();
+                // Confirm/cancel box of the skill grid; Up and Down switch the answer.
+                RouteKeys(CombatSkillsEffectPropDiscardUITipsMoveCtr, CombatSkillsEffectPropDiscardUITipsMoveCtr, null, null,
+                    CombatSkillsEffectPropDiscardUITips, CombatSkillsEffectPropDiscardUIReturn);
                 break;
             case EnumOperation.CSEffectPropNum0UI:
-                CSEffectPropNum0UIKey();
+                // Notice that the mastery points are too few; either key closes it.
+                RouteKeys(null, null, null, null, CSNum0UIUITips, CSNum0UIUITips);
                 break;
             case EnumOperation.Map:
-                MapKey();
+                // MoveMiniUI reads the held arrows itself.
+                MoveMiniUI();
+                RouteKeys(null, null, null, null, null, MiniMapUIEsc);
                 break;
             case EnumOperation.Illustrated:
-                IllustratedKey();
+                RouteKeys(IllustratedUp, IllustratedDown, null, null, null, IllustratedEsc);
                 break;
             case EnumOperation.TJMasterGrid:
+                // Catalogue lists under PictureCJAllUI.
+                RouteKeys(() => MoveTJUp(TJGridName(true)), () => MoveTJDown(TJGridName(true)), null, null, null, TJMasterEsc);
+                break;
             case EnumOperation.TJRoleGrid:
-                TJKey();
+                RouteKeys(() => MoveTJUp(TJGridName(false)), () => MoveTJDown(TJGridName(false)), null, null, null, TJRoleEsc);
                 break;
             case EnumOperation.NoteBook:
-                NoteBookKey();
+                // Notebook tab list: the tabs are EMainInterface entries, moved over as in Common.
+                RouteKeys(() => CommonUp(SelectID), () => CommonDown(SelectID), null, null, NoteBookEnter, NoteBookEsc);
                 break;
             case EnumOperation.NoteBookInputKey:
             case EnumOperation.NoteBookOperation:
             case EnumOperation.NoteBookSkill:
             case EnumOperation.NoteBookIteam:
             case EnumOperation.NoteBookSaveLoad:
-                NoteBookPageKey();
+                // Rows of the notebook tab NoteBookEnter opened (NoteBookGrid's child 3, child 0).
+                RouteKeys(() => MoveNoteBook("Up", NoteBookGrid.transform.GetChild(3).GetChild(0).gameObject),
+                    () => MoveNoteBook("Down", NoteBookGrid.transform.GetChild(3).GetChild(0).gameObject),
+                    null, null, null, NoteBookEsc);
                 break;
+        }
+    }
+
+    /// <summary>
+    /// Hands the first of the menu keys pressed this frame to its handler, the keys taken in the
+    /// order Up, Down, Left, Right, Confirm, Cancel. A key whose handler is null is not read, so
+    /// it does not keep a later key from its handler.
+    /// </summary>
+    private static void RouteKeys(System.Action up, System.Action down, System.Action left, System.Action right,
+        System.Action enter, System.Action cancel)
+    {
+        if (up != null && InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
+        {
+            up();
+        }
+        else if (down != null && InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
+        {
+            down();
+        }
+        else if (left != null && InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
+        {
+            left();
+        }
+        else if (right != null && InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
+        {
+            right();
+        }
+        else if (enter != null && InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
+        {
+            enter();
+        }
+        else if (cancel != null && InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
+        {
+            cancel();
         }
     }
 
@@ -256,38 +351,6 @@ public partial class NewUICtr : MonoBehaviour
     }
 
     /// <summary>
-    /// Item list: Up and Down move in the shown category page, Left and Right change the category
-    /// tab, Confirm opens the action menu and Cancel leaves the list.
-    /// </summary>
-    private void PropGridKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            EnumUp(PropPageName(), PropUI.transform.GetChild(5).name);
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown(PropPageName(), PropUI.transform.GetChild(5).name);
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
-        {
-            PropTagMove("Lift");
-        }
-        else if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
-        {
-            PropTagMove("Right");
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            PropCtrFunction();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            PropUILift();
-        }
-    }
-
-    /// <summary>
     /// Name of the category page shown under PropUI (PropGrid, EquPropGrid, ...), picked as
     /// PropCtrFunction picks it: with no page shown, the last one.
     /// </summary>
@@ -307,477 +370,18 @@ public partial class NewUICtr : MonoBehaviour
     }
 
     /// <summary>
-    /// Yes/no question of the item action menu: Up and Down switch the answer, as in the other
-    /// yes/no boxes of the game.
+    /// Confirm in the item yes/no question answers with the shown choice: child 1 of
+    /// PropDiscardUIGrid is the "no" toggle, the one PropDiscardUICtrFunction reads.
     /// </summary>
-    private void PropDiscardKey()
+    private void PropDiscardEnter()
     {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            EnumUp("PropDiscardUIGrid");
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown("PropDiscardUIGrid");
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            // Child 1 is the "no" toggle, the one PropDiscardUICtrFunction reads.
-            if (GameObject.Find("PropDiscardUIGrid").transform.GetChild(1).GetComponent<UIToggle>().value)
-            {
-                PropDiscardNoFunction();
-            }
-            else
-            {
-                PropDiscardYesFunction();
-            }
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
+        if (GameObject.Find("PropDiscardUIGrid").transform.GetChild(1).GetComponent<UIToggle>().value)
         {
             PropDiscardNoFunction();
         }
-    }
-
-    /// <summary>
-    /// Equipment filter list of one slot.
-    /// </summary>
-    private void EqumentFilterGridKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
+        else
         {
-            EnumUp("EqumentFilterGrid", EqumentFilterUI.transform.GetChild(5).name);
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown("EqumentFilterGrid", EqumentFilterUI.transform.GetChild(5).name);
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            EqumentFilterGridCtr();
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down) || InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            EqumentFilterLift();
-        }
-    }
-
-    /// <summary>
-    /// Passive skill list of the equipment page; Up on its first row hands back to Common.
-    /// </summary>
-    private void EqumentUIPassiveSkillsKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            MoveUpEqmentUI();
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            MoveDownEqmentUI();
-        }
-    }
-
-    /// <summary>
-    /// The underway and the finished task lists, which share TaskPandectScrollBar.
-    /// </summary>
-    private void TaskKey()
-    {
-        string grid = Operation == EnumOperation.TaskUnderway ? "TaskUnderwayGrid" : "TaskALLGrid";
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            EnumUp(grid, "TaskPandectScrollBar");
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown(grid, "TaskPandectScrollBar");
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            if (Operation == EnumOperation.TaskUnderway)
-            {
-                TaskTrackUseUnderway();
-            }
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down) || InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            if (Operation == EnumOperation.TaskUnderway)
-            {
-                TaskUnderwayLift();
-            }
-            else
-            {
-                TaskALLLift();
-            }
-        }
-    }
-
-    /// <summary>
-    /// Track button of the selected task: Confirm tracks it, Cancel goes back to the underway list.
-    /// </summary>
-    private void TaskTrackKey()
-    {
-        if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            if (Operation == EnumOperation.TaskTrackUnderwayFunction)
-            {
-                usreTrackUnderway();
-            }
-            else
-            {
-                usreTrackFinsh();
-            }
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            TaskTrackEsc();
-        }
-    }
-
-    /// <summary>
-    /// One open story section; all four share StoryAllScrollBar.
-    /// </summary>
-    private void StoryKey()
-    {
-        string grid = "StoryRoutineGrid";
-        if (Operation == EnumOperation.StoryTask)
-        {
-            grid = "StoryTaskGrid";
-        }
-        else if (Operation == EnumOperation.StoryMaster)
-        {
-            grid = "StoryMasterGrid";
-        }
-        else if (Operation == EnumOperation.StorySkills)
-        {
-            grid = "StorySkillsGrid";
-        }
-
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            EnumUp(grid, "StoryAllScrollBar");
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown(grid, "StoryAllScrollBar");
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down) || InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            if (Operation == EnumOperation.StoryTask)
-            {
-                StoryTaskLift();
-            }
-            else if (Operation == EnumOperation.StoryMaster)
-            {
-                StoryMasterLift();
-            }
-            else if (Operation == EnumOperation.StorySkills)
-            {
-                StorySkillsLift();
-            }
-            else
-            {
-                StoryRoutineLift();
-            }
-        }
-    }
-
-    /// <summary>
-    /// Load and save slot lists; each panel's child 0 is its scroll bar. ChoiseLoad reads Confirm
-    /// itself.
-    /// </summary>
-    private void SaveLoadKey()
-    {
-        bool load = Operation == EnumOperation.LoadGameGrid;
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            if (load)
-            {
-                LoadUp("LoadGameGrid", SaveLoadUI.transform.GetChild(0).name);
-            }
-            else
-            {
-                LoadUp("SaveGameGrid", SaveGameUI.transform.GetChild(0).name);
-            }
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            if (load)
-            {
-                LoadDown("LoadGameGrid", SaveLoadUI.transform.GetChild(0).name);
-            }
-            else
-            {
-                LoadDown("SaveGameGrid", SaveGameUI.transform.GetChild(0).name);
-            }
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            if (load)
-            {
-                ChoiseLoad();
-            }
-            else
-            {
-                SaveStatus();
-            }
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down) || InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            if (load)
-            {
-                SaveLoadUILift();
-            }
-            else
-            {
-                SaveGameUILift();
-            }
-        }
-    }
-
-    private void SkillDetailedGridKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            EnumUp("SkillDetailedGrid");
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown("SkillDetailedGrid");
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            SkillDetailedGridEsc();
-        }
-    }
-
-    private void SkillsWhiteStripGridKey()
-    {
-        if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
-        {
-            SkillsWhiteStripGridLift();
-        }
-        else if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
-        {
-            SkillsWhiteStripGridRight();
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            SkillsWhiteStripGridEnter();
-        }
-    }
-
-    /// <summary>
-    /// DNA chains: Up and Down step along the shown chain, Left and Right change chain.
-    /// </summary>
-    private void DNAKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            MoveDNAUp();
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            MoveDNADown();
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
-        {
-            MoveDNALift();
-        }
-        else if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
-        {
-            MoveDNARight();
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            AddSkillReturnCtr();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            CombatSkillsEffectEsc();
-        }
-    }
-
-    private void DNAPassivitySkillKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            MoveDnaPassivityUp();
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            MoveDnaPassivityDown();
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            DnaPassivityCtr();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            DNAPassivitySkillEsc();
-        }
-    }
-
-    private void SkillsConfigurationKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            SkillsConfigurationMoveUp();
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            SkillsConfigurationMoveDown();
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            enumSkillsConfigurationCtr();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            enumSkillsConfigurationEsc();
-        }
-    }
-
-    private void SkillsOptionKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            EnumUp("SkillsOptionGrid", "SkillsOptionScrollBar");
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            EnumDown("SkillsOptionGrid", "SkillsOptionScrollBar");
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            SkillOptionCtrChangeSkill();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            SkillOptionEsc();
-        }
-    }
-
-    /// <summary>
-    /// Body and passive skill lists of the configuration page; Cancel is the page's own Esc, which
-    /// also clears the passive list toggles.
-    /// </summary>
-    private void BodySkillsKey()
-    {
-        if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            enumSkillsConfigurationEsc();
-        }
-    }
-
-    private void SkillGriddingKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            SkillGriddingMove("Up");
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            SkillGriddingMove("Down");
-        }
-        else if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
-        {
-            SkillGriddingMove("Lift");
-        }
-        else if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
-        {
-            SkillGriddingMove("Right");
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            OpenSkillGridding();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            CombatSkillsEffectPropDiscardUIReturn();
-        }
-    }
-
-    /// <summary>
-    /// Confirm/cancel box of the skill grid; Up and Down switch the answer.
-    /// </summary>
-    private void CSEffectPropDiscardUIKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down) || InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            CombatSkillsEffectPropDiscardUITipsMoveCtr();
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            CombatSkillsEffectPropDiscardUITips();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            CombatSkillsEffectPropDiscardUIReturn();
-        }
-    }
-
-    /// <summary>
-    /// Notice that the mastery points are too few; either key closes it.
-    /// </summary>
-    private void CSEffectPropNum0UIKey()
-    {
-        if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down) || InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            CSNum0UIUITips();
-        }
-    }
-
-    /// <summary>
-    /// Map page: MoveMiniUI reads the held arrows itself.
-    /// </summary>
-    private void MapKey()
-    {
-        MoveMiniUI();
-        if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            MiniMapUIEsc();
-        }
-    }
-
-    private void IllustratedKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            IllustratedUp();
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            IllustratedDown();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            IllustratedEsc();
-        }
-    }
-
-    /// <summary>
-    /// Catalogue lists under PictureCJAllUI.
-    /// </summary>
-    private void TJKey()
-    {
-        bool master = Operation == EnumOperation.TJMasterGrid;
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            MoveTJUp(TJGridName(master));
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            MoveTJDown(TJGridName(master));
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            if (master)
-            {
-                TJMasterEsc();
-            }
-            else
-            {
-                TJRoleEsc();
-            }
+            PropDiscardYesFunction();
         }
     }
 
@@ -792,47 +396,5 @@ public partial class NewUICtr : MonoBehaviour
             return PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).name;
         }
         return PictureCJAllUI.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(3).name;
-    }
-
-    /// <summary>
-    /// Notebook tab list: the tabs are EMainInterface entries, moved over as in Common.
-    /// </summary>
-    private void NoteBookKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            CommonUp(SelectID);
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            CommonDown(SelectID);
-        }
-        else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
-        {
-            NoteBookEnter();
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            NoteBookEsc();
-        }
-    }
-
-    /// <summary>
-    /// Rows of the notebook tab NoteBookEnter opened (NoteBookGrid's child 3, child 0).
-    /// </summary>
-    private void NoteBookPageKey()
-    {
-        if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
-        {
-            MoveNoteBook("Up", NoteBookGrid.transform.GetChild(3).GetChild(0).gameObject);
-        }
-        else if (InputManager.HaveInput(InputCode.Down, KeyPressType.Down))
-        {
-            MoveNoteBook("Down", NoteBookGrid.transform.GetChild(3).GetChild(0).gameObject);
-        }
-        else if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
-        {
-            NoteBookEsc();
-        }
     }
 }

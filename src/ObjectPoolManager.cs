@@ -1,11 +1,10 @@
-using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 
 /// <summary>
-/// Pools of UI objects (damage numbers, prop rows, catalogue rows), each named after its prefab.
-/// SpawnObject hands out an inactive pooled copy, or a new one when the pool is used up, and
-/// DespawnObject turns it off and gives it back. The pools live for the whole run under one
-/// object kept across scene loads.
+/// Pools of UI objects (damage numbers, prop rows, catalogue rows), each named after its prefab,
+/// kept in one SpawnPool that lives for the whole run. SpawnObject hands out an inactive pooled
+/// copy, or a new one when the pool is used up, and DespawnObject turns it off and gives it back.
 /// </summary>
 public class ObjectPoolManager
 {
@@ -23,44 +22,23 @@ public class ObjectPoolManager
         }
     }
 
-    private GameObject m_Root;
-
-    private Dictionary<string, GameObject> m_Prefabs = new Dictionary<string, GameObject>();
+    private SpawnPool m_Pool;
 
     /// <summary>
-    /// Where each pool keeps its inactive copies.
-    /// </summary>
-    private Dictionary<string, Transform> m_Holders = new Dictionary<string, Transform>();
-
-    private Dictionary<string, List<GameObject>> m_FreeObjects = new Dictionary<string, List<GameObject>>();
-
-    /// <summary>
-    /// Pool name of every copy handed out and not yet given back.
-    /// </summary>
-    private Dictionary<GameObject, string> m_SpawnedObjects = new Dictionary<GameObject, string>();
-
-    /// <summary>
-    /// Creates a pool named after the prefab with size inactive copies under parent, or under
-    /// the manager's own object when parent is null. A prefab that did not load gives no pool,
-    /// and a second pool of the same name is ignored.
+    /// Creates a pool named after the prefab with size inactive copies. The copies wait under the
+    /// pool's own object (every caller passes a null parent). A prefab that did not load gives no
+    /// pool, and a second pool of the same name is ignored.
     /// </summary>
     public void AddPool(int size, Object prefab, Transform parent)
     {
         GameObject prefabObj = prefab as GameObject;
-        if (prefabObj == null || m_Prefabs.ContainsKey(prefabObj.name))
+        if (prefabObj == null)
         {
             return;
         }
-        string poolName = prefabObj.name;
-        m_Prefabs.Add(poolName, prefabObj);
-        m_Holders.Add(poolName, parent != null ? parent : GetRoot().transform);
-        m_FreeObjects.Add(poolName, new List<GameObject>());
-        for (int i = 0; i < size; i++)
-        {
-            GameObject obj = CreateObject(poolName);
-            obj.SetActive(false);
-            m_FreeObjects[poolName].Add(obj);
-        }
+        PrefabPool prefabPool = new PrefabPool(prefabObj.transform);
+        prefabPool.preloadAmount = size;
+        GetPool().CreatePrefabPool(prefabPool);
     }
 
     /// <summary>
@@ -69,34 +47,18 @@ public class ObjectPoolManager
     /// </summary>
     public GameObject SpawnObject(string poolName, Transform parent)
     {
-        if (!m_Prefabs.ContainsKey(poolName))
+        if (!GetPool().prefabPools.ContainsKey(poolName))
         {
-            Debug.Log("ObjectPoolManager has no pool: " + poolName);
             return null;
         }
-        List<GameObject> free = m_FreeObjects[poolName];
-        // Copies destroyed along with a scene they were left in compare equal to null and are
-        // dropped.
-        free.RemoveAll(c => c == null);
-        GameObject obj;
-        if (free.Count > 0)
-        {
-            obj = free[0];
-            free.RemoveAt(0);
-        }
-        else
-        {
-            obj = CreateObject(poolName);
-        }
-        obj.transform.parent = parent;
-        obj.SetActive(true);
-        m_SpawnedObjects[obj] = poolName;
-        return obj;
+        Transform obj = GetPool().Spawn(poolName);
+        obj.parent = parent;
+        return obj.gameObject;
     }
 
     /// <summary>
-    /// Turns a spawned copy off and gives it back to its pool. An object that did not come from
-    /// a pool is destroyed.
+    /// Turns a spawned copy off and gives it back to its pool, out of the list it was shown in.
+    /// An object that did not come from a pool is destroyed.
     /// </summary>
     public void DespawnObject(GameObject obj)
     {
@@ -104,45 +66,24 @@ public class ObjectPoolManager
         {
             return;
         }
-        string poolName;
-        if (!m_SpawnedObjects.TryGetValue(obj, out poolName))
+        if (!GetPool().IsSpawned(obj.transform))
         {
             Object.Destroy(obj);
             return;
         }
-        m_SpawnedObjects.Remove(obj);
-        obj.SetActive(false);
-        Transform holder = m_Holders[poolName];
-        if (holder == null)
-        {
-            holder = GetRoot().transform;
-            m_Holders[poolName] = holder;
-        }
-        obj.transform.parent = holder;
-        m_FreeObjects[poolName].Add(obj);
+        GetPool().Despawn(obj.transform);
+        obj.transform.parent = GetPool().transform;
     }
 
-    private GameObject CreateObject(string poolName)
+    private SpawnPool GetPool()
     {
-        Transform holder = m_Holders[poolName];
-        if (holder == null)
+        if (m_Pool == null)
         {
-            holder = GetRoot().transform;
-            m_Holders[poolName] = holder;
+            GameObject poolObject = new GameObject("ObjectPoolManager");
+            m_Pool = poolObject.AddComponent<SpawnPool>();
+            m_Pool.poolName = "ObjectPoolManager";
+            m_Pool.dontDestroyOnLoad = true;
         }
-        GameObject obj = Object.Instantiate(m_Prefabs[poolName]) as GameObject;
-        obj.name = poolName;
-        obj.transform.parent = holder;
-        return obj;
-    }
-
-    private GameObject GetRoot()
-    {
-        if (m_Root == null)
-        {
-            m_Root = new GameObject("ObjectPoolManager");
-            Object.DontDestroyOnLoad(m_Root);
-        }
-        return m_Root;
+        return m_Pool;
     }
 }

@@ -151,8 +151,8 @@ public class TextTaskTrack : MonoBehaviour
 
     /// <summary>
     /// The GuideInfo place of the first step of the player's task that is not met yet (met:
-    /// progress equal to the step's target, as LPlayerTaskStatus.TaskComplate compares), or
-    /// Vector3.zero.
+    /// progress equal to the step's target, as LPlayerTaskStatus.TaskComplate compares, which
+    /// also passes over a step with no progress entry), or Vector3.zero.
     /// </summary>
     private Vector3 FindStepPosition(string taskID)
     {
@@ -175,8 +175,8 @@ public class TextTaskTrack : MonoBehaviour
         foreach (ETaskExcute step in template.ExcuteList)
         {
             IMRoleTaskExcute progress = task.ExcuteList.FirstOrDefault(c => c.TaskTemplateStepID == step.ID);
-            if (progress != null && progress.TargetNum == step.TargetNum
-                && string.Equals(progress.TargetValue, step.TargetValue, StringComparison.OrdinalIgnoreCase))
+            if (progress == null || (progress.TargetNum == step.TargetNum
+                && string.Equals(progress.TargetValue, step.TargetValue, StringComparison.OrdinalIgnoreCase)))
             {
                 continue;
             }

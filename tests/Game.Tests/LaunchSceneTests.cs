@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Net.Sockets;
+using System.Net;
 using System.Threading;
 using Assets.Scripts.Model.Logic;
 using UnityEngine;
@@ -10,30 +10,15 @@ namespace Game.Tests
 {
     public class LaunchSceneTests
     {
-        static bool Listening(int port)
-        {
-            try
-            {
-                using (new TcpClient("127.0.0.1", port))
-                {
-                    return true;
-                }
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
-        }
-
         [Fact]
         public void InvitationCheckRefusesEmptyWrongAndUnreachable()
         {
             TestGame.Start();
             int port = TestGame.FreePort();
-            Thread server = new Thread(() => SerialServer.Program.Main(new[] { "127.0.0.1:" + port }));
+            HttpListener listener = SerialServer.Program.Start("127.0.0.1:" + port);
+            Thread server = new Thread(() => SerialServer.Program.Serve(listener));
             server.IsBackground = true;
             server.Start();
-            Assert.True(SpinWait.SpinUntil(() => Listening(port), 5000));
             string shipped = LConfig.GetValue("ServerAddress");
             LConfig.ConfigList.First(c => c.Key == "ServerAddress").Value = "127.0.0.1:" + port;
 

@@ -62,16 +62,15 @@ namespace Assets.Scripts.Model.Logic
             }
             foreach (int passiveID in passives)
             {
-                // Unknown passives are skipped, as LPlayerStatus.AddPassiveSkills does.
-                if (LBase.Get<EPassiveSkills>(passiveID) == null)
+                // The live player gets the passive and its status through LPlayerStatus; a role
+                // without a live character only gets it listed. Unknown passives are skipped.
+                if (GetRolePlayer(role) != null)
                 {
-                    continue;
+                    LPlayerStatus.AddPassiveSkills(passiveID);
                 }
-                role.PassiveSkillsList.Add(passiveID);
-                GameObject player = GetRolePlayer(role);
-                if (player != null)
+                else if (LBase.Get<EPassiveSkills>(passiveID) != null)
                 {
-                    Status.AddStatusForPassiveSkill(player, passiveID);
+                    role.PassiveSkillsList.Add(passiveID);
                 }
             }
 
