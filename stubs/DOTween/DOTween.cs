@@ -34,24 +34,6 @@ namespace DG.Tweening
             component.tweens.Add(tween);
             return tween;
         }
-
-        /// <summary>Plays (or pauses) the live tweens whose target is the given object; answers how many.</summary>
-        internal static int SetPlaying(object target, bool playing)
-        {
-            int count = 0;
-            if (component != null)
-            {
-                foreach (Tween tween in component.tweens)
-                {
-                    if (!tween.killed && tween.target == target && tween.isPlaying != playing)
-                    {
-                        tween.isPlaying = playing;
-                        count++;
-                    }
-                }
-            }
-            return count;
-        }
     }
 }
 

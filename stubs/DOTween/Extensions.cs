@@ -56,18 +56,6 @@ namespace DG.Tweening
             return DOTween.Create<Color, Color, ColorOptions>(target, endValue, duration, () => target.color, (s, e, f) => target.color = s + (e - s) * f);
         }
 
-        /// <summary>Plays the paused tweens of this target; answers how many.</summary>
-        public static int DOPlay(this Component target)
-        {
-            return DOTween.SetPlaying(target, true);
-        }
-
-        /// <summary>Pauses the playing tweens of this target; answers how many.</summary>
-        public static int DOPause(this Component target)
-        {
-            return DOTween.SetPlaying(target, false);
-        }
-
         static float ShortDelta(float from, float to)
         {
             float d = (to - from) % 360f;

@@ -1,6 +1,5 @@
 // Stand-in for DOTween's tween types (DG.Tweening.Tween/Tweener, DG.Tweening.Core.TweenerCore, Ease, delegates): a tween interpolates from the value at its first update to its end value.
 using System;
-using DG.Tweening.Core;
 
 namespace DG.Tweening
 {

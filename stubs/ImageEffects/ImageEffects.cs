@@ -29,6 +29,5 @@ namespace UnityStandardAssets.Effects
     /// <summary>Present so that NewUICtr.12.cs's `using UnityStandardAssets.Effects;` names an existing namespace; src/ uses no member.</summary>
     public class ParticleSystemMultiplier : MonoBehaviour
     {
-        public float multiplier;
     }
 }

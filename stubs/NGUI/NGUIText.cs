@@ -3,10 +3,8 @@ public static class NGUIText
 {
     public enum Alignment
     {
-        Automatic,
-        Left,
-        Center,
-        Right,
-        Justified,
+        Left = 1,
+        Center = 2,
+        Right = 3,
     }
 }

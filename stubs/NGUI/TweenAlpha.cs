@@ -1,4 +1,6 @@
 // Stand-in for NGUI's TweenAlpha: tweens the alpha of the object's UIRect (widget or panel).
+using UnityEngine;
+
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
@@ -12,7 +14,7 @@ public class TweenAlpha : UITweener
         if (mRect == null) mRect = GetComponent<UIRect>() ?? GetComponentInChildren<UIRect>();
         if (mRect != null)
         {
-            mRect.alpha = Lerp(from, to, factor);
+            mRect.alpha = Mathf.Lerp(from, to, factor);
         }
     }
 }

@@ -14,8 +14,7 @@ public class TweenColor : UITweener
         if (mWidget == null) mWidget = GetComponent<UIWidget>();
         if (mWidget != null)
         {
-            mWidget.color = new Color(Lerp(from.r, to.r, factor), Lerp(from.g, to.g, factor),
-                Lerp(from.b, to.b, factor), Lerp(from.a, to.a, factor));
+            mWidget.color = from + (to - from) * factor;
         }
     }
 }

@@ -9,6 +9,6 @@ public class TweenPosition : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localPosition = Lerp(from, to, factor);
+        transform.localPosition = Vector3.Lerp(from, to, factor);
     }
 }

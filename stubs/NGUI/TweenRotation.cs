@@ -9,6 +9,6 @@ public class TweenRotation : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localRotation = Quaternion.Euler(Lerp(from, to, factor));
+        transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, factor));
     }
 }

@@ -9,6 +9,6 @@ public class TweenScale : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localScale = Lerp(from, to, factor);
+        transform.localScale = Vector3.Lerp(from, to, factor);
     }
 }

@@ -29,8 +29,8 @@ public class TweenTransform : UITweener
         Vector3 pos = from != null ? from.position : mPos;
         Vector3 rot = from != null ? from.eulerAngles : mRot;
         Vector3 scale = from != null ? from.localScale : mScale;
-        transform.position = Lerp(pos, to.position, factor);
-        transform.rotation = Quaternion.Euler(Lerp(rot, to.eulerAngles, factor));
-        transform.localScale = Lerp(scale, to.localScale, factor);
+        transform.position = Vector3.Lerp(pos, to.position, factor);
+        transform.rotation = Quaternion.Euler(Vector3.Lerp(rot, to.eulerAngles, factor));
+        transform.localScale = Vector3.Lerp(scale, to.localScale, factor);
     }
 }

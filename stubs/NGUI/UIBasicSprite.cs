@@ -1,4 +1,6 @@
 // Stand-in for NGUI's UIBasicSprite: the base of UISprite and UITexture, with its fill amount.
+using UnityEngine;
+
 public abstract class UIBasicSprite : UIWidget
 {
     float mFillAmount = 1f;
@@ -7,6 +9,6 @@ public abstract class UIBasicSprite : UIWidget
     public float fillAmount
     {
         get { return mFillAmount; }
-        set { mFillAmount = value < 0f ? 0f : (value > 1f ? 1f : value); }
+        set { mFillAmount = Mathf.Clamp01(value); }
     }
 }

@@ -1,23 +1,11 @@
-// Stand-in for NGUI's UIEventListener: per-object delegates called when the object gets a click/hover message.
+// Stand-in for NGUI's UIEventListener: the per-object hover delegate (no stand-in sends NGUI's hover message, so it is only kept).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
-    public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
 
-    public VoidDelegate onClick;
     public BoolDelegate onHover;
-
-    void OnClick()
-    {
-        if (onClick != null) onClick(gameObject);
-    }
-
-    void OnHover(bool isOver)
-    {
-        if (onHover != null) onHover(gameObject, isOver);
-    }
 
     /// <summary>The listener of the object, added on first use.</summary>
     public static UIEventListener Get(GameObject go)

@@ -1,4 +1,6 @@
 // Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a 0..1 value (and a scroll bar's bar size).
+using UnityEngine;
+
 public class UIProgressBar : UIWidgetContainer
 {
     float mValue = 1f;
@@ -6,12 +8,7 @@ public class UIProgressBar : UIWidgetContainer
     public float value
     {
         get { return mValue; }
-        set { mValue = Clamp01(value); }
-    }
-
-    internal static float Clamp01(float v)
-    {
-        return v < 0f ? 0f : (v > 1f ? 1f : v);
+        set { mValue = Mathf.Clamp01(value); }
     }
 }
 
@@ -27,6 +24,6 @@ public class UIScrollBar : UISlider
     public float barSize
     {
         get { return mSize; }
-        set { mSize = Clamp01(value); }
+        set { mSize = Mathf.Clamp01(value); }
     }
 }

@@ -33,11 +33,6 @@ public class UISpriteAnimation : MonoBehaviour
         }
     }
 
-    public bool isPlaying
-    {
-        get { return mActive; }
-    }
-
     void Start()
     {
         RebuildSpriteList();
@@ -94,17 +89,5 @@ public class UISpriteAnimation : MonoBehaviour
     public void Pause()
     {
         mActive = false;
-    }
-
-    /// <summary>Back to the first frame, playing.</summary>
-    public void ResetToBeginning()
-    {
-        mActive = true;
-        mIndex = 0;
-        mDelta = 0f;
-        if (mSprite != null && mSpriteNames.Count > 0)
-        {
-            mSprite.spriteName = mSpriteNames[0];
-        }
     }
 }

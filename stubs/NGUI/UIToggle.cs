@@ -52,13 +52,4 @@ public class UIToggle : UIWidgetContainer
     {
         list.Remove(this);
     }
-
-    /// <summary>A click turns it over; a grouped toggle that is on stays on.</summary>
-    void OnClick()
-    {
-        if (enabled && (group == 0 || !value))
-        {
-            value = !value;
-        }
-    }
 }

@@ -31,12 +31,6 @@ public abstract class UITweener : MonoBehaviour
     float mFactor;
     int mDirection = 1;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Clamp01(value); }
-    }
-
     protected void Update()
     {
         float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
@@ -64,13 +58,13 @@ public abstract class UITweener : MonoBehaviour
         else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
         {
             mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-            mFactor = Clamp01(mFactor);
+            mFactor = Mathf.Clamp01(mFactor);
             mDirection = -mDirection;
         }
 
         if (style == Style.Once && (mDirection > 0 ? mFactor >= 1f : mFactor <= 0f))
         {
-            mFactor = Clamp01(mFactor);
+            mFactor = Mathf.Clamp01(mFactor);
             OnUpdate(mFactor, true);
             enabled = false;
             UITweener previous = current;
@@ -96,11 +90,6 @@ public abstract class UITweener : MonoBehaviour
         Play(true);
     }
 
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
     /// <summary>Back to the start of the current direction (with the delay again), applied at once.</summary>
     public void ResetToBeginning()
     {
@@ -111,19 +100,4 @@ public abstract class UITweener : MonoBehaviour
 
     /// <summary>Applies the factor (0 = from, 1 = to) to the target.</summary>
     protected abstract void OnUpdate(float factor, bool isFinished);
-
-    protected static float Clamp01(float v)
-    {
-        return v < 0f ? 0f : (v > 1f ? 1f : v);
-    }
-
-    protected static float Lerp(float a, float b, float f)
-    {
-        return a + (b - a) * f;
-    }
-
-    protected static Vector3 Lerp(Vector3 a, Vector3 b, float f)
-    {
-        return new Vector3(Lerp(a.x, b.x, f), Lerp(a.y, b.y, f), Lerp(a.z, b.z, f));
-    }
 }

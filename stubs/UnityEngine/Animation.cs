@@ -70,11 +70,6 @@ namespace UnityEngine
     {
         private readonly List<Keyframe> keyList = new List<Keyframe>();
 
-        public Keyframe[] keys
-        {
-            get { return keyList.ToArray(); }
-        }
-
         /// <summary>Adds the key in time order and returns its index.</summary>
         public int AddKey(Keyframe key)
         {

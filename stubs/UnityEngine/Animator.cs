@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum AnimatorUpdateMode
     {
         Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 
@@ -59,7 +58,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         /// <summary>Length in seconds of every stand-in state (there are no clips to measure).</summary>
-        public const float StateLength = 1f;
+        const float StateLength = 1f;
 
         private struct PlayedState
         {
@@ -119,12 +118,6 @@ namespace UnityEngine
         {
             object value;
             return parameters.TryGetValue(name, out value) && value is bool && (bool)value;
-        }
-
-        public float GetFloat(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is float ? (float)value : 0f;
         }
 
         public int GetInteger(string name)

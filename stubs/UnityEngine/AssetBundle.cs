@@ -36,9 +36,7 @@ namespace UnityEngine
         /// <summary>A request that is already done, with no asset.</summary>
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
-            AssetBundleRequest request = new AssetBundleRequest();
-            request.Complete();
-            return request;
+            return new AssetBundleRequest { isDone = true };
         }
 
         public Object[] LoadAllAssets()

@@ -3,17 +3,13 @@ namespace UnityEngine
 {
     public enum AudioRolloffMode
     {
-        Logarithmic = 0,
         Linear = 1,
         Custom = 2
     }
 
     public enum AudioSourceCurveType
     {
-        CustomRolloff = 0,
-        SpatialBlend = 1,
-        ReverbZoneMix = 2,
-        Spread = 3
+        CustomRolloff = 0
     }
 
     /// <summary>A sound asset; a placeholder clip is silent and zero seconds long unless a length is set.</summary>
@@ -26,9 +22,18 @@ namespace UnityEngine
     /// <summary>The ear of the scene: global volume and pause.</summary>
     public class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
+        static AudioListener() { Reset(); }
+
+        public static float volume { get; set; }
 
         public static bool pause { get; set; }
+
+        /// <summary>Back to the start values (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            volume = 1f;
+            pause = false;
+        }
     }
 
     /// <summary>Keeps its settings; isPlaying is true from Play until Stop or Pause.</summary>
@@ -47,9 +52,6 @@ namespace UnityEngine
         public float maxDistance { get; set; } = 500f;
         public AudioRolloffMode rolloffMode { get; set; }
 
-        /// <summary>Playback position in seconds (not advanced: nothing plays).</summary>
-        public float time { get; set; }
-
         public bool isPlaying { get; private set; }
 
         private bool paused;
@@ -58,7 +60,6 @@ namespace UnityEngine
         {
             isPlaying = true;
             paused = false;
-            time = 0f;
         }
 
         /// <summary>Plays after a delay; the stand-in counts it as playing at once.</summary>

@@ -3,25 +3,29 @@ namespace UnityEngine
 {
     public enum CameraClearFlags
     {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        Skybox = 1
     }
 
     public enum CursorLockMode
     {
         None = 0,
-        Locked = 1,
-        Confined = 2
+        Locked = 1
     }
 
     /// <summary>The mouse cursor's visibility and lock; kept, not shown.</summary>
     public static class Cursor
     {
-        public static bool visible { get; set; } = true;
+        static Cursor() { Reset(); }
+
+        public static bool visible { get; set; }
         public static CursorLockMode lockState { get; set; }
+
+        /// <summary>Back to the start values (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            visible = true;
+            lockState = CursorLockMode.None;
+        }
     }
 
     /// <summary>
@@ -32,7 +36,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>World units the screen's height spans (Unity's default orthographic size 5, doubled).</summary>
-        public const float ScreenUnitsTall = 10f;
+        const float ScreenUnitsTall = 10f;
 
         public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }

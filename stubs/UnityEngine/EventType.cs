@@ -1,17 +1,7 @@
-// Stand-in for Unity's UnityEngine.EventType (IMGUI event kinds), with Unity's values.
+// Stand-in for Unity's UnityEngine.EventType (IMGUI event kinds): src/ only names the type in a parameter, so no member is declared.
 namespace UnityEngine
 {
     public enum EventType
     {
-        MouseDown = 0,
-        MouseUp = 1,
-        MouseMove = 2,
-        MouseDrag = 3,
-        KeyDown = 4,
-        KeyUp = 5,
-        ScrollWheel = 6,
-        Repaint = 7,
-        Layout = 8,
-        Used = 12
     }
 }

@@ -97,12 +97,6 @@ namespace UnityEngine
         {
             offsets[name] = value;
         }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 value;
-            return offsets.TryGetValue(name, out value) ? value : Vector2.zero;
-        }
     }
 
     /// <summary>Draw calls: nothing is drawn.</summary>

@@ -13,28 +13,13 @@ namespace UnityEngine
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return UnityHost.StartCoroutine(this, routine, null);
+            return UnityHost.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = UnityHost.CallMethod(this, methodName, value) as IEnumerator;
-            return routine == null ? null : UnityHost.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine) { UnityHost.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(this, c => c.m_Routine == routine); }
-        public void StopCoroutine(string methodName) { UnityHost.StopCoroutines(this, c => c.m_MethodName == methodName); }
-        public void StopAllCoroutines() { UnityHost.StopCoroutines(this, c => true); }
+        public void StopAllCoroutines() { UnityHost.StopCoroutines(this); }
 
         // ---- invoke ----
         public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityHost.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { UnityHost.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { UnityHost.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return UnityHost.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return UnityHost.IsInvoking(this, methodName); }
     }
 }

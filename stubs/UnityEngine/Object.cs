@@ -20,8 +20,6 @@ namespace UnityEngine
         internal virtual string GetName() { return m_Name; }
         internal virtual void SetName(string value) { m_Name = value; }
 
-        public HideFlags hideFlags { get; set; }
-
         public int GetInstanceID() { return m_InstanceID; }
 
         public override int GetHashCode() { return m_InstanceID; }
@@ -64,7 +62,6 @@ namespace UnityEngine
             UnityHost.DestroyNow(obj);
         }
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -76,43 +73,19 @@ namespace UnityEngine
         // ---- Instantiate ----
         public static Object Instantiate(Object original)
         {
-            return UnityHost.Clone(original, null, false, null, null);
-        }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return UnityHost.Clone(original, parent, false, null, null);
-        }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return UnityHost.Clone(original, parent, instantiateInWorldSpace, null, null);
+            return UnityHost.Clone(original, null, null);
         }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return UnityHost.Clone(original, null, true, position, rotation);
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return UnityHost.Clone(original, parent, true, position, rotation);
+            return UnityHost.Clone(original, position, rotation);
         }
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
         }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         /// <summary>Hook for clones of non-scene objects (materials, assets): a shallow copy.</summary>

@@ -3,14 +3,7 @@ namespace UnityEngine
 {
     public enum ParticleSystemShapeType
     {
-        Sphere = 0,
-        Hemisphere = 2,
         Cone = 4,
-        Box = 5,
-        Mesh = 6,
-        Circle = 10,
-        Edge = 12,
-        MeshRenderer = 13,
         SkinnedMeshRenderer = 14
     }
 
@@ -100,11 +93,6 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
 
         /// <summary>Advances the simulation by t seconds: there are no particles to move.</summary>

@@ -11,10 +11,7 @@ namespace UnityEngine
 
     public enum CollisionDetectionMode
     {
-        Discrete = 0,
-        Continuous = 1,
-        ContinuousDynamic = 2,
-        ContinuousSpeculative = 3
+        ContinuousDynamic = 2
     }
 
     /// <summary>A friction/bounce asset; holds nothing.</summary>
@@ -27,7 +24,6 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public float distance { get; set; }
 
         public Transform transform
         {
@@ -51,7 +47,9 @@ namespace UnityEngine
     /// <summary>Scene queries: no colliders are simulated, so every ray and overlap finds nothing.</summary>
     public static class Physics
     {
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        static Physics() { Reset(); }
+
+        public static Vector3 gravity { get; set; }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -77,6 +75,12 @@ namespace UnityEngine
 
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
         {
+        }
+
+        /// <summary>Back to the start values (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            gravity = new Vector3(0f, -9.81f, 0f);
         }
     }
 }

@@ -7,11 +7,6 @@ namespace UnityEngine
 
         public static void InitState(int seed) { s_Random = new System.Random(seed); }
 
-        [System.Obsolete("Use InitState")]
-        public static int seed { set { InitState(value); } }
-
-        public static float value { get { return (float)s_Random.NextDouble(); } }
-
         public static int Range(int min, int max)
         {
             if (max <= min) return min;
@@ -21,15 +16,6 @@ namespace UnityEngine
         public static float Range(float min, float max)
         {
             return min + (float)s_Random.NextDouble() * (max - min);
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double a = s_Random.NextDouble() * System.Math.PI * 2, r = System.Math.Sqrt(s_Random.NextDouble());
-                return new Vector2((float)(System.Math.Cos(a) * r), (float)(System.Math.Sin(a) * r));
-            }
         }
     }
 }

@@ -4,9 +4,7 @@ namespace UnityEngine.Rendering
     public enum AmbientMode
     {
         Skybox = 0,
-        Trilight = 1,
-        Flat = 3,
-        Custom = 4
+        Flat = 3
     }
 }
 
@@ -15,20 +13,34 @@ namespace UnityEngine
     public enum FogMode
     {
         Linear = 1,
-        Exponential = 2,
         ExponentialSquared = 3
     }
 
     /// <summary>Fog and ambient light settings, starting at Unity's defaults.</summary>
     public static class RenderSettings
     {
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static float ambientIntensity { get; set; } = 1f;
-        public static Rendering.AmbientMode ambientMode { get; set; } = Rendering.AmbientMode.Skybox;
-        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
-        public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static float fogDensity { get; set; } = 0.01f;
+        static RenderSettings() { Reset(); }
+
+        public static Color ambientLight { get; set; }
+        public static float ambientIntensity { get; set; }
+        public static Rendering.AmbientMode ambientMode { get; set; }
+        public static FogMode fogMode { get; set; }
+        public static Color fogColor { get; set; }
+        public static float fogDensity { get; set; }
         public static float fogStartDistance { get; set; }
-        public static float fogEndDistance { get; set; } = 300f;
+        public static float fogEndDistance { get; set; }
+
+        /// <summary>Back to the start values (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+            ambientIntensity = 1f;
+            ambientMode = Rendering.AmbientMode.Skybox;
+            fogMode = FogMode.ExponentialSquared;
+            fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+            fogDensity = 0.01f;
+            fogStartDistance = 0f;
+            fogEndDistance = 300f;
+        }
     }
 }

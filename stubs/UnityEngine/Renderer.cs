@@ -1,6 +1,4 @@
 // Stand-in for Unity's renderers (Renderer, MeshRenderer, SkinnedMeshRenderer, LineRenderer): each keeps its own materials; nothing is drawn.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     /// <summary>
@@ -55,11 +53,9 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>A line through points; keeps its widths and points.</summary>
+    /// <summary>A line through points; keeps its widths (the points are only drawn, so nothing keeps them).</summary>
     public class LineRenderer : Renderer
     {
-        private readonly List<Vector3> points = new List<Vector3>();
-
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
 
@@ -71,16 +67,6 @@ namespace UnityEngine
 
         public void SetPosition(int index, Vector3 position)
         {
-            while (points.Count <= index)
-            {
-                points.Add(Vector3.zero);
-            }
-            points[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return index < points.Count ? points[index] : Vector3.zero;
         }
     }
 }

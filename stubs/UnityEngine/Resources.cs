@@ -40,14 +40,6 @@ namespace UnityEngine
 
         public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            Object[] all = LoadAll(path, typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++) result[i] = (T)all[i];
-            return result;
-        }
-
         /// <summary>Every text asset in the Resources folder(s) at path (or the one file it names).</summary>
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
@@ -76,25 +68,16 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
         public static ResourceRequest LoadAsync(string path, Type type)
         {
-            ResourceRequest request = new ResourceRequest();
-            request.m_Asset = Load(path, type);
-            request.Complete();
-            return request;
+            return new ResourceRequest { m_Asset = Load(path, type), isDone = true };
         }
 
         public static void UnloadAsset(Object assetToUnload) { }
 
         public static AsyncOperation UnloadUnusedAssets()
         {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
+            return new AsyncOperation { isDone = true };
         }
 
         static string s_RootsFor;

@@ -15,9 +15,11 @@ namespace UnityEngine
     /// <summary>The window size; SetResolution keeps what it is given (1920x1080 at first).</summary>
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
+        static Screen() { Reset(); }
+
+        public static int width { get; private set; }
+        public static int height { get; private set; }
+        public static bool fullScreen { get; set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
@@ -25,14 +27,22 @@ namespace UnityEngine
             Screen.height = height;
             fullScreen = fullscreen;
         }
+
+        /// <summary>Back to the start values (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            SetResolution(1920, 1080, true);
+        }
     }
 
     /// <summary>The quality level and vsync, kept.</summary>
     public static class QualitySettings
     {
-        private static int level = (int)QualityLevel.Fantastic;
+        private static int level;
 
-        public static int vSyncCount { get; set; } = 1;
+        static QualitySettings() { Reset(); }
+
+        public static int vSyncCount { get; set; }
 
         public static void SetQualityLevel(int index)
         {
@@ -42,6 +52,13 @@ namespace UnityEngine
         public static int GetQualityLevel()
         {
             return level;
+        }
+
+        /// <summary>Back to the start values (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            level = (int)QualityLevel.Fantastic;
+            vSyncCount = 1;
         }
     }
 }

@@ -7,11 +7,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGB24 = 3
     }
 
     /// <summary>Base of the image types: a size in pixels.</summary>
@@ -121,6 +117,12 @@ namespace UnityEngine
 
         public void Release()
         {
+        }
+
+        /// <summary>Back to the start value (UnityHost.Reset).</summary>
+        internal static void Reset()
+        {
+            active = null;
         }
     }
 

@@ -80,7 +80,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object (without callbacks) and clears scenes, input, time and queues.</summary>
+        /// <summary>Destroys every object (without callbacks) and clears scenes, input, time and queues; the
+        /// engine-wide settings (screen, quality, render, audio, cursor, gravity) go back to their start values.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_Objects)
@@ -105,7 +106,14 @@ namespace UnityEngine
             Input.Reset();
             PlayerPrefs.Reset();
             Random.InitState(Environment.TickCount);
-            EventSystem.current = null;
+            Application.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
+            RenderSettings.Reset();
+            AudioListener.Reset();
+            Cursor.Reset();
+            Physics.Reset();
+            RenderTexture.Reset();
         }
 
         /// <summary>Registers the code that builds a scene; SceneManager.LoadScene(name) runs it.</summary>
@@ -129,7 +137,7 @@ namespace UnityEngine
                 if (handler == null || c.m_Destroyed || (b != null && !b.enabled)) continue;
                 try
                 {
-                    handler.OnPointerClick(new PointerEventData(EventSystem.current) { pointerPress = go });
+                    handler.OnPointerClick(new PointerEventData());
                 }
                 catch (Exception e)
                 {
@@ -177,7 +185,7 @@ namespace UnityEngine
                 else
                 {
                     if (mb.m_Enabled && mb.m_Awoken) CallMessage(mb, "OnDisable");
-                    StopCoroutines(mb, co => true);
+                    StopCoroutines(mb);
                 }
             }
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
@@ -195,8 +203,8 @@ namespace UnityEngine
 
         // ================= messages by reflection =================
 
-        /// <summary>Finds an instance method by name on the type or its bases (private too), below MonoBehaviour.</summary>
-        internal static MethodInfo FindMethod(Type type, string name)
+        /// <summary>Finds a parameterless instance method by name on the type or its bases (private too), below MonoBehaviour.</summary>
+        static MethodInfo FindMethod(Type type, string name)
         {
             Dictionary<string, MethodInfo> byName;
             if (!s_Methods.TryGetValue(type, out byName))
@@ -206,58 +214,31 @@ namespace UnityEngine
             }
             MethodInfo found;
             if (byName.TryGetValue(name, out found)) return found;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (m.Name != name || m.IsGenericMethodDefinition || m.GetParameters().Length > 1) continue;
-                    if (found == null || m.GetParameters().Length < found.GetParameters().Length) found = m;
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == 0) found = m;
                 }
-                if (found != null) break;
             }
             byName[name] = found;
             return found;
-        }
-
-        static object Invoke(MonoBehaviour mb, MethodInfo m, object value)
-        {
-            object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-            try
-            {
-                return m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-                return null;
-            }
         }
 
         /// <summary>Calls a message method (no argument) if the script declares it; exceptions are logged.</summary>
         internal static object CallMessage(MonoBehaviour mb, string name)
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
-            if (m == null || m.GetParameters().Length != 0) return null;
-            return Invoke(mb, m, null);
-        }
-
-        internal static object CallMethod(MonoBehaviour mb, string name, object value)
-        {
-            MethodInfo m = FindMethod(mb.GetType(), name);
-            if (m == null)
+            if (m == null) return null;
+            try
             {
-                Debug.LogError("Method " + name + " not found on " + mb.GetType().Name);
+                return m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
                 return null;
             }
-            return Invoke(mb, m, value);
-        }
-
-        internal static bool SendTo(MonoBehaviour mb, string name, object value)
-        {
-            MethodInfo m = FindMethod(mb.GetType(), name);
-            if (m == null) return false;
-            Invoke(mb, m, value);
-            return true;
         }
 
         /// <summary>Sends a message (no argument) to every live script, active or not.</summary>
@@ -303,7 +284,7 @@ namespace UnityEngine
                     mb.m_Started = true;
                     any = true;
                     IEnumerator routine = CallMessage(mb, "Start") as IEnumerator;
-                    if (routine != null && !mb.m_Destroyed) StartCoroutine(mb, routine, "Start");
+                    if (routine != null && !mb.m_Destroyed) StartCoroutine(mb, routine);
                 }
                 if (!any) break;
             }
@@ -351,9 +332,8 @@ namespace UnityEngine
                 if (Time.time < e.Time) continue;
                 if (e.Repeat > 0f) e.Time += e.Repeat;
                 else s_Invokes.Remove(e);
-                MethodInfo m = FindMethod(e.Target.GetType(), e.Method);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
-                else Invoke(e.Target, m, null);
+                if (FindMethod(e.Target.GetType(), e.Method) == null) Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
+                else CallMessage(e.Target, e.Method);
             }
         }
 
@@ -377,7 +357,7 @@ namespace UnityEngine
 
         // ================= coroutines =================
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -391,19 +371,17 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_Owner = owner;
-            co.m_Routine = routine;
-            co.m_MethodName = methodName;
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
-                if (co.m_Owner == (object)owner && !co.m_Done && match(co))
+                if (co.m_Owner == (object)owner && !co.m_Done)
                 {
                     co.m_Done = true;
                     s_Coroutines.Remove(co);
@@ -460,7 +438,7 @@ namespace UnityEngine
             bool nextFrame = co.m_WaitFrame < Time.frameCount;
             if (w is WaitForSeconds) return nextFrame && Time.time >= co.m_ResumeTime;
             AsyncOperation op = w as AsyncOperation;
-            if (op != null) return op.isDone;
+            if (op != null) return nextFrame && op.isDone;
             Coroutine other = w as Coroutine;
             if (other != null) return other.m_Done;
             return nextFrame;
@@ -488,14 +466,9 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { Target = mb, Method = method, Time = Time.time + time, Repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
+        static void CancelInvoke(MonoBehaviour mb)
         {
-            s_Invokes.RemoveAll(e => e.Target == (object)mb && (method == null || e.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Exists(e => e.Target == (object)mb && (method == null || e.Method == method));
+            s_Invokes.RemoveAll(e => e.Target == (object)mb);
         }
 
         // ================= destroy =================
@@ -579,14 +552,16 @@ namespace UnityEngine
 
         static void ForgetBehaviour(MonoBehaviour mb)
         {
-            StopCoroutines(mb, co => true);
-            CancelInvoke(mb, null);
+            StopCoroutines(mb);
+            CancelInvoke(mb);
             RemoveRef(s_Behaviours, mb);
         }
 
         // ================= instantiate =================
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        /// <summary>Instantiate: a hierarchy is cloned as a root at the given place, or at the original's world position
+        /// and rotation; another object (an asset) is copied shallowly.</summary>
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null) || original.m_Destroyed)
             {
@@ -609,30 +584,14 @@ namespace UnityEngine
                 foreach (KeyValuePair<Object, Object> pair in map)
                 {
                     Component src = pair.Key as Component;
-                    if (src == null || src is Transform && !(src is RectTransform)) continue;
+                    if (src == null || src is Transform) continue;
                     CopyFields(src, pair.Value, map, 0);
                     Behaviour b = src as Behaviour;
                     if (b != null) ((Behaviour)pair.Value).m_Enabled = b.m_Enabled;
                 }
                 clone.name = source.name + "(Clone)";
-                Transform t = clone.transform;
-                Transform st = source.transform;
-                if (position.HasValue)
-                {
-                    t.SetParent(parent, false);
-                    t.position = position.Value;
-                    t.rotation = rotation.Value;
-                }
-                else if (parent != null && !worldSpace)
-                {
-                    t.SetParent(parent, false);
-                }
-                else
-                {
-                    t.localPosition = st.position;
-                    t.localRotation = st.rotation;
-                    if (parent != null) t.SetParent(parent, true);
-                }
+                clone.m_Transform.localPosition = position ?? source.m_Transform.position;
+                clone.m_Transform.localRotation = rotation ?? source.m_Transform.rotation;
             }
             finally
             {
@@ -644,7 +603,7 @@ namespace UnityEngine
 
         static GameObject CloneHierarchy(GameObject src, Dictionary<Object, Object> map)
         {
-            GameObject dst = src.m_Transform is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
+            GameObject dst = new GameObject(src.name);
             dst.m_ActiveSelf = src.m_ActiveSelf;
             dst.tag = src.tag;
             dst.layer = src.layer;
@@ -795,8 +754,7 @@ namespace UnityEngine
             {
                 Debug.LogException(e);
             }
-            op.m_Progress = 1f;
-            op.m_IsDone = true;
+            op.isDone = true;
         }
     }
 }

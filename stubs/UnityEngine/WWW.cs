@@ -56,13 +56,10 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Done ? 1f : 0f; } }
         public override bool keepWaiting { get { return !m_Done; } }
 
         /// <summary>Null while running or on success; the failure message otherwise.</summary>
         public string error { get { return m_Done ? m_Error : null; } }
-
-        public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 
         public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
 
@@ -71,8 +68,6 @@ namespace UnityEngine
 
         /// <summary>A blank clip (audio is not decoded).</summary>
         public AudioClip audioClip { get { return (AudioClip)UnityHost.CreatePlaceholder(typeof(AudioClip), Path.GetFileNameWithoutExtension(url)); } }
-
-        public AudioClip GetAudioClip() { return audioClip; }
 
         public void Dispose() { }
     }

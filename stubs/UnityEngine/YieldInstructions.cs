@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine yield instructions: YieldInstruction, Coroutine, WaitForSeconds(Realtime), WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction.
+// Stand-in for Unity's coroutine yield instructions: YieldInstruction, Coroutine, WaitForSeconds(Realtime), WaitForEndOfFrame, CustomYieldInstruction.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,8 +12,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal object m_Wait;
@@ -31,10 +29,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -56,11 +50,8 @@ namespace UnityEngine
 
         public WaitForSecondsRealtime(float time)
         {
-            waitTime = time;
             m_WaitUntil = Time.realtimeSinceStartup + time;
         }
-
-        public float waitTime { get; set; }
 
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_WaitUntil; } }
     }

@@ -12,8 +12,6 @@ namespace UnityEngine.SceneManagement
         internal string m_Name;
 
         public string name { get { return m_Name ?? ""; } }
-        public bool isLoaded { get { return !string.IsNullOrEmpty(m_Name); } }
-        public bool IsValid() { return isLoaded; }
     }
 
     public static class SceneManager
@@ -21,8 +19,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>Single: destroys every root object not marked DontDestroyOnLoad, then runs the scene's builder.
         /// Called during a frame it happens at the end of that frame (as in Unity); from the host at once.</summary>
         public static void LoadScene(string sceneName) { UnityHost.LoadScene(sceneName, LoadSceneMode.Single, false); }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { UnityHost.LoadScene(sceneName, mode, false); }
 
         /// <summary>Loads at the end of the current (or next) frame; the operation is done after that.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName) { return UnityHost.LoadScene(sceneName, LoadSceneMode.Single, true); }

@@ -1,20 +1,9 @@
-// Stand-in for Unity's UnityEngine.UI graphics: Graphic, MaskableGraphic, Text (text and font size kept) and Image.
+// Stand-in for Unity's UnityEngine.UI graphics: Text (text and font size kept) and Image.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
-    }
-
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable { get; set; } = true;
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : UIBehaviour
     {
         [SerializeField] string m_Text = "";
 
@@ -25,11 +14,9 @@ namespace UnityEngine.UI
         }
 
         public int fontSize { get; set; } = 14;
-        public bool supportRichText { get; set; } = true;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : UIBehaviour
     {
-        public float fillAmount { get; set; } = 1f;
     }
 }

@@ -35,15 +35,9 @@ namespace UnityEngine.UI
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField] string m_Text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public int characterLimit { get; set; }
 
         /// <summary>The typed text; setting it raises onValueChanged when it changes.</summary>
@@ -137,16 +131,6 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(t => t.isOn); }
-
-        public void SetAllTogglesOff()
-        {
-            bool allow = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false;
-            allowSwitchOff = allow;
-        }
     }
 
     public class Scrollbar : Selectable
@@ -159,7 +143,6 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value;
 
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-        public float size { get; set; } = 0.2f;
         public int numberOfSteps { get; set; }
 
         /// <summary>Kept in 0..1; onValueChanged runs on each change.</summary>
