@@ -54,14 +54,11 @@ namespace Game.Tests
 
         /// <summary>
         /// Runs a test of the logo scene with the managers read afresh from this test's saves, then puts back what the
-        /// scene changes in the statics that outlive a test (engine display and audio, the game's weather state).
+        /// scene changes in the game's statics that outlive a test (the weather state).
         /// </summary>
         public static void KeepingStatics(Action test)
         {
             IMStageWeather weather = StatusManager.Instance.GStatus.WeatherStatus;
-            bool paused = AudioListener.pause;
-            int width = Screen.width, height = Screen.height, quality = QualitySettings.GetQualityLevel(), vSync = QualitySettings.vSyncCount;
-            bool fullScreen = Screen.fullScreen;
             TestGame.Forget<AchievementManager>();
             TestGame.Forget<GameSettingManager>();
             try
@@ -73,10 +70,6 @@ namespace Game.Tests
                 TestGame.Forget<AchievementManager>();
                 TestGame.Forget<GameSettingManager>();
                 StatusManager.Instance.GStatus.WeatherStatus = weather;
-                AudioListener.pause = paused;
-                Screen.SetResolution(width, height, fullScreen);
-                QualitySettings.SetQualityLevel(quality);
-                QualitySettings.vSyncCount = vSync;
             }
         }
 

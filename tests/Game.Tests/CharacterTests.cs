@@ -16,19 +16,16 @@ namespace Game.Tests
     /// <summary>
     /// The gate scene around the player for the character's jobs: the weather rig (gate camera and sound listener, which
     /// pickups and sounds use) and the HUD's pickup list "ItemsLable". The player has switched the tutorial pop-ups
-    /// off. Dispose puts back what it changed of the game's statics: LWeather's cached rig, the audio pause LoadWeather
-    /// sets, LMapStatus.CurrentGateName.
+    /// off. Dispose puts back what it changed of the game's statics: LWeather's cached rig, LMapStatus.CurrentGateName.
     /// </summary>
     internal static class CharacterFixture
     {
         public static IDisposable Begin(out GameObject player, out IMRole role)
         {
             Action weatherCache = TestGame.KeepStatics(new[] { typeof(LWeather) });
-            bool audioPaused = AudioListener.pause;
             string gateName = LMapStatus.CurrentGateName;
             Restore restore = new Restore(() =>
             {
-                AudioListener.pause = audioPaused;
                 LMapStatus.CurrentGateName = gateName;
                 weatherCache();
             });

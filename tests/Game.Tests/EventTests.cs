@@ -102,12 +102,10 @@ namespace Game.Tests
             TestPlayer.Gate.IsSelfLoadComplated = true;
         }
 
-        /// <summary>Leaves the statics these jobs set as they were found (a story's skip mutes the listener until the
-        /// BlackScreen prefab, not written, fades out).</summary>
+        /// <summary>Leaves the game's statics these jobs set as they were found.</summary>
         public static void Finish()
         {
             LMapStatus.SetCurrentStage(gateName);
-            AudioListener.volume = 1;
             ResetStatics();
         }
 

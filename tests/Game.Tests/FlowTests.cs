@@ -25,13 +25,13 @@ namespace Game.Tests
     /// </summary>
     internal static class FlowFixture
     {
-        /// <summary>The statics the flow sets (gate and game state, pools, gate singletons, scene light), read before a test.</summary>
+        /// <summary>The statics the flow sets (gate and game state, pools, gate singletons), read before a test.</summary>
         public static List<Action> KeepStatics()
         {
             Type[] types =
             {
                 typeof(LMapStatus), typeof(LGame), typeof(LWeather), typeof(GateController), typeof(MiniMapCtr), typeof(SharedBattleCtr),
-                typeof(CharPoolManager), typeof(SkillAreaPoolManager), typeof(EffectPoolManager), typeof(UIPoolManager), typeof(RenderSettings)
+                typeof(CharPoolManager), typeof(SkillAreaPoolManager), typeof(EffectPoolManager), typeof(UIPoolManager)
             };
             var restore = new List<Action> { TestGame.KeepStatics(types, listItems: true) };
             foreach (FieldInfo f in typeof(LGateShare).GetFields())

@@ -17,15 +17,9 @@ namespace Game.Tests
     /// 17004 Family Locket (not for sale), 17005 Alloy Plate (smithy product); store 17000 sells the gel at 30;
     /// formula 17301 (3 ore + 1 gel + 150 gold); Config IntensifyGold* 0.5 / 2 / 0.2.
     /// </summary>
-    public class GoldTests : IDisposable
+    public class GoldTests
     {
         const int Blade = 17001, Ore = 17002, Gel = 17003, Locket = 17004, Plate = 17005;
-
-        public void Dispose()
-        {
-            // LWeather.LoadWeather pauses the audio listener; leave it as the other tests found it.
-            AudioListener.pause = false;
-        }
 
         [Fact]
         public void StoreBuy_ChargesThePriceForTheAffordableCount()

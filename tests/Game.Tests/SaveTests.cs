@@ -23,8 +23,6 @@ namespace Game.Tests
     {
         public GameObject Player;
         public UIGlobCtr Glob;
-        float m_Ambient;
-        bool m_AudioPaused;
 
         public static SaveScene Enter(float playTime = 125f)
         {
@@ -34,7 +32,7 @@ namespace Game.Tests
             LMapStatus.IsGameFirstOpened = true;
             LMapStatus.InGateChange = false;
             LMapStatus.CurrentGateName = "Depulate";
-            SaveScene scene = new SaveScene { m_Ambient = RenderSettings.ambientIntensity, m_AudioPaused = AudioListener.pause };
+            SaveScene scene = new SaveScene();
             scene.Player = TestPlayer.Create();
             scene.Player.layer = (int)ModelLayer.Character;
 
@@ -69,8 +67,6 @@ namespace Game.Tests
             LGateShare.Instance.BattleUI = null;
             LGame.Run();
             StatusManager.Instance.ClearMemoryAllStatus();
-            RenderSettings.ambientIntensity = m_Ambient;
-            AudioListener.pause = m_AudioPaused;
         }
 
         /// <summary>The menu (MainInterface prefab) with its save and load pages.</summary>

@@ -12,9 +12,9 @@ namespace Game.Tests
 {
     /// <summary>
     /// What a program start begins without: the managers that read the settings files once, InputManager's key table
-    /// built from them, LGame's chosen language, the weather rig, and the engine's display and audio values.
-    /// Begin() keeps what they held and starts the game fresh; NextStart() is a restart over the same persistent
-    /// folder; disposing the scope puts back what was kept.
+    /// built from them, LGame's chosen language and the weather rig (the engine's display and audio values start
+    /// afresh with UnityHost.Reset). Begin() keeps what they held and starts the game fresh; NextStart() is a restart
+    /// over the same persistent folder; disposing the scope puts back what was kept.
     /// </summary>
     internal static class SettingsFixture
     {
@@ -26,25 +26,17 @@ namespace Game.Tests
             typeof(LGame), typeof(LWeather),
         };
 
-        static readonly Type[] EngineValues =
-        {
-            typeof(Screen), typeof(QualitySettings), typeof(AudioListener), typeof(RenderSettings),
-        };
-
-        static Action engineAtLaunch;
-
         public static IDisposable Begin()
         {
-            Action kept = TestGame.KeepStatics(GameCaches.Concat(EngineValues));
-            engineAtLaunch = TestGame.KeepStatics(EngineValues);
+            Action kept = TestGame.KeepStatics(GameCaches);
             NextStart();
             return new Restore(kept);
         }
 
-        /// <summary>A restart: the engine's values as the process found them, the game's caches empty.</summary>
+        /// <summary>A restart: the game's caches empty (the engine's values are put back by UnityHost.Reset, which
+        /// a restart within a test calls first).</summary>
         public static void NextStart()
         {
-            engineAtLaunch();
             foreach (Type singleton in GameCaches.Where(t => t.IsGenericType))
             {
                 TestScene.Set(singleton, "instance", null);
