@@ -353,7 +353,7 @@ namespace Game.Tests
                 husk.GetComponent<CharCtr>().CharDead(player);
                 TestGame.Run(0.1f);
 
-                // 250 experience reaches level 2 (200); one level per gain, though level 3 asks for no more.
+                // 250 experience reaches level 2 (200), not level 3 (450).
                 Assert.Equal(250, role.Experience);
                 Assert.Equal(2, role.Level);
                 Assert.Equal(1, role.MasteryNum);
@@ -369,11 +369,15 @@ namespace Game.Tests
             {
                 TestScene.Event(GameEventType.AddPlayerExp, player, "150");
                 Assert.Equal((1, 150), (role.Level, role.Experience));
+                TestScene.Event(GameEventType.AddPlayerExp, player, "61");
+                Assert.Equal((2, 211), (role.Level, role.Experience));
+                TestScene.Event(GameEventType.AddPlayerExp, player, "1");
+                Assert.Equal((2, 212), (role.Level, role.Experience));
 
                 // Level 3 is the role's last RoleLevel row.
                 role.Level = 3;
                 TestScene.Event(GameEventType.AddPlayerExp, player, "1000");
-                Assert.Equal((3, 1150, 0), (role.Level, role.Experience, role.MasteryNum));
+                Assert.Equal((3, 1212, 1), (role.Level, role.Experience, role.MasteryNum));
             }
         }
     
@@ -382,27 +386,36 @@ namespace Game.Tests
         {
             using (CharacterFixture.Begin(out GameObject player, out IMRole role))
             {
-                TestScene.Event(GameEventType.OpenSkill, player, "1", "18002*Skill4");
+                TestScene.Event(GameEventType.OpenSkill, player, "1", "18001*Skill1|18002*Skill3");
 
                 // Both tier-1 masteries, in Location order: 1 + 2 of the 38 points the event grants.
                 Assert.Equal(new[] { 18001, 18002 }, role.OpenMasteryList);
                 Assert.Equal(35, role.MasteryNum);
                 IMRoleSkillCast rising = role.SkillCastList.Single(c => c.SkillID == 18001);
                 IMRoleSkillCast falling = role.SkillCastList.Single(c => c.SkillID == 18002);
-                Assert.Equal((9, true), (rising.CommandID, rising.IsEnable));
-                Assert.Equal(((int)InputCode.Skill4, true), (falling.CommandID, falling.IsEnable));
+                Assert.Equal(((int)MartialCommandEnum.CE_Skill1, true), (rising.CommandID, rising.IsEnable));
+                Assert.Equal(((int)MartialCommandEnum.CE_Skill3, true), (falling.CommandID, falling.IsEnable));
+                // The Skill3 key (I) casts the skill the event bound to Skill3, on the ground.
+                CombatFixture.Land(player);
+                UnityHost.Press(KeyCode.I);
+                UnityHost.Tick(TestGame.Frame);
+                UnityHost.Release(KeyCode.I);
+                Assert.Equal(18002, player.GetComponent<Animator>().GetInteger("SkillID"));
                 // Blade Basics' passive, and the last of Blade Focus' choices.
                 Assert.Equal(new[] { 18003, 18005 }, role.PassiveSkillsList);
                 Assert.True(role.CanTwiceJump);
                 Assert.Equal(new[] { 18001 }, role.FightAttributeList);
                 Assert.Equal((130, 13), (role.FightAttribute.LifeLimit, role.FightAttribute.Attack));
 
+                // Iron Skin, of tier 2, gives Keen Eye, the choice Blade Focus didn't take.
+                Assert.True(LSkillMastery.OpenMastery(role, 18003, 18004));
+
                 TestScene.Event(GameEventType.ReclaimOneMastery, player, "1");
-                Assert.Empty(role.OpenMasteryList);
-                Assert.Equal(38, role.MasteryNum);
+                Assert.Equal(new[] { 18003 }, role.OpenMasteryList);
+                Assert.Equal(36, role.MasteryNum);
                 Assert.False(rising.IsEnable);
                 Assert.False(role.SkillCastList.Single(c => c.SkillID == 18002).IsEnable);
-                Assert.Empty(role.PassiveSkillsList);
+                Assert.Equal(new[] { 18004 }, role.PassiveSkillsList);
                 Assert.False(role.CanTwiceJump);
                 Assert.Empty(role.FightAttributeList);
                 Assert.Equal((100, 10), (role.FightAttribute.LifeLimit, role.FightAttribute.Attack));

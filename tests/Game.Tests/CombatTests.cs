@@ -298,14 +298,16 @@ namespace Game.Tests
         [Fact]
         public void PoisonTicksWhileItLastsThenEndsAndItsDefenceLossGoes()
         {
-            GameObject player = CombatFixture.Start("Grunt");
+            GameObject player = CombatFixture.Start("Grunt", "TrainingHusk");
             GameObject grunt = CombatFixture.Enemy("Grunt", new Vector3(2, 0, 0));
+            GameObject husk = CombatFixture.Enemy("TrainingHusk", new Vector3(3, 0, 0));
             TestGame.Run(0.1f);
             CharInstanceModel target = grunt.GetComponent<CharInstanceModel>();
 
             // Status 22001 (Poison): 1.05 s, every 0.3 s its loop event StatusHpChange takes 3 HP, defence -10 while it
             // lasts, and its end event SelfChangeHP gives 10 back.
             Status.AddStatusToChar(player, grunt, 22001);
+            Status.AddStatusToChar(player, husk, 22001);
             Assert.NotNull(Status.GetStatus(grunt, 22001));
             Assert.Equal(15, target.RoleStatus.FightAttribute.Defend);
 
@@ -313,6 +315,7 @@ namespace Game.Tests
             Assert.Equal(200 - 2 * 3, target.RoleStatus.CurHP);
             TestGame.Run(0.7f);
             Assert.Null(Status.GetStatus(grunt, 22001));
+            Assert.Null(Status.GetStatus(husk, 22001));
             Assert.Equal(200 - 4 * 3 + 10, target.RoleStatus.CurHP);
             Assert.Equal(25, target.RoleStatus.FightAttribute.Defend);
         }

@@ -702,8 +702,8 @@ namespace Game.Tests
             TestGame.Key(KeyCode.U, () => TestScene.Call(ctr, "ReturnToBase"));
             Assert.False(prompt.gameObject.activeSelf);
 
-            // Task 8000003 rewarded: its base (gate 8) is open. U asks, Enter on "yes" closes the menu and warps.
-            LPlayerStatus.GetCurrentPlayerStatus().TaskList.Add(new IMRoleTask { TaskTemplateID = 8000003, State = IMRoleTaskState.GetRewards });
+            // Task 8000006 rewarded: its base (gate 15) is open. U asks, Enter on "yes" closes the menu and warps.
+            LPlayerStatus.GetCurrentPlayerStatus().TaskList.Add(new IMRoleTask { TaskTemplateID = 8000006, State = IMRoleTaskState.GetRewards });
             TestScene.Call(ctr, "OnEnable");
             Assert.False(warning.activeSelf);
             TestGame.Key(KeyCode.U, () => TestScene.Call(ctr, "ReturnToBase"));
@@ -713,8 +713,8 @@ namespace Game.Tests
             Assert.False(prompt.gameObject.activeSelf);
             Assert.False(menu.gameObject.activeSelf);
             TestGame.Run(0.1f);
-            Assert.Equal(8, TestScene.Get<int>(typeof(LMapStatus), "WarpGateID"));
-            Assert.Equal(new Vector3(940.61f, 98.35f, 0f), TestScene.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
+            Assert.Equal(15, TestScene.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(new Vector3(941.27f, 98.36f, 0f), TestScene.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
             Assert.NotNull(glob.roleGameData);
             Assert.False(player.GetComponent<PlayerController>().enabled);
             Assert.True(LMapStatus.InGateChange);

@@ -41,6 +41,11 @@ namespace Game.Tests
             Assert.Equal(2, GoldFixture.Count(role, Gel));
             string stack = role.PropsList.Single(p => p.PropID == Gel).ID;
             Assert.NotNull(store.myPropGrid.transform.Find(stack));
+
+            // A gel bought heals 20 when used.
+            role.CurHP = 10;
+            Assert.True(LPlayerPropsStatus.UseProps(stack, EquipmentSlot.None));
+            Assert.Equal(30, role.CurHP);
         }
 
         [Fact]
@@ -120,7 +125,7 @@ namespace Game.Tests
             LPlayerPropsStatus.GetProps(Blade, 1, false);
             LPlayerPropsStatus.GetProps(Ore, 10, false);
             IMRoleProps blade = role.PropsList.Single(p => p.PropID == Blade);
-            GoldFixture.Workshop<EnhanceCtr>();
+            EnhanceCtr enhance = GoldFixture.Workshop<EnhanceCtr>();
             Assert.Equal(70, blade.Attribute.Attack);
 
             var materials = LPlayerPropsStatus.ListMaterial(false, blade, null);
@@ -138,6 +143,7 @@ namespace Game.Tests
             Assert.Equal(0.05f, blade.Attribute.AttackScale, 4);
             Assert.Contains("AttackScale_0.05", blade.Attribute.attrList);
             Assert.Equal(new[] { "AttackScale" }, blade.IntensifyLevelMaterialLog);
+            Assert.Equal("Attack +5.00%", Get<string>(enhance, "EnhanceResultInfo"));
 
             // Level 2: 100 x 0.5 x 2^2 gold, 4 ore; no roll.
             LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);

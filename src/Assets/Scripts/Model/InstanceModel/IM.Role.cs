@@ -213,6 +213,12 @@ namespace Assets.Scripts.Model.InstanceModel
         /// </summary>
         public List<int> OpenMasteryList;
 
+        /// <summary>
+        /// The passive chosen when an open mastery was opened, by mastery ID (masteries with
+        /// choosable passives only).
+        /// </summary>
+        public Dictionary<int, int> MasteryChosenPassive;
+
         public List<int> SelectedDramaItemList;
 
         public List<InteractionCooling> InteractionCoolingList;
@@ -262,6 +268,7 @@ namespace Assets.Scripts.Model.InstanceModel
             SkillCastList = new List<IMRoleSkillCast>();
             RoleFavorabilityList = new List<IMRoleFavorability>();
             OpenMasteryList = new List<int>();
+            MasteryChosenPassive = new Dictionary<int, int>();
             PassiveSkillsList = new List<int>();
             FightAttributeList = new List<int>();
             SelectedDramaItemList = new List<int>();

@@ -59,6 +59,7 @@ namespace Assets.Scripts.Model.Logic
             if (choosable.Count > 0)
             {
                 passives.Add(choosePassiveID);
+                role.MasteryChosenPassive[mastery.ID] = choosePassiveID;
             }
             foreach (int passiveID in passives)
             {
@@ -131,15 +132,17 @@ namespace Assets.Scripts.Model.Logic
                     }
                 }
 
-                // One copy of each granted passive is removed; the chosen passive is whichever of
-                // the choosable ones the role holds.
+                // One copy of each granted passive is removed, and of the passive chosen when it
+                // was opened; another mastery's copies stay.
                 foreach (int passiveID in SplitIDs(mastery.AttachPassivity))
                 {
                     role.PassiveSkillsList.Remove(passiveID);
                 }
-                foreach (int passiveID in SplitIDs(mastery.ChoosablePassivity))
+                int chosenID;
+                if (role.MasteryChosenPassive.TryGetValue(mastery.ID, out chosenID))
                 {
-                    role.PassiveSkillsList.Remove(passiveID);
+                    role.PassiveSkillsList.Remove(chosenID);
+                    role.MasteryChosenPassive.Remove(mastery.ID);
                 }
 
                 if (mastery.AddRoleAttribute)
