@@ -10,6 +10,7 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroyOnLoad;
+        internal bool m_Asset;
         string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }

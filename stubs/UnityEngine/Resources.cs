@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Resources: text assets read from files under any Resources/ folder below Application.dataPath; art comes back as a blank placeholder; prefabs without a file are null.
+// Stand-in for Unity's UnityEngine.Resources: text assets read from files under any Resources/ folder below Application.dataPath; art comes back as a blank placeholder; a prefab is the one the host registered for the path (UnityHost.RegisterPrefab), else null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,12 +13,22 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        /// <summary>A TextAsset when a file exists (for Object/TextAsset requests); a blank placeholder of the
-        /// requested art type; null for a GameObject (no prefabs are written) or a missing text.</summary>
+        /// <summary>The prefab the host registered for path (for Object/GameObject requests; for a component type,
+        /// that component of it); a TextAsset when a file exists (for Object/TextAsset requests); a blank placeholder
+        /// of the requested art type; null for an unregistered prefab or a missing text.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (systemTypeInstance == null) systemTypeInstance = typeof(Object);
             string name = Path.GetFileName(path.Replace('\\', '/'));
+            bool component = typeof(Component).IsAssignableFrom(systemTypeInstance);
+            if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject) || component)
+            {
+                GameObject prefab = UnityHost.LoadPrefab(path);
+                if (prefab != null)
+                {
+                    return component ? prefab.m_Components.Find(c => systemTypeInstance.IsInstanceOfType(c)) : (Object)prefab;
+                }
+            }
             if (systemTypeInstance == typeof(Object) || typeof(TextAsset).IsAssignableFrom(systemTypeInstance))
             {
                 string file = FindFile(path);

@@ -1,4 +1,4 @@
-// Stand-in host side of the Unity engine (not a Unity type): the frame loop (Tick), object registry, lifecycle messages, coroutines, invokes, destroys, scenes and input injection.
+// Stand-in host side of the Unity engine (not a Unity type): the frame loop (Tick), object registry, lifecycle messages, coroutines, invokes, destroys, scenes, prefabs and input injection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,10 +23,13 @@ namespace UnityEngine
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Func<GameObject>> s_PrefabBuilders = new Dictionary<string, Func<GameObject>>();
+        static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         static readonly List<PendingLoad> s_PendingLoads = new List<PendingLoad>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         static bool s_InFrame;
         static int s_Cloning;
+        static int s_BuildingPrefab;
         static double s_FixedAccumulator;
         internal static string s_ActiveScene = "";
 
@@ -80,7 +83,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object (without callbacks) and clears scenes, input, time and queues; the
+        /// <summary>Destroys every object (without callbacks) and clears scenes, prefabs, input, time and queues; the
         /// engine-wide settings (screen, quality, render, audio, cursor, gravity) go back to their start values.</summary>
         public static void Reset()
         {
@@ -96,11 +99,14 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
             s_Scenes.Clear();
+            s_PrefabBuilders.Clear();
+            s_Prefabs.Clear();
             s_PendingLoads.Clear();
             s_ActiveScene = "";
             s_FixedAccumulator = 0;
             s_InFrame = false;
             s_Cloning = 0;
+            s_BuildingPrefab = 0;
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
@@ -120,6 +126,40 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action builder)
         {
             s_Scenes[name] = builder;
+        }
+
+        /// <summary>Registers the code that builds a prefab, an asset under a Resources folder: Resources.Load(path)
+        /// builds it once, outside the scene (no Find sees it, no message reaches it), and Instantiate clones it.</summary>
+        public static void RegisterPrefab(string path, Func<GameObject> builder)
+        {
+            s_PrefabBuilders[PrefabKey(path)] = builder;
+        }
+
+        /// <summary>The prefab registered for path (built on first use), or null.</summary>
+        internal static GameObject LoadPrefab(string path)
+        {
+            string key = PrefabKey(path);
+            GameObject prefab;
+            Func<GameObject> builder;
+            if (!s_Prefabs.TryGetValue(key, out prefab) && s_PrefabBuilders.TryGetValue(key, out builder))
+            {
+                s_BuildingPrefab++;
+                try
+                {
+                    prefab = builder();
+                }
+                finally
+                {
+                    s_BuildingPrefab--;
+                }
+                s_Prefabs[key] = prefab;
+            }
+            return prefab;
+        }
+
+        static string PrefabKey(string path)
+        {
+            return path.Replace('\\', '/').Trim('/');
         }
 
         public static void Press(KeyCode key) { Input.Press(key); }
@@ -150,12 +190,17 @@ namespace UnityEngine
 
         internal static List<GameObject> AllGameObjects() { return s_Objects; }
 
-        internal static void Register(GameObject go) { s_Objects.Add(go); }
+        /// <summary>A new object joins the scene, or while a prefab is built, the prefab's asset.</summary>
+        internal static void Register(GameObject go)
+        {
+            if (s_BuildingPrefab > 0) go.m_Asset = true;
+            else s_Objects.Add(go);
+        }
 
         internal static void ComponentAdded(Component c)
         {
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb == null) return;
+            if (mb == null || mb.gameObject.m_Asset) return;
             s_Behaviours.Add(mb);
             if (s_Cloning == 0 && mb.gameObject.activeInHierarchy)
             {
@@ -172,7 +217,7 @@ namespace UnityEngine
 
         internal static void PropagateActive(GameObject go, bool active)
         {
-            if (s_Cloning > 0) return;
+            if (s_Cloning > 0 || go.m_Asset) return;
             foreach (Component c in go.m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
