@@ -87,18 +87,20 @@ namespace Game.Tests
         }
 
         /// <summary>No current gate controller: MiniMapCtr.Open, which the end of a drama or a story calls, then does
-        /// nothing (for a current gate it instantiates the minimap prefab, which is not written).</summary>
+        /// nothing (for a current gate it instantiates the minimap prefab, TestScene.MiniMapPrefab).</summary>
         public static void LeaveGate()
         {
             LMapStatus.SetCurrentStage(string.Empty);
         }
 
-        /// <summary>Makes Depulate the current gate, loaded: its GateController has read its object lists (as the gate's
-        /// load does, GateController.ReadData) and reports itself loaded. Finish puts the current gate back.</summary>
+        /// <summary>Makes Depulate the current gate, loaded: its GateController has read its object lists and its map
+        /// grid is laid out (as the gate's load does, GateController.ReadData and LMapStatus.CalculateMapGrid) and it
+        /// reports itself loaded. Finish puts the current gate back.</summary>
         public static void EnterGate()
         {
             LMapStatus.SetCurrentStage(TestPlayer.Gate.name);
             TestScene.Call(TestPlayer.Gate, "ReadData");
+            LMapStatus.CalculateMapGrid(TestPlayer.Gate);
             TestPlayer.Gate.IsSelfLoadComplated = true;
         }
 
@@ -334,7 +336,9 @@ namespace Game.Tests
         public void AStoryRunsItsEventsAtTheirFramesAndEnterSkipsToTheEnd()
         {
             EventFixture.Start();
-            EventFixture.LeaveGate();
+            // In the gate: the story's end reopens the minimap (its prefab registered) before the frame-0 events.
+            EventFixture.EnterGate();
+            TestScene.MiniMapPrefab();
             new GameObject("SharedBattle").AddComponent<SharedBattleCtr>();
             double gold = EventFixture.Role.Gold;
 
@@ -361,6 +365,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("StoryObj"));
             Assert.False(LGame.InStory);
             Assert.Equal(gold + 35, EventFixture.Role.Gold);
+            Assert.True(GameObject.Find("MiniMapWindow_Mini").activeSelf);
             Assert.Equal(1f, Time.timeScale);
         }
 

@@ -284,7 +284,8 @@ namespace Game.Tests
             return ctr;
         }
 
-        /// <summary>What EnterGate's fade leaves when it ends (its BlackCtr prefab is not written): the gate to load next.</summary>
+        /// <summary>What EnterGate's fade leaves when it ends (where no overlay prefab is registered): the gate to load
+        /// next.</summary>
         public static void FadeEndsInto(string gate)
         {
             LMapStatus.StatusID = null;
@@ -332,6 +333,9 @@ namespace Game.Tests
         public void NewGameTakesTheDifficultyAndPadLayoutThenTheOpeningFallsBackToDepulate()
         {
             StartUICtr title = FlowFixture.TitleMenu();
+            TestScene.GateEntryPrefabs();
+            FlowFixture.GateScene("Depulate", new Vector3(3f, 1f, 0f));
+            CharPoolManager.GateID = 0;
             UnityHost.RegisterScene("opening", () =>
             {
                 GameObject camera = new GameObject("OpeningCamera", typeof(Camera));
@@ -367,7 +371,7 @@ namespace Game.Tests
             Assert.Equal(1, OtherStatusManager.Instance.OtherStatus.HandlePlan);
 
             // The countdown's end loads "opening". The video can't be opened, so the scene's fallback runs at once:
-            // a fresh game state that keeps the difficulty, and the entry to Depulate (which stops at its fade).
+            // a fresh game state that keeps the difficulty, and the entry to Depulate.
             TestScene.Call(title, "NewGame");
             TestGame.Run(0.1f);
             Assert.Equal("opening", SceneManager.GetActiveScene().name);
@@ -375,6 +379,14 @@ namespace Game.Tests
             Assert.Equal("False", PlayerPrefs.GetString("IsFirstOpenGame"));
             Assert.Equal(2, StatusManager.Instance.GStatus.DifficultyLevel);
             Assert.True(LMapStatus.InGateChange);
+
+            // The entry's fade (the registered overlay) ends in Depulate, whose InitGate makes a new game's player at
+            // its PlayerBorn from a new character pool (then stops at the gate's weather prefab, not registered).
+            TestGame.Run(1.5f);
+            Assert.Equal(("Depulate", null), (SceneManager.GetActiveScene().name, LMapStatus.StatusID));
+            Assert.Equal(new Vector3(3f, 1f, 0f), LPlayerStatus.GetCurrentPlayer().transform.position);
+            Assert.Equal(2, StatusManager.Instance.GStatus.DifficultyLevel);
+            Assert.False(LMapStatus.IsGameFirstOpened);
         }
 
         [Fact]
@@ -541,7 +553,7 @@ namespace Game.Tests
             UnityEngine.Object.DestroyImmediate(menu.gameObject);
 
             // A save made in play, then game over (which closes the gate first): Continue enters the newest save
-            // 0.3 s on (which save and gate, the entry's fade would take to its end; its prefab is not written).
+            // 0.3 s on (which save and gate, the entry's fade would take to its end; its overlay isn't registered here).
             TestPlayer.Create();
             FlowFixture.Shared();
             Assert.NotNull(LMapStatus.SaveGame("SaveGameStatus1"));
@@ -906,7 +918,7 @@ namespace Game.Tests
                 Assert.Equal(role.Level.ToString(), stats["passgame_simple_playerlevel"]);
                 Assert.Equal("0", stats["passgame_equipmenttotallevel"]);
 
-                // The ending scene (its fade's prefab is not written: loaded here as the fade's end would): Enter is
+                // The ending scene (its fade's overlay isn't registered here: loaded as the fade's end would): Enter is
                 // taken only once the skip prompt shows, then back to the title.
                 SceneManager.LoadScene("ending_" + LGame.CurrentLanguage);
                 TestGame.Run(0.1f);

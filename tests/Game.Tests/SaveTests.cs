@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Model.DAL;
@@ -16,13 +17,14 @@ namespace Game.Tests
     /// <summary>
     /// What a gate scene and its prefabs hold for saving and loading: the player (on the Character layer, as its model
     /// is), the gate's Art, the robot ball, the weather rig with the gate camera, the shared battle object, the battle
-    /// UI "UI Root" (play timer, UIGlobCtr, save tip) and the slot pages. Disposing puts back the statics the gate
-    /// entry and the loads change.
+    /// UI "UI Root" (its camera, play timer, UIGlobCtr, save tip) and the slot pages. Disposing puts back the statics
+    /// the gate entry and the loads change.
     /// </summary>
     internal sealed class SaveScene : IDisposable
     {
         public GameObject Player;
         public UIGlobCtr Glob;
+        List<Action> gateStatics = new List<Action>();
 
         public static SaveScene Enter(float playTime = 125f)
         {
@@ -47,6 +49,7 @@ namespace Game.Tests
             shared.AddComponent<EffectMgr>();
 
             GameObject uiRoot = new GameObject("UI Root");
+            Child(Child(uiRoot, "Camera"), "UICamera", typeof(Camera));
             uiRoot.AddComponent<PlayTimer>().time_All = playTime;
             scene.Glob = uiRoot.AddComponent<UIGlobCtr>();
             scene.Glob.enabled = false;
@@ -59,6 +62,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            gateStatics.ForEach(restore => restore());
             LMapStatus.StatusID = null;
             LMapStatus.IsFirstGateLoad = true;
             LMapStatus.IsGameFirstOpened = true;
@@ -67,6 +71,24 @@ namespace Game.Tests
             LGateShare.Instance.BattleUI = null;
             LGame.Run();
             StatusManager.Instance.ClearMemoryAllStatus();
+        }
+
+        /// <summary>
+        /// What entering a slot's gate goes through, as the host's part holds it: the prefabs
+        /// (TestScene.GateEntryPrefabs) and Depulate's scene; the statics its load sets are put back on Dispose.
+        /// </summary>
+        public void GateEntry()
+        {
+            gateStatics = FlowFixture.KeepStatics();
+            TestScene.GateEntryPrefabs();
+            FlowFixture.GateScene("Depulate", Vector3.zero);
+        }
+
+        /// <summary>The player after the slot's gate has loaded it: where it stands, its gold, HP and life limit.</summary>
+        public static (Vector3, double, int, int) Loaded()
+        {
+            IMRole role = LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>().RoleStatus;
+            return (LPlayerStatus.GetCurrentPlayer().transform.position, role.Gold, role.CurHP, role.FightAttribute.LifeLimit);
         }
 
         /// <summary>The menu (MainInterface prefab) with its save and load pages.</summary>
@@ -120,6 +142,7 @@ namespace Game.Tests
         public void SavingOnTheSavePageThenLoadingTheSlotRestoresThePlayerAndTheMap()
         {
             using SaveScene scene = SaveScene.Enter();
+            scene.GateEntry();
             NewUICtr menu = scene.Menu();
             IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
             role.Gold = 340;
@@ -141,8 +164,8 @@ namespace Game.Tests
                 (slot.ID, slot.MapName, slot.PlayerHp, slot.PlayTime, slot.Screenshot));
             Assert.Contains("Depulate", SaveScene.Slot("SaveGameGrid", 1).Find("Name").GetComponent<UILabel>().text);
 
-            // Play goes on; then the load page, slot 1, Enter: after 0.3 s the menu closes and the gate is entered
-            // with the slot's ID (EnterGate drops the role data only for a save).
+            // Play goes on; then the load page, slot 1, Enter: after 0.3 s the menu closes, the gate closes and the
+            // slot's gate is entered with its ID (EnterGate drops the role data only for a save).
             role.Gold = 5;
             scene.Player.transform.position = new Vector3(40f, 0f, 0f);
             LWeather.ChangeAmbientLightIntensity(0.9f, 0);
@@ -156,18 +179,12 @@ namespace Game.Tests
             Assert.True(LMapStatus.InGateChange);
             Assert.Null(scene.Glob.roleGameData);
 
-            // EnterGate's fade needs the BlackCtr prefab, which isn't written, so its callback is done here as it
-            // would be; then the gate scene runs InitGate, which stops at the BattleUI prefab after LoadPlayer.
-            LMapStatus.StatusID = slot.ID;
-            LMapStatus.CurrentGateName = slot.MapName;
-            LMapStatus.IsFirstGateLoad = true;
-            LMapStatus.InGateChange = false;
-            Assert.Throws<ArgumentException>(() => LMapStatus.InitGate(TestPlayer.Gate, TestPlayer.Gate.m_HaveMountObjList));
-
-            IMRole loaded = LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>().RoleStatus;
-            Assert.Equal(new Vector3(12f, 3f, 0f), LPlayerStatus.GetCurrentPlayer().transform.position);
-            Assert.Equal(340.0, loaded.Gold);
-            Assert.Equal(loaded.FightAttribute.LifeLimit, loaded.CurHP);
+            // EnterGate's fade (the registered overlay) ends in the slot's gate, whose InitGate loads the player from
+            // the save with the robot ball (then stops at the battle UI prefab, not registered).
+            TestGame.Run(1.5f);
+            Assert.Equal(("SaveGameStatus1", "Depulate"), (LMapStatus.StatusID, LMapStatus.CurrentGateName));
+            (Vector3 position, double gold, int hp, int lifeLimit) = SaveScene.Loaded();
+            Assert.Equal((new Vector3(12f, 3f, 0f), 340.0, lifeLimit), (position, gold, hp));
             Assert.Equal(0.3f, RenderSettings.ambientIntensity);
             Assert.False(LMapStatus.IsGameFirstOpened);
         }
@@ -263,8 +280,15 @@ namespace Game.Tests
         public void ContinueOnTheStartMenuEntersTheNewestSlotWithItsID()
         {
             using SaveScene scene = SaveScene.Enter();
+            scene.GateEntry();
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
             LMapStatus.SaveStatus(1);
+            role.Gold = 120;
+            role.CurHP = 55;
+            scene.Player.transform.position = new Vector3(8f, 1f, 0f);
             LMapStatus.SaveStatus(0);
+            // A new run: no player (gone at the end of the next frame) until the gate's LoadPlayer makes one.
+            UnityEngine.Object.Destroy(scene.Player);
             GameObject battleUI = LGateShare.Instance.BattleUI;
 
             // The start menu's main face with "continue" selected (what Start finds by name), then Enter.
@@ -299,6 +323,17 @@ namespace Game.Tests
             Assert.True(LMapStatus.InGateChange);
             Assert.Null(scene.Glob.roleGameData);
             Assert.True(battleUI == null);
+
+            // The overlay fades in (1 s) and EnterGate's callback loads the slot's gate, whose InitGate loads the
+            // player from the save, the robot ball beside it and HP refilled (then stops at the battle UI prefab, not
+            // registered).
+            TestGame.Run(1.5f);
+            Assert.Equal(("AutoSaveGameStatus", "Depulate"), (LMapStatus.StatusID, LMapStatus.CurrentGateName));
+            Assert.NotNull(GameObject.Find("BlackCtr"));
+            Assert.NotNull(GameObject.Find("Lachesis_1009"));
+            (Vector3 position, double gold, int hp, int lifeLimit) = SaveScene.Loaded();
+            Assert.Equal((new Vector3(8f, 1f, 0f), 120.0, lifeLimit), (position, gold, hp));
+            Assert.True(lifeLimit > 55);
         }
 
         [Fact]

@@ -55,6 +55,51 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The prefabs a gate entry goes through, registered as the host's part holds them: the black-screen overlay
+        /// (what BlackCtr finds: "Blacks", the "Color" sprite, "Loaging" with its label, "CutImage", "CutTip"), the
+        /// main interface a gate loads first (a blank model) and the robot ball, a blank model (its Animator and
+        /// "light" child; the code adds its scripts).
+        /// </summary>
+        public static void GateEntryPrefabs()
+        {
+            UnityHost.RegisterPrefab("Prefabs/UI/BlackCtr_" + LGame.CurrentLanguage, () =>
+            {
+                GameObject overlay = new GameObject("BlackCtr");
+                Child(overlay, "Blacks");
+                Child(overlay, "Color", typeof(UISprite));
+                Child(Child(overlay, "Loaging"), "Label", typeof(UILabel));
+                Child(overlay, "CutImage", typeof(UISprite));
+                Child(overlay, "CutTip", typeof(UILabel));
+                return overlay;
+            });
+            UnityHost.RegisterPrefab("Prefabs/UI/MainInterface_" + LGame.CurrentLanguage, () => new GameObject("MainInterface"));
+            UnityHost.RegisterPrefab("Prefabs/Other/Lachesis_1009", () =>
+            {
+                GameObject ball = new GameObject("Lachesis_1009", typeof(Animator));
+                Child(ball, "light");
+                return ball;
+            });
+        }
+
+        /// <summary>
+        /// The minimap prefab, registered: what MiniMapCtr finds, MapPanel/MiniMapPanel/MiniMap (panels, the map sprite
+        /// with the player's mark) and the frame MapBGKuang (child 1 its black-screen cover).
+        /// </summary>
+        public static void MiniMapPrefab()
+        {
+            UnityHost.RegisterPrefab("Prefabs/UI/MiniMapUIRoot_" + LGame.CurrentLanguage, () =>
+            {
+                GameObject root = new GameObject("MiniMapUIRoot");
+                GameObject panel = Child(Child(root, "MapPanel", typeof(UIPanel)), "MiniMapPanel", typeof(UIPanel));
+                Child(Child(panel, "MiniMap", typeof(UISprite)), "PlayerPP", typeof(UISprite));
+                GameObject frame = Child(root, "MapBGKuang");
+                Child(frame, "Frame");
+                Child(frame, "Cover");
+                return root;
+            });
+        }
+
+        /// <summary>
         /// The battle UI's achievement notices, "AchievementLable" under root: hidden slots, each with its fades
         /// (LAchievement switches them on as it shows a notice), and the label as child 2.
         /// </summary>
