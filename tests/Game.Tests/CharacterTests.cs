@@ -397,9 +397,7 @@ namespace Game.Tests
                 Assert.Equal(((int)MartialCommandEnum.CE_Skill3, true), (falling.CommandID, falling.IsEnable));
                 // The Skill3 key (I) casts the skill the event bound to Skill3, on the ground.
                 CombatFixture.Land(player);
-                UnityHost.Press(KeyCode.I);
-                UnityHost.Tick(TestGame.Frame);
-                UnityHost.Release(KeyCode.I);
+                CombatTests.Tap(KeyCode.I);
                 Assert.Equal(18002, player.GetComponent<Animator>().GetInteger("SkillID"));
                 // Blade Basics' passive, and the last of Blade Focus' choices.
                 Assert.Equal(new[] { 18003, 18005 }, role.PassiveSkillsList);

@@ -132,7 +132,7 @@ namespace Game.Tests
             CombatFixture.End();
         }
 
-        static void Tap(KeyCode key)
+        internal static void Tap(KeyCode key)
         {
             UnityHost.Press(key);
             UnityHost.Tick(TestGame.Frame);

@@ -3,8 +3,8 @@ namespace Assets.Scripts.Model.Logic
     /// <summary>
     /// Game action bound to keys (InputItem.Code, KeyMapping.Code, EPromptKey). Zero is no action:
     /// PromptObjCtr counts an EPromptKey slot of 0 as unused. Skill1..Skill4 are the skill keys'
-    /// command IDs (MartialCommandEnum.CE_Skill1..4), as the OpenSkill event and LTeachGate store
-    /// (int)InputCode.SkillN for a skill's CommandID.
+    /// command IDs, as the OpenSkill event and LTeachGate store (int)InputCode.SkillN for a skill's
+    /// CommandID.
     /// </summary>
     public enum InputCode
     {
@@ -18,10 +18,10 @@ namespace Assets.Scripts.Model.Logic
         Attack2 = 11,
         ShortcutUsed = 13,
         Jump = 14,
-        Skill1 = 3,
-        Skill2 = 4,
-        Skill3 = 9,
-        Skill4 = 12,
+        Skill1 = (int)Entity.MartialCommandEnum.CE_Skill1,
+        Skill2 = (int)Entity.MartialCommandEnum.CE_Skill2,
+        Skill3 = (int)Entity.MartialCommandEnum.CE_Skill3,
+        Skill4 = (int)Entity.MartialCommandEnum.CE_Skill4,
         UIOpen = 15,
         UIEnter,
         UICancel,
