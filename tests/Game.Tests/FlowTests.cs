@@ -227,6 +227,70 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The role page's attribute panel under the menu, as AttributeNumberUpdate reads it: the level and experience
+        /// labels and bar, AttributeNumberMain (children 0 to 17 the stat rows, each with its value label as child 0,
+        /// the HP and energy rows' bars as child 3), AttributeNumberSecondary, the item picture, and AttributeIntroduces
+        /// (child 0 the type label, 1 the title, 2 to 5 the chips, 6 and 7 the texts).
+        /// </summary>
+        public static AttributeNumberUpdate AttributePanel(NewUICtr menu)
+        {
+            menu.AttributeNumberUI = Child(menu.gameObject, "AttributeNumberUI");
+            AttributeNumberUpdate panel = menu.AttributeNumberUI.AddComponent<AttributeNumberUpdate>();
+            panel.AttributeNumberUILvLable = Child(panel.gameObject, "Lv", typeof(UILabel));
+            panel.AttributeNumberUIEXPLable = Child(panel.gameObject, "Exp", typeof(UILabel));
+            panel.AttributeNumberUILvSprite = Child(panel.gameObject, "ExpBar", typeof(UISprite));
+            panel.AttributeNumberMain = Child(panel.gameObject, "AttributeNumberMain", typeof(UILabel));
+            for (int i = 0; i < 18; i++)
+            {
+                GameObject stat = Child(panel.AttributeNumberMain, "Stat" + i, typeof(UILabel));
+                Child(stat, "Value", typeof(UILabel));
+                if (i < 2)
+                {
+                    Children(stat, null, "Icon", "Frame");
+                    Child(stat, "Bar", typeof(UISprite));
+                }
+            }
+            panel.AttributeNumberSecondary = Child(panel.gameObject, "AttributeNumberSecondary", typeof(UILabel));
+            panel.ItemObjPic = Child(panel.gameObject, "ItemObjPic", typeof(UISprite));
+            panel.AttributeIntroduces = Child(panel.gameObject, "AttributeIntroduces");
+            Child(Child(panel.AttributeIntroduces, "Type"), "Label", typeof(UILabel));
+            Child(Child(panel.AttributeIntroduces, "Title", typeof(UILabel)), "Label", typeof(UILabel));
+            for (int i = 2; i < 6; i++)
+            {
+                Child(Child(panel.AttributeIntroduces, "Chip" + i, typeof(UISprite)), "Label", typeof(UILabel));
+            }
+            Children(panel.AttributeIntroduces, typeof(UILabel), "Text", "Extra");
+            return panel;
+        }
+
+        /// <summary>
+        /// The items page with one item in its list (PropUI: child 1 the frame, child 3/0 the category pages, the
+        /// first "PropGrid" with the item's row named by its ID, child 7 the category tabs) and the item action menu
+        /// PropOperationUI (child 1 PropOperationUIGrid with the four actions, child 2 the title, child 3 the picture),
+        /// with the yes/no box LateUpdate looks at.
+        /// </summary>
+        public static void ItemPage(NewUICtr menu, int propsID)
+        {
+            menu.PropUI.transform.GetChild(1).gameObject.AddComponent<UISprite>();
+            GameObject pages = Child(menu.PropUI.transform.GetChild(3).gameObject, "PropTag");
+            GameObject row = Child(Child(pages, "PropGrid"), propsID.ToString(), typeof(UIToggle));
+            Child(row, "Name", typeof(UILabel)).GetComponent<UILabel>().text = LBase.Get<EProps>(propsID).Name;
+            Child(menu.PropUI, "Part6");
+            Child(Child(menu.PropUI, "PropType"), "All", typeof(UIToggle));
+            Child(menu.PropOperationUI, "Bg");
+            Children(Child(menu.PropOperationUI, "PropOperationUIGrid"), null, "PropOperationEquipment", "PropOperationEquipmentSplit",
+                "PropOperationEquipmentHotbar", "PropOperationEquipmentDiscard");
+            foreach (Transform action in menu.PropOperationUI.transform.GetChild(1))
+            {
+                action.gameObject.AddComponent<UIToggle>();
+                action.gameObject.AddComponent<UILabel>();
+            }
+            Child(menu.PropOperationUI, "PropOperationTitle", typeof(UILabel));
+            Child(Child(menu.PropOperationUI, "Picture", typeof(UISprite)), "Type", typeof(UILabel));
+            menu.PropDiscardUI = Hidden(Child(menu.gameObject, "PropDiscardUI"));
+        }
+
+        /// <summary>
         /// A gate scene as its file would hold it: the gate root with the models' ResourcePool, the Art and the
         /// gate's own object (GateController, GateAreaTrigger); the gate entered first also has the PlayerBorn.
         /// </summary>
@@ -492,6 +556,58 @@ namespace Game.Tests
             Assert.True(player.GetComponent<PlayerController>().enabled);
             Assert.Equal(("UIEqment", 7), (menu.Select, menu.SelectID));
             Assert.True(GameObject.Find("MiniMapWindow_Mini").activeSelf);
+        }
+
+        [Fact]
+        public void TheRolePageAttributePanelShowsThePlayersLevelAndHp()
+        {
+            TestPlayer.Create();
+            NewUICtr menu = FlowFixture.Shared().ui.GetComponent<NewUICtr>();
+            AttributeNumberUpdate panel = FlowFixture.AttributePanel(menu);
+            IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
+            TestGame.Run(0.1f);
+            role.CurHP = 40;
+
+            // The menu opens; the panel in it reads the player at its start and fills its labels on the next frames.
+            TestGame.Key(KeyCode.Escape);
+            TestGame.Run(0.2f);
+            Assert.Equal("Nível " + role.Level, panel.AttributeNumberUILvLable.GetComponent<UILabel>().text);
+            Transform hp = panel.AttributeNumberMain.transform.GetChild(0);
+            Assert.Equal(("HP", role.CurHP.ToString("f0") + "/" + role.FightAttribute.LifeLimit.ToString("f0")),
+                (hp.GetComponent<UILabel>().text, hp.GetChild(0).GetComponent<UILabel>().text));
+            Assert.Equal(("Level", "Experience"),
+                (panel.AttributeNumberMain.GetComponent<UILabel>().text, panel.AttributeNumberSecondary.GetComponent<UILabel>().text));
+        }
+
+        [Fact]
+        public void TheArrowKeysMoveOverTheItemActionMenu()
+        {
+            TestPlayer.Create();
+            NewUICtr menu = FlowFixture.Shared().ui.GetComponent<NewUICtr>();
+            FlowFixture.ItemPage(menu, 21002);
+            TestGame.Run(0.1f);
+
+            // The menu on the items tab, its page shown (the tab's toggle shows it in the prefab): Enter goes into the
+            // list, Enter on the tonic opens its action menu on the first action.
+            TestGame.Key(KeyCode.Escape);
+            TestGame.Key(KeyCode.A);
+            TestGame.Key(KeyCode.S);
+            menu.PropUI.SetActive(true);
+            TestGame.Key(KeyCode.Return);
+            TestGame.Key(KeyCode.Return);
+            Transform actions = GameObject.Find("PropOperationUIGrid").transform;
+            Assert.Equal(("PropOperationEquipment", 74, "3"), (menu.Select, menu.SelectID, menu.FatherID));
+
+            // Down goes to the quick-slot action of a usable item, Up back; there is nothing to the right.
+            TestGame.Key(KeyCode.S);
+            Assert.Equal(("PropOperationEquipmentHotbar", 76, "3"), (menu.Select, menu.SelectID, menu.FatherID));
+            Assert.False(actions.GetChild(0).GetComponent<UIToggle>().value);
+            Assert.True(actions.GetChild(2).GetComponent<UIToggle>().value);
+            TestGame.Key(KeyCode.W);
+            TestGame.Key(KeyCode.D);
+            Assert.Equal(("PropOperationEquipment", 74), (menu.Select, menu.SelectID));
+            Assert.True(actions.GetChild(0).GetComponent<UIToggle>().value);
+            Assert.False(actions.GetChild(2).GetComponent<UIToggle>().value);
         }
 
         [Fact]
