@@ -223,6 +223,10 @@ namespace Game.Tests
                 Assert.Equal(70, role.CurHP);
                 Assert.Empty(CharacterFixture.Bag(role, Draught));
                 Assert.False(LPlayerPropsStatus.UseProps(entry, EquipmentSlot.None));
+
+                // "297" names item 297 itself, not a bag entry: used that way (isUseCYD) it runs its conditions and
+                // events (it has none) with nothing to spend.
+                Assert.True(LPlayerPropsStatus.UseProps("297", EquipmentSlot.None, true));
             }
         }
 

@@ -371,5 +371,28 @@ namespace Game.Tests
             Assert.Equal("3", grunt.GetComponent<CharSkillCtr>().GetCurCommandList());
             Assert.True(grunt.GetComponent<Animator>().GetBool("SkillPrepare"));
         }
+
+        [Fact]
+        public void ALauncherWithoutACharacterFiresItsMissileThroughTheSharedCaster()
+        {
+            CombatFixture.Start();
+            UnityHost.RegisterPrefab("Prefabs/Missiles/MissileObjs/Bolt", () => new GameObject("Bolt"));
+            // A trap with no CharCtr of its own, 10 from the gate camera: once the camera's range check sees it, it fires
+            // object 1 (Bolt: a line of 10 at 5 a second from the trap, leftwards as its prefab sets no direction) with
+            // the shared caster, role 8.
+            MissileBorn trap = new GameObject("BoltTrap").AddComponent<MissileBorn>();
+            trap.transform.position = new Vector3(3, 1, 0);
+            trap.AutoBorn = true;
+            trap.ObjectList.Add("1:1");
+            Assert.True(TestGame.RunUntil(() => GameObject.Find("Bolt(Clone)") != null, 3f));
+
+            GameObject bolt = GameObject.Find("Bolt(Clone)");
+            GameObject caster = GameObject.Find("LaunchMissileShareChar");
+            Assert.Same(caster, bolt.GetComponent<GameObjectBase>().SkillCaster);
+            IMRole casterRole = caster.GetComponent<CharInstanceModel>().RoleStatus;
+            Assert.Equal((8, 1, 100), (casterRole.RoleID, casterRole.Level, casterRole.CurHP));
+            TestGame.Run(1f);
+            Assert.InRange(bolt.transform.position.x, -2.5f, -1.5f);
+        }
     }
 }

@@ -333,6 +333,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TurnOnLightGivesTheRobotLampPassiveOnceAndTurnOffLightTakesItBack()
+        {
+            EventFixture.Start();
+
+            // Passive 30 is the robot's lamp; turning it on again does not add it twice.
+            TestScene.Event(GameEventType.TurnOnLight);
+            TestScene.Event(GameEventType.TurnOnLight);
+            Assert.Equal(1, EventFixture.Role.PassiveSkillsList.Count(id => id == 30));
+
+            TestScene.Event(GameEventType.TurnOffLight);
+            Assert.DoesNotContain(30, EventFixture.Role.PassiveSkillsList);
+        }
+
+        [Fact]
         public void AStoryRunsItsEventsAtTheirFramesAndEnterSkipsToTheEnd()
         {
             EventFixture.Start();

@@ -511,9 +511,21 @@ namespace Game.Tests
             TestScene.Child(topLeft, "HPBarLiang", typeof(UISprite), typeof(TweenAlpha));
             HpUIChange bar = TestScene.Child(topLeft, "HPBar", typeof(UIPanel)).AddComponent<HpUIChange>();
             bar.HPBarPanelShow = TestScene.Child(topLeft, "HPBarShow", typeof(UIPanel));
+            // The low-HP call: the DialogCrt prefab, and the dialog box it opens from the battle UI's UIPool (a prefab,
+            // kept out of the scene) with its head and line.
+            UnityHost.RegisterPrefab("Prefabs/UI/DialogCrt", () => new GameObject("DialogCrt"));
+            GameObject dialogBox = TestScene.Child(FlowFixture.Hidden(new GameObject("Prefabs")), "DialogBox", typeof(UIAnchor));
+            TestScene.Child(dialogBox, "Head", typeof(UISprite));
+            TestScene.Child(dialogBox, "DialogLabel", typeof(UILabel));
+            glob.gameObject.AddComponent<UIPool>().DialogBox = dialogBox;
             IMRole role = LPlayerStatus.GetCurrentPlayerStatus();
             TestGame.Run(0.5f);
             Assert.Equal(role.Level.ToString(), GameObject.Find("PlayerLv").GetComponent<UILabel>().text);
+
+            // At 30% of the life limit or less the bar calls for help: TongYong_TK55's line shows in the dialog box.
+            role.CurHP = role.FightAttribute.LifeLimit / 5;
+            Func<string> line = () => GameObject.Find("DialogLabel") == null ? null : GameObject.Find("DialogLabel").GetComponent<UILabel>().text;
+            Assert.True(TestGame.RunUntil(() => line() == "Your body is failing, Lachesis. Heal before you go on.", 2f));
 
             // In a challenge gate 0 HP is not the end.
             LGame.InChallengeGate = true;
