@@ -370,6 +370,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStoryWithEnglishTextAndChineseVoiceRunsItsFrameEvents()
+        {
+            EventFixture.Start();
+            EventFixture.EnterGate();
+            TestScene.MiniMapPrefab();
+            double gold = EventFixture.Role.Gold;
+            // The language as the settings menu leaves it (SettingsTests): the story's length and its frames' events
+            // come from the voice language's tables, Story_CH and StoryEvent_CH, its lines from StoryEvent_EN.
+            string language = LGame.CurrentRealLanguage;
+            TestScene.Set(typeof(LGame), "_CurrentRealLanguage", "EN_CHSound");
+            try
+            {
+                OneEvent begin = new OneEvent { Name = GameEventType.BeginStory };
+                begin.Params.Add("1020001");
+                EventManager.ExcuteEvent(begin);
+
+                EventFixture.Frames(6);   // frame 12
+                Assert.True(LGame.InStory);
+                Assert.Equal(gold + 10, EventFixture.Role.Gold);
+                TestGame.Run(1f);
+                Assert.False(LGame.InStory);
+                Assert.Equal(gold + 35, EventFixture.Role.Gold);
+            }
+            finally
+            {
+                TestScene.Set(typeof(LGame), "_CurrentRealLanguage", language);
+            }
+        }
+
+        [Fact]
         public void TheCodeLockRunsItsEventsForTheSeededCodeAndNotForAWrongOne()
         {
             // A new game (TestPlayer loads one) seeds each ERandomLock row with four random digits (LMapStatus.LoadPlayer).
