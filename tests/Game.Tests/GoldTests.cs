@@ -162,13 +162,17 @@ namespace Game.Tests
             LPlayerPropsStatus.GetProps(Blade, 1, false);
             LPlayerPropsStatus.GetProps(Ore, 10, false);
             IMRoleProps blade = role.PropsList.Single(p => p.PropID == Blade);
-            GoldFixture.Workshop<EnhanceCtr>();
+            EnhanceCtr enhance = GoldFixture.Workshop<EnhanceCtr>();
+            UILabel tip = GoldFixture.EnhanceSelection(enhance, blade.ID, role.PropsList.Single(p => p.PropID == Ore).ID);
 
             Assert.False(LPlayerPropsStatus.ListMaterial(false, blade, null).Single().Value);
             LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
             Assert.Equal(0, blade.Level);
             Assert.Equal(99, role.Gold);
             Assert.Equal(10, GoldFixture.Count(role, Ore));
+            enhance.ShowErrorTip();
+            Assert.True(enhance.errPanel.activeSelf);
+            Assert.Equal("Not enough gold.", tip.text);
 
             role.Gold = 1000;
             role.PropsList.Single(p => p.PropID == Ore).Num = 1;
@@ -177,6 +181,8 @@ namespace Game.Tests
             Assert.Equal(0, blade.Level);
             Assert.Equal(1000, role.Gold);
             Assert.Equal(1, GoldFixture.Count(role, Ore));
+            enhance.ShowErrorTip();
+            Assert.Equal("Not enough material.", tip.text);
         }
 
         [Fact]
@@ -368,6 +374,22 @@ namespace Game.Tests
             T ctr = new GameObject(typeof(T).Name).AddComponent<T>();
             ctr.enabled = false;
             return ctr;
+        }
+
+        /// <summary>The strengthen screen's cursor on an item row and a material row (named by stack ID, as its
+        /// rows are), and its refusal panel: the label it writes and the toggle it checks.</summary>
+        public static UILabel EnhanceSelection(EnhanceCtr enhance, string equipRow, string materialRow)
+        {
+            enhance.EquipmentGrid = Child(enhance.gameObject, "EquipmentGrid");
+            Child(enhance.EquipmentGrid, equipRow);
+            enhance.MaterialGrid = Child(enhance.gameObject, "MaterialGrid");
+            Child(enhance.MaterialGrid, materialRow);
+            enhance.errPanel = Child(enhance.gameObject, "ErrPanel");
+            UILabel tip = Child(enhance.errPanel, "Label").AddComponent<UILabel>();
+            Child(enhance.errPanel, "Ok").AddComponent<UIToggle>();
+            enhance.errPanel.SetActive(false);
+            Set(enhance, "RoleStatus", LPlayerStatus.GetCurrentPlayerStatus());
+            return tip;
         }
 
         /// <summary>The smithy screen with a formula row chosen: the confirm and result panels, and what its Start
