@@ -608,6 +608,13 @@ namespace Game.Tests
             Assert.Equal(("PropOperationEquipment", 74), (menu.Select, menu.SelectID));
             Assert.True(actions.GetChild(0).GetComponent<UIToggle>().value);
             Assert.False(actions.GetChild(2).GetComponent<UIToggle>().value);
+
+            // Below the quick slot is Discard; Up from there goes back to the quick slot, as the tonic can be used.
+            TestGame.Key(KeyCode.S);
+            TestGame.Key(KeyCode.S);
+            Assert.Equal(("PropOperationEquipmentDiscard", 77), (menu.Select, menu.SelectID));
+            TestGame.Key(KeyCode.W);
+            Assert.Equal(("PropOperationEquipmentHotbar", 76), (menu.Select, menu.SelectID));
         }
 
         [Fact]
