@@ -5,6 +5,7 @@ using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Logic;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -805,8 +806,8 @@ public class AIContorller : MonoBehaviour
         if (actionName == "WalkTo")
         {
             // par has the form "x*y*z"; for example, "1.5*0*3" walks to (1.5, 0, 3). float.Parse
-            // follows the current culture and throws on malformed or missing parts.
-            controller.WalkToTarget = new Vector3?(new Vector3(float.Parse(par.Split(new char[] { '*' })[0]), float.Parse(par.Split(new char[] { '*' })[1]), float.Parse(par.Split(new char[] { '*' })[2])));
+            // uses the invariant culture and throws on malformed or missing parts.
+            controller.WalkToTarget = new Vector3?(new Vector3(float.Parse(par.Split(new char[] { '*' })[0], CultureInfo.InvariantCulture), float.Parse(par.Split(new char[] { '*' })[1], CultureInfo.InvariantCulture), float.Parse(par.Split(new char[] { '*' })[2], CultureInfo.InvariantCulture)));
             controller.WalkToMoveType = moveType;
             controller.imNPC.SetWalkTo(controller.WalkToTarget.Value, controller.WalkToMoveType, false);
         }
