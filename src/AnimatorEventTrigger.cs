@@ -59,8 +59,9 @@ public class AnimatorEventTrigger : StateMachineBehaviour {
             }
         }
         m_CurrentStateName = Utility.GetAnimatorCurrentStateName(animator, stateInfo);
-        // Skill keys are the state name and role name joined by "_"; without a match the previous
-        // state's skill stays set.
+        // Skill keys are the state name and role name joined by "_"; without a match no skill
+        // is set for this state.
+        skill = null;
         if (LSkills.AllMotionList().ContainsKey(m_CurrentStateName + "_" + charName)) {
             skill = LSkills.AllMotionList()[m_CurrentStateName + "_" + charName];
         }
