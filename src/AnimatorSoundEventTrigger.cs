@@ -62,6 +62,9 @@ public class AnimatorSoundEventTrigger : StateMachineBehaviour {
         int curInt = Mathf.FloorToInt(stateInfo.normalizedTime);
         if (preInt != curInt) {
             DestroyAllSoundObj();
+            if (stateInfo.loop) {
+                PreFrame = 0;
+            }
         }
         PreNormalizedTime = stateInfo.normalizedTime;
 
