@@ -193,6 +193,7 @@ public class AreaDetectionCtr : MonoBehaviour {
             realList = temp;
         }
 
+        m_InAreaBossPart.RemoveAll(c => c == null);
         bool check = false;
         if((realList.Count > 0 || m_InAreaBossPart.Count > 0)) {
             List<GameObject> realObjList = new List<GameObject>();
@@ -388,8 +389,8 @@ public class AreaDetectionCtr : MonoBehaviour {
             CharPartCtr partctr = other.gameObject.GetComponent<CharPartCtr>();
             if(!m_InAreaBossPart.Contains(other.gameObject)) {
                 if((partctr == null && other.gameObject != m_Father && m_Father.layer != 12) || (partctr != null && partctr.CharObj != m_Father)) {
-                    var charModel = partctr.CharObj.GetComponent<CharInstanceModel>();
-                    if(m_FatherCharCtr != null && m_FatherCharCtr.gameObject.GetComponent<CharInstanceModel>() != null
+                    var charModel = partctr != null ? partctr.CharObj.GetComponent<CharInstanceModel>() : null;
+                    if(charModel != null && m_FatherCharCtr != null && m_FatherCharCtr.gameObject.GetComponent<CharInstanceModel>() != null
                         && m_FatherCharCtr.gameObject.GetComponent<CharInstanceModel>().RoleStatus.SideNum != CampType.NonStandPoint
                         && charModel.RoleStatus.SideNum != CampType.NonStandPoint) {
                         if(!m_IsFriendlyEvent && m_FatherCharCtr.gameObject.GetComponent<CharInstanceModel>().RoleStatus.SideNum != charModel.RoleStatus.SideNum) {
@@ -408,7 +409,7 @@ public class AreaDetectionCtr : MonoBehaviour {
             if(layer == 13) {
                 if(other.GetComponent<BreakObject>() != null) {
                     // Break objects are only collected when the skill has a BreakObject event.
-                    if(m_FullEventInfoList.Any(c => c.EventName == ParmaEventType.BreakObject.ToString())) {
+                    if(!m_InAreaBreakObject.Contains(other.GetComponent<BreakObject>()) && m_FullEventInfoList.Any(c => c.EventName == ParmaEventType.BreakObject.ToString())) {
                         m_InAreaBreakObject.Add(other.GetComponent<BreakObject>());
                     }
                 }
