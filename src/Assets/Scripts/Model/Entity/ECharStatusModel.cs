@@ -167,6 +167,7 @@ namespace Assets.Scripts.Model.Entity
             targetObj.Icon = this.Icon;
             targetObj.LastTime = this.LastTime;
             targetObj.LastCount = this.LastCount;
+            targetObj.CountCoolingTime = this.CountCoolingTime;
             targetObj.IsOverlying = this.IsOverlying;
             targetObj.isBuff = this.isBuff;
             targetObj.isJudgeFoward = this.isJudgeFoward;
