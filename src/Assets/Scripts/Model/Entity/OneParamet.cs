@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Lemon;
@@ -73,9 +74,9 @@ namespace Assets.Scripts.Model.Entity
                     case ("float"):
                         {
                             float floatValue = 0.0f;
-                            // float parsing follows the current culture, so the decimal separator
-                            // depends on the machine's settings.
-                            bool isFloat = float.TryParse(attValueStr, out floatValue);
+                            // Config text is parsed with the invariant culture, so the decimal
+                            // separator is always '.'.
+                            bool isFloat = float.TryParse(attValueStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out floatValue);
                             if (!isFloat)
                             {
                                 floatValue = float.Parse(def.ToString());
@@ -86,7 +87,7 @@ namespace Assets.Scripts.Model.Entity
                     case ("double"):
                         // double has no TryParse step: bad text goes straight to the catch and
                         // yields def.
-                        value = Double.Parse(attValueStr);
+                        value = Double.Parse(attValueStr, CultureInfo.InvariantCulture);
                         break;
                     case ("string"):
                         // Empty text yields def, not an empty string.
@@ -116,7 +117,7 @@ namespace Assets.Scripts.Model.Entity
                         string[] valueArr = attValueStr.Split('*');
                         if (valueArr.Length == 3)
                         {
-                            value = new Vector3(float.Parse(valueArr[0]), float.Parse(valueArr[1]), float.Parse(valueArr[2]));
+                            value = new Vector3(float.Parse(valueArr[0], CultureInfo.InvariantCulture), float.Parse(valueArr[1], CultureInfo.InvariantCulture), float.Parse(valueArr[2], CultureInfo.InvariantCulture));
                         }
                         else
                         {
@@ -151,10 +152,10 @@ namespace Assets.Scripts.Model.Entity
                                 var temp = new NPCSkillCommands
                                 {
                                     SkillCommand = temps[0],
-                                    NextSkillDelayTime = float.Parse(temps[1]),
-                                    MinAttackDistance = float.Parse(temps[2]),
-                                    MaxAttackDistance = float.Parse(temps[3]),
-                                    AttackHeight = UnityEngine.Random.Range(float.Parse(temps[4]),float.Parse(temps[5])),
+                                    NextSkillDelayTime = float.Parse(temps[1], CultureInfo.InvariantCulture),
+                                    MinAttackDistance = float.Parse(temps[2], CultureInfo.InvariantCulture),
+                                    MaxAttackDistance = float.Parse(temps[3], CultureInfo.InvariantCulture),
+                                    AttackHeight = UnityEngine.Random.Range(float.Parse(temps[4], CultureInfo.InvariantCulture),float.Parse(temps[5], CultureInfo.InvariantCulture)),
                                     IsNormal = bool.Parse(temps[6]),
                                 };
 
@@ -185,7 +186,7 @@ namespace Assets.Scripts.Model.Entity
                                     continue;
                                 }
                                 var temps = tempValue.Split('*');
-                                temp.Add(new Vector3(float.Parse(temps[0]), float.Parse(temps[1]), float.Parse(temps[2])));
+                                temp.Add(new Vector3(float.Parse(temps[0], CultureInfo.InvariantCulture), float.Parse(temps[1], CultureInfo.InvariantCulture), float.Parse(temps[2], CultureInfo.InvariantCulture)));
                             }
                             value = temp;
                         }
@@ -242,8 +243,8 @@ namespace Assets.Scripts.Model.Entity
                                 var temps = tempValue.Split('*');
                                 FightActionStep newFightActionStep = new FightActionStep();
                                 // Each entry is "minHP*maxHP*beforeMotion*actionModel".
-                                newFightActionStep.MinHP = float.Parse(temps[0]);
-                                newFightActionStep.MaxHP = float.Parse(temps[1]);
+                                newFightActionStep.MinHP = float.Parse(temps[0], CultureInfo.InvariantCulture);
+                                newFightActionStep.MaxHP = float.Parse(temps[1], CultureInfo.InvariantCulture);
                                 newFightActionStep.BeforeFightMotion = temps[2];
                                 newFightActionStep.FightActionModel = temps[3];
 
