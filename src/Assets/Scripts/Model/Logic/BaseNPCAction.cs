@@ -79,14 +79,15 @@ namespace Assets.Scripts.Model.Logic
                 {
                     SelfAICtrNPCData.IsBackToBorn = false;
                 }
+                Vector3? reachedPoint = TargetPoint;
                 EndAction();
                 // Returning to the birth point right after a fight restores the character's HP.
-                if (TargetPoint == SelfAICtrNPCData.BornPosition && SelfAICtrNPCData.PreviousAction.Type == NPCActionType.Fight)
+                if (reachedPoint == SelfAICtrNPCData.BornPosition && SelfAICtrNPCData.PreviousAction != null && SelfAICtrNPCData.PreviousAction.Type == NPCActionType.Fight)
                 {
                     CharInstanceModel instanceModel = Self.GetComponent<CharInstanceModel>();
                     if (instanceModel != null)
                     {
-                        LPlayerStatus.RestoreHP(instanceModel.RoleStatus.RoleID);
+                        instanceModel.RoleStatus.ChangeCurHP(instanceModel.RoleStatus.FightAttribute.LifeLimit);
                     }
                 }
                 return;
