@@ -285,8 +285,11 @@ namespace Assets.Scripts.Model.Logic
                 case SystemParams.IsTriggerKillChar:
                     //杀死关卡中怪物的数量
                     var role00 = LPlayerStatus.FindPlayerStatus(LPlayerStatus.CurrentPlayer);
-                    // The kill threshold is fixed at 10, and the role is not null-checked here,
-                    // unlike the other cases.
+                    if (role00 == null)
+                    {
+                        return null;
+                    }
+                    // The kill threshold is fixed at 10.
                     if (role00.KilledCharCount >= 10)
                     {
                         return true;
