@@ -92,7 +92,7 @@ namespace Assets.Scripts.Model.Logic
                             isPlayTask = false;
 
                             // The banner has four label slots, filled in order. A slot that
-                            // already shows this task's name ends the handler, so the same name is
+                            // already shows this task's name skips the banner for it, so the same name is
                             // never shown twice. If the first three slots are all in use, the
                             // fourth one is overwritten.
                             GameObject taskNameObj = GameObject.Find("UIMissionsName");
@@ -100,7 +100,7 @@ namespace Assets.Scripts.Model.Logic
                             {
                                 if (taskNameObj.GetComponent<UILabel>().text == entity.Name)
                                 {
-                                    return;
+                                    continue;
                                 }
                                 taskNameObj = GameObject.Find("UIMissionsName2");
                             }
@@ -108,7 +108,7 @@ namespace Assets.Scripts.Model.Logic
                             {
                                 if (taskNameObj.GetComponent<UILabel>().text == entity.Name)
                                 {
-                                    return;
+                                    continue;
                                 }
                                 taskNameObj = GameObject.Find("UIMissionsName3");
                             }
@@ -117,7 +117,7 @@ namespace Assets.Scripts.Model.Logic
                             {
                                 if (taskNameObj.GetComponent<UILabel>().text == entity.Name)
                                 {
-                                    return;
+                                    continue;
                                 }
                                 taskNameObj = GameObject.Find("UIMissionsName4");
                             }
@@ -158,7 +158,7 @@ namespace Assets.Scripts.Model.Logic
                             TextTaskTrack tttTrackCtr = uiroot.transform.GetChild(3).GetChild(0).GetComponent<TextTaskTrack>();
                             if (tttTrackCtr == null)
                             {
-                                return;
+                                continue;
                             }
 
                             // The tracker is only pointed at the new task when it already lists
@@ -1887,14 +1887,18 @@ namespace Assets.Scripts.Model.Logic
                 UIGlobCtr.Instance.roleGameData = new RoleGameData();
             }
 
-            CharInstanceModel cim = LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>();
+            GameObject currentPlayer = LPlayerStatus.GetCurrentPlayer();
+            CharInstanceModel cim = currentPlayer != null ? currentPlayer.GetComponent<CharInstanceModel>() : null;
 
 
             // Cooldowns, statuses and skill info are copied into roleGameData before the warp, so
             // they carry over to the new gate.
-            UIGlobCtr.Instance.roleGameData.allNoMotionSkillCoolingTimeList = cim.GetNoMotionSkillCoolingTimeInfoList();
-            UIGlobCtr.Instance.roleGameData.m_CharStatusResList = cim.m_CharStatusResList;
-            UIGlobCtr.Instance.roleGameData.skillInfoList = cim.skillInfoList;
+            if (cim != null)
+            {
+                UIGlobCtr.Instance.roleGameData.allNoMotionSkillCoolingTimeList = cim.GetNoMotionSkillCoolingTimeInfoList();
+                UIGlobCtr.Instance.roleGameData.m_CharStatusResList = cim.m_CharStatusResList;
+                UIGlobCtr.Instance.roleGameData.skillInfoList = cim.skillInfoList;
+            }
 
             LMapStatus.WarpGateStart(GateID, pos, isShowSaveGame, isSetAudioReverbZone, null);
             MiniMapCtr.Close();
@@ -2365,6 +2369,13 @@ namespace Assets.Scripts.Model.Logic
                 reDamageOrCureHP = damageOrCureHP;
             }
 
+            if (isHeal)
+            {
+                float maxlife = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, state.StatusCaster, null, null);
+                damageOrCureHP += (int)(damageOrCureHP * maxlife);
+                reDamageOrCureHP = damageOrCureHP;
+            }
+
             if (isOnlyEffectLimit)
             {
                 cim.RoleStatus.AddCurHP(damageOrCureHP);
@@ -2383,8 +2394,6 @@ namespace Assets.Scripts.Model.Logic
 
             if (isHeal)
             {
-                float maxlife = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, state.StatusCaster, null, null);
-                damageOrCureHP += (int)(damageOrCureHP * maxlife);
                 SkillEventsAct.HpFace(3, oneEvent.Sender.transform.position, reDamageOrCureHP, false);
             }
             else
