@@ -28,8 +28,18 @@ namespace Assets.Scripts.Model.Logic
 
         public static void LoadAsync(UnityEngine.MonoBehaviour behaviour, string path, System.Type type, Action<UnityEngine.Object> onComplated)
         {
-            // Only the language-suffixed path is requested; behaviour hosts the coroutine.
-            behaviour.StartCoroutine(RENNETIXResource.LoadAsync(path + "_" + LGame.CurrentLanguage, type, onComplated));
+            // The language-suffixed path is requested first, then the plain path as default; behaviour hosts the coroutine.
+            behaviour.StartCoroutine(RENNETIXResource.LoadAsync(path + "_" + LGame.CurrentLanguage, type, (Action<UnityEngine.Object>)(result =>
+            {
+                if (result == null)
+                {
+                    behaviour.StartCoroutine(RENNETIXResource.LoadAsync(path, type, onComplated));
+                }
+                else if (onComplated != null)
+                {
+                    onComplated(result);
+                }
+            })));
         }
     }
 }
