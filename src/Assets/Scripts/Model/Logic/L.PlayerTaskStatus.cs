@@ -86,7 +86,7 @@ namespace Assets.Scripts.Model.Logic
 			{
 				return;
 			}
-			foreach (IMRoleTask taskStatus in roleState.TaskList)
+			foreach (IMRoleTask taskStatus in new List<IMRoleTask>(roleState.TaskList))
 			{
 				TaskFailure(context, taskStatus);
 			}
