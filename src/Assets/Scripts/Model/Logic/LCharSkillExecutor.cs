@@ -541,14 +541,14 @@ namespace Assets.Scripts.Model.Logic
                 {
                     GameObject.Destroy(obj.GetComponent<CharPartCtr>());
                 }
+                obj.transform.SetParent(charpart.transform.parent, false);
+
                 obj.transform.position = charpart.transform.position;
 
                 obj.transform.localRotation = charpart.transform.localRotation;
                 
 
                 obj.transform.localScale = charpart.transform.localScale;
-
-                obj.transform.SetParent(charpart.transform.parent);
 
 
                 var comp = obj.AddComponent<AreaDetectionCtr>();
