@@ -3,6 +3,7 @@ using Assets.Scripts.Model.Entity;
 using CsvLib;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -38,43 +39,43 @@ namespace Assets.Scripts.Model.Logic
         public static float Damage_AttackCorrection
         {
             // A missing key yields an empty string, which Single.Parse rejects with a
-            // FormatException. Parsing uses the current culture's decimal separator.
-            get { return Single.Parse(GetValue("Damage_AttackCorrection")); }
+            // FormatException. Parsing uses the invariant culture's decimal separator.
+            get { return Single.Parse(GetValue("Damage_AttackCorrection"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_MaxDerateScale
         {
-            get { return Single.Parse(GetValue("Damage_MaxDerateScale")); }
+            get { return Single.Parse(GetValue("Damage_MaxDerateScale"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_MinDerateScale
         {
-            get { return Single.Parse(GetValue("Damage_MinDerateScale")); }
+            get { return Single.Parse(GetValue("Damage_MinDerateScale"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_MaxCriticalScale
         {
-            get { return Single.Parse(GetValue("Damage_MaxCriticalScale")); }
+            get { return Single.Parse(GetValue("Damage_MaxCriticalScale"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_MinCriticalScale
         {
-            get { return Single.Parse(GetValue("Damage_MinCriticalScale")); }
+            get { return Single.Parse(GetValue("Damage_MinCriticalScale"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_RandomRange
         {
-            get { return Single.Parse(GetValue("Damage_RandomRange")); }
+            get { return Single.Parse(GetValue("Damage_RandomRange"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_CriticalPunishment
         {
-            get { return Single.Parse(GetValue("Damage_CriticalPunishment")); }
+            get { return Single.Parse(GetValue("Damage_CriticalPunishment"), CultureInfo.InvariantCulture); }
         }
 
         public static float Damage_LevelDefendCoefficient
         {
-            get { return Single.Parse(GetValue("Damage_LevelDefendCoefficient")); }
+            get { return Single.Parse(GetValue("Damage_LevelDefendCoefficient"), CultureInfo.InvariantCulture); }
         }
 
         public static string DropConfiguration
@@ -89,7 +90,7 @@ namespace Assets.Scripts.Model.Logic
 
         public static float LifeRecoverDeltaTime
         {
-            get { return Single.Parse(GetValue("LifeRecoverDeltaTime")); }
+            get { return Single.Parse(GetValue("LifeRecoverDeltaTime"), CultureInfo.InvariantCulture); }
         }
 
         public static string PlatformName
