@@ -240,17 +240,17 @@ namespace Assets.Scripts.Model.Logic
                     // repeat; missiles with an index inside the list take the targets in order.
                     if (i >= characterList.Count)
                     {
-                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[UnityEngine.Random.Range(0, characterList.Count)], pointName, attackForward, 0, delayArray[j]);
+                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[UnityEngine.Random.Range(0, characterList.Count)], pointName, attackForward, addAngle * i, delayArray[j]);
                     }
                     else
                     {
-                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[i], pointName, attackForward,0, delayArray[j]);
+                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[i], pointName, attackForward, addAngle * i, delayArray[j]);
                     }
                 }
                 else
                 {
                     // With no targets, FollowTarget is null.
-                    CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, null, pointName, attackForward, 0, delayArray[j]);
+                    CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, null, pointName, attackForward, addAngle * i, delayArray[j]);
                 }
                 j++;
                 if (j >= delayArray.Length)
