@@ -123,9 +123,10 @@ namespace Assets.Scripts.Model.Logic
                 if (StatusManager.Instance.GStatus.NotNeedGuide)
                 {
                     //是否曾经引导过
+                    bool alreadyGuided = IsGuide(sign);
                     AddGuide(sign, string.Empty);
                     //密码门,触发立马引导剧情对话
-                    if (sign == "FirstMeetPasswordDoor")
+                    if (!alreadyGuided && sign == "FirstMeetPasswordDoor")
                     {
                         // The password door still opens its dialog group even with hints off, but
                         // only the first time, because the sign is already recorded.
