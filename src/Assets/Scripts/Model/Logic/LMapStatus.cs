@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
@@ -411,6 +412,10 @@ namespace Assets.Scripts.Model.Logic
             {
                 if (LoadingAndLoadedGateList.Contains(geteTransformList[i]))
                 {
+                    if (i == geteTransformList.Count - 1 && complatedAction != null)
+                    {
+                        complatedAction();
+                    }
                     continue;
                 }
 
@@ -1030,9 +1035,9 @@ namespace Assets.Scripts.Model.Logic
                         breakItemCtr.SaveStatus = bool.Parse(gobj.Paramet1);
                         breakItemCtr.HP = int.Parse(gobj.Paramet2);
                         breakItemCtr.EffectName = gobj.Paramet3;
-                        breakItemCtr.ShakeTime = float.Parse(gobj.Paramet4);
-                        breakItemCtr.ShakeRange = float.Parse(gobj.Paramet5);
-                        breakItemCtr.ShakeLostParam = float.Parse(gobj.Paramet6);
+                        breakItemCtr.ShakeTime = float.Parse(gobj.Paramet4, CultureInfo.InvariantCulture);
+                        breakItemCtr.ShakeRange = float.Parse(gobj.Paramet5, CultureInfo.InvariantCulture);
+                        breakItemCtr.ShakeLostParam = float.Parse(gobj.Paramet6, CultureInfo.InvariantCulture);
                         breakItemCtr.HitSound = gobj.Paramet7;
                         breakItemCtr.BreakSound = gobj.Paramet8;
                         break;
@@ -1104,7 +1109,7 @@ namespace Assets.Scripts.Model.Logic
                             _component.sureDestory = bool.Parse(gobj.Paramet1);
                             _component.m_MaybeEnemyList = gobj.Paramet2.Split('|');
                             _component.Backword = bool.Parse(gobj.Paramet3);
-                            _component.BornTime = float.Parse(gobj.Paramet4);
+                            _component.BornTime = float.Parse(gobj.Paramet4, CultureInfo.InvariantCulture);
 
                             if (string.IsNullOrEmpty(gobj.Paramet5))
                             {
@@ -1117,12 +1122,12 @@ namespace Assets.Scripts.Model.Logic
 
                             if (!string.IsNullOrEmpty(gobj.Paramet6))
                             {
-                                _component.WarnDistance = float.Parse(gobj.Paramet6);
+                                _component.WarnDistance = float.Parse(gobj.Paramet6, CultureInfo.InvariantCulture);
                             }
 
                             if (!string.IsNullOrEmpty(gobj.Paramet7))
                             {
-                                _component.ChaseDistanceLimit = float.Parse(gobj.Paramet7);
+                                _component.ChaseDistanceLimit = float.Parse(gobj.Paramet7, CultureInfo.InvariantCulture);
                             }
 
                             if (!string.IsNullOrEmpty(gobj.Paramet8))
@@ -1165,7 +1170,7 @@ namespace Assets.Scripts.Model.Logic
                             _component.LimitEffCount = int.Parse(gobj.Paramet2);
                             if (!string.IsNullOrEmpty(gobj.Paramet3))
                             {
-                                _component.CoolingTime = float.Parse(gobj.Paramet3);
+                                _component.CoolingTime = float.Parse(gobj.Paramet3, CultureInfo.InvariantCulture);
                             }
 
                             if (!string.IsNullOrEmpty(gobj.Paramet4))
@@ -1345,7 +1350,7 @@ namespace Assets.Scripts.Model.Logic
 
                             if (!string.IsNullOrEmpty(gobj.Paramet4))
                             {
-                                component.LimitHP = float.Parse(gobj.Paramet4);
+                                component.LimitHP = float.Parse(gobj.Paramet4, CultureInfo.InvariantCulture);
                             }
                             if (!string.IsNullOrEmpty(gobj.Paramet5))
                             {
@@ -1356,12 +1361,12 @@ namespace Assets.Scripts.Model.Logic
 
                             if (!string.IsNullOrEmpty(gobj.Paramet6))
                             {
-                                component.WarnDistance = float.Parse(gobj.Paramet6);
+                                component.WarnDistance = float.Parse(gobj.Paramet6, CultureInfo.InvariantCulture);
                             }
 
                             if (!string.IsNullOrEmpty(gobj.Paramet7))
                             {
-                                component.ChaseDistanceLimit = float.Parse(gobj.Paramet7);
+                                component.ChaseDistanceLimit = float.Parse(gobj.Paramet7, CultureInfo.InvariantCulture);
                             }
 
                             if (!string.IsNullOrEmpty(gobj.Paramet8))
@@ -1449,7 +1454,7 @@ namespace Assets.Scripts.Model.Logic
                                 var moobj = new MonsterObj()
                                 {
                                     BornFrame = configs[0].ToInt(),
-                                    BornPosition = new Vector3(float.Parse(configs[1]), float.Parse(configs[2]), float.Parse(configs[3])),
+                                    BornPosition = new Vector3(float.Parse(configs[1], CultureInfo.InvariantCulture), float.Parse(configs[2], CultureInfo.InvariantCulture), float.Parse(configs[3], CultureInfo.InvariantCulture)),
                                     CharName = configs[4],
                                     Count = configs[5].ToInt()
                                 };
@@ -1479,25 +1484,25 @@ namespace Assets.Scripts.Model.Logic
                             MissileBorn _component = gameObject.AddComponent<MissileBorn>();
                             _component.SureDestory = bool.Parse(gobj.Paramet1);
                             _component.ObjectList = gobj.Paramet2.Split('|').ToList();
-                            _component.BornLazyTime = float.Parse(gobj.Paramet3);
+                            _component.BornLazyTime = float.Parse(gobj.Paramet3, CultureInfo.InvariantCulture);
                             _component.AutoBorn = bool.Parse(gobj.Paramet4);
                             break;
                         }
                     case GateObjectType.GreetingTrigger:
                         {
                             GreetingTrigger _component = gameObject.AddComponent<GreetingTrigger>();
-                            _component.TriggerDistanceX = float.Parse(gobj.Paramet1);
+                            _component.TriggerDistanceX = float.Parse(gobj.Paramet1, CultureInfo.InvariantCulture);
                             _component.GreetingID = int.Parse(gobj.Paramet2);
                             if (!string.IsNullOrEmpty(gobj.Paramet3))
                             {
-                                _component.TriggerDistanceY = float.Parse(gobj.Paramet3);
+                                _component.TriggerDistanceY = float.Parse(gobj.Paramet3, CultureInfo.InvariantCulture);
                             }
                             break;
                         }
                     case GateObjectType.CharGroup:
                         {
                             CharGroupObj _component = gameObject.AddComponent<CharGroupObj>();
-                            _component.SetCharGroup(int.Parse(gobj.Paramet1), float.Parse(gobj.Paramet2));
+                            _component.SetCharGroup(int.Parse(gobj.Paramet1), float.Parse(gobj.Paramet2, CultureInfo.InvariantCulture));
                             break;
                         }
                 }
