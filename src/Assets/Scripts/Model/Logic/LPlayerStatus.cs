@@ -1119,7 +1119,10 @@ namespace Assets.Scripts.Model.Logic
             }
 
             //防具装甲
-            baseValue.ArmorType = SetArmorType(imRole.EquipmentList, charAttr.ArmorType);
+            if (armorType.GetHashCode() == 0)
+            {
+                baseValue.ArmorType = SetArmorType(imRole.EquipmentList, charAttr.ArmorType);
+            }
 
             //状态栏的属性百分比加成
             EStatusAttributeScale attributeScale = Status.GetBufferScale(imRole, charInstanceModel, skillID);
