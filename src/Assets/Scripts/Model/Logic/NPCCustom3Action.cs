@@ -74,6 +74,8 @@ namespace Assets.Scripts.Model.Logic
             // 重置当前动作为结束动作
             if (!this.SelfAICtr.IsMotionPlay(this.MotionName) && !this.SelfAICtr.IsMotionPlay(this.MotionNameEnd))
             {
+                this.IsActioning = false;
+                base.EndAction();
                 return;
             }
 
