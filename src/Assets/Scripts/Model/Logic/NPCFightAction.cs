@@ -1248,8 +1248,8 @@ namespace Assets.Scripts.Model.Logic
                 if (skill == null)
                 {
                     // Distance mode with nothing chosen falls back to the longest-reach skill off
-                    // cooldown. First() throws when every skill is cooling down.
-                    skill = tempList.OrderByDescending(c => c.MaxAttackDistance).First();
+                    // cooldown. Nothing is chosen when every skill is cooling down.
+                    skill = tempList.OrderByDescending(c => c.MaxAttackDistance).FirstOrDefault();
                 }                
                 if (skill != null)
                 {
