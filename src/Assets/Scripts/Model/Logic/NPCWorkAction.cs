@@ -258,6 +258,10 @@ namespace Assets.Scripts.Model.Logic
             // 重置当前动作为结束动作
             if (!this.SelfAICtr.IsMotionPlay(this.MotionName) && !this.SelfAICtr.IsMotionPlay(this.MotionNameEnd))
             {
+                if (this.LayBedObj != null)
+                {
+                    this.LayBedObj.GetComponent<BedObj>().IsBeTaken = false;
+                }
                 this.IsLayDown = false;
                 this.State = NPCActionState.Break;
                 return;
@@ -455,6 +459,10 @@ namespace Assets.Scripts.Model.Logic
             // 重置当前动作为结束动作
             if (!this.SelfAICtr.IsMotionPlay(this.MotionName) && !this.SelfAICtr.IsMotionPlay(this.MotionNameEnd))
             {
+                if (this.SiteChairObj != null)
+                {
+                    this.SiteChairObj.GetComponent<ChairObj>().IsBeTaken = false;
+                }
                 this.IsSitDown = false;
                 this.State = NPCActionState.Break;
                 return;
