@@ -604,12 +604,15 @@ namespace Assets.Scripts.Model.Logic
                 TriggerLayerEvent(Receiver, NewRes);
 
                 #region 免疫技能CD
-                // The scale's skill is looked up by ID and its cast count is reset to zero. The
-                // skill must be in SkillCastList.
+                // The scale's skill is looked up by ID and its cast count is reset to zero. A
+                // skill not in SkillCastList is skipped.
                 if (NewRes.StatusScale != null && NewRes.StatusScale.SkillID > 0)
                 {
                     Assets.Scripts.Model.InstanceModel.IMRoleSkillCast imSkillCast = cIm.RoleStatus.SkillCastList.FirstOrDefault(s => s.SkillID == NewRes.StatusScale.SkillID);
-                    imSkillCast.CastCount = 0;
+                    if (imSkillCast != null)
+                    {
+                        imSkillCast.CastCount = 0;
+                    }
                 }
                 #endregion
 
