@@ -725,25 +725,25 @@ namespace Assets.Scripts.Model.Logic
                                 // layer and always passes its roll, because SuccessScale 100 is
                                 // above any roll from 1 to 99. It is added straight to the status
                                 // list, not through AddStatusToChar.
-                                cRes.MoldeID = GetNewStatusID(Launcher);
-                                cRes.m_AddBufferCount = 1;
-                                cRes.m_CurLastTime = 30;
-                                cRes.SuccessScale = 100;
-                                cRes.MaxTriggerLayer = 1;
+                                deadInvinceble.MoldeID = GetNewStatusID(Launcher);
+                                deadInvinceble.m_AddBufferCount = 1;
+                                deadInvinceble.m_CurLastTime = 30;
+                                deadInvinceble.SuccessScale = 100;
+                                deadInvinceble.MaxTriggerLayer = 1;
 
-                                cRes.statusFuncEventList = new Dictionary<StatusFuncType, List<EStatusFuncEvent>>();
+                                deadInvinceble.statusFuncEventList = new Dictionary<StatusFuncType, List<EStatusFuncEvent>>();
                                 // This builds a DamageAdd event with Paramet1 "0" and Paramet2
                                 // "-0.99".
                                 EStatusFuncEvent eEvent = new EStatusFuncEvent()
                                 {
-                                    OwnerID = cRes.MoldeID,
+                                    OwnerID = deadInvinceble.MoldeID,
                                     EventName = StatusFuncType.DamageAdd,
                                     Paramet1 = "0",
                                     Paramet2 = "-0.99"
                                 };
                                 List<EStatusFuncEvent> gEvent_select = new List<EStatusFuncEvent>();
                                 gEvent_select.Add(eEvent);
-                                cRes.statusFuncEventList.Add(StatusFuncType.DamageAdd, gEvent_select);
+                                deadInvinceble.statusFuncEventList.Add(StatusFuncType.DamageAdd, gEvent_select);
                                 // Paramet4 set to true adds an Invincible event as well. The same
                                 // list object is cleared and reused, so both dictionary keys end
                                 // up pointing at one list that holds only the Invincible event.
@@ -752,21 +752,21 @@ namespace Assets.Scripts.Model.Logic
                                     gEvent_select.Clear();
                                     eEvent = new EStatusFuncEvent()
                                     {
-                                        OwnerID = cRes.MoldeID,
+                                        OwnerID = deadInvinceble.MoldeID,
                                         EventName = StatusFuncType.Invincible
                                     };
                                     gEvent_select.Add(eEvent);
-                                    cRes.statusFuncEventList.Add(StatusFuncType.Invincible, gEvent_select);
+                                    deadInvinceble.statusFuncEventList.Add(StatusFuncType.Invincible, gEvent_select);
                                 }
                                 deadInvinceble.FightAttribute = new EStatusFightAttribute()
                                 {
                                     Tolerance = 10000,
-                                    OwnerID = cRes.MoldeID
+                                    OwnerID = deadInvinceble.MoldeID
                                 };
                                 // The death status ID is recorded so a later death takes the
                                 // refresh branch above.
-                                Launcher.GetComponent<CharCtr>().GetCharStateParams().m_DeadStatus = cRes.MoldeID;
-                                Launcher.GetComponent<CharInstanceModel>().m_CharStatusResList.Add(cRes);
+                                Launcher.GetComponent<CharCtr>().GetCharStateParams().m_DeadStatus = deadInvinceble.MoldeID;
+                                Launcher.GetComponent<CharInstanceModel>().m_CharStatusResList.Add(deadInvinceble);
                             }
                             // All debuffs are cleared once the dead skill has started.
                             ClearAllDebuffer(Launcher);
