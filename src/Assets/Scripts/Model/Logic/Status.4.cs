@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Entity;
@@ -328,11 +329,11 @@ namespace Assets.Scripts.Model.Logic
                     curEvent.Paramet4 = "0";
                 }
                 var skillID = Int32.Parse(curEvent.Paramet1);
-                var disperseEnergyPerent = Single.Parse(curEvent.Paramet2);
-                var disperseHPPerent = Single.Parse(curEvent.Paramet3);
-                if (threshold < Single.Parse(curEvent.Paramet4))
+                var disperseEnergyPerent = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
+                var disperseHPPerent = Single.Parse(curEvent.Paramet3, CultureInfo.InvariantCulture);
+                if (threshold < Single.Parse(curEvent.Paramet4, CultureInfo.InvariantCulture))
                 {
-                    threshold = Single.Parse(curEvent.Paramet4);
+                    threshold = Single.Parse(curEvent.Paramet4, CultureInfo.InvariantCulture);
                 }
                 disperse = disperseEnergyPerent;
                 // A matching skill ID returns that event's Paramet3 value at once, ignoring all
@@ -360,7 +361,7 @@ namespace Assets.Scripts.Model.Logic
                     {
                         curEvent.Paramet2 = "1";
                     }
-                    var disperse1 = Single.Parse(curEvent.Paramet2);
+                    var disperse1 = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
                     if (disperse < disperse1)
                     {
                         disperse = disperse1;
@@ -401,9 +402,9 @@ namespace Assets.Scripts.Model.Logic
                 {
                     curEvent.Paramet4 = "0";
                 }
-                if (threshold < Single.Parse(curEvent.Paramet4))
+                if (threshold < Single.Parse(curEvent.Paramet4, CultureInfo.InvariantCulture))
                 {
-                    threshold = Single.Parse(curEvent.Paramet4);
+                    threshold = Single.Parse(curEvent.Paramet4, CultureInfo.InvariantCulture);
                 }
             }
             if (allow)
@@ -437,7 +438,7 @@ namespace Assets.Scripts.Model.Logic
                                 curEvent.Paramet2 = "0";
                             }
 
-                            var amount = Single.Parse(curEvent.Paramet2);
+                            var amount = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
                             if (attackType == typeParam || typeParam == "None")
                             {
                                 if (amount < 0)
@@ -493,7 +494,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     curEvent.Paramet1 = "0";
                 }
-                percent += Single.Parse(curEvent.Paramet1);
+                percent += Single.Parse(curEvent.Paramet1, CultureInfo.InvariantCulture);
             }
 
             if (percent == 0)
@@ -578,18 +579,19 @@ namespace Assets.Scripts.Model.Logic
                 var bUseW = false;
                 Boolean.TryParse(curEvent.Paramet3, out bUseW);
                 // Paramet3 true reflects the receiver's weapon attack value and bypasses the
-                // Paramet2 attack-type filter. This expects a weapon in the weapon slot.
+                // Paramet2 attack-type filter. An empty weapon slot adds nothing.
                 if (bUseW)
                 {
                     var roleEquipment = Recevier.GetComponent<CharInstanceModel>().RoleStatus.EquipmentList.FirstOrDefault(e => e.Slot == EquipmentSlot.Weapon);
-                    value += roleEquipment.GetAttackValue();
+                    if (roleEquipment != null)
+                        value += roleEquipment.GetAttackValue();
                 }
                 else
                 {
                     // Paramet2 lists attack types as a substring match. Empty reflects every type.
                     if (String.IsNullOrEmpty(curEvent.Paramet2) || curEvent.Paramet2.Contains(type))
                     {
-                        value += Single.Parse(curEvent.Paramet1);
+                        value += Single.Parse(curEvent.Paramet1, CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -654,7 +656,7 @@ namespace Assets.Scripts.Model.Logic
                         {
                             curEvent.Paramet2 = "0";
                         }
-                        var amount = Single.Parse(curEvent.Paramet2);
+                        var amount = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
                         var scidType = Int32.Parse(typeParam);
                         // Paramet1 is a skill ID, where 0 means any skill. Only positive amounts
                         // count, and each is multiplied by the status stack count.
@@ -676,7 +678,7 @@ namespace Assets.Scripts.Model.Logic
                         var armorTypeParam = tempBadDoubleHurtList.Paramet1;
                         // The armor-type bonus is not multiplied by stacks. Paramet2 must be a
                         // number here, because no empty default is applied.
-                        var amoutParam = Single.Parse(tempBadDoubleHurtList.Paramet2);
+                        var amoutParam = Single.Parse(tempBadDoubleHurtList.Paramet2, CultureInfo.InvariantCulture);
                         var targetArmorType = Recevier.GetComponent<CharInstanceModel>().RoleStatus.FightAttribute.ArmorType
                             .ToString();
                         // An empty or "0" armor type matches every target.
@@ -728,7 +730,7 @@ namespace Assets.Scripts.Model.Logic
                         {
                             curEvent.Paramet2 = "0";
                         }
-                        var amount = Single.Parse(curEvent.Paramet2);
+                        var amount = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
                         var scidType = Int32.Parse(typeParam);
                         if (scidType == 0 || skillID == scidType)
                         {
@@ -766,7 +768,7 @@ namespace Assets.Scripts.Model.Logic
                 }
                 float p = 0;
                 // Unparsable values count as 0, and the result is never below 0.
-                Single.TryParse(curEvent.Paramet1, out p);
+                Single.TryParse(curEvent.Paramet1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out p);
                 percent = Math.Max(percent, p);
             }
             return percent;
@@ -846,7 +848,7 @@ namespace Assets.Scripts.Model.Logic
 
                 // Paramet1 is the HP fraction and Paramet2 the status ID to add. Example:
                 // LifeLimit 1000 and 0.3 trigger below 300 HP.
-                float hpLTpercent = Single.Parse(badDoubleHurtList.Paramet1);
+                float hpLTpercent = Single.Parse(badDoubleHurtList.Paramet1, CultureInfo.InvariantCulture);
                 int returnStatusID = Int32.Parse(badDoubleHurtList.Paramet2);
 
                 if (charInstanceModel.RoleStatus.CurHP < charInstanceModel.RoleStatus.FightAttribute.LifeLimit * hpLTpercent)
