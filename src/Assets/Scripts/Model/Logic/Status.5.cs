@@ -2,6 +2,7 @@ using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -37,7 +38,7 @@ namespace Assets.Scripts.Model.Logic
                     {
                         if (IsExecuteEvent(e, launcher))
                         {
-                            float param1 = float.Parse(e.Paramet1);
+                            float param1 = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
                             int param2 = int.Parse(e.Paramet2);
                             // 0 means "no candidate yet". A configured fraction of exactly 0 is
                             // therefore never chosen and, if it is the only one, nothing fires.
@@ -152,11 +153,11 @@ namespace Assets.Scripts.Model.Logic
                     {
                         //当前功能中的延长选项功能对应的枚举
                         var currentStatusFuncType = (StatusFuncType)Enum.Parse(typeof(StatusFuncType), e.Paramet1);
-                        float ratio1 = float.Parse(e.Paramet2);
+                        float ratio1 = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
 
                         float currentRatio = 0f;
                         if (!string.IsNullOrEmpty(e.Paramet3))
-                            float.TryParse(e.Paramet3, out currentRatio);
+                            float.TryParse(e.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out currentRatio);
 
                         int parentStatusId = 0;
                         if (!string.IsNullOrEmpty(e.Paramet4))
@@ -392,21 +393,21 @@ namespace Assets.Scripts.Model.Logic
                     if (!IsExecuteEvent(currentStatus))
                         continue;
 
-                    var addTime = float.Parse(f.Paramet2);			//触发状态时间
-                    var attackAdd = float.Parse(f.Paramet3);			//攻击增加基数
-                    var defendAdd = float.Parse(f.Paramet4);			//防御增加基数
+                    var addTime = float.Parse(f.Paramet2, CultureInfo.InvariantCulture);			//触发状态时间
+                    var attackAdd = float.Parse(f.Paramet3, CultureInfo.InvariantCulture);			//攻击增加基数
+                    var defendAdd = float.Parse(f.Paramet4, CultureInfo.InvariantCulture);			//防御增加基数
                     // All fifteen parameters must be present and must parse, or this throws.
-                    var criticalstrike = float.Parse(f.Paramet5);	   //命中增加基数
-                    var critical = float.Parse(f.Paramet6);			   //暴击增加基数
-                    var tolerance = float.Parse(f.Paramet7);           //韧性增加基数
-                    var sunder = float.Parse(f.Paramet8);              //无视抗性增加基数
-                    var penetrate = float.Parse(f.Paramet9);           //破防增加基数
-                    var swordDamageAdd = float.Parse(f.Paramet10);     //剑属性增伤增加基数
-                    var blowDamageAdd = float.Parse(f.Paramet11);      //根属性增伤增加基数
-                    var energyDamageAdd = float.Parse(f.Paramet12);    //气属性增伤增加基数
-                    var swordDamageDerate = float.Parse(f.Paramet13);  //剑属性减伤增加基数
-                    var blowDamageDerate = float.Parse(f.Paramet14);   //根属性减伤增加基数
-                    var energyDamageDerate = float.Parse(f.Paramet15); //气属性减伤增加基数
+                    var criticalstrike = float.Parse(f.Paramet5, CultureInfo.InvariantCulture);	   //命中增加基数
+                    var critical = float.Parse(f.Paramet6, CultureInfo.InvariantCulture);			   //暴击增加基数
+                    var tolerance = float.Parse(f.Paramet7, CultureInfo.InvariantCulture);           //韧性增加基数
+                    var sunder = float.Parse(f.Paramet8, CultureInfo.InvariantCulture);              //无视抗性增加基数
+                    var penetrate = float.Parse(f.Paramet9, CultureInfo.InvariantCulture);           //破防增加基数
+                    var swordDamageAdd = float.Parse(f.Paramet10, CultureInfo.InvariantCulture);     //剑属性增伤增加基数
+                    var blowDamageAdd = float.Parse(f.Paramet11, CultureInfo.InvariantCulture);      //根属性增伤增加基数
+                    var energyDamageAdd = float.Parse(f.Paramet12, CultureInfo.InvariantCulture);    //气属性增伤增加基数
+                    var swordDamageDerate = float.Parse(f.Paramet13, CultureInfo.InvariantCulture);  //剑属性减伤增加基数
+                    var blowDamageDerate = float.Parse(f.Paramet14, CultureInfo.InvariantCulture);   //根属性减伤增加基数
+                    var energyDamageDerate = float.Parse(f.Paramet15, CultureInfo.InvariantCulture); //气属性减伤增加基数
 
                     bool triggerAllEnergyType = false;
 
@@ -549,7 +550,7 @@ namespace Assets.Scripts.Model.Logic
                     var nextSkill = int.Parse(e.Paramet3);
 
                     //替换技能持续时间(0表示持续时间同当前技能持续时间)
-                    var validTime = float.Parse(e.Paramet4);
+                    var validTime = float.Parse(e.Paramet4, CultureInfo.InvariantCulture);
 
                     // Events with a nonpositive current or next skill are inactive.
                     if (nextSkill > 0 && curSkill > 0)
@@ -616,6 +617,7 @@ namespace Assets.Scripts.Model.Logic
                                                         // Clearing the valid time stops the same arming from
                                                         // being spent twice.
                                                         bufferStatus.TriggerValidTime = 0f;
+                                                        break;
                                                     }
                                                 }
                                                 else
@@ -697,7 +699,7 @@ namespace Assets.Scripts.Model.Logic
                     var e = eventList[i];
 
                     //替换技能持续时间(0表示持续时间同当前技能持续时间)
-                    var validTime = float.Parse(e.Paramet4);
+                    var validTime = float.Parse(e.Paramet4, CultureInfo.InvariantCulture);
 
                     var bufferStatus = GetCurrentCharStatusInfo(e, Launcher);
                     if (bufferStatus != null)
@@ -777,8 +779,8 @@ namespace Assets.Scripts.Model.Logic
                     if (!IsExecuteEvent(e, Launcher))
                         continue;
 
-                    var param1 = float.Parse(e.Paramet1);
-                    var param2 = float.Parse(e.Paramet2);
+                    var param1 = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+                    var param2 = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
 
                     if (minHP == 0f || minHP > param1)
                     {
@@ -903,8 +905,8 @@ namespace Assets.Scripts.Model.Logic
                         if (!IsExecuteEvent(e, Launcher))
                             continue;
 
-                        var hpCondition = float.Parse(e.Paramet1);  //血量条件
-                        var damageAdd = float.Parse(e.Paramet2);    //伤害增加
+                        var hpCondition = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);  //血量条件
+                        var damageAdd = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);    //伤害增加
 
                         // The bonus is scaled by 100 so it combines with a damage-to-max-HP
                         // fraction.
