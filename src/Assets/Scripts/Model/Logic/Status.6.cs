@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using DG.Tweening;
@@ -36,7 +37,7 @@ namespace Assets.Scripts.Model.Logic
                     {
                         // Only positive values extend a status. Zero or negative values skip the
                         // event.
-                        float addTime = float.Parse(eStatusFuncEvent.Paramet1);
+                        float addTime = float.Parse(eStatusFuncEvent.Paramet1, CultureInfo.InvariantCulture);
                         if (addTime > 0)
                         {
                             // Looks up the receiver's status with the given model ID. The receiver
@@ -258,34 +259,34 @@ namespace Assets.Scripts.Model.Logic
                     List<EStatusFuncEvent> eList = GetCurrentStatusFuncEventListForStatusID(StatusFuncType.EquipmantAdd, Launcher, cres.MoldeID);
                     // Only the first event of each status is read. Any further events for the same
                     // status ID are ignored.
-                    float hp = float.Parse(eList[0].Paramet1);
-                    float sp = float.Parse(eList[0].Paramet2);
+                    float hp = float.Parse(eList[0].Paramet1, CultureInfo.InvariantCulture);
+                    float sp = float.Parse(eList[0].Paramet2, CultureInfo.InvariantCulture);
                     float attack = 0F;
                     // Paramet1 and Paramet2 are always parsed and throw on empty input. Paramet3
                     // to Paramet7 are optional and default to 0.
                     if (!string.IsNullOrEmpty(eList[0].Paramet3))
                     {
-                        attack = float.Parse(eList[0].Paramet3);
+                        attack = float.Parse(eList[0].Paramet3, CultureInfo.InvariantCulture);
                     }
                     float criticalStrikeOdd = 0;
                     if (!string.IsNullOrEmpty(eList[0].Paramet4))
                     {
-                        criticalStrikeOdd = float.Parse(eList[0].Paramet4);
+                        criticalStrikeOdd = float.Parse(eList[0].Paramet4, CultureInfo.InvariantCulture);
                     }
                     float critical = 0F;
                     if (!string.IsNullOrEmpty(eList[0].Paramet5))
                     {
-                        critical = float.Parse(eList[0].Paramet5);
+                        critical = float.Parse(eList[0].Paramet5, CultureInfo.InvariantCulture);
                     }
                     float firstHPBuffer = 0;
                     if (!string.IsNullOrEmpty(eList[0].Paramet6))
                     {
-                        firstHPBuffer = float.Parse(eList[0].Paramet6);
+                        firstHPBuffer = float.Parse(eList[0].Paramet6, CultureInfo.InvariantCulture);
                     }
                     float firstDefendBuffer = 0F;
                     if (!string.IsNullOrEmpty(eList[0].Paramet7))
                     {
-                        firstDefendBuffer = float.Parse(eList[0].Paramet7);
+                        firstDefendBuffer = float.Parse(eList[0].Paramet7, CultureInfo.InvariantCulture);
                     }
                     // Each rate is summed over all statuses and multiplied by its stack count. For
                     // example, an attack rate of 0.1 with 2 stacks adds 0.2.
@@ -604,7 +605,7 @@ namespace Assets.Scripts.Model.Logic
                         continue;
                     }
                     //buff时间持续
-                    float addTime = float.Parse(eStatusFuncEvent.Paramet1);
+                    float addTime = float.Parse(eStatusFuncEvent.Paramet1, CultureInfo.InvariantCulture);
                     AddTime = AddTime + addTime;
                 }
             }
@@ -686,15 +687,16 @@ namespace Assets.Scripts.Model.Logic
                 {
                     // The counter is cleared before SkillBreak, so it is already 0 whether or not
                     // the skill plays.
+                    int loseValCount = selectCR.loseLifeValCount;
                     selectCR.loseLifeValCount = 0;
                     bool isPlay = launcher.GetComponent<CharSkillCtr>().SkillBreak(defendSkillID, launcher.GetComponent<CharCtr>().GetCharStateParams().IsCharForword, 0, false, false, true);
                     if (isPlay)
                     {
                         ESkills eSkill = LBase.Get<ESkills>(defendSkillID);
                         launcher.GetComponent<CharCtr>().GetCharStateParams().m_CurrentDefendSkill = eSkill.ClipName;
-                        if (selectCR.loseLifeValCount > MaxValue)
+                        if (loseValCount > MaxValue)
                         {
-                            changeHP = changeHP + (selectCR.loseLifeValCount - MaxValue);
+                            changeHP = changeHP + (loseValCount - MaxValue);
                         }
                         // The cooldown restarts only when the defence skill actually played.
                         selectCR.m_CountCoolingTime = selectCR.GetModel().CountCoolingTime;
@@ -737,7 +739,7 @@ namespace Assets.Scripts.Model.Logic
                         {
                             continue;
                         }
-                        float lifeLoseValue = float.Parse(e.Paramet1);
+                        float lifeLoseValue = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
                         int skillID = 0;
                         // TryParse leaves skillID at 0 on empty or bad input instead of throwing,
                         // unlike Paramet2 in TriggerLoseLifeValueDefend.
@@ -898,11 +900,11 @@ namespace Assets.Scripts.Model.Logic
                     {
                         continue;
                     }
-                    float damage = float.Parse(eventList[i].Paramet1);
-                    float lastTime = float.Parse(eventList[i].Paramet2);
+                    float damage = float.Parse(eventList[i].Paramet1, CultureInfo.InvariantCulture);
+                    float lastTime = float.Parse(eventList[i].Paramet2, CultureInfo.InvariantCulture);
                     // Paramet3 is optional and counts as 0 when empty or unparsable. Paramet1 and
                     // Paramet2 throw on bad input.
-                    float Attack = 0; float.TryParse(eventList[i].Paramet3, out Attack);
+                    float Attack = 0; float.TryParse(eventList[i].Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out Attack);
                    AddAttack+= Attack;
                     AddDamage += damage;
                     AddTime += lastTime;
@@ -946,7 +948,7 @@ namespace Assets.Scripts.Model.Logic
                     {
                         continue;
                     }
-                    float lastTime = float.Parse(eventList[i].Paramet1);
+                    float lastTime = float.Parse(eventList[i].Paramet1, CultureInfo.InvariantCulture);
                     AddTime += lastTime;
                 }
             }
