@@ -5,6 +5,7 @@ using Assets.Scripts.Model.InstanceModel;
 using Lemon;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -352,8 +353,8 @@ namespace Assets.Scripts.Model.Logic
             // Failed parses leave count, deltaTime and time at 0; a count of 0 makes time / count
             // below give infinity or NaN instead of throwing.
             int.TryParse(sfEvent.Paramet1, out count);
-            float.TryParse(sfEvent.Paramet2, out deltaTime);
-            float.TryParse(sfEvent.Paramet3, out time);
+            float.TryParse(sfEvent.Paramet2, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out deltaTime);
+            float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out time);
             effect = sfEvent.Paramet4;
             string[] skillStr = null;
             if (!string.IsNullOrEmpty(sfEvent.Paramet5))
@@ -545,7 +546,7 @@ namespace Assets.Scripts.Model.Logic
                 float percent = 0f;
                 // Unparsable text adds 0; percentages from all events of the type are summed, so
                 // 0.1 and 0.2 give 0.3.
-                float.TryParse(sfEvent.Paramet1, out percent);
+                float.TryParse(sfEvent.Paramet1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out percent);
                 per += percent;
             }
 
@@ -576,7 +577,7 @@ namespace Assets.Scripts.Model.Logic
                         count += aC;
 
                         float aP = 0f;
-                        float.TryParse(sfEvent.Paramet3, out aP);
+                        float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out aP);
                         per += aP;
                     }
                 }
@@ -752,11 +753,11 @@ namespace Assets.Scripts.Model.Logic
                         string[] statusIDs = kk1.CharStatusIDs.Split('|');
 
                         // Picks the first event whose owner is one of this passive skill's
-                        // statuses; when none matches, sEvent is null and reading Paramet1 throws.
+                        // statuses; when none matches, sEvent is null and null is returned.
                         EStatusFuncEvent sEvent = sList.FirstOrDefault(s => statusIDs.Contains(string.Empty + s.OwnerID));
                         // Returns on the first passive skill that has any status IDs, so later
                         // passive skills are never looked at.
-                        return sEvent.Paramet1;
+                        return sEvent != null ? sEvent.Paramet1 : null;
                     }
                 }
             }
@@ -786,7 +787,7 @@ namespace Assets.Scripts.Model.Logic
                     // Paramet1 says whether the event applies to gold drops; each event adds only
                     // to the kind that was asked for.
                     bool isG = bool.Parse(sfEvent.Paramet1);
-                    float p = float.Parse(sfEvent.Paramet2);
+                    float p = float.Parse(sfEvent.Paramet2, CultureInfo.InvariantCulture);
                     if (isG && isGold)
                     {
                         // Percentages add up, for example 0.2 and 0.3 give 0.5 for gold.
@@ -867,7 +868,7 @@ namespace Assets.Scripts.Model.Logic
                         count += aC;
 
                         float aP = 0f;
-                        float.TryParse(sfEvent.Paramet3, out aP);
+                        float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out aP);
                         per += aP;
                     }
                 }
@@ -895,7 +896,7 @@ namespace Assets.Scripts.Model.Logic
                 }
 
                 float value = 0f;
-                float.TryParse(s.Paramet2, out value);
+                float.TryParse(s.Paramet2, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
                 // Paramet2 is parsed before the skill check, but only events whose Paramet1 equals
                 // the skill ID contribute.
                 if (s.Paramet1 == string.Empty + skillID)
