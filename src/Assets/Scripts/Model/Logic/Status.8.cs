@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using System.Globalization;
 using Assets.Scripts.Model.Entity;
 
 namespace Assets.Scripts.Model.Logic
@@ -133,7 +134,7 @@ namespace Assets.Scripts.Model.Logic
                 // to that skill. All matches are summed, so 0.1 for all plus 0.2 for this skill
                 // gives 0.3.
                 int text = int.Parse(eStatus.Paramet1);
-                float value = float.Parse(eStatus.Paramet2);
+                float value = float.Parse(eStatus.Paramet2, CultureInfo.InvariantCulture);
                 if (text == 0 || skillID == text)
                 {
                     value1 += value;
@@ -247,10 +248,9 @@ namespace Assets.Scripts.Model.Logic
                 CharStatusRes cRes = GetCurrentCharStatusInfo(list[index], Launcher);
                 bool isAutoReset = false;
                 bool.TryParse(list[index].Paramet3, out isAutoReset);
-                // Because of how && and || group, a true Paramet3 (isAutoReset) bypasses the cRes
-                // null check, the cooldown and the skill match. A CasterSkillID of 0 matches any
-                // skill.
-                if (cRes != null && cRes.TriggerDelayTime <= 0 && ((cRes.CasterSkillID > 0 && cRes.CasterSkillID == curSkillID) || cRes.CasterSkillID == 0) || isAutoReset)
+                // A true Paramet3 (isAutoReset) bypasses only the skill match; the cRes null check
+                // and the cooldown still apply. A CasterSkillID of 0 matches any skill.
+                if (cRes != null && cRes.TriggerDelayTime <= 0 && ((cRes.CasterSkillID > 0 && cRes.CasterSkillID == curSkillID) || cRes.CasterSkillID == 0 || isAutoReset))
                 {
                     ExcuteStatusEvent(ModelType.StatusTrigger, cRes.MoldeID, Recevier, 0);
                     cRes.TriggerDelayTime = cRes.GetModel().TriggerDelayTime;
@@ -298,7 +298,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     // Among all LoseHP events, the one with the smallest HP-loss step wins. Ties
                     // go to the later event, because Min returns the same value.
-                    float value = float.Parse(list[i].Paramet1);
+                    float value = float.Parse(list[i].Paramet1, CultureInfo.InvariantCulture);
                     int _addStatus = int.Parse(list[i].Paramet2);
                     if (minHPRate == 0)
                     {
