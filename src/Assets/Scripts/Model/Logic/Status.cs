@@ -688,7 +688,7 @@ namespace Assets.Scripts.Model.Logic
                 List<EStatusFuncEvent> FairCount = null;
                 // Only events of the requested type are gathered, across all statuses, whether or
                 // not they have expired.
-                if (cRes.statusFuncEventList.ContainsKey(type))
+                if (cRes.statusFuncEventList != null && cRes.statusFuncEventList.ContainsKey(type))
                 {
                     FairCount = cRes.statusFuncEventList[type];
                     if (FairCount.Count > 0)
