@@ -53,8 +53,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                 ((MyText)((Component)python).GetComponent<MyText>()).Content = args.BasicInfo.MPBase.ToString();
                 ((MyText)((Component)cs).GetComponent<MyText>()).Content = args.BasicInfo.Attack.ToString();
                 ((MyText)((Component)cpp).GetComponent<MyText>()).Content = args.BasicInfo.Defence.ToString();
-                ((MyText)((Component)lua).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.Critial + 100f) / 100f);
-                ((MyText)((Component)ml).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.CritialNumber + 100f) / 100f);
+                ((MyText)((Component)lua).GetComponent<MyText>()).Content = string.Format("{0}%", args.BasicInfo.Critial / 100f);
+                ((MyText)((Component)ml).GetComponent<MyText>()).Content = string.Format("{0}%", args.BasicInfo.CritialNumber / 100f);
                 ((MyText)((Component)js).GetComponent<MyText>()).Content = args.BasicInfo.Tolerance.ToString();
                 ((MyText)((Component)php).GetComponent<MyText>()).Content = args.BasicInfo.Destory.ToString();
                 ((MyText)((Component)sql).GetComponent<MyText>()).Content = args.BasicInfo.Sunder.ToString();
@@ -105,8 +105,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                 ((MyText)((Component)python).GetComponent<MyText>()).Content = args.BasicInfo.MPBase.ToString();
                 ((MyText)((Component)cs).GetComponent<MyText>()).Content = args.BasicInfo.Attack.ToString();
                 ((MyText)((Component)cpp).GetComponent<MyText>()).Content = args.BasicInfo.Defence.ToString();
-                ((MyText)((Component)lua).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.Critial + 100f) / 100f);
-                ((MyText)((Component)ml).GetComponent<MyText>()).Content = string.Format("{0}%", (args.BasicInfo.CritialNumber + 100f) / 100f);
+                ((MyText)((Component)lua).GetComponent<MyText>()).Content = string.Format("{0}%", args.BasicInfo.Critial / 100f);
+                ((MyText)((Component)ml).GetComponent<MyText>()).Content = string.Format("{0}%", args.BasicInfo.CritialNumber / 100f);
                 ((MyText)((Component)js).GetComponent<MyText>()).Content = args.BasicInfo.Tolerance.ToString();
                 ((MyText)((Component)php).GetComponent<MyText>()).Content = args.BasicInfo.Destory.ToString();
                 ((MyText)((Component)sql).GetComponent<MyText>()).Content = args.BasicInfo.Sunder.ToString();
