@@ -62,10 +62,15 @@ public class BoosHpCtr : MonoBehaviour {
                 return;
             }
 
+            if (cism == null || cism.RoleStatus == null)
+            {
+                BoosHPUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = 0;
+                return;
+            }
             this.now = cism.RoleStatus.CurHP;            //血量
             this.max = cism.RoleStatus.FightAttribute.LifeLimit;
-            // max of zero gives Infinity or NaN. cism is dereferenced here before the null check
-            // further down, so that check is never reached with a null value.
+            // max of zero gives Infinity or NaN. cism is checked for null above, before it is
+            // dereferenced here.
             float showHP = now / max;
             // When the health fraction is below the AI's LimitHP the bar shows empty. Example:
             // LimitHP 0.2 and 150 of 1000 HP gives 0.15, so the fill is 0.
