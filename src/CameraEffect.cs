@@ -20,7 +20,7 @@ public class CameraEffect : MonoBehaviour {
     {
         if (mat)
         {
-            Graphics.Blit(texture, destination, mat, 0);
+            Graphics.Blit(source, destination, mat, 0);
         }
     }
 
