@@ -104,6 +104,10 @@ public partial class CharCtr : MonoBehaviour
         if(IsPlayBorn && !CurInfo.IsName("Born"))
         {
             IsPlayBorn = false;
+            if(IgnoreCharColliderLastTime > 0f)
+            {
+                CancelIgnoreCharCollider();
+            }
             IgnoreCharColliderLastTime = 0f;
             Status.ClearCurrentStatus(BornStatusID, gameObject);
         }
