@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Model;
@@ -344,7 +345,7 @@ public partial class CharCtr : MonoBehaviour {
                 // float.Parse throws on a non-numeric value, and an empty event list throws on
                 // index 0. On exit the initial move power is restored rather than divided back.
                 List<EStatusFuncEvent> funcEventList = Status.GetCurrentStatusFuncEventList(StatusFuncType.Decelerate, gameObject);
-                float percent = float.Parse(funcEventList[0].Paramet1);
+                float percent = float.Parse(funcEventList[0].Paramet1, CultureInfo.InvariantCulture);
 
                 if (percent > 0.0f && percent < 1)
                 {
@@ -504,7 +505,7 @@ public partial class CharCtr : MonoBehaviour {
             {
                 m_CharStatesParams.m_BlackRecoverTime -= curTime;
                 m_CharStatesParams.m_BlackRecoverTime = Mathf.Max(-1, m_CharStatesParams.m_BlackRecoverTime);
-                if (m_CharStatesParams.m_BlackTime <= 0.0f)
+                if (m_CharStatesParams.m_BlackRecoverTime <= 0.0f)
                 {
                     m_CharStatesParams.m_CanBlack = true;
                 }
