@@ -315,7 +315,7 @@ public partial class CharCtr : MonoBehaviour
 
     /// <summary>
     /// Removes only the first entry with this name, then rebuilds that object. If no entry matches,
-    /// currentObj stays null and is passed on to UpdateAddMaterials as is.
+    /// nothing is rebuilt.
     /// </summary>
     public void RemoveMaterials(string name)
     {
@@ -332,7 +332,8 @@ public partial class CharCtr : MonoBehaviour
             }
         }
 
-        UpdateAddMaterials(false, currentObj);
+        if (currentObj != null)
+            UpdateAddMaterials(false, currentObj);
     }
 
     /// <summary>
