@@ -36,7 +36,7 @@ public class CharInstanceModel : MonoBehaviour
         {
             // Entries without a ReplisomeObj are skipped rather than failing on the type read
             // below.
-            if (allReplisomeList[i].GetComponent<ReplisomeObj>() == null)
+            if (allReplisomeList[i] == null || allReplisomeList[i].GetComponent<ReplisomeObj>() == null)
             {
                 continue;
             }
@@ -146,7 +146,7 @@ public class CharInstanceModel : MonoBehaviour
 
         foreach (GameObject obj in removeList)
         {
-            if (obj.GetComponent<ReplisomeObj>() != null)
+            if (obj != null && obj.GetComponent<ReplisomeObj>() != null)
             {
                 // Clones are not removed here; zeroing LifeTime leaves their own lifetime handling
                 // to end them.
