@@ -256,7 +256,7 @@ public class CharSkillCtr : MonoBehaviour
             //如果技能不为空，这string最后增加对应的输入值
             if (skillCastInfo != null)
             {
-                m_CurCommandList += commnds;
+                m_CurCommandList += (m_CurCommandList == string.Empty ? string.Empty : ",") + commnds;
 
                 // Only the first matching input sets the animator's prepare parameters; later ones
                 // just extend the string.
