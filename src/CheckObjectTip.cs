@@ -277,7 +277,7 @@ public class CheckObjectTip : MonoBehaviour
             for (int i = 0; i < m_AllTips.Count; i++)
             {
                 var tip = m_AllTips[i];
-                if (tip.gameObject.activeInHierarchy)
+                if (tip && tip.gameObject.activeInHierarchy)
                 {
                     tip.gameObject.SetActive(false);
                 }
@@ -564,13 +564,13 @@ public class CheckObjectTip : MonoBehaviour
         //检测道具提示
         if (m_InAreaPropObjs.Count > 0)
         {
-            // CheckObj is called once per prop, each time over the whole prop list with that
-            // prop's first child name as the icon. The last call decides which sprite every tip
-            // ends up with.
+            // CheckObj is called once over the whole prop list, then each tip is given its own
+            // prop's first child name as the sprite.
+            CheckObj(m_InAreaPropObjs, m_InAreaPropTips, m_InAreaPropObjs[0].transform.GetChild(0).gameObject.name);
             for (int i = 0; i < m_InAreaPropObjs.Count; i++)
             {
                 GameObject Obj = m_InAreaPropObjs[i].transform.GetChild(0).gameObject;
-                CheckObj(m_InAreaPropObjs, m_InAreaPropTips, Obj.name);
+                m_InAreaPropTips[i].GetComponent<UISprite>().spriteName = Obj.name;
             }
         }
         else
@@ -766,7 +766,7 @@ public class CheckObjectTip : MonoBehaviour
                         {
                             if (ray.origin.y < objList[i].transform.position.y - objList[i].transform.localScale.y / 2)
                             {
-                                targetpos = new Vector3(objList[i].transform.position.x, objList[i].transform.position.y - objList[i].transform.localScale.y / 2, objList[i].transform.position.z);
+                                targetpos = new Vector3(objList[i].transform.position.x, objList[i].transform.position.y - objList[i].transform.localScale.y / 2, objList[i].transform.position.z) - ray.origin;
                             }
                             else
                             {
@@ -777,7 +777,7 @@ public class CheckObjectTip : MonoBehaviour
                         {
                             if (ray.origin.y > objList[i].transform.position.y + objList[i].transform.localScale.y / 2)
                             {
-                                targetpos = new Vector3(objList[i].transform.position.x, objList[i].transform.position.y + objList[i].transform.localScale.y / 2, objList[i].transform.position.z);
+                                targetpos = new Vector3(objList[i].transform.position.x, objList[i].transform.position.y + objList[i].transform.localScale.y / 2, objList[i].transform.position.z) - ray.origin;
                             }
                             else
                             {
