@@ -66,6 +66,7 @@ public class DialogCrt : MonoBehaviour
                 else
                 {
                     SoundTime = 3;
+                    ShowText(DLLlist[count].Text);
                 }
                 // The line is started only once; the next advance sets the flag again.
                 next = false;
