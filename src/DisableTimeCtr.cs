@@ -9,8 +9,8 @@ public class DisableTimeCtr : StateMachineBehaviour {
         if (LGame.IsStop) {
             return;
         }
-        // Reads the layer 0 state length, which may not be the state being entered.
-        float curAnimatorTime = animator.GetCurrentAnimatorStateInfo(0).length;
+        // Reads the length of the state being entered.
+        float curAnimatorTime = stateInfo.length;
         if (stateInfo.IsName("Interupt0") || stateInfo.IsName("Interupt1") || stateInfo.IsName("CrouchInterupt")) {
             #region 空中打击动作速度控制
             try {
