@@ -355,7 +355,7 @@ public class EffectCtr : MonoBehaviour {
         {
             asR.DestoryArea();
         }
-        Delay[] delayArray = gameObject.GetComponentsInChildren<Delay>();
+        Delay[] delayArray = gameObject.GetComponentsInChildren<Delay>(true);
         foreach (Delay delay in delayArray)
         {
             // Reactivates Delay children so the next use of the pooled object starts with them
