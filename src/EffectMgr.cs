@@ -58,6 +58,7 @@ public class EffectMgr: MonoBehaviour
 
     private ArrayList m_PlayingEffList = new ArrayList();
     private ArrayList ParticleList = new ArrayList ();
+    private ArrayList m_PausedScaleList = new ArrayList();
     void Start()
     {
         TimeScale();
@@ -68,14 +69,23 @@ public class EffectMgr: MonoBehaviour
         if (LGame.IsStop)
         {
             // While stopped, every registered effect is flagged IsScale, so TimeScale skips it
-            // from then on. Nothing in this class clears the flag.
+            // until resume. Effects that were on unscaled time are cleared again on resume.
             for (int i = 0; i < m_PlayingEffList.Count; i++)
             {
                 PlayingEffInfo info = m_PlayingEffList[i] as PlayingEffInfo;
+                if (!info.IsScale)
+                {
+                    m_PausedScaleList.Add(info);
+                }
                 info.IsScale = true;
             }
             return;
         }
+        for (int i = 0; i < m_PausedScaleList.Count; i++)
+        {
+            (m_PausedScaleList[i] as PlayingEffInfo).IsScale = false;
+        }
+        m_PausedScaleList.Clear();
         float LastTime = Time.deltaTime;
         // Real-time fades use unscaled delta, so slow motion does not stretch them.
         if (IsRealTime)
@@ -309,6 +319,7 @@ public class EffectMgr: MonoBehaviour
             }
 
             var aniList = (info.obj.gameObject as GameObject).GetComponentsInChildren<Animation>();
+            bool progressed = false;
 
             foreach (var ani in aniList)
             {
@@ -334,10 +345,11 @@ public class EffectMgr: MonoBehaviour
                 {
                     info.ProgressTime = (state.normalizedTime * state.length)+0.0001f;
                 }
-                else
+                else if (!progressed)
                 {
                     info.ProgressTime += Time.unscaledDeltaTime;
                 }
+                progressed = true;
                 // Converts seconds back to a fraction. Example: 1.0 s into a 2 s clip gives 0.5.
                 state.normalizedTime = info.ProgressTime / state.length;
             
