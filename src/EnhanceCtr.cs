@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Assets.Scripts;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model;
@@ -569,7 +570,10 @@ public class EnhanceCtr : MonoBehaviour
             for (int i = 1; i < MaterialGrid.transform.childCount; i++)
                 GameObject.Destroy(MaterialGrid.transform.GetChild(i).gameObject);
 
-            // The early return leaves materialCount and the bar as they were.
+            // The early return sets materialCount, the cursor and the bar for the single row.
+            materialCount = 1;
+            SelectMaterialNum = 0;
+            MaterialBar.gameObject.SetActive(false);
             return;
         }
 
@@ -714,6 +718,8 @@ public class EnhanceCtr : MonoBehaviour
         }
 
         materialCount = Materials.Count;
+        if (SelectMaterialNum >= materialCount)
+            SelectMaterialNum = materialCount - 1;
 
         // Toggling the grid off and on makes NGUI refresh the reused and reordered rows.
         MaterialGrid.SetActive(false);
@@ -851,9 +857,9 @@ public class EnhanceCtr : MonoBehaviour
             return 4;
 
 
-        float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-        float goldLevel = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-        float goldQuality = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+        float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+        float goldLevel = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+        float goldQuality = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
         // Cost = sell price × base × goldLevel^nextLevel × (1 + goldQuality)^(quality − 1). For
         // example, price 100, base 1, level factor 2, next level 3, quality 1 gives 800.
         // float.Parse throws on a missing or malformed config value.
@@ -918,9 +924,9 @@ public class EnhanceCtr : MonoBehaviour
             quality = roleEquip.Quality;
         }
 
-        float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-        float goldLevel = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-        float goldQuality = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+        float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+        float goldLevel = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+        float goldQuality = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
         // This is the same formula as ErrorTips for the next level, truncated to an integer for
         // display.
         double gold = eProps.SellPrice * goldBase * Mathf.Pow(goldLevel, level + 1) * Mathf.Pow((1 + goldQuality), (int)quality - 1);
