@@ -5,6 +5,7 @@ using Assets.Scripts.Model.Logic;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -62,6 +63,7 @@ public class GameObjectBase : MonoBehaviour
     private float StartDis;
     private float CurrentLifeTime;
 
+    private float CurMoveSpeed;
     private List<Vector3> BreakPointList;//破损线路点
     private int BreakPointIndex;
     private float OldAngle;
@@ -162,13 +164,13 @@ public class GameObjectBase : MonoBehaviour
             if (MissileObj.Target.Contains("~"))
             {
                 string[] arry = MissileObj.Target.Split('~');
-                float minSpeed = float.Parse(arry[0]);
-                float maxSpeed = float.Parse(arry[1]);
+                float minSpeed = float.Parse(arry[0], CultureInfo.InvariantCulture);
+                float maxSpeed = float.Parse(arry[1], CultureInfo.InvariantCulture);
                 randFollowSpeedX = Random.Range(minSpeed, maxSpeed);
             }
             else
             {
-                randFollowSpeedX = float.Parse(MissileObj.Target);
+                randFollowSpeedX = float.Parse(MissileObj.Target, CultureInfo.InvariantCulture);
             }
 
             // When the target is active, facing follows the target's side. A fixed Left or Right
@@ -292,11 +294,11 @@ public class GameObjectBase : MonoBehaviour
             //弹道出现方向
             if (!StartForward)
             {
-                BornAttackTargetPosition = AreaDetectionCtr.GetColliderMiddle(SkillCaster) + new Vector3(-float.Parse(param[0]), float.Parse(param[1]), float.Parse(param[2]));
+                BornAttackTargetPosition = AreaDetectionCtr.GetColliderMiddle(SkillCaster) + new Vector3(-float.Parse(param[0], CultureInfo.InvariantCulture), float.Parse(param[1], CultureInfo.InvariantCulture), float.Parse(param[2], CultureInfo.InvariantCulture));
             }
             else
             {
-                BornAttackTargetPosition = AreaDetectionCtr.GetColliderMiddle(SkillCaster) + new Vector3(float.Parse(param[0]), float.Parse(param[1]), float.Parse(param[2]));
+                BornAttackTargetPosition = AreaDetectionCtr.GetColliderMiddle(SkillCaster) + new Vector3(float.Parse(param[0], CultureInfo.InvariantCulture), float.Parse(param[1], CultureInfo.InvariantCulture), float.Parse(param[2], CultureInfo.InvariantCulture));
             }
 
             var rigidBody = this.GetComponent<Rigidbody>();
@@ -357,14 +359,14 @@ public class GameObjectBase : MonoBehaviour
             }
 
             string[] param = MissileObj.Target.Split('|');
-            float time = float.Parse(param[0]);
+            float time = float.Parse(param[0], CultureInfo.InvariantCulture);
             string[] param2 = param[1].Split(',');
-            Vector3 target = new Vector3(float.Parse(param2[0]), float.Parse(param2[1]), float.Parse(param2[2]));
+            Vector3 target = new Vector3(float.Parse(param2[0], CultureInfo.InvariantCulture), float.Parse(param2[1], CultureInfo.InvariantCulture), float.Parse(param2[2], CultureInfo.InvariantCulture));
 
             if (param.Length > 3) //设置弹道相对于施放弹道初始角度
             {
                 string[] param3 = param[3].Split(',');
-                Vector3 addAngle = new Vector3(float.Parse(param3[0]), float.Parse(param3[1]), float.Parse(param3[2]));
+                Vector3 addAngle = new Vector3(float.Parse(param3[0], CultureInfo.InvariantCulture), float.Parse(param3[1], CultureInfo.InvariantCulture), float.Parse(param3[2], CultureInfo.InvariantCulture));
                 if (attackForward == AttackForwad.CHARFORWARD)
                 {
                     // Under CHARFORWARD, a zero extra angle keeps the current rotation instead of
@@ -428,7 +430,7 @@ public class GameObjectBase : MonoBehaviour
 
             //添加碰撞组件
             string[] vecStr = MissileObj.Target.Split('|');
-            float radius = float.Parse(vecStr[1]);
+            float radius = float.Parse(vecStr[1], CultureInfo.InvariantCulture);
             if (this.gameObject.GetComponent<SphereCollider>() == null)
             {
                 this.gameObject.layer = 17;
@@ -456,17 +458,17 @@ public class GameObjectBase : MonoBehaviour
             if (MissileObj.RandomMoveSpeed.Contains("~"))
             {
                 string[] speedArray = MissileObj.RandomMoveSpeed.Split('~');
-                float min = float.Parse(speedArray[0]);
-                float max = float.Parse(speedArray[1]);
+                float min = float.Parse(speedArray[0], CultureInfo.InvariantCulture);
+                float max = float.Parse(speedArray[1], CultureInfo.InvariantCulture);
                 // Bounds are ordered first, so "5~2" and "2~5" give the same range. This writes
-                // into the shared config object's MoveSpeed.
+                // into this projectile's own speed.
                 float minSpeed = min <= max ? min : max;
                 float maxSpeed = min > max ? min : max;
-                MissileObj.MoveSpeed = Random.Range(minSpeed, maxSpeed);
+                CurMoveSpeed = Random.Range(minSpeed, maxSpeed);
             }
             else
             {
-                MissileObj.MoveSpeed = double.Parse(MissileObj.RandomMoveSpeed);
+                CurMoveSpeed = (float)double.Parse(MissileObj.RandomMoveSpeed, CultureInfo.InvariantCulture);
             }
 
 
@@ -489,12 +491,12 @@ public class GameObjectBase : MonoBehaviour
                             continue;
                         }
                         string[] tempStr = pointArray[i].Split('*');
-                        float minX = float.Parse(tempStr[0]);
-                        float maxX = float.Parse(tempStr[1]);
-                        float minY = float.Parse(tempStr[2]);
-                        float maxY = float.Parse(tempStr[3]);
-                        float minZ = float.Parse(tempStr[4]);
-                        float maxZ = float.Parse(tempStr[5]);
+                        float minX = float.Parse(tempStr[0], CultureInfo.InvariantCulture);
+                        float maxX = float.Parse(tempStr[1], CultureInfo.InvariantCulture);
+                        float minY = float.Parse(tempStr[2], CultureInfo.InvariantCulture);
+                        float maxY = float.Parse(tempStr[3], CultureInfo.InvariantCulture);
+                        float minZ = float.Parse(tempStr[4], CultureInfo.InvariantCulture);
+                        float maxZ = float.Parse(tempStr[5], CultureInfo.InvariantCulture);
                         // Equal bounds skip Random so the value is exact.
                         float tempX = (minX != maxX ? Random.Range(minX, maxX) : minX);
                         float tempY = (minY != maxY ? Random.Range(minY, maxY) : minY);
@@ -511,12 +513,12 @@ public class GameObjectBase : MonoBehaviour
                 else
                 {
                     string[] tempStr = MissileObj.Target.Split('*');
-                    float minX = float.Parse(tempStr[0]);
-                    float maxX = float.Parse(tempStr[1]);
-                    float minY = float.Parse(tempStr[2]);
-                    float maxY = float.Parse(tempStr[3]);
-                    float minZ = float.Parse(tempStr[4]);
-                    float maxZ = float.Parse(tempStr[5]);
+                    float minX = float.Parse(tempStr[0], CultureInfo.InvariantCulture);
+                    float maxX = float.Parse(tempStr[1], CultureInfo.InvariantCulture);
+                    float minY = float.Parse(tempStr[2], CultureInfo.InvariantCulture);
+                    float maxY = float.Parse(tempStr[3], CultureInfo.InvariantCulture);
+                    float minZ = float.Parse(tempStr[4], CultureInfo.InvariantCulture);
+                    float maxZ = float.Parse(tempStr[5], CultureInfo.InvariantCulture);
                     float tempX = (minX != maxX ? Random.Range(minX, maxX) : minX);
                     float tempY = (minY != maxY ? Random.Range(minY, maxY) : minY);
                     float tempZ = (minZ != maxZ ? Random.Range(minZ, maxZ) : minZ);
@@ -533,15 +535,15 @@ public class GameObjectBase : MonoBehaviour
             if (MissileObj.RandomMoveSpeed.Contains("~"))
             {
                 string[] speedArray = MissileObj.RandomMoveSpeed.Split('~');
-                float min = float.Parse(speedArray[0]);
-                float max = float.Parse(speedArray[1]);
+                float min = float.Parse(speedArray[0], CultureInfo.InvariantCulture);
+                float max = float.Parse(speedArray[1], CultureInfo.InvariantCulture);
                 float minSpeed = min <= max ? min : max;
                 float maxSpeed = min > max ? min : max;
                 MissileObj.MoveSpeed = Random.Range(minSpeed, maxSpeed);
             }
             else
             {
-                MissileObj.MoveSpeed = double.Parse(MissileObj.RandomMoveSpeed);
+                MissileObj.MoveSpeed = double.Parse(MissileObj.RandomMoveSpeed, CultureInfo.InvariantCulture);
             }
 
             this.gameObject.AddComponent<Rigidbody>();
@@ -554,15 +556,15 @@ public class GameObjectBase : MonoBehaviour
             if (vecStr[0].Contains("~"))
             {
                 string[] pointArray = vecStr[0].Split('~');
-                float min = float.Parse(pointArray[0]);
-                float max = float.Parse(pointArray[1]);
+                float min = float.Parse(pointArray[0], CultureInfo.InvariantCulture);
+                float max = float.Parse(pointArray[1], CultureInfo.InvariantCulture);
                 float minSpeed = min <= max ? min : max;
                 float maxSpeed = min > max ? min : max;
                 degree = Random.Range(minSpeed, maxSpeed);
             }
             else
             {
-                degree = float.Parse(vecStr[0]);
+                degree = float.Parse(vecStr[0], CultureInfo.InvariantCulture);
             }
 
             bool isReflect = bool.Parse(vecStr[1]);
@@ -754,8 +756,11 @@ public class GameObjectBase : MonoBehaviour
 
                 if (MissileObj.MoveWay == MoveWay.BrokenLine)
                 {
-                    // The first break point sets the starting tilt. With no points this index is
-                    // out of range.
+                    // The first break point sets the starting tilt. With no points nothing is set.
+                    if (BreakPointIndex >= BreakPointList.Count)
+                    {
+                        return;
+                    }
                     Vector3 vec = BreakPointList[BreakPointIndex];
                     float x = vec.x;
                     if (!StartForward)
@@ -770,13 +775,13 @@ public class GameObjectBase : MonoBehaviour
                 {
                     if (!MissileObj.IsBoomerang)
                     {
-                        float x = float.Parse(MissileObj.Target.Split(',')[0]);
+                        float x = float.Parse(MissileObj.Target.Split(',')[0], CultureInfo.InvariantCulture);
                         if (!StartForward)
                         {
                             x = -x;
 
                         }
-                        Vector3 endPoint = new Vector3(x, float.Parse(MissileObj.Target.Split(',')[1]), float.Parse(MissileObj.Target.Split(',')[2]));
+                        Vector3 endPoint = new Vector3(x, float.Parse(MissileObj.Target.Split(',')[1], CultureInfo.InvariantCulture), float.Parse(MissileObj.Target.Split(',')[2], CultureInfo.InvariantCulture));
                         // Vector3.Angle gives only 0..180, so downward end points are turned into
                         // 180..360.
                         float angle = Vector3.Angle(Vector3.right, endPoint);
@@ -1563,7 +1568,7 @@ public class GameObjectBase : MonoBehaviour
 
             // Line Target is "x,y,z", relative to the start. Its x is mirrored by facing, and
             // again on a boomerang's return leg.
-            float x = float.Parse(MissileObj.Target.Split(',')[0]);
+            float x = float.Parse(MissileObj.Target.Split(',')[0], CultureInfo.InvariantCulture);
             if (MissileObj.IsBoomerang)
             {
                 if (MoveForward == 1)//正方向
@@ -1590,7 +1595,7 @@ public class GameObjectBase : MonoBehaviour
             }
 
 
-            Vector3 endPoint = new Vector3(x, float.Parse(MissileObj.Target.Split(',')[1]), float.Parse(MissileObj.Target.Split(',')[2]));//终点位置
+            Vector3 endPoint = new Vector3(x, float.Parse(MissileObj.Target.Split(',')[1], CultureInfo.InvariantCulture), float.Parse(MissileObj.Target.Split(',')[2], CultureInfo.InvariantCulture));//终点位置
             if (MoveForward == -1)//返回
             {
                 if (MoveBackDelayTime <= 0 && PauseMoveTime <= 0)
@@ -1639,7 +1644,7 @@ public class GameObjectBase : MonoBehaviour
         {
             //配置滚动横向速度 以左方向为例
             string[] vecStr = MissileObj.Target.Split('|');
-            float v_x = float.Parse(vecStr[0]);
+            float v_x = float.Parse(vecStr[0], CultureInfo.InvariantCulture);
             if (!StartForward)
             {
                 v_x = -v_x;
@@ -1665,7 +1670,7 @@ public class GameObjectBase : MonoBehaviour
 
             Vector3 endPoint = new Vector3(x, BreakPointList[BreakPointIndex].y, BreakPointList[BreakPointIndex].z);//终点位置
 
-            this.transform.position = Vector3.MoveTowards(transform.position, (StartPosition + endPoint), (float)MissileObj.MoveSpeed * Time.deltaTime);
+            this.transform.position = Vector3.MoveTowards(transform.position, (StartPosition + endPoint), CurMoveSpeed * Time.deltaTime);
 
             // The exact comparison works because MoveTowards returns the target itself once it is
             // within reach.
@@ -1706,7 +1711,7 @@ public class GameObjectBase : MonoBehaviour
     void OnDestroy()
     {
         // Removes itself from the caster's list of active projectiles.
-        if (SkillCaster.GetComponent<CharCtr>() != null && SkillCaster.GetComponent<CharCtr>().m_CastedMissileList.Contains(this.gameObject))
+        if (SkillCaster != null && SkillCaster.GetComponent<CharCtr>() != null && SkillCaster.GetComponent<CharCtr>().m_CastedMissileList.Contains(this.gameObject))
         {
             SkillCaster.GetComponent<CharCtr>().m_CastedMissileList.Remove(this.gameObject);
         }
