@@ -95,8 +95,7 @@ public class GameOverCtr : MonoBehaviour
                 {
                     SelectSaveDataPanel.SetActive(false);
                     FailurePanel.SetActive(true);
-                    // Cleared so Enter works again on the failure panel. This is the only place
-                    // IsClicked is reset.
+                    // Cleared so Enter works again on the failure panel.
                     IsClicked = false;
                 }
                 else
@@ -135,12 +134,16 @@ public class GameOverCtr : MonoBehaviour
             {
                 SingletonBase<StatusManager>.Instance.ClearMemoryAllStatus();
                 // Memory status is cleared first, then the save with the latest SaveTime is
-                // entered. With no saves nothing loads, and IsClicked stays set.
+                // entered. With no saves nothing loads, and IsClicked is cleared again.
                 var game = SingletonBase<StatusManager>.Instance.GetGameList().OrderByDescending(c => c.SaveTime).FirstOrDefault();
                 if (game != null)
                 {
                     UISoundCtr.PlayUISoundClip("Gamestart");
                     StartCoroutine(CoroutineLoadEnter(game.MapName, Vector3.zero, game.ID));
+                }
+                else
+                {
+                    IsClicked = false;
                 }
             }
             else if (ReStart.activeInHierarchy && ReStart.GetComponent<UIToggle>().value)

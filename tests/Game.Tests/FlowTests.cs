@@ -676,7 +676,7 @@ namespace Game.Tests
         [Fact]
         public void GameOverContinueEntersASaveAndWithoutOneDoesNothing()
         {
-            // No save: Enter on Continue loads nothing, and the menu keeps no further keys.
+            // No save: Enter on Continue loads nothing, and the menu takes further keys.
             GameOverCtr menu = FlowFixture.GameOverMenu(false);
             Assert.True(menu.transform.GetChild(1).GetChild(1).GetComponent<UIToggle>().value);
             Assert.Equal("renwushibai", menu.transform.GetChild(1).GetChild(0).GetComponent<UISprite>().spriteName);
@@ -684,7 +684,7 @@ namespace Game.Tests
             TestGame.Run(0.5f);
             Assert.False(LMapStatus.InGateChange);
             TestGame.Key(KeyCode.S);
-            Assert.False(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
+            Assert.True(menu.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value);
             UnityEngine.Object.DestroyImmediate(menu.gameObject);
 
             // A save made in play, then game over (which closes the gate first): Continue enters the newest save
