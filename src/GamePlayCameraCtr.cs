@@ -599,9 +599,9 @@ public class GamePlayCameraCtr : MonoBehaviour
                 return new Vector3(gPos.x, gameObject.transform.position.y, pos.z);
             } else
             {
-                // A free path restores the configured look-ahead immediately.
+                // A free path restores the configured look-ahead, which the current x offset eases towards.
                 m_MiddleOffset = new Vector3(OldOffsetX, m_MiddleOffset.y, m_MiddleOffset.z);
-                m_CurrentMiddleOffset = m_MiddleOffset;
+                m_CurrentMiddleOffset = new Vector3(m_CurrentMiddleOffset.x, m_MiddleOffset.y, m_MiddleOffset.z);
                 Debug.DrawLine(ray.origin, ray.origin + new Vector3(0, 0, 2.5f), Color.red);
                 //If Ray not hit anything , return default position
                 return m_TargetTransform.position + m_CurrentMiddleOffset + new Vector3(0, deta_z, deta_y * -1);
