@@ -127,11 +127,12 @@ public class HotbarCtr : MonoBehaviour
                         for (int i = 0; i < IconObjALL.transform.childCount; i++)
                         {
                             GameObject iconobj = IconObjALL.transform.GetChild(i).gameObject;
+                            iconobj.transform.DOComplete();
 
                             // Slots are matched by a ±1 window around their rest x (-146, -102,
                             // -53, -13, 30, 73), because DOTween can leave a float a hair off its
-                            // target. If a switch comes before the last 0.15 s tween ends, the
-                            // icon lies between windows and no branch moves it this time.
+                            // target. Any tween still running from an earlier switch is completed
+                            // first, so every icon rests inside a window here.
                             if ((iconobj.transform.localPosition.x <= -145.0f) && (iconobj.transform.localPosition.x >= -147.0f))
                             {
                                 // In the two-item layout the ring has four slots. The icon leaving
@@ -199,6 +200,7 @@ public class HotbarCtr : MonoBehaviour
                         for (int i = 0; i < IconObjALL.transform.childCount; i++)
                         {
                             GameObject iconobj = IconObjALL.transform.GetChild(i).gameObject;
+                            iconobj.transform.DOComplete();
 
                             if ((iconobj.transform.localPosition.x <= -145.0f) && (iconobj.transform.localPosition.x >= -147.0f))
                             {
@@ -290,6 +292,7 @@ public class HotbarCtr : MonoBehaviour
                     for (int i = 0; i < IconObjALL.transform.childCount; i++)
                     {
                         GameObject iconobj = IconObjALL.transform.GetChild(i).gameObject;
+                        iconobj.transform.DOComplete();
                         if ((iconobj.transform.localPosition.x <= -145.0f) && (iconobj.transform.localPosition.x >= -147.0f))
                         {
                             iconobj.transform.localPosition = new Vector3(73, 7, 0);
@@ -503,12 +506,14 @@ public class HotbarCtr : MonoBehaviour
                 {
                     RoleStatus.ShortcutKeyList.Remove(sortcutcey2);
                     sortcutcey2.IsSelected = false;
+                    sortcutcey1.IsSelected = true;
                     UsePostion = sortcutcey1.Position;
                 }
                 else
                 {
                     RoleStatus.ShortcutKeyList.Remove(sortcutcey1);
                     sortcutcey1.IsSelected = false;
+                    sortcutcey2.IsSelected = true;
                     UsePostion = sortcutcey2.Position;
                 }
                 Icon0.GetComponent<UISprite>().spriteName = "";

@@ -21,6 +21,23 @@ namespace DG.Tweening
             return Create<Color, Color, ColorOptions>(null, endValue, duration, () => getter(), (s, e, f) => setter(s + (e - s) * f));
         }
 
+        internal static int Complete(object target)
+        {
+            int count = 0;
+            if (component != null)
+            {
+                foreach (Tween tween in component.tweens.ToArray())
+                {
+                    if (!tween.killed && tween.target == target)
+                    {
+                        tween.Advance(float.PositiveInfinity);
+                        count++;
+                    }
+                }
+            }
+            return count;
+        }
+
         /// <summary>Makes a tween and starts it playing; it takes its start value on its first update.</summary>
         internal static TweenerCore<T1, T2, TOptions> Create<T1, T2, TOptions>(object target, T2 endValue, float duration, Func<T2> read, Action<T2, T2, float> write) where TOptions : struct
         {

@@ -56,6 +56,12 @@ namespace DG.Tweening
             return DOTween.Create<Color, Color, ColorOptions>(target, endValue, duration, () => target.color, (s, e, f) => target.color = s + (e - s) * f);
         }
 
+        /// <summary>Sends every tween of this target to its end value and fires its OnComplete; returns how many.</summary>
+        public static int DOComplete(this Component target, bool withCallbacks = false)
+        {
+            return DOTween.Complete(target);
+        }
+
         static float ShortDelta(float from, float to)
         {
             float d = (to - from) % 360f;
