@@ -167,7 +167,10 @@ public class ImageDialogBox : MonoBehaviour
         }
 
         // This is reapplied every frame so the blur strength stays at 8 while the tip is open.
-        UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().iterations = 8;
+        if (UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>() != null)
+        {
+            UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().iterations = 8;
+        }
 
 
 
@@ -234,8 +237,11 @@ public class ImageDialogBox : MonoBehaviour
 
         }
 
-        UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = true;
-        UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().iterations = 8;
+        if (UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>() != null)
+        {
+            UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = true;
+            UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().iterations = 8;
+        }
 
         gameObject.transform.parent.parent.parent.gameObject.SetActive(true);
         Image.atlas = td;
@@ -294,7 +300,10 @@ public class ImageDialogBox : MonoBehaviour
 
 
         gameObject.transform.parent.parent.parent.gameObject.SetActive(false);
-        UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
+        if (UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>() != null)
+        {
+            UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
+        }
 
         Sound.PlayUISoundClip("OpenCloseBook");
 
