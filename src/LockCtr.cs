@@ -160,6 +160,7 @@ public class LockCtr : MonoBehaviour
             else if (currentEffectType == "success" || currentEffectType == "failure")
             {
                 CloseSelf();// 尝试解锁过后关闭界面
+                return;
             }
         }
         UpdateKey();
