@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.DAL;
@@ -1554,12 +1555,14 @@ public class MiniMapCtr : MonoBehaviour
 
             if (tsak != null && tsak.State == IMRoleTaskState.GetRewards)
             {
-                // Task 8000003 is skipped once 8000006 is also rewarded, so the later entry for
-                // the same area takes over.
+                // Task 8000003 is skipped once 8000006 is also rewarded and qualifies, so the later
+                // entry for the same area takes over.
                 if (tsak.TaskTemplateID == 8000003)
                 {
                     var nextTask = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == 8000006);
-                    if (nextTask != null && nextTask.State == IMRoleTaskState.GetRewards)
+                    var laterTask = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == 15000003);
+                    if (nextTask != null && nextTask.State == IMRoleTaskState.GetRewards
+                        && (laterTask == null || laterTask.State == IMRoleTaskState.GetRewards))
                     {
                         continue;
                     }
@@ -1588,7 +1591,7 @@ public class MiniMapCtr : MonoBehaviour
         OneEvent e1 = new OneEvent();
         e1.Name = GameEventType.WarpGate;
         e1.Params.Add(returnData.GateID.ToString());
-        e1.Params.Add(returnData.Position.x + "*" + returnData.Position.y + "*" + returnData.Position.z);
+        e1.Params.Add(returnData.Position.x.ToString(CultureInfo.InvariantCulture) + "*" + returnData.Position.y.ToString(CultureInfo.InvariantCulture) + "*" + returnData.Position.z.ToString(CultureInfo.InvariantCulture));
         EventManager.ExcuteEvent(e1);
     }
 
