@@ -139,6 +139,7 @@ public class MissileBorn : MonoBehaviour
                     }
                     gB.SkillCaster = go;
                     gB.MissileID = index;
+                    CreatedObjectList.Add(g);
                 }
                 break;
             }
