@@ -28,6 +28,8 @@ public class MonsterLairObj : MonoBehaviour
 
     private bool IsEventExcuted = false;
 
+    private int PendingBornCount = 0;
+
     private void Start()
     {
         BoxCollider boxCollider = GetComponent<BoxCollider>();
@@ -54,10 +56,10 @@ public class MonsterLairObj : MonoBehaviour
 
         CurrentLifeTime += Time.deltaTime;
 
-        // Once a wave has spawned and no AIContorller is left under the parent, the clock jumps
+        // Once a wave has spawned, no wave is still in its birth delay and no AIContorller is left under the parent, the clock jumps
         // forward to the next wave's time instead of waiting, e.g. at 2s with the next wave at 5s
         // it skips to 5s.
-        if (IsEventExcuted == true && this.gameObject.transform.parent.GetComponentsInChildren<AIContorller>(true).Length == 0)
+        if (IsEventExcuted == true && PendingBornCount == 0 && this.gameObject.transform.parent.GetComponentsInChildren<AIContorller>(true).Length == 0)
         {
             MonsterObj m = MonsterObjs.Where(c => c.BornFrame * Utility.GetStandardFrameTime() >= CurrentLifeTime).OrderBy(c => c.BornFrame).FirstOrDefault();
             if (m != null)
@@ -129,6 +131,7 @@ public class MonsterLairObj : MonoBehaviour
     /// </summary>
     private IEnumerator CreateMonster(List<MonsterObj> monsters)
     {
+        if (monsters.Count > 0) PendingBornCount++;
         List<GameObject> newMonsters = new List<GameObject>();
         List<MonsterObj> newMonsterObjs = new List<MonsterObj>();
         for (int i = 0; i < monsters.Count; i++)
@@ -158,6 +161,7 @@ public class MonsterLairObj : MonoBehaviour
             }
         }
         yield return new WaitForSeconds(1.5f);
+        if (monsters.Count > 0) PendingBornCount--;
         for (int i = 0; i < newMonsters.Count; i++)
         {
             GameObject go = newMonsters[i];
