@@ -15,13 +15,14 @@ public class MpLableChange : MonoBehaviour
     void Start()
     {
         player = LPlayerStatus.GetCurrentPlayer();
+        MpBarPanel = GameObject.Find("MpBarPanel");
         if (player == null)
         {
             Debug.Log("Must be have a player change hp");
+            return;
         }
-        // If no player exists, the log above does not stop this line, which then throws.
+        // Reached only when a player exists; Update reads the limit once one appears.
         MaxMp = player.GetComponent<CharInstanceModel>().RoleStatus.FightAttribute.EnergyLimit;
-        MpBarPanel = GameObject.Find("MpBarPanel");
     }
 
     // Update is called once per frame
