@@ -272,7 +272,7 @@ public partial class NewUICtr : MonoBehaviour
                     KL.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                              //天赋ID
                     KL.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                     //天赋精通击杀数量
                 }
-                if (KL.name == "2#3" || KL.name == "2#6" || KL.name == "2#9" || KL.name == "2#12" || KL.name == "2#15" || KL.name == "2#18")
+                if ((KL.name == "2#3" || KL.name == "2#6" || KL.name == "2#9" || KL.name == "2#12" || KL.name == "2#15" || KL.name == "2#18") && int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
                     if (!string.IsNullOrEmpty(skillMasterylist[j].AttachIcon))
                     {
@@ -300,7 +300,7 @@ public partial class NewUICtr : MonoBehaviour
                     KL.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                                              //天赋ID
                     KL.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                                      //天赋精通击杀数量
                 }
-                if (KL.name == "3#3" || KL.name == "3#6" || KL.name == "3#9" || KL.name == "3#12" || KL.name == "3#15" || KL.name == "3#18")
+                if ((KL.name == "3#3" || KL.name == "3#6" || KL.name == "3#9" || KL.name == "3#12" || KL.name == "3#15" || KL.name == "3#18") && int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
                     if (!string.IsNullOrEmpty(skillMasterylist[j].AttachIcon))
                     {
