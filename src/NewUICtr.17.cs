@@ -689,7 +689,7 @@ public partial class NewUICtr : MonoBehaviour
             ch.transform.GetChild(1).gameObject.SetActive(false);
             // Every row's track marker is hidden first, and only the row named after the currently
             // tracked side quest gets it back.
-            if (ch.name == tt.NowTrackUnMainTask)
+            if (tt != null && ch.name == tt.NowTrackUnMainTask)
             {
                 ch.transform.GetChild(1).GetComponent<UISprite>().spriteName = "RWzuizhong";
                 ch.transform.GetChild(1).gameObject.SetActive(true);
