@@ -185,11 +185,10 @@ public partial class NewUICtr : MonoBehaviour
 
             if (SkillDNAOne.activeInHierarchy)
             {
-                // The loop stops (ColorChangeBool cleared) only when one of the three channel
-                // checks matches exactly, since the checks are joined with &&; the first check
-                // reads .a, not .r.
-                if (DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").a != 191 / 255f &&
-                    DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").g != 71 / 255f &&
+                // The loop stops (ColorChangeBool cleared) only when all three channels match
+                // exactly, since the checks are joined with ||.
+                if (DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").r != 191 / 255f ||
+                    DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").g != 71 / 255f ||
                     DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").b != 14 / 255f)
                 {
                     // SetUpdate(true) lets the two-second fade run on unscaled time; this tween is
@@ -206,8 +205,8 @@ public partial class NewUICtr : MonoBehaviour
             }
             else if (SkillDNATwo.activeInHierarchy)
             {
-                if (DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").a != 14 / 255f &&
-                    DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").g != 197 / 255f &&
+                if (DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").r != 14 / 255f ||
+                    DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").g != 197 / 255f ||
                     DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").b != 106 / 255f)
                 {
                     ColorObj.GetComponent<MeshRenderer>().material.DOColor(Color2, 2).SetUpdate(true);
@@ -220,8 +219,8 @@ public partial class NewUICtr : MonoBehaviour
             }
             else if (SkillDNAThree.activeInHierarchy)
             {
-                if (DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").a != 14 / 255f &&
-                    DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").g != 144 / 255f &&
+                if (DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").r != 14 / 255f ||
+                    DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").g != 144 / 255f ||
                     DNAColor.GetComponent<MeshRenderer>().sharedMaterials[0].GetColor("_se2_1").b != 197 / 255f)
                 {
                     ColorObj.GetComponent<MeshRenderer>().material.DOColor(Color3, 2).SetUpdate(true);
