@@ -552,18 +552,18 @@ public partial class NewUICtr : MonoBehaviour
         if (HomeButton.Up != string.Empty)
         {
             // When the selection is 77, the up move picks 74 if the item cannot be used and 76 if
-            // it can. Unlike the down move, tprop is not checked for null here.
+            // it can. As in the down move, an item that is not found counts as usable.
             if (SelectID == 77)
             {
                 var tprop = LBase.Get<EProps>(itid);
-                if (!tprop.CanUse)
+                if (tprop != null && !tprop.CanUse)
                 {
                     if (SelectID == 77)
                     {
                         SelectID = 74;
                     }
                 }
-                else if (tprop.CanUse)
+                else if (tprop == null || tprop.CanUse)
                 {
                     if (SelectID == 77)
                     {
@@ -590,9 +590,15 @@ public partial class NewUICtr : MonoBehaviour
             Debug.Log("Mmove Up nextname:" + NextName);
             return;
         }
-        // Unlike CommonDown, this assumes both buttons carry a UIToggle.
-        NowButton.GetComponent<UIToggle>().value = false;
-        NextButton.GetComponent<UIToggle>().value = true;
+        // As in CommonDown, a toggle is set only on a button that carries a UIToggle.
+        if (NowButton.GetComponent<UIToggle>() != null)
+        {
+            NowButton.GetComponent<UIToggle>().value = false;
+        }
+        if (NextButton.GetComponent<UIToggle>() != null)
+        {
+            NextButton.GetComponent<UIToggle>().value = true;
+        }
         Select = NextName;
         FatherID = NextHomeButton.FatherID;
         if (Select == "UIEqment")
