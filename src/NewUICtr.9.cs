@@ -44,9 +44,9 @@ public partial class NewUICtr : MonoBehaviour
         }
         if (saveStatus != null)
         {
-            // If no EGate matches the saved MapName, eGate is null and the next line throws.
+            // If no EGate matches the saved MapName, the saved MapName is shown instead.
             var eGate = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == saveStatus.MapName);
-            item.name = "SaveItem_" + eGate.Name.ToString();
+            item.name = "SaveItem_" + (eGate != null ? eGate.Name.ToString() : saveStatus.MapName);
             string Str1 = string.Empty;
             if (LGame.CurrentLanguage == "CH")
             {
@@ -76,7 +76,7 @@ public partial class NewUICtr : MonoBehaviour
             }
             item.transform.GetChild(0).gameObject.SetActive(true);
             item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().fontSize = 20;
-            item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = eGate.UIShowName + " (" + showTitle + ")";
+            item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = (eGate != null ? eGate.UIShowName : saveStatus.MapName) + " (" + showTitle + ")";
             item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().fontSize = 20;
             item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = " " 
                 + Str1 + saveStatus.PlayerLevel + "    " 
