@@ -39,6 +39,10 @@ public class NguiLableToUpper : MonoBehaviour
             gameObject.transform.parent.GetComponent<UIInput>().characterLimit = 5;
             gameObject.transform.parent.GetComponent<UIInput>().value = "Space";
         }
+        else if (IsKeyName(gameObject.transform.parent.GetComponent<UIInput>().value))
+        {
+            gameObject.transform.parent.GetComponent<UIInput>().characterLimit = gameObject.transform.parent.GetComponent<UIInput>().value.Length;
+        }
         else
         {
 
@@ -95,6 +99,15 @@ public class NguiLableToUpper : MonoBehaviour
         if (key == "+" || key == "=") { Result = "Plus"; }
 
         return Result;
+    }
+
+    private bool IsKeyName(string value)
+    {
+        foreach (string key in new[] { "[", "]", ";", "'", ",", ".", "/", "-", "+" })
+        {
+            if (KeyString(key) == value) return true;
+        }
+        return false;
     }
 
 
