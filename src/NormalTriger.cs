@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Assets.Scripts;
 using Assets.Scripts.Model;
 using Assets.Scripts.Model.Entity;
@@ -53,7 +54,7 @@ public class NormalTriger : MonoBehaviour {
         SaveStatus = bool.Parse(gateObj.Paramet4);
         if (!string.IsNullOrEmpty(gateObj.Paramet5))
         {
-            DelayTime = float.Parse(gateObj.Paramet5);
+            DelayTime = float.Parse(gateObj.Paramet5, CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(gateObj.Paramet6))
         {
@@ -244,6 +245,13 @@ public class NormalTriger : MonoBehaviour {
     private void ExitTrigger()
     {
         // Exit events fire after clearing TriggerObj and are passed no triggering object.
+        if (isTriggerEvent == false && TriggerObj != null && LPlayerStatus.GetCurrentPlayer() == TriggerObj && IsNotDiablePlayerAndDrag == false)
+        {
+            if (LGame.IsPaused == false && LGame.InStory == false)
+            {
+                TriggerObj.GetComponent<PlayerController>().enabled = true;
+            }
+        }
         TriggerObj = null;
         Debug.Log("TriggerExit.....");
         List<EGateGameEvent> events = LObjectIndex.ListGateGameEventByTypeAndOwnerID(GateModelType.GateObjExit, GateObj.ID).ToList();
