@@ -114,7 +114,7 @@ public class NowEqumentProp : MonoBehaviour {
 
 
 
-        // Body, boots, weapon and fashion are blanked before the loop. A slot with no matching
+        // Every slot label, the three components included, is blanked before the loop. A slot with no matching
         // equipment entry then shows an empty label and an empty object name instead of the
         // previous frame's item.
         BodyNew.GetComponent<UILabel>().fontSize = 20;
@@ -129,6 +129,15 @@ public class NowEqumentProp : MonoBehaviour {
         FashionNew.GetComponent<UILabel>().fontSize = 20;
         FashionNew.GetComponent<UILabel>().text = string.Empty;
         FashionNew.gameObject.name = string.Empty;
+        Component01New.GetComponent<UILabel>().fontSize = 20;
+        Component01New.GetComponent<UILabel>().text = string.Empty;
+        Component01New.gameObject.name = string.Empty;
+        Component02New.GetComponent<UILabel>().fontSize = 20;
+        Component02New.GetComponent<UILabel>().text = string.Empty;
+        Component02New.gameObject.name = string.Empty;
+        Component03New.GetComponent<UILabel>().fontSize = 20;
+        Component03New.GetComponent<UILabel>().text = string.Empty;
+        Component03New.gameObject.name = string.Empty;
         for (int i = 0; i < RoleStatus.EquipmentList.Count; i++) {
             IMRoleEquipment equitments = RoleStatus.EquipmentList[i];
             // eProp.Name and eProp.ID are read without a null check, so every equipped PropsID
