@@ -368,11 +368,14 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
         if ((eventName == MirrorBackTriggerEvent && currBackCoolTime <= 0 && currFrontCoolTime <= 0) ||
             (eventName == MirrorFrontTriggerEvent && currFrontCoolTime <= 0 && currBackCoolTime <= 0))
         {
-            // Requires targetArea to be non-null. Only the area path in OnTriggerEnter sets it, so
-            // a projectile-driven trigger reaching this point has no area to read.
-            GameObject lancher = targetArea.GetComponent<AreaDetectionCtr>().m_Father;
-            targetArea.GetComponent<AreaDetectionCtr>().DestoryArea();
-            targetArea = null;
+            // Only the area path in OnTriggerEnter sets targetArea, so a projectile-driven trigger
+            // reaching this point has no area to read and skips this step.
+            if (targetArea != null)
+            {
+                GameObject lancher = targetArea.GetComponent<AreaDetectionCtr>().m_Father;
+                targetArea.GetComponent<AreaDetectionCtr>().DestoryArea();
+                targetArea = null;
+            }
 
             if (m_Father.GetComponent<GameObjectBase>() != null)
             {
@@ -444,6 +447,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
                     currFrontCoolTime = FrontCoolTime;
                 }
                 isTrigger = true;
+                isDelete = false;
             }
         }
     }
@@ -553,7 +557,8 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
     void OnDestroy()
     {
         // The destroy event runs before the tracked areas are cleared. Areas it spawns are added
-        // to the list and so are removed in the same pass.
+        // to the list but are not removed in the same pass.
+        int trackedCount = list.Count;
         if (!string.IsNullOrEmpty(DestoryEvent))
         {
             try
@@ -574,7 +579,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
                 UnityEngine.Debug.Log("Mirror 销毁事件出错：" + DestoryEvent + "   发起人：" + Caster.name);
             }
         }
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < trackedCount; i++)
         {
             if (list[i] == null)
             {
