@@ -667,7 +667,8 @@ public class PlayerController : MonoBehaviour
 
     void AddList()
     {
-        // playerSample is not cleared here; both lists are cleared only in Addskill.
+        // playerSample is not cleared here; nowSample is rebuilt from it on each flush.
+        nowSample.Clear();
         for (int i = 0; i < playerSample.Count; i++)
         {
             nowSample.Add(playerSample[i]);
@@ -960,14 +961,14 @@ public class PlayerController : MonoBehaviour
 
         if (posHit)
         {
-            Physics.Raycast(gameObject.transform.position + new Vector3(0, 1, 0), rayDic, out Raycasthit2, hitLen, 1 << (int)LayerEnum.BasicScenery);
+            bool sceneryHit = Physics.Raycast(gameObject.transform.position + new Vector3(0, 1, 0), rayDic, out Raycasthit2, hitLen, 1 << (int)LayerEnum.BasicScenery);
             if (IsDownJump)
             {
                 // Drop-through needs three things: the platform hit is a child of the scenery hit,
                 // the player is not in a skill, and the scenery has no MovePlatform. Collision
                 // with that scenery is then ignored, gravity is turned on, and landing is ignored
                 // for 0.2 s.
-                if (Raycasthit.collider.gameObject.transform.parent == Raycasthit2.collider.gameObject.transform &&
+                if (sceneryHit && Raycasthit.collider.gameObject.transform.parent == Raycasthit2.collider.gameObject.transform &&
                     !m_CharStatesParams.m_InSkill && Raycasthit2.collider.gameObject.GetComponent<MovePlatform>() == null)
                 {
                     Physics.IgnoreCollision(gameObject.GetComponent<Collider>(), Raycasthit2.collider, true);
@@ -979,7 +980,7 @@ public class PlayerController : MonoBehaviour
             {
                 // The combo path records CE_UpDown only when not standing over such a parent/child
                 // pair, or when nothing was hit. A repeat clears the buffer, as Down does.
-                if (Raycasthit.collider.gameObject.transform.parent != Raycasthit2.collider.gameObject.transform && !m_CharStatesParams.m_InSkill)
+                if ((!sceneryHit || Raycasthit.collider.gameObject.transform.parent != Raycasthit2.collider.gameObject.transform) && !m_CharStatesParams.m_InSkill)
                 {
                     currentkeyCode = (int)MartialCommandEnum.CE_UpDown;
                     if (lastcurrentkeyCode != currentkeyCode)
