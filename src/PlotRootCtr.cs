@@ -322,6 +322,7 @@ public class PlotRootCtr : MonoBehaviour
 		}
 		else
 		{
+			NickName.SetActive(true);
 			if (string.IsNullOrEmpty(NickNameText))
 			{
 				NickName.GetComponent<UILabel>().text = string.Empty;
@@ -376,6 +377,10 @@ public class PlotRootCtr : MonoBehaviour
             if (!string.IsNullOrEmpty(MassageDrama.Sound))
             {
                 dialogaudioAudioClip = Sound.GetAudioClip("SoundClips/PlotSoundClips/" + MassageDrama.Sound);
+            }
+            else
+            {
+                dialogaudioAudioClip = null;
             }
 			
 
@@ -668,6 +673,8 @@ public class PlotRootCtr : MonoBehaviour
 			{
 				if (AlphaBool == true)
 					return;
+
+				SoundTime = 10000f;
 
 				if (SoundObj != null)
 				{
