@@ -111,8 +111,8 @@ public class PropDescCtr : MonoBehaviour
         SelectProp = null;
         fightAttribute = null;
         propAttr = null;
-        // Unlike InitPropData, propInfo is cleared here. With an empty propID the code after this
-        // block therefore reads propInfo.ID on null whenever the next level is 7 or below.
+        // Unlike InitPropData, propInfo is cleared here. With an empty propID the panel is then
+        // blanked without a preview.
         // EnhanceLv is not cleared and still holds the previous item's level.
         propInfo = null;
         var mId = 0;
@@ -148,6 +148,12 @@ public class PropDescCtr : MonoBehaviour
                 // material always comes from the inventory.
                 mId = instance.RoleStatus.PropsList.FirstOrDefault(e => e.ID == mid).PropID;
             }
+        }
+        if (propInfo == null)
+        {
+            m_EnhanceInfo.SetActive(false);
+            SetInfo(true);
+            return;
         }
         // The next level caps at 7. Gains are added only while the preview level is between 1 and
         // 7, and the equipment branches below assume the item is at most at level 6.
@@ -474,6 +480,7 @@ public class PropDescCtr : MonoBehaviour
             typeICON = "Icon_RW";
         }
         m_Icon.spriteName = typeICON;
+        m_Icon.alpha = 1;
         m_TypeFlag.text = type;
 
         m_Content.text = propInfo.Description;
@@ -488,7 +495,7 @@ public class PropDescCtr : MonoBehaviour
                 m_Attribute4.alpha = 0;
 
                 m_Attribute1.alpha = 1;
-                m_Attribute2.alpha = 1;
+                m_Attribute2.alpha = fightAttribute.CriticalStrikeOdds > 0 ? 1 : 0;
                 // The shown value comes from GetAttackValue, but the preview delta uses the raw
                 // Attack minus the base, so the two can differ in scale.
                 int attack = fightAttribute.GetAttackValue();
@@ -538,8 +545,8 @@ public class PropDescCtr : MonoBehaviour
                 // 6 energy regen and 7 crit.
                 CompareEuiptmentAttribute(m_Attribute1.gameObject, propInfo.EquippedPart, 1, attack);
 
-                // When the crit odds are 0 or less, the second row keeps its alpha of 1 and its
-                // previous text, because only the weapon branch skips updating it.
+                // When the crit odds are 0 or less, the second row is hidden and its text is not
+                // updated.
                 if (fightAttribute.CriticalStrikeOdds > 0)
                 {
                     float critical = (float)fightAttribute.GetCriticalStrikeOddsValue();
