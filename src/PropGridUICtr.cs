@@ -853,7 +853,7 @@ public class PropGridUICtr : MonoBehaviour
             TalentObj.transform.localPosition = new Vector3(0, i * -42.2f, 0f);
             if (_id == ID)
             {
-                MainInterface.GetComponent<NewUICtr>().EnumOperationSelect = props.ID.ToString();
+                MainInterface.GetComponent<NewUICtr>().EnumOperationSelect = TalentObj.name;
                 MainInterface.GetComponent<NewUICtr>().Operation = NewUICtr.EnumOperation.PropGrid;
                 TalentObj.GetComponent<UIToggle>().value = true;
             }
