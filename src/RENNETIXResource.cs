@@ -117,6 +117,15 @@ public class RENNETIXResource
         if (async is AssetBundleRequest)
         {
             obj = ((AssetBundleRequest)async).asset;
+            if (obj == null)
+            {
+                var resReq = Resources.LoadAsync(path, systemTypeInstance);
+                while (!resReq.isDone)
+                {
+                    yield return false;
+                }
+                obj = resReq.asset;
+            }
         }
         else
         {
@@ -139,7 +148,9 @@ public class RENNETIXResource
         {
             // Merges both sources, with the bundle winning on name clashes. For example, bundle
             // {a,b} plus Resources {b,c} gives [c,a,b].
-            var objs = ab.LoadAllAssets();
+            var dir = path.Replace("\\", "/").TrimEnd('/').ToLower();
+            var prefix = (dir == "csv" || dir.StartsWith("csv/") ? "assets/csv/resources/" : "assets/resources/") + dir + "/";
+            var objs = ab.GetAllAssetNames().Where(n => n.StartsWith(prefix)).Select(n => ab.LoadAsset(n)).Where(o => o != null).ToArray();
             var Oldobjs = Resources.LoadAll(path);
             //去掉Resource中与AssetBundle重复的对象
             var notObjs = new List<Object>();

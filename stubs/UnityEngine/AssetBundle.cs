@@ -39,6 +39,11 @@ namespace UnityEngine
             return new AssetBundleRequest { isDone = true };
         }
 
+        public string[] GetAllAssetNames()
+        {
+            return new string[0];
+        }
+
         public Object[] LoadAllAssets()
         {
             return new Object[0];
