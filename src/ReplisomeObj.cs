@@ -125,10 +125,10 @@ public class ReplisomeObj : MonoBehaviour {
         // The copy stops colliding with characters so it does not push or block fighters.
         charCtr.IgnoreCharCollider(100);
         if (ReplisomeType == 3) {
-            AIContorller ai = null;
+            AIContorller ai = this.gameObject.GetComponent<AIContorller>();
             // The AI is created only if none exists. SideNum and the player's attack snapshot are
             // then written through it.
-            if (this.gameObject.GetComponent<AIContorller>() == null) {
+            if (ai == null) {
                 ai = this.gameObject.AddComponent<AIContorller>();
                 ai.imNPC.LoadActionModel(ai, TargetRoleName);
                 this.gameObject.tag = "NPC";
@@ -171,9 +171,8 @@ public class ReplisomeObj : MonoBehaviour {
             if (ReplisomeType == 2 && !string.IsNullOrEmpty(BreakSkillName) && BreakSkillName.Contains("CS")) {
                 skillModel = LObjectIndex.GetSkillByClipName(BreakSkillName);
                 if (BreakSkillName.Contains("End")) {
-                    // TrimEnd removes any trailing run of the characters '_', 'E', 'n' and 'd',
-                    // not the exact suffix.
-                    skillModel = LObjectIndex.GetSkillByClipName(BreakSkillName.TrimEnd("_End".ToCharArray()));
+                    // Only the exact trailing "_End" suffix is removed.
+                    skillModel = LObjectIndex.GetSkillByClipName(BreakSkillName.EndsWith("_End") ? BreakSkillName.Substring(0, BreakSkillName.Length - 4) : BreakSkillName);
                 }
 
                 // These four codes are always appended to the excluded set, after any codes passed
