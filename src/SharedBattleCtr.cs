@@ -100,7 +100,10 @@ public class SharedBattleCtr : MonoBehaviour
             for (int i = 0; i < m_IgloreTimeScaleAnimators.Count; i++)
             {
                 Animator ani = m_IgloreTimeScaleAnimators[i] as Animator;
-                ani.updateMode = AnimatorUpdateMode.Normal;
+                if (ani != null)
+                {
+                    ani.updateMode = AnimatorUpdateMode.Normal;
+                }
             }
             m_IgloreTimeScaleAnimators.Clear();
         }
