@@ -207,9 +207,9 @@ public class SkillDisplayCtr : MonoBehaviour
             GameObject noBodyskill = tn.SkillsConfiguration.transform.GetChild(2).GetChild(0).GetChild(0).gameObject;
             if (noBodyskill.activeInHierarchy && noBodyskill.transform.childCount > 0)
             {
-                // FindChild returns null when no child has that name. Reading .gameObject then
-                // throws before the null check below can run.
-                GameObject Skillgrid = noBodyskill.transform.FindChild(tn.SkillSelect).gameObject;
+                // FindChild returns null when no child has that name. Skillgrid is then null and
+                // the check below skips the panel update.
+                GameObject Skillgrid = noBodyskill.transform.FindChild(tn.SkillSelect) != null ? noBodyskill.transform.FindChild(tn.SkillSelect).gameObject : null;
                 if (Skillgrid != null)
                 {
                     // Here tn.SkillSelect must be a numeric ID, or int.Parse throws.
@@ -239,7 +239,7 @@ public class SkillDisplayCtr : MonoBehaviour
 
             if (Bodyskill.activeInHierarchy && Bodyskill.transform.childCount > 0)
             {
-                GameObject Skillgrid = Bodyskill.transform.FindChild(tn.SkillSelect).gameObject;
+                GameObject Skillgrid = Bodyskill.transform.FindChild(tn.SkillSelect) != null ? Bodyskill.transform.FindChild(tn.SkillSelect).gameObject : null;
                 if (Skillgrid != null)
                 {
                     // The entry's first child name decides which table is tried first.
