@@ -3,6 +3,7 @@ using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.Logic;
 using DG.Tweening;
 using System;
+using System.Globalization;
 using UnityEngine;
 using Newtonsoft.Json;
 
@@ -92,9 +93,8 @@ public partial class SkillEventsAct
             SkillEventsAct.Knockback(Launcher, Receiver, (int)FloatForce, Distance, LastTime, MoveTime, true, SpeedChange, IsJudgeTorlence, isRelatedCombo, MaxForce, MinForce, attackForward);
             return;
         }
-        // This reads rct.roleEntity without the null check used just above, so it relies on
-        // roleEntity being set whenever isInvalidOfGroundNPC is true.
-        if (isInvalidOfGroundNPC && rct.roleEntity.ActivityRange == SpaceRange.Ground && rct.GetCharStateParams().m_FloatPara == 0)
+        // A receiver without a roleEntity does not count as a ground NPC here.
+        if (isInvalidOfGroundNPC && rct.roleEntity != null && rct.roleEntity.ActivityRange == SpaceRange.Ground && rct.GetCharStateParams().m_FloatPara == 0)
             return;
         // The tolerance check only applies when m_FloatPara is 0. Any other value skips the check,
         // so the float always goes through.
@@ -177,7 +177,7 @@ public partial class SkillEventsAct
        
         // The vertical move runs over a fixed 0.1s, and the horizontal move uses the configured
         // time and speed change.
-        if (rct.roleEntity.ActivityRange != SpaceRange.Air)
+        if (rct.roleEntity == null || rct.roleEntity.ActivityRange != SpaceRange.Air)
         {
             rct.SetForceMove(Height, 0, 0.1f, false, CharForceMoveType.Y, true, false);
             rct.SetForceMove(Distance, SpeedChange, MoveTime, false, CharForceMoveType.X, true, true);
@@ -471,9 +471,9 @@ public partial class SkillEventsAct
             string[] right_str_params = subsplit_result[1].Split(',');
             ret.AreaParams = new AreaParamsInfo();
             ret.AreaParams.m_AreaName = left_str_params[0];
-            ret.AreaParams.m_LifeTime = float.Parse(left_str_params[1]);
+            ret.AreaParams.m_LifeTime = float.Parse(left_str_params[1], CultureInfo.InvariantCulture);
             ret.AreaParams.m_LimitEffCount = int.Parse(left_str_params[2]);
-            ret.AreaParams.m_EffInterval = float.Parse(left_str_params[3]);
+            ret.AreaParams.m_EffInterval = float.Parse(left_str_params[3], CultureInfo.InvariantCulture);
             ret.AreaParams.m_SceneBreakParam = int.Parse(left_str_params[4]);
             //只有在超出参数长度的时候才会取默认参数
             if (left_str_params.Length > 5 && !string.IsNullOrEmpty(left_str_params[5]))
