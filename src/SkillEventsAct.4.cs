@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -217,17 +218,19 @@ public partial class SkillEventsAct
                                 var skillExtraComboCount = Assets.Scripts.Model.Logic.Status.GetSkillExtraComboCount(ActChar, info.SkillID);
                                 // Extra combo hits repeat the HP change on the same receiver. Each
                                 // combo string is "float#int", for example "0.5#100", which gives
-                                // floatvalue 0.5 and value 100.
+                                // a float value of 0.5 and a value of 100 for that hit.
                                 for (int j = 0; j < skillExtraComboCount; j++)
                                 {
                                     // 格式为    浮点数#整数
                                     var extraComboInfo = Assets.Scripts.Model.Logic.Status.GetSkillExtraComboAttack(ActChar, info.SkillID, j);
                                     var att = extraComboInfo.Split('#');
                                     // A part that fails to parse leaves its variable at 0.
-                                    float.TryParse(att[0], out floatvalue);
-                                    int.TryParse(att[1], out value);
+                                    float comboFloatValue;
+                                    int comboValue;
+                                    float.TryParse(att[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out comboFloatValue);
+                                    int.TryParse(att[1], out comboValue);
 
-                                    HPChange(ActChar, ReceiveChar[i], i == ReceiveChar.Count - 1, value, floatvalue, info.SkillID, UnityEngine.Random.Range(range1, range2)
+                                    HPChange(ActChar, ReceiveChar[i], i == ReceiveChar.Count - 1, comboValue, comboFloatValue, info.SkillID, UnityEngine.Random.Range(range1, range2)
                                    , voices, effectName, AreaObj, ReceiveChar, 0f, effectTime, attackNum, lastTime, isDot, isTimeRatio, effectDelay, playHitEffect);
                                 }
                             }
@@ -2603,7 +2606,7 @@ public partial class SkillEventsAct
                                             // Bands are inclusive at both ends and the first
                                             // matching band wins. With "0-0.3#501|0.3-1#502" at
                                             // exactly 0.3 HP, only status 501 is added.
-                                            if (float.Parse(args[0]) <= hp && float.Parse(args[1]) >= hp)
+                                            if (float.Parse(args[0], CultureInfo.InvariantCulture) <= hp && float.Parse(args[1], CultureInfo.InvariantCulture) >= hp)
                                             {
                                                 // The HP ratio is read from each receiver, but the
                                                 // status is always added to ActChar. A receiver in a
@@ -2637,7 +2640,7 @@ public partial class SkillEventsAct
                                         var args = split1[0].Split('-');
                                         var statusId = split1[1];
 
-                                        if (float.Parse(args[0]) <= hp && float.Parse(args[1]) >= hp)
+                                        if (float.Parse(args[0], CultureInfo.InvariantCulture) <= hp && float.Parse(args[1], CultureInfo.InvariantCulture) >= hp)
                                         {
                                             Assets.Scripts.Model.Logic.Status.AddStatusToChar(ActChar, ActChar, int.Parse(statusId), info.SkillID);
                                             break;
@@ -3394,19 +3397,19 @@ public partial class SkillEventsAct
                     var masHP = 0f;
                     if (info.EventParams.Count > 11)
                     {
-                        float.TryParse(info.GetEventParams<string>(11), out masHP);
+                        float.TryParse(info.GetEventParams<string>(11), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out masHP);
                     }
 
                     var atkDis = 0f;
                     if (info.EventParams.Count > 12)
                     {
-                        float.TryParse(info.GetEventParams<string>(12), out atkDis);
+                        float.TryParse(info.GetEventParams<string>(12), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out atkDis);
                     }
 
                     var watDis = 0f;
                     if (info.EventParams.Count > 13)
                     {
-                        float.TryParse(info.GetEventParams<string>(13), out watDis);
+                        float.TryParse(info.GetEventParams<string>(13), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out watDis);
                     }
 
                     var lowDis = false;
@@ -3743,9 +3746,9 @@ public partial class SkillEventsAct
                     var pos = (Vector3)Assets.Scripts.Model.Entity.OneParamet.GetParametValue(info.GetEventParams<string>(1), "vector3", Vector3.zero);
 
                     var ft = 0f;
-                    float.TryParse(info.GetEventParams<string>(2), out ft);
+                    float.TryParse(info.GetEventParams<string>(2), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ft);
                     var forcex = 0f;
-                    float.TryParse(info.GetEventParams<string>(3), out forcex);
+                    float.TryParse(info.GetEventParams<string>(3), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out forcex);
                     var iMovetype = false;
                     bool.TryParse(info.GetEventParams<string>(4), out iMovetype);
 
