@@ -528,8 +528,8 @@ public partial class SkillEventsAct
         }
 
         receiverCharInstanceModel.RoleStatus.AddCurHP(newChangeNum);
-        // This checks the launcher's own HP, not the receiver's.
-        if (launcherCharInstanceModel.RoleStatus.CurHP <= 0) launcher.GetComponent<CharCtr>().CharDead(launcher, Vector3.zero);
+        // This checks the receiver's HP after the change; the launcher is its killer.
+        if (receiverCharInstanceModel.RoleStatus.CurHP <= 0) receiverCharCtr.CharDead(launcher, Vector3.zero);
         // The hit sound plays only while the receiver is still alive. Parts use their own material
         // type.
         if (receiverCharInstanceModel.RoleStatus.CurHP > 0)
