@@ -818,28 +818,22 @@ public partial class SkillEventsAct
 		if (isLast && receiverChar.tag != "Player" && receiverChar.tag != "Boss") 
 		{
 			Assets.Scripts.Model.Entity.ERole role = LObjectIndex.GetRoleByRoleName(receiverCtr.m_RoleName);
-			if(role == null)
-			{
-				return;
-			}
 
 			//取得BOSSす
-			if(role.Type == CharType.Boss)
+			if(role != null && role.Type != CharType.Boss)
 			{
-				return;
-			}
-
-			float currHpcount = receiverModel.RoleStatus.CurHP;//当前血量
-			float allHpcount = receiverModel.RoleStatus.FightAttribute.LifeLimit;//总血量
-			string receiverstr = receiverChar.name;
-			if(receiverCtr.GetCharStateParams().m_IsDead || receiverCtr.GetCharStateParams().m_IsInDeadSkill)
-			{
-				currHpcount = 0;
-			}
-			
-			if(LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.VisiableEneymeHP))
-			{
-				EnemyHpUi(currHpcount,allHpcount,receiverstr,receiverChar);
+				float currHpcount = receiverModel.RoleStatus.CurHP;//当前血量
+				float allHpcount = receiverModel.RoleStatus.FightAttribute.LifeLimit;//总血量
+				string receiverstr = receiverChar.name;
+				if(receiverCtr.GetCharStateParams().m_IsDead || receiverCtr.GetCharStateParams().m_IsInDeadSkill)
+				{
+					currHpcount = 0;
+				}
+				
+				if(LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.VisiableEneymeHP))
+				{
+					EnemyHpUi(currHpcount,allHpcount,receiverstr,receiverChar);
+				}
 			}
 		}
 
@@ -848,7 +842,7 @@ public partial class SkillEventsAct
 		if(launcher == LPlayerStatus.GetCurrentPlayer())
 		{
 			TaskContext skillHitContext = new TaskContext();
-			skillHitContext.SetParamsValue("skillid",skill.ID);
+			skillHitContext.SetParamsValue("skillid",skillID);
 			skillHitContext.SetParamsValue("enemyModel",receiverModel);
 			skillHitContext.SetParamsValue("enemyChar",receiverCtr);
 
