@@ -537,12 +537,13 @@ public class SmithyCtr : MonoBehaviour {
                 }
                 else 
                 {
+                    TipKuang.SetActive(false);
                     TanchuKuang.SetActive(false);
                 }
             }
             else
             {
-                if (!TipKuang.activeInHierarchy)
+                if (!TipKuang.activeInHierarchy && !string.IsNullOrEmpty(Selectpeifang))
                 {
                     TanchuKuang.SetActive(true);
 
