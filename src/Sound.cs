@@ -637,11 +637,16 @@ public class Sound
         obj.transform.parent = LWeather.GetSoundListener().transform;
         obj.AddComponent<SoundCtr>();
         obj.name = "SoundEffObj";
-        AudioSource source = obj.AddComponent<AudioSource>();
+        AudioSource source = obj.GetComponent<AudioSource>();
+        source.spatialBlend = 0f;
         source.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.EffetVolume;
         source.clip = clip;
         source.loop = isLoop;
-        source.PlayDelayed(soundTime);
+        if (source.isPlaying)
+        {
+            source.Stop();
+            source.PlayDelayed(soundTime);
+        }
 
         return obj;
     }
