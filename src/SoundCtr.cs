@@ -33,7 +33,7 @@ public class SoundCtr : MonoBehaviour {
             return;
         }
 
-        if (source.clip == null)
+        if (source == null || source.clip == null)
         {
             Debug.Log("have no sound source! destroy object");
             Destroy(gameObject);
