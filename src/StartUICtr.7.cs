@@ -120,10 +120,10 @@ public partial class StartUICtr : MonoBehaviour
         }
         else if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
         {
-            // Levels can be entered up to one past the number already cleared. With 3 cleared,
-            // indices 0 through 3 (levels 1–4) are allowed.
+            // Levels can be entered up to one past the number already cleared, or when IsPassDlc
+            // opens them. With 3 cleared, indices 0 through 3 (levels 1–4) are allowed.
             int PassDLCCount = SingletonBase<OtherStatusManager>.Instance.OtherStatus.PassDlcList.Count + 1;
-            if(SelectDlcNum < PassDLCCount)
+            if(SelectDlcNum < PassDLCCount || IsPassDlc(SelectDlcNum + 1))
             {
                 IsSelectDLC = true;
                 DlcFace.SetActive(false);
