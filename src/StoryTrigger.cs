@@ -90,6 +90,7 @@ public class StoryTrigger : MonoBehaviour {
                     ToList()
                     )
                 ) {
+                player.GetComponent<PlayerController>().enabled = true;
                 return;
             }
 
@@ -107,9 +108,11 @@ public class StoryTrigger : MonoBehaviour {
                 Destroy(this);
             }
         } else if (m_IsTriggered == 4) {//avoid the camera not to reach to the target, so we reset m_IsTriggered
-            // Runs every frame in state 4, so several ClearTriggered calls get queued. The first
-            // one fires 1 s after state 4 begins.
-            Invoke("ClearTriggered", 1f);//as we have Update function
+            // Runs every frame in state 4, but only one ClearTriggered call is queued at a time. It
+            // fires 1 s after state 4 begins.
+            if (!IsInvoking("ClearTriggered")) {
+                Invoke("ClearTriggered", 1f);//as we have Update function
+            }
         }
     }
 

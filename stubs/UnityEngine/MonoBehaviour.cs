@@ -21,5 +21,6 @@ namespace UnityEngine
         // ---- invoke ----
         public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityHost.AddInvoke(this, methodName, time, repeatRate); }
+        public bool IsInvoking(string methodName) { return UnityHost.IsInvoking(this, methodName); }
     }
 }

@@ -511,6 +511,11 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { Target = mb, Method = method, Time = Time.time + time, Repeat = repeat });
         }
 
+        internal static bool IsInvoking(MonoBehaviour mb, string method)
+        {
+            return s_Invokes.Exists(e => e.Target == (object)mb && e.Method == method);
+        }
+
         static void CancelInvoke(MonoBehaviour mb)
         {
             s_Invokes.RemoveAll(e => e.Target == (object)mb);
