@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using DG.Tweening;
 using Lemon;
@@ -939,9 +940,9 @@ public class StrengthenCtr : MonoBehaviour
         int materialID = int.Parse(toggleMateria.transform.GetChild(0).gameObject.name);
         EProps NEPropEP = LBase.Get<EProps>(materialID);
         EProps ep = new EProps();
-        float baseNums = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-        float levelNums = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-        float natureNums = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+        float baseNums = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+        float levelNums = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+        float natureNums = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
         if (isInBodyS == "true")
         {
             ID = int.Parse(toggleWeapon.transform.GetChild(0).gameObject.name);
@@ -999,9 +1000,9 @@ public class StrengthenCtr : MonoBehaviour
         int level = 0;
         string isInBodyS = toggleWeapon.transform.GetChild(1).gameObject.name;
         EProps ep = new EProps();
-        float baseNums = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-        float levelNums = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-        float natureNums = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+        float baseNums = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+        float levelNums = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+        float natureNums = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
         if (isInBodyS == "true")
         {
             ID = int.Parse(toggleWeapon.transform.GetChild(0).gameObject.name);
@@ -1555,9 +1556,9 @@ public class StrengthenCtr : MonoBehaviour
         // ShowAttribute.
         if (NextLevel == 8)
             return 4;
-        float baseNums = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-        float levelNums = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-        float natureNums = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+        float baseNums = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+        float levelNums = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+        float natureNums = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
         // Same formula as ShowGold, so the warning and the displayed cost agree. With assumed
         // config values of base 0.5, level factor 2 and quality factor 0.5, an item with SellPrice
         // 100, level 2 (NextLevel 3) and quality value 2 costs 100 × 0.5 × 2³ × 1.5¹ = 600.
@@ -1586,7 +1587,7 @@ public class StrengthenCtr : MonoBehaviour
                 // Only levels 1, 4 and 7 grant an extra attribute, matching ShowAttribute. A
                 // material whose attribute name already appears in the item's log is refused on
                 // those levels.
-                if (list.Count(c => c.AttributeName == randomAttribute.AttributeName.ToString()) >= 1)
+                if (randomAttribute != null && list.Count(c => c.AttributeName == randomAttribute.AttributeName.ToString()) >= 1)
                     return 5;
                 break;
             default:
