@@ -246,9 +246,9 @@ public class TipsTrigger : MonoBehaviour
             m_IsTrigger = false;
             // Starts the cooldown before the hint can trigger again.
             CurrentIntervalTime = tipsEntity.IntervalTime;
-            if (gameObject.GetComponent<AudioClip>() != null)
+            if (gameObject.GetComponent("AudioClip") != null)
             {
-                Destroy(gameObject.GetComponent<AudioClip>());
+                Destroy(gameObject.GetComponent("AudioClip"));
             }
             CloseTips();
         }
@@ -420,7 +420,11 @@ public class TipsTrigger : MonoBehaviour
                     LPlayerTaskStatus.TaskExcuteSweep(cont, TaskExcuteType.TipsHappened);
 
                     //状态条件变化激活或非激活物体及事件激活
-                    LMapStatus.ActiveReachesConditionalObj(LMapStatus.GetCurrentGateController(), LMapStatus.GetCurrentGateController().allObjList);
+                    GateController gateCtr = LMapStatus.GetCurrentGateController();
+                    if (gateCtr != null)
+                    {
+                        LMapStatus.ActiveReachesConditionalObj(gateCtr, gateCtr.allObjList);
+                    }
 
                     if (!tipsEntity.IsRepeat)
                     {

@@ -83,6 +83,12 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>The first component whose type is named typeName, or null.</summary>
+        public Component GetComponent(string typeName)
+        {
+            return m_Components.Find(c => c.GetType().Name == typeName);
+        }
+
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
