@@ -287,11 +287,11 @@ public class TouchWallTriggerCtr : MonoBehaviour {
             m_LastColliderFrameCount = Time.frameCount;
             /*由于某种未知原因导致无法采用常驻摩擦力为0的材质，于是采用出入时切换的方式*/
             PhysicMaterial material = RENNETIXResource.Load<PhysicMaterial>("PhysicMaterials/Smooth");
-            GetComponent<CapsuleCollider>().material = material;
+            ctr.GetComponent<CapsuleCollider>().material = material;
         }
         else
         {
-            GetComponent<CapsuleCollider>().material = null;
+            ctr.GetComponent<CapsuleCollider>().material = null;
         }
         ctr.GetCharStateParams().m_IsTouchWall = isTouch;
     }
