@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Reflection;
 using CsvLib;
@@ -78,11 +79,11 @@ namespace Assets.Scripts.Model.DAL
                         }
                         else if (property.PropertyType == typeof(float))
                         {
-                            property.SetValue(entity, (float)Convert.ToDouble(value), null);
+                            property.SetValue(entity, (float)Convert.ToDouble(value, CultureInfo.InvariantCulture), null);
                         }
                         else if (property.PropertyType == typeof(double))
                         {
-                            property.SetValue(entity, Convert.ToDouble(value), null);
+                            property.SetValue(entity, Convert.ToDouble(value, CultureInfo.InvariantCulture), null);
                         }
                         else if (property.PropertyType == typeof(string))
                         {
