@@ -2,6 +2,7 @@ namespace Assets.Scripts.Model.Logic
 {
     using Assets.Scripts.Model.Logic.Event;
     using System;
+    using System.Globalization;
     using System.Collections.Generic;
     using UnityEngine;
 
@@ -42,7 +43,7 @@ namespace Assets.Scripts.Model.Logic
             }
             try
             {
-                return (T) Convert.ChangeType(this.OtherPars[index], typeof(T));
+                return (T) Convert.ChangeType(this.OtherPars[index], typeof(T), CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -62,7 +63,7 @@ namespace Assets.Scripts.Model.Logic
             }
             try
             {
-                return (T) Convert.ChangeType(this.Params[index], typeof(T));
+                return (T) Convert.ChangeType(this.Params[index], typeof(T), CultureInfo.InvariantCulture);
             }
             catch
             {
