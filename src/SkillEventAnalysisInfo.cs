@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
@@ -166,7 +167,7 @@ public class SkillEventAnalysisInfo
 			return default(T);
 		}
 
-		return (T)System.Convert.ChangeType(EventParams[idx], typeof(T));
+		return (T)System.Convert.ChangeType(EventParams[idx], typeof(T), CultureInfo.InvariantCulture);
 	}
 
 	public AreaParamsInfo GetAreaInfo()
