@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Model.Entity;
 using DG.Tweening;
@@ -193,8 +194,8 @@ namespace Assets.Scripts.Model.Logic
 						// Stand, Work, LayDown, SitDown, Follow and the custom types parse their
 						// timing parameters with no empty check, so a blank or malformed table
 						// cell throws here and stops the rest of the list from loading.
-						standAction.MinLastTime = float.Parse(e.Paramet1);
-						standAction.MaxLastTime = float.Parse(e.Paramet2);
+						standAction.MinLastTime = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+						standAction.MaxLastTime = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
 						standAction.IsAuto = e.IsAuto;
 						standAction.ActionID = e.ID;
 						if (!string.IsNullOrEmpty(e.Paramet3))
@@ -213,8 +214,8 @@ namespace Assets.Scripts.Model.Logic
 						ActionList.Add(workAction);
 						workAction.ExcuteLevel = (NPCActionExcuteLevel)e.ExcuteLevel;
 						workAction.ExcuteWeight = e.ExcuteWeight;
-						workAction.MinLastTime = float.Parse(e.Paramet1);
-						workAction.MaxLastTime = float.Parse(e.Paramet2);
+						workAction.MinLastTime = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+						workAction.MaxLastTime = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
 						workAction.IsAuto = e.IsAuto;
 						if (!string.IsNullOrEmpty(e.Paramet4))
 							workAction.MotionName = e.Paramet4;
@@ -227,7 +228,7 @@ namespace Assets.Scripts.Model.Logic
 						{
 							// The position is written as "x*y*z" and needs all three parts.
 							string[] strs = e.Paramet3.Split('*');
-							workAction.WorkPosition = new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+							workAction.WorkPosition = new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
 						}
 						break;
 					case NPCActionType.WalkGuard:
@@ -251,7 +252,7 @@ namespace Assets.Scripts.Model.Logic
 								foreach (string s in e.Paramet1.Split('|'))
 								{
 									string[] strs = s.Split('*');
-									walkGuardAction.PointList.Add(new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2])));
+									walkGuardAction.PointList.Add(new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture)));
 								}
 							}
 							if (!string.IsNullOrEmpty(e.Paramet2))
@@ -266,9 +267,9 @@ namespace Assets.Scripts.Model.Logic
 						layDownAction.ActionID = e.ID;
 						layDownAction.ExcuteLevel = (NPCActionExcuteLevel)e.ExcuteLevel;
 						layDownAction.ExcuteWeight = e.ExcuteWeight;
-						layDownAction.LayLastTime = float.Parse(e.Paramet1);
-						layDownAction.LineOfSight = float.Parse(e.Paramet2);
-						layDownAction.ActionIdleLastTime = float.Parse(e.Paramet3);
+						layDownAction.LayLastTime = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+						layDownAction.LineOfSight = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
+						layDownAction.ActionIdleLastTime = float.Parse(e.Paramet3, CultureInfo.InvariantCulture);
 						layDownAction.IsAuto = e.IsAuto;
 						if (!string.IsNullOrEmpty(e.Paramet4))
 							layDownAction.MotionName = e.Paramet4;
@@ -279,9 +280,9 @@ namespace Assets.Scripts.Model.Logic
 						sitDownAction.ActionID = e.ID;
 						sitDownAction.ExcuteLevel = (NPCActionExcuteLevel)e.ExcuteLevel;
 						sitDownAction.ExcuteWeight = e.ExcuteWeight;
-						sitDownAction.SiteLastTime = float.Parse(e.Paramet1);
-						sitDownAction.LineOfSight = float.Parse(e.Paramet2);
-						sitDownAction.ActionIdleLastTime = float.Parse(e.Paramet3);
+						sitDownAction.SiteLastTime = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+						sitDownAction.LineOfSight = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
+						sitDownAction.ActionIdleLastTime = float.Parse(e.Paramet3, CultureInfo.InvariantCulture);
 						sitDownAction.IsAuto = e.IsAuto;
 						if(!string.IsNullOrEmpty(e.Paramet4))
 							sitDownAction.MotionName = e.Paramet4;
@@ -293,8 +294,8 @@ namespace Assets.Scripts.Model.Logic
 						followAction.ExcuteLevel = (NPCActionExcuteLevel)e.ExcuteLevel;
 						followAction.ExcuteWeight = e.ExcuteWeight;
 						followAction.FollowTargetName = e.Paramet1;
-						followAction.FollowDistance = float.Parse(e.Paramet2);
-						followAction.FightFollowRange = float.Parse(e.Paramet3);
+						followAction.FollowDistance = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
+						followAction.FightFollowRange = float.Parse(e.Paramet3, CultureInfo.InvariantCulture);
 						followAction.IsAuto = e.IsAuto;
 						break;
 					case NPCActionType.Fight:
@@ -363,8 +364,8 @@ namespace Assets.Scripts.Model.Logic
 						customAction.ExcuteLevel = (NPCActionExcuteLevel)e.ExcuteLevel;
 						customAction.Type = e.Type;
 						customAction.ExcuteWeight = e.ExcuteWeight;
-						customAction.MinLastTime = float.Parse(e.Paramet1);
-						customAction.MaxLastTime = float.Parse(e.Paramet2);
+						customAction.MinLastTime = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+						customAction.MaxLastTime = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
 						customAction.ActionName = e.Paramet3;
 						customAction.IsAuto = e.IsAuto;
 						break;
@@ -379,8 +380,8 @@ namespace Assets.Scripts.Model.Logic
 						custom3Action.ExcuteLevel = (NPCActionExcuteLevel)e.ExcuteLevel;
 						custom3Action.Type = e.Type;
 						custom3Action.ExcuteWeight = e.ExcuteWeight;
-						custom3Action.MinLastTime = float.Parse(e.Paramet1);
-						custom3Action.MaxLastTime = float.Parse(e.Paramet2);
+						custom3Action.MinLastTime = float.Parse(e.Paramet1, CultureInfo.InvariantCulture);
+						custom3Action.MaxLastTime = float.Parse(e.Paramet2, CultureInfo.InvariantCulture);
 						if (!string.IsNullOrEmpty(e.Paramet3))
 							custom3Action.MotionName = e.Paramet3;
 						custom3Action.IsAuto = e.IsAuto;
