@@ -4,6 +4,7 @@ using Assets.Scripts.Model.InstanceModel;
 using DG.Tweening;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -197,9 +198,9 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             // 金币判断  金币公式
-            float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-            float goldZeng = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-            float goldNumInMap = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+            float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+            float goldZeng = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+            float goldNumInMap = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
             // Cost = SellPrice × base × levelFactor^addLevel × (1 + qualityFactor)^(quality − 1).
             // For example, with a price of 100, base 0.5, level factor 2, addLevel 3, quality
             // factor 0.2 and quality 2: 100 × 0.5 × 8 × 1.2 = 480.
@@ -587,9 +588,9 @@ namespace Assets.Scripts.Model.Logic
             IMRole role = LPlayerStatus.FindPlayerStatus(LPlayerStatus.CurrentPlayer);
 
             // 分解需要的金币 (需要优化)
-            float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-            float goldZeng = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-            float goldNumInMap = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+            float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+            float goldZeng = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+            float goldNumInMap = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
             // This uses the same formula as enhancing but with the current level rather than level
             // + 1. For example, with the numbers above at level 3 it costs the same 480 that
             // reaching level 3 did.
@@ -757,9 +758,9 @@ namespace Assets.Scripts.Model.Logic
                 return false;
             }
             // 金币判断  金币公式
-            float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-            float goldZeng = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-            float goldNumInMap = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+            float goldBase = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+            float goldZeng = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+            float goldNumInMap = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
             double needGold = propsNow.SellPrice * goldBase * Mathf.Pow(goldZeng, addLevel) * Mathf.Pow(1 + goldNumInMap, (int)propsNow.Quality - 1);
             if (role.Gold < needGold)
             {
