@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Model.Logic;
 using Assets.Scripts.Model.Entity;
 using System;
+using System.Globalization;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model;
 using System.Linq;
@@ -496,9 +497,9 @@ public class DismantleCtr : MonoBehaviour {
             level = IM.Level;
             quality = IM.Quality;
         }
-        float intensifyRatio = float.Parse(LConfig.GetValue("IntensifyGoldBase"));
-        float intensifyLevelRatio = float.Parse(LConfig.GetValue("IntensifyGoldLevel"));
-        float intensifyQuailtyRatio = float.Parse(LConfig.GetValue("IntensifyGoldQuality"));
+        float intensifyRatio = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
+        float intensifyLevelRatio = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
+        float intensifyQuailtyRatio = float.Parse(LConfig.GetValue("IntensifyGoldQuality"), CultureInfo.InvariantCulture);
 
         // Cost is SellPrice × base × levelRatio^level × (1+qualityRatio)^(quality−1). For example,
         // price 100, base 0.5, level ratio 1.2, level 2, quality ratio 0.1 and quality value 2
