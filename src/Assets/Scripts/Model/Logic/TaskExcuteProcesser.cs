@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using Assets.Scripts.Model.InstanceModel;
 using Assets.Scripts.Model.Entity;
 using System.Linq;
@@ -119,7 +120,7 @@ namespace Assets.Scripts.Model.Logic
                 GameObject bekilledTf = context.GetParamsValue<GameObject>("bekilled");
                 string[] args = excute.OtherInfo.Split('|');
                 Vector3 maxPos = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
-                if (Vector3.Distance(bekilledTf.transform.position, maxPos) > float.Parse(args[1]))
+                if (Vector3.Distance(bekilledTf.transform.position, maxPos) > float.Parse(args[1], CultureInfo.InvariantCulture))
                 {
                     return false;
                 }
@@ -215,7 +216,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 string[] args = excute.OtherInfo.Split('|');
                 Vector3 maxPos = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
-                if (Vector3.Distance(LPlayerStatus.GetCurrentPlayer().transform.position, maxPos) > float.Parse(args[1]))
+                if (Vector3.Distance(LPlayerStatus.GetCurrentPlayer().transform.position, maxPos) > float.Parse(args[1], CultureInfo.InvariantCulture))
                 {
                     return false;
                 }
