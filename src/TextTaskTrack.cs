@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
@@ -196,6 +197,6 @@ public class TextTaskTrack : MonoBehaviour
         {
             return Vector3.zero;
         }
-        return new Vector3(float.Parse(v3[0]), float.Parse(v3[1]), float.Parse(v3[2]));
+        return new Vector3(float.Parse(v3[0], CultureInfo.InvariantCulture), float.Parse(v3[1], CultureInfo.InvariantCulture), float.Parse(v3[2], CultureInfo.InvariantCulture));
     }
 }
