@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using System;
+using System.Globalization;
 using Assets.Scripts;
 using Assets.Scripts.Model;
 using Lemon;
@@ -302,7 +303,7 @@ public partial class CharCtr : MonoBehaviour
                         bool IsGrasp = false;
                         if (!string.IsNullOrEmpty(eme.Paramet6))
                         {
-                            time = float.Parse(eme.Paramet6);
+                            time = float.Parse(eme.Paramet6, CultureInfo.InvariantCulture);
                         }
                         if (!string.IsNullOrEmpty(eme.Paramet7))
                         {
@@ -312,7 +313,7 @@ public partial class CharCtr : MonoBehaviour
                         {
                             IsGrasp = bool.Parse(eme.Paramet8);
                         }
-                        GraspTheCastEnd(this.gameObject, eme.Paramet5, int.Parse(eme.Paramet2), float.Parse(eme.Paramet3), float.Parse(eme.Paramet4), time,
+                        GraspTheCastEnd(this.gameObject, eme.Paramet5, int.Parse(eme.Paramet2), float.Parse(eme.Paramet3, CultureInfo.InvariantCulture), float.Parse(eme.Paramet4, CultureInfo.InvariantCulture), time,
                             decalaName, IsGrasp);
                     }
                     else
