@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using Assets.Scripts;
 using Assets.Scripts.Model.Logic;
 using DG.Tweening;
@@ -175,20 +176,20 @@ public class CharActionCallBacks : MonoBehaviour
             // Format "x,y,z,power[,Forword|Backword|World[,seconds]]". Forword flips x when the
             // character faces left, and Backword flips it when facing right.
             string[] _Params = StrParam.Split(',');
-            Vector3 _Dir = new Vector3(float.Parse(_Params[0]), float.Parse(_Params[1]), float.Parse(_Params[2]));
+            Vector3 _Dir = new Vector3(float.Parse(_Params[0], CultureInfo.InvariantCulture), float.Parse(_Params[1], CultureInfo.InvariantCulture), float.Parse(_Params[2], CultureInfo.InvariantCulture));
             int _Power = int.Parse(_Params[3]);
             if (_Params.Length > 4 && _Params[4] == "Forword")
             {
                 if (!isCharForword)
                 {
-                    _Dir = new Vector3(-1.0f * float.Parse(_Params[0]), float.Parse(_Params[1]), float.Parse(_Params[2]));
+                    _Dir = new Vector3(-1.0f * float.Parse(_Params[0], CultureInfo.InvariantCulture), float.Parse(_Params[1], CultureInfo.InvariantCulture), float.Parse(_Params[2], CultureInfo.InvariantCulture));
                 }
             }
             else if (_Params.Length > 4 && _Params[4] == "Backword")
             {
                 if (isCharForword)
                 {
-                    _Dir = new Vector3(-1.0f * float.Parse(_Params[0]), float.Parse(_Params[1]), float.Parse(_Params[2]));
+                    _Dir = new Vector3(-1.0f * float.Parse(_Params[0], CultureInfo.InvariantCulture), float.Parse(_Params[1], CultureInfo.InvariantCulture), float.Parse(_Params[2], CultureInfo.InvariantCulture));
                 }
             }
             else if (_Params.Length > 4 && _Params[4] == "World")
@@ -200,7 +201,7 @@ public class CharActionCallBacks : MonoBehaviour
             // many seconds.
             if (_Params.Length > 5)
             {
-                float _LastTtime = float.Parse(_Params[5]);
+                float _LastTtime = float.Parse(_Params[5], CultureInfo.InvariantCulture);
                 UnceasingForceInfo _Info = new UnceasingForceInfo();
                 _Info.ForcePow = int.Parse(_Params[3]);
                 _Info.Dir = _Dir;
