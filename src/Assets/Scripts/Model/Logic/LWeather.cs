@@ -2,6 +2,7 @@ using Assets.Scripts.Model.DAL;
 using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using DG.Tweening;
+using System.Globalization;
 using UnityEngine;
 
 namespace Assets.Scripts.Model.Logic
@@ -304,8 +305,8 @@ namespace Assets.Scripts.Model.Logic
         public static void ChangeSunTransform(Vector3 position, Vector3 rotation)
         {
             // This uses the same "x*y*z" format that LoadWeather parses back with OneParamet.
-            GetWeatherState().SunPosition = position.x + "*" + position.y + "*" + position.z;
-            GetWeatherState().SunRotation = rotation.x + "*" + rotation.y + "*" + rotation.z;
+            GetWeatherState().SunPosition = position.x.ToString(CultureInfo.InvariantCulture) + "*" + position.y.ToString(CultureInfo.InvariantCulture) + "*" + position.z.ToString(CultureInfo.InvariantCulture);
+            GetWeatherState().SunRotation = rotation.x.ToString(CultureInfo.InvariantCulture) + "*" + rotation.y.ToString(CultureInfo.InvariantCulture) + "*" + rotation.z.ToString(CultureInfo.InvariantCulture);
             // The sun is placed in local space under the rig, while the shafts below are placed in
             // world space.
             SunObj.transform.localPosition = position;
@@ -324,7 +325,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 return;
             }
-            GetWeatherState().SunShaftsPosition = position.x + "*" + position.y + "*" + position.z;
+            GetWeatherState().SunShaftsPosition = position.x.ToString(CultureInfo.InvariantCulture) + "*" + position.y.ToString(CultureInfo.InvariantCulture) + "*" + position.z.ToString(CultureInfo.InvariantCulture);
             SunShaftsObj.transform.position = position;
         }
 
@@ -437,7 +438,7 @@ namespace Assets.Scripts.Model.Logic
 
         public static void ChangeCameraOffset(Vector3 offset)
         {
-            GetWeatherState().CameraOffset = offset.x + "*" + offset.y + "*" + offset.z;
+            GetWeatherState().CameraOffset = offset.x.ToString(CultureInfo.InvariantCulture) + "*" + offset.y.ToString(CultureInfo.InvariantCulture) + "*" + offset.z.ToString(CultureInfo.InvariantCulture);
             // The offset is passed to the camera controller rather than applied to the transform
             // directly.
             GetGateCamera().GetComponent<GamePlayCameraCtr>().SetMiddleOffset(offset);
