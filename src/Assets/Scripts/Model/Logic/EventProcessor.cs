@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
@@ -795,7 +796,7 @@ namespace Assets.Scripts.Model.Logic
 
         /// <summary>
         /// Param 0 is a world position written as "x*y*z", for example "1.5*0*-3". float.Parse
-        /// follows the current culture's decimal separator.
+        /// uses the invariant culture's decimal separator.
         /// </summary>
         public static void CameraFocus(OneEvent oneEvent)
         {
@@ -816,9 +817,9 @@ namespace Assets.Scripts.Model.Logic
             float focusTime = oneEvent.GetParamsValue<float>(1);
             float d = oneEvent.GetParamsValue<float>(2);
             Vector3 fiocus = new Vector3(
-                float.Parse(fiocusPosition.Split('*')[0]),
-                float.Parse(fiocusPosition.Split('*')[1]),
-                float.Parse(fiocusPosition.Split('*')[2])
+                float.Parse(fiocusPosition.Split('*')[0], CultureInfo.InvariantCulture),
+                float.Parse(fiocusPosition.Split('*')[1], CultureInfo.InvariantCulture),
+                float.Parse(fiocusPosition.Split('*')[2], CultureInfo.InvariantCulture)
                 );
             gapCtr.SetCameraFocus(fiocus, focusTime, true, d, true);
         }
@@ -848,9 +849,9 @@ namespace Assets.Scripts.Model.Logic
             GameObject obj = GameObject.Find(objName);
             Vector3 fiocus = obj.transform.position;
             fiocus += new Vector3(
-                float.Parse(fiocusOffset.Split('*')[0]),
-                float.Parse(fiocusOffset.Split('*')[1]),
-                float.Parse(fiocusOffset.Split('*')[2])
+                float.Parse(fiocusOffset.Split('*')[0], CultureInfo.InvariantCulture),
+                float.Parse(fiocusOffset.Split('*')[1], CultureInfo.InvariantCulture),
+                float.Parse(fiocusOffset.Split('*')[2], CultureInfo.InvariantCulture)
                 );
             gapCtr.SetCameraFocus(fiocus, focusTime, true, waitTime, true);
         }
@@ -1169,9 +1170,9 @@ namespace Assets.Scripts.Model.Logic
             string positionInfo = oneEvent.GetParamsValue<string>(2);
             float timeInfo = oneEvent.GetParamsValue<float>(3);
             Vector3 move = new Vector3(
-                float.Parse(positionInfo.Split('*')[0]),
-                float.Parse(positionInfo.Split('*')[1]),
-                float.Parse(positionInfo.Split('*')[2])
+                float.Parse(positionInfo.Split('*')[0], CultureInfo.InvariantCulture),
+                float.Parse(positionInfo.Split('*')[1], CultureInfo.InvariantCulture),
+                float.Parse(positionInfo.Split('*')[2], CultureInfo.InvariantCulture)
                 );
 
             float explosivePower = oneEvent.GetParamsValue<float>(4);
@@ -1420,9 +1421,9 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             Vector3 pos = new Vector3(
-                float.Parse(positionInfo.Split('*')[0]),
-                float.Parse(positionInfo.Split('*')[1]),
-                float.Parse(positionInfo.Split('*')[2])
+                float.Parse(positionInfo.Split('*')[0], CultureInfo.InvariantCulture),
+                float.Parse(positionInfo.Split('*')[1], CultureInfo.InvariantCulture),
+                float.Parse(positionInfo.Split('*')[2], CultureInfo.InvariantCulture)
                 );
             obj.transform.localPosition = pos;
         }
@@ -1432,9 +1433,9 @@ namespace Assets.Scripts.Model.Logic
             string positionInfo = oneEvent.GetParamsValue<string>(0);
             float lazyTime = oneEvent.GetParamsValue<float>(1);
             Vector3 pos = new Vector3(
-                float.Parse(positionInfo.Split('*')[0]),
-                float.Parse(positionInfo.Split('*')[1]),
-                float.Parse(positionInfo.Split('*')[2])
+                float.Parse(positionInfo.Split('*')[0], CultureInfo.InvariantCulture),
+                float.Parse(positionInfo.Split('*')[1], CultureInfo.InvariantCulture),
+                float.Parse(positionInfo.Split('*')[2], CultureInfo.InvariantCulture)
                 );
 
             // The coroutine runs on the player's CharCtr. If the player object is destroyed or
@@ -2148,7 +2149,7 @@ namespace Assets.Scripts.Model.Logic
         {
             // The saved position is rebuilt as an "x*y*z" string in WarpGate's format. Show-save
             // is false when no current player exists.
-            string positionInfo = LGame.EnterChallengeGateBeforePlayerPosition.x + "*" + LGame.EnterChallengeGateBeforePlayerPosition.y + "*" + LGame.EnterChallengeGateBeforePlayerPosition.z;
+            string positionInfo = LGame.EnterChallengeGateBeforePlayerPosition.x.ToString(CultureInfo.InvariantCulture) + "*" + LGame.EnterChallengeGateBeforePlayerPosition.y.ToString(CultureInfo.InvariantCulture) + "*" + LGame.EnterChallengeGateBeforePlayerPosition.z.ToString(CultureInfo.InvariantCulture);
             OneEvent warpGate = new OneEvent();
             warpGate.Params.Add(LGame.EnterChallengeGateBeforeGateID.ToString());
             warpGate.Params.Add(positionInfo);
