@@ -3,6 +3,7 @@ using Assets.Scripts.Model.Entity;
 using Assets.Scripts.Model.InstanceModel;
 using Lemon;
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Model.DAL;
@@ -345,17 +346,17 @@ namespace Assets.Scripts.Model.Logic
                 switch (compareType)
                 {
                     case CompareType.Equal:
-                        return Convert.ToDouble(current) == Convert.ToDouble(target);
+                        return Convert.ToDouble(current) == Convert.ToDouble(target, CultureInfo.InvariantCulture);
                     case CompareType.NotEqual:
-                        return Convert.ToDouble(current) != Convert.ToDouble(target);
+                        return Convert.ToDouble(current) != Convert.ToDouble(target, CultureInfo.InvariantCulture);
                     case CompareType.Less:
-                        return Convert.ToDouble(current) < Convert.ToDouble(target);
+                        return Convert.ToDouble(current) < Convert.ToDouble(target, CultureInfo.InvariantCulture);
                     case CompareType.Greater:
-                        return Convert.ToDouble(current) > Convert.ToDouble(target);
+                        return Convert.ToDouble(current) > Convert.ToDouble(target, CultureInfo.InvariantCulture);
                     case CompareType.LessAndEqual:
-                        return Convert.ToDouble(current) <= Convert.ToDouble(target);
+                        return Convert.ToDouble(current) <= Convert.ToDouble(target, CultureInfo.InvariantCulture);
                     case CompareType.GreaterAndEqual:
-                        return Convert.ToDouble(current) >= Convert.ToDouble(target);
+                        return Convert.ToDouble(current) >= Convert.ToDouble(target, CultureInfo.InvariantCulture);
                 }
             }
             if (type == typeof(string))
