@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Assets.Scripts.Model.Entity;
 using Lemon;
 using Newtonsoft.Json;
@@ -338,7 +339,7 @@ namespace Assets.Scripts.Model.Logic
 						if (excuteTemplate.ExcuteType == TaskExcuteType.PlayerKillWithTimeAndNum)
 						{
 							TaskCtr taskCtr = context.GetParamsValue<TaskCtr>("TaskCtr");
-							float nesTargetValue = float.Parse(excuteTemplate.TargetValue);
+							float nesTargetValue = float.Parse(excuteTemplate.TargetValue, CultureInfo.InvariantCulture);
 							if (taskCtr.PlayerKillWithTime > nesTargetValue)
 							{
 								excuteStatus.TargetValue = string.Empty;
