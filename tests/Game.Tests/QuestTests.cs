@@ -271,6 +271,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EveryTaskOfTheEventIsReceivedWhenTheSceneHasNoTracker()
+        {
+            QuestFixture.Start();
+            try
+            {
+                // The task panel holds no tracker: the first task still gets its banner, and the ones after it are
+                // received all the same.
+                Object.DestroyImmediate(QuestFixture.Tracker);
+                TestScene.Event(GameEventType.ReceiveTasks, "1019003|1019004");
+                Assert.NotNull(QuestFixture.Notice("Reach the bridge", "RWUnMain"));
+                Assert.Equal(IMRoleTaskState.Progress, QuestFixture.Task(1019003).State);
+                Assert.NotNull(QuestFixture.Task(1019004));
+                Assert.Equal(IMRoleTaskState.Progress, QuestFixture.Task(1019004).State);
+            }
+            finally
+            {
+                QuestFixture.End();
+            }
+        }
+
+        [Fact]
         public void OpeningChestsCountsTheAchievementOncePerChestAndSavesIt()
         {
             QuestFixture.Start(withTaskCtr: false);
