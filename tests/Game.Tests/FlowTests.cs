@@ -1009,6 +1009,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChallengeGateIsLeftBackWhereThePlayerWasAlsoWhenThePlayerIsGone()
+        {
+            GameObject player = TestPlayer.Create();
+            FlowFixture.Shared();
+            player.transform.position = new Vector3(12f, 3f, 0f);
+            TestScene.Event(GameEventType.EnterChallengeGate, "2103", "1021001");
+            LMapStatus.WarpGatePlayerGo();
+            LMapStatus.InGateChange = false;
+
+            // The player's character is gone when the challenge is left: the warp back still starts, to the gate and
+            // place it was entered from, and the challenge state is cleared.
+            UnityEngine.Object.DestroyImmediate(player);
+            TestScene.Event(GameEventType.ExitChallengeGate);
+            Assert.Equal(1, TestScene.Get<int>(typeof(LMapStatus), "WarpGateID"));
+            Assert.Equal(new Vector3(12f, 3f, 0f), TestScene.Get<Vector3>(typeof(LMapStatus), "WarpGateTargetPosition"));
+            Assert.DoesNotContain(LPlayerStatus.GetCurrentPlayerStatus().TaskList, t => t.TaskTemplateID == 1021001);
+            Assert.False(LGame.InChallengeGate);
+        }
+
+        [Fact]
         public void GameEndRecordsTheFinishedGameAndTheEndingSkipsBackToTheTitle()
         {
             // The stat server the game reports to (ServerAddress), on a loopback port of this test's own.
