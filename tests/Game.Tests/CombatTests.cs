@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.Model.DAL;
@@ -293,6 +294,23 @@ namespace Game.Tests
             SeedWhere((r, s) => r == 0);
             LFight.Damage(attacker, defender, 0, 1f, AttackType.Energy, out isCritical);
             Assert.True(isCritical);
+
+            // On a machine that writes decimals with a comma, the config's decimals are read the same.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                attacker.FightAttribute.Attack = 1000;
+                attacker.FightAttribute.Critical = 0;
+                attacker.FightAttribute.CriticalStrikeOdds = 0;
+                defender.FightAttribute.Defend = 1000000;
+                SeedWhere((r, s) => r > 0);
+                Assert.Equal((int)(1000f * (1 - 0.9f) * (1 + spread)), LFight.Damage(attacker, defender, 0, 1f, AttackType.Energy, out isCritical));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
