@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Assets.Scripts;
@@ -238,6 +239,29 @@ namespace Game.Tests
             float defended = attack * (1 - 25f / (25f + 100f)); // defence rate: def / (def + Damage_LevelDefendCoefficient)
             float typed = defended * (1 + (0 - 0.25f));          // sword add - sword derate
             Assert.Equal(200 - (int)(Mathf.Max(typed, 1f) * (1 + spread)), target.CurHP);
+        }
+
+        [Fact]
+        public void AWeaponReboundOnAnEnemyWithoutAWeaponReflectsNothingAndTheHitLands()
+        {
+            GameObject player = CombatFixture.Start("Grunt");
+            GameObject grunt = CombatFixture.Enemy("Grunt", new Vector3(2, 0, 0));
+            TestGame.Run(0.1f);
+            IMRole attacker = player.GetComponent<CharInstanceModel>().RoleStatus;
+            IMRole target = grunt.GetComponent<CharInstanceModel>().RoleStatus;
+            int attackerHP = attacker.CurHP;
+
+            // A status on the Grunt (which holds no weapon) whose Rebound event reflects its weapon's attack (Paramet3).
+            CharStatusRes rebound = new CharStatusRes { MoldeID = Status.GetNewStatusID(grunt), m_AddBufferCount = 1, m_CurLastTime = 10f, SuccessScale = 100, MaxTriggerLayer = 1 };
+            rebound.statusFuncEventList = new Dictionary<StatusFuncType, List<EStatusFuncEvent>>
+            {
+                { StatusFuncType.Rebound, new List<EStatusFuncEvent> { new EStatusFuncEvent { OwnerID = rebound.MoldeID, EventName = StatusFuncType.Rebound, Paramet1 = "0", Paramet3 = "True" } } }
+            };
+            grunt.GetComponent<CharInstanceModel>().m_CharStatusResList.Add(rebound);
+
+            SkillEventsAct.HPChange(player, grunt, true, 5, 2f, 22001);
+            Assert.True(target.CurHP < 200);
+            Assert.Equal(attackerHP, attacker.CurHP);
         }
 
         [Fact]
