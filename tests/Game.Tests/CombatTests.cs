@@ -171,6 +171,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondAttackKeyBeforeTheSkillStartsIsQueuedAsItsOwnCommand()
+        {
+            GameObject player = CombatFixture.Start();
+            TestGame.Run(0.1f);
+            CharSkillCtr skills = player.GetComponent<CharSkillCtr>();
+
+            // The skill is prepared but its state has not started when the next attack key comes (as PlayerController
+            // hands it over): it joins the list as a command of its own.
+            Tap(KeyCode.J);
+            Assert.Equal("1", skills.GetCurCommandList());
+            skills.AddSkillCommand(new[] { 1 });
+            Assert.Equal("1,1", skills.GetCurCommandList());
+        }
+
+        [Fact]
         public void CommandIsRefusedWithoutEnoughMpAndWhileOnCooldown()
         {
             GameObject player = CombatFixture.Start();
