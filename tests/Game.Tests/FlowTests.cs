@@ -1188,5 +1188,32 @@ namespace Game.Tests
             Assert.Equal(0.2f, LWeather.GetSunObj().GetComponent<Light>().intensity, 3);
             Assert.Equal(FogMode.Linear, RenderSettings.fogMode);
         }
+
+        [Fact]
+        public void AnEffectOnRealTimeKeepsItsPaceInSlowMotionAfterAPause()
+        {
+            TestPlayer.Create();
+            FlowFixture.Shared();
+            // An effect played unscaled, its legacy clip on itself and on a part: EffectMgr drives both by real time
+            // while time is slowed, also after the game was stopped and run again.
+            GameObject effect = new GameObject("Burst");
+            Animation[] clips = { effect.AddComponent<Animation>(), Child(effect, "Part").AddComponent<Animation>() };
+            foreach (Animation clip in clips)
+            {
+                clip.clip = new AnimationClip { name = "Burst" };
+            }
+            SharedBattleCtr.GetSharedEffectMgr().AddEffToManager(effect, false);
+            LGame.Stop();
+            TestGame.Run(0.1f);
+            LGame.Run();
+
+            // Half speed; half a second of real time plays half of the one-second clip, on both.
+            TestScene.Event(GameEventType.TimeChange, "0.5", "1");
+            TestGame.Run(0.5f);
+            foreach (Animation clip in clips)
+            {
+                Assert.InRange(clip["Burst"].normalizedTime, 0.4f, 0.6f);
+            }
+        }
     }
 }
