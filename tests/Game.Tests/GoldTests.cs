@@ -186,6 +186,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Strengthen_SpendingTheLastOreOfTwoRowsLeavesTheCursorOnTheReturnRow()
+        {
+            IMRole role = GoldFixture.Start(1000);
+            LPlayerPropsStatus.GetProps(Blade, 1, false);
+            LPlayerPropsStatus.GetProps(Ore, 100, false);
+            IMRoleProps blade = role.PropsList.Single(p => p.PropID == Blade);
+            IMRoleProps[] ore = role.PropsList.Where(p => p.PropID == Ore).ToArray();
+            Assert.Equal(new[] { 1, 99 }, ore.Select(p => p.Num));
+            ore[1].Num = 1;
+
+            // The screen's material rows (StrengthenProp: name, icon, worn mark, count), one a stack of ore.
+            UnityHost.RegisterPrefab("Prefabs/UI/StrengthenProp", () =>
+            {
+                GameObject row = new GameObject("StrengthenProp", typeof(UIToggle));
+                Child(row, "Bg");
+                Child(row, "Name", typeof(UILabel));
+                Child(row, "Icon", typeof(UISprite));
+                Child(row, "Worn", typeof(UISprite));
+                Child(row, "Frame");
+                Child(row, "Count", typeof(UILabel));
+                return row;
+            });
+            EnhanceCtr enhance = GoldFixture.Workshop<EnhanceCtr>();
+            enhance.EquipmentGrid = Child(enhance.gameObject, "EquipmentGrid");
+            Child(enhance.EquipmentGrid, blade.ID);
+            enhance.MaterialGrid = Child(enhance.gameObject, "MaterialGrid");
+            Set(enhance, "RoleStatus", role);
+            Set(enhance, "MaterialBar", Child(enhance.gameObject, "MaterialBar").AddComponent<UIScrollBar>());
+            Call(enhance, "CreateMaterials");
+            Assert.Equal(new[] { ore[0].ID, ore[1].ID }, Enumerable.Range(0, 2).Select(i => enhance.MaterialGrid.transform.GetChild(i).name));
+
+            // The cursor on the second stack, Enter: level 1 takes both ores and the list is rebuilt with none.
+            Set(enhance, "SelectMaterialNum", 1);
+            LPlayerPropsStatus.IntensifyEquipment(false, blade, null, Ore);
+            Set(enhance, "EnhanceMaterial", ore[1].ID);
+            Call(enhance, "CreateMaterials");
+            UnityHost.Tick(TestGame.Frame);
+            Assert.Equal(1, blade.Level);
+            Assert.Equal(1, enhance.MaterialGrid.transform.childCount);
+            Assert.Equal("return", enhance.MaterialGrid.transform.GetChild(Get<int>(enhance, "SelectMaterialNum")).name);
+        }
+
+        [Fact]
         public void Dismantle_ChargesTheLevelCost_ReturnsTheLoggedOre_AndAFreshBlade()
         {
             IMRole role = GoldFixture.Start(1000);
