@@ -66,7 +66,7 @@ public class GravityCtr : MonoBehaviour
         GameObject player = LPlayerStatus.GetCurrentPlayer();
         // While the player caster's current player has TimeStop, lifetime runs in unscaled time:
         // timeScale 0.1 and deltaTime 0.002 subtract 0.02.
-        if (Caster.tag == "Player" && player != null && player.GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.TimeStop))
+        if (Caster != null && Caster.tag == "Player" && player != null && player.GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.TimeStop))
         {
             damageTime /= Time.timeScale;
         }
@@ -160,7 +160,7 @@ public class GravityCtr : MonoBehaviour
                 go.GetComponent<CharCtr>().CancelForceMove(true, true);                    //消除强制位移
             }
         }
-        if (!string.IsNullOrEmpty(SkillName))
+        if (Caster != null && !string.IsNullOrEmpty(SkillName))
         {
             List<SkillEventAnalysisInfo> events = LCharSkillExecutor.GetEvent(Caster.GetComponent<CharCtr>().m_RoleName, SkillName, 0, 1);
             if (events == null || events.Count == 0)
@@ -179,7 +179,7 @@ public class GravityCtr : MonoBehaviour
             Destroy(damageArea);
         }
         // Removes this field from the caster's launched list so it is no longer tracked there.
-        if (Caster.GetComponent<CharCtr>().m_CastedMissileList.Contains(this.gameObject))
+        if (Caster != null && Caster.GetComponent<CharCtr>().m_CastedMissileList.Contains(this.gameObject))
         {
             Caster.GetComponent<CharCtr>().m_CastedMissileList.Remove(gameObject);
         }
