@@ -350,11 +350,11 @@ public class SelectSaveDataCtr : MonoBehaviour {
         
         if (saveStatus != null)
         {
-            // The saved MapName has to match an EGate Name, and the item is renamed after that
-            // gate.
+            // The item is renamed after the EGate whose Name matches the saved MapName, or after
+            // the MapName when none matches.
             EGate eGate = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == saveStatus.MapName);
 
-            item.name = "SaveItem_" + eGate.Name;
+            item.name = "SaveItem_" + (eGate != null ? eGate.Name : saveStatus.MapName);
 
             string levelStr = string.Empty;
             // Only "CH" gets Chinese here; every other language, EN included, gets the Portuguese
@@ -399,7 +399,7 @@ public class SelectSaveDataCtr : MonoBehaviour {
             }
 
             item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().fontSize = 20;
-            item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = eGate.UIShowName + " (" + saveName + ")";
+            item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = (eGate != null ? eGate.UIShowName : saveStatus.MapName) + " (" + saveName + ")";
 
             item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().fontSize = 20;
             item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = levelStr + saveStatus.PlayerLevel + "    " + hpStr + saveStatus.PlayerHp + "     " + playTimerStr + PlayTimer.GetTime((long)saveStatus.PlayTime);
