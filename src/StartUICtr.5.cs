@@ -550,9 +550,10 @@ public partial class StartUICtr : MonoBehaviour
 
         if (saveStatus != null)
         {
-            // The slot title comes from the EGate whose Name matches the save's MapName.
+            // The slot title comes from the EGate whose Name matches the save's MapName, or from
+            // the MapName when none matches.
             EGate MapData = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == saveStatus.MapName);
-            Loadgame.name = "SaveItem_" + MapData.Name;
+            Loadgame.name = "SaveItem_" + (MapData != null ? MapData.Name : saveStatus.MapName);
             string chString = string.Empty;
             string hString = string.Empty;
             string tString = string.Empty;
@@ -596,7 +597,7 @@ public partial class StartUICtr : MonoBehaviour
             }
 
             Loadgame.transform.FindChild("Name").gameObject.GetComponent<UILabel>().fontSize = 20;
-            Loadgame.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = MapData.UIShowName + " (" + playerNumber + ")";
+            Loadgame.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = (MapData != null ? MapData.UIShowName : saveStatus.MapName) + " (" + playerNumber + ")";
             Loadgame.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().fontSize = 20;
             Loadgame.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = chString + saveStatus.PlayerLevel + "    "
                 + hString + saveStatus.PlayerHp + "     " + pString + PlayTimer.GetTime(saveStatus.PlayTime);
