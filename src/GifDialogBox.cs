@@ -122,7 +122,10 @@ public class GifDialogBox : MonoBehaviour
 
 
 
-        UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = true;
+        if (UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>() != null)
+        {
+            UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = true;
+        }
         gameObject.transform.parent.parent.parent.gameObject.SetActive(true);
         Image.atlas = RENNETIXResource.Load<UIAtlas>("Prefabs/Atlas/" + atlasName);
 
@@ -144,7 +147,10 @@ public class GifDialogBox : MonoBehaviour
         SpriteAnimation.Pause();
 
         gameObject.transform.parent.parent.parent.gameObject.SetActive(false);
-        UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
+        if (UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>() != null)
+        {
+            UICamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
+        }
 
     }
 
