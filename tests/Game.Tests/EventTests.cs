@@ -519,9 +519,11 @@ namespace Game.Tests
 
             UnityHost.Press(KeyCode.Return);
             Assert.True(TestGame.RunUntil(() => timingLock.m_SuccessEffect.activeSelf, 10f));
+            Assert.Equal(gold + 700, EventFixture.Role.Gold);
+            // Enter still held through the success effect: the panel closes and the events ran once.
+            TestGame.Run(1.2f);
             UnityHost.Release(KeyCode.Return);
             Assert.Equal(gold + 700, EventFixture.Role.Gold);
-            TestGame.Run(1.2f);
             Assert.True(timingLock == null);
             Assert.False(LGame.IsPaused);
         }
