@@ -849,6 +849,16 @@ namespace Game.Tests
             TestGame.Key(KeyCode.U, () => TestScene.Call(ctr, "ReturnToBase"));
             Assert.False(prompt.gameObject.activeSelf);
 
+            // Both early bases rewarded while the follow-up task 15000003 is open: the first base (gate 8) is offered.
+            List<IMRoleTask> tasks = LPlayerStatus.GetCurrentPlayerStatus().TaskList;
+            IMRoleTask[] early = { new IMRoleTask { TaskTemplateID = 8000003, State = IMRoleTaskState.GetRewards },
+                new IMRoleTask { TaskTemplateID = 8000006, State = IMRoleTaskState.GetRewards }, new IMRoleTask { TaskTemplateID = 15000003, State = IMRoleTaskState.Progress } };
+            tasks.AddRange(early);
+            TestScene.Call(ctr, "OnEnable");
+            Assert.False(warning.activeSelf);
+            Assert.Equal(8, ((ReturnData)TestScene.Call(ctr, "CheckWarpData")).GateID);
+            tasks.RemoveAll(t => early.Contains(t));
+
             // Task 8000006 rewarded: its base (gate 15) is open. U asks, Enter on "yes" closes the menu and warps.
             LPlayerStatus.GetCurrentPlayerStatus().TaskList.Add(new IMRoleTask { TaskTemplateID = 8000006, State = IMRoleTaskState.GetRewards });
             TestScene.Call(ctr, "OnEnable");
