@@ -240,6 +240,9 @@ namespace Game.Tests
             Assert.Equal(new[] { 90, 90 }, slots.Select(c => c.PlayTime));
             Assert.True(slots[1].SaveTime > slots[0].SaveTime);
             Assert.False(File.Exists(TestGame.Prefs("SaveGameStatus3_GStatus.prefs")));
+            // The autosave's map has since been renamed: no gate has its name any more.
+            slots[0].MapName = "Depulate_Old";
+            StatusManager.Instance.SaveGameList(slots[0]);
 
             // The game-over load screen lists them (slot n is grid child n) and loads the chosen one.
             GameObject screen = new GameObject("SelectSaveData");
@@ -262,6 +265,7 @@ namespace Game.Tests
             Func<int, string> shown = i => SaveScene.Slot("LoadGameGrid", i).Find("explanation").GetComponent<UILabel>().text;
             Assert.Contains("10", shown(2));
             Assert.Contains("20", shown(0));
+            Assert.StartsWith("Depulate_Old", SaveScene.Slot("LoadGameGrid", 0).Find("Name").GetComponent<UILabel>().text);
             Assert.Equal(string.Empty, shown(1));
             TestGame.Key(KeyCode.DownArrow);
             TestGame.Key(KeyCode.Return);
