@@ -216,6 +216,28 @@ namespace Game.Tests
             Assert.Equal(100000 + 99, EventFixture.Role.Gold);
         }
 
+        [Fact]
+        public void APlayerHeldByATriggerZoneGetsControlBackWhenLeavingItBeforeTheEventsFire()
+        {
+            EventFixture.Start();
+            EventFixture.EnterGate();
+            TestPlayer.Gate.IsAllLoadComplated = true;
+            // A zone of the gate's objects (GateObjectType.NormalTriger): the player's tag and layer, one use, unsaved,
+            // its events a second after entry.
+            NormalTriger zone = new GameObject("HoldZone").AddComponent<NormalTriger>();
+            zone.Load(new EGateObject { ID = 1020099, Paramet1 = "Player", Paramet2 = "8", Paramet3 = "1", Paramet4 = "False", Paramet5 = "1" });
+            EventFixture.Frames(1);
+            PlayerController input = EventFixture.Player.GetComponent<PlayerController>();
+
+            // Entry holds the player: no input until the events fire.
+            Call(zone, "OnTriggerStay", EventFixture.Player.GetComponent<Collider>());
+            Assert.False(input.enabled);
+
+            // Out of the zone (no stay for more than 10 frames) before the second is up: control comes back.
+            EventFixture.Frames(12);
+            Assert.True(input.enabled);
+        }
+
         static string Subtitle()
         {
             return GameObject.Find("SubtitlesObject").transform.Find("PlotRootCenter/MainDialog/MainDialogLabel").GetComponent<UILabel>().text;
