@@ -229,6 +229,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StrengthenPanel_BlanksOnTheReturnRow_ThenShowsTheNextBladeWithItsIconAndNoStaleCritRow()
+        {
+            IMRole role = GoldFixture.Start(1000);
+            LPlayerPropsStatus.GetProps(Blade, 1, false);
+            LPlayerPropsStatus.GetProps(21001, 1, false);
+            PropDescCtr panel = GoldFixture.PropDescPanel();
+
+            // The Vendor Blade: attack and its 5% crit.
+            panel.InitPropData(role.PropsList.Single(p => p.PropID == Blade).ID, false);
+            Assert.Equal((1f, 1f), (panel.m_Icon.alpha, panel.m_Attribute2.alpha));
+
+            // The "return" row of the strengthen list blanks the panel.
+            panel.InitPropEnhanceData("return", false, "return");
+            Assert.Equal(string.Empty, panel.m_PropName.text);
+            Assert.Equal(0f, panel.m_Icon.alpha);
+
+            // The Hall Blade has no crit: its icon shows again, the crit row is hidden.
+            panel.InitPropData(role.PropsList.Single(p => p.PropID == 21001).ID, false);
+            Assert.Equal("Hall Blade", panel.m_PropName.text);
+            Assert.Equal((1f, 0f), (panel.m_Icon.alpha, panel.m_Attribute2.alpha));
+        }
+
+        [Fact]
         public void Dismantle_ChargesTheLevelCost_ReturnsTheLoggedOre_AndAFreshBlade()
         {
             IMRole role = GoldFixture.Start(1000);
@@ -417,6 +440,29 @@ namespace Game.Tests
             T ctr = new GameObject(typeof(T).Name).AddComponent<T>();
             ctr.enabled = false;
             return ctr;
+        }
+
+        /// <summary>The item panel of the strengthen screen: name and level, the four stat rows (children 2 to 5 of
+        /// the panel, each with its label), the type icon and text, the description, the extra attributes and the
+        /// upgrade-preview block.</summary>
+        public static PropDescCtr PropDescPanel()
+        {
+            PropDescCtr panel = Workshop<PropDescCtr>();
+            panel.m_PropName = Child(panel.gameObject, "Name").AddComponent<UILabel>();
+            panel.m_Level = Child(panel.gameObject, "Level").AddComponent<UILabel>();
+            UISprite[] rows = Enumerable.Range(1, 4).Select(i => Child(panel.gameObject, "Attribute" + i).AddComponent<UISprite>()).ToArray();
+            foreach (UISprite row in rows)
+            {
+                Child(row.gameObject, "Label").AddComponent<UILabel>();
+            }
+            (panel.m_Attribute1, panel.m_Attribute2, panel.m_Attribute3, panel.m_Attribute4) = (rows[0], rows[1], rows[2], rows[3]);
+            panel.m_Icon = Child(panel.gameObject, "Icon").AddComponent<UISprite>();
+            panel.m_TypeFlag = Child(panel.gameObject, "Type").AddComponent<UILabel>();
+            panel.m_Content = Child(panel.gameObject, "Content").AddComponent<UILabel>();
+            panel.m_OtherAttr = Child(panel.gameObject, "OtherAttr").AddComponent<UILabel>();
+            panel.m_EnhanceInfo = Child(panel.gameObject, "EnhanceInfo");
+            Child(panel.m_EnhanceInfo, "Label").AddComponent<UILabel>();
+            return panel;
         }
 
         /// <summary>The strengthen screen's cursor on an item row and a material row (named by stack ID, as its
