@@ -618,6 +618,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UsingAnItemRefreshesItsTabWithTheSameItemStillSelected()
+        {
+            TestPlayer.Create();
+            NewUICtr menu = FlowFixture.Shared().ui.GetComponent<NewUICtr>();
+            LPlayerPropsStatus.GetProps(21002, 3, false);
+            IMRoleProps tonic = LPlayerStatus.GetCurrentPlayerStatus().PropsList.Single(p => p.PropID == 21002);
+            // The rows' pool as UIPoolManager makes it from the Prop prefab: 0 name, 1 count, 2 named by the stack,
+            // 4 icon, 6 uses, 7 the new mark.
+            Set(typeof(ObjectPoolManager), "_Instance", null);
+            GameObject prefab = FlowFixture.Hidden(new GameObject("Prop_" + LGame.CurrentLanguage, typeof(UIToggle)));
+            FlowFixture.Children(prefab, typeof(UILabel), "Name", "Count");
+            FlowFixture.Children(prefab, null, "Stack", "Frame");
+            Child(prefab, "Icon", typeof(UISprite));
+            Child(prefab, "Bg");
+            Child(prefab, "Uses", typeof(UILabel));
+            Child(prefab, "New", typeof(UISprite));
+            ObjectPoolManager.Instance.AddPool(2, prefab, null);
+
+            // The medicine tab with the tonic's row selected, as the bag's first fill leaves it.
+            PropGridUICtr bag = new GameObject("PropGridUI").AddComponent<PropGridUICtr>();
+            bag.enabled = false;
+            bag.player = LPlayerStatus.GetCurrentPlayer();
+            bag.MainInterface = menu.gameObject;
+            bag.Father = Child(bag.gameObject, "PropGrid", typeof(UIGrid));
+            ((GameObject)Call(bag, "CreateItem", tonic, 0, bag.Father)).GetComponent<UIToggle>().value = true;
+
+            // One tonic used: the tab is rebuilt and the row of the same stack is selected again.
+            tonic.Num--;
+            Call(bag, "CreatRefish");
+            Transform row = bag.Father.transform.GetChild(0);
+            Assert.Equal((tonic.ID, "2"), (row.GetChild(2).name, row.GetChild(1).GetComponent<UILabel>().text));
+            Assert.True(row.GetComponent<UIToggle>().value);
+            Assert.Equal((NewUICtr.EnumOperation.PropGrid, "21002"), (menu.Operation, menu.EnumOperationSelect));
+        }
+
+        [Fact]
         public void ZeroHpOpensGameOverWhichClosesTheGateButNotInAChallengeGate()
         {
             GameObject player = TestPlayer.Create();
