@@ -471,12 +471,18 @@ public partial class NewUICtr : MonoBehaviour
         soundEffObj.transform.parent = LWeather.GetSoundListener().transform;
         soundEffObj.AddComponent<SoundCtr>();
         soundEffObj.name = "SoundEffObj";
-        AudioSource soundSource = soundEffObj.AddComponent<AudioSource>();
+        AudioSource soundSource = soundEffObj.GetComponent<AudioSource>();
+        soundSource.spatialBlend = 0f;
         // Effect volume is the main volume times the effect volume. For example, 0.8 × 0.5 = 0.4.
         soundSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.EffetVolume;
         soundSource.clip = soundEffect;
-        // soundTime is the delay in seconds before playback starts. 0 plays at once.
-        soundSource.PlayDelayed(soundTime);
+        // soundTime is the delay in seconds before playback starts. 0 plays at once. A clip that
+        // AddAudioSource did not start (already playing) stays silent.
+        if (soundSource.isPlaying)
+        {
+            soundSource.Stop();
+            soundSource.PlayDelayed(soundTime);
+        }
 
         return soundEffObj;
     }
