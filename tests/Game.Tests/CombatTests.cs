@@ -254,6 +254,11 @@ namespace Game.Tests
             float defended = attack * (1 - 25f / (25f + 100f)); // defence rate: def / (def + Damage_LevelDefendCoefficient)
             float typed = defended * (1 + (0 - 0.25f));          // sword add - sword derate
             Assert.Equal(200 - (int)(Mathf.Max(typed, 1f) * (1 + spread)), target.CurHP);
+
+            // A hit whose skill ID has no Skills row (0: an event not run by a skill) ends its handling too.
+            int hp = target.CurHP;
+            SkillEventsAct.HPChange(player, grunt, true, 5, 2f, 0);
+            Assert.True(target.CurHP < hp);
         }
 
         [Fact]
