@@ -318,6 +318,23 @@ namespace Game.Tests
             Assert.Equal(1, GoldFixture.Count(role, Plate));
             Assert.Equal(3, GoldFixture.Count(role, Ore));
             Assert.Equal(149, role.Gold);
+
+            // The confirm dialog is open under the tip, Yes (child 1) chosen. Left moves to No, and Enter on No closes
+            // the dialog and the tip; the next Enter opens the dialog again.
+            smithy.TanchuKuang.SetActive(true);
+            Child(smithy.TanchuKuang, "Title");
+            Child(smithy.TanchuKuang, "Yes", typeof(UnityEngine.UI.Toggle), typeof(UnityEngine.UI.Image));
+            Child(smithy.TanchuKuang, "No", typeof(UnityEngine.UI.Toggle), typeof(UnityEngine.UI.Image));
+            smithy.TanchuKuang.transform.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            smithy.selectTanchu = true;
+            TestGame.Key(KeyCode.LeftArrow, () => Call(smithy, "CompoundMoveCtr"));
+            Assert.False(smithy.selectTanchu);
+            TestGame.Key(KeyCode.Return, () => Call(smithy, "CompoundCtr"));
+            Assert.False(smithy.TanchuKuang.activeSelf);
+            Assert.False(smithy.TipKuang.activeSelf);
+            TestGame.Key(KeyCode.Return, () => Call(smithy, "CompoundCtr"));
+            Assert.True(smithy.TanchuKuang.activeSelf);
+            Assert.True(smithy.selectTanchu);
         }
     }
 
