@@ -110,6 +110,8 @@ namespace Assets.Scripts.Model.Logic
             // 重置当前动作为结束动作
             if (!this.SelfAICtr.IsMotionPlay(this.MotionName) && !this.SelfAICtr.IsMotionPlay(this.MotionNameEnd))
             {
+                this.IsWorking = false;
+                base.EndAction();
                 return;
             }
             // 播放完成，回到Idle
@@ -285,6 +287,12 @@ namespace Assets.Scripts.Model.Logic
             // 重置当前动作为结束动作
             if (!this.SelfAICtr.IsMotionPlay(this.MotionName) && !this.SelfAICtr.IsMotionPlay(this.MotionNameEnd))
             {
+                if (this.LayBedObj != null)
+                {
+                    this.LayBedObj.GetComponent<BedObj>().IsBeTaken = false;
+                }
+                this.IsLayDown = false;
+                base.EndAction();
                 return;
             }
             // 播放完成，回到Idle
@@ -486,6 +494,12 @@ namespace Assets.Scripts.Model.Logic
             // 重置当前动作为结束动作
             if (!this.SelfAICtr.IsMotionPlay(this.MotionName) && !this.SelfAICtr.IsMotionPlay(this.MotionNameEnd))
             {
+                if (this.SiteChairObj != null)
+                {
+                    this.SiteChairObj.GetComponent<ChairObj>().IsBeTaken = false;
+                }
+                this.IsSitDown = false;
+                base.EndAction();
                 return;
             }
             // 播放完成，回到Idle
