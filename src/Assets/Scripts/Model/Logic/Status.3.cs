@@ -486,10 +486,9 @@ namespace Assets.Scripts.Model.Logic
                 CharStatusRes cRes = GetCurrentCharStatusInfo(gEvents_Add[i], Launcher);
                 bool isHitTrigger = false;
                 bool.TryParse(gEvents_Add[i].Paramet3, out isHitTrigger);
-                // Because of operator precedence, a true Paramet3 fires the trigger whatever the
-                // delay or skill is, and even when cRes is null. Otherwise it needs a ready delay
-                // (zero or below) and either no CasterSkillID or a match with curSkillID.
-                if (cRes != null && cRes.TriggerDelayTime <= 0 && ((cRes.CasterSkillID > 0 && cRes.CasterSkillID == curSkillID) || cRes.CasterSkillID == 0) || isHitTrigger)
+                // It needs a status record and a ready delay (zero or below), then either a true
+                // Paramet3, no CasterSkillID or a match with curSkillID.
+                if (cRes != null && cRes.TriggerDelayTime <= 0 && ((cRes.CasterSkillID > 0 && cRes.CasterSkillID == curSkillID) || cRes.CasterSkillID == 0 || isHitTrigger))
                 {
                     // Paramet1 decides who receives the buff and the event: true means the
                     // attacker, false means the target. Paramet2 is a status ID to add, and 0 or
