@@ -729,6 +729,7 @@ public class ReplisomeObj : MonoBehaviour {
             // first three is given LifeTime 0, and ties go to the later copy.
             if (Launcher.name == LPlayerStatus.CurrentPlayer) {
                 List<GameObject> list = Launcher.GetComponent<CharInstanceModel>().GetReplisomeList();
+                list.RemoveAll(c => c == null);
                 if (list.Count >= 3) {
                     GameObject ab = list[0];
                     float minLifeTime = list[0].GetComponent<ReplisomeObj>().LifeTime;
