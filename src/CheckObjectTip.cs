@@ -253,7 +253,7 @@ public class CheckObjectTip : MonoBehaviour
                 }
                 else if (!m_InAreaMakedNPCTips.Contains(tip.gameObject) && !m_InAreaStoreNPCObjs.Contains(tip.gameObject) && !m_InAreaInteractionNPCTips.Contains(tip.gameObject) && !m_InAreaTaskNPCObjs.Contains(tip.gameObject) && !m_InAreaCollectorNPCObjs.Contains(tip.gameObject))
                 {
-                    var emptyTips = m_AllTips.Where(t => t.name == tip.name && t.gameObject.activeInHierarchy).ToList().Count;
+                    var emptyTips = m_AllTips.Where(t => t && t.name == tip.name && t.gameObject.activeInHierarchy).ToList().Count;
                     if (emptyTips > 1)
                     {
                         tip.gameObject.SetActive(false);
