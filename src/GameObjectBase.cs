@@ -1351,7 +1351,7 @@ public class GameObjectBase : MonoBehaviour
 
         if (isRange)
         {
-            if (this.SkillCaster.name.Contains("_Caster"))
+            if (SkillCaster != null && this.SkillCaster.name.Contains("_Caster"))
             {
                 //这里直接赋值，让技能施法者最后存活的时间大于范围限制者存活的时间
                 this.SkillCaster.GetComponent<LifeTimeCtr>().m_LifeTime = Mathf.Max(analysisInfo.AreaParams.m_LifeTime, this.SkillCaster.GetComponent<LifeTimeCtr>().m_LifeTime);
