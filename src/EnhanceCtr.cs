@@ -890,7 +890,7 @@ public class EnhanceCtr : MonoBehaviour
             else if (eProps.EquippedPart == EquipmentType.Boots)
                 randomAttribute = LBase.Get<ERandomAttribute>(eMaterial.BootsIntensify);
 
-            if (IntensifyMaterialLog.Count(c => c.AttributeName == randomAttribute.AttributeName.ToString()) >= 1)
+            if (randomAttribute != null && IntensifyMaterialLog.Count(c => c.AttributeName == randomAttribute.AttributeName.ToString()) >= 1)
             {
                 return 5;
             }
