@@ -26,7 +26,7 @@ namespace UnityStandardAssets.ImageEffects
 
 namespace UnityStandardAssets.Effects
 {
-    /// <summary>Present so that NewUICtr.12.cs's `using UnityStandardAssets.Effects;` names an existing namespace; src/ uses no member.</summary>
+    /// <summary>Present so that NewUICtr.DnaMoveUp.cs's `using UnityStandardAssets.Effects;` names an existing namespace; src/ uses no member.</summary>
     public class ParticleSystemMultiplier : MonoBehaviour
     {
     }
