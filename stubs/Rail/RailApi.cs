@@ -78,7 +78,7 @@ namespace rail
         static readonly IRailFactory factory = new AbsentPlatform();
 
         /// <summary>The platform is not there to ask for a restart. The game id is the game's own
-        /// rail.RailGameID (src/rail/_cs), which this assembly cannot name, hence object.</summary>
+        /// rail.RailGameID (src/rail/RailGameID.cs), which this assembly cannot name, hence object.</summary>
         public static bool RailNeedRestartAppForCheckingEnvironment(object game_id, int argc, string[] argv)
         {
             return false;
