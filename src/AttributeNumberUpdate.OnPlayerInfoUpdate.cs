@@ -25,8 +25,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
         {
             // List.Find returns null when no entry has ID 85, and reading IsVisable on that result
             // then throws before any label is written.
-            var issue = interfaceController.Interfaces.Find(c => c.ID == 85);
-            if (issue.IsVisable == true)
+            var panel = interfaceController.Interfaces.Find(c => c.ID == 85);
+            if (panel.IsVisable == true)
             {
                 // Labels are matched by exact name, including the spellings "Critial", "Destory"
                 // and "Derate"; renaming a label in the interface data without changing the string
@@ -78,8 +78,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
         {
             // Same lookup pattern as above for the second panel; a missing ID 86 entry throws here
             // even if the first panel was handled.
-            var issue = interfaceController.Interfaces.Find(c => c.ID == 86);
-            if (issue.IsVisable == true)
+            var panel = interfaceController.Interfaces.Find(c => c.ID == 86);
+            if (panel.IsVisable == true)
             {
                 // The names, property sources and formats in this block must stay identical to the
                 // first block, or the two panels will show different text for the same player.
