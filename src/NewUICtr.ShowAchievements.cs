@@ -31,8 +31,7 @@ public partial class NewUICtr : MonoBehaviour
             // An achievement with no record in LAchievement.AchievementList() has not been
             // started. Such achievements are picked up by the third loop, not this one.
             IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
-            bool flag2 = imachievement != null && imachievement.IsFinished;
-            if (flag2)
+            if (imachievement != null && imachievement.IsFinished)
             {
                 list.Add(ecment);
             }
@@ -42,8 +41,7 @@ public partial class NewUICtr : MonoBehaviour
         {
             EAchievement ecment2 = this.EachievementList[i];
             IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment2.ID);
-            bool flag2 = imachievement != null && !imachievement.IsFinished;
-            if (flag2)
+            if (imachievement != null && !imachievement.IsFinished)
             {
                 list2.Add(ecment2);
             }
@@ -52,8 +50,7 @@ public partial class NewUICtr : MonoBehaviour
         {
             EAchievement ecment3 = this.EachievementList[i];
             IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment3.ID);
-            bool flag2 = imachievement == null;
-            if (flag2)
+            if (imachievement == null)
             {
                 list2.Add(ecment3);
             }
@@ -79,29 +76,20 @@ public partial class NewUICtr : MonoBehaviour
             gameObject.name = ecment4.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
             gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment4.Description;
-            bool flag3 = ecment4.AwardPropsID != 0;
-            if (flag3)
+            if (ecment4.AwardPropsID != 0)
             {
                 EProps eprops = LBase.Get<EProps>(ecment4.AwardPropsID);
                 IMRole currentPlayerStatus = LPlayerStatus.GetCurrentPlayerStatus();
-                bool flag4 = false;
                 // A reward counts as already owned if it is in either the props list or the
                 // equipment list.
-                bool flag5 = currentPlayerStatus.PropsList.Any((IMRoleProps c) => c.PropID == ecment4.AwardPropsID) || currentPlayerStatus.EquipmentList.Any((IMRoleEquipment c) => c.PropsID == ecment4.AwardPropsID);
-                bool flag6 = flag5;
-                if (flag6)
-                {
-                    flag4 = true;
-                }
+                bool alreadyOwned = currentPlayerStatus.PropsList.Any((IMRoleProps c) => c.PropID == ecment4.AwardPropsID) || currentPlayerStatus.EquipmentList.Any((IMRoleEquipment c) => c.PropsID == ecment4.AwardPropsID);
                 string text = string.Empty;
                 // The reward text uses NGUI colour markup: green while the reward is not yet
                 // owned, red once it is. "[-]" closes the colour.
-                bool flag7 = LGame.CurrentLanguage == "EN";
-                if (flag7)
+                if (LGame.CurrentLanguage == "EN")
                 {
                     text = "[00ff00]Obter " + eprops.Name + "[-]";
-                    bool flag8 = flag4;
-                    if (flag8)
+                    if (alreadyOwned)
                     {
                         text = "[ff0000]Obter " + eprops.Name + "(Foi obtido)[-]";
                     }
@@ -109,8 +97,7 @@ public partial class NewUICtr : MonoBehaviour
                 else
                 {
                     text = "[00ff00]奖励 " + eprops.Name + "[-]";
-                    bool flag9 = flag4;
-                    if (flag9)
+                    if (alreadyOwned)
                     {
                         text = "[ff0000]奖励 " + eprops.Name + "(已获得)[-]";
                     }
@@ -122,13 +109,11 @@ public partial class NewUICtr : MonoBehaviour
                 gameObject.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
             IMAchievement imachievement2 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment4.ID);
-            bool flag10 = imachievement2 != null;
-            if (flag10)
+            if (imachievement2 != null)
             {
                 // Only count-based achievement types show a "current/target" progress. Every other
                 // type leaves the progress label blank.
-                bool flag11 = ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum;
-                if (flag11)
+                if (ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum)
                 {
                     gameObject.transform.GetChild(3).GetComponent<UILabel>().text = imachievement2.Value.ToString() + "/" + ecment4.Value.ToString();
                 }
@@ -139,8 +124,7 @@ public partial class NewUICtr : MonoBehaviour
             }
             else
             {
-                bool flag12 = ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum;
-                if (flag12)
+                if (ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum)
                 {
                     // With no record there is no progress value yet, so the count starts at 0.
                     gameObject.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment4.Value.ToString();
@@ -150,11 +134,9 @@ public partial class NewUICtr : MonoBehaviour
                     gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
-            bool flag13 = imachievement2 != null;
-            if (flag13)
+            if (imachievement2 != null)
             {
-                bool isFinished = imachievement2.IsFinished;
-                if (isFinished)
+                if (imachievement2.IsFinished)
                 {
                     // Both branches set child 4 and all three colours, so a row's look depends
                     // only on this achievement and not on whatever state the spawned object had.
@@ -181,8 +163,7 @@ public partial class NewUICtr : MonoBehaviour
             // num2 has already been incremented, so the pause falls after the 10th, 20th, … row.
             // WaitForSecondsRealtime ignores Time.timeScale, so the fill still progresses while
             // the game is paused.
-            bool flag14 = num2 % num == 0;
-            if (flag14)
+            if (num2 % num == 0)
             {
                 yield return new WaitForSecondsRealtime(0.006f);
             }
@@ -199,14 +180,12 @@ public partial class NewUICtr : MonoBehaviour
             gameObject.name = ecment5.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
             gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment5.Description;
-            bool flag15 = ecment5.AwardPropsID != 0;
-            if (flag15)
+            if (ecment5.AwardPropsID != 0)
             {
                 EProps eprops2 = LBase.Get<EProps>(ecment5.AwardPropsID);
                 IMRole currentPlayerStatus2 = LPlayerStatus.GetCurrentPlayerStatus();
                 string text2 = string.Empty;
-                bool flag16 = LGame.CurrentLanguage == "EN";
-                if (flag16)
+                if (LGame.CurrentLanguage == "EN")
                 {
                     text2 = "ganho " + eprops2.Name;
                 }
@@ -221,11 +200,9 @@ public partial class NewUICtr : MonoBehaviour
                 gameObject.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
             IMAchievement imachievement3 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment5.ID);
-            bool flag17 = imachievement3 != null;
-            if (flag17)
+            if (imachievement3 != null)
             {
-                bool flag18 = ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum;
-                if (flag18)
+                if (ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum)
                 {
                     gameObject.transform.GetChild(3).GetComponent<UILabel>().text = imachievement3.Value.ToString() + "/" + ecment5.Value.ToString();
                 }
@@ -236,8 +213,7 @@ public partial class NewUICtr : MonoBehaviour
             }
             else
             {
-                bool flag19 = ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum;
-                if (flag19)
+                if (ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum)
                 {
                     gameObject.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment5.Value.ToString();
                 }
@@ -246,11 +222,9 @@ public partial class NewUICtr : MonoBehaviour
                     gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
-            bool flag20 = imachievement3 != null;
-            if (flag20)
+            if (imachievement3 != null)
             {
-                bool isFinished2 = imachievement3.IsFinished;
-                if (isFinished2)
+                if (imachievement3.IsFinished)
                 {
                     gameObject.transform.GetChild(4).gameObject.SetActive(true);
                     gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
@@ -272,8 +246,7 @@ public partial class NewUICtr : MonoBehaviour
                 gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
                 gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
             }
-            bool flag21 = num2 % num == 0;
-            if (flag21)
+            if (num2 % num == 0)
             {
                 yield return new WaitForSecondsRealtime(0.006f);
             }
@@ -283,8 +256,7 @@ public partial class NewUICtr : MonoBehaviour
         GameObject roleParent = this.PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
         // The catalogue is built only when its parent has no children. Later runs keep the
         // existing entries and do not refresh them.
-        bool flag22 = roleParent.transform.childCount <= 0;
-        if (flag22)
+        if (roleParent.transform.childCount <= 0)
         {
             // The catalogue is split into discovered and undiscovered entries, keeping the order
             // returned by ListAllObject.
@@ -299,15 +271,13 @@ public partial class NewUICtr : MonoBehaviour
                 {
                     // The Contains check stops an ID that appears several times in IllustratedList
                     // from adding the same entry twice.
-                    bool flag23 = illist[i] == allilllist[roleIndex].ID && !alreadyLight.Contains(allilllist[roleIndex]);
-                    if (flag23)
+                    if (illist[i] == allilllist[roleIndex].ID && !alreadyLight.Contains(allilllist[roleIndex]))
                     {
                         alreadyLight.Add(allilllist[roleIndex]);
                         none = false;
                     }
                 }
-                bool flag24 = none && !noneLight.Contains(allilllist[roleIndex]);
-                if (flag24)
+                if (none && !noneLight.Contains(allilllist[roleIndex]))
                 {
                     noneLight.Add(allilllist[roleIndex]);
                 }
@@ -325,8 +295,7 @@ public partial class NewUICtr : MonoBehaviour
                 obj.name = alreadyLight[j].ID.ToString();
                 obj.transform.localScale = new Vector3(1f, 1f, 1f);
                 obj.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
-                bool flag25 = num2 % num == 0;
-                if (flag25)
+                if (num2 % num == 0)
                 {
                     yield return new WaitForSecondsRealtime(0.006f);
                 }
@@ -335,8 +304,7 @@ public partial class NewUICtr : MonoBehaviour
             // row.
             for (int j = 0; j < noneLight.Count; j++)
             {
-                bool flag26 = noneLight[j].Type == IllustratedType.Monster;
-                if (flag26)
+                if (noneLight[j].Type == IllustratedType.Monster)
                 {
                     GameObject obj2 = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
                     obj2.transform.GetChild(1).GetComponent<UISprite>().spriteName = "DontKnow";
@@ -349,8 +317,7 @@ public partial class NewUICtr : MonoBehaviour
                     num2 = num3 + 1;
                     obj2.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
                 }
-                bool flag27 = num2 % num == 0;
-                if (flag27)
+                if (num2 % num == 0)
                 {
                     yield return new WaitForSecondsRealtime(0.006f);
                 }
