@@ -70,8 +70,7 @@ public partial class NewUICtr : MonoBehaviour
             GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
             gameObject.transform.localPosition = new Vector3(0f, (float)(num2 * -80), 0f);
-            int num3 = num2;
-            num2 = num3 + 1;
+            num2++;
             EAchievement ecment4 = list[j];
             gameObject.name = ecment4.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
@@ -174,8 +173,7 @@ public partial class NewUICtr : MonoBehaviour
             GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
             gameObject.transform.localPosition = new Vector3(0f, (float)(num2 * -80), 0f);
-            int num3 = num2;
-            num2 = num3 + 1;
+            num2++;
             EAchievement ecment5 = list2[j];
             gameObject.name = ecment5.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
@@ -313,8 +311,7 @@ public partial class NewUICtr : MonoBehaviour
                     obj2.transform.localScale = new Vector3(1f, 1f, 1f);
                     // The counter is incremented before positioning, so the first placeholder
                     // lands one row below the last discovered entry.
-                    int num3 = num2;
-                    num2 = num3 + 1;
+                    num2++;
                     obj2.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
                 }
                 if (num2 % num == 0)
