@@ -59,18 +59,18 @@ public partial class NewUICtr : MonoBehaviour
         // rather than forming two separate blocks.
         list2 = list2.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
         // Batch size: one short pause after every 10 rows spawned, shared by all the loops below.
-        int num = 10;
+        int rowsPerPause = 10;
         // This row counter runs across both achievement loops, so the second list continues below
-        // the first. For example, the 12th row overall (num2 = 11) is placed at y = -880.
-        int num2 = 0;
+        // the first. For example, the 12th row overall (rowCount = 11) is placed at y = -880.
+        int rowCount = 0;
         for (int j = 0; j < list.Count; j++)
         {
             // Rows go under the object whose UIGrid is enabled only after every row exists, so the
             // grid lays them out in a single pass.
             GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            gameObject.transform.localPosition = new Vector3(0f, (float)(num2 * -80), 0f);
-            num2++;
+            gameObject.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
+            rowCount++;
             EAchievement ecment4 = list[j];
             gameObject.name = ecment4.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
@@ -159,10 +159,10 @@ public partial class NewUICtr : MonoBehaviour
                 gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
                 gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
             }
-            // num2 has already been incremented, so the pause falls after the 10th, 20th, … row.
+            // rowCount has already been incremented, so the pause falls after the 10th, 20th, … row.
             // WaitForSecondsRealtime ignores Time.timeScale, so the fill still progresses while
             // the game is paused.
-            if (num2 % num == 0)
+            if (rowCount % rowsPerPause == 0)
             {
                 yield return new WaitForSecondsRealtime(0.006f);
             }
@@ -172,8 +172,8 @@ public partial class NewUICtr : MonoBehaviour
         {
             GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            gameObject.transform.localPosition = new Vector3(0f, (float)(num2 * -80), 0f);
-            num2++;
+            gameObject.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
+            rowCount++;
             EAchievement ecment5 = list2[j];
             gameObject.name = ecment5.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
@@ -244,7 +244,7 @@ public partial class NewUICtr : MonoBehaviour
                 gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
                 gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
             }
-            if (num2 % num == 0)
+            if (rowCount % rowsPerPause == 0)
             {
                 yield return new WaitForSecondsRealtime(0.006f);
             }
@@ -281,19 +281,19 @@ public partial class NewUICtr : MonoBehaviour
                 }
             }
             // Catalogue rows restart their own counter and are spaced 55 units apart.
-            num2 = 0;
+            rowCount = 0;
             for (int j = 0; j < alreadyLight.Count; j++)
             {
                 // Discovered entries are positioned by index, so the first sits at y = 0. Because
                 // 0 % 10 == 0, the loop also pauses right after the first row.
-                num2 = j;
+                rowCount = j;
                 GameObject obj = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
                 obj.transform.GetChild(1).GetComponent<UISprite>().spriteName = alreadyLight[j].Face;
                 obj.transform.GetChild(2).GetComponent<UILabel>().text = alreadyLight[j].Name;
                 obj.name = alreadyLight[j].ID.ToString();
                 obj.transform.localScale = new Vector3(1f, 1f, 1f);
-                obj.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
-                if (num2 % num == 0)
+                obj.transform.localPosition = new Vector3(1f, (float)rowCount * -55f, 1f);
+                if (rowCount % rowsPerPause == 0)
                 {
                     yield return new WaitForSecondsRealtime(0.006f);
                 }
@@ -311,10 +311,10 @@ public partial class NewUICtr : MonoBehaviour
                     obj2.transform.localScale = new Vector3(1f, 1f, 1f);
                     // The counter is incremented before positioning, so the first placeholder
                     // lands one row below the last discovered entry.
-                    num2++;
-                    obj2.transform.localPosition = new Vector3(1f, (float)num2 * -55f, 1f);
+                    rowCount++;
+                    obj2.transform.localPosition = new Vector3(1f, (float)rowCount * -55f, 1f);
                 }
-                if (num2 % num == 0)
+                if (rowCount % rowsPerPause == 0)
                 {
                     yield return new WaitForSecondsRealtime(0.006f);
                 }
