@@ -22,8 +22,8 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     private IEnumerator ShowCJXQ()
     {
-        List<EAchievement> list = new List<EAchievement>();
-        List<EAchievement> list2 = new List<EAchievement>();
+        List<EAchievement> finished = new List<EAchievement>();
+        List<EAchievement> unfinished = new List<EAchievement>();
         List<IMAchievement> achievementlist = LAchievement.AchievementList();
         for (int i = 0; i < this.EachievementList.Count; i++)
         {
@@ -33,17 +33,17 @@ public partial class NewUICtr : MonoBehaviour
             IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
             if (imachievement != null && imachievement.IsFinished)
             {
-                list.Add(ecment);
+                finished.Add(ecment);
             }
         }
-        list = list.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
+        finished = finished.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
         for (int i = 0; i < this.EachievementList.Count; i++)
         {
             EAchievement ecment2 = this.EachievementList[i];
             IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment2.ID);
             if (imachievement != null && !imachievement.IsFinished)
             {
-                list2.Add(ecment2);
+                unfinished.Add(ecment2);
             }
         }
         for (int i = 0; i < this.EachievementList.Count; i++)
@@ -52,18 +52,18 @@ public partial class NewUICtr : MonoBehaviour
             IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment3.ID);
             if (imachievement == null)
             {
-                list2.Add(ecment3);
+                unfinished.Add(ecment3);
             }
         }
         // This sort merges unfinished and never-recorded achievements, so they interleave by ID
         // rather than forming two separate blocks.
-        list2 = list2.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
+        unfinished = unfinished.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
         // Batch size: one short pause after every 10 rows spawned, shared by all the loops below.
         int rowsPerPause = 10;
         // This row counter runs across both achievement loops, so the second list continues below
         // the first. For example, the 12th row overall (rowCount = 11) is placed at y = -880.
         int rowCount = 0;
-        for (int j = 0; j < list.Count; j++)
+        for (int j = 0; j < finished.Count; j++)
         {
             // Rows go under the object whose UIGrid is enabled only after every row exists, so the
             // grid lays them out in a single pass.
@@ -71,7 +71,7 @@ public partial class NewUICtr : MonoBehaviour
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
             gameObject.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
             rowCount++;
-            EAchievement ecment4 = list[j];
+            EAchievement ecment4 = finished[j];
             gameObject.name = ecment4.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
             gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment4.Description;
@@ -168,13 +168,13 @@ public partial class NewUICtr : MonoBehaviour
             }
         }
         // Rows in this list show the reward without any owned marker.
-        for (int j = 0; j < list2.Count; j++)
+        for (int j = 0; j < unfinished.Count; j++)
         {
             GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
             gameObject.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
             rowCount++;
-            EAchievement ecment5 = list2[j];
+            EAchievement ecment5 = unfinished[j];
             gameObject.name = ecment5.ID.ToString();
             gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
             gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment5.Description;
