@@ -67,14 +67,14 @@ public partial class NewUICtr : MonoBehaviour
         {
             // Rows go under the object whose UIGrid is enabled only after every row exists, so the
             // grid lays them out in a single pass.
-            GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            gameObject.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
+            GameObject row = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
+            row.transform.localScale = new Vector3(1f, 1f, 1f);
+            row.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
             rowCount++;
             EAchievement ecment4 = finished[j];
-            gameObject.name = ecment4.ID.ToString();
-            gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
-            gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment4.Description;
+            row.name = ecment4.ID.ToString();
+            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
+            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment4.Description;
             if (ecment4.AwardPropsID != 0)
             {
                 EProps eprops = LBase.Get<EProps>(ecment4.AwardPropsID);
@@ -82,30 +82,30 @@ public partial class NewUICtr : MonoBehaviour
                 // A reward counts as already owned if it is in either the props list or the
                 // equipment list.
                 bool alreadyOwned = currentPlayerStatus.PropsList.Any((IMRoleProps c) => c.PropID == ecment4.AwardPropsID) || currentPlayerStatus.EquipmentList.Any((IMRoleEquipment c) => c.PropsID == ecment4.AwardPropsID);
-                string text = string.Empty;
+                string awardText = string.Empty;
                 // The reward text uses NGUI colour markup: green while the reward is not yet
                 // owned, red once it is. "[-]" closes the colour.
                 if (LGame.CurrentLanguage == "EN")
                 {
-                    text = "[00ff00]Obter " + eprops.Name + "[-]";
+                    awardText = "[00ff00]Obter " + eprops.Name + "[-]";
                     if (alreadyOwned)
                     {
-                        text = "[ff0000]Obter " + eprops.Name + "(Foi obtido)[-]";
+                        awardText = "[ff0000]Obter " + eprops.Name + "(Foi obtido)[-]";
                     }
                 }
                 else
                 {
-                    text = "[00ff00]奖励 " + eprops.Name + "[-]";
+                    awardText = "[00ff00]奖励 " + eprops.Name + "[-]";
                     if (alreadyOwned)
                     {
-                        text = "[ff0000]奖励 " + eprops.Name + "(已获得)[-]";
+                        awardText = "[ff0000]奖励 " + eprops.Name + "(已获得)[-]";
                     }
                 }
-                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = text;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = awardText;
             }
             else
             {
-                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
             IMAchievement imachievement2 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment4.ID);
             if (imachievement2 != null)
@@ -114,11 +114,11 @@ public partial class NewUICtr : MonoBehaviour
                 // type leaves the progress label blank.
                 if (ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum)
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = imachievement2.Value.ToString() + "/" + ecment4.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = imachievement2.Value.ToString() + "/" + ecment4.Value.ToString();
                 }
                 else
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             else
@@ -126,11 +126,11 @@ public partial class NewUICtr : MonoBehaviour
                 if (ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum)
                 {
                     // With no record there is no progress value yet, so the count starts at 0.
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment4.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment4.Value.ToString();
                 }
                 else
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             if (imachievement2 != null)
@@ -139,25 +139,25 @@ public partial class NewUICtr : MonoBehaviour
                 {
                     // Both branches set child 4 and all three colours, so a row's look depends
                     // only on this achievement and not on whatever state the spawned object had.
-                    gameObject.transform.GetChild(4).gameObject.SetActive(true);
-                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
-                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
-                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                    row.transform.GetChild(4).gameObject.SetActive(true);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
                 }
                 else
                 {
-                    gameObject.transform.GetChild(4).gameObject.SetActive(false);
-                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    row.transform.GetChild(4).gameObject.SetActive(false);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
                 }
             }
             else
             {
-                gameObject.transform.GetChild(4).gameObject.SetActive(false);
-                gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                row.transform.GetChild(4).gameObject.SetActive(false);
+                row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
             }
             // rowCount has already been incremented, so the pause falls after the 10th, 20th, … row.
             // WaitForSecondsRealtime ignores Time.timeScale, so the fill still progresses while
@@ -170,79 +170,79 @@ public partial class NewUICtr : MonoBehaviour
         // Rows in this list show the reward without any owned marker.
         for (int j = 0; j < unfinished.Count; j++)
         {
-            GameObject gameObject = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            gameObject.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
+            GameObject row = ObjectPoolManager.Instance.SpawnObject("CJXQObj", this.CJXQUI.transform.GetChild(0).GetChild(0));
+            row.transform.localScale = new Vector3(1f, 1f, 1f);
+            row.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
             rowCount++;
             EAchievement ecment5 = unfinished[j];
-            gameObject.name = ecment5.ID.ToString();
-            gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
-            gameObject.transform.GetChild(1).GetComponent<UILabel>().text = ecment5.Description;
+            row.name = ecment5.ID.ToString();
+            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
+            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment5.Description;
             if (ecment5.AwardPropsID != 0)
             {
                 EProps eprops2 = LBase.Get<EProps>(ecment5.AwardPropsID);
                 IMRole currentPlayerStatus2 = LPlayerStatus.GetCurrentPlayerStatus();
-                string text2 = string.Empty;
+                string awardText = string.Empty;
                 if (LGame.CurrentLanguage == "EN")
                 {
-                    text2 = "ganho " + eprops2.Name;
+                    awardText = "ganho " + eprops2.Name;
                 }
                 else
                 {
-                    text2 = "奖励 " + eprops2.Name;
+                    awardText = "奖励 " + eprops2.Name;
                 }
-                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = text2;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = awardText;
             }
             else
             {
-                gameObject.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
             IMAchievement imachievement3 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment5.ID);
             if (imachievement3 != null)
             {
                 if (ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum)
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = imachievement3.Value.ToString() + "/" + ecment5.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = imachievement3.Value.ToString() + "/" + ecment5.Value.ToString();
                 }
                 else
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             else
             {
                 if (ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum)
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment5.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment5.Value.ToString();
                 }
                 else
                 {
-                    gameObject.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             if (imachievement3 != null)
             {
                 if (imachievement3.IsFinished)
                 {
-                    gameObject.transform.GetChild(4).gameObject.SetActive(true);
-                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
-                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
-                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                    row.transform.GetChild(4).gameObject.SetActive(true);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
                 }
                 else
                 {
-                    gameObject.transform.GetChild(4).gameObject.SetActive(false);
-                    gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                    gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                    gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    row.transform.GetChild(4).gameObject.SetActive(false);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
                 }
             }
             else
             {
-                gameObject.transform.GetChild(4).gameObject.SetActive(false);
-                gameObject.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                gameObject.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
-                gameObject.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                row.transform.GetChild(4).gameObject.SetActive(false);
+                row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
+                row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f, 1f);
             }
             if (rowCount % rowsPerPause == 0)
             {
@@ -287,12 +287,12 @@ public partial class NewUICtr : MonoBehaviour
                 // Discovered entries are positioned by index, so the first sits at y = 0. Because
                 // 0 % 10 == 0, the loop also pauses right after the first row.
                 rowCount = j;
-                GameObject obj = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
-                obj.transform.GetChild(1).GetComponent<UISprite>().spriteName = alreadyLight[j].Face;
-                obj.transform.GetChild(2).GetComponent<UILabel>().text = alreadyLight[j].Name;
-                obj.name = alreadyLight[j].ID.ToString();
-                obj.transform.localScale = new Vector3(1f, 1f, 1f);
-                obj.transform.localPosition = new Vector3(1f, (float)rowCount * -55f, 1f);
+                GameObject entry = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
+                entry.transform.GetChild(1).GetComponent<UISprite>().spriteName = alreadyLight[j].Face;
+                entry.transform.GetChild(2).GetComponent<UILabel>().text = alreadyLight[j].Name;
+                entry.name = alreadyLight[j].ID.ToString();
+                entry.transform.localScale = new Vector3(1f, 1f, 1f);
+                entry.transform.localPosition = new Vector3(1f, (float)rowCount * -55f, 1f);
                 if (rowCount % rowsPerPause == 0)
                 {
                     yield return new WaitForSecondsRealtime(0.006f);
@@ -304,15 +304,15 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (noneLight[j].Type == IllustratedType.Monster)
                 {
-                    GameObject obj2 = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
-                    obj2.transform.GetChild(1).GetComponent<UISprite>().spriteName = "DontKnow";
-                    obj2.transform.GetChild(2).GetComponent<UILabel>().text = "? ? ? ?";
-                    obj2.name = noneLight[j].ID.ToString();
-                    obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+                    GameObject entry = ObjectPoolManager.Instance.SpawnObject("TJRoleUIObj", roleParent.transform);
+                    entry.transform.GetChild(1).GetComponent<UISprite>().spriteName = "DontKnow";
+                    entry.transform.GetChild(2).GetComponent<UILabel>().text = "? ? ? ?";
+                    entry.name = noneLight[j].ID.ToString();
+                    entry.transform.localScale = new Vector3(1f, 1f, 1f);
                     // The counter is incremented before positioning, so the first placeholder
                     // lands one row below the last discovered entry.
                     rowCount++;
-                    obj2.transform.localPosition = new Vector3(1f, (float)rowCount * -55f, 1f);
+                    entry.transform.localPosition = new Vector3(1f, (float)rowCount * -55f, 1f);
                 }
                 if (rowCount % rowsPerPause == 0)
                 {
