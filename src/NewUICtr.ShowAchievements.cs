@@ -39,20 +39,20 @@ public partial class NewUICtr : MonoBehaviour
         finished = finished.OrderBy((EAchievement c) => c.ID).ToList<EAchievement>();
         for (int i = 0; i < this.EachievementList.Count; i++)
         {
-            EAchievement ecment2 = this.EachievementList[i];
-            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment2.ID);
+            EAchievement ecment = this.EachievementList[i];
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
             if (imachievement != null && !imachievement.IsFinished)
             {
-                unfinished.Add(ecment2);
+                unfinished.Add(ecment);
             }
         }
         for (int i = 0; i < this.EachievementList.Count; i++)
         {
-            EAchievement ecment3 = this.EachievementList[i];
-            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment3.ID);
+            EAchievement ecment = this.EachievementList[i];
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
             if (imachievement == null)
             {
-                unfinished.Add(ecment3);
+                unfinished.Add(ecment);
             }
         }
         // This sort merges unfinished and never-recorded achievements, so they interleave by ID
@@ -71,17 +71,17 @@ public partial class NewUICtr : MonoBehaviour
             row.transform.localScale = new Vector3(1f, 1f, 1f);
             row.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
             rowCount++;
-            EAchievement ecment4 = finished[j];
-            row.name = ecment4.ID.ToString();
-            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment4.Icon;
-            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment4.Description;
-            if (ecment4.AwardPropsID != 0)
+            EAchievement ecment = finished[j];
+            row.name = ecment.ID.ToString();
+            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
+            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment.Description;
+            if (ecment.AwardPropsID != 0)
             {
-                EProps eprops = LBase.Get<EProps>(ecment4.AwardPropsID);
+                EProps eprops = LBase.Get<EProps>(ecment.AwardPropsID);
                 IMRole currentPlayerStatus = LPlayerStatus.GetCurrentPlayerStatus();
                 // A reward counts as already owned if it is in either the props list or the
                 // equipment list.
-                bool alreadyOwned = currentPlayerStatus.PropsList.Any((IMRoleProps c) => c.PropID == ecment4.AwardPropsID) || currentPlayerStatus.EquipmentList.Any((IMRoleEquipment c) => c.PropsID == ecment4.AwardPropsID);
+                bool alreadyOwned = currentPlayerStatus.PropsList.Any((IMRoleProps c) => c.PropID == ecment.AwardPropsID) || currentPlayerStatus.EquipmentList.Any((IMRoleEquipment c) => c.PropsID == ecment.AwardPropsID);
                 string awardText = string.Empty;
                 // The reward text uses NGUI colour markup: green while the reward is not yet
                 // owned, red once it is. "[-]" closes the colour.
@@ -107,14 +107,14 @@ public partial class NewUICtr : MonoBehaviour
             {
                 row.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
-            IMAchievement imachievement2 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment4.ID);
-            if (imachievement2 != null)
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
+            if (imachievement != null)
             {
                 // Only count-based achievement types show a "current/target" progress. Every other
                 // type leaves the progress label blank.
-                if (ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum)
+                if (ecment.Type == AchievementType.AchievementNum || ecment.Type == AchievementType.DeadNum || ecment.Type == AchievementType.GetBookNum || ecment.Type == AchievementType.GetGlodNum || ecment.Type == AchievementType.GetUselessPropsNum || ecment.Type == AchievementType.OpenBoxNum)
                 {
-                    row.transform.GetChild(3).GetComponent<UILabel>().text = imachievement2.Value.ToString() + "/" + ecment4.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = imachievement.Value.ToString() + "/" + ecment.Value.ToString();
                 }
                 else
                 {
@@ -123,19 +123,19 @@ public partial class NewUICtr : MonoBehaviour
             }
             else
             {
-                if (ecment4.Type == AchievementType.AchievementNum || ecment4.Type == AchievementType.DeadNum || ecment4.Type == AchievementType.GetBookNum || ecment4.Type == AchievementType.GetGlodNum || ecment4.Type == AchievementType.GetUselessPropsNum || ecment4.Type == AchievementType.OpenBoxNum)
+                if (ecment.Type == AchievementType.AchievementNum || ecment.Type == AchievementType.DeadNum || ecment.Type == AchievementType.GetBookNum || ecment.Type == AchievementType.GetGlodNum || ecment.Type == AchievementType.GetUselessPropsNum || ecment.Type == AchievementType.OpenBoxNum)
                 {
                     // With no record there is no progress value yet, so the count starts at 0.
-                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment4.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment.Value.ToString();
                 }
                 else
                 {
                     row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
-            if (imachievement2 != null)
+            if (imachievement != null)
             {
-                if (imachievement2.IsFinished)
+                if (imachievement.IsFinished)
                 {
                     // Both branches set child 4 and all three colours, so a row's look depends
                     // only on this achievement and not on whatever state the spawned object had.
@@ -174,22 +174,22 @@ public partial class NewUICtr : MonoBehaviour
             row.transform.localScale = new Vector3(1f, 1f, 1f);
             row.transform.localPosition = new Vector3(0f, (float)(rowCount * -80), 0f);
             rowCount++;
-            EAchievement ecment5 = unfinished[j];
-            row.name = ecment5.ID.ToString();
-            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment5.Icon;
-            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment5.Description;
-            if (ecment5.AwardPropsID != 0)
+            EAchievement ecment = unfinished[j];
+            row.name = ecment.ID.ToString();
+            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
+            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment.Description;
+            if (ecment.AwardPropsID != 0)
             {
-                EProps eprops2 = LBase.Get<EProps>(ecment5.AwardPropsID);
-                IMRole currentPlayerStatus2 = LPlayerStatus.GetCurrentPlayerStatus();
+                EProps eprops = LBase.Get<EProps>(ecment.AwardPropsID);
+                IMRole currentPlayerStatus = LPlayerStatus.GetCurrentPlayerStatus();
                 string awardText = string.Empty;
                 if (LGame.CurrentLanguage == "EN")
                 {
-                    awardText = "ganho " + eprops2.Name;
+                    awardText = "ganho " + eprops.Name;
                 }
                 else
                 {
-                    awardText = "奖励 " + eprops2.Name;
+                    awardText = "奖励 " + eprops.Name;
                 }
                 row.transform.GetChild(2).GetComponent<UILabel>().text = awardText;
             }
@@ -197,12 +197,12 @@ public partial class NewUICtr : MonoBehaviour
             {
                 row.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
-            IMAchievement imachievement3 = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment5.ID);
-            if (imachievement3 != null)
+            IMAchievement imachievement = achievementlist.FirstOrDefault((IMAchievement c) => c.ID == ecment.ID);
+            if (imachievement != null)
             {
-                if (ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum)
+                if (ecment.Type == AchievementType.AchievementNum || ecment.Type == AchievementType.DeadNum || ecment.Type == AchievementType.GetBookNum || ecment.Type == AchievementType.GetGlodNum || ecment.Type == AchievementType.GetUselessPropsNum || ecment.Type == AchievementType.OpenBoxNum)
                 {
-                    row.transform.GetChild(3).GetComponent<UILabel>().text = imachievement3.Value.ToString() + "/" + ecment5.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = imachievement.Value.ToString() + "/" + ecment.Value.ToString();
                 }
                 else
                 {
@@ -211,18 +211,18 @@ public partial class NewUICtr : MonoBehaviour
             }
             else
             {
-                if (ecment5.Type == AchievementType.AchievementNum || ecment5.Type == AchievementType.DeadNum || ecment5.Type == AchievementType.GetBookNum || ecment5.Type == AchievementType.GetGlodNum || ecment5.Type == AchievementType.GetUselessPropsNum || ecment5.Type == AchievementType.OpenBoxNum)
+                if (ecment.Type == AchievementType.AchievementNum || ecment.Type == AchievementType.DeadNum || ecment.Type == AchievementType.GetBookNum || ecment.Type == AchievementType.GetGlodNum || ecment.Type == AchievementType.GetUselessPropsNum || ecment.Type == AchievementType.OpenBoxNum)
                 {
-                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment5.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0/" + ecment.Value.ToString();
                 }
                 else
                 {
                     row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
-            if (imachievement3 != null)
+            if (imachievement != null)
             {
-                if (imachievement3.IsFinished)
+                if (imachievement.IsFinished)
                 {
                     row.transform.GetChild(4).gameObject.SetActive(true);
                     row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 1f);
