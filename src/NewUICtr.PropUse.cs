@@ -21,68 +21,68 @@ public partial class NewUICtr : MonoBehaviour
         // When the second toggle of the operation grid is on, the confirm does nothing.
         if (GameObject.Find("PropOperationUIGrid").transform.GetChild(1).GetComponent<UIToggle>().value)
             return;
-        GameObject gameObject = this.PropUI.transform.GetChild(3).GetChild(0).gameObject;
+        GameObject pages = this.PropUI.transform.GetChild(3).GetChild(0).gameObject;
 
-        GameObject gameObject1 = null;
-        // This takes the first active page of the inventory. If no page is active, gameObject1
+        GameObject activePage = null;
+        // This takes the first active page of the inventory. If no page is active, activePage
         // ends as the last child visited.
-        for (int i = 0; i < gameObject.transform.childCount; i++)
+        for (int i = 0; i < pages.transform.childCount; i++)
         {
-            gameObject1=gameObject.transform.GetChild(i).gameObject;
-            if (gameObject1.activeInHierarchy)
+            activePage=pages.transform.GetChild(i).gameObject;
+            if (activePage.activeInHierarchy)
             {
                 break;
             }
         }
 
-        GameObject gameObject2 = null;
-        string text = string.Empty;
-        string text2 = string.Empty;
+        GameObject selectedRow = null;
+        string propID = string.Empty;
+        string instanceID = string.Empty;
         // This finds the first toggled row. The row's own name is the prop id, used for the EProps
         // lookup and for task progress. Its child 2 name is the inventory instance id passed to
-        // UseProps. If no row is toggled, text stays empty and nothing is used.
-        for (int j = 0; j < gameObject1.transform.childCount; j++)
+        // UseProps. If no row is toggled, propID stays empty and nothing is used.
+        for (int j = 0; j < activePage.transform.childCount; j++)
         {
-            gameObject2 = gameObject1.transform.GetChild(j).gameObject;
-            if (gameObject2.GetComponent<UIToggle>().value)
+            selectedRow = activePage.transform.GetChild(j).gameObject;
+            if (selectedRow.GetComponent<UIToggle>().value)
             {
-                text = gameObject2.name;
-                text2 = gameObject2.transform.GetChild(2).gameObject.name;
+                propID = selectedRow.name;
+                instanceID = selectedRow.transform.GetChild(2).gameObject.name;
                 // BookIndex keeps the row position of the selected item.
                 BookIndex = j;
                 break;
             }
         }
-        if (!string.IsNullOrEmpty(text))
+        if (!string.IsNullOrEmpty(propID))
         {
             bool IsChange = false;
 
             switch (SelectID)
             {
                 case 74:
-                    EProps props = LBase.Get<EProps>(Convert.ToInt32(text));
+                    EProps props = LBase.Get<EProps>(Convert.ToInt32(propID));
                     if (props.Type == PropsType.Book)
                     {
                         // A book closes the operation menu and every toggle in page 4 before it is
                         // read, so the inventory comes back with nothing selected.
-                        GameObject gameObject3 = this.PropUI.transform.GetChild(3).GetChild(0).gameObject;
-                        GameObject gameObject4 = this.PropUI.transform.GetChild(7).gameObject;
-                        for (int m = 0; m < gameObject3.transform.GetChild(4).childCount; m++)
+                        GameObject propPages = this.PropUI.transform.GetChild(3).GetChild(0).gameObject;
+                        GameObject typeTabs = this.PropUI.transform.GetChild(7).gameObject;
+                        for (int m = 0; m < propPages.transform.GetChild(4).childCount; m++)
                         {
-                            gameObject3.transform.GetChild(4).GetChild(m).gameObject.GetComponent<UIToggle>().value = false;
+                            propPages.transform.GetChild(4).GetChild(m).gameObject.GetComponent<UIToggle>().value = false;
                         }
-                        gameObject4.transform.GetChild(4).GetComponent<UIToggle>().value = false;
-                        gameObject3.transform.GetChild(4).gameObject.SetActive(false);
-                        gameObject3.transform.GetChild(0).gameObject.SetActive(true);
+                        typeTabs.transform.GetChild(4).GetComponent<UIToggle>().value = false;
+                        propPages.transform.GetChild(4).gameObject.SetActive(false);
+                        propPages.transform.GetChild(0).gameObject.SetActive(true);
                         Operation = EnumOperation.PropGrid;
                         PropOperationUI.SetActive(false);
                         Select = "UIProp";
                         SelectID = 3;
                         EnumOperationSelect = "";
-                        gameObject2.GetComponent<UIToggle>().value = false;
+                        selectedRow.GetComponent<UIToggle>().value = false;
                         // A book is used with no equipment slot, and the method returns early.
                         // Book reading therefore never counts toward the UseProps task.
-                        LPlayerPropsStatus.UseProps(text2, EquipmentSlot.None, false);
+                        LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.None, false);
                         this.PlayUISoundClip("confirm-window-yes", 0f, "SoundClips/UISoundClips/");
                         return;
                     }
@@ -90,53 +90,53 @@ public partial class NewUICtr : MonoBehaviour
                     {////分析装备的使用方式
 
 
-                        // p is the item already worn in the same part as the chosen one. When it
-                        // is null the slot is empty, so the chosen row leaves the inventory grid.
-                        // The selection then moves to a neighbouring row so that the grid is never
-                        // left with nothing selected.
-                        var p = RoleStatus.EquipmentList.FirstOrDefault(c => c.Type == props.EquippedPart);
-                        if (p == null)
+                        // wornEquipment is the item already worn in the same part as the chosen
+                        // one. When it is null the slot is empty, so the chosen row leaves the
+                        // inventory grid. The selection then moves to a neighbouring row so that
+                        // the grid is never left with nothing selected.
+                        var wornEquipment = RoleStatus.EquipmentList.FirstOrDefault(c => c.Type == props.EquippedPart);
+                        if (wornEquipment == null)
                         {
-                            var g = GameObject.Find("EquPropGrid");
-                            if (g == null)
+                            var grid = GameObject.Find("EquPropGrid");
+                            if (grid == null)
                             {
-                                g = GameObject.Find("FashionPropGrid");
+                                grid = GameObject.Find("FashionPropGrid");
                             }
-                            for (int k = 0; k < g.transform.childCount; k++)
+                            for (int k = 0; k < grid.transform.childCount; k++)
                             {
-                                GameObject gameObject4 = g.transform.GetChild(k).gameObject;
-                                if (gameObject4.GetComponent<UIToggle>().value)
+                                GameObject row = grid.transform.GetChild(k).gameObject;
+                                if (row.GetComponent<UIToggle>().value)
                                 {
                                     // If the chosen row is not the first one, the selection moves
                                     // to the row above it. That row stays in bounds because k is
                                     // at least 1.
-                                    if ((g.transform.childCount >= 2) && (k != 0))
+                                    if ((grid.transform.childCount >= 2) && (k != 0))
                                     {
-                                        gameObject4.SetActive(false);
-                                        GameObject gameObject5 = g.transform.GetChild(k - 1).gameObject;
-                                        gameObject5.GetComponent<UIToggle>().value = true;
-                                        this.EnumOperationSelect = gameObject5.name;
+                                        row.SetActive(false);
+                                        GameObject nextRow = grid.transform.GetChild(k - 1).gameObject;
+                                        nextRow.GetComponent<UIToggle>().value = true;
+                                        this.EnumOperationSelect = nextRow.name;
                                         this.PropOperationUI.SetActive(false);
                                         break;
                                     }
-                                    else if ((g.transform.childCount >= 2) && (k == 0))
+                                    else if ((grid.transform.childCount >= 2) && (k == 0))
                                     {
-                                        gameObject4.SetActive(false);
-                                        GameObject gameObject5 = g.transform.GetChild(k + 1).gameObject;
-                                        gameObject5.GetComponent<UIToggle>().value = true;
-                                        this.EnumOperationSelect = gameObject5.name;
+                                        row.SetActive(false);
+                                        GameObject nextRow = grid.transform.GetChild(k + 1).gameObject;
+                                        nextRow.GetComponent<UIToggle>().value = true;
+                                        this.EnumOperationSelect = nextRow.name;
                                         this.PropOperationUI.SetActive(false);
                                         break;
                                     }
                                     
 
-                                    else if (g.transform.childCount <= 1)
+                                    else if (grid.transform.childCount <= 1)
                                     {
-                                        gameObject4.SetActive(false);
-                                        GameObject gameObject5 = CreatePropItem(null, 0, g);
-                                        gameObject5.transform.localPosition = new Vector3(20f, 0f, 0f);
-                                        gameObject5.GetComponent<UIToggle>().value = true;
-                                        this.EnumOperationSelect = gameObject5.name;
+                                        row.SetActive(false);
+                                        GameObject nextRow = CreatePropItem(null, 0, grid);
+                                        nextRow.transform.localPosition = new Vector3(20f, 0f, 0f);
+                                        nextRow.GetComponent<UIToggle>().value = true;
+                                        this.EnumOperationSelect = nextRow.name;
                                         this.PropOperationUI.SetActive(false);
                                         break;
                                     }
@@ -148,26 +148,26 @@ public partial class NewUICtr : MonoBehaviour
                             this.FatherID = "3";
                             if (props.EquippedPart == EquipmentType.Body)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Body, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Body, false);
                                 IsChange = true;
 
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_cloth_change");
                             }
                             else if (props.EquippedPart == EquipmentType.Boots)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Boots, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Boots, false);
                                 IsChange = true;
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_cloth_change");
                             }
                             else if (props.EquippedPart == EquipmentType.Weapon)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Weapon, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Weapon, false);
                                 IsChange = true;
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_weapon_change");
                             }
                             else if (props.EquippedPart == EquipmentType.Fashion)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Fashion, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Fashion, false);
                                 IsChange = true;
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_cloth_change");
                             }
@@ -187,7 +187,7 @@ public partial class NewUICtr : MonoBehaviour
                                 {
 
 
-                                    LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType1, false);
+                                    LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType1, false);
                                     IsChange = true;
                                 }
                                 else
@@ -199,7 +199,7 @@ public partial class NewUICtr : MonoBehaviour
                                     bool IsAttributeNotchange4 = IsAttributeNotchange == 0;
                                     if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType2) == null) && IsAttributeNotchange4)
                                     {
-                                        LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType2, false);
+                                        LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType2, false);
                                         IsChange = true;
                                     }
                                     else
@@ -208,12 +208,12 @@ public partial class NewUICtr : MonoBehaviour
                                         bool IsAttributeNotchange6 = IsAttributeNotchange == 0;
                                         if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType3) == null) && IsAttributeNotchange6)
                                         {
-                                            LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType3, false);
+                                            LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType3, false);
                                             IsChange = true;
                                         }
                                         else if (IsAttributeNotchange2)
                                         {
-                                            LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType1, false);
+                                            LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType1, false);
                                             IsChange = true;
 
                                         }
@@ -233,26 +233,26 @@ public partial class NewUICtr : MonoBehaviour
                         {
                             if (props.EquippedPart == EquipmentType.Body)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Body, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Body, false);
                                 IsChange = true;
 
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_cloth_change");
                             }
                             else if (props.EquippedPart == EquipmentType.Boots)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Boots, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Boots, false);
                                 IsChange = true;
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_cloth_change");
                             }
                             else if (props.EquippedPart == EquipmentType.Weapon)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Weapon, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Weapon, false);
                                 IsChange = true;
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_weapon_change");
                             }
                             else if (props.EquippedPart == EquipmentType.Fashion)
                             {
-                                LPlayerPropsStatus.UseProps(text2, EquipmentSlot.Fashion, false);
+                                LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.Fashion, false);
                                 IsChange = true;
                                 UIPlayModel.GetComponent<Animator>().Play("lachesis_cloth_change");
                             }
@@ -271,7 +271,7 @@ public partial class NewUICtr : MonoBehaviour
                                 {
 
 
-                                    LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType1, false);
+                                    LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType1, false);
                                     IsChange = true;
                                 }
                                 else
@@ -280,7 +280,7 @@ public partial class NewUICtr : MonoBehaviour
                                     bool IsAttributeNotchange4 = IsAttributeNotchange == 0;
                                     if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType2) == null) && IsAttributeNotchange4)
                                     {
-                                        LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType2, false);
+                                        LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType2, false);
                                         IsChange = true;
                                     }
                                     else
@@ -289,12 +289,12 @@ public partial class NewUICtr : MonoBehaviour
                                         bool IsAttributeNotchange6 = IsAttributeNotchange == 0;
                                         if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType3) == null) && IsAttributeNotchange6)
                                         {
-                                            LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType3, false);
+                                            LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType3, false);
                                             IsChange = true;
                                         }
                                         else if (IsAttributeNotchange2)
                                         {
-                                            LPlayerPropsStatus.UseProps(text2, EquipmentSlot.EmphasisType1, false);
+                                            LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType1, false);
                                             IsChange = true;
 
                                         }
@@ -312,17 +312,17 @@ public partial class NewUICtr : MonoBehaviour
                             // stands for the item that was taken off. The row is renamed to that
                             // item's prop id. Child 2 is renamed to its inventory instance id when
                             // one is found in PropsList.
-                            var props1 = LBase.Get<EProps>(p.PropsID);
-                            gameObject2.name = props1.ID.ToString();
-                            var PropsLista = RoleStatus.PropsList.FirstOrDefault(c => c.PropID == props1.ID);
+                            var wornProps = LBase.Get<EProps>(wornEquipment.PropsID);
+                            selectedRow.name = wornProps.ID.ToString();
+                            var PropsLista = RoleStatus.PropsList.FirstOrDefault(c => c.PropID == wornProps.ID);
                             if (PropsLista != null)
                             {
-                                gameObject2.transform.GetChild(2).name = PropsLista.ID;
+                                selectedRow.transform.GetChild(2).name = PropsLista.ID;
                                 // This count is overwritten by the name on the next line. Only the
                                 // name stays visible.
-                                gameObject2.transform.GetChild(0).GetComponent<UILabel>().text = PropsLista.Num.ToString();
+                                selectedRow.transform.GetChild(0).GetComponent<UILabel>().text = PropsLista.Num.ToString();
                             }
-                            gameObject2.transform.GetChild(0).GetComponent<UILabel>().text = props1.Name;
+                            selectedRow.transform.GetChild(0).GetComponent<UILabel>().text = wornProps.Name;
                             this.Operation = EnumOperation.PropGrid;
                             this.PropOperationUI.SetActive(false);
                             this.Select = "UIProp";
@@ -342,7 +342,7 @@ public partial class NewUICtr : MonoBehaviour
                             this.PlayUISoundClip("UI_Click-invalid", 0f, "SoundClips/UISoundClips/");
                             return;
                         }
-                        LPlayerPropsStatus.UseProps(text2, EquipmentSlot.None, false);
+                        LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.None, false);
                         IsChange = true;
                         Operation = EnumOperation.PropGrid;
                         this.PropOperationUI.SetActive(false);
@@ -355,9 +355,9 @@ public partial class NewUICtr : MonoBehaviour
                     ///检测任务
                     if (IsChange)
                     {
-						TaskContext go = new TaskContext();
-                        go.SetParamsValue(TaskExcuteType.UseProps.ToString(), text);
-                        LPlayerTaskStatus.TaskExcuteSweep(go, TaskExcuteType.UseProps);
+						TaskContext taskContext = new TaskContext();
+                        taskContext.SetParamsValue(TaskExcuteType.UseProps.ToString(), propID);
+                        LPlayerTaskStatus.TaskExcuteSweep(taskContext, TaskExcuteType.UseProps);
 
                     }
                     else
@@ -368,12 +368,12 @@ public partial class NewUICtr : MonoBehaviour
                 case 76:
                     // FirstOrDefault is followed directly by .ID, so the selected prop id must
                     // exist in PropsList or this line throws.
-                    var props2 = this.RoleStatus.PropsList.FirstOrDefault(c => c.PropID == int.Parse(text)).ID;
+                    var rolePropsID = this.RoleStatus.PropsList.FirstOrDefault(c => c.PropID == int.Parse(propID)).ID;
                     // Only items of type Props go on the hotbar, always with key "Alpha1" and
                     // position 1.
-                    if (LBase.Get<EProps>(int.Parse(text)).Type == PropsType.Props)
+                    if (LBase.Get<EProps>(int.Parse(propID)).Type == PropsType.Props)
                     {
-                        LPlayerShortcutKeyStatus.SetShortcutKey("Alpha1", props2, 1);
+                        LPlayerShortcutKeyStatus.SetShortcutKey("Alpha1", rolePropsID, 1);
 						for (int l = 0; l < this.RoleStatus.ShortcutKeyList.Count; l++)
 						{
 						    this.RoleStatus.ShortcutKeyList[l].IsSelected = false;
