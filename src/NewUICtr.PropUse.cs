@@ -180,10 +180,10 @@ public partial class NewUICtr : MonoBehaviour
                                 // filled, slot 1 is replaced, but only when uniqueness still holds
                                 // there.
                                 int IsAttributeNotchange = LPlayerStatus.CheckAttributeUniqueness(this.RoleStatus.EquipmentList, props, EquipmentSlot.EmphasisType1);
-                                bool IsAttributeNotchange2 = IsAttributeNotchange == 0;
+                                bool uniqueInSlot1 = IsAttributeNotchange == 0;
 
 
-                                if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType1) == null) && IsAttributeNotchange2)
+                                if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType1) == null) && uniqueInSlot1)
                                 {
 
 
@@ -196,8 +196,8 @@ public partial class NewUICtr : MonoBehaviour
                                     // code passed to ShowUseEquipmentInvalid is therefore the
                                     // result for the last slot that was tested, not for slot 1.
                                     IsAttributeNotchange = LPlayerStatus.CheckAttributeUniqueness(this.RoleStatus.EquipmentList, props, EquipmentSlot.EmphasisType2);
-                                    bool IsAttributeNotchange4 = IsAttributeNotchange == 0;
-                                    if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType2) == null) && IsAttributeNotchange4)
+                                    bool uniqueInSlot2 = IsAttributeNotchange == 0;
+                                    if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType2) == null) && uniqueInSlot2)
                                     {
                                         LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType2, false);
                                         IsChange = true;
@@ -205,13 +205,13 @@ public partial class NewUICtr : MonoBehaviour
                                     else
                                     {
                                         IsAttributeNotchange = LPlayerStatus.CheckAttributeUniqueness(this.RoleStatus.EquipmentList, props, EquipmentSlot.EmphasisType3);
-                                        bool IsAttributeNotchange6 = IsAttributeNotchange == 0;
-                                        if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType3) == null) && IsAttributeNotchange6)
+                                        bool uniqueInSlot3 = IsAttributeNotchange == 0;
+                                        if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType3) == null) && uniqueInSlot3)
                                         {
                                             LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType3, false);
                                             IsChange = true;
                                         }
-                                        else if (IsAttributeNotchange2)
+                                        else if (uniqueInSlot1)
                                         {
                                             LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType1, false);
                                             IsChange = true;
@@ -263,11 +263,11 @@ public partial class NewUICtr : MonoBehaviour
                                 // This is the same slot-picking order as in the empty-part branch
                                 // above. Both copies must be changed together.
                                 int IsAttributeNotchange = LPlayerStatus.CheckAttributeUniqueness(this.RoleStatus.EquipmentList, props, EquipmentSlot.EmphasisType1);
-                                bool IsAttributeNotchange2 = IsAttributeNotchange == 0;
+                                bool uniqueInSlot1 = IsAttributeNotchange == 0;
                                 var EmphasisType1 = this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType1);
 
                                 
-                                if ((EmphasisType1 == null) && IsAttributeNotchange2)
+                                if ((EmphasisType1 == null) && uniqueInSlot1)
                                 {
 
 
@@ -277,8 +277,8 @@ public partial class NewUICtr : MonoBehaviour
                                 else
                                 {
                                     IsAttributeNotchange = LPlayerStatus.CheckAttributeUniqueness(this.RoleStatus.EquipmentList, props, EquipmentSlot.EmphasisType2);
-                                    bool IsAttributeNotchange4 = IsAttributeNotchange == 0;
-                                    if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType2) == null) && IsAttributeNotchange4)
+                                    bool uniqueInSlot2 = IsAttributeNotchange == 0;
+                                    if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType2) == null) && uniqueInSlot2)
                                     {
                                         LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType2, false);
                                         IsChange = true;
@@ -286,13 +286,13 @@ public partial class NewUICtr : MonoBehaviour
                                     else
                                     {
                                         IsAttributeNotchange = LPlayerStatus.CheckAttributeUniqueness(this.RoleStatus.EquipmentList, props, EquipmentSlot.EmphasisType3);
-                                        bool IsAttributeNotchange6 = IsAttributeNotchange == 0;
-                                        if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType3) == null) && IsAttributeNotchange6)
+                                        bool uniqueInSlot3 = IsAttributeNotchange == 0;
+                                        if ((this.RoleStatus.EquipmentList.FirstOrDefault(c => c.Slot == EquipmentSlot.EmphasisType3) == null) && uniqueInSlot3)
                                         {
                                             LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType3, false);
                                             IsChange = true;
                                         }
-                                        else if (IsAttributeNotchange2)
+                                        else if (uniqueInSlot1)
                                         {
                                             LPlayerPropsStatus.UseProps(instanceID, EquipmentSlot.EmphasisType1, false);
                                             IsChange = true;
