@@ -401,15 +401,15 @@ public partial class NewUICtr : MonoBehaviour
     public void EqumentFilterUIFunction(int EquippedPosition)
     {
 
-        GameObject gameObject = this.EqumentUI.transform.GetChild(0).gameObject;
+        GameObject equipmentRows = this.EqumentUI.transform.GetChild(0).gameObject;
         // For position 4, if the toggled equipment row's child 0 is named "297", a sub-panel opens
         // instead of the filter list.
         if (EquippedPosition == 4)
         {
-            for (int j = 0; j < gameObject.transform.childCount; j++)
+            for (int j = 0; j < equipmentRows.transform.childCount; j++)
             {
-                GameObject gameObject2 = gameObject.transform.GetChild(j).gameObject;
-                if ((gameObject2.GetComponent<UIToggle>() != null) && gameObject2.GetComponent<UIToggle>().value && (gameObject2.transform.GetChild(0).name == "297"))
+                GameObject row = equipmentRows.transform.GetChild(j).gameObject;
+                if ((row.GetComponent<UIToggle>() != null) && row.GetComponent<UIToggle>().value && (row.transform.GetChild(0).name == "297"))
                 {
                     this.Operation = EnumOperation.PropCYD;
                     this.EqumentUI.transform.GetChild(3).gameObject.SetActive(true);
@@ -419,12 +419,12 @@ public partial class NewUICtr : MonoBehaviour
             }
         }
         this.EqumentFilterUI.SetActive(true);
-        gameObject = GameObject.Find("EqumentFilterGrid").gameObject;
+        GameObject filterGrid = GameObject.Find("EqumentFilterGrid").gameObject;
         this.Operation = EnumOperation.EqumentFilterGrid;
         // The filter lists equipment whose part matches EquippedPosition. For position 6 it also
         // lists usable Props items.
-        int num = this.Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.Count;
-        for (int i = 0; i < num; i++)
+        int propsCount = this.Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.Count;
+        for (int i = 0; i < propsCount; i++)
         {
             IMRoleProps rp = this.Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList[i];
             int PropsID = rp.PropID;
@@ -435,21 +435,21 @@ public partial class NewUICtr : MonoBehaviour
                 // y = -40 * (i + childCount). For example, i = 2 with one row already placed gives
                 // -120. Gaps follow the inventory index, so the enabled UIGrid below lays the rows
                 // out again.
-                CreatePropItem(rp, i, gameObject).transform.localPosition = new Vector3(20f, (float)((i * -40) + (gameObject.transform.childCount * -40)), 0f);
+                CreatePropItem(rp, i, filterGrid).transform.localPosition = new Vector3(20f, (float)((i * -40) + (filterGrid.transform.childCount * -40)), 0f);
             }
             if ((this.props.Type == PropsType.Props) && (EquippedPosition == 6) && this.props.CanUse)
             {
-                CreatePropItem(rp, i, gameObject).transform.localPosition = new Vector3(20f, (float)((i * -40) + (gameObject.transform.childCount * -40)), 0f);
+                CreatePropItem(rp, i, filterGrid).transform.localPosition = new Vector3(20f, (float)((i * -40) + (filterGrid.transform.childCount * -40)), 0f);
             }
         }
         // When nothing matches, a placeholder row is added. Because of this, the childCount > 0
         // check further down always holds.
-        if (gameObject.transform.childCount == 0)
+        if (filterGrid.transform.childCount == 0)
         {
-            CreatePropItem(null, 0, gameObject).transform.localPosition = new Vector3(20f, 0f, 0f);
+            CreatePropItem(null, 0, filterGrid).transform.localPosition = new Vector3(20f, 0f, 0f);
         }
-        gameObject.GetComponent<UIGrid>().enabled = true;
-        gameObject.transform.localPosition = new Vector3(-12f, 222f, 0f);
+        filterGrid.GetComponent<UIGrid>().enabled = true;
+        filterGrid.transform.localPosition = new Vector3(-12f, 222f, 0f);
         this.EqumentFilterUI.GetComponent<TweenAlpha>().enabled = true;
         this.EqumentFilterUI.GetComponent<TweenPosition>().enabled = true;
         // The equipment panel slides out to x 1300 while the filter panel fades and slides in.
@@ -457,10 +457,10 @@ public partial class NewUICtr : MonoBehaviour
         this.EqumentUI.transform.GetComponent<TweenPosition>().enabled = true;
         this.EqumentUI.GetComponent<TweenAlpha>().ResetToBeginning();
         this.EqumentUI.GetComponent<TweenPosition>().ResetToBeginning();
-        if (gameObject.transform.childCount > 0)
+        if (filterGrid.transform.childCount > 0)
         {
-            gameObject.transform.GetChild(0).GetComponent<UIToggle>().value = true;
-            this.EnumOperationSelect = gameObject.transform.GetChild(0).name;
+            filterGrid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+            this.EnumOperationSelect = filterGrid.transform.GetChild(0).name;
         }
         // The scroll bar is reset to the top, and reScroll asks for the scroll view to be
         // refreshed.
@@ -484,10 +484,10 @@ public partial class NewUICtr : MonoBehaviour
             string ID = string.Empty;
             for (int j = 0; j < this.EqumentFilterUI.transform.GetChild(6).GetChild(0).GetChild(0).childCount; j++)
             {
-                GameObject gameObject = this.EqumentFilterUI.transform.GetChild(6).GetChild(0).GetChild(0).GetChild(j).gameObject;
-                if (gameObject.GetComponent<UIToggle>().value)
+                GameObject row = this.EqumentFilterUI.transform.GetChild(6).GetChild(0).GetChild(0).GetChild(j).gameObject;
+                if (row.GetComponent<UIToggle>().value)
                 {
-                    ID = gameObject.transform.GetChild(2).gameObject.name;
+                    ID = row.transform.GetChild(2).gameObject.name;
                     break;
                 }
             }
@@ -607,12 +607,12 @@ public partial class NewUICtr : MonoBehaviour
         // The equipment grid's children are destroyed. Unity destroys them at the end of the
         // frame, so childCount stays stable during this loop. EqumentUIBool then triggers a
         // rebuild.
-        GameObject gameObject2 = this.EqumentUI.transform.GetChild(2).GetChild(0).GetChild(0).gameObject;
-        for (int i = 0; i < gameObject2.transform.childCount; i++)
+        GameObject equipmentGrid = this.EqumentUI.transform.GetChild(2).GetChild(0).GetChild(0).gameObject;
+        for (int i = 0; i < equipmentGrid.transform.childCount; i++)
         {
-            UnityEngine.Object.Destroy(gameObject2.transform.GetChild(i).gameObject);
+            UnityEngine.Object.Destroy(equipmentGrid.transform.GetChild(i).gameObject);
         }
-        gameObject2.GetComponent<UIGrid>().enabled = true;
+        equipmentGrid.GetComponent<UIGrid>().enabled = true;
         this.EqumentUIBool = true;
 
     }
