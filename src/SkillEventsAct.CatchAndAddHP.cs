@@ -199,8 +199,8 @@ public partial class SkillEventsAct
     public static int FloatToInt(float value)
     {
         int result = (int)value;
-        float num2 = value - result;
-        if (num2 >= 0.5f)
+        float fraction = value - result;
+        if (fraction >= 0.5f)
         {
             return Mathf.CeilToInt(value);
         }
