@@ -130,8 +130,7 @@ public partial class SkillEventsAct
         {
             // Random.Range with int bounds excludes the upper bound and returns 0 to 99, so values
             // from 50 up give a 50% chance to ignore the float.
-            int num = UnityEngine.Random.Range(0, 100);
-            if (num >= 50)
+            if (UnityEngine.Random.Range(0, 100) >= 50)
                 return;
         }
         if (rim.IsHaveCurrentStatus(StatusFuncType.Sleep))
