@@ -153,7 +153,7 @@ namespace Assets.Scripts.Model.Logic
         /// <returns></returns>
         public static bool IsSilenceReboundKnife(GameObject Recevier, bool IsJudgeCurrentMotion = false)
         {
-            bool flag = false;
+            bool silenced = false;
             List<EStatusFuncEvent> sfEvents = GetCurrentStatusFuncEventList(StatusFuncType.Silence, Recevier);
 
             if (sfEvents.Count > 0)
@@ -175,7 +175,7 @@ namespace Assets.Scripts.Model.Logic
 
                     if (isSilence)
                     {
-                        flag = true;
+                        silenced = true;
 
                         if (IsJudgeCurrentMotion)
                         {
@@ -198,7 +198,7 @@ namespace Assets.Scripts.Model.Logic
                     }
                 }
             }
-            return flag;
+            return silenced;
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace Assets.Scripts.Model.Logic
         /// <returns></returns>
         private static bool IsSilenceDefendSkill(GameObject Recevier, bool IsJudgeCurrentMotion)
         {
-            bool flag = false;
+            bool silenced = false;
             List<EStatusFuncEvent> sfEvents = GetCurrentStatusFuncEventList(StatusFuncType.Silence, Recevier);
 
             if (sfEvents.Count > 0)
@@ -228,7 +228,7 @@ namespace Assets.Scripts.Model.Logic
 
                     if (isSilence)
                     {
-                        flag = true;
+                        silenced = true;
 
                         if (IsJudgeCurrentMotion)
                         {
@@ -245,7 +245,7 @@ namespace Assets.Scripts.Model.Logic
                     }
                 }
             }
-            return flag;
+            return silenced;
         }
 
         /// <summary>
@@ -260,14 +260,14 @@ namespace Assets.Scripts.Model.Logic
             // The skill ID must exist in the ESkills table; a missing entry is not guarded before
             // IsCheckSilence is read.
             ESkills skillEntity = LBase.Get<ESkills>(skillID);
-            bool flag = false;
+            bool silenced = false;
 
             //对反弹小刀做的特殊处理
             if (skillEntity.IsCheckSilence)
             {
                 // Skills marked IsCheckSilence follow the rebound-knife flag (Paramet1); every
                 // other skill follows the defend-skill flag (Paramet2).
-                flag = IsSilenceReboundKnife(Recevier, IsJudgeCurrentMotion);
+                silenced = IsSilenceReboundKnife(Recevier, IsJudgeCurrentMotion);
             }
             else
             {
@@ -281,15 +281,15 @@ namespace Assets.Scripts.Model.Logic
                     // defend-skill name also matches.
                     if (!string.IsNullOrEmpty(defendSkill) && defendSkill.Contains(skillEntity.ClipName))
                     {
-                        flag = IsSilenceDefendSkill(Recevier, IsJudgeCurrentMotion);
+                        silenced = IsSilenceDefendSkill(Recevier, IsJudgeCurrentMotion);
                     }
                 }
                 else
                 {
-                    flag = IsSilenceDefendSkill(Recevier, IsJudgeCurrentMotion);
+                    silenced = IsSilenceDefendSkill(Recevier, IsJudgeCurrentMotion);
                 }
             }
-            return flag;
+            return silenced;
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace Assets.Scripts.Model.Logic
                 return false;
             }
 
-            bool flag = false;
+            bool invalid = false;
             List<EStatusFuncEvent> sfEvents = GetCurrentStatusFuncEventList(StatusFuncType.AllEnemyTriggerInArea, launcher);
             if (sfEvents.Count > 0)
             {
@@ -833,13 +833,13 @@ namespace Assets.Scripts.Model.Logic
                         // the skill ends the search.
                         if (skills.Contains(string.Empty + skillID))
                         {
-                            flag = true;
+                            invalid = true;
                             break;
                         }
                     }
                 }
             }
-            return flag;
+            return invalid;
         }
 
         /// <summary>
