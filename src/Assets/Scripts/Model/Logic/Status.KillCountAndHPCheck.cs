@@ -101,8 +101,7 @@ namespace Assets.Scripts.Model.Logic
                 // added on top.
                 if (triggerID == skillID)
                 {
-                    int text = int.Parse(eStatus.Paramet2);
-                    return text;
+                    return int.Parse(eStatus.Paramet2);
                 }
             }
 
