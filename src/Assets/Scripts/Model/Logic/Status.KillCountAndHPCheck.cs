@@ -132,9 +132,9 @@ namespace Assets.Scripts.Model.Logic
                 // A skill ID of 0 makes the bonus apply to every skill; a specific ID applies only
                 // to that skill. All matches are summed, so 0.1 for all plus 0.2 for this skill
                 // gives 0.3.
-                int text = int.Parse(eStatus.Paramet1);
+                int eventSkillID = int.Parse(eStatus.Paramet1);
                 float value = float.Parse(eStatus.Paramet2, CultureInfo.InvariantCulture);
-                if (text == 0 || skillID == text)
+                if (eventSkillID == 0 || skillID == eventSkillID)
                 {
                     value1 += value;
                 }
