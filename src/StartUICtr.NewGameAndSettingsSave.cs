@@ -165,16 +165,16 @@ public partial class StartUICtr : MonoBehaviour
 		if (InputManager.HaveInput (InputCode.UIEnter, KeyPressType.Down)) {
 			// Difficulty is the checked child's index + 1, so child 0 is level 1. If nothing is
 			// checked, the level stays 1.
-			int num = 1;
+			int difficulty = 1;
 			for (int i = 0; i < NewGameSelectJieMian.transform.childCount; i++) {
 				GameObject go = NewGameSelectJieMian.transform.GetChild (i).gameObject;
 				//检查toggle值
 				if (go.GetComponent<UIToggle> ().value == true) {
-					num = i + 1;
+					difficulty = i + 1;
 					break;
 				}
 			}
-			SingletonBase<StatusManager>.Instance.GStatus.DifficultyLevel = num;
+			SingletonBase<StatusManager>.Instance.GStatus.DifficultyLevel = difficulty;
 			// When PassGateIMRole is set, the player is asked whether to carry over equipment.
 			// Child 1 is preselected here, and NewGameChooseJC reads it as "do not carry over".
 			if (SingletonBase<OtherStatusManager>.Instance.OtherStatus.PassGateIMRole != null) {
