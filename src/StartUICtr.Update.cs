@@ -210,12 +210,12 @@ public partial class StartUICtr : MonoBehaviour {
             AllDlcNum = 50;
         }
 
-        int num = DlcGrid.transform.childCount;
+        int entryCount = DlcGrid.transform.childCount;
         float liangdu = 0.61960785f;
         Color DefuClor = new Color(liangdu, liangdu, liangdu,1);
         // Recolouring runs every frame, so existing entries pick up levels cleared since they were
         // built. Entry i is level i+1, white when cleared and grey otherwise.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < entryCount; i++)
         {
             if (IsPassDlc(i+1))
             {
@@ -228,11 +228,11 @@ public partial class StartUICtr : MonoBehaviour {
         }
 
         // Entries are only ever added here and never removed.
-        if (num < AllDlcNum)
+        if (entryCount < AllDlcNum)
         {
             GameObject obj = null;
             //生成
-            for (int i = num; i < AllDlcNum; i++)
+            for (int i = entryCount; i < AllDlcNum; i++)
             {
                 obj = Instantiate(GameResource.Load("Prefabs/UI/DLCItem")) as GameObject;
                 obj.GetComponentInChildren<UILabel>().text = "关卡" + (1 + i);
