@@ -2206,15 +2206,15 @@ public partial class SkillEventsAct
                 }
             case "ChangePosition":
                 {
-                    var obj = info.GetEventParams<string>(0);
+                    var targetName = info.GetEventParams<string>(0);
                     var pos = (Vector3)Assets.Scripts.Model.Entity.OneParamet.GetParametValue(info.GetEventParams<string>(1), "vector3", Vector3.zero);
 
-                    if (!string.IsNullOrEmpty(obj))
+                    if (!string.IsNullOrEmpty(targetName))
                     {
-                        var go = GameObject.Find(obj);
+                        var go = GameObject.Find(targetName);
                         if (go == null)
                         {
-                            Debug.Log("没找到ChangePosition的相对目标对象" + obj);
+                            Debug.Log("没找到ChangePosition的相对目标对象" + targetName);
                             break;
                         }
 
