@@ -250,7 +250,7 @@ public partial class CharCtr : MonoBehaviour
 			}
 		}
 		
-		bool t = false;
+		bool isMovingBox = false;
 		if (!m_CharStatesParams.m_InSkill) {
 			if (m_CharStatesParams.m_IsMoving && !ani.GetBool ("SkillEnding")
 			    && ( ani.GetCurrentAnimatorStateInfo (0).IsName ("Run") || ani.GetCurrentAnimatorStateInfo (0).IsName ("Walk"))
@@ -305,7 +305,7 @@ public partial class CharCtr : MonoBehaviour
 			if (m_CharStatesParams.MoveBoxPrepare == 1 // 1表示确定是绑定在某一个箱子上的状态
 			    && (ani.GetCurrentAnimatorStateInfo (0).IsName ("PullBox")
 				    || ani.GetCurrentAnimatorStateInfo (0).IsName ("PushBox"))) {
-					t = true;
+					isMovingBox = true;
 					if (m_CharStatesParams.IsCharForword && ani.GetCurrentAnimatorStateInfo (0).IsName ("PushBox") || (!m_CharStatesParams.IsCharForword && ani.GetCurrentAnimatorStateInfo (0).IsName ("PullBox"))) {
 						Vector3 movement = new Vector3 (GetPushPullSpeed () / 461f, 0, 0);
 						Vector3 movementS = new Vector3 (GetWalkSpeed () / 461f, 0, 0);
@@ -415,7 +415,7 @@ public partial class CharCtr : MonoBehaviour
 		///////////////////// FSM方式 /////////////////////
 		
 		if (!m_CharStatesParams.MoveState.HaveMoveState () && !m_CharStatesParams.m_IsMoving && m_CharStatesParams.m_FloatPara == 0
-		    && !m_CharStatesParams.m_InSkill && !m_CharStatesParams.m_IsDisable && m_CharStatesParams.m_LastIgloreLandingTime < 0 && !t
+		    && !m_CharStatesParams.m_InSkill && !m_CharStatesParams.m_IsDisable && m_CharStatesParams.m_LastIgloreLandingTime < 0 && !isMovingBox
 		    && m_CharStatesParams.m_ClimbingPara == 0) {
 			GetComponent<Rigidbody> ().velocity = new Vector3 (0, 0, 0);
 			SetUseGravity (false);
