@@ -404,9 +404,9 @@ public partial class NewUICtr : MonoBehaviour
                         // Scroll step for the skill list once it holds more than six entries.
                         // Integer math, e.g. 10 children: (10-6)*38+72 = 224, then 224/10 = 22
                         // local units per move; the remainder is dropped.
-                        int f = (GameButton.transform.GetChild(0).GetChild(0).childCount - 6) * 38 + 72;
-                        f = f / GameButton.transform.GetChild(0).GetChild(0).childCount;
-                        GameButton.transform.GetChild(0).GetChild(0).transform.DOLocalMoveY(PositionY + f, 0.2F).SetUpdate(true);
+                        int scrollStep = (GameButton.transform.GetChild(0).GetChild(0).childCount - 6) * 38 + 72;
+                        scrollStep = scrollStep / GameButton.transform.GetChild(0).GetChild(0).childCount;
+                        GameButton.transform.GetChild(0).GetChild(0).transform.DOLocalMoveY(PositionY + scrollStep, 0.2F).SetUpdate(true);
                     }
                 }
                 SkillSelect = Go.name;
@@ -451,11 +451,11 @@ public partial class NewUICtr : MonoBehaviour
                     if (GameButton.transform.GetChild(0).GetChild(0).childCount > 6)
                     {
                         float PositionY = GameButton.transform.GetChild(0).GetChild(0).transform.localPosition.y;
-                        int f = (GameButton.transform.GetChild(0).GetChild(0).childCount - 6) * 38 + 72;
-                        f = f / GameButton.transform.GetChild(0).GetChild(0).childCount;
+                        int scrollStep = (GameButton.transform.GetChild(0).GetChild(0).childCount - 6) * 38 + 72;
+                        scrollStep = scrollStep / GameButton.transform.GetChild(0).GetChild(0).childCount;
                         // Moves opposite to MoveDown by the same integer step. SetUpdate(true)
                         // lets the tween run while timeScale is zero.
-                        GameButton.transform.GetChild(0).GetChild(0).transform.DOLocalMoveY(PositionY - f, 0.2F).SetUpdate(true);
+                        GameButton.transform.GetChild(0).GetChild(0).transform.DOLocalMoveY(PositionY - scrollStep, 0.2F).SetUpdate(true);
                     }
                 }
                 SkillSelect =Go.name;
