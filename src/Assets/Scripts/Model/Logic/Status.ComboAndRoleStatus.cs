@@ -996,10 +996,10 @@ namespace Assets.Scripts.Model.Logic
 
                 // Adds only the missing stacks; a count at or below the current stacks adds
                 // nothing and never removes any.
-                int s = count - sRes.m_AddBufferCount;
-                if (s > 0)
+                int missingStacks = count - sRes.m_AddBufferCount;
+                if (missingStacks > 0)
                 {
-                    for (; s > 0; s--)
+                    for (; missingStacks > 0; missingStacks--)
                     {
                         Status.AddStatusToChar(Launcher, Launcher, statusID);
                     }
@@ -1100,10 +1100,10 @@ namespace Assets.Scripts.Model.Logic
                 }
 
                 // As in RoleStatusAdd, only missing stacks are added; counts never shrink here.
-                int s = count - sRes.m_AddBufferCount;
-                if (s > 0)
+                int missingStacks = count - sRes.m_AddBufferCount;
+                if (missingStacks > 0)
                 {
-                    for (; s > 0; s--)
+                    for (; missingStacks > 0; missingStacks--)
                     {
                         Status.AddStatusToChar(Launcher, Launcher, statusID);
                     }
