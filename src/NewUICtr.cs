@@ -313,12 +313,12 @@ public partial class NewUICtr : MonoBehaviour
          // Holds the same list object as RoleStatus, not a copy, so changes on the role show up
          // here.
          OpenMasteryList = RoleStatus.OpenMasteryList;
-         GameObject A = GameObject.Find("AllowPic");//通过AllowPic找用来储存完成任务的地方，以确保能提成正在完成的任务
+         GameObject TaskTrackObj = GameObject.Find("AllowPic");//通过AllowPic找用来储存完成任务的地方，以确保能提成正在完成的任务
          // The task tracker is optional. tt stays null when no "AllowPic" object exists, so any
          // later use of tt has to allow for null.
-         if (A != null)
+         if (TaskTrackObj != null)
          {
-             tt = A.GetComponent<TextTaskTrack>();
+             tt = TaskTrackObj.GetComponent<TextTaskTrack>();
          }
 
          // The menu tabs are taken by sibling order under ChoiseOneGrid, which must hold at least
