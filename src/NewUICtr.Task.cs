@@ -36,8 +36,8 @@ public partial class NewUICtr : MonoBehaviour
         // LINQ OrderBy is stable, so this second sort groups main quests first and keeps the state
         // order from the line above inside each group.
         showTask = showTask.OrderByDescending(t => (LBase.Get<ETask>(t.TaskTemplateID).IsMain)).ToList();
-        int c = showTask.Count;
-        for (int i = 0; i < c; i++)
+        int taskCount = showTask.Count;
+        for (int i = 0; i < taskCount; i++)
         {
             GameObject obj = GameObject.Instantiate(GameResource.Load("Prefabs/UI/TaskItem")) as GameObject;
 
@@ -85,8 +85,8 @@ public partial class NewUICtr : MonoBehaviour
         tasks =
             tasks.Where(t => t.State == IMRoleTaskState.GetRewards || t.State == IMRoleTaskState.Failure).OrderBy(t => t.State)
                 .ToList();
-        c = tasks.Count;
-        for (int i = 0; i < c; i++)
+        taskCount = tasks.Count;
+        for (int i = 0; i < taskCount; i++)
         {
             if (tasks[i].State == IMRoleTaskState.GetRewards || tasks[i].State == IMRoleTaskState.Failure)
             {
