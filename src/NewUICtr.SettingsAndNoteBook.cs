@@ -723,7 +723,7 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     /// <param name="c"></param>
     /// <returns></returns>
-    private bool aqk(EMainInterface c)
+    private bool IsFatherEntry(EMainInterface c)
     {
         // FatherID is stored as a string and parsed on every call, so a value that is not a number
         // throws FormatException.
