@@ -136,7 +136,7 @@ public partial class CharCtr : MonoBehaviour
 			ray.origin = this.gameObject.transform.position;
 			
 			float length = 2.5f;
-			bool isTouchSomething = Physics.Raycast (ray, length, 1 << 13 | 1 << 0);
+			bool isTouchSomething = Physics.Raycast (ray, length, GroundLayerMask);
 			if (!isTouchSomething) {
 				m_CharStatesParams.m_ClimbingPara = 0;
 				m_CharStatesParams.m_ClimbMovingPara = 0;
@@ -175,7 +175,7 @@ public partial class CharCtr : MonoBehaviour
 					ray.origin = this.gameObject.transform.position + new Vector3 (0.5f, 0, 0);
 				}
 				
-				bool isTouchSomething = Physics.Raycast (ray, 2.5f, 1 << 13 | 1 << 0);
+				bool isTouchSomething = Physics.Raycast (ray, 2.5f, GroundLayerMask);
 				if (isTouchSomething) {
 					m_CharStatesParams.m_IsHoldingEdge = false;
 				}
