@@ -291,8 +291,7 @@ public partial class StartUICtr : MonoBehaviour
                 // Under child(1) the rows are 4 SSHO, 5 DynamicFuzzy, 6 quality, 7 full screen and
                 // 8 isVBlank. The on-screen order does not follow the order these assignments run
                 // in.
-                bool sh = GameSettingManager.Instance.GameSetting.SSHO;
-                if (sh)
+                if (GameSettingManager.Instance.GameSetting.SSHO)
                 {
                     setUI.transform.GetChild(1).GetChild(4).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_Yes");
                 }
@@ -301,8 +300,7 @@ public partial class StartUICtr : MonoBehaviour
                     setUI.transform.GetChild(1).GetChild(4).GetChild(0).GetComponent<UILabel>().text =LOtherLanguageInfo.GetValue("NewUICtr_No");
                 }
 
-                bool bg = GameSettingManager.Instance.GameSetting.DynamicFuzzy;
-                if (bg)
+                if (GameSettingManager.Instance.GameSetting.DynamicFuzzy)
                 {
                     setUI.transform.GetChild(1).GetChild(5).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_Yes");
                 }
@@ -311,8 +309,7 @@ public partial class StartUICtr : MonoBehaviour
                     setUI.transform.GetChild(1).GetChild(5).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_No");
                 }
 
-                bool bf = GameSettingManager.Instance.GameSetting.FullScreen;
-                if (bf)
+                if (GameSettingManager.Instance.GameSetting.FullScreen)
                 {
                     setUI.transform.GetChild(1).GetChild(7).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_Yes");
                 }
