@@ -224,24 +224,24 @@ namespace Assets.Scripts.Model.Logic
 				// Child 0 of child 3 of "UI Root" holds the task tracker. The tracker switches to
 				// the new task only if it already lists tasks.
 				GameObject allowpic = UIroot.transform.GetChild(3).GetChild(0).gameObject;
-				TextTaskTrack text = allowpic.GetComponent<TextTaskTrack>();
-				if (text == null)
+				TextTaskTrack tracker = allowpic.GetComponent<TextTaskTrack>();
+				if (tracker == null)
 				{
 					return;
 				}
-				if (text.ListTasks.Count > 0)
+				if (tracker.ListTasks.Count > 0)
 				{
 					if (taskTemplate.IsMain)
 					{
-						text.TaskID = taskTemplate.ID.ToString();
-						text.FindTargetTaskUnderway();
+						tracker.TaskID = taskTemplate.ID.ToString();
+						tracker.FindTargetTaskUnderway();
 					}
 					else
 					{
-						text.UnMainTaskID = taskTemplate.ID.ToString();
-						text.FindUnMainTargetTaskUnderway();
+						tracker.UnMainTaskID = taskTemplate.ID.ToString();
+						tracker.FindUnMainTargetTaskUnderway();
 					}
-					text.NowTrackTask = taskTemplate.ID.ToString();
+					tracker.NowTrackTask = taskTemplate.ID.ToString();
 				}
 			}
 		}
@@ -467,16 +467,16 @@ namespace Assets.Scripts.Model.Logic
 			UIMissionsName.GetComponent<TweenAlpha>().enabled = true; 
 
 			GameObject allowpic= UIroot.transform.GetChild(3).GetChild(0).gameObject;
-			TextTaskTrack text = allowpic.GetComponent<TextTaskTrack>();
+			TextTaskTrack tracker = allowpic.GetComponent<TextTaskTrack>();
 			// Clears the failed task from the side-quest tracker, so it does not keep pointing at
 			// a dead task.
-			if (text.UnMainTaskID == taskStatus.TaskTemplateID.ToString())
+			if (tracker.UnMainTaskID == taskStatus.TaskTemplateID.ToString())
 			{
-				text.UnMainTaskID = string.Empty;
+				tracker.UnMainTaskID = string.Empty;
 			}
-			if (text.NowTrackUnMainTask==taskStatus.TaskTemplateID.ToString())
+			if (tracker.NowTrackUnMainTask==taskStatus.TaskTemplateID.ToString())
 			{
-				text.NowTrackUnMainTask = string.Empty;
+				tracker.NowTrackUnMainTask = string.Empty;
 			}
 		}
 
