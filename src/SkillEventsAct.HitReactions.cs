@@ -115,57 +115,57 @@ public partial class SkillEventsAct
 		{
 			if (Enemy.GetComponent<CharCtr>().roleEntity.Type != CharType.Boss || (Enemy.GetComponent<CharCtr>().roleEntity.Type == CharType.Boss && !Enemy.GetComponent<AIContorller>().ShowBossBloodVolume))
 			{
-				GameObject gameObject = GameObject.Find("EnenyHPObj_" + name);
-				if (gameObject == null)
+				GameObject hpBar = GameObject.Find("EnenyHPObj_" + name);
+				if (hpBar == null)
 				{
-					gameObject = Object.Instantiate(RENNETIXResource.Load("Prefabs/UI/EnemyHPUI_ToleranceDestory")) as GameObject;
-					gameObject.name = "EnenyHPObj_" + name;
-					gameObject.AddComponent<EnemyHPUICtr>();
-					gameObject.GetComponent<EnemyHPUICtr>().Enemy = Enemy;
-					gameObject.GetComponent<EnemyHPUICtr>().useTime = 0f;
-					gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+					hpBar = Object.Instantiate(RENNETIXResource.Load("Prefabs/UI/EnemyHPUI_ToleranceDestory")) as GameObject;
+					hpBar.name = "EnenyHPObj_" + name;
+					hpBar.AddComponent<EnemyHPUICtr>();
+					hpBar.GetComponent<EnemyHPUICtr>().Enemy = Enemy;
+					hpBar.GetComponent<EnemyHPUICtr>().useTime = 0f;
+					hpBar.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 				}
 				// Resetting useTime keeps the bar alive while the enemy keeps taking hits.
-				gameObject.GetComponent<EnemyHPUICtr>().useTime = 0f;
+				hpBar.GetComponent<EnemyHPUICtr>().useTime = 0f;
 				// Example: 30 of 120 HP fills a quarter of the bar.
-				gameObject.transform.GetChild(0).GetChild(0).GetComponent<UISprite>().fillAmount = now / max;
+				hpBar.transform.GetChild(0).GetChild(0).GetComponent<UISprite>().fillAmount = now / max;
 				int tolerance = Enemy.GetComponent<CharInstanceModel>().RoleStatus.FightAttribute.Tolerance;
 				// One toughness pip shows per full or partial 100 points, up to four. Example: 150
 				// lights two pips, and anything over 300 lights all four.
 				if (tolerance == 0)
 				{
-					gameObject.transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
-					gameObject.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
-					gameObject.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
-					gameObject.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
 				}
 				else if (tolerance > 0 && tolerance <= 100)
 				{
-					gameObject.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
-					gameObject.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
-					gameObject.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
 				}
 				else if (tolerance > 100 && tolerance <= 200)
 				{
-					gameObject.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
-					gameObject.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
 				}
 				else if (tolerance > 200 && tolerance <= 300)
 				{
-					gameObject.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
+					hpBar.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
 				}
 				else if (tolerance > 300)
 				{
-					gameObject.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
-					gameObject.transform.GetChild(1).GetChild(3).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
+					hpBar.transform.GetChild(1).GetChild(3).gameObject.SetActive(true);
 				}
 			}
 		}
@@ -185,21 +185,21 @@ public partial class SkillEventsAct
 		{
 			return;
 		}
-		GameObject gameObject = GameObject.Find("ComboPointsObj" + Enemy.name);
-		if (gameObject == null)
+		GameObject comboCounter = GameObject.Find("ComboPointsObj" + Enemy.name);
+		if (comboCounter == null)
 		{
-			gameObject = Object.Instantiate(RENNETIXResource.Load("Prefabs/UI/ComboPoints")) as GameObject;
-			gameObject.name = "ComboPointsObj" + Enemy.name;
-			gameObject.AddComponent<ComboPointCtr>();
-			gameObject.GetComponent<ComboPointCtr>().Enemy = Enemy;
-			gameObject.GetComponent<ComboPointCtr>().useTime = 0f;
-			gameObject.GetComponent<TweenScale>().enabled = true;
+			comboCounter = Object.Instantiate(RENNETIXResource.Load("Prefabs/UI/ComboPoints")) as GameObject;
+			comboCounter.name = "ComboPointsObj" + Enemy.name;
+			comboCounter.AddComponent<ComboPointCtr>();
+			comboCounter.GetComponent<ComboPointCtr>().Enemy = Enemy;
+			comboCounter.GetComponent<ComboPointCtr>().useTime = 0f;
+			comboCounter.GetComponent<TweenScale>().enabled = true;
 		}
-		gameObject.GetComponent<ComboPointCtr>().useTime = 0f;
-		gameObject.GetComponent<ComboPointCtr>().LimitTime = time;
-		gameObject.transform.GetChild(1).GetComponent<UILabel>().text = "[i]" + Num.ToString() + "[/i]";
-		gameObject.GetComponent<TweenScale>().ResetToBeginning();
-		gameObject.GetComponent<TweenScale>().enabled = true;
+		comboCounter.GetComponent<ComboPointCtr>().useTime = 0f;
+		comboCounter.GetComponent<ComboPointCtr>().LimitTime = time;
+		comboCounter.transform.GetChild(1).GetComponent<UILabel>().text = "[i]" + Num.ToString() + "[/i]";
+		comboCounter.GetComponent<TweenScale>().ResetToBeginning();
+		comboCounter.GetComponent<TweenScale>().enabled = true;
 	}
 
 	/// <summary>
