@@ -22,10 +22,10 @@ public partial class NewUICtr : MonoBehaviour
         // the panel is taken as the current map.
         for (int i = 0; i < CombatSkillsEffectDNAPanel.transform.childCount; i++)
         {
-            GameObject gameObject = CombatSkillsEffectDNAPanel.transform.GetChild(i).gameObject;
-            if (gameObject.activeInHierarchy)
+            GameObject mapGroup = CombatSkillsEffectDNAPanel.transform.GetChild(i).gameObject;
+            if (mapGroup.activeInHierarchy)
             {
-                SkillGrop = gameObject;
+                SkillGrop = mapGroup;
                 break;
             }
         }
