@@ -123,12 +123,12 @@ public partial class NewUICtr : MonoBehaviour
     {
         if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
         {
-            GameObject gameObject = GameObject.Find("LoadGameGrid");
-            for (int i = 0; i < gameObject.transform.childCount; i++)
+            GameObject loadGrid = GameObject.Find("LoadGameGrid");
+            for (int i = 0; i < loadGrid.transform.childCount; i++)
             {
-                if (gameObject.transform.childCount!=0)
+                if (loadGrid.transform.childCount!=0)
                 {
-                    var item = gameObject.transform.GetChild(i).gameObject;
+                    var item = loadGrid.transform.GetChild(i).gameObject;
                     if (item.GetComponent<UIToggle>().value)
                     {
                         IMGameTable isg;
