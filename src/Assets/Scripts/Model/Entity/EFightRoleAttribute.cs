@@ -180,29 +180,29 @@ namespace Assets.Scripts.Model.Entity
         public int GetAttackValue()
         {
             int attack = this.Attack;
-            int num = 0, factor = 0;
+            int bonusCount = 0, factor = 0;
             // Bonus counts only finished achievements beyond 20, clamped at zero: 23 finished
             // gives +3 attack, 15 finished gives +0.
             if (this.OwnerID == 255)               //武僧战意提升（已完成成就数超过20的部分）
             {
-                num = AchievementManager.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
-                if (num < 0) { num = 0; }
+                bonusCount = AchievementManager.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
+                if (bonusCount < 0) { bonusCount = 0; }
                 factor = 1;
 
             }
             else if (this.OwnerID == 296)                  //战士狂怒（玩家等级的1/2）
             {
                 // Integer division: level 7 gives +3.
-                num = LPlayerStatus.GetCurrentPlayerStatus().Level / 2;
+                bonusCount = LPlayerStatus.GetCurrentPlayerStatus().Level / 2;
                 factor = 1;
             }
             else if (this.OwnerID == 281)                  //束手求死（卡片图鉴数量的1/4）
             {
                 // Integer division: 9 collected cards give +2.
-                num = AchievementManager.Instance.AchievementData.IllustratedList.Count / 4;
+                bonusCount = AchievementManager.Instance.AchievementData.IllustratedList.Count / 4;
                 factor = 1;
             }
-            attack = this.Attack + num * factor;
+            attack = this.Attack + bonusCount * factor;
             return attack;
         }
         /// <summary>
@@ -212,18 +212,18 @@ namespace Assets.Scripts.Model.Entity
         public int GetDefendValue()
         {
             int defend = this.Defend;
-            // Factor starts at 1 here, unlike GetAttackValue, so any OwnerID branch adds num
+            // Factor starts at 1 here, unlike GetAttackValue, so any OwnerID branch adds bonusCount
             // directly.
-            int num = 0, factor = 1;
+            int bonusCount = 0, factor = 1;
             if (this.OwnerID == 296)                  //战士狂怒（玩家等级的1/2）
             {
-                num = LPlayerStatus.GetCurrentPlayerStatus().Level / 2;
+                bonusCount = LPlayerStatus.GetCurrentPlayerStatus().Level / 2;
             }
             else if (this.OwnerID == 281)                  //束手求死（卡片图鉴数量的1/4）
             {
-                num = AchievementManager.Instance.AchievementData.IllustratedList.Count / 4;
+                bonusCount = AchievementManager.Instance.AchievementData.IllustratedList.Count / 4;
             }
-            defend = this.Defend + num * factor;
+            defend = this.Defend + bonusCount * factor;
             return defend;
         }
         /// <summary>
@@ -261,19 +261,19 @@ namespace Assets.Scripts.Model.Entity
         public double GetCriticalStrikeOddsValue()
         {
             double cs = this.CriticalStrikeOdds;
-            int num = 0;
+            int bonusCount = 0;
             // With factor 0 every OwnerID other than 255 returns the base odds unchanged.
             float factor = 0.0f;
             if (this.OwnerID == 255)               //武僧战意提升（已完成成就数超过20的部分）
             {
                 // 28 finished achievements give 8 * 0.00375 = 0.03 added to the odds.
                 factor = 0.00375f;
-                num = AchievementManager.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
-                if (num < 0) { num = 0; }
+                bonusCount = AchievementManager.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
+                if (bonusCount < 0) { bonusCount = 0; }
 
             }
 
-            cs = this.CriticalStrikeOdds + num * factor;
+            cs = this.CriticalStrikeOdds + bonusCount * factor;
             return cs;
         }
         /// <summary>
@@ -283,20 +283,20 @@ namespace Assets.Scripts.Model.Entity
         public double GetCriticalValue()
         {
             double cr = this.Critical;
-            int num = 0;
-            // The 0.01 default is multiplied by num, which stays 0 outside the 255 branch, so
+            int bonusCount = 0;
+            // The 0.01 default is multiplied by bonusCount, which stays 0 outside the 255 branch, so
             // other owners get no bonus.
             float factor = 0.01f;
             if (this.OwnerID == 255)               //武僧战意提升（已完成成就数超过20的部分）
             {
                 // 28 finished achievements give 8 * 0.00625 = 0.05 added to critical.
                 factor = 0.00625f;
-                num = AchievementManager.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
-                if (num < 0) { num = 0; }
+                bonusCount = AchievementManager.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
+                if (bonusCount < 0) { bonusCount = 0; }
 
             }
 
-            cr = this.Critical + num * factor;
+            cr = this.Critical + bonusCount * factor;
             return cr;
         }
 
