@@ -230,18 +230,18 @@ namespace Assets.Scripts.Model.Entity
                     // An entry with fewer than three '*' fields throws IndexOutOfRangeException,
                     // and an unknown first field makes Enum.Parse throw, so one bad entry fails
                     // the whole call.
-                    string[] pair = action.Split('*');
+                    string[] fields = action.Split('*');
                     ActionConfig config = new ActionConfig()
                     {
-                        DayAndNight = (DayAndNight)Enum.Parse(typeof(DayAndNight), pair[0]),
-                        ModelName = pair[2],
+                        DayAndNight = (DayAndNight)Enum.Parse(typeof(DayAndNight), fields[0]),
+                        ModelName = fields[2],
                     };
                     // An empty middle field gives an empty part list rather than a list holding
                     // one empty string.
-                    if (string.IsNullOrEmpty(pair[1]))
+                    if (string.IsNullOrEmpty(fields[1]))
                         config.LifeCharParts = new List<string>();
                     else
-                        config.LifeCharParts = pair[1].Split('#').ToList();
+                        config.LifeCharParts = fields[1].Split('#').ToList();
                     lstConfig.Add(config);
                 }
             }
