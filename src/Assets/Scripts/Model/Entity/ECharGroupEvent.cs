@@ -14,35 +14,35 @@ namespace Assets.Scripts.Model.Entity
         /// </summary>
         public ECharGroupEvent Copy()
         {
-            var eGameObjectEvent = new ECharGroupEvent();
-            eGameObjectEvent.ID = this.ID;
-            eGameObjectEvent.IndexID = this.IndexID;
-            eGameObjectEvent.Type = this.Type;
-            eGameObjectEvent.OwnerID = this.OwnerID;
-            eGameObjectEvent.Frame = this.Frame;
-            eGameObjectEvent.EventName = this.EventName;
-            eGameObjectEvent.Paramet1 = this.Paramet1;
-            eGameObjectEvent.Paramet2 = this.Paramet2;
-            eGameObjectEvent.Paramet3 = this.Paramet3;
-            eGameObjectEvent.Paramet4 = this.Paramet4;
-            eGameObjectEvent.Paramet5 = this.Paramet5;
-            eGameObjectEvent.Paramet6 = this.Paramet6;
-            eGameObjectEvent.Paramet7 = this.Paramet7;
-            eGameObjectEvent.Paramet8 = this.Paramet8;
-            eGameObjectEvent.Paramet9 = this.Paramet9;
-            eGameObjectEvent.Paramet10 = this.Paramet10;
-            eGameObjectEvent.Paramet11 = this.Paramet11;
-            eGameObjectEvent.Paramet12 = this.Paramet12;
-            eGameObjectEvent.Paramet13 = this.Paramet13;
-            eGameObjectEvent.Paramet14 = this.Paramet14;
-            eGameObjectEvent.Paramet15 = this.Paramet15;
-            eGameObjectEvent.Paramet16 = this.Paramet16;
-            eGameObjectEvent.Paramet17 = this.Paramet17;
-            eGameObjectEvent.Paramet18 = this.Paramet18;
-            eGameObjectEvent.Paramet19 = this.Paramet19;
-            eGameObjectEvent.Paramet20 = this.Paramet20;
+            var eCharGroupEvent = new ECharGroupEvent();
+            eCharGroupEvent.ID = this.ID;
+            eCharGroupEvent.IndexID = this.IndexID;
+            eCharGroupEvent.Type = this.Type;
+            eCharGroupEvent.OwnerID = this.OwnerID;
+            eCharGroupEvent.Frame = this.Frame;
+            eCharGroupEvent.EventName = this.EventName;
+            eCharGroupEvent.Paramet1 = this.Paramet1;
+            eCharGroupEvent.Paramet2 = this.Paramet2;
+            eCharGroupEvent.Paramet3 = this.Paramet3;
+            eCharGroupEvent.Paramet4 = this.Paramet4;
+            eCharGroupEvent.Paramet5 = this.Paramet5;
+            eCharGroupEvent.Paramet6 = this.Paramet6;
+            eCharGroupEvent.Paramet7 = this.Paramet7;
+            eCharGroupEvent.Paramet8 = this.Paramet8;
+            eCharGroupEvent.Paramet9 = this.Paramet9;
+            eCharGroupEvent.Paramet10 = this.Paramet10;
+            eCharGroupEvent.Paramet11 = this.Paramet11;
+            eCharGroupEvent.Paramet12 = this.Paramet12;
+            eCharGroupEvent.Paramet13 = this.Paramet13;
+            eCharGroupEvent.Paramet14 = this.Paramet14;
+            eCharGroupEvent.Paramet15 = this.Paramet15;
+            eCharGroupEvent.Paramet16 = this.Paramet16;
+            eCharGroupEvent.Paramet17 = this.Paramet17;
+            eCharGroupEvent.Paramet18 = this.Paramet18;
+            eCharGroupEvent.Paramet19 = this.Paramet19;
+            eCharGroupEvent.Paramet20 = this.Paramet20;
 
-            return eGameObjectEvent;
+            return eCharGroupEvent;
         }
     }
 }
