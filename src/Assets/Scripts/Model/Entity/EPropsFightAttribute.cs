@@ -13,38 +13,37 @@ namespace Assets.Scripts.Model.Entity
             EFightRoleAttribute temp = new EFightRoleAttribute();
             temp.Attack = Attack;
             temp.CanJump2 = CanJump2;
-            // Each explicit float cast narrows the value to the target's float field; any stat
-            // added to the base class must also be copied here or it stays at its default.
-            temp.CriticalStrikeOdds = (float)CriticalStrikeOdds;
-            temp.Critical = (float)Critical;
+            // Any stat added to the base class must also be copied here or it stays at its default.
+            temp.CriticalStrikeOdds = CriticalStrikeOdds;
+            temp.Critical = Critical;
             temp.Defend = Defend;
-            temp.BlowDamageAdd = (float)BlowDamageAdd;
-            temp.BlowDamageDerate = (float)BlowDamageDerate;
-            temp.EnergyDamageAdd = (float)EnergyDamageAdd;
-            temp.SwordDamageAdd = (float)SwordDamageAdd;
-            temp.SwordDamageDerate = (float)SwordDamageDerate;
+            temp.BlowDamageAdd = BlowDamageAdd;
+            temp.BlowDamageDerate = BlowDamageDerate;
+            temp.EnergyDamageAdd = EnergyDamageAdd;
+            temp.SwordDamageAdd = SwordDamageAdd;
+            temp.SwordDamageDerate = SwordDamageDerate;
             temp.EnergyLimit = EnergyLimit;
-            temp.EnergyRevertSpeed = (float)EnergyRevertSpeed;
+            temp.EnergyRevertSpeed = EnergyRevertSpeed;
             temp.Jump1Height = Jump1Height;
             temp.Jump2Height = Jump2Height;
             temp.LifeLimit = LifeLimit;
-            temp.LifeRevertSpeed = (float)LifeRevertSpeed;
+            temp.LifeRevertSpeed = LifeRevertSpeed;
             temp.MoveSpeed = MoveSpeed;
             temp.Penetrate = Penetrate;
             temp.Sunder = Sunder;
             temp.Tolerance = Tolerance;
             // ArmorType is copied as is, with no conversion.
             temp.ArmorType = this.ArmorType;
-            temp.LifeLimitScale = (float)LifeLimitScale;
-            temp.AttackScale = (float)AttackScale;
-            temp.DefendScale = (float)DefendScale;
-            temp.LifeRevertSpeedScale = (float)LifeRevertSpeedScale;
-            temp.PenetrateScale = (float)PenetrateScale;
-            temp.EnergyRevertSpeedScale = (float)EnergyRevertSpeedScale;
+            temp.LifeLimitScale = LifeLimitScale;
+            temp.AttackScale = AttackScale;
+            temp.DefendScale = DefendScale;
+            temp.LifeRevertSpeedScale = LifeRevertSpeedScale;
+            temp.PenetrateScale = PenetrateScale;
+            temp.EnergyRevertSpeedScale = EnergyRevertSpeedScale;
 
-            temp.EnergyDamageDerate = (float)EnergyDamageDerate;
-            temp.ChaosDamageAdd = (float)ChaosDamageAdd;
-            temp.ChaosDamageDerate = (float)ChaosDamageDerate;
+            temp.EnergyDamageDerate = EnergyDamageDerate;
+            temp.ChaosDamageAdd = ChaosDamageAdd;
+            temp.ChaosDamageDerate = ChaosDamageDerate;
 
 
             return temp;
