@@ -168,12 +168,12 @@ namespace Assets.Scripts.Model.Entity
         /// </summary>
         public int GetSkillCode()
         {
-            int outValue = 0;
-            // TryParse leaves outValue at 0 on failure, so a clip without a number and one ending
+            int skillCode = 0;
+            // TryParse leaves skillCode at 0 on failure, so a clip without a number and one ending
             // in "_0" return the same code.
-            int.TryParse(ClipName.Split('_').LastOrDefault(), out outValue);
+            int.TryParse(ClipName.Split('_').LastOrDefault(), out skillCode);
 
-            return outValue;
+            return skillCode;
         }
 	}
 }
