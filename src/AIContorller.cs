@@ -162,7 +162,7 @@ public class AIContorller : MonoBehaviour
     {
         // Update waits until more than two frames have passed since this frame before switching
         // controllers.
-        this.EnableFrame = (float) Time.frameCount;
+        this.EnableFrame = Time.frameCount;
         CharCtr component = base.GetComponent<CharCtr>();
         if (component == null)
         {
@@ -295,7 +295,7 @@ public class AIContorller : MonoBehaviour
             LPlayerStatus.ChangeStatus(base.GetComponent<CharInstanceModel>().RoleStatus, this.SaveStatus);
         }
         // Example: enabled on frame 100, the first switch can happen on frame 103.
-        if ((base.GetComponent<Animator>() != null) && ((float)Time.frameCount - EnableFrame) > 2f)
+        if ((base.GetComponent<Animator>() != null) && (Time.frameCount - EnableFrame) > 2f)
         {
             if (!string.IsNullOrEmpty(this.StoryActionID))
             {
