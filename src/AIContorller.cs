@@ -261,8 +261,7 @@ public class AIContorller : MonoBehaviour
         // with "CS_".
         if (charSkillCtr.InSkillLastTime > 5f)
         {
-            string str = component.GetCurrentPlayingAnimationClip();
-            if (!str.StartsWith("CS_"))
+            if (!component.GetCurrentPlayingAnimationClip().StartsWith("CS_"))
             {
                 charSkillCtr.OnSkillEnds(null, false, false);
             }
@@ -442,8 +441,7 @@ public class AIContorller : MonoBehaviour
         // With no look-at target this stays zero, so any run or walk velocity below is also zero.
         if (this.imNPC.CurrentLookAt.HasValue)
         {
-            Vector3 v = this.imNPC.CurrentLookAt.Value;
-            vector2 = new Vector3(v.x, this.imNPC.CurrentLookAt.Value.y, this.imNPC.CurrentLookAt.Value.z) - base.gameObject.transform.position;
+            vector2 = new Vector3(this.imNPC.CurrentLookAt.Value.x, this.imNPC.CurrentLookAt.Value.y, this.imNPC.CurrentLookAt.Value.z) - base.gameObject.transform.position;
         }
         ERole eRole = LBase.Get<ERole>(base.GetComponent<CharInstanceModel>().RoleStatus.RoleID);
 
@@ -459,11 +457,9 @@ public class AIContorller : MonoBehaviour
                 // Vector3.Angle gives 0 to 180, measured from +X. A target more than 0.2 ahead in
                 // Z becomes 360 minus that angle; for example, 30 becomes 330.
                 float y = Vector3.Angle(vector2, Vector3.right);
-                Vector3 v = this.imNPC.CurrentLookAt.Value;
-                if (v.z > base.gameObject.transform.position.z)
+                if (this.imNPC.CurrentLookAt.Value.z > base.gameObject.transform.position.z)
                 {
-                    Vector3 vv = this.imNPC.CurrentLookAt.Value;
-                    if ((vv.z - base.gameObject.transform.position.z) > 0.2f)
+                    if ((this.imNPC.CurrentLookAt.Value.z - base.gameObject.transform.position.z) > 0.2f)
                     {
                         y = 360f - y;
                     }
