@@ -163,21 +163,21 @@ public class AIContorller : MonoBehaviour
         // Update waits until more than two frames have passed since this frame before switching
         // controllers.
         this.EnableFrame = Time.frameCount;
-        CharCtr component = base.GetComponent<CharCtr>();
-        if (component == null)
+        CharCtr charCtr = base.GetComponent<CharCtr>();
+        if (charCtr == null)
         {
             return;
         }
         // Static or collider-ignoring characters ignore other character colliders with no time
         // limit; others have any ignore cancelled.
-        if (!component.IsStatic && !component.roleEntity.IgnoreCharCollider)
+        if (!charCtr.IsStatic && !charCtr.roleEntity.IgnoreCharCollider)
         {
-            component.CancelIgnoreCharCollider();
+            charCtr.CancelIgnoreCharCollider();
         }
         else
         {
-            component.IgnoreCharColliderList.Clear();
-            component.IgnoreCharCollider(float.MaxValue);
+            charCtr.IgnoreCharColliderList.Clear();
+            charCtr.IgnoreCharCollider(float.MaxValue);
         }
     }
 
@@ -185,7 +185,7 @@ public class AIContorller : MonoBehaviour
     {
         // Gravity is added by hand in FixedUpdate, so the rigidbody's own gravity stays off.
         base.gameObject.GetComponent<Rigidbody>().useGravity = false;
-        CharCtr component = base.GetComponent<CharCtr>();
+        CharCtr charCtr = base.GetComponent<CharCtr>();
 
         // With SaveStatus, a saved record under this object name overrides the scene setup, and a
         // saved HP of zero or less removes the character at once. With no record, the current
@@ -234,7 +234,7 @@ public class AIContorller : MonoBehaviour
         {
             this.ChangeActionModel(true);
         }
-        component.IgnoreCharCollider(float.MaxValue);
+        charCtr.IgnoreCharCollider(float.MaxValue);
         // Snapshot for CancelHandControl. For a component added by ObjAction, SetHandControl has
         // already run, so this holds the hand-control values.
         this.RawIsGuideMode = this.IsGuideMode;
@@ -254,14 +254,14 @@ public class AIContorller : MonoBehaviour
         if (LGame.IsStop) return;
         if (LMapStatus.InGateChange) return;
 
-        CharCtr component = base.GetComponent<CharCtr>();
+        CharCtr charCtr = base.GetComponent<CharCtr>();
         CharSkillCtr charSkillCtr = base.GetComponent<CharSkillCtr>();
 
         // A skill running longer than 5 s is ended, unless the clip playing has a name starting
         // with "CS_".
         if (charSkillCtr.InSkillLastTime > 5f)
         {
-            if (!component.GetCurrentPlayingAnimationClip().StartsWith("CS_"))
+            if (!charCtr.GetCurrentPlayingAnimationClip().StartsWith("CS_"))
             {
                 charSkillCtr.OnSkillEnds(null, false, false);
             }
@@ -384,10 +384,10 @@ public class AIContorller : MonoBehaviour
             return;
         }
 
-        Rigidbody component = base.gameObject.GetComponent<Rigidbody>();
+        Rigidbody rigidbody = base.gameObject.GetComponent<Rigidbody>();
         if (this.InForcePlayMotionState || base.GetComponent<CharCtr>().GetCharStateParams().bLastFreamStop || base.GetComponent<CharCtr>().GetCharStateParams().bLastFreamFrozen)
         {
-            component.velocity = Vector3.zero;
+            rigidbody.velocity = Vector3.zero;
             return;
         }
 
@@ -427,13 +427,13 @@ public class AIContorller : MonoBehaviour
             }
             else
             {
-                component.velocity = Vector3.zero;
+                rigidbody.velocity = Vector3.zero;
             }
             return;
         }
 
-        CharCtr component2 = base.gameObject.GetComponent<CharCtr>();
-        if ((component2.GetCharStateParams().m_bSleepStatus || component2.GetCharStateParams().bLastFreamStop) || component2.GetCharStateParams().bLastFreamFrozen) return;
+        CharCtr charCtr = base.gameObject.GetComponent<CharCtr>();
+        if ((charCtr.GetCharStateParams().m_bSleepStatus || charCtr.GetCharStateParams().bLastFreamStop) || charCtr.GetCharStateParams().bLastFreamFrozen) return;
 
         Vector3 vector2 = Vector3.zero;
 
@@ -467,11 +467,11 @@ public class AIContorller : MonoBehaviour
 
                 if (Mathf.Abs(y) > 90f)
                 {
-                    component2.SetCharForword(false, false, false, false);
+                    charCtr.SetCharForword(false, false, false, false);
                 }
                 else
                 {
-                    component2.SetCharForword(true, false, false, false);
+                    charCtr.SetCharForword(true, false, false, false);
                 }
 
                 float x = base.gameObject.transform.localEulerAngles.y;
@@ -506,17 +506,17 @@ public class AIContorller : MonoBehaviour
                     velocity = (vector2.normalized * this.imNPC.WalkSpeed * this.imNPC.AdditionSpeed);
                 }
                 Vector3 vVector = Vector3.Project(velocity, Vector3.right);
-                Vector3 vVector2 = new Vector3(0f, component.velocity.y, 0f);
+                Vector3 vVector2 = new Vector3(0f, rigidbody.velocity.y, 0f);
                 if (this.imNPC.ActionRange == Assets.Scripts.Model.SpaceRange.Air)
                 {
                     vVector2 = Vector3.Project(velocity, Vector3.up);
                 }
                 Vector3 vVector3 = Vector3.Project(velocity, Vector3.forward);
-                component.velocity = new Vector3(vVector.x, vVector2.y, vVector3.z);
+                rigidbody.velocity = new Vector3(vVector.x, vVector2.y, vVector3.z);
             }
-            else if (component2.GetCharStateParams().m_LandingTriggerState)
+            else if (charCtr.GetCharStateParams().m_LandingTriggerState)
             {
-                component.velocity = Vector3.zero;
+                rigidbody.velocity = Vector3.zero;
             }
         }
         // The force is mass × gravity.y, which gives the usual gravity acceleration because
@@ -526,25 +526,25 @@ public class AIContorller : MonoBehaviour
         {
             if ((this.imNPC.NPCAnimatorState == NPCAnimatorState.NPCRun) || (this.imNPC.NPCAnimatorState == NPCAnimatorState.NPCWalk))
             {
-                component.AddForce(0f, component.mass * Physics.gravity.y, 0f);
+                rigidbody.AddForce(0f, rigidbody.mass * Physics.gravity.y, 0f);
             }
-            else if (!component2.GetCharStateParams().m_LandingTriggerState)
+            else if (!charCtr.GetCharStateParams().m_LandingTriggerState)
             {
-                component.AddForce(0f, component.mass * Physics.gravity.y, 0f);
+                rigidbody.AddForce(0f, rigidbody.mass * Physics.gravity.y, 0f);
             }
         }
     }
 
     private void LateUpdate()
     {
-        CharCtr component = base.GetComponent<CharCtr>();
+        CharCtr charCtr = base.GetComponent<CharCtr>();
         // HandController is written to the animator only while IsStatic.
         if (!base.GetComponent<CharCtr>().IsStatic)
         {
             return;
         }
         Animator animator = base.gameObject.GetComponent<Animator>();
-        animator.SetInteger("HandController", component.GetCharStateParams().m_HandController);
+        animator.SetInteger("HandController", charCtr.GetCharStateParams().m_HandController);
     }
 
     public void AddControlDisable(float time)
@@ -555,14 +555,14 @@ public class AIContorller : MonoBehaviour
 
     public void NPCRandomMoveSpeed()
     {
-        CharCtr component = base.gameObject.GetComponent<CharCtr>();
-        if (component == null)
+        CharCtr charCtr = base.gameObject.GetComponent<CharCtr>();
+        if (charCtr == null)
         {
             Debug.Log("Can not find CharCtr in GameObject:" + base.gameObject.name);
         }
         // Example: a scale in [0.85, 1.15] truncated to int turns 200 into a value from 170 to
         // 230.
-        component.m_MovePower = (int)(UnityEngine.Random.Range(0.85f, 1.15f) * component.m_MovePower);
+        charCtr.m_MovePower = (int)(UnityEngine.Random.Range(0.85f, 1.15f) * charCtr.m_MovePower);
     }
 
     /// <summary>
@@ -571,12 +571,12 @@ public class AIContorller : MonoBehaviour
     /// </summary>
     public bool IsMotionComplated(string motionName)
     {
-        Animator component = base.gameObject.GetComponent<Animator>();
-        AnimatorStateInfo currentAnimatorStateInfo = component.GetCurrentAnimatorStateInfo(0);
+        Animator animator = base.gameObject.GetComponent<Animator>();
+        AnimatorStateInfo currentAnimatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
 
         if (currentAnimatorStateInfo.IsName(motionName))
         {
-            if (component.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
+            if (animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
             {
                 return true;
             }
@@ -587,8 +587,8 @@ public class AIContorller : MonoBehaviour
 
     public bool IsMotionPlay(string motionName)
     {
-        Animator component = base.gameObject.GetComponent<Animator>();
-        if (component.GetCurrentAnimatorStateInfo(0).IsName(motionName))
+        Animator animator = base.gameObject.GetComponent<Animator>();
+        if (animator.GetCurrentAnimatorStateInfo(0).IsName(motionName))
         {
             return true;
         }
@@ -613,16 +613,16 @@ public class AIContorller : MonoBehaviour
     /// </summary>
     public void ForcePlayMotion(string motionName, NPCAnimatorState state, float? normalizedTime = new float?())
     {
-        Animator component = base.gameObject.GetComponent<Animator>();
+        Animator animator = base.gameObject.GetComponent<Animator>();
         this.imNPC.NPCAnimatorState = state;
-        component.SetInteger("NPCState", (int)this.imNPC.NPCAnimatorState);
+        animator.SetInteger("NPCState", (int)this.imNPC.NPCAnimatorState);
         if ((this.imNPC.NPCAnimatorState != NPCAnimatorState.NPCRun) && (this.imNPC.NPCAnimatorState != NPCAnimatorState.NPCWalk))
         {
             base.GetComponent<Rigidbody>().velocity = Vector3.zero;
         }
         try
         {
-            AnimatorStateInfo currentAnimatorStateInfo = component.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo currentAnimatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
 
             if (motionName == NPCAnimatorState.NPCStandBy.ToString() && (currentAnimatorStateInfo.IsName("NPCWalk") || currentAnimatorStateInfo.IsName("NPCRun")))
             {
@@ -631,21 +631,21 @@ public class AIContorller : MonoBehaviour
             {
                 if (!currentAnimatorStateInfo.IsName(motionName))
                 {
-                    component.Play(motionName, 0, 0f);
+                    animator.Play(motionName, 0, 0f);
                 }
                 else
                 {
-                    component.Play(motionName);
+                    animator.Play(motionName);
                 }
             }
             else
             {
-                component.Play(motionName, 0, normalizedTime.Value);
+                animator.Play(motionName, 0, normalizedTime.Value);
             }
         }
         catch (Exception exception)
         {
-            Debug.Log(component.name + "缺少动画状态 " + motionName + " error:" + exception.Message + " " + exception.StackTrace);
+            Debug.Log(animator.name + "缺少动画状态 " + motionName + " error:" + exception.Message + " " + exception.StackTrace);
         }
     }
 
@@ -657,19 +657,19 @@ public class AIContorller : MonoBehaviour
     /// </summary>
     public void ChangeActionModel(bool init)
     {
-        CharCtr component = base.gameObject.GetComponent<CharCtr>();
-        if (component != null)
+        CharCtr charCtr = base.gameObject.GetComponent<CharCtr>();
+        if (charCtr != null)
         {
             if (this.role == null)
             {
                 // The role lookup is cached; if no role is found, every call returns early.
-                this.role = LObjectIndex.GetRoleByRoleName(component.m_RoleName);
+                this.role = LObjectIndex.GetRoleByRoleName(charCtr.m_RoleName);
             }
             if (this.role == null)
             {
                 return;
             }
-            string appointModel = component.m_RoleName;
+            string appointModel = charCtr.m_RoleName;
             if (!string.IsNullOrEmpty(this.AppointModel))
             {
                 appointModel = this.AppointModel;
@@ -693,8 +693,8 @@ public class AIContorller : MonoBehaviour
             }
             if (init)
             {
-                component.IsStatic = true;
-                component.GetCharStateParams().SetMoving(MoveType.None);
+                charCtr.IsStatic = true;
+                charCtr.GetCharStateParams().SetMoving(MoveType.None);
                 base.gameObject.GetComponent<CharSkillCtr>().OnSkillEnds(null, false, false);
                 base.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
                 base.gameObject.GetComponent<Animator>().speed = 1f;
@@ -722,17 +722,17 @@ public class AIContorller : MonoBehaviour
     /// </summary>
     private bool PartLifeOtherDead(List<string> lifeParts)
     {
-        CharPartCtr[] componentsInChildren = base.GetComponentsInChildren<CharPartCtr>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        CharPartCtr[] charParts = base.GetComponentsInChildren<CharPartCtr>();
+        for (int i = 0; i < charParts.Length; i++)
         {
-            if (lifeParts.Contains(componentsInChildren[i].CharPartEntity.PartBox))
+            if (lifeParts.Contains(charParts[i].CharPartEntity.PartBox))
             {
-                if (componentsInChildren[i].IsDead)
+                if (charParts[i].IsDead)
                 {
                     return false;
                 }
             }
-            else if (!componentsInChildren[i].IsDead)
+            else if (!charParts[i].IsDead)
             {
                 return false;
             }
@@ -754,12 +754,12 @@ public class AIContorller : MonoBehaviour
     {
         // Update and FixedUpdate skip the AI until the Born clip has finished.
         this.IsAfterBorn = false;
-        Animator component = base.GetComponent<Animator>();
-        if (component != null)
+        Animator animator = base.GetComponent<Animator>();
+        if (animator != null)
         {
             try
             {
-                component.Play("Born", 0);
+                animator.Play("Born", 0);
             }
             catch
             {
