@@ -435,13 +435,13 @@ public class AIContorller : MonoBehaviour
         CharCtr charCtr = base.gameObject.GetComponent<CharCtr>();
         if ((charCtr.GetCharStateParams().m_bSleepStatus || charCtr.GetCharStateParams().bLastFreamStop) || charCtr.GetCharStateParams().bLastFreamFrozen) return;
 
-        Vector3 vector2 = Vector3.zero;
+        Vector3 toLookAt = Vector3.zero;
 
 
         // With no look-at target this stays zero, so any run or walk velocity below is also zero.
         if (this.imNPC.CurrentLookAt.HasValue)
         {
-            vector2 = new Vector3(this.imNPC.CurrentLookAt.Value.x, this.imNPC.CurrentLookAt.Value.y, this.imNPC.CurrentLookAt.Value.z) - base.gameObject.transform.position;
+            toLookAt = new Vector3(this.imNPC.CurrentLookAt.Value.x, this.imNPC.CurrentLookAt.Value.y, this.imNPC.CurrentLookAt.Value.z) - base.gameObject.transform.position;
         }
         ERole eRole = LBase.Get<ERole>(base.GetComponent<CharInstanceModel>().RoleStatus.RoleID);
 
@@ -456,16 +456,16 @@ public class AIContorller : MonoBehaviour
             {
                 // Vector3.Angle gives 0 to 180, measured from +X. A target more than 0.2 ahead in
                 // Z becomes 360 minus that angle; for example, 30 becomes 330.
-                float y = Vector3.Angle(vector2, Vector3.right);
+                float targetYaw = Vector3.Angle(toLookAt, Vector3.right);
                 if (this.imNPC.CurrentLookAt.Value.z > base.gameObject.transform.position.z)
                 {
                     if ((this.imNPC.CurrentLookAt.Value.z - base.gameObject.transform.position.z) > 0.2f)
                     {
-                        y = 360f - y;
+                        targetYaw = 360f - targetYaw;
                     }
                 }
 
-                if (Mathf.Abs(y) > 90f)
+                if (Mathf.Abs(targetYaw) > 90f)
                 {
                     charCtr.SetCharForword(false, false, false, false);
                 }
@@ -474,20 +474,20 @@ public class AIContorller : MonoBehaviour
                     charCtr.SetCharForword(true, false, false, false);
                 }
 
-                float x = base.gameObject.transform.localEulerAngles.y;
-                if (x != y)
+                float currentYaw = base.gameObject.transform.localEulerAngles.y;
+                if (currentYaw != targetYaw)
                 {
                     // Inside FixedUpdate, deltaTime is the fixed step. At 0.02, each step covers
                     // 10% of the turn that is left, and the turn snaps to the target once within 1
                     // degree.
-                    float z = Mathf.LerpAngle(x, y, Time.deltaTime * 5f);
-                    if (Math.Abs(x - y) < 1f)
+                    float lerpedYaw = Mathf.LerpAngle(currentYaw, targetYaw, Time.deltaTime * 5f);
+                    if (Math.Abs(currentYaw - targetYaw) < 1f)
                     {
-                        base.gameObject.transform.localEulerAngles = new Vector3(0f, y, 0f);
+                        base.gameObject.transform.localEulerAngles = new Vector3(0f, targetYaw, 0f);
                     }
                     else
                     {
-                        base.gameObject.transform.localEulerAngles = new Vector3(0f, z, 0f);
+                        base.gameObject.transform.localEulerAngles = new Vector3(0f, lerpedYaw, 0f);
                     }
                 }
             }
@@ -500,19 +500,19 @@ public class AIContorller : MonoBehaviour
                 // Speed is RunSpeed, or WalkSpeed for Walk, times AdditionSpeed. Land units keep
                 // their current vertical velocity so the added gravity still acts. Air units also
                 // take the Y part of the direction.
-                Vector3 velocity = (vector2.normalized * this.imNPC.RunSpeed) * this.imNPC.AdditionSpeed;
+                Vector3 velocity = (toLookAt.normalized * this.imNPC.RunSpeed) * this.imNPC.AdditionSpeed;
                 if (this.imNPC.MoveType == MoveType.Walk)
                 {
-                    velocity = (vector2.normalized * this.imNPC.WalkSpeed * this.imNPC.AdditionSpeed);
+                    velocity = (toLookAt.normalized * this.imNPC.WalkSpeed * this.imNPC.AdditionSpeed);
                 }
-                Vector3 vVector = Vector3.Project(velocity, Vector3.right);
-                Vector3 vVector2 = new Vector3(0f, rigidbody.velocity.y, 0f);
+                Vector3 velocityX = Vector3.Project(velocity, Vector3.right);
+                Vector3 velocityY = new Vector3(0f, rigidbody.velocity.y, 0f);
                 if (this.imNPC.ActionRange == Assets.Scripts.Model.SpaceRange.Air)
                 {
-                    vVector2 = Vector3.Project(velocity, Vector3.up);
+                    velocityY = Vector3.Project(velocity, Vector3.up);
                 }
-                Vector3 vVector3 = Vector3.Project(velocity, Vector3.forward);
-                rigidbody.velocity = new Vector3(vVector.x, vVector2.y, vVector3.z);
+                Vector3 velocityZ = Vector3.Project(velocity, Vector3.forward);
+                rigidbody.velocity = new Vector3(velocityX.x, velocityY.y, velocityZ.z);
             }
             else if (charCtr.GetCharStateParams().m_LandingTriggerState)
             {
