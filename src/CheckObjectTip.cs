@@ -65,9 +65,9 @@ public class CheckObjectTip : MonoBehaviour
     private GameObject TreasureRootObj;
 
     //可激活物体物体检测半径
-    private float distance1 = 8f;
+    private float objectCheckRadius = 8f;
     //Npc感应检测半径
-    private float distance2 = 3f;
+    private float npcCheckRadius = 3f;
 
     //场景中所有的存档点
     private List<EGateObject> AllSavePointList = new List<EGateObject>();
@@ -336,7 +336,7 @@ public class CheckObjectTip : MonoBehaviour
         for (int i = 0; i < AllNPC.Count; i++)
         {
             //判断npc是否处于指定范围
-            if (Vector3.Distance(Player.transform.position, new Vector3(AllNPC[i].transform.position.x, AllNPC[i].transform.position.y, 0)) <= distance2)
+            if (Vector3.Distance(Player.transform.position, new Vector3(AllNPC[i].transform.position.x, AllNPC[i].transform.position.y, 0)) <= npcCheckRadius)
             {
                 if (CharCtr.IsTaskNpc(AllNPC[i]))
                 {
@@ -408,7 +408,7 @@ public class CheckObjectTip : MonoBehaviour
                     yPos -= climbObj.transform.localScale.y / 2;
                 }
                 //如果物体位于玩家X，Y轴检测范围内，添加到可检测标签列表
-                if (Vector3.Distance(Player.transform.position, new Vector3(climbObj.transform.position.x, yPos, climbObj.transform.position.z)) <= distance1)
+                if (Vector3.Distance(Player.transform.position, new Vector3(climbObj.transform.position.x, yPos, climbObj.transform.position.z)) <= objectCheckRadius)
                 {
                     // Layer 11 marks climbable objects and layer 19 marks hang edges. An object on
                     // any other layer under this root gets no tip.
@@ -440,7 +440,7 @@ public class CheckObjectTip : MonoBehaviour
                     yPos -= climbObj.transform.localScale.y / 2;
                 }
                 //如果物体位于玩家X，Y轴检测范围内，添加到可检测标签列表
-                if (Vector3.Distance(Player.transform.position, new Vector3(climbObj.transform.position.x, yPos, climbObj.transform.position.z)) <= distance1)
+                if (Vector3.Distance(Player.transform.position, new Vector3(climbObj.transform.position.x, yPos, climbObj.transform.position.z)) <= objectCheckRadius)
                 {
                     if (climbObj.layer == 11)
                     {
@@ -455,8 +455,8 @@ public class CheckObjectTip : MonoBehaviour
         }
         if (DoorRootObj != null)
         {
-            // Doors use the shorter NPC radius (distance2) while treasures use distance1.
-            JudgeInAreaObjs(DoorRootObj, m_InAreaDoorObjs, distance2);
+            // Doors use the shorter NPC radius (npcCheckRadius) while treasures use objectCheckRadius.
+            JudgeInAreaObjs(DoorRootObj, m_InAreaDoorObjs, npcCheckRadius);
             ArrayList temp = new ArrayList();
             for (int i = 0; i < m_InAreaDoorObjs.Count; i++)
             {
@@ -505,7 +505,7 @@ public class CheckObjectTip : MonoBehaviour
         }
         if (TreasureRootObj != null)
         {
-            JudgeInAreaObjs(TreasureRootObj, m_InAreaTreasureObjs, distance1);
+            JudgeInAreaObjs(TreasureRootObj, m_InAreaTreasureObjs, objectCheckRadius);
 
             ArrayList temp = new ArrayList();
             for (int i = 0; i < m_InAreaTreasureObjs.Count; i++)
@@ -545,7 +545,7 @@ public class CheckObjectTip : MonoBehaviour
             if (npc != null && npc.activeInHierarchy)
             {
                 //判断npc是否处于指定范围
-                if (Vector3.Distance(Player.transform.position, new Vector3(npc.transform.position.x, npc.transform.position.y, 0)) <= distance2)
+                if (Vector3.Distance(Player.transform.position, new Vector3(npc.transform.position.x, npc.transform.position.y, 0)) <= npcCheckRadius)
                 {
                     // A save point's DoorObj step below 0 is the condition for its tip to show.
                     // Each save point must carry a DoorObj, or this line throws.
