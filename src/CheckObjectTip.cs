@@ -253,8 +253,8 @@ public class CheckObjectTip : MonoBehaviour
                 }
                 else if (!m_InAreaMakedNPCTips.Contains(tip.gameObject) && !m_InAreaStoreNPCObjs.Contains(tip.gameObject) && !m_InAreaInteractionNPCTips.Contains(tip.gameObject) && !m_InAreaTaskNPCObjs.Contains(tip.gameObject) && !m_InAreaCollectorNPCObjs.Contains(tip.gameObject))
                 {
-                    var emptyTips = m_AllTips.Where(t => t && t.name == tip.name && t.gameObject.activeInHierarchy).ToList().Count;
-                    if (emptyTips > 1)
+                    var activeSameNameTipCount = m_AllTips.Where(t => t && t.name == tip.name && t.gameObject.activeInHierarchy).ToList().Count;
+                    if (activeSameNameTipCount > 1)
                     {
                         tip.gameObject.SetActive(false);
                     }
@@ -457,7 +457,7 @@ public class CheckObjectTip : MonoBehaviour
         {
             // Doors use the shorter NPC radius (npcCheckRadius) while treasures use objectCheckRadius.
             JudgeInAreaObjs(DoorRootObj, m_InAreaDoorObjs, npcCheckRadius);
-            ArrayList temp = new ArrayList();
+            ArrayList triggerableDoors = new ArrayList();
             for (int i = 0; i < m_InAreaDoorObjs.Count; i++)
             {
                 DoorObj obj = m_InAreaDoorObjs[i].GetComponent<DoorObj>();
@@ -494,20 +494,20 @@ public class CheckObjectTip : MonoBehaviour
                 // zZero = true makes the trigger distance ignore the door's depth.
                 if (IsCanTriggerTips(go, true))
                 {
-                    temp.Add(go);
+                    triggerableDoors.Add(go);
                 }
             }
             m_InAreaDoorObjs.Clear();
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < triggerableDoors.Count; i++)
             {
-                m_InAreaDoorObjs.Add(temp[i] as GameObject);
+                m_InAreaDoorObjs.Add(triggerableDoors[i] as GameObject);
             }
         }
         if (TreasureRootObj != null)
         {
             JudgeInAreaObjs(TreasureRootObj, m_InAreaTreasureObjs, objectCheckRadius);
 
-            ArrayList temp = new ArrayList();
+            ArrayList triggerableTreasures = new ArrayList();
             for (int i = 0; i < m_InAreaTreasureObjs.Count; i++)
             {
                 // Only children named "Treasure" count. Other props under the Prop root are
@@ -527,13 +527,13 @@ public class CheckObjectTip : MonoBehaviour
 
                 if (IsCanTriggerTips(m_InAreaTreasureObjs[i], true))
                 {
-                    temp.Add(m_InAreaTreasureObjs[i]);
+                    triggerableTreasures.Add(m_InAreaTreasureObjs[i]);
                 }
             }
             m_InAreaTreasureObjs.Clear();
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < triggerableTreasures.Count; i++)
             {
-                m_InAreaTreasureObjs.Add(temp[i] as GameObject);
+                m_InAreaTreasureObjs.Add(triggerableTreasures[i] as GameObject);
             }
         }
        
@@ -631,11 +631,11 @@ public class CheckObjectTip : MonoBehaviour
 
         // Example: 5 objects and 3 tips gives 2, so two icons are created; 2 objects and 5 tips
         // gives -3, so tips 2 to 4 are hidden.
-        int temp = objList.Count - tipList.Count;
-        if (temp > 0)
+        int missingTipCount = objList.Count - tipList.Count;
+        if (missingTipCount > 0)
         {
             //如果对象数大于标签数，增加相应数量的标签
-            for (int i = 0; i < temp; i++)
+            for (int i = 0; i < missingTipCount; i++)
             {
                 GameObject obj = CreateIcon(IconName);
                 tipList.Add(obj);
@@ -928,24 +928,24 @@ public class CheckObjectTip : MonoBehaviour
             m_Template = RENNETIXResource.Load("Prefabs/UI/ScreenObjTip") as GameObject;
         }
 
-        GameObject temp = null;
+        GameObject icon = null;
         if (name == "interaction")
         {
-            temp = Instantiate(m_Template_R);
+            icon = Instantiate(m_Template_R);
         }
         else
         {
-            temp = Instantiate(m_Template);
-            temp.GetComponent<UISprite>().spriteName = name;
-            temp.transform.localRotation = Quaternion.identity;
+            icon = Instantiate(m_Template);
+            icon.GetComponent<UISprite>().spriteName = name;
+            icon.transform.localRotation = Quaternion.identity;
         }
         // Icons are parented under UIRoot and put on layer 5 (UI). They start hidden, so CheckObj
         // decides their visibility the same frame.
-        temp.transform.parent = UIRoot.transform;
-        temp.layer = 5;
-        temp.transform.localScale = Vector3.one;
-        temp.SetActive(false);
-        return temp;
+        icon.transform.parent = UIRoot.transform;
+        icon.layer = 5;
+        icon.transform.localScale = Vector3.one;
+        icon.SetActive(false);
+        return icon;
     }
 
     /// <summary>
@@ -1083,7 +1083,7 @@ public class CheckObjectTip : MonoBehaviour
     /// </summary>
     private bool IsCanTriggerTips(GameObject Obj, bool zZero = false)
     {
-        var flag = false;
+        var canTrigger = false;
 
         var tips = Obj.GetComponents<TipsTrigger>();
         for (int i = 0; i < tips.Length; i++)
@@ -1117,7 +1117,7 @@ public class CheckObjectTip : MonoBehaviour
                     {
                         if (ConditionsManager.AllConditionsAgreedEx(drama.Conditions.Select(c => (EGameCondition)c).ToList()))
                         {
-                            flag = true;
+                            canTrigger = true;
                             break;
                         }
                     }
@@ -1127,27 +1127,27 @@ public class CheckObjectTip : MonoBehaviour
             // Triggers with say events need a passing drama. Triggers without them pass on
             // distance alone. A say trigger with no passing drama returns false without checking
             // distance.
-            if(flag && hasTalk || !hasTalk)
+            if(canTrigger && hasTalk || !hasTalk)
             {
-                float temp = Obj.transform.position.z;
+                float zPos = Obj.transform.position.z;
                 if (zZero)
                 {
-                    temp = 0;
+                    zPos = 0;
                 }
 
                 // Strictly less than the trigger's own m_DetectionDistance. With zZero, the
                 // object's depth is treated as 0.
-                if (Vector3.Distance(Player.transform.position, new Vector3(Obj.transform.position.x, Obj.transform.position.y, temp)) < tips[i].m_DetectionDistance)
+                if (Vector3.Distance(Player.transform.position, new Vector3(Obj.transform.position.x, Obj.transform.position.y, zPos)) < tips[i].m_DetectionDistance)
                 {
-                    flag = true;
+                    canTrigger = true;
                 }
                 else
                 {
-                    flag = false;
+                    canTrigger = false;
                 }
             }
             break;
         }
-        return flag;
+        return canTrigger;
     }
 }
