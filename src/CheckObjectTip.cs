@@ -569,8 +569,7 @@ public class CheckObjectTip : MonoBehaviour
             CheckObj(m_InAreaPropObjs, m_InAreaPropTips, m_InAreaPropObjs[0].transform.GetChild(0).gameObject.name);
             for (int i = 0; i < m_InAreaPropObjs.Count; i++)
             {
-                GameObject Obj = m_InAreaPropObjs[i].transform.GetChild(0).gameObject;
-                m_InAreaPropTips[i].GetComponent<UISprite>().spriteName = Obj.name;
+                m_InAreaPropTips[i].GetComponent<UISprite>().spriteName = m_InAreaPropObjs[i].transform.GetChild(0).gameObject.name;
             }
         }
         else
