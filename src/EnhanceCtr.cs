@@ -335,12 +335,12 @@ public class EnhanceCtr : MonoBehaviour
                                     // decides which parse applies.
                                     if (RoleStatus.PropsList.Any(p => p.ID == PropID))
                                     {
-                                        IMRoleProps role = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
-                                        LPlayerPropsStatus.IntensifyEquipment(false, role, null, materialID);
+                                        IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+                                        LPlayerPropsStatus.IntensifyEquipment(false, roleProp, null, materialID);
 
-                                        EProps eProp = LBase.Get<EProps>(role.PropID);
+                                        EProps eProp = LBase.Get<EProps>(roleProp.PropID);
                                         EquipmentGrid.transform.GetChild(SelectEquipNum).GetChild(1).GetComponent<UILabel>().fontSize = 18;
-                                        EquipmentGrid.transform.GetChild(SelectEquipNum).GetChild(1).GetComponent<UILabel>().text = eProp.Name + " + " + role.Level;
+                                        EquipmentGrid.transform.GetChild(SelectEquipNum).GetChild(1).GetComponent<UILabel>().text = eProp.Name + " + " + roleProp.Level;
 
                                         ShowEnhanceResult(eProp);
                                     }
@@ -518,9 +518,9 @@ public class EnhanceCtr : MonoBehaviour
         int level = 0;
         if (RoleStatus.PropsList.Any(p => p.ID == PropID))
         {
-            IMRoleProps role = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
-            Materials = LPlayerPropsStatus.ListMaterial(false, role, null);
-            level = role.Level;
+            IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+            Materials = LPlayerPropsStatus.ListMaterial(false, roleProp, null);
+            level = roleProp.Level;
         }
         else
         {
@@ -742,16 +742,16 @@ public class EnhanceCtr : MonoBehaviour
         // The exact type is compared, so subclasses of these models get white.
         if (prop.GetType() == typeof(IMRoleProps))
         {
-            IMRoleProps role = (IMRoleProps)prop;
-            EProps eProp = LBase.Get<EProps>(role.PropID);
+            IMRoleProps roleProp = (IMRoleProps)prop;
+            EProps eProp = LBase.Get<EProps>(roleProp.PropID);
             if (eProp == null)
                 return color;
 
             if (eProp.Type == PropsType.Equipment)
             {
-                if (role.quality == QualityType.Legend)
+                if (roleProp.quality == QualityType.Legend)
                     color = new Color(1.0f, 0.588f, 0.023f, 1f);
-                else if (role.quality == QualityType.Ordinary)
+                else if (roleProp.quality == QualityType.Ordinary)
                     color = new Color(1.0f, 1.0f, 1.0f, 1f);
                 else
                     color = new Color(0.537f, 0.812f, 1f, 1f);
@@ -791,8 +791,8 @@ public class EnhanceCtr : MonoBehaviour
 
         if (RoleStatus.PropsList.Any(p => p.ID == PropID))
         {
-            IMRoleProps role = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
-            TipsID = ErrorTips(false, role, null, materialID);
+            IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+            TipsID = ErrorTips(false, roleProp, null, materialID);
         }
         else
         {
@@ -911,10 +911,10 @@ public class EnhanceCtr : MonoBehaviour
 
         if (RoleStatus.PropsList.Any(p => p.ID == PropID))
         {
-            IMRoleProps role = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
-            eProps = LBase.Get<EProps>(role.PropID);
-            level = role.Level;
-            quality = role.quality;
+            IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+            eProps = LBase.Get<EProps>(roleProp.PropID);
+            level = roleProp.Level;
+            quality = roleProp.quality;
         }
         else
         {
