@@ -850,10 +850,10 @@ public class EnhanceCtr : MonoBehaviour
             return 3;
         }
 
-        int Level = level + 1;
+        int nextLevel = level + 1;
 
         // Level 7 is the highest reachable; reaching level 8 is refused.
-        if (Level == 8)
+        if (nextLevel == 8)
             return 4;
 
 
@@ -863,22 +863,22 @@ public class EnhanceCtr : MonoBehaviour
         // Cost = sell price × base × goldLevel^nextLevel × (1 + goldQuality)^(quality − 1). For
         // example, price 100, base 1, level factor 2, next level 3, quality 1 gives 800.
         // float.Parse throws on a missing or malformed config value.
-        double gold = eProps.SellPrice * goldBase * Mathf.Pow(goldLevel, Level) * Mathf.Pow((1 + goldQuality), (int)eProps.Quality - 1);
+        double gold = eProps.SellPrice * goldBase * Mathf.Pow(goldLevel, nextLevel) * Mathf.Pow((1 + goldQuality), (int)eProps.Quality - 1);
 
         if (role.Gold < gold)
             return 1;
 
 
-        int MaterialNum = 2 * Level;
+        int MaterialNum = 2 * nextLevel;
         // Counts are summed over every stack of this material type, not only the selected stack.
-        int num = role.PropsList.Where(c => c.PropID == materialID).Sum(c => c.Num);
-        if (num < MaterialNum)
+        int ownedMaterialCount = role.PropsList.Where(c => c.PropID == materialID).Sum(c => c.Num);
+        if (ownedMaterialCount < MaterialNum)
             return 2;
 
 
         // Levels 1, 4 and 7 add a random attribute, and the same attribute may not be added twice.
         // randomAttribute is null for other parts.
-        if (Level == 1 || Level == 4 || Level == 7)
+        if (nextLevel == 1 || nextLevel == 4 || nextLevel == 7)
         {
             EFightRoleAttribute eFightRA = new EFightRoleAttribute();
 
