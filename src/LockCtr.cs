@@ -500,7 +500,7 @@ public class LockCtr : MonoBehaviour
             process3 = CulateProcess(3);
         }
 
-        CurrentProcess = (process1 + process2 + process3) / (float)IndicatorNum;
+        CurrentProcess = (process1 + process2 + process3) / IndicatorNum;
         CurrentProcess = float.Parse(CurrentProcess.ToString("F2"));
 
         // Above half progress the step drops to at most 1.5 degrees for finer control. Since the
