@@ -713,8 +713,7 @@ public class LockCtr : MonoBehaviour
         LGame.Resume(LPlayerStatus.GetCurrentPlayer());
         UIGlobCtr.Instance.UIList.Remove(this.gameObject);
 
-        var temp2 = UIGlobCtr.Instance.transform.GetChild(0).GetChild(0).GetComponent<Camera>();
-        temp2.enabled = true;
+        UIGlobCtr.Instance.transform.GetChild(0).GetChild(0).GetComponent<Camera>().enabled = true;
         Destroy(this.gameObject);
     }
 
