@@ -87,8 +87,8 @@ public class LockCtr : MonoBehaviour
         // isSetLock is true while the door's status is not triggered. Its dial ranges are then
         // rolled fresh in SetLockInfo and written back. Otherwise the saved ranges are reused, so
         // reopening the same lock keeps the same targets.
-        IMStageTreasureBox temp = LMapStatus.FindObjectStatus<IMStageTreasureBox>(lockInfo.DoorName, string.Empty);
-        if (!temp.IsTrigger)
+        IMStageTreasureBox lockStatus = LMapStatus.FindObjectStatus<IMStageTreasureBox>(lockInfo.DoorName, string.Empty);
+        if (!lockStatus.IsTrigger)
         {
             isSetLock = true;
         }
@@ -284,16 +284,16 @@ public class LockCtr : MonoBehaviour
         // 如果配置了锁就默认为配置单位
         if (isSetLock && !string.IsNullOrEmpty(lockInfo.DoorName))
         {
-            IMStageTreasureBox temp = new IMStageTreasureBox();
-            temp.Name = lockInfo.DoorName;
-            temp.IndicatorNum = IndicatorNum;
-            temp.m_Indicator1_MaxField = m_Indicator1_MaxField;
-            temp.m_Indicator1_MinField = m_Indicator1_MinField;
-            temp.m_Indicator2_MaxField = m_Indicator2_MaxField;
-            temp.m_Indicator2_MinField = m_Indicator2_MinField;
-            temp.m_Indicator3_MaxField = m_Indicator3_MaxField;
-            temp.m_Indicator3_MinField = m_Indicator3_MinField;
-            LMapStatus.ChangeObjectStatus(temp, true, string.Empty);
+            IMStageTreasureBox lockStatus = new IMStageTreasureBox();
+            lockStatus.Name = lockInfo.DoorName;
+            lockStatus.IndicatorNum = IndicatorNum;
+            lockStatus.m_Indicator1_MaxField = m_Indicator1_MaxField;
+            lockStatus.m_Indicator1_MinField = m_Indicator1_MinField;
+            lockStatus.m_Indicator2_MaxField = m_Indicator2_MaxField;
+            lockStatus.m_Indicator2_MinField = m_Indicator2_MinField;
+            lockStatus.m_Indicator3_MaxField = m_Indicator3_MaxField;
+            lockStatus.m_Indicator3_MinField = m_Indicator3_MinField;
+            LMapStatus.ChangeObjectStatus(lockStatus, true, string.Empty);
         }
     }
 
@@ -322,38 +322,38 @@ public class LockCtr : MonoBehaviour
         }
 
 
-        string[] temp;
-        int num;
+        string[] widths;
+        int widthIndex;
 
         // The field holds either one width or several widths split by "|", such as "30|40"; one is
         // picked at random. A non-numeric entry makes int.Parse throw.
         if (lockInfo.field.Contains("|"))
         {
-            temp = lockInfo.field.Split('|');
-            num = UnityEngine.Random.Range(0, temp.Length);
-            fieldWidth = int.Parse(temp[num]);
+            widths = lockInfo.field.Split('|');
+            widthIndex = UnityEngine.Random.Range(0, widths.Length);
+            fieldWidth = int.Parse(widths[widthIndex]);
         }
         else
         {
             fieldWidth = int.Parse(lockInfo.field);
         }
 
-        int randValue1 = randValue - Mathf.Abs(fieldWidth);
+        int randMaxField = randValue - Mathf.Abs(fieldWidth);
         if (selectNum == 1)
         {
             m_Indicator1_MinField = randValue;
-            m_Indicator1_MaxField = randValue1;
+            m_Indicator1_MaxField = randMaxField;
 
         }
         else if (selectNum == 2)
         {
             m_Indicator2_MinField = randValue;
-            m_Indicator2_MaxField = randValue1;
+            m_Indicator2_MaxField = randMaxField;
         }
         else if (selectNum == 3)
         {
             m_Indicator3_MinField = randValue;
-            m_Indicator3_MaxField = randValue1;
+            m_Indicator3_MaxField = randMaxField;
         }
     }
 
@@ -523,29 +523,29 @@ public class LockCtr : MonoBehaviour
     }
 
     // 重新计算当前指针进度
-    float CulateProcess(int num)
+    float CulateProcess(int indicatorNum)
     {
         float currentIndicatorAngle = 0;
-        if (num == 1)
+        if (indicatorNum == 1)
         {
             currentIndicatorAngle = m_Indicator1.transform.eulerAngles.z;
         }
-        else if (num == 2)
+        else if (indicatorNum == 2)
         {
             currentIndicatorAngle = m_Indicator2.transform.eulerAngles.z;
         }
-        else if (num == 3)
+        else if (indicatorNum == 3)
         {
             currentIndicatorAngle = m_Indicator3.transform.eulerAngles.z;
         }
         float returnV = 0;
-        if (IsInField(currentIndicatorAngle, num))
+        if (IsInField(currentIndicatorAngle, indicatorNum))
         {
             returnV = 1;
         }
         else
         {
-            float startValue = GetSelectIndicatorStartValue(num);
+            float startValue = GetSelectIndicatorStartValue(indicatorNum);
             bool isMax = IsNearMax(currentIndicatorAngle, startValue);
             float curAngle = GetCurrentDeltAngle(currentIndicatorAngle, startValue, isMax);
             float standardAngle = GetStandardAngle(startValue, isMax);
@@ -573,11 +573,11 @@ public class LockCtr : MonoBehaviour
                 // If the player has no entry for the prop, the game starts without consuming
                 // anything. If an entry exists, the game starts only when the prop is used up and
                 // PropID is above 0.
-                IMRoleProps temp = LPlayerStatus.GetCurrentPlayerStatus().PropsList.FirstOrDefault(c => c.PropID == lockInfo.PropID);
+                IMRoleProps lockProp = LPlayerStatus.GetCurrentPlayerStatus().PropsList.FirstOrDefault(c => c.PropID == lockInfo.PropID);
 
-                if (temp != null)
+                if (lockProp != null)
                 {
-                    if (lockInfo.PropID > 0 && LPlayerPropsStatus.UseProps(temp.ID, EquipmentSlot.Body, false))
+                    if (lockInfo.PropID > 0 && LPlayerPropsStatus.UseProps(lockProp.ID, EquipmentSlot.Body, false))
                     {
                         if (LGame.CurrentLanguage == "CH")
                         {
@@ -790,10 +790,10 @@ public class LockCtr : MonoBehaviour
             }
 
         }
-        float delta11 = GetCurrentDeltAngle(value, startValue, true);
-        float delta21 = GetStandardAngle(startValue, true);
-        float realDelta = delta11 + mDetal;
-        if (realDelta == delta21)
+        float curAngle = GetCurrentDeltAngle(value, startValue, true);
+        float standardAngle = GetStandardAngle(startValue, true);
+        float realDelta = curAngle + mDetal;
+        if (realDelta == standardAngle)
         {
             returnV = true;
         }
@@ -802,10 +802,10 @@ public class LockCtr : MonoBehaviour
     }
 
     // 指针是否在范围内
-    bool IsInField(float value, int IndicatorNum)
+    bool IsInField(float value, int indicatorNum)
     {
         bool returnV = false;
-        GetIndicatorInfo(IndicatorNum);
+        GetIndicatorInfo(indicatorNum);
         if (minFieldValue > 0 && maxFieldValue < 0)
         {
             if ((value <= minFieldValue && value > 0) || (value >= 180 && value >= GetRealMaxValue()))
