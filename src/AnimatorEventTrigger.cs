@@ -151,19 +151,19 @@ public class AnimatorEventTrigger : StateMachineBehaviour {
 
         //获取指令的技能加重属性
         // 当前技能ID与角色名拼接得到的Key与技能模型的clipName属性相匹配，即是当前技能ID对应的某个指令
-        List<IMRoleSkillCast> SkillCastList1 = charInsModel.RoleStatus.SkillCastList.Where(c => c.CommandID != 0 && c.CurrentCoolingTime == 0).ToList();
+        List<IMRoleSkillCast> readySkillCasts = charInsModel.RoleStatus.SkillCastList.Where(c => c.CommandID != 0 && c.CurrentCoolingTime == 0).ToList();
         IMRoleSkillCast imRoleSkillCast = null;
-        foreach (IMRoleSkillCast cast in SkillCastList1) {
+        foreach (IMRoleSkillCast cast in readySkillCasts) {
             StringBuilder stringbuild = new StringBuilder();
             stringbuild.Append(cast.SkillCode);
             stringbuild.Append("_");
             stringbuild.Append(charName);
-            string roleID = stringbuild.ToString();
+            string skillKey = stringbuild.ToString();
             ESkills command = null;
-            if (!LSkills.ListAllSkill().ContainsKey(roleID)) {
+            if (!LSkills.ListAllSkill().ContainsKey(skillKey)) {
                 continue;
             } else {
-                command = LSkills.ListAllSkill()[roleID];
+                command = LSkills.ListAllSkill()[skillKey];
                 if (command != null && command.ClipName == m_CurrentStateName) {
                     imRoleSkillCast = cast;
                     break;
