@@ -111,19 +111,19 @@ public class DoorObj : MonoBehaviour
             }
             // Switches are grouped by the door step they unlock; a step is taken only when every
             // switch in its group has finished its own step.
-            var list = from c in AutoOpenDoorList group c by c.DoorStep;
-            foreach (var item in list)
+            var stepGroups = from c in AutoOpenDoorList group c by c.DoorStep;
+            foreach (var stepGroup in stepGroups)
             {
                 bool IsAuto = true;
-                foreach (var item2 in item)
+                foreach (var autoOpenDoor in stepGroup)
                 {
-                    if (item2.SwitchObj == null)
+                    if (autoOpenDoor.SwitchObj == null)
                     {
                         // A name that is not found is retried on every poll, so a switch spawned
                         // later is still picked up.
-                        item2.SwitchObj = GameObject.Find(item2.SwitchName);
+                        autoOpenDoor.SwitchObj = GameObject.Find(autoOpenDoor.SwitchName);
                     }
-                    if (item2.SwitchObj != null && item2.SwitchObj.GetComponent<SwitchObjCtr>() != null && item2.SwitchObj.GetComponent<SwitchObjCtr>().IsStepComplated(item2.SwitchStep))
+                    if (autoOpenDoor.SwitchObj != null && autoOpenDoor.SwitchObj.GetComponent<SwitchObjCtr>() != null && autoOpenDoor.SwitchObj.GetComponent<SwitchObjCtr>().IsStepComplated(autoOpenDoor.SwitchStep))
                     {
                         continue;
                     }
@@ -134,9 +134,9 @@ public class DoorObj : MonoBehaviour
                 }
                 // Only forward moves happen here, so a door that was advanced further by hand is
                 // never pulled back.
-                if (IsAuto && item.Key > this.CurrentStep)
+                if (IsAuto && stepGroup.Key > this.CurrentStep)
                 {
-                    Step(item.Key);
+                    Step(stepGroup.Key);
                 }
             }
         }
@@ -197,12 +197,12 @@ public class DoorObj : MonoBehaviour
         CurrentStep = step;
         SweepTask();//门状态的改变可以触发任务的多种类型
         animator.SetInteger("StepNum", step);
-        IMObjectBase obj = new IMObjectBase();
-        obj.Name = gameObject.name;
-        obj.Tag = step;
-        obj.Type = "Door";
+        IMObjectBase doorStatus = new IMObjectBase();
+        doorStatus.Name = gameObject.name;
+        doorStatus.Tag = step;
+        doorStatus.Type = "Door";
         // Status is keyed by the GameObject name, so two doors sharing a name share saved state.
-        LMapStatus.ChangeObjectStatus(obj, SaveStatus);
+        LMapStatus.ChangeObjectStatus(doorStatus, SaveStatus);
     }
     /// <summary>
     /// 扫描任务，触发任务监听猴改变门状态的需求；
@@ -348,13 +348,13 @@ public class DoorObj : MonoBehaviour
             }
         }
 
-        IMObjectBase obj = new IMObjectBase();
-        obj.Name = gameObject.name;
-        obj.Tag = CurrentStep;
-        obj.Type = "Door";
+        IMObjectBase doorStatus = new IMObjectBase();
+        doorStatus.Name = gameObject.name;
+        doorStatus.Tag = CurrentStep;
+        doorStatus.Type = "Door";
         // The status is written back even when it was just loaded, so a new door records its
         // default step.
-        LMapStatus.ChangeObjectStatus(obj, SaveStatus);
+        LMapStatus.ChangeObjectStatus(doorStatus, SaveStatus);
         SweepTask();
     }
 }
