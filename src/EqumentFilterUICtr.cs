@@ -105,8 +105,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var CriticalStrikeOddsValueWithPlus = string.Empty;
 
                         var AttackValue = SelectimroleProps.GetBaseAttackValue();                                                                                       //基础攻击
-                        var attacktemp = SelectimroleProps.GetAttackValue();
-                        var nattacktemp = attacktemp.ToString();
+                        var nattacktemp = SelectimroleProps.GetAttackValue().ToString();
                         AttackValueWithPlus = nattacktemp;
                         var patkValue = SelectimroleProps.GetStrengthenAttackValue();                                                                                   //强化攻击
                         // The bracketed part appears only when the strengthen value is neither
@@ -121,8 +120,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var CriticalStrikeOdds = SelectimroleProps.GetBaseCriticalStrikeOdds();                                                                         //基础暴击几率
                         // The crit odds are stored as a fraction and shown with one decimal. For
                         // example, 0.125 becomes "12.5%".
-                        var str = (SelectimroleProps.GetCriticalStrikeOddsValue() * 100).ToString("f1") + "%";
-                        CriticalStrikeOddsValueWithPlus = str;
+                        CriticalStrikeOddsValueWithPlus = (SelectimroleProps.GetCriticalStrikeOddsValue() * 100).ToString("f1") + "%";
                         var eCriticalStrikeOddsValue = SelectimroleProps.GetStrengthenCriticalStrikeOdds();
                         if (!string.IsNullOrEmpty(eCriticalStrikeOddsValue) && eCriticalStrikeOddsValue != "0")
                         {
@@ -208,8 +206,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var LifeRevertSpeedValueWithPlus = string.Empty;
                         //防御显示
                         var DefendValue = SelectimroleProps.GetBaseDefendValue();                                                                                        //基础防御
-                        var acttemp = SelectimroleProps.GetDefendValue();
-                        var nacttemp = acttemp.ToString();
+                        var nacttemp = SelectimroleProps.GetDefendValue().ToString();
                         DefendValueWithPlus = nacttemp;
                         var pdefValue = SelectimroleProps.GetStrengthenDefendValue();                                                                                  //强攻防御
                         if (!string.IsNullOrEmpty(pdefValue) && pdefValue != "0")
@@ -218,8 +215,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         }
                         //生命显示
                         var LifeLimit = SelectimroleProps.GetBaseLifeLimit();                                                                                            //基础生命
-                        var acttemp1 = SelectimroleProps.GetLifeLimitValue();
-                        var nacttemp1 = acttemp1.ToString();
+                        var nacttemp1 = SelectimroleProps.GetLifeLimitValue().ToString();
                         LifeLimitValueWithPlus = nacttemp1;
                         var LifeLimitValue = SelectimroleProps.GetStrengthenifeLimit();
                         if (!string.IsNullOrEmpty(LifeLimitValue) && LifeLimitValue != "0")
@@ -230,9 +226,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var LifeRevert = SelectimroleProps.GetBaseLifeRevertSpeed();                                                                                           //固定生命恢复
                         // The regeneration total is taken straight from the converted entity with
                         // one decimal, not from a getter like the other stats.
-                        float acttemp2 = SelectimroleProps.Attribute.ConvertToEntity(0).LifeRevertSpeed;
-                        var nacttemp2 = acttemp2.ToString("f1");
-                        LifeRevertSpeedValueWithPlus = nacttemp2;
+                        LifeRevertSpeedValueWithPlus = SelectimroleProps.Attribute.ConvertToEntity(0).LifeRevertSpeed.ToString("f1");
                         var LifeRevertValue = SelectimroleProps.GetStrengthenLifeRevertSpeed();
                         if (!string.IsNullOrEmpty(LifeRevertValue) && LifeRevertValue != "0")
                         {
@@ -326,8 +320,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var EnergyRevertSpeedValueWithPlus = string.Empty;
                         //防御显示
                         var DefendValue = SelectimroleProps.GetBaseDefendValue();                                                                                        //基础防御
-                        var acttemp = SelectimroleProps.GetDefendValue();
-                        var nacttemp = acttemp.ToString();
+                        var nacttemp = SelectimroleProps.GetDefendValue().ToString();
                         DefendValueWithPlus = nacttemp;
                         var pdefValue = SelectimroleProps.GetStrengthenDefendValue();                                                                                  //强攻防御
                         if (!string.IsNullOrEmpty(pdefValue) && pdefValue != "0")
@@ -338,8 +331,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var Energy = SelectimroleProps.GetBaseEnergyRevertSpeed();                               //固定回复能力
                         // The energy regeneration total is formatted with one decimal, for example
                         // 2.5 becomes "2.5".
-                        var str = SelectimroleProps.Attribute.ConvertToEntity(0).EnergyRevertSpeed.ToString("f1");
-                        EnergyRevertSpeedValueWithPlus = str;
+                        EnergyRevertSpeedValueWithPlus = SelectimroleProps.Attribute.ConvertToEntity(0).EnergyRevertSpeed.ToString("f1");
                         var EnergyValue = SelectimroleProps.GetStrengthenEnergyRevertSpeed();
                         if (!string.IsNullOrEmpty(EnergyValue) && EnergyValue != "0")
                         {
@@ -499,8 +491,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                     // The description block is laid out below the first stat row, 25 units under
                     // its y. If that row is empty, hidden or disabled, the block is anchored under
                     // the item name instead.
-                    Vector3 vector = Tongyongshuxing1.transform.localPosition;
-                    float y = vector.y - 25;
+                    float y = Tongyongshuxing1.transform.localPosition.y - 25;
                     UILabel dataLabel = EqumentFilterDetailed.GetComponent<UILabel>();
                     float fontSize = dataLabel.fontSize;
                     // This is the number of text lines in the description, truncated to an int.
@@ -511,10 +502,9 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         Tongyongshuxing1.GetComponent<UISprite>().alpha == 0||
                         Tongyongshuxing1.GetComponent<UISprite>().enabled == false)
                     {
-                        Vector3 vector2 = EqumentFilterName.transform.localPosition;
                         // The name anchor drops half a line of the description font plus 15. With
                         // the name at y 100 and font size 20, y becomes 100 - 10 - 15 = 75.
-                        y = vector2.y - EqumentFilterDetailed.GetComponent<UILabel>().fontSize / 2 - 15;
+                        y = EqumentFilterName.transform.localPosition.y - EqumentFilterDetailed.GetComponent<UILabel>().fontSize / 2 - 15;
                     }
 
                     // NGUI positions the label by its centre, so half the block height is
@@ -524,8 +514,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                     
                     EqumentFilterDetailed.transform.localPosition = new Vector3(111, y, 0);
 
-                    Vector3 vector1 = EqumentFilterDetailed.transform.localPosition;
-                    y = vector1.y;
+                    y = EqumentFilterDetailed.transform.localPosition.y;
                     // The special-attribute label sits under the description. The offset is the
                     // other half of the description height plus a 30-unit gap, measured from the
                     // centre just set.
