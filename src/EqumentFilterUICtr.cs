@@ -105,8 +105,8 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var CriticalStrikeOddsValueWithPlus = string.Empty;
 
                         var AttackValue = SelectimroleProps.GetBaseAttackValue();                                                                                       //基础攻击
-                        var nattacktemp = SelectimroleProps.GetAttackValue().ToString();
-                        AttackValueWithPlus = nattacktemp;
+                        var attackText = SelectimroleProps.GetAttackValue().ToString();
+                        AttackValueWithPlus = attackText;
                         var patkValue = SelectimroleProps.GetStrengthenAttackValue();                                                                                   //强化攻击
                         // The bracketed part appears only when the strengthen value is neither
                         // empty nor "0". For example, a total of 120, a base of 100 and a bonus of
@@ -114,7 +114,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         // markup, and [-] ends the colour.
                         if (!string.IsNullOrEmpty(patkValue) && patkValue != "0")
                         {
-                            AttackValueWithPlus = nattacktemp + "  (" + AttackValue + "[54FF38FF]+" + patkValue + "[-])";
+                            AttackValueWithPlus = attackText + "  (" + AttackValue + "[54FF38FF]+" + patkValue + "[-])";
                         }
 
                         var CriticalStrikeOdds = SelectimroleProps.GetBaseCriticalStrikeOdds();                                                                         //基础暴击几率
@@ -206,21 +206,21 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var LifeRevertSpeedValueWithPlus = string.Empty;
                         //防御显示
                         var DefendValue = SelectimroleProps.GetBaseDefendValue();                                                                                        //基础防御
-                        var nacttemp = SelectimroleProps.GetDefendValue().ToString();
-                        DefendValueWithPlus = nacttemp;
+                        var defendText = SelectimroleProps.GetDefendValue().ToString();
+                        DefendValueWithPlus = defendText;
                         var pdefValue = SelectimroleProps.GetStrengthenDefendValue();                                                                                  //强攻防御
                         if (!string.IsNullOrEmpty(pdefValue) && pdefValue != "0")
                         {
-                            DefendValueWithPlus = nacttemp + "  (" + DefendValue + "[54FF38FF]+" + pdefValue + "[-])";
+                            DefendValueWithPlus = defendText + "  (" + DefendValue + "[54FF38FF]+" + pdefValue + "[-])";
                         }
                         //生命显示
                         var LifeLimit = SelectimroleProps.GetBaseLifeLimit();                                                                                            //基础生命
-                        var nacttemp1 = SelectimroleProps.GetLifeLimitValue().ToString();
-                        LifeLimitValueWithPlus = nacttemp1;
+                        var lifeLimitText = SelectimroleProps.GetLifeLimitValue().ToString();
+                        LifeLimitValueWithPlus = lifeLimitText;
                         var LifeLimitValue = SelectimroleProps.GetStrengthenifeLimit();
                         if (!string.IsNullOrEmpty(LifeLimitValue) && LifeLimitValue != "0")
                         {
-                            LifeLimitValueWithPlus = nacttemp1 + "  (" + LifeLimit + "[54FF38FF]+" + LifeLimitValue + "[-])";
+                            LifeLimitValueWithPlus = lifeLimitText + "  (" + LifeLimit + "[54FF38FF]+" + LifeLimitValue + "[-])";
                         }
 
                         var LifeRevert = SelectimroleProps.GetBaseLifeRevertSpeed();                                                                                           //固定生命恢复
@@ -320,12 +320,12 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         var EnergyRevertSpeedValueWithPlus = string.Empty;
                         //防御显示
                         var DefendValue = SelectimroleProps.GetBaseDefendValue();                                                                                        //基础防御
-                        var nacttemp = SelectimroleProps.GetDefendValue().ToString();
-                        DefendValueWithPlus = nacttemp;
+                        var defendText = SelectimroleProps.GetDefendValue().ToString();
+                        DefendValueWithPlus = defendText;
                         var pdefValue = SelectimroleProps.GetStrengthenDefendValue();                                                                                  //强攻防御
                         if (!string.IsNullOrEmpty(pdefValue) && pdefValue != "0")
                         {
-                            DefendValueWithPlus = nacttemp + "  (" + DefendValue + "[54FF38FF]+" + pdefValue + "[-])";
+                            DefendValueWithPlus = defendText + "  (" + DefendValue + "[54FF38FF]+" + pdefValue + "[-])";
                         }
 
                         var Energy = SelectimroleProps.GetBaseEnergyRevertSpeed();                               //固定回复能力
@@ -525,15 +525,15 @@ public class EqumentFilterUICtr : MonoBehaviour {
                     // row's text is centred at half its width plus 10. The next row starts at the
                     // previous row's x plus the text width plus 30, on a fixed y of 46. The parent
                     // needs at least six children.
-                    var tempobj = Tongyongshuxing1.transform.parent;
+                    var statRowsParent = Tongyongshuxing1.transform.parent;
                     for (int a = 0; a < 3; a++)
                     {
                         // The width is read after this frame's text was assigned, so the layout
                         // follows the current strings.
-                        var temp = tempobj.GetChild(2 + a).GetChild(0).GetComponent<UILabel>().width;
-                        tempobj.GetChild(2 + a).GetChild(0).localPosition = new Vector3(temp / 2 + 10, 1, 0);
-                        var temp1 = tempobj.GetChild(2 + a).localPosition.x;
-                        tempobj.GetChild(3 + a).localPosition = new Vector3(temp1 + temp + 30f, 46, 0);
+                        var labelWidth = statRowsParent.GetChild(2 + a).GetChild(0).GetComponent<UILabel>().width;
+                        statRowsParent.GetChild(2 + a).GetChild(0).localPosition = new Vector3(labelWidth / 2 + 10, 1, 0);
+                        var rowX = statRowsParent.GetChild(2 + a).localPosition.x;
+                        statRowsParent.GetChild(3 + a).localPosition = new Vector3(rowX + labelWidth + 30f, 46, 0);
                     }
                 }
                 else if (fatherObj.transform.GetChild(i).name == "return")
