@@ -595,8 +595,7 @@ public class GamePlayCameraCtr : MonoBehaviour
                 // An unrecognised collider freezes the camera on both x and y.
                 m_MiddleOffset = new Vector3(0, m_MiddleOffset.y, m_MiddleOffset.z);
                 m_CurrentMiddleOffset = m_MiddleOffset;
-                var gPos = gameObject.transform.position;
-                return new Vector3(gPos.x, gameObject.transform.position.y, pos.z);
+                return new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pos.z);
             } else
             {
                 // A free path restores the configured look-ahead, which the current x offset eases towards.
@@ -650,8 +649,7 @@ public class GamePlayCameraCtr : MonoBehaviour
             PlayLazyCheckTime -= Time.deltaTime;
             if (PlayLazyCheckTime <= 0)
             {
-                var a = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-                if (a.normalizedTime >= 1)
+                if (GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime >= 1)
                 {
                     // Control is released only when the finished state is the requested one. If
                     // the Animator moved to another state, control stays on until
