@@ -89,12 +89,12 @@ public class GamePlayCameraCtr : MonoBehaviour
             return;
         }
         
-        GameObject o = LWeather.GetSoundListener();
-        if (o != null)
+        GameObject soundListener = LWeather.GetSoundListener();
+        if (soundListener != null)
         {
             // The sound listener is moved to the camera's x/y with z forced to 0, so audio is
             // heard from the gameplay plane rather than from the camera's pulled-back depth.
-            o.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 0);
+            soundListener.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 0);
         }
 
 
