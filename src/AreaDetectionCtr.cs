@@ -283,7 +283,7 @@ public class AreaDetectionCtr : MonoBehaviour {
             return;
         }
         if(tag == "NPC" || tag == "Player") {
-            if(layer == 8) {
+            if(layer == (int)ModelLayer.Character) {
                 if(other.gameObject.GetComponent<CharCtr>() == null || other.gameObject.GetComponent<CharInstanceModel>() == null) {
                     Debug.Log("name :" + other.gameObject.name);
                     return;
@@ -385,10 +385,10 @@ public class AreaDetectionCtr : MonoBehaviour {
         }
         // A part owned by the caster is never added. Hostile zones add parts only while their
         // CurrentScale is above zero. Friendly zones add the owning character instead of the part.
-        if(layer == 12) {
+        if(layer == (int)ModelLayer.CharacterPart) {
             CharPartCtr partctr = other.gameObject.GetComponent<CharPartCtr>();
             if(!m_InAreaBossPart.Contains(other.gameObject)) {
-                if((partctr == null && other.gameObject != m_Father && m_Father.layer != 12) || (partctr != null && partctr.CharObj != m_Father)) {
+                if((partctr == null && other.gameObject != m_Father && m_Father.layer != (int)ModelLayer.CharacterPart) || (partctr != null && partctr.CharObj != m_Father)) {
                     var charModel = partctr != null ? partctr.CharObj.GetComponent<CharInstanceModel>() : null;
                     if(charModel != null && m_FatherCharCtr != null && m_FatherCharCtr.gameObject.GetComponent<CharInstanceModel>() != null
                         && m_FatherCharCtr.gameObject.GetComponent<CharInstanceModel>().RoleStatus.SideNum != CampType.NonStandPoint
@@ -464,7 +464,7 @@ public class AreaDetectionCtr : MonoBehaviour {
             var name = other.gameObject.name;
             if (tag == "NPC" || tag == "Player")
             {
-                if (layer == 8)
+                if (layer == (int)ModelLayer.Character)
                 {
                     GameObject[] chrArray = { other.gameObject, null };
                     // Unlike OnTriggerStay, this tolerates a character without a CharCtr.
@@ -493,11 +493,11 @@ public class AreaDetectionCtr : MonoBehaviour {
                 }
             }
 
-            if (layer == 12)
+            if (layer == (int)ModelLayer.CharacterPart)
             {
                 try {
                     // When the caster itself is on layer 12, parts are never removed on exit.
-                    if (m_InAreaBossPart.Contains(other.gameObject) && m_Father.layer != 12)
+                    if (m_InAreaBossPart.Contains(other.gameObject) && m_Father.layer != (int)ModelLayer.CharacterPart)
                     {
                         m_InAreaBossPart.Remove(other.gameObject);
                     }
