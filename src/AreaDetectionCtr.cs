@@ -182,19 +182,19 @@ public class AreaDetectionCtr : MonoBehaviour {
         // Only targets whose base animator layer is in the "Knockdown" or "FloatKnockdownEnd"
         // state remain. A filtered copy is built so realList is not changed while being walked.
         if(m_IsKnockDownEvent) {
-            List<GameObject> temp = new List<GameObject>();
-            temp.AddRange(realList);
+            List<GameObject> knockedDown = new List<GameObject>();
+            knockedDown.AddRange(realList);
             for(int i = 0; i < realList.Count; i++) {
                 var animstate = realList[i].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
                 if(!animstate.IsName("Knockdown") && !animstate.IsName("FloatKnockdownEnd")) {
-                    temp.Remove(realList[i]);
+                    knockedDown.Remove(realList[i]);
                 }
             }
-            realList = temp;
+            realList = knockedDown;
         }
 
         m_InAreaBossPart.RemoveAll(c => c == null);
-        bool check = false;
+        bool hasTargets = false;
         if((realList.Count > 0 || m_InAreaBossPart.Count > 0)) {
             List<GameObject> realObjList = new List<GameObject>();
             if(realList.Count > 0) {
@@ -209,13 +209,13 @@ public class AreaDetectionCtr : MonoBehaviour {
                 realObjList = realObjList.OrderBy(c => Vector3.Distance(m_Father.transform.position, c.transform.position)).Take(m_TriggerCountLimit).ToList();
 
                 m_FullEventInfoList.ForEach(e => {
-                    // Events are skipped once the caster has ended its skill, but check is still
+                    // Events are skipped once the caster has ended its skill, but hasTargets is still
                     // set below, so the tick still consumes a count and resets the interval.
                     if(m_Father != null && m_Father.GetComponent<CharCtr>() != null && !m_Father.GetComponent<CharCtr>().GetCharStateParams().m_EndSkillStatus) {
                         SkillEventsAct.ExecuteEvent(e, realObjList, m_Father, this);
                     }
                 });
-                check = true;
+                hasTargets = true;
             }
         }
 
@@ -224,7 +224,7 @@ public class AreaDetectionCtr : MonoBehaviour {
         if(m_InAreaDeadBody.Count > 0) {
             m_FullEventInfoList.ForEach(e => SkillEventsAct.DeadBodyExecuteEvent(e, m_Father, m_InAreaDeadBody));
         }
-        if(check) {
+        if(hasTargets) {
             m_CurEffCount++;
             m_LastEffInterval = m_EffInterval;
             // Without m_IsDestroyParent, reaching the limit leaves the zone idle until its
@@ -335,12 +335,12 @@ public class AreaDetectionCtr : MonoBehaviour {
                                     // later stay event.
                                     var startPos = GetColliderMiddle(m_Father);
                                     var endPos = GetColliderMiddle(chrArray[i]);
-                                    var pos = Vector3.Normalize((endPos) - (startPos));
+                                    var direction = Vector3.Normalize((endPos) - (startPos));
                                     float dis = Vector3.Distance(endPos, startPos);
                                     RaycastHit hit;
                                     var ray = new Ray();
                                     ray.origin = startPos;
-                                    ray.direction = pos;
+                                    ray.direction = direction;
                                     bool result = false;
                                     if(!m_IsIgnoreMirror) {
                                         if(m_Father.gameObject.tag == "Player") {
