@@ -310,22 +310,22 @@ public class CharSkillCtr : MonoBehaviour
         var casts = SkillCastList.Where(c => c.CommandID!=0 && c.IsEnable == true).GroupBy(c => c.ComboType);
 
         //遍历技能组
-        foreach (var s in casts)
+        foreach (var castGroup in casts)
         {
 
-            var combineGroup = s.Select(c => c).OrderBy(c => c.Index).ToList();
+            var combineGroup = castGroup.Select(c => c).OrderBy(c => c.Index).ToList();
 
             // Jumping or floating uses only "Air:" groups; otherwise only "Ground:" groups.
             if (cparams.m_InJumpping || cparams.m_FloatPara > 0)
             {
-                if (!s.Key.StartsWith("Air:"))
+                if (!castGroup.Key.StartsWith("Air:"))
                 {
                     continue;
                 }
             }
             else
             {
-                if (!s.Key.StartsWith("Ground:"))
+                if (!castGroup.Key.StartsWith("Ground:"))
                 {
                     continue;
                 }
@@ -564,13 +564,13 @@ public class CharSkillCtr : MonoBehaviour
 
     public string GetCurrentPlayingAnimationClip()
     {
-        GameObject characterName = gameObject; //the game object on which the animation is playing
-        if (characterName == null)
+        GameObject character = gameObject; //the game object on which the animation is playing
+        if (character == null)
         {
             return string.Empty;
         }
 
-        Animator anim = characterName.GetComponent<Animator>(); //actually gets the animator component of the 		characterName
+        Animator anim = character.GetComponent<Animator>(); //actually gets the animator component of the 		character
 
 
         if (anim == null)
@@ -878,9 +878,9 @@ public class CharSkillCtr : MonoBehaviour
 
                     // Records the facing before the turn attempt below.
                     charCtr.GetCharStateParams().BreakSkillForward = charCtr.GetCharStateParams().IsCharForword;
-                    bool flag = charCtr.SetCharForword(charForword,true, isqe, true);
+                    bool turned = charCtr.SetCharForword(charForword,true, isqe, true);
                     // A failed turn only aborts for roles that need to turn.
-                    if (!flag && charCtr.roleEntity.NeedTurn)
+                    if (!turned && charCtr.roleEntity.NeedTurn)
                     {
                         Debug.Log("改变方向失败！" + charCtr.GetCharStateParams().m_ForbidChangeForwardTime);
                         return false;
