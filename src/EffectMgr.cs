@@ -318,7 +318,7 @@ public class EffectMgr: MonoBehaviour
                 obj.IsNegativeRealTime = true;
             }
 
-            var aniList = (info.obj.gameObject as GameObject).GetComponentsInChildren<Animation>();
+            var aniList = info.obj.gameObject.GetComponentsInChildren<Animation>();
             bool progressed = false;
 
             foreach (var ani in aniList)
