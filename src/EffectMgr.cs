@@ -140,15 +140,15 @@ public class EffectMgr: MonoBehaviour
     }
 
     /// <summary>
-    /// b = true means the effect follows normal time scale and TimeScale ignores it. false keeps it
+    /// isScale = true means the effect follows normal time scale and TimeScale ignores it. false keeps it
     /// on unscaled time. IDs only increase and are never reused.
     /// </summary>
-    public void AddEffToManager(GameObject obj,bool b)
+    public void AddEffToManager(GameObject obj,bool isScale)
     {
         PlayingEffInfo info = new PlayingEffInfo();
         info.obj = obj;
         info.ID = IDCount;
-        info.IsScale = b;
+        info.IsScale = isScale;
         IDCount++;
         m_PlayingEffList.Add(info);
     }
@@ -313,9 +313,9 @@ public class EffectMgr: MonoBehaviour
                 // GetComponentsInChildren.
                 particle.Simulate(Time.unscaledDeltaTime, false, false);
             }
-            foreach (var obj in info.obj.gameObject.GetComponentsInChildren<RayLineEffectCtr>())
+            foreach (var rayLine in info.obj.gameObject.GetComponentsInChildren<RayLineEffectCtr>())
             {
-                obj.IsNegativeRealTime = true;
+                rayLine.IsNegativeRealTime = true;
             }
 
             var aniList = info.obj.gameObject.GetComponentsInChildren<Animation>();
