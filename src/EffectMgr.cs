@@ -302,16 +302,14 @@ public class EffectMgr: MonoBehaviour
             ParticleSystem[] particles = info.obj.gameObject.GetComponentsInChildren<ParticleSystem>();
             for (int j = 0; j < animators.Length;j++ )
             {
-                Animator anim = animators[j];
-                anim.updateMode = AnimatorUpdateMode.UnscaledTime;
+                animators[j].updateMode = AnimatorUpdateMode.UnscaledTime;
             }
            
             for (int j = 0; j < particles.Length; j++)
             {
-                ParticleSystem particle = particles[j];
                 // withChildren is false because child systems are already in the array from
                 // GetComponentsInChildren.
-                particle.Simulate(Time.unscaledDeltaTime, false, false);
+                particles[j].Simulate(Time.unscaledDeltaTime, false, false);
             }
             foreach (var rayLine in info.obj.gameObject.GetComponentsInChildren<RayLineEffectCtr>())
             {
