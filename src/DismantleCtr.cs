@@ -142,12 +142,12 @@ public class DismantleCtr : MonoBehaviour {
             } else {
                 // Closing the menu re-enables the previous panel's child and removes this menu
                 // from the global UI list before destroying it and resuming the game.
-                UIGlobCtr test = FindObjectOfType(typeof(UIGlobCtr)) as UIGlobCtr;
-                if (test != null) {
-                    if (test.pl != null) {
-                        test.pl.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
+                UIGlobCtr globCtr = FindObjectOfType(typeof(UIGlobCtr)) as UIGlobCtr;
+                if (globCtr != null) {
+                    if (globCtr.pl != null) {
+                        globCtr.pl.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
                     }
-                    test.UIList.Remove(gameObject);
+                    globCtr.UIList.Remove(gameObject);
                 }
                 GameObject UIPanel = GameObject.Find("UI Root").transform.GetChild(0).gameObject;
                 UIPanel.SetActive(true);
@@ -170,8 +170,8 @@ public class DismantleCtr : MonoBehaviour {
                         // deferred to the end of the frame, so old and new rows coexist until
                         // then, and the info refresh waits for the next frame.
                         LPlayerPropsStatus.DecomposeEquipment(false, IM);
-                        int num = EquipmentGrid.transform.childCount;
-                        for (int i = 0; i < num; i++) {
+                        int rowCount = EquipmentGrid.transform.childCount;
+                        for (int i = 0; i < rowCount; i++) {
                             Destroy(EquipmentGrid.transform.GetChild(i).gameObject);
                         }
                         CreateEquipment();
