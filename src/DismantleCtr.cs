@@ -149,8 +149,7 @@ public class DismantleCtr : MonoBehaviour {
                     }
                     globCtr.UIList.Remove(gameObject);
                 }
-                GameObject UIPanel = GameObject.Find("UI Root").transform.GetChild(0).gameObject;
-                UIPanel.SetActive(true);
+                GameObject.Find("UI Root").transform.GetChild(0).gameObject.SetActive(true);
                 Destroy(gameObject);
                 LGame.Run();
             }
