@@ -16,7 +16,7 @@ public class BlackCtr : MonoBehaviour
     /// <summary>
     /// 自身的UI组件
     /// </summary>
-    private UISprite[] list;
+    private UISprite[] fadeSprites;
     /// <summary>
     /// 淡入完成时调用的事件
     /// </summary>
@@ -78,15 +78,15 @@ public class BlackCtr : MonoBehaviour
         float b = float.Parse(colorstr[2])/255;
         Color color = new Color(r, g, b);
         colorobj.gameObject.GetComponent<UISprite>().color = color;
-        list = new UISprite[1];
-        list[0] = colorobj.gameObject.GetComponent<UISprite>();
+        fadeSprites = new UISprite[1];
+        fadeSprites[0] = colorobj.gameObject.GetComponent<UISprite>();
         if (isFade)
         {
             if (isFadeStart)
             {
-                for (int i = 0; i < list.Length; i++)
+                for (int i = 0; i < fadeSprites.Length; i++)
                 {
-                    list[i].alpha = 0f;
+                    fadeSprites[i].alpha = 0f;
                 }
             }
         }
@@ -123,10 +123,10 @@ public class BlackCtr : MonoBehaviour
         {
             isStart = false;
             bool isfinished = true;
-            for (int i = 0; i < list.Length; i++)
+            for (int i = 0; i < fadeSprites.Length; i++)
             {
-                list[i].alpha -= Time.unscaledDeltaTime;
-                if (list[i].alpha > 0)
+                fadeSprites[i].alpha -= Time.unscaledDeltaTime;
+                if (fadeSprites[i].alpha > 0)
                 {
                     isfinished = false;
                 }
@@ -137,7 +137,7 @@ public class BlackCtr : MonoBehaviour
                 {
                     // Loading text hides once the fade-out drops below 0.7 alpha; on fade-in it
                     // appears above 0.5.
-                    if (list[0].alpha < 0.7f)
+                    if (fadeSprites[0].alpha < 0.7f)
                     {
                         loading.SetActive(false);
                     }
@@ -172,17 +172,17 @@ public class BlackCtr : MonoBehaviour
         if (isStart)
         {
             bool isfinished = true;
-            for (int i = 0; i < list.Length; i++)
+            for (int i = 0; i < fadeSprites.Length; i++)
             {
-                list[i].alpha += Time.unscaledDeltaTime;
-                if (list[i].alpha < 1f)
+                fadeSprites[i].alpha += Time.unscaledDeltaTime;
+                if (fadeSprites[i].alpha < 1f)
                 {
                     isfinished = false;
                 }
             }
             if (!loading.activeSelf && isShowLoading)
             {
-                if (list[0].alpha > 0.5f)
+                if (fadeSprites[0].alpha > 0.5f)
                 {
                     loading.SetActive(true);
                 }
