@@ -102,8 +102,7 @@ public class BlackCtr : MonoBehaviour
 
         UISprite cutSprite = transform.Find("CutImage").GetComponent<UISprite>();
         string cutPng = LCut.GetCutImage();
-        var atlas = RENNETIXResource.Load<UIAtlas>(cutPng);
-        cutSprite.atlas = atlas;
+        cutSprite.atlas = RENNETIXResource.Load<UIAtlas>(cutPng);
         cutSprite.spriteName = Path.GetFileName(cutPng);
         UILabel cutTip = transform.Find("CutTip").GetComponent<UILabel>();
         cutTip.fontSize = 25;
