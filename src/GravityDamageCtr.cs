@@ -131,7 +131,7 @@ public class GravityDamageCtr : MonoBehaviour
                 go.transform.position = this.transform.position;
             }
 
-            AreaDetectionCtr ctr = go.AddComponent<AreaDetectionCtr>() as AreaDetectionCtr;
+            AreaDetectionCtr ctr = go.AddComponent<AreaDetectionCtr>();
             ctr.Init(Caster);
             ctr.m_LifeTime = paramsinfo.AreaParams.m_LifeTime;
             ctr.m_EffCountLimit = paramsinfo.AreaParams.m_LimitEffCount;
