@@ -76,8 +76,7 @@ public class GravityDamageCtr : MonoBehaviour
     {
         if (skillDamageInfoList.ContainsKey(skillID))
         {
-            GameObject CChar = Caster;
-            if (CChar == null)
+            if (Caster == null)
             {
                 return;
             }
