@@ -68,24 +68,24 @@ public class DLCTipCtr : MonoBehaviour
         int h = 0;
         int m = 0;
         int s = 0;
-        float num2 = 0;
+        float remainingSeconds = 0;
         // Splits the seconds into hours, minutes and seconds; for example 3725 gives 1h 2m 5s. The
         // comparisons are strict, so exactly 3600 shows as 60m0s.
         if (limitTime > 3600)
         {
             h = (int)(limitTime / 3600f);
-            num2 = limitTime % 3600;
+            remainingSeconds = limitTime % 3600;
         }
         else
         {
-            num2 = limitTime;
+            remainingSeconds = limitTime;
         }
-        if (num2 > 60)
+        if (remainingSeconds > 60)
         {
-            m = (int)(num2 / 60f);
-            num2 = num2 % 60;
+            m = (int)(remainingSeconds / 60f);
+            remainingSeconds = remainingSeconds % 60;
         }
-        s = SkillEventsAct.FloatToInt(num2);
+        s = SkillEventsAct.FloatToInt(remainingSeconds);
         // This sets the end flag as a side effect of formatting, so Update must format before it
         // checks IsTimeEnd.
         if (h == 0 && m == 0 && s <= 0)
@@ -97,30 +97,30 @@ public class DLCTipCtr : MonoBehaviour
         {
             if (h > 0)
             {
-                text = h + "时" + m + "分" + (int)num2 + "秒";
+                text = h + "时" + m + "分" + (int)remainingSeconds + "秒";
             }
             else if (m > 0)
             {
-                text = m + "分" + (int)num2 + "秒";
+                text = m + "分" + (int)remainingSeconds + "秒";
             }
             else
             {
-                text = (int)num2 + "秒";
+                text = (int)remainingSeconds + "秒";
             }
         }
         else
         {
             if (h > 0)
             {
-                text = h + "h" + m + "m" + (int)num2 + "s";
+                text = h + "h" + m + "m" + (int)remainingSeconds + "s";
             }
             else if (m > 0)
             {
-                text = m + "m" + (int)num2 + "s";
+                text = m + "m" + (int)remainingSeconds + "s";
             }
             else
             {
-                text = (int)num2 + "s";
+                text = (int)remainingSeconds + "s";
             }
         }
         return text;
