@@ -1104,7 +1104,7 @@ public class GameObjectBase : MonoBehaviour
                         initSpeedY = speed.y;
                         // Solves dy = vy*t + acc*t*t/2 for the vertical acceleration. Example: dy
                         // 0, vy 4, t 2 gives acc = -8 / 2 = -4.
-                        float acc = (float)(disY - initSpeedY * totalTime) / (0.5f * totalTime * totalTime);
+                        float acc = (disY - initSpeedY * totalTime) / (0.5f * totalTime * totalTime);
                         if (isFirst)
                         {
                             g = acc;
