@@ -108,15 +108,13 @@ public class GameObjectBase : MonoBehaviour
                 // any nonzero y means left, zero means right.
                 if (MissleCaster.layer == 25 || MissleCaster.layer == 26)
                 {
-                    Vector3 a = MissleCaster.transform.localRotation.eulerAngles;
-                    if (a.y != 0)
+                    if (MissleCaster.transform.localRotation.eulerAngles.y != 0)
                     {
                         StartForward = false;
                     }
                     else
                     {
-                        Vector3 charEuler = MissleCaster.transform.localRotation.eulerAngles;
-                        if (charEuler.y == 0)
+                        if (MissleCaster.transform.localRotation.eulerAngles.y == 0)
                         {
                             StartForward = true;
                         }
@@ -761,8 +759,7 @@ public class GameObjectBase : MonoBehaviour
                     {
                         return;
                     }
-                    Vector3 vec = BreakPointList[BreakPointIndex];
-                    float x = vec.x;
+                    float x = BreakPointList[BreakPointIndex].x;
                     if (!StartForward)
                     {
                         x = -x;
@@ -823,8 +820,7 @@ public class GameObjectBase : MonoBehaviour
                     {
                         return;
                     }
-                    Vector3 vec = BreakPointList[BreakPointIndex];
-                    float x = vec.x;
+                    float x = BreakPointList[BreakPointIndex].x;
                     if (!StartForward)
                     {
                         x = -x;
@@ -1661,8 +1657,7 @@ public class GameObjectBase : MonoBehaviour
             {
                 return;
             }
-            Vector3 vec = BreakPointList[BreakPointIndex];
-            float x = vec.x;
+            float x = BreakPointList[BreakPointIndex].x;
             if (!StartForward)
             {
                 x = -x;
