@@ -106,7 +106,7 @@ public class GameObjectBase : MonoBehaviour
             {
                 // For casters on layers 25 or 26, facing comes from the caster's local y rotation:
                 // any nonzero y means left, zero means right.
-                if (MissleCaster.layer == 25 || MissleCaster.layer == 26)
+                if (MissleCaster.layer == (int)GameLayer.LM_Ground || MissleCaster.layer == (int)GameLayer.LM_Wall)
                 {
                     if (MissleCaster.transform.localRotation.eulerAngles.y != 0)
                     {
