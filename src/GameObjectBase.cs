@@ -1280,11 +1280,11 @@ public class GameObjectBase : MonoBehaviour
     {
         // Events sharing a RangeName are grouped together; an empty name means a plain event with
         // no area.
-        var data = eEvents.Where(c => c.Frame == frame).ToList();
-        if (data.Count == 0)
+        var frameEvents = eEvents.Where(c => c.Frame == frame).ToList();
+        if (frameEvents.Count == 0)
             return;
 
-        foreach (var group in data.GroupBy(c => c.RangeName))
+        foreach (var group in frameEvents.GroupBy(c => c.RangeName))
         {
             if (!string.IsNullOrEmpty(group.Key))
             {
@@ -1292,10 +1292,10 @@ public class GameObjectBase : MonoBehaviour
                 // always fire.
                 if (SkillCaster.GetComponent<CharCtr>() == null || (SkillCaster.GetComponent<CharCtr>() != null && !SkillCaster.GetComponent<CharCtr>().GetCharStateParams().m_EndSkillStatus))
                 {
-                    foreach (var u in group)
+                    foreach (var missileEvent in group)
                     {
                         List<SkillEventAnalysisInfo> paramsInfos = new List<SkillEventAnalysisInfo>();
-                        string eventParams = ConvertToEventParams(u, true);
+                        string eventParams = ConvertToEventParams(missileEvent, true);
                         SkillEventAnalysisInfo info = SkillEventsAct.EventParamsAnalysis(eventParams);
                         info.SkillID = CastedSkillID;
                         paramsInfos.Add(info);
@@ -1305,11 +1305,11 @@ public class GameObjectBase : MonoBehaviour
             }
             else
             {
-                foreach (var u in group)
+                foreach (var missileEvent in group)
                 {
                     if (SkillCaster.GetComponent<CharCtr>() == null || (SkillCaster.GetComponent<CharCtr>() != null && !SkillCaster.GetComponent<CharCtr>().GetCharStateParams().m_EndSkillStatus))
                     {
-                        Event(ConvertToEventParams(u, false), this.gameObject, SkillCaster, false);
+                        Event(ConvertToEventParams(missileEvent, false), this.gameObject, SkillCaster, false);
                     }
                 }
             }
@@ -1358,23 +1358,23 @@ public class GameObjectBase : MonoBehaviour
                 {
                     // "a#b" finds child a, then creates one area for every descendant named b
                     // under it.
-                    var arId = analysisInfo.AreaParams.m_ParentNode.Split('#');
+                    var nodeNames = analysisInfo.AreaParams.m_ParentNode.Split('#');
 
-                    var p = Utility.FindChild(self.transform, arId[0]);
-                    if (p != null)
+                    var parentNode = Utility.FindChild(self.transform, nodeNames[0]);
+                    if (parentNode != null)
                     {
-                        var tps = Utility.FindAllChild(p, arId[1]);
+                        var areaParents = Utility.FindAllChild(parentNode, nodeNames[1]);
 
-                        for (int i = 0; i < tps.Count; ++i)
-                            CreateArea(skillCaster, paramsInfos, analysisInfo, tps[i], isfollow);
+                        for (int i = 0; i < areaParents.Count; ++i)
+                            CreateArea(skillCaster, paramsInfos, analysisInfo, areaParents[i], isfollow);
                     }
 
                 }
                 else
                 {
-                    var tps = Utility.FindAllChild(self.transform, analysisInfo.AreaParams.m_ParentNode);
-                    for (int i = 0; i < tps.Count; ++i)
-                        CreateArea(skillCaster, paramsInfos, analysisInfo, tps[i], isfollow);
+                    var areaParents = Utility.FindAllChild(self.transform, analysisInfo.AreaParams.m_ParentNode);
+                    for (int i = 0; i < areaParents.Count; ++i)
+                        CreateArea(skillCaster, paramsInfos, analysisInfo, areaParents[i], isfollow);
                 }
             }
             else
@@ -1696,10 +1696,10 @@ public class GameObjectBase : MonoBehaviour
 
     public void AddSoundObj(GameObject obj, float time)
     {
-        MissileSound temp = new MissileSound();
-        temp.soundObj = obj;
-        temp.delayDestoryTime = time;
-        SoundObjManager.Add(temp);
+        MissileSound missileSound = new MissileSound();
+        missileSound.soundObj = obj;
+        missileSound.delayDestoryTime = time;
+        SoundObjManager.Add(missileSound);
     }
 
 
@@ -1753,8 +1753,8 @@ public class GameObjectBase : MonoBehaviour
 
         // Frame -1 events fire here, with areas placed at the projectile's last position rather
         // than parented to it.
-        var data = MissileObj.Events.Where(c => c.Frame == -1).ToList();
-        foreach (var c in data)
+        var destroyEvents = MissileObj.Events.Where(c => c.Frame == -1).ToList();
+        foreach (var c in destroyEvents)
         {
             if (!string.IsNullOrEmpty(c.RangeName))
             {
