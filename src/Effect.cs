@@ -293,8 +293,7 @@ public class Effect
     public static void AutoPlayOnHitEffect(string AttMaterial, string HitMaterial, Vector3 effpos, GameObject hitObj, bool forword = true)
     {
         /* 播放的效果一定要在启动器里面初始化 */
-        string str = AttMaterial + "To" + HitMaterial;
-        PlayEffectByWorldPos("Hit" + str, effpos, hitObj, true, forword);
+        PlayEffectByWorldPos("Hit" + AttMaterial + "To" + HitMaterial, effpos, hitObj, true, forword);
     }
     #endregion
 
@@ -304,8 +303,7 @@ public class Effect
         // Shield hits reuse the armor death effect, because no separate shield variant is looked
         // up.
         if (HitMaterial == "Shield") HitMaterial = "Armor";
-        string name = "DeadBladeTo" + HitMaterial;
-        PlayEffectByWorldPos(name, effpos, hitObj, true, forword);
+        PlayEffectByWorldPos("DeadBladeTo" + HitMaterial, effpos, hitObj, true, forword);
     }
     #endregion
 
