@@ -57,11 +57,11 @@ public class Effect
         // the role's default run effect when no prefab exists at that path.
         if (EffPrefabName == "@Run" && GameObjectPos.GetComponent<CharCtr>() != null)
         {
-            string temp = GameObjectPos.GetComponent<CharCtr>().m_RoleName + "_Run_" + GameObjectPos.GetComponent<CharCtr>().CurrentGroundType;
-            Object t = RENNETIXResource.Load("Prefabs/Effects/" + temp);
-            if (t != null)
+            string runEffectName = GameObjectPos.GetComponent<CharCtr>().m_RoleName + "_Run_" + GameObjectPos.GetComponent<CharCtr>().CurrentGroundType;
+            Object runPrefab = RENNETIXResource.Load("Prefabs/Effects/" + runEffectName);
+            if (runPrefab != null)
             {
-                EffPrefabName = temp;
+                EffPrefabName = runEffectName;
             }
             else
             {
@@ -183,10 +183,10 @@ public class Effect
             }
 
             // 由于地面无法区分特效方向，所以特效一定要跟随角色方向进行方向改变(修改为0-360)
-            float f = (GameObjectPos.transform.localRotation.eulerAngles.y + 720) % 360;
+            float yaw = (GameObjectPos.transform.localRotation.eulerAngles.y + 720) % 360;
             // Yaw within 90 degrees of zero keeps the effect unrotated, and any other yaw turns it
             // 180 degrees about Y, so a ground effect only ever faces one of two directions.
-            if ((f >= 0 && f < 90) || (f > 270 && f <= 360))
+            if ((yaw >= 0 && yaw < 90) || (yaw > 270 && yaw <= 360))
             {
                 NewEff.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             }
@@ -264,14 +264,14 @@ public class Effect
         // HitBladeToBody_1特效添加一个随机旋转角度
         if (EffPrefabName == "HitBladeToBody")
         {
-            int value = UnityEngine.Random.Range(0, 360);
+            int roll = UnityEngine.Random.Range(0, 360);
             // The "_1" companion goes through this same method, so it is pooled, attached to the
             // target and registered with the effect manager separately from NewEff. Its name no
             // longer matches "HitBladeToBody", so the recursion stops after one level.
-            GameObject newNewEff = PlayEffectByWorldPos(EffPrefabName + "_1", WorldPos, targetObj, IsUnScale, forword, skillID, delayTime, isStatus);
+            GameObject companionEff = PlayEffectByWorldPos(EffPrefabName + "_1", WorldPos, targetObj, IsUnScale, forword, skillID, delayTime, isStatus);
             // The companion keeps the main effect's yaw, which already includes the 180 degree
             // flip when forword is false, and gets a random roll from 0 up to 359 degrees.
-            newNewEff.transform.localEulerAngles = new Vector3(0, NewEff.transform.localEulerAngles.y, value);
+            companionEff.transform.localEulerAngles = new Vector3(0, NewEff.transform.localEulerAngles.y, roll);
         }
 
         EffectMgr mEffectMgr = SharedBattleCtr.GetSharedEffectMgr();
