@@ -345,17 +345,17 @@ public class CodeLockCtr : MonoBehaviour
     //密码锁解锁判断
     public string Code()
     {
-        string temp = string.Empty;
-        string temp1 = string.Empty;
-        string temp2 = string.Empty;
-        string temp3 = string.Empty;
-        string temp4 = string.Empty;
-        temp1 = Lable1.GetComponent<UILabel>().text;
-        temp2 = Lable2.GetComponent<UILabel>().text;
-        temp3 = Lable3.GetComponent<UILabel>().text;
-        temp4 = Lable4.GetComponent<UILabel>().text;
-        temp = temp1 + temp2 + temp3 + temp4;
-        return temp;
+        string code = string.Empty;
+        string digit1 = string.Empty;
+        string digit2 = string.Empty;
+        string digit3 = string.Empty;
+        string digit4 = string.Empty;
+        digit1 = Lable1.GetComponent<UILabel>().text;
+        digit2 = Lable2.GetComponent<UILabel>().text;
+        digit3 = Lable3.GetComponent<UILabel>().text;
+        digit4 = Lable4.GetComponent<UILabel>().text;
+        code = digit1 + digit2 + digit3 + digit4;
+        return code;
     }
 
     //当前对象数字写入Lable
