@@ -17,16 +17,16 @@ public class CutoffCtr : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        foreach (SkinnedMeshRenderer r in gameObject.GetComponentsInChildren<SkinnedMeshRenderer>())
+        foreach (SkinnedMeshRenderer meshRenderer in gameObject.GetComponentsInChildren<SkinnedMeshRenderer>())
         {
-            Material[] list = r.materials;
-            for (int i = 0; i < list.Length; i++)
+            Material[] materials = meshRenderer.materials;
+            for (int i = 0; i < materials.Length; i++)
             {
-                if (list[i].HasProperty("_Cutoff"))
+                if (materials[i].HasProperty("_Cutoff"))
                 {
                     // One entry per material that has a cutoff, in renderer-then-material order;
                     // DeadCutoff walks the same order, so the two loops must stay in step.
-                    StartCutoff.Add(list[i].GetFloat("_Cutoff"));
+                    StartCutoff.Add(materials[i].GetFloat("_Cutoff"));
                 }
             }
         }
@@ -70,18 +70,18 @@ public class CutoffCtr : MonoBehaviour
     public void DeadCutoff()
     {
         int index = 0;
-        foreach (SkinnedMeshRenderer r in gameObject.GetComponentsInChildren<SkinnedMeshRenderer>())
+        foreach (SkinnedMeshRenderer meshRenderer in gameObject.GetComponentsInChildren<SkinnedMeshRenderer>())
         {
-            Material[] list = r.materials;
+            Material[] materials = meshRenderer.materials;
             try
             {
-                for (int i = 0; i < list.Length; i++)
+                for (int i = 0; i < materials.Length; i++)
                 {
-                    if (list[i].HasProperty("_Cutoff"))
+                    if (materials[i].HasProperty("_Cutoff"))
                     {
                         // index only advances for materials with a cutoff, matching how
                         // StartCutoff was filled.
-                        list[i].SetFloat("_Cutoff", CurrentCutoff[index]);
+                        materials[i].SetFloat("_Cutoff", CurrentCutoff[index]);
                         index++;
                     }
                 }
