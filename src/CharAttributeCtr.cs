@@ -120,17 +120,17 @@ public class CharAttributeCtr : MonoBehaviour
             var levelEntity = levelList.FirstOrDefault(c => c.Level == model.RoleStatus.Level);
             if (!string.IsNullOrEmpty(levelEntity.DropModel))
             {
-                var list = LObjectIndex.ListDropModelByModelName(levelEntity.DropModel);
-                string str = string.Empty;
+                var drops = LObjectIndex.ListDropModelByModelName(levelEntity.DropModel);
+                string dropIDs = string.Empty;
 
                 // Item IDs joined by commas, e.g. drops 101 and 205 give "101,205". Assumes the
                 // drop list has at least one entry.
-                str = str + (list[0].PropsID);
-                for (int i = 1; i < list.Count; i++)
+                dropIDs = dropIDs + (drops[0].PropsID);
+                for (int i = 1; i < drops.Count; i++)
                 {
-                    str = str + "," + list[i].PropsID;
+                    dropIDs = dropIDs + "," + drops[i].PropsID;
                 }
-                labDesc += str;
+                labDesc += dropIDs;
             }
         }
         lab.GetComponent<UILabel>().text = labDesc;
