@@ -101,7 +101,7 @@ public class LifeConnectionCtr : MonoBehaviour
                 // Averages over the live targets plus the caster, counting only the targets' HP,
                 // e.g. targets at 300 and 600 give (900)/3 = 300. With no live targets the result
                 // is 0.
-                _AddHP = (int)((float)_AddHP / (float)(_TargetCount + 1));
+                _AddHP = (int)((float)_AddHP / (_TargetCount + 1));
                 //先处理父亲身上的生命
                 m_Father.GetComponent<CharInstanceModel>().RoleStatus.AddCurHP(_AddHP);
                 //触发特效，以及仇恨效果
