@@ -221,8 +221,7 @@ public class LifeConnectionCtr : MonoBehaviour
         OriginNode = new GameObject();
         OriginNode.name = "OriginNode";
         // The origin is parented to the caster's spine bone so the lines follow the caster.
-        Transform father = Utility.FindChild(launcher.transform, PointName);
-        OriginNode.transform.parent = father;
+        OriginNode.transform.parent = Utility.FindChild(launcher.transform, PointName);
         OriginNode.transform.localPosition = Vector3.zero;
 
         m_ConnNode = new List<GameObject>();
@@ -237,10 +236,9 @@ public class LifeConnectionCtr : MonoBehaviour
             m_ConnNode.Add(obj);
         }
         // Assumes objList is not empty and that every node starts with the same lineScale.
-        float linesca = m_ConnNode[0].GetComponent<LighteningScript>().lineScale;
         // The per-frame step assumes 60 frames per second, e.g. a scale of 1 over 3 s gives 1/180
         // per frame.
-        DeltBack = linesca / (connBackTime * 60);
+        DeltBack = m_ConnNode[0].GetComponent<LighteningScript>().lineScale / (connBackTime * 60);
 
         isInit = true;
     }
