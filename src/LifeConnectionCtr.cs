@@ -228,12 +228,12 @@ public class LifeConnectionCtr : MonoBehaviour
         m_TargetObjs = objList;
         for (int i = 0; i < objList.Count; i++)
         {
-            GameObject obj = Instantiate(RENNETIXResource.Load("Prefabs/Effects/Bone point/Node")) as GameObject;
-            obj.transform.position = OriginNode.transform.position;
-            obj.GetComponent<LighteningScript>().target = OriginNode;
-            obj.name = "end" + i;
-            obj.SetActive(true);
-            m_ConnNode.Add(obj);
+            GameObject node = Instantiate(RENNETIXResource.Load("Prefabs/Effects/Bone point/Node")) as GameObject;
+            node.transform.position = OriginNode.transform.position;
+            node.GetComponent<LighteningScript>().target = OriginNode;
+            node.name = "end" + i;
+            node.SetActive(true);
+            m_ConnNode.Add(node);
         }
         // Assumes objList is not empty and that every node starts with the same lineScale.
         // The per-frame step assumes 60 frames per second, e.g. a scale of 1 over 3 s gives 1/180
