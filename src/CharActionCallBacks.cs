@@ -73,7 +73,7 @@ public class CharActionCallBacks : MonoBehaviour
         for (int i = 0; i < m_UnceasingForceAdding.Count; i++)
         {
             UnceasingForceInfo _Info = m_UnceasingForceAdding[i] as UnceasingForceInfo;
-            if (_Info.lasttime > (float)0)
+            if (_Info.lasttime > 0)
             {
                 Rigidbody _Body = null;
                 CharCtr _CharCtr = null;
@@ -89,7 +89,7 @@ public class CharActionCallBacks : MonoBehaviour
                 // Velocity is zeroed every physics step, so a continuous force replaces motion
                 // instead of adding to it.
                 _Body.velocity = Vector3.zero;
-                _Body.AddForce(_Info.Dir * (float)(_Info.ForcePow));
+                _Body.AddForce(_Info.Dir * _Info.ForcePow);
             }
         }
     }
@@ -212,7 +212,7 @@ public class CharActionCallBacks : MonoBehaviour
 
             // The velocity is cleared first so the impulse fully sets the new motion.
             _Body.velocity = Vector3.zero;
-            _Body.AddForce(_Dir * (float)(_Power));
+            _Body.AddForce(_Dir * _Power);
         }
         catch
         {
@@ -272,7 +272,7 @@ public class CharActionCallBacks : MonoBehaviour
             }
 
             _Body.velocity = Vector3.zero;
-            _Body.AddForce(_Dir * (float)(_Power));
+            _Body.AddForce(_Dir * _Power);
         }
         catch
         {
