@@ -26,7 +26,7 @@ public class BufUICtr : MonoBehaviour {
 
 	private void Show()
 	{
-		var lis = new List<Transform>();
+		var staleIcons = new List<Transform>();
 		var idLis = new List<int>();
 		for (var i = 0; i < grid.transform.childCount; i++)
 		{
@@ -35,15 +35,15 @@ public class BufUICtr : MonoBehaviour {
 			var modelid = int.Parse(child.gameObject.name.Split('_')[1]);
 			if (!this.IsHaveStatus(modelid))
 			{
-				lis.Add(child);
+				staleIcons.Add(child);
 			}
 			else
 			{
 				idLis.Add(modelid);
-				var f = GetStatus(modelid);
+				var remainingTime = GetStatus(modelid);
 				// Buffs with under 5 seconds left blink through TweenAlpha; others stay fully
 				// opaque.
-				if (f < 5)
+				if (remainingTime < 5)
 				{
 					child.GetComponent<TweenAlpha>().enabled = true;
 				}
@@ -54,7 +54,7 @@ public class BufUICtr : MonoBehaviour {
 				}
 			}
 		}
-		foreach (var tr in lis)
+		foreach (var tr in staleIcons)
 		{			
 			// Icons for statuses the player no longer has are destroyed after the loop, so
 			// iterating children is not disturbed.
