@@ -10,15 +10,13 @@ public class ClimbEndTrigger : StateMachineBehaviour {
         if (LGame.IsStop) {
             return;
         }
-        var obj = animator.gameObject;
-        obj.GetComponent<CharCtr>().ClimbEndBegin();
+        animator.gameObject.GetComponent<CharCtr>().ClimbEndBegin();
     }
 
     /// <summary>
     /// Exit is not blocked by LGame.IsStop, so the climb-end state is always cleared.
     /// </summary>
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-        var obj = animator.gameObject;
-        obj.GetComponent<CharCtr>().ClimbEndEnd();
+        animator.gameObject.GetComponent<CharCtr>().ClimbEndEnd();
     }
 }
