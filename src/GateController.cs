@@ -389,16 +389,16 @@ public class GateController : MonoBehaviour
 
     void AddBreakObject()
     {
-        BreakObject[] GateObjects = FindObjectsOfType<BreakObject>();
-        for (int i = 0; i < GateObjects.Length; i++)
+        BreakObject[] breakObjects = FindObjectsOfType<BreakObject>();
+        for (int i = 0; i < breakObjects.Length; i++)
         {
-            GateBreakObj.Add(GateObjects[i].gameObject);
+            GateBreakObj.Add(breakObjects[i].gameObject);
         }
 
-        BreakItemCtr[] GateObjects2 = FindObjectsOfType<BreakItemCtr>();
-        for (int i = 0; i < GateObjects2.Length; i++)
+        BreakItemCtr[] breakItems = FindObjectsOfType<BreakItemCtr>();
+        for (int i = 0; i < breakItems.Length; i++)
         {
-            GateBreakObj.Add(GateObjects2[i].gameObject);
+            GateBreakObj.Add(breakItems[i].gameObject);
         }
 
     }
