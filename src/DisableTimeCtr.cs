@@ -19,8 +19,7 @@ public class DisableTimeCtr : StateMachineBehaviour {
 
                     // Scales playback so the clip lasts m_DisableLastTime; e.g. 0.5 s clip and 1 s
                     // disable time gives speed 0.5. A zero disable time gives infinity.
-                    float speed = curAnimatorTime / disableTime * 1.0f;
-                    animator.speed = speed;
+                    animator.speed = curAnimatorTime / disableTime * 1.0f;
                     animator.gameObject.GetComponent<CharCtr>().GetCharStateParams().m_StartInterupt = false;
                 }
             } catch {
