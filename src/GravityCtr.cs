@@ -192,7 +192,7 @@ public class GravityCtr : MonoBehaviour
 
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "NPC")
         {
-            if (other.gameObject.layer == 8 && !objList.Contains(other.gameObject))     //如果是角色的身体（非部件）、并且还没有被引力影响
+            if (other.gameObject.layer == (int)ModelLayer.Character && !objList.Contains(other.gameObject))     //如果是角色的身体（非部件）、并且还没有被引力影响
             {
                 CharCtr otherChar = other.gameObject.GetComponent<CharCtr>();
                 CharInstanceModel otherModel = other.gameObject.GetComponent<CharInstanceModel>();
@@ -231,7 +231,7 @@ public class GravityCtr : MonoBehaviour
 
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "NPC")
         {
-            if (other.gameObject.layer == 8 && objList.Contains(other.gameObject))
+            if (other.gameObject.layer == (int)ModelLayer.Character && objList.Contains(other.gameObject))
             {
               
             }
