@@ -40,15 +40,15 @@ public class GravityCtr : MonoBehaviour
     /// 传递信息到控制器上
     /// </summary>
     /// <param name="resistibility">拉扯力</param>
-    public void Init(GameObject caster, int resistibility, Vector3 bindObj, CampType side, int max, float range1, float range2, float speed, bool forward, float time, string skillName, float charGravityTime)
+    public void Init(GameObject caster, int resistibility, Vector3 bindObj, CampType side, int max, float forwardRange, float backwardRange, float speed, bool forward, float time, string skillName, float charGravityTime)
     {
         Caster = caster;
         Resistibility = resistibility;
         gameObject.transform.position = bindObj;
         casterSide = side;
         MaxNum = max;
-        ForwardDefendRange = range1;
-        BackwardDefendRange = range2;
+        ForwardDefendRange = forwardRange;
+        BackwardDefendRange = backwardRange;
         MoveSpeed = speed;
         CasterForward = forward;
         LifeTime = time;
