@@ -62,9 +62,9 @@ public class FlickerCtr : MonoBehaviour {
     /// <summary>
     /// 开启闪烁
     /// </summary>
-    /// <param name="time1">开启效果的延迟时间</param>
-    /// <param name="time2">渐变时间</param>
-    public static void OpenFlicker(float time1, float time2)
+    /// <param name="delayTime">开启效果的延迟时间</param>
+    /// <param name="fadeTime">渐变时间</param>
+    public static void OpenFlicker(float delayTime, float fadeTime)
     {
         var imageObject = GameObject.Find("FlickerPic");
         if (imageObject == null)
@@ -75,8 +75,8 @@ public class FlickerCtr : MonoBehaviour {
         {
             imageObject.GetComponent<UISprite>().enabled = true;
             var tween = imageObject.GetComponent<TweenAlpha>();
-            tween.delay = time1;//延迟开启时间
-            tween.duration = time2;//渐变时间
+            tween.delay = delayTime;//延迟开启时间
+            tween.duration = fadeTime;//渐变时间
             tween.enabled = true;
             tween.ResetToBeginning();
         }
@@ -84,8 +84,8 @@ public class FlickerCtr : MonoBehaviour {
         {
             imageObject.GetComponent<UISprite>().alpha = 1;//重置状态
             var tween = imageObject.GetComponent<TweenAlpha>();
-            tween.delay = time1;//延迟开启时间
-            tween.duration = time2;//渐变时间
+            tween.delay = delayTime;//延迟开启时间
+            tween.duration = fadeTime;//渐变时间
             tween.enabled = true;
             tween.ResetToBeginning();
         }
@@ -94,13 +94,13 @@ public class FlickerCtr : MonoBehaviour {
         var target = imageObject.transform.parent.GetChild(0).GetChild(0).gameObject;
         var blur = target.GetComponent<Blur>();
         // Blur is added only if none exists. On a repeated open, the existing blur keeps its
-        // current iterations and is not reset to time2.
+        // current iterations and is not reset to fadeTime.
         if (blur==null)
         {
             blur=target.AddComponent<Blur>();
             // The iteration count is the fade duration truncated to whole seconds. For example,
             // 3.7 s gives 3 iterations, which matches the one-per-second decrease in Update.
-            blur.iterations=(int)time2;
+            blur.iterations=(int)fadeTime;
             blur.enabled=true;
             // The shader is copied from a Blur on the parent's second child, which must exist,
             // because a component added at run time has no shader assigned.
