@@ -18,7 +18,7 @@ public class DialogCrt : MonoBehaviour
     AudioClip dialogaudioAudioClip;
     AudioSource dialogaudioAudioSource;
     float SoundTime = 0;
-    List<ETelnetDialog> DLLlist;
+    List<ETelnetDialog> dialogLines;
     GameObject Player;
 
     void Start()
@@ -26,7 +26,7 @@ public class DialogCrt : MonoBehaviour
         SoundTime = 0;
         var uiView = GameObject.Find("UI Root").gameObject;
         // Lines play in the order the list returns them.
-        DLLlist = LBase.ListAllObject<ETelnetDialog>().Where(c => c.Group == dialogtagnu).ToList();
+        dialogLines = LBase.ListAllObject<ETelnetDialog>().Where(c => c.Group == dialogtagnu).ToList();
         dialogbox = Instantiate(uiView.GetComponent<UIPool>().DialogBox) as GameObject;
         if (dialogbox == null)
         {
@@ -48,25 +48,25 @@ public class DialogCrt : MonoBehaviour
             return;
         // Time runs only while a current player exists, so the conversation pauses without one.
         time += Time.deltaTime;
-        if (DLLlist.Count > count)
+        if (dialogLines.Count > count)
         {
             if (next)
             {
-                head.spriteName = DLLlist[count].Icon;
-                if (!string.IsNullOrEmpty(DLLlist[count].Sound))
+                head.spriteName = dialogLines[count].Icon;
+                if (!string.IsNullOrEmpty(dialogLines[count].Sound))
                 {
-                    Sound.SayTelnet(DLLlist[count].Sound);
-                    dialogaudioAudioClip = Sound.GetAudioClip("SoundClips/TelnetDialog/" + DLLlist[count].Sound);
+                    Sound.SayTelnet(dialogLines[count].Sound);
+                    dialogaudioAudioClip = Sound.GetAudioClip("SoundClips/TelnetDialog/" + dialogLines[count].Sound);
                     if (dialogaudioAudioClip != null)
                     {
                         SoundTime = dialogaudioAudioClip.length;
                     }
-                    ShowText(DLLlist[count].Text);
+                    ShowText(dialogLines[count].Text);
                 }
                 else
                 {
                     SoundTime = 3;
-                    ShowText(DLLlist[count].Text);
+                    ShowText(dialogLines[count].Text);
                 }
                 // The line is started only once; the next advance sets the flag again.
                 next = false;
