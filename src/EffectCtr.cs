@@ -74,8 +74,8 @@ public class EffectCtr : MonoBehaviour {
 	void Start () {
         if (GameResumeWithPlay)
         {
-            ParticleSystem[] Partical = gameObject.GetComponentsInChildren<ParticleSystem>(true);
-            foreach (var item in Partical)
+            ParticleSystem[] particles = gameObject.GetComponentsInChildren<ParticleSystem>(true);
+            foreach (var item in particles)
             {
                 SharedBattleCtr.GetSharedEffectMgr().AddGameResumeWithPlay(item);
             }
@@ -150,21 +150,21 @@ public class EffectCtr : MonoBehaviour {
         if (LayerToRateList.Count == 0) 
             return;
 
-        int m = layer;
+        int rateLayer = layer;
         string cur_rates = string.Empty;
         while (string.IsNullOrEmpty(cur_rates))
         {
-            if (m < 1)
+            if (rateLayer < 1)
                 break;
 
-            if (LayerToRateList.ContainsKey(m))
+            if (LayerToRateList.ContainsKey(rateLayer))
             {
-                cur_rates = LayerToRateList[m];
+                cur_rates = LayerToRateList[rateLayer];
 
             }
             else
             {
-                m--;
+                rateLayer--;
             }
         }
 
@@ -187,8 +187,8 @@ public class EffectCtr : MonoBehaviour {
                 {
                     int rate = int.Parse(subcur_rates[count]);
                     count++;
-                    ParticleSystem.EmissionModule mission = particle.emission;
-                    mission.rate = rate * ParticleScale;
+                    ParticleSystem.EmissionModule emission = particle.emission;
+                    emission.rate = rate * ParticleScale;
                 }
             }
         }
@@ -214,8 +214,8 @@ public class EffectCtr : MonoBehaviour {
                 {
                     int rate = int.Parse(subcur_rates[count]);
                     count++;
-                    ParticleSystem.EmissionModule mission = particle.emission;
-                    mission.rate = rate * per;
+                    ParticleSystem.EmissionModule emission = particle.emission;
+                    emission.rate = rate * per;
                 }
             }
         }
@@ -350,10 +350,10 @@ public class EffectCtr : MonoBehaviour {
             // Gives a looping sound 0.5 seconds to finish after the effect ends.
             soundObj.GetComponent<SoundCtr>().lasttime = 0.5f;
         }
-        AreaDetectionCtr[] asArray = gameObject.GetComponentsInChildren<AreaDetectionCtr>();
-        foreach (AreaDetectionCtr asR in asArray)
+        AreaDetectionCtr[] areas = gameObject.GetComponentsInChildren<AreaDetectionCtr>();
+        foreach (AreaDetectionCtr area in areas)
         {
-            asR.DestoryArea();
+            area.DestoryArea();
         }
         Delay[] delayArray = gameObject.GetComponentsInChildren<Delay>(true);
         foreach (Delay delay in delayArray)
