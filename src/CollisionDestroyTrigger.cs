@@ -39,7 +39,7 @@ public class CollisionDestroyTrigger : MonoBehaviour
         {
             // A character body counts only if it has both CharInstanceModel and CharCtr, its body
             // can be hit, it is not invincible and it is on another side.
-            if (other.gameObject.layer == 8)    //角色
+            if (other.gameObject.layer == (int)ModelLayer.Character)    //角色
             {
                 CharInstanceModel otherRoleModel = other.gameObject.GetComponent<CharInstanceModel>();
                 CharCtr otherRoleCtr = other.gameObject.GetComponent<CharCtr>();
@@ -48,7 +48,7 @@ public class CollisionDestroyTrigger : MonoBehaviour
                     otherRoleModel.RoleStatus.SideNum != myCamp)                                            //阵营不是队友
                     DestroySelf(other);
             }
-            else if (other.gameObject.layer == 12) //角色部件
+            else if (other.gameObject.layer == (int)ModelLayer.CharacterPart) //角色部件
             {
                 // Parts count only while their scale is above zero; unlike bodies, no side check
                 // is made here.
@@ -91,7 +91,7 @@ public class CollisionDestroyTrigger : MonoBehaviour
             {
                 Destroy(transform.parent.gameObject);
             }
-            else if (other.gameObject.layer == 8 || other.gameObject.layer == 12)
+            else if (other.gameObject.layer == (int)ModelLayer.Character || other.gameObject.layer == (int)ModelLayer.CharacterPart)
             {
                 // A follow projectile ends only on its own target; other characters and parts are
                 // passed through.
