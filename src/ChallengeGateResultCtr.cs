@@ -111,8 +111,7 @@ public class ChallengeGateResultCtr : MonoBehaviour {
         string[] taskIds = LGame.EnterChallengeGateTasks.Split('|');
         foreach (string taskId in taskIds)
         {
-            string tempId = taskId;
-            IMRoleTask task = roleInfo.TaskList.FirstOrDefault<IMRoleTask>(t => t.TaskTemplateID == int.Parse(tempId));
+            IMRoleTask task = roleInfo.TaskList.FirstOrDefault<IMRoleTask>(t => t.TaskTemplateID == int.Parse(taskId));
             if (task == null)
             {
                 continue;
