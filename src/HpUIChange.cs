@@ -223,7 +223,7 @@ public class HpUIChange : MonoBehaviour {
 
     void GameOver()
     {
-        var blackCtrl = GameObject.Find("BlackCtr") as GameObject;
+        var blackCtrl = GameObject.Find("BlackCtr");
 
         // Without a BlackCtr object the screen fades to black for 1.5 s before the game over
         // screen opens; otherwise it opens at once.
