@@ -15,12 +15,12 @@ public class DamageTextCtr : MonoBehaviour
     // Use this for initialization
     void Start()
 	{
-        Camera gamecamera = null;
-        Camera uicamera = null;
+        Camera fightCamera = null;
+        Camera gateCamera = null;
         try
         {
-            gamecamera = GameObject.Find("UI Root/Camera/CameraFight").GetComponent<Camera>();
-            uicamera = Assets.Scripts.Model.Logic.LWeather.GetGateCamera().GetComponent<Camera>();
+            fightCamera = GameObject.Find("UI Root/Camera/CameraFight").GetComponent<Camera>();
+            gateCamera = Assets.Scripts.Model.Logic.LWeather.GetGateCamera().GetComponent<Camera>();
 		}
         catch
         {
@@ -35,9 +35,9 @@ public class DamageTextCtr : MonoBehaviour
         // The start point is projected to the screen through the gate camera and back into the
         // world through the fight camera. The z value is zeroed so the point lands at distance 0
         // from that camera.
-        Vector3 screenVec = uicamera.WorldToScreenPoint(m_Startpos);
+        Vector3 screenVec = gateCamera.WorldToScreenPoint(m_Startpos);
         screenVec.z = 0;
-        transform.position = gamecamera.ScreenToWorldPoint(screenVec) + m_Offset;
+        transform.position = fightCamera.ScreenToWorldPoint(screenVec) + m_Offset;
         TweenScale scale = gameObject.GetComponent<TweenScale>();
         TweenPosition pos = gameObject.GetComponent<TweenPosition>();
         TweenAlpha alpha = gameObject.GetComponent<TweenAlpha>();
