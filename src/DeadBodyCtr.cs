@@ -7,10 +7,10 @@ public class DeadBodyCtr : MonoBehaviour
     public bool isCutoff;
     void Start()
     {
-        SkinnedMeshRenderer[] all = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer[] skinnedMeshes = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
         // Bodies with skinned meshes last five seconds and then fade through cutoff instead of
         // being destroyed.
-        if (all.Length > 0)
+        if (skinnedMeshes.Length > 0)
         {
             m_LifeTime = 5;
             isCutoff = true;
