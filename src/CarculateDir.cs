@@ -13,11 +13,9 @@ public class CarculateDir : MonoBehaviour {
         float f = 3.0f;
     }
     void Update() {
-        Vector3 DirVector = this.gameObject.transform.position - this.gameObject.transform.parent.position;
-        m_DirResult = Vector3.Normalize(DirVector);
+        m_DirResult = Vector3.Normalize(this.gameObject.transform.position - this.gameObject.transform.parent.position);
 
 
-        GameObject dirtArrows = this.gameObject.transform.parent.gameObject;
-        dirtArrows.GetComponent<CarculateDirResult>().Result = m_DirResult;
+        this.gameObject.transform.parent.gameObject.GetComponent<CarculateDirResult>().Result = m_DirResult;
     }
 }
