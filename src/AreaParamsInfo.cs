@@ -4,7 +4,7 @@ public class AreaParamsInfo
 	/// <summary>
 	/// This is int.MaxValue, so by default triggering is effectively unlimited.
 	/// </summary>
-	public int m_TriggerCountLimit = 2147483647;
+	public int m_TriggerCountLimit = int.MaxValue;
 	public bool m_IsNeedRayJudge = true;
 	public float m_LifeTime;
 	public int m_LimitEffCount;
