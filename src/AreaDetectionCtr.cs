@@ -44,7 +44,7 @@ public class AreaDetectionCtr : MonoBehaviour {
     public List<SkillEventAnalysisInfo> m_FullEventInfoList = new List<SkillEventAnalysisInfo>();
     private List<BreakItemCtr> HaveTriggeredBreakItem = new List<BreakItemCtr>();//已经触发了破坏效果的物体
 
-    public int m_TriggerCountLimit = 0x7fffffff; //效果上限
+    public int m_TriggerCountLimit = int.MaxValue; //效果上限
     public bool m_NeedRayJudge = true;
     public Vector3 OldEuler = Vector3.zero;
 
