@@ -24,14 +24,14 @@ public class Allow : MonoBehaviour {
 
         // Vertical and horizontal offsets from the player to the target decide whether the arrow
         // points up/down or left/right.
-        float pco = this.gualObj.transform.position.y - palyer.transform.position.y;
+        float offsetY = this.gualObj.transform.position.y - palyer.transform.position.y;
 
-        float px = this.gualObj.transform.position.x - palyer.transform.position.x;
+        float offsetX = this.gualObj.transform.position.x - palyer.transform.position.x;
 
         // Ratio of horizontal to vertical distance; below 0.6 the target is mostly above or below.
         // A zero vertical offset gives infinity, which falls to the left/right branch.
-        float pd = Mathf.Abs(px) / Mathf.Abs(pco);
-        if (pd < 0.6f) {
+        float xToYRatio = Mathf.Abs(offsetX) / Mathf.Abs(offsetY);
+        if (xToYRatio < 0.6f) {
             //上/下
             if (targetpos.y > Screen.height) {
                 this.gameObject.GetComponent<UISprite>().enabled = true;
