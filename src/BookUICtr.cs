@@ -34,14 +34,12 @@ public class BookUICtr : MonoBehaviour
             NewUICtr PropUIctr = UIGlobCtr.Instance.ui.GetComponent<NewUICtr>();
             if(bookID == 0)
             {
-                bool manimapbool = GameObject.Find("UI Root").gameObject.GetComponent<UIGlobCtr>().manimapbool;
-                if (manimapbool)
+                if (GameObject.Find("UI Root").gameObject.GetComponent<UIGlobCtr>().manimapbool)
                 {
                     MiniMapCtr.Open(false);
                     GameObject.Find("UI Root").gameObject.GetComponent<UIGlobCtr>().manimapbool = false;
                 }
-                GameObject map = GameObject.Find("UI Root").transform.GetChild(0).gameObject;
-                map.SetActive(true);
+                GameObject.Find("UI Root").transform.GetChild(0).gameObject.SetActive(true);
 
                 // The alpha tween waits 0.2s and lasts 0.3s, ending at 0.5s, which matches the
                 // Destroy delay below so the fade completes before removal.
@@ -112,8 +110,7 @@ public class BookUICtr : MonoBehaviour
                 {
                     LPlayerStatus.RefreshPlayerFigure(NewUICtr.UIPlaye());
                 }
-                GameObject map = GameObject.Find("UI Root").transform.GetChild(0).gameObject;
-                map.SetActive(false);
+                GameObject.Find("UI Root").transform.GetChild(0).gameObject.SetActive(false);
 
                 UIGlobCtr.Instance.ui.GetComponent<UIParticleUnsacleTime>().RefshList();
                 UIGlobCtr.Instance.ui.GetComponent<NewUICtr>().SkillGriddingCtrBool = true;
