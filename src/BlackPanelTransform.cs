@@ -6,26 +6,26 @@ using UnityEngine;
 /// </summary>
 public class BlackPanelTransform : MonoBehaviour
 {
-    UIPanel up;
-    float os;
+    UIPanel panel;
+    float offsetX;
     public float speed;
     // Use this for initialization
     void Start()
     {
-        up = gameObject.GetComponent<UIPanel>();
-        os = -3000;
+        panel = gameObject.GetComponent<UIPanel>();
+        offsetX = -3000;
     }
 
     // Update is called once per frame
     void Update()
     {
-        os = os + speed;
-        up.clipOffset = new Vector2(os, 0);
+        offsetX = offsetX + speed;
+        panel.clipOffset = new Vector2(offsetX, 0);
         // The wrap is tested after the offset is applied, so a frame at 1500 or beyond is drawn
         // once before the reset.
-        if (os >= 1500)
+        if (offsetX >= 1500)
         {
-            os = -3000;
+            offsetX = -3000;
         }
     }
 }
