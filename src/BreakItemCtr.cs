@@ -54,10 +54,10 @@ public class BreakItemCtr : MonoBehaviour
                 DestroyObject(gameObject);
             }
         }
-        Collider[] cs = gameObject.GetComponentsInChildren<Collider>();
+        Collider[] colliders = gameObject.GetComponentsInChildren<Collider>();
         if (IsIgnoreCharCollider)
         {
-            foreach (Collider c in cs)
+            foreach (Collider c in colliders)
             {
                 if (c.gameObject == gameObject)
                     continue;
@@ -158,8 +158,8 @@ public class BreakItemCtr : MonoBehaviour
     public void ExplodeBreak(Vector3 ExplodePosition)
     {
         // Check item has Attribute "FracturedObject"
-        FracturedObject UnityObject = gameObject.GetComponent<FracturedObject>();
-        if (UnityObject == null)
+        FracturedObject fracturedObject = gameObject.GetComponent<FracturedObject>();
+        if (fracturedObject == null)
         {
             Debug.Log("Break Item Faild!");
             return;
@@ -179,11 +179,11 @@ public class BreakItemCtr : MonoBehaviour
 
             // HitSound is a '|'-separated list and one entry is chosen at random; an empty entry
             // plays nothing.
-            string[] sps = HitSound.TrimEnd('|').Split('|');
-            int index = UnityEngine.Random.Range(0, sps.Length);
+            string[] hitSounds = HitSound.TrimEnd('|').Split('|');
+            int index = UnityEngine.Random.Range(0, hitSounds.Length);
 
-            if(!string.IsNullOrEmpty(sps[index]))
-                Sound.PlaySoundEffect(sps[index], transform.position, true, "SoundClips/Scene/", 1.0f, 0.0f, -1.0f);
+            if(!string.IsNullOrEmpty(hitSounds[index]))
+                Sound.PlaySoundEffect(hitSounds[index], transform.position, true, "SoundClips/Scene/", 1.0f, 0.0f, -1.0f);
 
         }
         else
@@ -191,7 +191,7 @@ public class BreakItemCtr : MonoBehaviour
             LAchievement.DoAchievement(AchievementType.BreakKing, 1);
 
             // BreakExplode by unity engine
-            UnityObject.Explode(ExplodePosition, BreakPow, BreakRadius, true, true, true, true);
+            fracturedObject.Explode(ExplodePosition, BreakPow, BreakRadius, true, true, true, true);
             if (!string.IsNullOrEmpty(BreakSound))
                 Sound.PlaySoundEffect(BreakSound, transform.position, true, "SoundClips/Scene/", 1.0f, 0.0f, -1.0f);
             
