@@ -46,8 +46,8 @@ public class BreakObject : MonoBehaviour
 
         if (!string.IsNullOrEmpty(DropModelName))
         {
-            Dictionary<int, int> kv = LPlayerStatus.OneModelDropProps(DropModelName);
-            LPlayerStatus.CreatDropProps(gameObject, kv, true);
+            Dictionary<int, int> dropProps = LPlayerStatus.OneModelDropProps(DropModelName);
+            LPlayerStatus.CreatDropProps(gameObject, dropProps, true);
         }
 
         HasBeenBreak = true;
