@@ -42,12 +42,12 @@ public class ButtonCallBack : MonoBehaviour
     }
 
     /// <summary>
-    /// ok is true on hover enter; on exit a button named "clock" goes back to a separate sprite,
+    /// isHovered is true on hover enter; on exit a button named "clock" goes back to a separate sprite,
     /// and every other button goes back to the normal one.
     /// </summary>
-    void ButtonClick(GameObject button, bool ok)
+    void ButtonClick(GameObject button, bool isHovered)
     {
-        if (ok)
+        if (isHovered)
             button.GetComponent<UISprite>().spriteName = "anniuhuaguo";
         else if (button.name != "clock")
             button.GetComponent<UISprite>().spriteName = "anniuputong";
