@@ -63,7 +63,7 @@ public class CharGroupObj : MonoBehaviour
         {
             // Without a matching group record MaxLiftTime stays 0 and the timeline resets every
             // update.
-            MaxLiftTime = Utility.GetStandardFrameTime() * (float)eCharGroup.MaxLiftFrame;
+            MaxLiftTime = Utility.GetStandardFrameTime() * eCharGroup.MaxLiftFrame;
         }
     }
     void ExcuteEvent(int frame)
