@@ -226,11 +226,11 @@ public class CharStatesParams
     public float StandbyState = 0f;
 
     public bool m_IsMoving; //是否移动
-    public void SetMoving(Assets.Scripts.Model.MoveType ismoving)
+    public void SetMoving(Assets.Scripts.Model.MoveType moveType)
     {
         // Any MoveType above zero counts as moving, so this relies on the enum's non-moving value
         // being zero or below.
-        if (ismoving > 0)
+        if (moveType > 0)
         {
             m_IsMoving = true;
         }
@@ -240,7 +240,7 @@ public class CharStatesParams
         }
         // m_IsWalk is only ever set to true here. Switching to another move type or stopping does
         // not clear it, so something else has to reset it.
-        if (ismoving == Assets.Scripts.Model.MoveType.Walk)
+        if (moveType == Assets.Scripts.Model.MoveType.Walk)
         {
             m_IsWalk = true;
         }
