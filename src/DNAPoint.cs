@@ -38,8 +38,7 @@ public class DNAPoint : MonoBehaviour
                     // z is set to 0 before ScreenToWorldPoint, so the icon is placed at the NGUI
                     // camera's own depth rather than at the 3D camera's distance.
                     Point.z = 0;
-                    Vector3 Point1 = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
-                    skillchild.transform.position = Point1;
+                    skillchild.transform.position = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
                 }
             }
         }
@@ -53,8 +52,7 @@ public class DNAPoint : MonoBehaviour
                     GameObject YuanPoint = SkillYuan.transform.GetChild(i + 1).gameObject;
                     Vector3 Point = DNACamera.GetComponent<Camera>().WorldToScreenPoint(YuanPoint.transform.position);
                     Point.z = 0;
-                    Vector3 Point1 = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
-                    skillchild.transform.position = Point1;
+                    skillchild.transform.position = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
                 }
             }
         }
@@ -68,8 +66,7 @@ public class DNAPoint : MonoBehaviour
                     GameObject YuanPoint = SkillYuan.transform.GetChild(i + 1).gameObject;
                     Vector3 Point = DNACamera.GetComponent<Camera>().WorldToScreenPoint(YuanPoint.transform.position);
                     Point.z = 0;
-                    Vector3 Point1 = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
-                    skillchild.transform.position = Point1;
+                    skillchild.transform.position = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
                 }
             }
         }
@@ -83,8 +80,7 @@ public class DNAPoint : MonoBehaviour
                     GameObject YuanPoint = SkillYuan.transform.GetChild(i + 1).gameObject;
                     Vector3 Point = DNACamera.GetComponent<Camera>().WorldToScreenPoint(YuanPoint.transform.position);
                     Point.z = 0;
-                    Vector3 Point1 = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
-                    skillchild.transform.position = Point1;
+                    skillchild.transform.position = nguiCamera.GetComponent<Camera>().ScreenToWorldPoint(Point);
                 }
             }
         }
