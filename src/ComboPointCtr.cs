@@ -22,32 +22,32 @@ public class ComboPointCtr : MonoBehaviour {
     {
         if (Enemy != null)
         {
-            float controllerx = 0;
-            float controllery = 0;
-            float controllerz = 0;
+            float centerX = 0;
+            float centerY = 0;
+            float centerZ = 0;
             // Colliders are checked in the order capsule, box, sphere. With none of them, the
             // offset stays zero and the anchor is the enemy's pivot.
             if (Enemy.GetComponent<CapsuleCollider>() != null)
             {
-                controllerx = Enemy.GetComponent<CapsuleCollider>().center.x;
-                controllery = Enemy.GetComponent<CapsuleCollider>().center.y;
-                controllerz = Enemy.GetComponent<CapsuleCollider>().center.z;
+                centerX = Enemy.GetComponent<CapsuleCollider>().center.x;
+                centerY = Enemy.GetComponent<CapsuleCollider>().center.y;
+                centerZ = Enemy.GetComponent<CapsuleCollider>().center.z;
             }
             else if (Enemy.GetComponent<BoxCollider>() != null)
             {
-                controllerx = Enemy.GetComponent<BoxCollider>().center.x;
-                controllery = Enemy.GetComponent<BoxCollider>().center.y;
-                controllerz = Enemy.GetComponent<BoxCollider>().center.z;
+                centerX = Enemy.GetComponent<BoxCollider>().center.x;
+                centerY = Enemy.GetComponent<BoxCollider>().center.y;
+                centerZ = Enemy.GetComponent<BoxCollider>().center.z;
             }
             else if (Enemy.GetComponent<SphereCollider>() != null)
             {
-                controllerx = Enemy.GetComponent<SphereCollider>().center.x;
-                controllery = Enemy.GetComponent<SphereCollider>().center.y;
-                controllerz = Enemy.GetComponent<SphereCollider>().center.z;
+                centerX = Enemy.GetComponent<SphereCollider>().center.x;
+                centerY = Enemy.GetComponent<SphereCollider>().center.y;
+                centerZ = Enemy.GetComponent<SphereCollider>().center.z;
             }
             // Doubling the centre's y raises the anchor above the body. For example, centre
             // (0,1,0) at position (5,0,3) gives (5,2,3).
-            Vector3 enemyvec = new Vector3(controllerx,controllery*2, controllerz) + Enemy.transform.position;
+            Vector3 enemyvec = new Vector3(centerX,centerY*2, centerZ) + Enemy.transform.position;
             Vector3 screenvec = Camera.main.WorldToScreenPoint(enemyvec);
             screenvec.z = 0;
             Vector2 pos = uicamera.GetComponent<Camera>().ScreenToWorldPoint(screenvec);
