@@ -275,8 +275,8 @@ public class GameOverCtr : MonoBehaviour
         if (isPassDLC && LMapStatus.DlcLevelNum == 50)
         {
             // For example, "Prefabs/UI/ChanllengeEnd_CH" when the language is "CH".
-            GameObject transition1 = GameObject.Instantiate(GameResource.Load("Prefabs/UI/ChanllengeEnd" + "_" + LGame.CurrentLanguage)) as GameObject;
-            if (transition1 == null)
+            GameObject challengeEnd = GameObject.Instantiate(GameResource.Load("Prefabs/UI/ChanllengeEnd" + "_" + LGame.CurrentLanguage)) as GameObject;
+            if (challengeEnd == null)
             {
                 Debug.Log("This GameObject can not null");
                 return;
