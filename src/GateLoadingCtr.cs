@@ -36,8 +36,7 @@ public class GateLoadingCtr : MonoBehaviour
 
         var path = LCut.GetCutImage();
 
-        var atlas = RENNETIXResource.Load<UIAtlas>(path);
-        CutImage.atlas = atlas;
+        CutImage.atlas = RENNETIXResource.Load<UIAtlas>(path);
         CutImage.spriteName = System.IO.Path.GetFileName(path);
 
         CutTip.fontSize = 25;
