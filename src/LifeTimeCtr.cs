@@ -21,13 +21,13 @@ public class LifeTimeCtr : MonoBehaviour {
         }
 
         m_LifeTime -= Time.deltaTime;
-	    if(m_LifeTime <= (float)0)
+	    if(m_LifeTime <= 0)
         {
             // Objects named "_Caster" get an extra second of grace past zero before they are
             // removed.
             if (this.name.Contains("_Caster"))
             {
-                if (m_LifeTime <= (float)(-1))
+                if (m_LifeTime <= -1)
                 {
                     if (this.gameObject.GetComponent<CharCtr>() != null)//本方替身
                     {
