@@ -34,12 +34,12 @@ public class HotbarCtr : MonoBehaviour
         // Turning each camera off and on at once forces Unity to re-run the camera's enable logic.
         // This needs "CameraFight" to exist and to have a parent with a Camera.
         GameObject cameraFight = GameObject.Find("CameraFight");
-        GameObject camerafight = cameraFight.transform.parent.gameObject;
+        GameObject cameraFightParent = cameraFight.transform.parent.gameObject;
         cameraFight.GetComponent<Camera>().enabled = false;
         cameraFight.GetComponent<Camera>().enabled = true;
 
-        camerafight.GetComponent<Camera>().enabled = false;
-        camerafight.GetComponent<Camera>().enabled = true;
+        cameraFightParent.GetComponent<Camera>().enabled = false;
+        cameraFightParent.GetComponent<Camera>().enabled = true;
 
         player = GameObject.FindGameObjectWithTag("Player");
         Icon0 = GameObject.Find("Icon0").gameObject;
