@@ -411,9 +411,9 @@ public class CodeLockCtr : MonoBehaviour
             }
             else
             {
-                string SingleNum = Code();
+                string enteredCode = Code();
                 // Ok does nothing until all four labels hold one character each.
-                if (SingleNum.ToArray().Length == 4)
+                if (enteredCode.ToArray().Length == 4)
                 {
                     if (lockInfo == null)
                     {
@@ -424,12 +424,12 @@ public class CodeLockCtr : MonoBehaviour
                     {
                         // The stored digits are concatenated the same way as Code(). For example,
                         // Num1..Num4 = 3,0,7,1 gives "3071", which is compared as a string.
-                        string hiloClick = string.Empty
+                        string correctCode = string.Empty
                             + lockInfo.Num1
                             + lockInfo.Num2
                             + lockInfo.Num3
                             + lockInfo.Num4;
-                        if (hiloClick == SingleNum)
+                        if (correctCode == enteredCode)
                         {
                             PlayEffect("success");
                         }
