@@ -342,51 +342,51 @@ public class CharActionCallBacks : MonoBehaviour
         {
             return;
         }
-        SkillEventAnalysisInfo _Temp = SkillEventsAct.EventParamsAnalysis(EventParams);
-        if (_Temp == null)
+        SkillEventAnalysisInfo _EventInfo = SkillEventsAct.EventParamsAnalysis(EventParams);
+        if (_EventInfo == null)
         {
             Debug.Log("Faild to analysis params with str: " + EventParams);
             return;
         }
-        if (_Temp.AreaParams == null)
+        if (_EventInfo.AreaParams == null)
         {
             Debug.Log("There's no AreaParams in EventParams: " + EventParams);
             return;
         }
 
-        Object _Obj = RENNETIXResource.Load("Prefabs/SkillArea/" + _Temp.AreaParams.m_AreaName) as GameObject;
+        Object _Obj = RENNETIXResource.Load("Prefabs/SkillArea/" + _EventInfo.AreaParams.m_AreaName) as GameObject;
         if(_Obj == null)
         {
-            Debug.Log("Can not Load Area Obj: " + _Temp.AreaParams.m_AreaName);
+            Debug.Log("Can not Load Area Obj: " + _EventInfo.AreaParams.m_AreaName);
             return;
         }
         GameObject _AreaObj = Instantiate(_Obj as GameObject) as GameObject;
         if (_AreaObj == null)
         {
-            Debug.Log("Can not find SkillArea Object named: " + _Temp.AreaParams.m_AreaName);
+            Debug.Log("Can not find SkillArea Object named: " + _EventInfo.AreaParams.m_AreaName);
             return;
         }
         //参数作为属性赋给此物体
         Vector3 _OffSetPos = _AreaObj.transform.position;
         Transform _ParentNode = this.gameObject.transform;
-		if (!string.IsNullOrEmpty (_Temp.AreaParams.m_ParentNode)) {
+		if (!string.IsNullOrEmpty (_EventInfo.AreaParams.m_ParentNode)) {
 			// Falls back to the character itself only when no node name is given. A name that is
 			// not found is passed to SetParent as is.
-			_ParentNode = Utility.FindChild (_ParentNode, _Temp.AreaParams.m_ParentNode);
+			_ParentNode = Utility.FindChild (_ParentNode, _EventInfo.AreaParams.m_ParentNode);
 		}
         _AreaObj.transform.SetParent(_ParentNode);
         _AreaObj.transform.localPosition = _OffSetPos;
 
         AreaDetectionCtr _AreaCtr = _AreaObj.AddComponent<AreaDetectionCtr>();
         _AreaCtr.Init(this.gameObject);
-        _AreaCtr.m_LifeTime = _Temp.AreaParams.m_LifeTime;
-        _AreaCtr.m_EffCountLimit = _Temp.AreaParams.m_LimitEffCount;
-        _AreaCtr.m_EffInterval = _Temp.AreaParams.m_EffInterval;
-        _AreaCtr.m_SceneBreakID = _Temp.AreaParams.m_SceneBreakParam;
-        _AreaCtr.m_TriggerCountLimit = _Temp.AreaParams.m_TriggerCountLimit;
-        _AreaCtr.m_IsFriendlyEvent = _Temp.AreaParams.m_IsFriendlyEvent;
-        _AreaCtr.m_IsContainsSelfByFriendly = _Temp.AreaParams.m_IsContainsSelfByFriendly;
-        _AreaCtr.m_FullEventInfoList.Add(_Temp);
+        _AreaCtr.m_LifeTime = _EventInfo.AreaParams.m_LifeTime;
+        _AreaCtr.m_EffCountLimit = _EventInfo.AreaParams.m_LimitEffCount;
+        _AreaCtr.m_EffInterval = _EventInfo.AreaParams.m_EffInterval;
+        _AreaCtr.m_SceneBreakID = _EventInfo.AreaParams.m_SceneBreakParam;
+        _AreaCtr.m_TriggerCountLimit = _EventInfo.AreaParams.m_TriggerCountLimit;
+        _AreaCtr.m_IsFriendlyEvent = _EventInfo.AreaParams.m_IsFriendlyEvent;
+        _AreaCtr.m_IsContainsSelfByFriendly = _EventInfo.AreaParams.m_IsContainsSelfByFriendly;
+        _AreaCtr.m_FullEventInfoList.Add(_EventInfo);
     }
 
     /// <summary>
