@@ -33,12 +33,12 @@ public class ImageDialogBox : MonoBehaviour
         {
             // If the confirm panel is open, cancel only closes it and clears choice 2, leaving the
             // tip itself open.
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy)
+            if (confirmPanel.activeInHierarchy)
             {
-                ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
-                ggo.SetActive(false);
+                confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                confirmPanel.SetActive(false);
                 return;
             }
             else
@@ -60,9 +60,9 @@ public class ImageDialogBox : MonoBehaviour
 
         if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
         {
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy == false)
+            if (confirmPanel.activeInHierarchy == false)
             {
                 int spriteCount = 0;
                 int nowCount = 0;
@@ -88,24 +88,24 @@ public class ImageDialogBox : MonoBehaviour
             {
                 // While the panel is open, left and right just swap which of the two toggles is
                 // selected.
-                if (ggo.transform.GetChild(1).GetComponent<UIToggle>().value)
+                if (confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value)
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = true;
                 }
                 else
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = true;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
                 }
             }
         }
 
         if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
         {
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy == false)
+            if (confirmPanel.activeInHierarchy == false)
             {
                 int spriteCount = 0;
                 int nowCount = 0;
@@ -127,15 +127,15 @@ public class ImageDialogBox : MonoBehaviour
             }
             else
             {
-                if (ggo.transform.GetChild(1).GetComponent<UIToggle>().value)
+                if (confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value)
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = true;
                 }
                 else
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = true;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
                 }
             }
 
@@ -143,24 +143,24 @@ public class ImageDialogBox : MonoBehaviour
 
         if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
         {
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy == true)
+            if (confirmPanel.activeInHierarchy == true)
             {
 
                 // Toggle 2 here is the choice that sets NotNeedGuide. The Gif box uses toggle 1
                 // for the same choice.
-                if (ggo.transform.GetChild(2).GetComponent<UIToggle>().value)
+                if (confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value)
                 {
                     SingletonBase<StatusManager>.Instance.GStatus.NotNeedGuide = true;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
-                    ggo.SetActive(false);
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                    confirmPanel.SetActive(false);
                     Hide();
                 }
                 else
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-                    ggo.SetActive(false);
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+                    confirmPanel.SetActive(false);
                     Hide();
                 }
             }
@@ -320,9 +320,9 @@ public class ImageDialogBox : MonoBehaviour
 
     public void OpenNextTips()
     {
-        GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
-        ggo.SetActive(true);
-        ggo.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+        GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
+        confirmPanel.SetActive(true);
+        confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = true;
     }
 
 }
