@@ -22,12 +22,12 @@ public class GifDialogBox : MonoBehaviour
         if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
         {
             // Cancel with the panel open only closes the panel.
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy)
+            if (confirmPanel.activeInHierarchy)
             {
-                ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
-                ggo.SetActive(false);
+                confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                confirmPanel.SetActive(false);
                 return;
             }
             else
@@ -45,19 +45,19 @@ public class GifDialogBox : MonoBehaviour
 
         if (InputManager.HaveInput(InputCode.Left, KeyPressType.Down))
         {
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy == true)
+            if (confirmPanel.activeInHierarchy == true)
             {
-                if (ggo.transform.GetChild(1).GetComponent<UIToggle>().value)
+                if (confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value)
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = true;
                 }
                 else
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = true;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
                 }
             }
         }
@@ -65,19 +65,19 @@ public class GifDialogBox : MonoBehaviour
         if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
         {
 
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy == true)
+            if (confirmPanel.activeInHierarchy == true)
             {
-                if (ggo.transform.GetChild(1).GetComponent<UIToggle>().value)
+                if (confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value)
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = true;
                 }
                 else
                 {
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = true;
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
                 }
             }
 
@@ -88,23 +88,23 @@ public class GifDialogBox : MonoBehaviour
 
         if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
         {
-            GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
+            GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
 
-            if (ggo.activeInHierarchy == true)
+            if (confirmPanel.activeInHierarchy == true)
             {
 
                 // Toggle 1 here is the choice that sets NotNeedGuide.
-                if (ggo.transform.GetChild(1).GetComponent<UIToggle>().value)
+                if (confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value)
                 {
                     SingletonBase<StatusManager>.Instance.GStatus.NotNeedGuide = true;
-                    ggo.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-                    ggo.SetActive(false);
+                    confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+                    confirmPanel.SetActive(false);
                     Hide();
                 }
                 else
                 {
-                    ggo.transform.GetChild(2).GetComponent<UIToggle>().value = false;
-                    ggo.SetActive(false);
+                    confirmPanel.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+                    confirmPanel.SetActive(false);
                     Hide();
                 }
             }
@@ -157,8 +157,8 @@ public class GifDialogBox : MonoBehaviour
 
     public void OpenNextTips()
     {
-        GameObject ggo = gameObject.transform.parent.parent.GetChild(4).gameObject;
-        ggo.SetActive(true);
-        ggo.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+        GameObject confirmPanel = gameObject.transform.parent.parent.GetChild(4).gameObject;
+        confirmPanel.SetActive(true);
+        confirmPanel.transform.GetChild(1).GetComponent<UIToggle>().value = true;
     }
 }
