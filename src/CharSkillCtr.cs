@@ -1128,16 +1128,16 @@ public class CharSkillCtr : MonoBehaviour
 
         for (int i = 0; i < objs.Count; i++)
         {
-            CharInstanceModel t = objs[i].GetComponent<CharInstanceModel>();
-            if (t != null && charModel != null)
+            CharInstanceModel targetModel = objs[i].GetComponent<CharInstanceModel>();
+            if (targetModel != null && charModel != null)
             {
                 // Anyone with NonStandPoint on either side is ignored.
-                if (charModel.RoleStatus.SideNum == CampType.NonStandPoint || t.RoleStatus.SideNum == CampType.NonStandPoint)
+                if (charModel.RoleStatus.SideNum == CampType.NonStandPoint || targetModel.RoleStatus.SideNum == CampType.NonStandPoint)
                     continue;
 
                 if (
-                    !isFriendly && charModel.RoleStatus.SideNum != t.RoleStatus.SideNum ||
-                    isFriendly && charModel.RoleStatus.SideNum == t.RoleStatus.SideNum
+                    !isFriendly && charModel.RoleStatus.SideNum != targetModel.RoleStatus.SideNum ||
+                    isFriendly && charModel.RoleStatus.SideNum == targetModel.RoleStatus.SideNum
                     )
                 {
                     if (objs[i].GetComponent<CharCtr>() != null && objs[i].GetComponent<CharCtr>().roleEntity != null)
