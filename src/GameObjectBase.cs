@@ -358,13 +358,13 @@ public class GameObjectBase : MonoBehaviour
 
             string[] param = MissileObj.Target.Split('|');
             float time = float.Parse(param[0], CultureInfo.InvariantCulture);
-            string[] param2 = param[1].Split(',');
-            Vector3 target = new Vector3(float.Parse(param2[0], CultureInfo.InvariantCulture), float.Parse(param2[1], CultureInfo.InvariantCulture), float.Parse(param2[2], CultureInfo.InvariantCulture));
+            string[] rotateParts = param[1].Split(',');
+            Vector3 rotateOffset = new Vector3(float.Parse(rotateParts[0], CultureInfo.InvariantCulture), float.Parse(rotateParts[1], CultureInfo.InvariantCulture), float.Parse(rotateParts[2], CultureInfo.InvariantCulture));
 
             if (param.Length > 3) //设置弹道相对于施放弹道初始角度
             {
-                string[] param3 = param[3].Split(',');
-                Vector3 addAngle = new Vector3(float.Parse(param3[0], CultureInfo.InvariantCulture), float.Parse(param3[1], CultureInfo.InvariantCulture), float.Parse(param3[2], CultureInfo.InvariantCulture));
+                string[] addAngleParts = param[3].Split(',');
+                Vector3 addAngle = new Vector3(float.Parse(addAngleParts[0], CultureInfo.InvariantCulture), float.Parse(addAngleParts[1], CultureInfo.InvariantCulture), float.Parse(addAngleParts[2], CultureInfo.InvariantCulture));
                 if (attackForward == AttackForwad.CHARFORWARD)
                 {
                     // Under CHARFORWARD, a zero extra angle keeps the current rotation instead of
@@ -391,7 +391,7 @@ public class GameObjectBase : MonoBehaviour
             }
             // Tweens from the current local angles by the configured offset over the configured
             // number of seconds.
-            transform.DOLocalRotate(transform.localEulerAngles + target, time);
+            transform.DOLocalRotate(transform.localEulerAngles + rotateOffset, time);
         }
         else if (MissileObj.MoveWay == MoveWay.Line)
         {
