@@ -929,20 +929,20 @@ public class GameObjectBase : MonoBehaviour
                 BornAttackTargetPosition.x = targetPos.x;
                 if (FollowTarget.GetComponent<CharCtr>() != null)
                 {
-                    CharStatesParams target;
-                    target = FollowTarget.GetComponent<CharCtr>().GetCharStateParams();
+                    CharStatesParams targetStates;
+                    targetStates = FollowTarget.GetComponent<CharCtr>().GetCharStateParams();
                     // Target height is tracked only while the target's m_FloatPara is 0; otherwise
                     // the last aimed height is kept.
-                    if (target != null && target.m_FloatPara == 0 && BornAttackTargetPosition.y != targetPos.y)
+                    if (targetStates != null && targetStates.m_FloatPara == 0 && BornAttackTargetPosition.y != targetPos.y)
                     {
                         BornAttackTargetPosition.y = targetPos.y;
                     }
                 }
                 else if (FollowTarget.GetComponent<CharPartCtr>() != null)
                 {
-                    CharStatesParams target;
-                    target = FollowTarget.GetComponent<CharPartCtr>().CharObj.GetComponent<CharCtr>().GetCharStateParams();
-                    if (target != null && target.m_FloatPara == 0 && BornAttackTargetPosition.y != targetPos.y)
+                    CharStatesParams targetStates;
+                    targetStates = FollowTarget.GetComponent<CharPartCtr>().CharObj.GetComponent<CharCtr>().GetCharStateParams();
+                    if (targetStates != null && targetStates.m_FloatPara == 0 && BornAttackTargetPosition.y != targetPos.y)
                     {
                         BornAttackTargetPosition.y = targetPos.y;
                     }
