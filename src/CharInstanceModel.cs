@@ -94,10 +94,10 @@ public class CharInstanceModel : MonoBehaviour
         }
         if (skill != null)
         {
-            double del = skill.SkillCoolingTime;
+            double coolingTime = skill.SkillCoolingTime;
             // The percent scales the base time: 10 s with a percent of -0.2 gives 10 + 10 * -0.2 =
             // 8 s.
-            del += del * Status.GetSkillCoolingTimePercent(Launcher, skill.ID);
+            coolingTime += coolingTime * Status.GetSkillCoolingTimePercent(Launcher, skill.ID);
             
 
             // Only one entry per skill name: a repeat cast restarts the existing countdown instead
@@ -105,13 +105,13 @@ public class CharInstanceModel : MonoBehaviour
             SkillCoolTimeInfo info = allNoMotionSkillCoolingTimeList.FirstOrDefault(s => s.skillName == name);
             if (info != null)
             {
-                info.currentCoolingTime = del;
+                info.currentCoolingTime = coolingTime;
             }
             else
             {
                 info = new SkillCoolTimeInfo();
                 info.skillName = name;
-                info.currentCoolingTime = del;
+                info.currentCoolingTime = coolingTime;
                 allNoMotionSkillCoolingTimeList.Add(info);
             }
         }
@@ -168,8 +168,8 @@ public class CharInstanceModel : MonoBehaviour
         {
             return;
         }
-        var m_CharCtr = GetComponent<CharCtr>();
-        if (m_CharCtr.roleEntity == null)
+        var charCtr = GetComponent<CharCtr>();
+        if (charCtr.roleEntity == null)
         {
             Debug.Log("没找到角色" + gameObject.name + "的实体数据!");
             return;
@@ -205,7 +205,7 @@ public class CharInstanceModel : MonoBehaviour
 
         // Cooldowns above keep ticking at any distance, but timed statuses only advance while the
         // character is within DisableDistance of the gate camera.
-        if (Vector3.Distance(transform.position, LWeather.GetGateCamera().transform.position) > m_CharCtr.roleEntity.DisableDistance)
+        if (Vector3.Distance(transform.position, LWeather.GetGateCamera().transform.position) > charCtr.roleEntity.DisableDistance)
         {
             return;
         }
