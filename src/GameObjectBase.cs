@@ -1231,9 +1231,9 @@ public class GameObjectBase : MonoBehaviour
                     }
                     else if (followMoveWay == 3)
                     {
-                        float speed = randFollowSpeedX;
-                        Vector3 dir = AreaDetectionCtr.GetColliderMiddle(FollowTarget);
-                        this.transform.position = Vector3.MoveTowards(this.transform.position, dir, speed * Time.deltaTime);
+                        float followSpeed = randFollowSpeedX;
+                        Vector3 targetMiddle = AreaDetectionCtr.GetColliderMiddle(FollowTarget);
+                        this.transform.position = Vector3.MoveTowards(this.transform.position, targetMiddle, followSpeed * Time.deltaTime);
                     }
                 }
                 else
