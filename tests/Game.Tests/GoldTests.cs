@@ -12,7 +12,7 @@ using static Game.Tests.TestScene;
 namespace Game.Tests
 {
     /// <summary>
-    /// Gold and items: the store (buy, sell), paying an NPC, strengthen, dismantle and the smithy. Rows of issue 17:
+    /// Gold and items: the store (buy, sell), paying an NPC, strengthen, dismantle and the smithy. The table rows used:
     /// props 17001 Vendor Blade (weapon, sells at 100), 17002 Iron Ore (weapon strengthen material), 17003 Repair Gel,
     /// 17004 Family Locket (not for sale), 17005 Alloy Plate (smithy product); store 17000 sells the gel at 30;
     /// formula 17301 (3 ore + 1 gel + 150 gold); Config IntensifyGold* 0.5 / 2 / 0.2.
