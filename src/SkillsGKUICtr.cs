@@ -41,11 +41,11 @@ public class SkillsGKUICtr :MonoBehaviour  {
         openlist = RoleStatus.OpenMasteryList;
         PassiveSkillsList = RoleStatus.PassiveSkillsList;
         FightAttributeList = RoleStatus.FightAttributeList;
-        int num1 = 0;
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
-        int num5 = 0;
+        int level2Cost = 0;
+        int otherLevelCost = 0;
+        int level3Cost = 0;
+        int level1Cost = 0;
+        int totalPoints = 0;
       for (int j = 0; j < openlist.Count; j++) {
             int ID = openlist[j];
             // Each open mastery ID must have a row in the filtered table, because a missing row
@@ -55,23 +55,23 @@ public class SkillsGKUICtr :MonoBehaviour  {
             // buckets only split it by level.
             if (esMastery.MasteryNum == 1)
             {
-                num4 += esMastery.ConsumeValue;
+                level1Cost += esMastery.ConsumeValue;
             }
             else if (esMastery.MasteryNum == 2) {
-                num1 += esMastery.ConsumeValue;
+                level2Cost += esMastery.ConsumeValue;
             }
             else if (esMastery.MasteryNum == 3)
             {
-                num3 += esMastery.ConsumeValue;
+                level3Cost += esMastery.ConsumeValue;
             }
             else{
             
-                num2 += esMastery.ConsumeValue;
+                otherLevelCost += esMastery.ConsumeValue;
             }
         }
-      // num5 is the points spent plus the points left, for example 3 left and costs of 2 and 4
+      // totalPoints is the points spent plus the points left, for example 3 left and costs of 2 and 4
       // spent gives 9.
-      num5 = RoleStatus.MasteryNum + num1 + num2 + num3 + num4;
+      totalPoints = RoleStatus.MasteryNum + level2Cost + otherLevelCost + level3Cost + level1Cost;
 
       string fString = string.Empty;
       // Any first-child name other than "CH" gets the second text.
@@ -86,10 +86,10 @@ public class SkillsGKUICtr :MonoBehaviour  {
         // points left.
         if (fatherui.GetComponent<NewUICtr>().PointSkill > RoleStatus.MasteryNum)
         {
-            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = num5 + " ([FF0000FF]" + fString + RoleStatus.MasteryNum + "[-])";
+            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = totalPoints + " ([FF0000FF]" + fString + RoleStatus.MasteryNum + "[-])";
         }
         else {
-            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = num5 + " (" + fString + RoleStatus.MasteryNum + ")";
+            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = totalPoints + " (" + fString + RoleStatus.MasteryNum + ")";
         }
     }
 }
