@@ -606,7 +606,7 @@ public class SmithyCtr : MonoBehaviour {
             for (int i = 0; i < propsFormulaItemList.Count;i++ )
             {
                 var PropsFormulaItem = propsFormulaItemList[i];
-                var num = PropsFormulaItem.NeedNum;
+                var needNum = PropsFormulaItem.NeedNum;
                 var myProp = Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.FirstOrDefault(c => c.PropID == PropsFormulaItem.PropsID);
 
                 if(myProp == null)
@@ -619,7 +619,7 @@ public class SmithyCtr : MonoBehaviour {
                     break;
                 }
                 var havenum = myProp.Num;
-                if(num > havenum)
+                if(needNum > havenum)
                 {
                     CreatTrue = false;
                     if (LGame.CurrentLanguage == "CH")
@@ -652,10 +652,10 @@ public class SmithyCtr : MonoBehaviour {
                 for (int i = 0; i < propsFormulaItemList.Count; i++)
                 {
                     var PropsFormulaItem = propsFormulaItemList[i];
-                    var num = PropsFormulaItem.NeedNum;
+                    var needNum = PropsFormulaItem.NeedNum;
                     var myProp = Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.FirstOrDefault(c => c.PropID == PropsFormulaItem.PropsID);
 
-                    myProp.Num -= num;
+                    myProp.Num -= needNum;
                     if (myProp.Num <= 0)
                     {
                         Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.Remove(myProp);
