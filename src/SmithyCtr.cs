@@ -310,9 +310,7 @@ public class SmithyCtr : MonoBehaviour {
             }
             else
             {
-                var num = myProp.Num;
-
-                _haveNum = num.ToString();
+                _haveNum = myProp.Num.ToString();
             }
             
             string _needNum = PropsFormulaItem.NeedNum.ToString();
@@ -402,8 +400,7 @@ public class SmithyCtr : MonoBehaviour {
                 float peifangvalue = peifangScrollbar.GetComponent<Scrollbar>().value;
                 if (peifangvalue != 0)
                 {
-                    float valudsess = peifangvalue - (1.0f / (peifangGrid.transform.childCount - 5));
-                    peifangScrollbar.GetComponent<Scrollbar>().value = valudsess;
+                    peifangScrollbar.GetComponent<Scrollbar>().value = peifangvalue - (1.0f / (peifangGrid.transform.childCount - 5));
                 }
             }
             
@@ -476,8 +473,7 @@ public class SmithyCtr : MonoBehaviour {
                 float cailiaovalue = cailiaoScrollbar.GetComponent<Scrollbar>().value;
                 if (cailiaovalue != 0)
                 {
-                    float valudsess = cailiaovalue - (1.0f / (cailiaoGrid.transform.childCount - 5));
-                    cailiaoScrollbar.GetComponent<Scrollbar>().value = valudsess;
+                    cailiaoScrollbar.GetComponent<Scrollbar>().value = cailiaovalue - (1.0f / (cailiaoGrid.transform.childCount - 5));
                 }
             }
         }
