@@ -1566,10 +1566,10 @@ public class StrengthenCtr : MonoBehaviour
         if (CharStatus.Gold < cost)
             return 1;
         // Must stay in step with ShowNum. An item at level 2 needs 2 × 3 = 6 materials.
-        int num = 2 * NextLevel;
+        int neededCount = 2 * NextLevel;
         // Counts across every bag stack of this material, so split stacks add up.
         int count = CharStatus.PropsList.Where(c => c.PropID == materialID).Sum(c => (int)c.Num);
-        if (count < num)
+        if (count < neededCount)
             return 2;
         switch (NextLevel)
         {
