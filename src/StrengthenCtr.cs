@@ -1568,7 +1568,7 @@ public class StrengthenCtr : MonoBehaviour
         // Must stay in step with ShowNum. An item at level 2 needs 2 × 3 = 6 materials.
         int neededCount = 2 * NextLevel;
         // Counts across every bag stack of this material, so split stacks add up.
-        int count = CharStatus.PropsList.Where(c => c.PropID == materialID).Sum(c => (int)c.Num);
+        int count = CharStatus.PropsList.Where(c => c.PropID == materialID).Sum(c => c.Num);
         if (count < neededCount)
             return 2;
         switch (NextLevel)
