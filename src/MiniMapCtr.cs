@@ -910,11 +910,11 @@ public class MiniMapCtr : MonoBehaviour
             nBlack = Instantiate(GameResource.Load("Prefabs/UI/MapBlack")) as GameObject;
             nBlack.transform.parent = this.Mapobj.transform;
             // Tiles are drawn at twice the grid size (i = 2) and stay centred on the grid.
-            nBlack.GetComponent<UISprite>().width = (int)(ARXW) * i;
-            nBlack.GetComponent<UISprite>().height = (int)(ARYH) * i;
+            nBlack.GetComponent<UISprite>().width = ARXW * i;
+            nBlack.GetComponent<UISprite>().height = ARYH * i;
             nBlack.GetComponent<UISprite>().depth = 5;
-            nBlack.transform.GetChild(0).GetComponent<UISprite>().width = (int)(ARXW) * i;
-            nBlack.transform.GetChild(0).GetComponent<UISprite>().height = (int)(ARYH) * i;
+            nBlack.transform.GetChild(0).GetComponent<UISprite>().width = ARXW * i;
+            nBlack.transform.GetChild(0).GetComponent<UISprite>().height = ARYH * i;
             nBlack.transform.localScale = new Vector3(1, 1, 1);
             nBlack.transform.localPosition = new Vector3((ARXXZ + ARXW / 2) - map.width / 2, (ARYXZ + ARYH / 2) - map.height / 2);
             nBlack.transform.GetChild(0).GetComponent<UISprite>().depth = 5;
