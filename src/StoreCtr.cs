@@ -636,7 +636,7 @@ public class StoreCtr: MonoBehaviour
                 if (eProp.EquippedPart == EquipmentType.Weapon)
                 {
                     m_Attribute1.SetActive(true);
-                    int damageValue = (int)attr.GetAttackValue();
+                    int damageValue = attr.GetAttackValue();
                     string damageValueStr = String.Empty + damageValue;
                     if (!isStore)
                     {
