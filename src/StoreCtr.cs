@@ -743,10 +743,10 @@ public class StoreCtr: MonoBehaviour
                 }
                 if (!isStore)
                 {
-                    string str = player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.FirstOrDefault(c => c.ID == propID).Attribute.GetOtherAttributes();
+                    string otherAttributes = player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.FirstOrDefault(c => c.ID == propID).Attribute.GetOtherAttributes();
                     m_OthersAttibute.fontSize = 20;
                     m_EquipmentDesc.fontSize = 20;
-                    m_OthersAttibute.text = str;
+                    m_OthersAttibute.text = otherAttributes;
                     m_EquipmentDesc.text = eProp.Description;
                 }
                 else
@@ -1156,28 +1156,28 @@ public class StoreCtr: MonoBehaviour
 
     string GetEquipmentTypeTag(EProps propInfo)
     {
-        string temp = propInfo.EquippedPart.ToString();
+        string typeTag = propInfo.EquippedPart.ToString();
         if (LGame.CurrentLanguage == "CH")
         {
             if (propInfo.EquippedPart == EquipmentType.Weapon)
             {
-                temp = "武器";
+                typeTag = "武器";
             }
             else if (propInfo.EquippedPart == EquipmentType.Body)
             {
-                temp = "套装";
+                typeTag = "套装";
             }
             else if (propInfo.EquippedPart == EquipmentType.Boots)
             {
-                temp = "靴子";
+                typeTag = "靴子";
             }
             else
             {
-                temp = "组件";
+                typeTag = "组件";
             }
 
         }
-        return temp;
+        return typeTag;
     }
 
     /// <summary>
@@ -1186,7 +1186,7 @@ public class StoreCtr: MonoBehaviour
     /// </summary>
     string GetQualityTypeTag(string PropID)
     {
-        string temp = string.Empty;
+        string qualityTag = string.Empty;
         var prop = LPlayerStatus.GetCurrentPlayerStatus().PropsList.FirstOrDefault(p => p.ID == PropID);
         if (prop != null)
         {
@@ -1194,15 +1194,15 @@ public class StoreCtr: MonoBehaviour
             {
                 if (prop.quality == QualityType.Legend)
                 {
-                    temp = "传奇";
+                    qualityTag = "传奇";
                 }
                 else if (prop.quality == QualityType.Ordinary)
                 {
-                    temp = "普通";
+                    qualityTag = "普通";
                 }
                 else if (prop.quality == QualityType.Rare)
                 {
-                    temp = "稀有";
+                    qualityTag = "稀有";
                 }
             }
         }
@@ -1213,20 +1213,20 @@ public class StoreCtr: MonoBehaviour
                 var eProp = LBase.Get<EProps>(int.Parse(PropID));
                 if (eProp.Quality == QualityType.Legend)
                 {
-                    temp = "传奇";
+                    qualityTag = "传奇";
                 }
                 else if (eProp.Quality == QualityType.Ordinary)
                 {
-                    temp = "普通";
+                    qualityTag = "普通";
                 }
                 else if (eProp.Quality == QualityType.Rare)
                 {
-                    temp = "稀有";
+                    qualityTag = "稀有";
                 }
             }
         }
 
-        return temp;
+        return qualityTag;
     }
 
     string GetPropIconName(EProps propInfo)
@@ -1238,7 +1238,7 @@ public class StoreCtr: MonoBehaviour
 
     bool IsTaskProp(int id)
     {
-        bool flag = false;
+        bool isTaskProp = false;
         for (int i = 0; i < player.GetComponent<CharInstanceModel>().RoleStatus.TaskList.Count; i++)
         {
             IMRoleTask roleTask = player.GetComponent<CharInstanceModel>().RoleStatus.TaskList[i];
@@ -1256,12 +1256,12 @@ public class StoreCtr: MonoBehaviour
                 // the template ID as a string.
                 if (taskE.ExcuteType == TaskExcuteType.GetProps && taskE.TargetValue == id.ToString())
                 {
-                    flag = true;
+                    isTaskProp = true;
                     break;
                 }
             }
         }
-        return flag;
+        return isTaskProp;
     }
 
     public void ShowErrPanel()
@@ -1288,9 +1288,9 @@ public class StoreCtr: MonoBehaviour
         IMRole role = LPlayerStatus.FindPlayerStatus(LPlayerStatus.CurrentPlayer);
         IMRoleProps curProp = role.PropsList.FirstOrDefault(c => c.ID == targetPropID);
 
-        int temp;
+        int maxNum;
         if (targetSideOfMy == 1)
-            temp = curProp.Num;
+            maxNum = curProp.Num;
         else
         {
             EStoreProps eStoreProp = GetPropInfo() as EStoreProps;
@@ -1299,16 +1299,16 @@ public class StoreCtr: MonoBehaviour
             // The most the player can afford at the adjusted price, rounded down. Example: 250
             // gold at price 80 gives 3. A price of zero after adjustment would divide by zero
             // here.
-            temp = (int)(role.Gold / price);
+            maxNum = (int)(role.Gold / price);
             
         }
 
         // Caps the quantity at what is owned (sell) or affordable (buy). Holding Right past the
         // cap keeps the value at the cap instead of growing it.
-        CurrentPropNum = Mathf.Min(temp, CurrentPropNum);
+        CurrentPropNum = Mathf.Min(maxNum, CurrentPropNum);
         // With a single unit available the formula below would divide by zero, so the knob is
         // pinned to the right end.
-        if (temp == 1)
+        if (maxNum == 1)
         {
             m_NumPoint.transform.localPosition = new Vector3(140, 0, 0);
         }
@@ -1316,7 +1316,7 @@ public class StoreCtr: MonoBehaviour
         {
             // Maps the quantity linearly onto the slider track from -140 to +140. Example:
             // quantity 3 of at most 5 gives -140 + (2/4)*280 = 0, the centre.
-            m_NumPoint.transform.localPosition = new Vector3(-140 + ((CurrentPropNum - 1) / ((float)(temp - 1))) * 280, 0, 0);
+            m_NumPoint.transform.localPosition = new Vector3(-140 + ((CurrentPropNum - 1) / ((float)(maxNum - 1))) * 280, 0, 0);
         }
         
         m_SaleNum.fontSize = 18;
