@@ -1231,9 +1231,7 @@ public class StoreCtr: MonoBehaviour
 
     string GetPropIconName(EProps propInfo)
     {
-        string res = null;
-        res = LPlayerPropsStatus.GetPropIconName(propInfo.ID);
-        return res;
+        return LPlayerPropsStatus.GetPropIconName(propInfo.ID);
     }
 
     bool IsTaskProp(int id)
