@@ -38,7 +38,7 @@ public class MonsterLairObj : MonoBehaviour
             boxCollider = gameObject.AddComponent<BoxCollider>();
         }
         boxCollider.isTrigger = true;
-        gameObject.layer = 21;
+        gameObject.layer = (int)GameLevel.ObstacleTrigger;
     }
     private void Update()
     {
