@@ -41,7 +41,7 @@ public class MusicTrigger : MonoBehaviour
         }
         box.isTrigger = true;
         
-        this.gameObject.layer = 21;
+        this.gameObject.layer = (int)GameLevel.ObstacleTrigger;
     }
 
     void Update()
