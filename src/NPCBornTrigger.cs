@@ -25,7 +25,7 @@ public class NPCBornTrigger : MonoBehaviour {
         }
         bc.isTrigger = true;
         // Trigger boxes are put on layer 21.
-        gameObject.layer = 21;
+        gameObject.layer = (int)GameLevel.ObstacleTrigger;
     }
 
     void Update()
