@@ -70,7 +70,7 @@ public class NormalTriger : MonoBehaviour {
             boxCollider = gameObject.AddComponent<BoxCollider>();
         }
         boxCollider.isTrigger = true;
-        gameObject.layer = 21;
+        gameObject.layer = (int)GameLevel.ObstacleTrigger;
         // A saved status replaces CanTrigerTimes with the stored remaining count, so a zone used
         // up in an earlier visit removes itself at once.
         if (LMapStatus.IsHaveObjectStatus(transform.gameObject.name, SaveStatus))
