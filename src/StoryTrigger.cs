@@ -25,7 +25,7 @@ public class StoryTrigger : MonoBehaviour {
             collider = this.gameObject.AddComponent<BoxCollider>();
         }
         collider.isTrigger = true;
-        this.gameObject.layer = 21;
+        this.gameObject.layer = (int)GameLevel.ObstacleTrigger;
     }
 
     // Update is called once per frame
