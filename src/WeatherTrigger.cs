@@ -52,7 +52,7 @@ public class WeatherTrigger : MonoBehaviour
         }
         box.isTrigger = true;
 
-        this.gameObject.layer = 21;
+        this.gameObject.layer = (int)GameLevel.ObstacleTrigger;
     }
 
     void Update()
