@@ -29,12 +29,12 @@ public class PlayerStopCtr : MonoBehaviour
             return;
         // Tags are searched every frame; charList ensures IgnoreCollision runs only once per
         // object.
-        GameObject[] array = GameObject.FindGameObjectsWithTag("NPC");
-        for (int i = 0; i < array.Length; i++)
+        GameObject[] npcs = GameObject.FindGameObjectsWithTag("NPC");
+        for (int i = 0; i < npcs.Length; i++)
         {
             // Objects whose name contains "_Caster" are never ignored and keep colliding.
-            if (array[i].name.Contains("_Caster")) continue;
-            GameObject go = array[i];
+            if (npcs[i].name.Contains("_Caster")) continue;
+            GameObject go = npcs[i];
             if (charList.Contains(go))
                 continue;
             charList.Add(go);
