@@ -35,40 +35,40 @@ public class PromptObjCtr : MonoBehaviour {
 
         string content = PromptEntity.Content;
 
-        GameObject ggo = gameObject.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(0).gameObject;
-        GameObject ggo1 = gameObject.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(1).gameObject;
+        GameObject firstLayout = gameObject.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(0).gameObject;
+        GameObject secondLayout = gameObject.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(1).gameObject;
         
         GameObject currentUI = null;
 
-        // A "{" in the content selects the second sprite layout (ggo1) and hides the first by
+        // A "{" in the content selects the second sprite layout (secondLayout) and hides the first by
         // alpha, so both objects stay active and only one is visible.
         if(content.Contains("{") == true)
         {
             //有两个
 
-            ggo.GetComponent<UISprite>().alpha = 0f;
-            ggo1.GetComponent<UISprite>().alpha = 1f;
+            firstLayout.GetComponent<UISprite>().alpha = 0f;
+            secondLayout.GetComponent<UISprite>().alpha = 1f;
 
-            currentUI = ggo1;
+            currentUI = secondLayout;
         }
         else
         {
-            ggo.GetComponent<UISprite>().alpha = 1f;
-            ggo1.GetComponent<UISprite>().alpha = 0f;
+            firstLayout.GetComponent<UISprite>().alpha = 1f;
+            secondLayout.GetComponent<UISprite>().alpha = 0f;
 
-            currentUI = ggo;
-
-        }
-
-
-        if(ggo.activeInHierarchy == false)
-        {
-            ggo.SetActive(true);
+            currentUI = firstLayout;
 
         }
-        if (ggo1.activeInHierarchy == false)
+
+
+        if(firstLayout.activeInHierarchy == false)
         {
-            ggo1.SetActive(true);
+            firstLayout.SetActive(true);
+
+        }
+        if (secondLayout.activeInHierarchy == false)
+        {
+            secondLayout.SetActive(true);
 
         }
 
@@ -262,12 +262,12 @@ public class PromptObjCtr : MonoBehaviour {
     /// </summary>
     public void Hide()
     {
-        // Only the first sprite layout is reset here. ggo1 keeps its sprite until the next Show
+        // Only the first sprite layout is reset here. secondLayout keeps its sprite until the next Show
         // sets it again.
-        GameObject ggo = gameObject.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(0).gameObject;
+        GameObject firstLayout = gameObject.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(0).gameObject;
 
-        ggo.SetActive(false);
-        ggo.GetComponent<UISprite>().spriteName = string.Empty;
+        firstLayout.SetActive(false);
+        firstLayout.GetComponent<UISprite>().spriteName = string.Empty;
 
 
 
