@@ -111,12 +111,12 @@ public class NPCBorn : MonoBehaviour {
         }
 
         //生成随机数判断是否产生怪物    产生了的话第二段会循环到怪物名称时暂停循环  产生随机等级怪物
-        int a1 = UnityEngine.Random.Range(1, count + 1); 
+        int roll = UnityEngine.Random.Range(1, count + 1); 
         for (int i2 = 0; i2 < m_MaybeEnemyList.Length; i2++)
         {
             Comma(m_MaybeEnemyList[i2]);
-            a1 = a1 - int.Parse(m_number[2]);
-            if (a1 <= 0)
+            roll = roll - int.Parse(m_number[2]);
+            if (roll <= 0)
             {
                 string rolename = m_number[0];
                 // Strips the leading "l" and "v" characters, so "lv3" and "LV3" both give 3; the
