@@ -39,16 +39,16 @@ public class StoryObj : MonoBehaviour {
         }
 
         //关闭正在打开的弹出框
-        GameObject go = GameObject.Find("DialogCrt(Clone)");
-        if (go != null) {
-            DestroyImmediate(go);
+        GameObject dialogCrt = GameObject.Find("DialogCrt(Clone)");
+        if (dialogCrt != null) {
+            DestroyImmediate(dialogCrt);
             UIGlobCtr.Dialog = null;
         }
 
         //在打开的对话窗口
-        GameObject go1 = GameObject.Find("DialogBox(Clone)");
-        if (go1 != null) {
-            DestroyImmediate(go1);
+        GameObject dialogBox = GameObject.Find("DialogBox(Clone)");
+        if (dialogBox != null) {
+            DestroyImmediate(dialogBox);
         }
     }
 
@@ -137,27 +137,27 @@ public class StoryObj : MonoBehaviour {
                 // Events for this frame come from the voice language, and StorySay text (Paramet1)
                 // is then taken from the other language by matching ID.
                 currentEvents = DBase.ListAll<EStoryEvent>("EN").Where(c => c.OwnerID == m_StoryID && c.Frame == frame).ToList();
-                var currentEvents2 = DBase.ListAll<EStoryEvent>("CH").Where(c => c.OwnerID == m_StoryID).ToList();
+                var textEvents = DBase.ListAll<EStoryEvent>("CH").Where(c => c.OwnerID == m_StoryID).ToList();
 
                 foreach (var e in currentEvents) {
                     if (e.EventName == GameEventType.StorySay) {
-                        var e2 = currentEvents2.FirstOrDefault(c => c.ID == e.ID);
-                        if (e2 != null) {
+                        var textEvent = textEvents.FirstOrDefault(c => c.ID == e.ID);
+                        if (textEvent != null) {
                             // This writes into the loaded record, so the swapped text stays on it
                             // after the call.
-                            e.Paramet1 = e2.Paramet1;
+                            e.Paramet1 = textEvent.Paramet1;
                         }
                     }
                 }
             } else if(LGame.CurrentRealLanguage == "EN_CHSound") {
                 currentEvents = DBase.ListAll<EStoryEvent>("CH").Where(c => c.OwnerID == m_StoryID && c.Frame == frame).ToList();
-                var currentEvents2 = DBase.ListAll<EStoryEvent>("EN").Where(c => c.OwnerID == m_StoryID).ToList();
+                var textEvents = DBase.ListAll<EStoryEvent>("EN").Where(c => c.OwnerID == m_StoryID).ToList();
 
                 foreach (var e in currentEvents) {
                     if (e.EventName == GameEventType.StorySay) {
-                        var e2 = currentEvents2.FirstOrDefault(c => c.ID == e.ID);
-                        if (e2 != null) {
-                            e.Paramet1 = e2.Paramet1;
+                        var textEvent = textEvents.FirstOrDefault(c => c.ID == e.ID);
+                        if (textEvent != null) {
+                            e.Paramet1 = textEvent.Paramet1;
                         }
                     }
                 }
