@@ -87,22 +87,22 @@ public class RobotCtr : MonoBehaviour
         // Vertical gap to the low hover height only; x and z are zeroed out.
         Vector3 sPos = new Vector3(0, CurrentPosition.y, 0);
         Vector3 ePos = new Vector3(0, player.transform.position.y + DeltY + minRadius, 0);
-        float distance1 = Vector3.Distance(sPos, ePos);
+        float verticalGap = Vector3.Distance(sPos, ePos);
 
 
         Vector3 cur = new Vector3(CurrentPosition.x, 0, 0);
         Vector3 ePosbb = new Vector3(player.transform.position.x, 0, 0);
-        float distance2= Vector3.Distance(cur, ePosbb);
+        float horizontalGap= Vector3.Distance(cur, ePosbb);
 
-        float distance3 = Vector3.Distance(CurrentPosition, new Vector3(player.transform.position.x, player.transform.position.y + DeltY, player.transform.position.z));
+        float hoverPointGap = Vector3.Distance(CurrentPosition, new Vector3(player.transform.position.x, player.transform.position.y + DeltY, player.transform.position.z));
 
         // Diagonal threshold is sqrt(2*(maxRadius+1)^2), i.e. (maxRadius+1)*sqrt(2); with
         // maxRadius 1.3 that is about 3.25.
-        float radius = Mathf.Pow(maxRadius + 1, 2);
-        float angle = Mathf.Sqrt(radius * 2);
+        float radiusSquared = Mathf.Pow(maxRadius + 1, 2);
+        float diagonalLimit = Mathf.Sqrt(radiusSquared * 2);
         // Any one of the three gaps being too large starts fast follow; waitTime 0.5 delays the
         // idle wander once the drone catches up.
-        if (distance3 >= angle || distance2 >= maxRadius + 1 || distance1 > maxRadius)
+        if (hoverPointGap >= diagonalLimit || horizontalGap >= maxRadius + 1 || verticalGap > maxRadius)
         {
             FastFollow = true;
             waitTime = 0.5f;
@@ -118,10 +118,10 @@ public class RobotCtr : MonoBehaviour
         else
         {
             float middle_radius_powed = Mathf.Pow(middleRadius, 2);
-            float min_angle = Mathf.Sqrt(middle_radius_powed * 2);
-            // Since the outer check already failed, distance1 <= maxRadius is always true here, so
+            float middleDiagonalLimit = Mathf.Sqrt(middle_radius_powed * 2);
+            // Since the outer check already failed, verticalGap <= maxRadius is always true here, so
             // reaching this branch always clears FastFollow.
-            if (distance3 <= min_angle || distance2 <= middleRadius || distance1 <= maxRadius)
+            if (hoverPointGap <= middleDiagonalLimit || horizontalGap <= middleRadius || verticalGap <= maxRadius)
             {
                 FastFollow = false;
             }
@@ -138,7 +138,7 @@ public class RobotCtr : MonoBehaviour
             // ease back down toward 1.
             if (absx <= 0)
             {
-                if (distance2 >= maxRadius + 1 || distance1 > maxRadius)
+                if (horizontalGap >= maxRadius + 1 || verticalGap > maxRadius)
                 {
                     Accelete += 0.5f;
                     Accelete = Mathf.Min(5, Accelete);
@@ -238,10 +238,10 @@ public class RobotCtr : MonoBehaviour
                     _x = UnityEngine.Random.Range(player.transform.position.x - maxRadius, player.transform.position.x + maxRadius);
                 }
 
-                float vector = Vector3.Distance(new Vector3(CurrentPosition.x, 0, 0), new Vector3(_x, 0, 0));
+                float moveDistance = Vector3.Distance(new Vector3(CurrentPosition.x, 0, 0), new Vector3(_x, 0, 0));
                 // For a long horizontal move the old target height is kept, so the drone drops
                 // only on a later pass.
-                if (vector > minRadius)
+                if (moveDistance > minRadius)
                 {
                     _y = TargetPosition.y;
                 }
