@@ -29,8 +29,8 @@ public class SkillLableTipsCtr : MonoBehaviour {
                 // stops at the first toggle whose value is true.
                 for (int j = 0; j < gameObject.transform.GetChild(0).childCount; j++)
                 {
-                    GameObject objj = gameObject.transform.GetChild(0).GetChild(j).gameObject;
-                    if (objj.GetComponent<UIToggle>().value == true)
+                    GameObject toggleObj = gameObject.transform.GetChild(0).GetChild(j).gameObject;
+                    if (toggleObj.GetComponent<UIToggle>().value == true)
                     {
                         // Toggles 0 to 5 are decided by child 2 of the first tab, and toggles 6 to
                         // 11 by child 8 of the first tab, whichever tab is active. Any index from
@@ -71,8 +71,8 @@ public class SkillLableTipsCtr : MonoBehaviour {
                 // children.
                 for (int j = 0; j < gameObject.transform.GetChild(1).childCount; j++)
                 {
-                    GameObject objj = gameObject.transform.GetChild(1).GetChild(j).gameObject;
-                    if (objj.GetComponent<UIToggle>().value == true)
+                    GameObject toggleObj = gameObject.transform.GetChild(1).GetChild(j).gameObject;
+                    if (toggleObj.GetComponent<UIToggle>().value == true)
                     {
                         if (j >= 0 && j <= 5)
                         {
@@ -108,8 +108,8 @@ public class SkillLableTipsCtr : MonoBehaviour {
                 // Same scan again for the third tab, with sprites read from the first tab.
                 for (int j = 0; j < gameObject.transform.GetChild(2).childCount; j++)
                 {
-                    GameObject objj = gameObject.transform.GetChild(2).GetChild(j).gameObject;
-                    if (objj.GetComponent<UIToggle>().value == true)
+                    GameObject toggleObj = gameObject.transform.GetChild(2).GetChild(j).gameObject;
+                    if (toggleObj.GetComponent<UIToggle>().value == true)
                     {
                         if (j >= 0 && j <= 5)
                         {
