@@ -104,14 +104,14 @@ public class RayLineEffectCtr : MonoBehaviour
             }
             point = raycastHit.point;
         }      
-        RaycastHit RaycastHit2;
+        RaycastHit reverseRaycastHit;
         // The reverse cast runs from the hit point, or the end, back to the start. Physics.Raycast
         // ignores colliders it starts inside, so this catches a collider around the start point.
         // The shorter distance wins, never more than RawLineLength.
-        bool IsHit2 = RaycastHit(point, StartPoint.position, out RaycastHit2);
-        if (IsHit2)
+        bool IsReverseHit = RaycastHit(point, StartPoint.position, out reverseRaycastHit);
+        if (IsReverseHit)
         {            
-            float Distance = Vector3.Distance(StartPoint.position, RaycastHit2.point);
+            float Distance = Vector3.Distance(StartPoint.position, reverseRaycastHit.point);
             if (Distance < distance)
             {
                 distance = Distance;
