@@ -157,29 +157,29 @@ public class PropGridUICtr : MonoBehaviour
                                 #region 武器
 
                                 var _base = SelectProp.GetBaseAttackValue();
-                                int _str = SelectProp.GetAttackValue();
-                                string v = _str.ToString();
-                                AttackStr = v;
-                                string Strengthen = SelectProp.GetStrengthenAttackValue();
+                                int _total = SelectProp.GetAttackValue();
+                                string totalStr = _total.ToString();
+                                AttackStr = totalStr;
+                                string attackBonus = SelectProp.GetStrengthenAttackValue();
                                 // A bonus of empty or "0" means the item is not strengthened, and
                                 // only the total is shown.
-                                if (!string.IsNullOrEmpty(Strengthen)
-                                    && Strengthen != "0")
+                                if (!string.IsNullOrEmpty(attackBonus)
+                                    && attackBonus != "0")
                                 {
                                     // [54FF38FF] ... [-] is an NGUI inline colour. Example: total
                                     // 120, base 100, bonus "20" shows "120
                                     // (100[54FF38FF]+20[-])", with "+20" in green.
-                                    AttackStr = v + "  (" + _base + @"[54FF38FF]+" + Strengthen + @"[-])";
+                                    AttackStr = totalStr + "  (" + _base + @"[54FF38FF]+" + attackBonus + @"[-])";
                                 }
                                 var _baseCri = SelectProp.GetBaseCriticalStrikeOdds();
                                 // The crit odds are a fraction shown as a percentage with one
                                 // decimal. Example: 0.125 shows "12.5%".
                                 CriStr = (SelectProp.GetCriticalStrikeOddsValue()*100).ToString("f1") + "%";
-                                string Strengthen2 = SelectProp.GetStrengthenCriticalStrikeOdds();
-                                if (!string.IsNullOrEmpty(Strengthen2)
-                                    && Strengthen2 != "0")
+                                string critBonus = SelectProp.GetStrengthenCriticalStrikeOdds();
+                                if (!string.IsNullOrEmpty(critBonus)
+                                    && critBonus != "0")
                                 {
-                                    CriStr = CriStr + "  (" + _baseCri + @"[54FF38FF]+" + Strengthen2 + @"[-])";
+                                    CriStr = CriStr + "  (" + _baseCri + @"[54FF38FF]+" + critBonus + @"[-])";
                                 }
                                 // ExtraMes is the strengthening level line shown under the item
                                 // name at 498.
@@ -265,32 +265,32 @@ public class PropGridUICtr : MonoBehaviour
                                 string HpStr = string.Empty;
                                 string RcoverStr = string.Empty;
                                 var _baseDefend = SelectProp.GetBaseDefendValue();
-                                int _str = SelectProp.GetDefendValue();
-                                DefendStr = _str.ToString();
-                                string Strengthen0 = SelectProp.GetStrengthenDefendValue();
-                                if (!string.IsNullOrEmpty(Strengthen0)
-                                    && Strengthen0 != "0")
+                                int _total = SelectProp.GetDefendValue();
+                                DefendStr = _total.ToString();
+                                string defendBonus = SelectProp.GetStrengthenDefendValue();
+                                if (!string.IsNullOrEmpty(defendBonus)
+                                    && defendBonus != "0")
                                 {
-                                    DefendStr = DefendStr + "  (" + _baseDefend + @"[54FF38FF]+" + Strengthen0 + @"[-])";
+                                    DefendStr = DefendStr + "  (" + _baseDefend + @"[54FF38FF]+" + defendBonus + @"[-])";
                                 }
                                 var _baseHp = SelectProp.GetBaseLifeLimit();
-                                _str = SelectProp.GetLifeLimitValue();
-                                HpStr = _str.ToString();
-                                string Strengthen3 = SelectProp.GetStrengthenifeLimit();
-                                if (!string.IsNullOrEmpty(Strengthen3)
-                                    && Strengthen3 != "0")
+                                _total = SelectProp.GetLifeLimitValue();
+                                HpStr = _total.ToString();
+                                string hpBonus = SelectProp.GetStrengthenifeLimit();
+                                if (!string.IsNullOrEmpty(hpBonus)
+                                    && hpBonus != "0")
                                 {
-                                    HpStr = HpStr + "  (" + _baseHp + @"[54FF38FF]+" + Strengthen3 + @"[-])";
+                                    HpStr = HpStr + "  (" + _baseHp + @"[54FF38FF]+" + hpBonus + @"[-])";
                                 }
                                 var _baseRcover = SelectProp.GetBaseLifeRevertSpeed();
                                 // Regeneration is a fractional rate, formatted with one decimal
                                 // like the crit value.
                                 RcoverStr = SelectProp.Attribute.ConvertToEntity(0).LifeRevertSpeed.ToString("f1");
-                                string Strengthen2 = SelectProp.GetStrengthenLifeRevertSpeed();
-                                if (!string.IsNullOrEmpty(Strengthen2)
-                                    && Strengthen2 != "0")
+                                string regenBonus = SelectProp.GetStrengthenLifeRevertSpeed();
+                                if (!string.IsNullOrEmpty(regenBonus)
+                                    && regenBonus != "0")
                                 {
-                                    RcoverStr = RcoverStr + "  (" + _baseRcover + @"[54FF38FF]+" + Strengthen2 + @"[-])";
+                                    RcoverStr = RcoverStr + "  (" + _baseRcover + @"[54FF38FF]+" + regenBonus + @"[-])";
                                 }
                                 if (LGame.CurrentLanguage == "CH")
                                 {
@@ -402,23 +402,23 @@ public class PropGridUICtr : MonoBehaviour
                                 string EnergyRcoverSpeedStr = string.Empty;
 
                                 var _baseDefend = SelectProp.GetBaseDefendValue();
-                                int _str = SelectProp.GetDefendValue();
-                                DefendStr = _str.ToString();
-                                string Strengthen0 = SelectProp.GetStrengthenDefendValue();
-                                if (!string.IsNullOrEmpty(Strengthen0)
-                                    && Strengthen0 != "0")
+                                int _total = SelectProp.GetDefendValue();
+                                DefendStr = _total.ToString();
+                                string defendBonus = SelectProp.GetStrengthenDefendValue();
+                                if (!string.IsNullOrEmpty(defendBonus)
+                                    && defendBonus != "0")
                                 {
-                                    DefendStr = DefendStr + "  (" + _baseDefend + @"[54FF38FF]+" + Strengthen0 + @"[-])";
+                                    DefendStr = DefendStr + "  (" + _baseDefend + @"[54FF38FF]+" + defendBonus + @"[-])";
                                 }
                                 var _baseEnergyRcoverSpeed = SelectProp.GetBaseEnergyRevertSpeed();
                                 EnergyRcoverSpeedStr =
                                     SelectProp.Attribute.ConvertToEntity(0).EnergyRevertSpeed.ToString("f1");
-                                string Strengthen2 = SelectProp.GetStrengthenEnergyRevertSpeed();
-                                if (!string.IsNullOrEmpty(Strengthen2)
-                                    && Strengthen2 != "0")
+                                string energyBonus = SelectProp.GetStrengthenEnergyRevertSpeed();
+                                if (!string.IsNullOrEmpty(energyBonus)
+                                    && energyBonus != "0")
                                 {
                                     EnergyRcoverSpeedStr = EnergyRcoverSpeedStr + "  (" + _baseEnergyRcoverSpeed +
-                                                           @"[54FF38FF]+" + Strengthen2 + @"[-])";
+                                                           @"[54FF38FF]+" + energyBonus + @"[-])";
                                 }
 
                                 if (LGame.CurrentLanguage == "CH")
