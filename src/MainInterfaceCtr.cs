@@ -659,10 +659,10 @@ public class MainInterfaceCtr : MonoBehaviour
         string Last = EMainInterface.FirstOrDefault(c => c.ID == ID).Name;
         SelectID = int.Parse(EMainInterface.FirstOrDefault(c => c.ID == ID).Down);
         string Now = EMainInterface.FirstOrDefault(c => c.ID == SelectID).Name;
-        GameObject Cho1 = GameObject.Find(Last);
-        GameObject Cho2 = GameObject.Find(Now);
-        Cho1.GetComponent<UIToggle>().value = false;
-        Cho2.GetComponent<UIToggle>().value = true;
+        GameObject lastToggle = GameObject.Find(Last);
+        GameObject nowToggle = GameObject.Find(Now);
+        lastToggle.GetComponent<UIToggle>().value = false;
+        nowToggle.GetComponent<UIToggle>().value = true;
         Select = Now;
     }
     #endregion
