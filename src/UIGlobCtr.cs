@@ -660,13 +660,13 @@ public class UIGlobCtr : MonoBehaviour
         Regex regOne    = new Regex(@"(?i)(?<={)[^{]*(?=})");
         Regex regTwo    = new Regex(@"\{[^{]+\}");
         MatchCollection matches = regOne.Matches(result);
-        string recu             = result;
+        string replaced             = result;
         foreach (Match item in matches)
         {
             string s = ReturnCodeString(item.Value);
-            recu = regTwo.Replace(recu, item.Result("[" + colorCode + "]( " + s + " )[-]"),1);
+            replaced = regTwo.Replace(replaced, item.Result("[" + colorCode + "]( " + s + " )[-]"),1);
         }
-        return recu;
+        return replaced;
     }
 	/// <summary>
 	/// 转换成UI图片的key MP的粒子封装
@@ -679,7 +679,7 @@ public class UIGlobCtr : MonoBehaviour
 		Regex regOne = new Regex(@"(?i)(?<={)[^{]*(?=})");
 		Regex regTwo = new Regex(@"\{[^{]+\}");
 		MatchCollection matches = regOne.Matches(result);
-		string recu = result;
+		string replaced = result;
 		// The "SB_" prefix is dropped when HandlePlan is 0.
 		string sb_s = "SB_";
 		if(Lemon.SingletonBase<OtherStatusManager>.Instance.OtherStatus.HandlePlan == 0)
@@ -690,54 +690,54 @@ public class UIGlobCtr : MonoBehaviour
 		{
 			string s = sb_s + ReturnCodeString(item.Value);
 			//替换成对应图片
-			recu = regTwo.Replace(recu, item.Result(s), 1);
+			replaced = regTwo.Replace(replaced, item.Result(s), 1);
 		}
 		// The checks below compare the whole result, so they apply only when the input is a single
 		// placeholder or plain text. For example, HandlePlan 0 and a bare "A" give "KEY_A".
-		if (recu == "SB_B+→")
+		if (replaced == "SB_B+→")
 		{
-			recu = "SB_E";
+			replaced = "SB_E";
 		}
-		else if (recu == "SB_RS→")
+		else if (replaced == "SB_RS→")
 		{
-			recu = "YG_Right";
+			replaced = "YG_Right";
 		}
-		else if (recu == "SB_B+←")
+		else if (replaced == "SB_B+←")
 		{
-			recu = "SB_Q";
+			replaced = "SB_Q";
 		}
-		else if (recu == "SB_RS←")
+		else if (replaced == "SB_RS←")
 		{
-			recu = "YG_Left";
+			replaced = "YG_Left";
 		}
-		else if (recu == "A" || recu == "B" || recu == "X" || recu == "Y")
+		else if (replaced == "A" || replaced == "B" || replaced == "X" || replaced == "Y")
 		{
             if (Lemon.SingletonBase<OtherStatusManager>.Instance.OtherStatus.HandlePlan == 0)
             {
-                recu = "KEY_" + recu;
+                replaced = "KEY_" + replaced;
             }
             else
             {
-                recu = "SB_" + recu;
+                replaced = "SB_" + replaced;
             }
 		}
-		else if (recu == "SB_LEFT")
+		else if (replaced == "SB_LEFT")
 		{
-			recu = "Left";
+			replaced = "Left";
 		}
-		else if (recu == "SB_RIGHT")
+		else if (replaced == "SB_RIGHT")
 		{
-			recu = "Right";
+			replaced = "Right";
 		}
-		else if (recu.Contains("ENTER"))
+		else if (replaced.Contains("ENTER"))
 		{
-			recu = "ENTER";
+			replaced = "ENTER";
 		}
-		else if (recu.Contains("ESC"))
+		else if (replaced.Contains("ESC"))
 		{
-			recu = "ESC";
+			replaced = "ESC";
 		}
-		return recu;
+		return replaced;
 	}
     /// <summary>
     /// 开启按键提示
