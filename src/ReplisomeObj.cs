@@ -731,12 +731,12 @@ public class ReplisomeObj : MonoBehaviour {
                 List<GameObject> list = Launcher.GetComponent<CharInstanceModel>().GetReplisomeList();
                 list.RemoveAll(c => c == null);
                 if (list.Count >= 3) {
-                    GameObject ab = list[0];
+                    GameObject leastLifeCopy = list[0];
                     float minLifeTime = list[0].GetComponent<ReplisomeObj>().LifeTime;
-                    ab = minLifeTime < list[1].GetComponent<ReplisomeObj>().LifeTime ? ab : list[1];
-                    minLifeTime = ab.GetComponent<ReplisomeObj>().LifeTime;
-                    ab = minLifeTime < list[2].GetComponent<ReplisomeObj>().LifeTime ? ab : list[2];
-                    ab.GetComponent<ReplisomeObj>().LifeTime = 0;
+                    leastLifeCopy = minLifeTime < list[1].GetComponent<ReplisomeObj>().LifeTime ? leastLifeCopy : list[1];
+                    minLifeTime = leastLifeCopy.GetComponent<ReplisomeObj>().LifeTime;
+                    leastLifeCopy = minLifeTime < list[2].GetComponent<ReplisomeObj>().LifeTime ? leastLifeCopy : list[2];
+                    leastLifeCopy.GetComponent<ReplisomeObj>().LifeTime = 0;
                 }
             }
             GameObject clone = LMapStatus.CreateChar(LMapStatus.GetCurrentGateController(), target.GetComponent<CharCtr>().m_RoleName, null, 1);
