@@ -36,7 +36,7 @@ public class Missiondetails : MonoBehaviour
     {
         tnc = this.gameObject.GetComponent<NewUICtr>();
     }
-    string[] v3 = null;
+    string[] guideParts = null;
     // Update is called once per frame
     void Update()
     {
@@ -86,25 +86,25 @@ public class Missiondetails : MonoBehaviour
             {
                 // Steps with no matching progress entry on the player's task are skipped, so they
                 // add nothing to the target text.
-                var ryaa = imrolet.ExcuteList.FirstOrDefault(c => c.TaskTemplateStepID == ListExcute[i].ID);
-                if (ryaa != null)
+                var roleExcute = imrolet.ExcuteList.FirstOrDefault(c => c.TaskTemplateStepID == ListExcute[i].ID);
+                if (roleExcute != null)
                 {
-                    int n = GetTaskPropNum(ListExcute[i], ryaa);
-                    int m = ListExcute[i].TargetNum;
+                    int progressNum = GetTaskPropNum(ListExcute[i], roleExcute);
+                    int targetNum = ListExcute[i].TargetNum;
                     // Progress is capped at the step's target, e.g. 7 of 5 collected shows "5/5".
-                    if (n > m)
+                    if (progressNum > targetNum)
                     {
-                        n = m;
+                        progressNum = targetNum;
                     }
                     // Later steps are joined with two spaces, giving e.g. "Find key  1/1  Collect
                     // ore  3/5".
                     if (i > 0)
                     {
-                        ETaskExcutesDescription = ETaskExcutesDescription + "  " + ListExcute[i].Description + "  " + n + "/" + m;
+                        ETaskExcutesDescription = ETaskExcutesDescription + "  " + ListExcute[i].Description + "  " + progressNum + "/" + targetNum;
                     }
                     else
                     {
-                        ETaskExcutesDescription = ListExcute[i].Description + "  " + n + "/" + m;
+                        ETaskExcutesDescription = ListExcute[i].Description + "  " + progressNum + "/" + targetNum;
                     }
                 }
             }
@@ -116,13 +116,13 @@ public class Missiondetails : MonoBehaviour
         }
     }
     /// <summary>
-    /// Splits on "*" and keeps the parts in v3; empty parts are kept because of
+    /// Splits on "*" and keeps the parts in guideParts; empty parts are kept because of
     /// StringSplitOptions.None.
     /// </summary>
     public string[] Analysis(string c)
     {
-        v3 = c.Split(new string[] { "*" }, StringSplitOptions.None);
-        return v3;
+        guideParts = c.Split(new string[] { "*" }, StringSplitOptions.None);
+        return guideParts;
     }
     /// <summary>
     /// Returns the progress count for one step; for GetProps steps it counts the props the player
@@ -130,13 +130,13 @@ public class Missiondetails : MonoBehaviour
     /// </summary>
     private int GetTaskPropNum(ETaskExcute taskExcute, IMRoleTaskExcute roleExcute)
     {
-        var n = roleExcute.TargetNum;
+        var progressNum = roleExcute.TargetNum;
         if (taskExcute.ExcuteType == TaskExcuteType.GetProps)
         {
             var propList = Player.GetComponent<CharInstanceModel>().RoleStatus.PropsList.Where(c => c.PropID == int.Parse(taskExcute.TargetValue)).ToList();
             // Sums Num across every stack with that prop ID, so two stacks of 3 and 2 give 5.
-            n = propList.Count == 0 ? 0 : propList.MySum(c => c.Num);
+            progressNum = propList.Count == 0 ? 0 : propList.MySum(c => c.Num);
         }
-        return n;
+        return progressNum;
     }
 }
