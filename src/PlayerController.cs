@@ -707,8 +707,7 @@ public class PlayerController : MonoBehaviour
             if (sampleArray[0] == 6 && sampleArray[1] == 1 && sampleArray[2] == 2)
             {
                 isCombination = true;
-                int a = 110;
-                text.Add(a);
+                text.Add(110);
                 sampleSpecial = text.ToArray();
             }
         }
@@ -717,71 +716,61 @@ public class PlayerController : MonoBehaviour
             if (sampleArray[0] == 5 && sampleArray[1] == 1)
             {
                 isCombination = true;
-                int a = 101;
-                text.Add(a);
+                text.Add(101);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 5 && sampleArray[1] == 2)
             {
                 isCombination = true;
-                int b = 102;
-                text.Add(b);
+                text.Add(102);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 5 && sampleArray[1] == 3)
             {
                 isCombination = true;
-                int c = 103;
-                text.Add(c);
+                text.Add(103);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 5 && sampleArray[1] == 4)
             {
                 isCombination = true;
-                int x = 104;
-                text.Add(x);
+                text.Add(104);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 6 && sampleArray[1] == 1)
             {
                 isCombination = true;
-                int a = 105;
-                text.Add(a);
+                text.Add(105);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 6 && sampleArray[1] == 2)
             {
                 isCombination = true;
-                int b = 106;
-                text.Add(b);
+                text.Add(106);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 6 && sampleArray[1] == 3)
             {
                 isCombination = true;
-                int c = 107;
-                text.Add(c);
+                text.Add(107);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 6 && sampleArray[1] == 4)
             {
                 isCombination = true;
-                int x = 108;
-                text.Add(x);
+                text.Add(108);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == 1 && sampleArray[1] == 2)
             {
                 isCombination = true;
-                int x = (int)MartialCommandEnum.CE_Attack12;
-                text.Add(x);
+                text.Add((int)MartialCommandEnum.CE_Attack12);
                 sampleSpecial = text.ToArray();
             }
             else if (sampleArray[0] == (int)EnumKeyType.EKT_Down && sampleArray[1] == 27)
             {
                 isCombination = true;
-                int x = 110;
-                text.Add(x);
+                text.Add(110);
                 sampleSpecial = text.ToArray();
 			}
         }
