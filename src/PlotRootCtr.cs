@@ -558,14 +558,14 @@ public class PlotRootCtr : MonoBehaviour
 				if(ChooseGrid.transform.childCount == 0)
 				{
 					//选没有可选择的选项后也要传下一个对话id。
-					EDrama m = list.FirstOrDefault(c => c.ID == plotN);
+					EDrama drama = list.FirstOrDefault(c => c.ID == plotN);
 					GameObject tempAllTalk = null;
-					if (m.NextID != 0)
+					if (drama.NextID != 0)
 					{
 						//改变对话N
-						EDrama n = list.FirstOrDefault(c => c.ID == m.NextID);
+						EDrama nextDrama = list.FirstOrDefault(c => c.ID == drama.NextID);
 
-						if (n == null)
+						if (nextDrama == null)
 						{
 							Close();
 						}
@@ -594,14 +594,14 @@ public class PlotRootCtr : MonoBehaviour
 
 							tempAllTalk = gameObject;
 
-							if (!string.IsNullOrEmpty(n.TalkName))
+							if (!string.IsNullOrEmpty(nextDrama.TalkName))
 							{
-								LGame.CurrentTipsObj = GameObject.Find(n.TalkName);
+								LGame.CurrentTipsObj = GameObject.Find(nextDrama.TalkName);
 							}
 
-							if (!string.IsNullOrEmpty(n.TalkTarget))
+							if (!string.IsNullOrEmpty(nextDrama.TalkTarget))
 							{
-								LGame.CurrentTargetObj = GameObject.Find(n.TalkTarget);
+								LGame.CurrentTargetObj = GameObject.Find(nextDrama.TalkTarget);
 							}
 
 							LGame.SetDrama(true);
@@ -617,13 +617,13 @@ public class PlotRootCtr : MonoBehaviour
 					// closing, so the quest progress is still recorded.
 					TaskContext tc = new TaskContext();
 					//添加对话参数
-					tc.SetParamsValue(TaskExcuteType.DramaHappened.ToString(), m.ID.ToString());
+					tc.SetParamsValue(TaskExcuteType.DramaHappened.ToString(), drama.ID.ToString());
 					LPlayerTaskStatus.TaskExcuteSweep(tc, TaskExcuteType.DramaHappened);
 
 					//执行剧情事件
-					if (m.Events.Count > 0)
+					if (drama.Events.Count > 0)
 					{
-						EventManager.ExcuteAllEvent(m.Events, tempAllTalk);
+						EventManager.ExcuteAllEvent(drama.Events, tempAllTalk);
 					}
 
 
@@ -685,16 +685,16 @@ public class PlotRootCtr : MonoBehaviour
 
 				UesEnter = true;
 
-				EDrama m = list.FirstOrDefault(c => c.ID == plotN);
+				EDrama drama = list.FirstOrDefault(c => c.ID == plotN);
 				//添加对话参数
 				TaskContext tc = new TaskContext();
-				tc.SetParamsValue($"{TaskExcuteType.DramaHappened}", $"{m.ID}");
+				tc.SetParamsValue($"{TaskExcuteType.DramaHappened}", $"{drama.ID}");
 
 				GameObject tempObject = null;
 
 				// The dialog object is passed to the events only when there is a next line; on the
 				// last line they receive null because the box is closing.
-				if (m.NextID != 0)
+				if (drama.NextID != 0)
 				{
 					tempObject = gameObject;
 				}
@@ -702,18 +702,18 @@ public class PlotRootCtr : MonoBehaviour
 				LPlayerTaskStatus.TaskExcuteSweep(tc, TaskExcuteType.DramaHappened);
 
 				//执行剧情事件
-				if (m.Events.Count > 0)
+				if (drama.Events.Count > 0)
 				{
-					EventManager.ExcuteAllEvent(m.Events, tempObject);
+					EventManager.ExcuteAllEvent(drama.Events, tempObject);
 				}
 
 				//执行完销毁自身
-				if (m.NextID != 0)
+				if (drama.NextID != 0)
 				{
 					//改变对话N
-					EDrama n = list.FirstOrDefault(c => c.ID == m.NextID);
+					EDrama nextDrama = list.FirstOrDefault(c => c.ID == drama.NextID);
 
-					if (n == null)
+					if (nextDrama == null)
 					{
 						Close();
 					}
@@ -729,14 +729,14 @@ public class PlotRootCtr : MonoBehaviour
 
 						Creat = true;
 
-						if (!string.IsNullOrEmpty(n.TalkName))
+						if (!string.IsNullOrEmpty(nextDrama.TalkName))
 						{
-							LGame.CurrentTipsObj = GameObject.Find(n.TalkName);
+							LGame.CurrentTipsObj = GameObject.Find(nextDrama.TalkName);
 						}
 
-						if (!string.IsNullOrEmpty(n.TalkTarget))
+						if (!string.IsNullOrEmpty(nextDrama.TalkTarget))
 						{
-							LGame.CurrentTargetObj = GameObject.Find(n.TalkTarget);
+							LGame.CurrentTargetObj = GameObject.Find(nextDrama.TalkTarget);
 						}
 
 						LGame.SetDrama(true);
