@@ -637,26 +637,26 @@ public class PlotRootCtr : MonoBehaviour
 
 		CurrentSelected = uiToggle;
 
-		GameObject tempAll = GameObject.Find("PlotRootGrid");
+		GameObject choiceGrid = GameObject.Find("PlotRootGrid");
 
-		if (tempAll == null)
+		if (choiceGrid == null)
 		{
 			return;
 		}
 
-		for (int i = 0; i < tempAll.transform.childCount; i++)
+		for (int i = 0; i < choiceGrid.transform.childCount; i++)
 		{
-			Transform temp = tempAll.transform.GetChild(i);
+			Transform choice = choiceGrid.transform.GetChild(i);
 
-			Transform tempBg = temp.transform.Find("Sprite");
+			Transform choiceBg = choice.transform.Find("Sprite");
 
-			if (temp == CurrentSelected)
+			if (choice == CurrentSelected)
 			{
-				tempBg.gameObject.SetActive(true);
+				choiceBg.gameObject.SetActive(true);
 			}
 			else
 			{
-				tempBg.gameObject.SetActive(false);
+				choiceBg.gameObject.SetActive(false);
 			}
 		}
 	}
