@@ -464,20 +464,20 @@ public class StrengthenCtr : MonoBehaviour
             CheckTips = false;
 
             int materialID = int.Parse(toggleMateria.transform.GetChild(0).gameObject.name);
-            int each = 0;
+            int errorCode = 0;
             if (isInBodyS == "true")
             {
                 IMRoleEquipment IMEquip = RoleStatus.EquipmentList.FirstOrDefault(c => c.PropsID == ID);
-                each = ErrorTips(true, null, IMEquip, materialID);
+                errorCode = ErrorTips(true, null, IMEquip, materialID);
             }
             else
             {
                 string ListID = toggleWeapon.transform.GetChild(2).gameObject.name;
                 IMRoleProps IMProps = RoleStatus.PropsList.FirstOrDefault(c => c.ID == ListID);
-                each = ErrorTips(false, IMProps, null, materialID);
+                errorCode = ErrorTips(false, IMProps, null, materialID);
             }
             // Each code turns on exactly one of tips 0 to 5: code n turns on child n-1.
-            if (each == 1)
+            if (errorCode == 1)
             {
                 RedTip.transform.GetChild(0).gameObject.SetActive(true);
                 RedTip.transform.GetChild(1).gameObject.SetActive(false);
@@ -486,7 +486,7 @@ public class StrengthenCtr : MonoBehaviour
                 RedTip.transform.GetChild(4).gameObject.SetActive(false);
                 RedTip.transform.GetChild(5).gameObject.SetActive(false);
             }
-            else if (each == 2)
+            else if (errorCode == 2)
             {
                 RedTip.transform.GetChild(0).gameObject.SetActive(false);
                 RedTip.transform.GetChild(1).gameObject.SetActive(true);
@@ -495,7 +495,7 @@ public class StrengthenCtr : MonoBehaviour
                 RedTip.transform.GetChild(4).gameObject.SetActive(false);
                 RedTip.transform.GetChild(5).gameObject.SetActive(false);
             }
-            else if (each == 3)
+            else if (errorCode == 3)
             {
                 RedTip.transform.GetChild(0).gameObject.SetActive(false);
                 RedTip.transform.GetChild(1).gameObject.SetActive(false);
@@ -504,7 +504,7 @@ public class StrengthenCtr : MonoBehaviour
                 RedTip.transform.GetChild(4).gameObject.SetActive(false);
                 RedTip.transform.GetChild(5).gameObject.SetActive(false);
             }
-            else if (each == 4)
+            else if (errorCode == 4)
             {
                 RedTip.transform.GetChild(0).gameObject.SetActive(false);
                 RedTip.transform.GetChild(1).gameObject.SetActive(false);
@@ -513,7 +513,7 @@ public class StrengthenCtr : MonoBehaviour
                 RedTip.transform.GetChild(4).gameObject.SetActive(false);
                 RedTip.transform.GetChild(5).gameObject.SetActive(false);
             }
-            else if (each == 5)
+            else if (errorCode == 5)
             {
                 RedTip.transform.GetChild(0).gameObject.SetActive(false);
                 RedTip.transform.GetChild(1).gameObject.SetActive(false);
@@ -522,7 +522,7 @@ public class StrengthenCtr : MonoBehaviour
                 RedTip.transform.GetChild(4).gameObject.SetActive(true);
                 RedTip.transform.GetChild(5).gameObject.SetActive(false);
             }
-            else if (each == 6)
+            else if (errorCode == 6)
             {
                 RedTip.transform.GetChild(0).gameObject.SetActive(false);
                 RedTip.transform.GetChild(1).gameObject.SetActive(false);
