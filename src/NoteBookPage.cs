@@ -38,11 +38,11 @@ public class NoteBookPage : MonoBehaviour
             PageTip.GetComponent<UISprite>().enabled = true;
             // Sprite names in multi-page atlases must be integers; the name is shown as the
             // current page, so sprite "3" of 5 reads "3/5".
-            int a = int.Parse(this.gameObject.GetComponent<UISprite>().spriteName);
-            int b = this.gameObject.GetComponent<UISprite>().atlas.spriteList.Count;
+            int page = int.Parse(this.gameObject.GetComponent<UISprite>().spriteName);
+            int pageCount = this.gameObject.GetComponent<UISprite>().atlas.spriteList.Count;
             if (this.gameObject.GetComponent<UISprite>().atlas != null)
             {
-                NoteBookPageObj.GetComponent<UILabel>().text = a + "/" + b;
+                NoteBookPageObj.GetComponent<UILabel>().text = page + "/" + pageCount;
             }
             else
             {
