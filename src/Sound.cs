@@ -528,14 +528,14 @@ public class Sound
         // This takes the name of the clip's immediate folder. For example
         // "SoundClips/Greeting/Hello" has directory "SoundClips/Greeting", and the last segment is
         // "Greeting".
-        string el = Path.GetFileNameWithoutExtension(Path.GetDirectoryName(path));
+        string folderName = Path.GetFileNameWithoutExtension(Path.GetDirectoryName(path));
 
 
         // Voice folders switch to English recordings for the EN and CH_ENSound languages. Effects,
         // music and UI clips keep their shared paths.
         if (LGame.CurrentRealLanguage == "EN" || LGame.CurrentRealLanguage == "CH_ENSound")
         {
-            if (el == "Greeting" || el == "PlotSoundClips" || el == "Story" || el == "TelnetDialog")
+            if (folderName == "Greeting" || folderName == "PlotSoundClips" || folderName == "Story" || folderName == "TelnetDialog")
             {
                 // "SoundClips" is 10 characters long, so its remainder is kept. For example
                 // "SoundClips/Story/A1" becomes "SoundClips_EN/Story/A1". This relies on the path
