@@ -540,8 +540,7 @@ public class Sound
                 // "SoundClips" is 10 characters long, so its remainder is kept. For example
                 // "SoundClips/Story/A1" becomes "SoundClips_EN/Story/A1". This relies on the path
                 // starting with "SoundClips".
-                string s = path.Substring(10);
-                path = "SoundClips_EN" + s;
+                path = "SoundClips_EN" + path.Substring(10);
             }
         }
 
