@@ -41,65 +41,45 @@ public class SelectSaveDataCtr : MonoBehaviour {
         ConfirmFace.SetActive(false);
 
         //自动存档
-        IMGameTable saveStatus1 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "AutoSaveGameStatus");
-        CreateItem(saveStatus1, 0);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "AutoSaveGameStatus"), 0);
 
-        IMGameTable saveStatus2 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus1");
-        CreateItem(saveStatus2, 1);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus1"), 1);
 
-        IMGameTable saveStatus3 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus2");
-        CreateItem(saveStatus3, 2);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus2"), 2);
 
-        IMGameTable saveStatus4 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus3");
-        CreateItem(saveStatus4, 3);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus3"), 3);
 
-        IMGameTable saveStatus5 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus4");
-        CreateItem(saveStatus5, 4);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus4"), 4);
 
-        IMGameTable saveStatus6 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus5");
-        CreateItem(saveStatus6, 5);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus5"), 5);
 
-        IMGameTable saveStatus7 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus6");
-        CreateItem(saveStatus7, 6);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus6"), 6);
 
-        IMGameTable saveStatus8 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus7");
-        CreateItem(saveStatus8, 7);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus7"), 7);
 
-        IMGameTable saveStatus9 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus8");
-        CreateItem(saveStatus9, 8);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus8"), 8);
 
-        IMGameTable saveStatus0 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus9");
-        CreateItem(saveStatus0, 9);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus9"), 9);
 
-        IMGameTable saveStatus10 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus10");
-        CreateItem(saveStatus10, 10);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus10"), 10);
 
-        IMGameTable saveStatus11 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus11");
-        CreateItem(saveStatus11, 11);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus11"), 11);
 
-        IMGameTable saveStatus12 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus12");
-        CreateItem(saveStatus12, 12);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus12"), 12);
 
-        IMGameTable saveStatus13 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus13");
-        CreateItem(saveStatus13, 13);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus13"), 13);
 
-        IMGameTable saveStatus14 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus14");
-        CreateItem(saveStatus14, 14);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus14"), 14);
 
-        IMGameTable saveStatus15 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus15");
-        CreateItem(saveStatus15, 15);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus15"), 15);
 
-        IMGameTable saveStatus16 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus16");
-        CreateItem(saveStatus16, 16);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus16"), 16);
 
-        IMGameTable saveStatus17 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus17");
-        CreateItem(saveStatus17, 17);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus17"), 17);
 
-        IMGameTable saveStatus18 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus18");
-        CreateItem(saveStatus18, 18);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus18"), 18);
 
-        IMGameTable saveStatus19 = StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus19");
-        CreateItem(saveStatus19, 19);
+        CreateItem(StatusManager.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus19"), 19);
 
 
         // The scroll view is refreshed after every item is filled. Then the first item, the
