@@ -940,27 +940,27 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void DealDownJump(bool IsDownJump)
     {
-        RaycastHit Raycasthit;
-        RaycastHit Raycasthit2;
+        RaycastHit platformRaycastHit;
+        RaycastHit sceneryRaycastHit;
         Vector3 rayDic = new Vector3(0, -1, 0);
         float hitLen = 50;
-        bool posHit = Physics.Raycast(gameObject.transform.position + new Vector3(0, 1, 0), rayDic, out Raycasthit, hitLen, 1 << (int)LayerEnum.PlatForm_BackgroundSolid);
+        bool posHit = Physics.Raycast(gameObject.transform.position + new Vector3(0, 1, 0), rayDic, out platformRaycastHit, hitLen, 1 << (int)LayerEnum.PlatForm_BackgroundSolid);
         Vector3 posdownway = new Vector3(0, -1, 0) * hitLen + gameObject.transform.position;
         Debug.DrawLine(gameObject.transform.position, posdownway);
 
         if (posHit)
         {
-            bool sceneryHit = Physics.Raycast(gameObject.transform.position + new Vector3(0, 1, 0), rayDic, out Raycasthit2, hitLen, 1 << (int)LayerEnum.BasicScenery);
+            bool sceneryHit = Physics.Raycast(gameObject.transform.position + new Vector3(0, 1, 0), rayDic, out sceneryRaycastHit, hitLen, 1 << (int)LayerEnum.BasicScenery);
             if (IsDownJump)
             {
                 // Drop-through needs three things: the platform hit is a child of the scenery hit,
                 // the player is not in a skill, and the scenery has no MovePlatform. Collision
                 // with that scenery is then ignored, gravity is turned on, and landing is ignored
                 // for 0.2 s.
-                if (sceneryHit && Raycasthit.collider.gameObject.transform.parent == Raycasthit2.collider.gameObject.transform &&
-                    !m_CharStatesParams.m_InSkill && Raycasthit2.collider.gameObject.GetComponent<MovePlatform>() == null)
+                if (sceneryHit && platformRaycastHit.collider.gameObject.transform.parent == sceneryRaycastHit.collider.gameObject.transform &&
+                    !m_CharStatesParams.m_InSkill && sceneryRaycastHit.collider.gameObject.GetComponent<MovePlatform>() == null)
                 {
-                    Physics.IgnoreCollision(gameObject.GetComponent<Collider>(), Raycasthit2.collider, true);
+                    Physics.IgnoreCollision(gameObject.GetComponent<Collider>(), sceneryRaycastHit.collider, true);
                     m_CharStatesParams.m_LastIgloreLandingTime = 0.2f;
                     GetComponent<CharCtr>().SetUseGravity(true);
                 }
@@ -969,7 +969,7 @@ public class PlayerController : MonoBehaviour
             {
                 // The combo path records CE_UpDown only when not standing over such a parent/child
                 // pair, or when nothing was hit. A repeat clears the buffer, as Down does.
-                if ((!sceneryHit || Raycasthit.collider.gameObject.transform.parent != Raycasthit2.collider.gameObject.transform) && !m_CharStatesParams.m_InSkill)
+                if ((!sceneryHit || platformRaycastHit.collider.gameObject.transform.parent != sceneryRaycastHit.collider.gameObject.transform) && !m_CharStatesParams.m_InSkill)
                 {
                     currentkeyCode = (int)MartialCommandEnum.CE_UpDown;
                     if (lastcurrentkeyCode != currentkeyCode)
