@@ -1588,11 +1588,11 @@ public class MiniMapCtr : MonoBehaviour
     private void WarpTo()
     {
         // The position is passed as one string joined by '*', e.g. "941.27*98.36*0".
-        OneEvent e1 = new OneEvent();
-        e1.Name = GameEventType.WarpGate;
-        e1.Params.Add(returnData.GateID.ToString());
-        e1.Params.Add(returnData.Position.x.ToString(CultureInfo.InvariantCulture) + "*" + returnData.Position.y.ToString(CultureInfo.InvariantCulture) + "*" + returnData.Position.z.ToString(CultureInfo.InvariantCulture));
-        EventManager.ExcuteEvent(e1);
+        OneEvent warpEvent = new OneEvent();
+        warpEvent.Name = GameEventType.WarpGate;
+        warpEvent.Params.Add(returnData.GateID.ToString());
+        warpEvent.Params.Add(returnData.Position.x.ToString(CultureInfo.InvariantCulture) + "*" + returnData.Position.y.ToString(CultureInfo.InvariantCulture) + "*" + returnData.Position.z.ToString(CultureInfo.InvariantCulture));
+        EventManager.ExcuteEvent(warpEvent);
     }
 
     /// <summary>
