@@ -179,7 +179,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
         //镜鬼忽略角色无敌碰撞
         if (coll.gameObject.layer == 12 || coll.gameObject.layer == 24)
         {
-            CharInstanceModel charinstancemodel2 = null;
+            CharInstanceModel partOwnerModel = null;
             if (coll.gameObject.layer == 24)
             { 
                // A layer-24 object is named as the character part plus "_Obs". Removing that
@@ -187,17 +187,17 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
                var charpart = Assets.Scripts.Utility.FindChild(coll.transform.parent, coll.name.Replace("_Obs", ""));
                 if (charpart != null && charpart.GetComponent<CharPartCtr>() != null)
                 {
-                    charinstancemodel2 = charpart.GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
+                    partOwnerModel = charpart.GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
                 }
             }
             else 
             {
-                charinstancemodel2 = coll.gameObject.GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
+                partOwnerModel = coll.gameObject.GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
             }
-            if (charinstancemodel2 != null)
+            if (partOwnerModel != null)
             {
                 // Characters with the InvalidMirror status pass through the barrier's collider.
-                if (charinstancemodel2.IsHaveCurrentStatus(StatusFuncType.InvalidMirror))
+                if (partOwnerModel.IsHaveCurrentStatus(StatusFuncType.InvalidMirror))
                 {
                     Physics.IgnoreCollision(transform.parent.gameObject.GetComponent<Collider>(), coll, true);
                 }
