@@ -1036,9 +1036,9 @@ public class StrengthenCtr : MonoBehaviour
         RoleStatus = Player.GetComponent<CharInstanceModel>().RoleStatus;
         //当前物体的ID
         int ID = int.Parse(toggleWeapon.transform.GetChild(0).gameObject.name);
-        EProps ep2 = null;
+        EProps materialProp = null;
         if (toggleMateria != null && toggleMateria.transform.GetChild(0).name != "return")
-            ep2 = LBase.Get<EProps>(int.Parse(toggleMateria.transform.GetChild(0).gameObject.name));
+            materialProp = LBase.Get<EProps>(int.Parse(toggleMateria.transform.GetChild(0).gameObject.name));
         //当前物体所在位置
         string isInBodyS = toggleWeapon.transform.GetChild(1).gameObject.name;
         ERandomAttribute eRandomAttribute = null;
@@ -1082,9 +1082,9 @@ public class StrengthenCtr : MonoBehaviour
                     case 1:
                     case 4:
                     case 7:
-                        if (ep2 != null)
+                        if (materialProp != null)
                         {
-                            eRandomAttribute = LBase.Get<ERandomAttribute>(ep2.WeaponIntensify);
+                            eRandomAttribute = LBase.Get<ERandomAttribute>(materialProp.WeaponIntensify);
                             if (eRandomAttribute != null)
                             {
                                 if (IMEquip.Quality == QualityType.Legend)
@@ -1122,9 +1122,9 @@ public class StrengthenCtr : MonoBehaviour
                     case 1:
                     case 4:
                     case 7:
-                        if (ep2 != null)
+                        if (materialProp != null)
                         {
-                            eRandomAttribute = LBase.Get<ERandomAttribute>(ep2.WeaponIntensify);
+                            eRandomAttribute = LBase.Get<ERandomAttribute>(materialProp.WeaponIntensify);
                             if (eRandomAttribute != null)
                             {
                                 if (IMProps.quality == QualityType.Legend)
@@ -1200,9 +1200,9 @@ public class StrengthenCtr : MonoBehaviour
                     case 1:
                     case 4:
                     case 7:
-                        if (ep2 != null)
+                        if (materialProp != null)
                         {
-                            eRandomAttribute = LBase.Get<ERandomAttribute>(ep2.ClothesIntensify);
+                            eRandomAttribute = LBase.Get<ERandomAttribute>(materialProp.ClothesIntensify);
                             if (eRandomAttribute != null)
                             {
                                 if (IMEquip.Quality == QualityType.Legend)
@@ -1238,9 +1238,9 @@ public class StrengthenCtr : MonoBehaviour
                     case 1:
                     case 4:
                     case 7:
-                        if (ep2 != null)
+                        if (materialProp != null)
                         {
-                            eRandomAttribute = LBase.Get<ERandomAttribute>(ep2.ClothesIntensify);
+                            eRandomAttribute = LBase.Get<ERandomAttribute>(materialProp.ClothesIntensify);
                             if (eRandomAttribute != null)
                             {
                                 if (IMProps.quality == QualityType.Legend)
@@ -1309,9 +1309,9 @@ public class StrengthenCtr : MonoBehaviour
                     case 1:
                     case 4:
                     case 7:
-                        if (ep2 != null)
+                        if (materialProp != null)
                         {
-                            eRandomAttribute = LBase.Get<ERandomAttribute>(ep2.BootsIntensify);
+                            eRandomAttribute = LBase.Get<ERandomAttribute>(materialProp.BootsIntensify);
                             if (eRandomAttribute != null)
                             {
                                 if (IMEquip.Quality == QualityType.Legend)
@@ -1346,9 +1346,9 @@ public class StrengthenCtr : MonoBehaviour
                     case 1:
                     case 4:
                     case 7:
-                        if (ep2 != null)
+                        if (materialProp != null)
                         {
-                            eRandomAttribute = LBase.Get<ERandomAttribute>(ep2.BootsIntensify);
+                            eRandomAttribute = LBase.Get<ERandomAttribute>(materialProp.BootsIntensify);
                             if (eRandomAttribute != null)
                             {
                                 if (IMProps.quality == QualityType.Legend)
@@ -1429,12 +1429,12 @@ public class StrengthenCtr : MonoBehaviour
         if (toggleMateria.transform.GetChild(0).gameObject.name == "return")
             return;
         ChangeMateriaToggle = false;
-        EProps ep2 = LBase.Get<EProps>(int.Parse(toggleMateria.transform.GetChild(0).gameObject.name));
-        EProps ep1 = LBase.Get<EProps>(int.Parse(toggleWeapon.transform.GetChild(0).gameObject.name));
-        int WeaponIntensify = ep2.WeaponIntensify;
-        int ClothesIntensify = ep2.ClothesIntensify;
-        int BootsIntensify = ep2.BootsIntensify;
-        if (WeaponIntensify != 0 && ep1.EquippedPart == EquipmentType.Weapon)
+        EProps materialProp = LBase.Get<EProps>(int.Parse(toggleMateria.transform.GetChild(0).gameObject.name));
+        EProps itemProp = LBase.Get<EProps>(int.Parse(toggleWeapon.transform.GetChild(0).gameObject.name));
+        int WeaponIntensify = materialProp.WeaponIntensify;
+        int ClothesIntensify = materialProp.ClothesIntensify;
+        int BootsIntensify = materialProp.BootsIntensify;
+        if (WeaponIntensify != 0 && itemProp.EquippedPart == EquipmentType.Weapon)
         {
             ERandomAttribute ra = LBase.Get<ERandomAttribute>(WeaponIntensify);
             // The part after the first '_' in Tag is the display name. A tag of exactly two parts
@@ -1442,56 +1442,56 @@ public class StrengthenCtr : MonoBehaviour
             // as "5.0%".
             string nameS = ra.Tag.Split('_')[1];
             nameS = nameS + "(强化武器时)";
-            string continue0 = string.Empty;
+            string valuesText = string.Empty;
             if (ra.Tag.Split('_').Length == 2)
             {
-                continue0 = "普通+" + ra.OrdinaryValue.ToString() + "、优秀+" + ra.RareValue.ToString() + "、传说+" + ra.LegendValue.ToString();
+                valuesText = "普通+" + ra.OrdinaryValue.ToString() + "、优秀+" + ra.RareValue.ToString() + "、传说+" + ra.LegendValue.ToString();
             }
             else
             {
-                continue0 = "普通+" + (ra.OrdinaryValue * 100).ToString("f1") + "%、优秀+" + (ra.RareValue * 100).ToString("f1") + "%、传说+" + (ra.LegendValue * 100).ToString("f1") + "%";
+                valuesText = "普通+" + (ra.OrdinaryValue * 100).ToString("f1") + "%、优秀+" + (ra.RareValue * 100).ToString("f1") + "%、传说+" + (ra.LegendValue * 100).ToString("f1") + "%";
             }
             transform.GetChild(1).GetChild(0).GetChild(8).GetChild(0).GetComponent<UILabel>().text = nameS;
-            transform.GetChild(1).GetChild(0).GetChild(8).GetChild(1).GetComponent<UILabel>().text = continue0;
+            transform.GetChild(1).GetChild(0).GetChild(8).GetChild(1).GetComponent<UILabel>().text = valuesText;
         }
         else
         {
             transform.GetChild(1).GetChild(0).GetChild(8).GetChild(0).GetComponent<UILabel>().text = string.Empty;
             transform.GetChild(1).GetChild(0).GetChild(8).GetChild(1).GetComponent<UILabel>().text = string.Empty;
         }
-        if (ClothesIntensify != 0 && ep1.EquippedPart == EquipmentType.Body)
+        if (ClothesIntensify != 0 && itemProp.EquippedPart == EquipmentType.Body)
         {
             ERandomAttribute ra = LBase.Get<ERandomAttribute>(ClothesIntensify);
             string nameS = ra.Tag.Split('_')[1];
             nameS = nameS + "(强化作战服时)";
-            string continue0 = string.Empty;
+            string valuesText = string.Empty;
             if (ra.Tag.Split('_').Length == 2)
             {
-                continue0 = "普通+" + ra.OrdinaryValue.ToString() + "、优秀+" + ra.RareValue.ToString() + "、传说+" + ra.LegendValue.ToString();
+                valuesText = "普通+" + ra.OrdinaryValue.ToString() + "、优秀+" + ra.RareValue.ToString() + "、传说+" + ra.LegendValue.ToString();
             }
             else
             {
-                continue0 = "普通+" + (ra.OrdinaryValue * 100).ToString("f1") + "%、优秀+" + (ra.RareValue * 100).ToString("f1") + "%、传说+" + (ra.LegendValue * 100).ToString("f1") + "%";
+                valuesText = "普通+" + (ra.OrdinaryValue * 100).ToString("f1") + "%、优秀+" + (ra.RareValue * 100).ToString("f1") + "%、传说+" + (ra.LegendValue * 100).ToString("f1") + "%";
             }
             transform.GetChild(1).GetChild(0).GetChild(8).GetChild(2).GetComponent<UILabel>().text = nameS;
-            transform.GetChild(1).GetChild(0).GetChild(8).GetChild(3).GetComponent<UILabel>().text = continue0;
+            transform.GetChild(1).GetChild(0).GetChild(8).GetChild(3).GetComponent<UILabel>().text = valuesText;
         }
-        else if (BootsIntensify != 0 && ep1.EquippedPart == EquipmentType.Boots)
+        else if (BootsIntensify != 0 && itemProp.EquippedPart == EquipmentType.Boots)
         {
             ERandomAttribute ra = LBase.Get<ERandomAttribute>(BootsIntensify);
             string nameS = ra.Tag.Split('_')[1];
             nameS = nameS + "(强化靴子时)";
-            string continue0 = string.Empty;
+            string valuesText = string.Empty;
             if (ra.Tag.Split('_').Length == 2)
             {
-                continue0 = "普通+" + ra.OrdinaryValue.ToString() + "、优秀+" + ra.RareValue.ToString() + "、传说+" + ra.LegendValue.ToString();
+                valuesText = "普通+" + ra.OrdinaryValue.ToString() + "、优秀+" + ra.RareValue.ToString() + "、传说+" + ra.LegendValue.ToString();
             }
             else
             {
-                continue0 = "普通+" + (ra.OrdinaryValue * 100).ToString("f1") + "%、优秀+" + (ra.RareValue * 100).ToString("f1") + "%、传说+" + (ra.LegendValue * 100).ToString("f1") + "%";
+                valuesText = "普通+" + (ra.OrdinaryValue * 100).ToString("f1") + "%、优秀+" + (ra.RareValue * 100).ToString("f1") + "%、传说+" + (ra.LegendValue * 100).ToString("f1") + "%";
             }
             transform.GetChild(1).GetChild(0).GetChild(8).GetChild(2).GetComponent<UILabel>().text = nameS;
-            transform.GetChild(1).GetChild(0).GetChild(8).GetChild(3).GetComponent<UILabel>().text = continue0;
+            transform.GetChild(1).GetChild(0).GetChild(8).GetChild(3).GetComponent<UILabel>().text = valuesText;
         }
         else
         {
