@@ -34,9 +34,9 @@ public class OccoecatioCtr : MonoBehaviour {
                 // Relies on the hierarchy: the parent's first child's first child must be the
                 // GameObject holding the UI camera. FlickerCtr expects the same layout.
                 UICamera = gameObject.transform.parent.GetChild(0).GetChild(0).gameObject;
-                var v3 = UnityEngine.Camera.main.WorldToScreenPoint(Player.transform.position);
-                v3.z = 0;
-                Vector3 pvNow = UICamera.GetComponent<Camera>().ScreenToWorldPoint(v3);
+                var screenPos = UnityEngine.Camera.main.WorldToScreenPoint(Player.transform.position);
+                screenPos.z = 0;
+                Vector3 pvNow = UICamera.GetComponent<Camera>().ScreenToWorldPoint(screenPos);
                 // Movement of the player in UI space since the last LateUpdate. The veil is
                 // tweened to the start position plus this delta. For example, a step of 0.1 to the
                 // right moves the veil to x+0.1 over 0.4 s.
@@ -81,9 +81,9 @@ public class OccoecatioCtr : MonoBehaviour {
         }
         // Stores this frame's player UI position so that Update in the next frame can measure
         // movement. This is why it runs in LateUpdate.
-        var v3 = UnityEngine.Camera.main.WorldToScreenPoint(Player.transform.position);
-        v3.z = 0;
-        pv3 = UICamera.GetComponent<Camera>().ScreenToWorldPoint(v3); //玩家前一帧坐标
+        var screenPos = UnityEngine.Camera.main.WorldToScreenPoint(Player.transform.position);
+        screenPos.z = 0;
+        pv3 = UICamera.GetComponent<Camera>().ScreenToWorldPoint(screenPos); //玩家前一帧坐标
 
     }
     /// <summary>
