@@ -192,11 +192,11 @@ public class TextTaskTrack : MonoBehaviour
         {
             return Vector3.zero;
         }
-        string[] v3 = guideInfo.Split(new string[] { "*" }, StringSplitOptions.None);
-        if (v3.Length < 3)
+        string[] guideParts = guideInfo.Split(new string[] { "*" }, StringSplitOptions.None);
+        if (guideParts.Length < 3)
         {
             return Vector3.zero;
         }
-        return new Vector3(float.Parse(v3[0], CultureInfo.InvariantCulture), float.Parse(v3[1], CultureInfo.InvariantCulture), float.Parse(v3[2], CultureInfo.InvariantCulture));
+        return new Vector3(float.Parse(guideParts[0], CultureInfo.InvariantCulture), float.Parse(guideParts[1], CultureInfo.InvariantCulture), float.Parse(guideParts[2], CultureInfo.InvariantCulture));
     }
 }
