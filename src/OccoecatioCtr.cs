@@ -11,7 +11,7 @@ public class OccoecatioCtr : MonoBehaviour {
     private GameObject Player, UICamera;  //主角
     private float x, y, z,MoveX,MoveY;        //镜像初始坐标值
     private float starx, stary;
-    private Vector3 pv3;//玩家前一个屏幕坐标
+    private Vector3 pvLast;//玩家前一个屏幕坐标
 	/// <summary>
 	/// Records the veil's starting world position. Every later move is an offset from this anchor,
 	/// not from where it currently is.
@@ -40,8 +40,8 @@ public class OccoecatioCtr : MonoBehaviour {
                 // Movement of the player in UI space since the last LateUpdate. The veil is
                 // tweened to the start position plus this delta. For example, a step of 0.1 to the
                 // right moves the veil to x+0.1 over 0.4 s.
-                MoveX = pvNow.x - pv3.x;
-                MoveY = pvNow.y - pv3.y;
+                MoveX = pvNow.x - pvLast.x;
+                MoveY = pvNow.y - pvLast.y;
                 gameObject.transform.DOMove(new Vector3(x + MoveX, y + MoveY, z), 0.4f);
                 //视野边界
                 if (AlphaNum != 1)
@@ -83,7 +83,7 @@ public class OccoecatioCtr : MonoBehaviour {
         // movement. This is why it runs in LateUpdate.
         var screenPos = UnityEngine.Camera.main.WorldToScreenPoint(Player.transform.position);
         screenPos.z = 0;
-        pv3 = UICamera.GetComponent<Camera>().ScreenToWorldPoint(screenPos); //玩家前一帧坐标
+        pvLast = UICamera.GetComponent<Camera>().ScreenToWorldPoint(screenPos); //玩家前一帧坐标
 
     }
     /// <summary>
