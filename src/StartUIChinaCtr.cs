@@ -13,7 +13,7 @@ public class StartUIChinaCtr : MonoBehaviour
 
     private int number = 1;
 
-    private GameObject make;
+    private GameObject mark;
 
     private bool startChangeSence;
 
@@ -21,7 +21,7 @@ public class StartUIChinaCtr : MonoBehaviour
 
     void Start()
     {
-        make = GameObject.Find("Mark");
+        mark = GameObject.Find("Mark");
         con = GameObject.Find("continue").GetComponent<UISprite>();
         cont = GameObject.Find("continuetxt").GetComponent<UISprite>();
         ng = GameObject.Find("newgame").GetComponent<UISprite>();
@@ -47,11 +47,11 @@ public class StartUIChinaCtr : MonoBehaviour
         // second.
         if (time >= 0 && time <= 0.5f)
         {
-            make.SetActive(true);
+            mark.SetActive(true);
         }
         else if (time > 0.5f && time <= 1f)
         {
-            make.SetActive(false);
+            mark.SetActive(false);
         }
         if (time >= 1)
         {
@@ -74,7 +74,7 @@ public class StartUIChinaCtr : MonoBehaviour
                 egt.spriteName = "likaiyouxi-jiben";
                 con.spriteName = "huaguo";
                 cont.spriteName = "kaishishiwan-huaguo";
-                make.transform.localPosition = new Vector3(-795f, 319f,0f);
+                mark.transform.localPosition = new Vector3(-795f, 319f,0f);
 
                 // Only the continue entry reacts to enter; exit has no action here.
                 if (InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Down))
@@ -95,7 +95,7 @@ public class StartUIChinaCtr : MonoBehaviour
                 cont.spriteName = "kaishishiwan-jiben";
                 eg.spriteName = "huaguo";
                 egt.spriteName = "likaiyoiuxi-huaguo";
-                make.transform.localPosition = new Vector3(-795f, 17f, 0f);
+                mark.transform.localPosition = new Vector3(-795f, 17f, 0f);
                 break;
             default:
                 break;
