@@ -600,9 +600,9 @@ public class MiniMapCtr : MonoBehaviour
         if (LTeachGate.Instance.InTeach)
             return;
 
-        GateController g = LMapStatus.GetCurrentGateController();
+        GateController gateController = LMapStatus.GetCurrentGateController();
 
-        if (g == null)
+        if (gateController == null)
         {
             return;
         }
@@ -812,8 +812,8 @@ public class MiniMapCtr : MonoBehaviour
         }
         else
         {
-            var po = miniMap.transform.Find(miniMapObj);
-            if (po == null)
+            var marker = miniMap.transform.Find(miniMapObj);
+            if (marker == null)
             {
                 GameObject go = new GameObject();
                 obj = go.AddComponent<UISprite>();
@@ -825,13 +825,13 @@ public class MiniMapCtr : MonoBehaviour
                 // why Update shows the player first.
                 obj.atlas = picList["PlayerPP"].GetComponent<UISprite>().atlas;
                 obj.depth = 4;
-                po = go.transform;
+                marker = go.transform;
             }
             else
             {
-                obj = po.gameObject.GetComponent<UISprite>();
+                obj = marker.gameObject.GetComponent<UISprite>();
             }
-            picList.Add(miniMapObj, po);
+            picList.Add(miniMapObj, marker);
         }
 
         if (obj == null)
@@ -947,7 +947,7 @@ public class MiniMapCtr : MonoBehaviour
         {
             ipgList = StatusManager.Instance.GStatus.MapStatusList.FirstOrDefault(c => c.Name.ToLower() == LMapStatus.CurrentGateName.ToLower()).MapGridList;
         }
-        Vector3 ptoff = playerPic.transform.localPosition;
+        Vector3 playerPicPos = playerPic.transform.localPosition;
         for (int i = 0; i < ipgList.Count; i++)
         {
             bool have = ipgList[i].HaveBeenTo;
@@ -956,8 +956,8 @@ public class MiniMapCtr : MonoBehaviour
             GameObject nblack = this.blackList[ipgList[i].ID];
             if (!usesizbool)
             {
-                Vector3 lo = nblack.transform.localPosition;
-                if (lo.x < ptoff.x - 500 || lo.x > ptoff.x + 500 || lo.y < ptoff.y - 200 || lo.y > ptoff.y + 200)
+                Vector3 tilePos = nblack.transform.localPosition;
+                if (tilePos.x < playerPicPos.x - 500 || tilePos.x > playerPicPos.x + 500 || tilePos.y < playerPicPos.y - 200 || tilePos.y > playerPicPos.y + 200)
                 {
                     if (nblack.activeInHierarchy)
                     {
