@@ -130,16 +130,16 @@ public class MissileBorn : MonoBehaviour
                 }
                 else
                 {
-                    GameObject g = Instantiate(obj) as GameObject;
-                    g.transform.position = gameObject.transform.position;
-                    GameObjectBase gB = g.GetComponent<GameObjectBase>();
-                    if (gB == null)
+                    GameObject missile = Instantiate(obj) as GameObject;
+                    missile.transform.position = gameObject.transform.position;
+                    GameObjectBase missileBase = missile.GetComponent<GameObjectBase>();
+                    if (missileBase == null)
                     {
-                        gB = g.AddComponent<GameObjectBase>();
+                        missileBase = missile.AddComponent<GameObjectBase>();
                     }
-                    gB.SkillCaster = go;
-                    gB.MissileID = index;
-                    CreatedObjectList.Add(g);
+                    missileBase.SkillCaster = go;
+                    missileBase.MissileID = index;
+                    CreatedObjectList.Add(missile);
                 }
                 break;
             }
