@@ -170,12 +170,12 @@ public class ObstacleTrigger : MonoBehaviour
         if (left != null && right != null && UseLeft && UseRight)
         {
             Vector3 pos = right.transform.position;
-            float d = Mathf.Abs(pos.x - left.transform.position.x);
+            float gap = Mathf.Abs(pos.x - left.transform.position.x);
             // Camera blocker half-width is capped at half the barrier gap, e.g. a gap of 10 gives
             // 5 instead of 7.5, so the two blockers never overlap.
-            if (Z_Value > d * 0.5f)
+            if (Z_Value > gap * 0.5f)
             {
-                Z_Value = d * 0.5f;
+                Z_Value = gap * 0.5f;
             }
         }
 
