@@ -80,9 +80,9 @@ public class SkillObstacleCtr : MonoBehaviour {
         foreach (GameObjectBase item in MonstArr)
         {
             // Vector3 distance, so z counts too. Every GameObjectBase in range is destroyed.
-            float d=Vector3.Distance(item.transform.position,this.transform.position);
+            float itemDistance=Vector3.Distance(item.transform.position,this.transform.position);
 
-            if (d>distance)
+            if (itemDistance>distance)
             {
                 continue;
             }
