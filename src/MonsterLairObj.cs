@@ -61,10 +61,10 @@ public class MonsterLairObj : MonoBehaviour
         // it skips to 5s.
         if (IsEventExcuted == true && PendingBornCount == 0 && this.gameObject.transform.parent.GetComponentsInChildren<AIContorller>(true).Length == 0)
         {
-            MonsterObj m = MonsterObjs.Where(c => c.BornFrame * Utility.GetStandardFrameTime() >= CurrentLifeTime).OrderBy(c => c.BornFrame).FirstOrDefault();
-            if (m != null)
+            MonsterObj nextWave = MonsterObjs.Where(c => c.BornFrame * Utility.GetStandardFrameTime() >= CurrentLifeTime).OrderBy(c => c.BornFrame).FirstOrDefault();
+            if (nextWave != null)
             {
-                float time = m.BornFrame * Utility.GetStandardFrameTime();
+                float time = nextWave.BornFrame * Utility.GetStandardFrameTime();
                 if (time > CurrentLifeTime)
                 {
                     CurrentLifeTime = time;
@@ -136,8 +136,8 @@ public class MonsterLairObj : MonoBehaviour
         List<MonsterObj> newMonsterObjs = new List<MonsterObj>();
         for (int i = 0; i < monsters.Count; i++)
         {
-            MonsterObj m = monsters[i];
-            for (int j = 0; j < m.Count; j++)
+            MonsterObj monster = monsters[i];
+            for (int j = 0; j < monster.Count; j++)
             {
 
                 // Leaves only this entry's inner loop; the next MonsterObj is still checked.
@@ -147,7 +147,7 @@ public class MonsterLairObj : MonoBehaviour
                 }
                 Hashtable ht = new Hashtable();
                 ht.Add("effectCharName", "MonsterBorn");
-                ht.Add("position", m.BornPosition);
+                ht.Add("position", monster.BornPosition);
                 ht.Add("time", 0.5f);
                 ht.Add("dir", Vector3.zero);
                 ht.Add("dirtype", "0");
@@ -157,7 +157,7 @@ public class MonsterLairObj : MonoBehaviour
                 GameObject go = LMap.CreateEffectChar(ht);
                 go.transform.SetParent(gameObject.transform.parent);
                 newMonsters.Add(go);
-                newMonsterObjs.Add(m);
+                newMonsterObjs.Add(monster);
             }
         }
         yield return new WaitForSeconds(1.5f);
@@ -167,10 +167,10 @@ public class MonsterLairObj : MonoBehaviour
             GameObject go = newMonsters[i];
             Vector3 pos = go.transform.position;
             Destroy(go);
-            MonsterObj m = newMonsterObjs[i];
+            MonsterObj monster = newMonsterObjs[i];
 
 
-            GameObject newgo = GameUtils.CreateGameObjectByCharName(m.CharName).gameObject;
+            GameObject newgo = GameUtils.CreateGameObjectByCharName(monster.CharName).gameObject;
             newgo.transform.SetParent(gameObject.transform.parent);
             newgo.transform.position = pos;
             AIContorller AI = newgo.GetComponent<AIContorller>();
@@ -181,9 +181,9 @@ public class MonsterLairObj : MonoBehaviour
             IMBase OutModel = null;
             // ActionModel must be JSON for IMBase; the model is keyed by the new object's instance
             // ID and linked back to this lair.
-            OutModel = JsonConvert.DeserializeObject<IMBase>(m.ActionModel);
+            OutModel = JsonConvert.DeserializeObject<IMBase>(monster.ActionModel);
             OutModel.InstanceID = newgo.gameObject.GetInstanceID();
-            OutModel.WarningDistance = m.WarningDistance;
+            OutModel.WarningDistance = monster.WarningDistance;
             OutModel.MonsterLairObj = gameObject;
             LAIModel.Store(OutModel);
 
