@@ -23,9 +23,9 @@ public class ViewStatusInfo : MonoBehaviour {
         if (!string.IsNullOrEmpty(CharName)) {
             // GameObject.Find takes one name, so the whole CharName string is looked up as a
             // single object name.
-            GameObject one = GameObject.Find(CharName);
-            if (one != null && one.activeInHierarchy && one.GetComponent<CharInstanceModel>() != null) {
-                ShowStatusInfo(one);
+            GameObject charObj = GameObject.Find(CharName);
+            if (charObj != null && charObj.activeInHierarchy && charObj.GetComponent<CharInstanceModel>() != null) {
+                ShowStatusInfo(charObj);
             } else {
                 if (lab != null) {
                     lab.SetActive(false);
