@@ -119,9 +119,9 @@ public class Missiondetails : MonoBehaviour
     /// Splits on "*" and keeps the parts in guideParts; empty parts are kept because of
     /// StringSplitOptions.None.
     /// </summary>
-    public string[] Analysis(string c)
+    public string[] Analysis(string guideInfo)
     {
-        guideParts = c.Split(new string[] { "*" }, StringSplitOptions.None);
+        guideParts = guideInfo.Split(new string[] { "*" }, StringSplitOptions.None);
         return guideParts;
     }
     /// <summary>
