@@ -451,10 +451,10 @@ public class TipsTrigger : MonoBehaviour
             return;
         }
 
-        string[] ss = tipsEntity.SpriteName.Split('|');
-        for (int idx = 0; idx < ss.Length; idx++)
+        string[] objNames = tipsEntity.SpriteName.Split('|');
+        for (int idx = 0; idx < objNames.Length; idx++)
         {
-            string objname = ss[idx];
+            string objname = objNames[idx];
             if (string.IsNullOrEmpty(objname))
             {
                 continue;
@@ -524,10 +524,10 @@ public class TipsTrigger : MonoBehaviour
             CurrentColor -= Step;
         }
 
-        string[] ss = tipsEntity.SpriteName.Split('|');
-        for (int idx = 0; idx < ss.Length; idx++)
+        string[] objNames = tipsEntity.SpriteName.Split('|');
+        for (int idx = 0; idx < objNames.Length; idx++)
         {
-            string objname = ss[idx];
+            string objname = objNames[idx];
             if (string.IsNullOrEmpty(objname))
             {
                 continue;
