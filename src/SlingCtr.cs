@@ -183,8 +183,8 @@ public class SlingCtr : MonoBehaviour
 			CurrentTime += Time.deltaTime;
 			Vector3 preferPos = transform.position;
 			transform.position = Vector3.Lerp(midPoint, StartPosition, CurrentTime / BackUseTime);
-			float scv = Vector3.Distance(transform.position, StartPosition) * 2;
-			transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, scv);
+			float scaleZ = Vector3.Distance(transform.position, StartPosition) * 2;
+			transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, scaleZ);
 			//扯到可以停止释放者位置 并取消拉扯；
 			if (Mathf.Abs( transform.position.x- Target.transform.position.x) <= 0.5f) {
 				// Stops the push once the retracting sling is within 0.5 on x of the target.
