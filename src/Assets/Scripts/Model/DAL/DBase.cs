@@ -109,11 +109,11 @@ namespace Assets.Scripts.Model.DAL
                 {
                     try
                     {
-                        var csv2 = LoadCsv(type, gate.Name);
-                        if (csv2 == null)
+                        var gateCsv = LoadCsv(type, gate.Name);
+                        if (gateCsv == null)
                             continue;
 
-                        objs.AddRange(DBHelper.ConvertToObject(csv2, type));
+                        objs.AddRange(DBHelper.ConvertToObject(gateCsv, type));
                     }
                     catch (Exception ex)
                     {
@@ -361,11 +361,11 @@ namespace Assets.Scripts.Model.DAL
                 {
                     try
                     {
-                        var csv2 = LoadCsvByLanguage(type, gate.Name, language);
-                        if (csv2 == null)
+                        var gateCsv = LoadCsvByLanguage(type, gate.Name, language);
+                        if (gateCsv == null)
                             continue;
 
-                        objs.AddRange(DBHelper.ConvertToObject(csv2, type));
+                        objs.AddRange(DBHelper.ConvertToObject(gateCsv, type));
                     }
                     catch (Exception ex)
                     {
