@@ -116,7 +116,7 @@ namespace Assets.Scripts.Model.DAL
                 _single.PlayTime = gameSave.PlayTime;
             }
             // This result is not used.
-            var tempList2 = StatusManager.Instance.GetGameList();
+            StatusManager.Instance.GetGameList();
             PlayerPrefsSetString(GameStatusTableKey, JsonConvert.SerializeObject(gameTableList));
         }
         /// <summary>
