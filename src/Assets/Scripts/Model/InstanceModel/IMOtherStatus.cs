@@ -66,103 +66,103 @@ namespace Assets.Scripts.Model.InstanceModel
             // lost. Call SetHandlePlan afterwards to restore the gamepad entries for the current
             // plan.
             KeyCodeList=new List<KeyMapping>();
-            List<InputItem> itemList1 = new List<InputItem>();
+            List<InputItem> upItems = new List<InputItem>();
             // W is the first binding for Up and UpArrow the alternate. Down, Left and Right follow
             // the same pattern with S, A and D.
-            itemList1.Add(new InputItem(InputType.Key, InputCode.Up, KeyCode.W.ToString(), true, false));
-            itemList1.Add(new InputItem(InputType.Key, InputCode.Up, KeyCode.UpArrow.ToString(),false,false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Up,itemList1));
+            upItems.Add(new InputItem(InputType.Key, InputCode.Up, KeyCode.W.ToString(), true, false));
+            upItems.Add(new InputItem(InputType.Key, InputCode.Up, KeyCode.UpArrow.ToString(),false,false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Up,upItems));
 
-            List<InputItem> itemList2 = new List<InputItem>();
-            itemList2.Add(new InputItem(InputType.Key, InputCode.Down, KeyCode.S.ToString(), true, false));
-            itemList2.Add(new InputItem(InputType.Key, InputCode.Down, KeyCode.DownArrow.ToString(), false, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Down, itemList2));
+            List<InputItem> downItems = new List<InputItem>();
+            downItems.Add(new InputItem(InputType.Key, InputCode.Down, KeyCode.S.ToString(), true, false));
+            downItems.Add(new InputItem(InputType.Key, InputCode.Down, KeyCode.DownArrow.ToString(), false, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Down, downItems));
 
-            List<InputItem> itemList3 = new List<InputItem>();
-            itemList3.Add(new InputItem(InputType.Key, InputCode.Left, KeyCode.A.ToString(), true, false));
-            itemList3.Add(new InputItem(InputType.Key, InputCode.Left, KeyCode.LeftArrow.ToString(), false, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Left, itemList3));
+            List<InputItem> leftItems = new List<InputItem>();
+            leftItems.Add(new InputItem(InputType.Key, InputCode.Left, KeyCode.A.ToString(), true, false));
+            leftItems.Add(new InputItem(InputType.Key, InputCode.Left, KeyCode.LeftArrow.ToString(), false, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Left, leftItems));
 
-            List<InputItem> itemList4 = new List<InputItem>();
-            itemList4.Add(new InputItem(InputType.Key, InputCode.Right, KeyCode.D.ToString(), true, false));
-            itemList4.Add(new InputItem(InputType.Key, InputCode.Right, KeyCode.RightArrow.ToString(), false, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Right, itemList4));
+            List<InputItem> rightItems = new List<InputItem>();
+            rightItems.Add(new InputItem(InputType.Key, InputCode.Right, KeyCode.D.ToString(), true, false));
+            rightItems.Add(new InputItem(InputType.Key, InputCode.Right, KeyCode.RightArrow.ToString(), false, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Right, rightItems));
 
-            List<InputItem> itemList5 = new List<InputItem>();
-            itemList5.Add(new InputItem(InputType.Key, InputCode.LeftDodge, KeyCode.Q.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.LeftDodge, itemList5));
+            List<InputItem> leftDodgeItems = new List<InputItem>();
+            leftDodgeItems.Add(new InputItem(InputType.Key, InputCode.LeftDodge, KeyCode.Q.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.LeftDodge, leftDodgeItems));
 
-            List<InputItem> itemList6 = new List<InputItem>();
-            itemList6.Add(new InputItem(InputType.Key, InputCode.RightDodge, KeyCode.E.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.RightDodge, itemList6));
+            List<InputItem> rightDodgeItems = new List<InputItem>();
+            rightDodgeItems.Add(new InputItem(InputType.Key, InputCode.RightDodge, KeyCode.E.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.RightDodge, rightDodgeItems));
 
 
-            List<InputItem> itemList7 = new List<InputItem>();
-            itemList7.Add(new InputItem(InputType.Key, InputCode.Attack1, KeyCode.J.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Attack1,itemList7));
+            List<InputItem> attack1Items = new List<InputItem>();
+            attack1Items.Add(new InputItem(InputType.Key, InputCode.Attack1, KeyCode.J.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Attack1,attack1Items));
 
-            List<InputItem> itemList8 = new List<InputItem>();
-            itemList8.Add(new InputItem(InputType.Key, InputCode.Attack2, KeyCode.K.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Attack2,itemList8));
+            List<InputItem> attack2Items = new List<InputItem>();
+            attack2Items.Add(new InputItem(InputType.Key, InputCode.Attack2, KeyCode.K.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Attack2,attack2Items));
 
-            List<InputItem> itemList9 = new List<InputItem>();
-            itemList9.Add(new InputItem(InputType.Key, InputCode.ShortcutUsed,KeyCode.H.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.ShortcutUsed, itemList9));
+            List<InputItem> shortcutUsedItems = new List<InputItem>();
+            shortcutUsedItems.Add(new InputItem(InputType.Key, InputCode.ShortcutUsed,KeyCode.H.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.ShortcutUsed, shortcutUsedItems));
 
-            List<InputItem> itemList10 = new List<InputItem>();
-            itemList10.Add(new InputItem(InputType.Key, InputCode.Jump, KeyCode.Space.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Jump, itemList10));
+            List<InputItem> jumpItems = new List<InputItem>();
+            jumpItems.Add(new InputItem(InputType.Key, InputCode.Jump, KeyCode.Space.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Jump, jumpItems));
      
-            List<InputItem> itemList11 = new List<InputItem>();
-            itemList11.Add(new InputItem(InputType.Key, InputCode.Skill1, KeyCode.L.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Skill1, itemList11));
+            List<InputItem> skill1Items = new List<InputItem>();
+            skill1Items.Add(new InputItem(InputType.Key, InputCode.Skill1, KeyCode.L.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Skill1, skill1Items));
     
-            List<InputItem> itemList12 = new List<InputItem>();
-            itemList12.Add(new InputItem(InputType.Key, InputCode.Skill2, KeyCode.U.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Skill2, itemList12));
+            List<InputItem> skill2Items = new List<InputItem>();
+            skill2Items.Add(new InputItem(InputType.Key, InputCode.Skill2, KeyCode.U.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Skill2, skill2Items));
           
-            List<InputItem> itemList13 = new List<InputItem>();
-            itemList13.Add(new InputItem(InputType.Key, InputCode.Skill3, KeyCode.I.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Skill3, itemList13));
+            List<InputItem> skill3Items = new List<InputItem>();
+            skill3Items.Add(new InputItem(InputType.Key, InputCode.Skill3, KeyCode.I.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Skill3, skill3Items));
       
 
-            List<InputItem> itemList14 = new List<InputItem>();
-            itemList14.Add(new InputItem(InputType.Key, InputCode.Skill4, KeyCode.O.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Skill4, itemList14));
+            List<InputItem> skill4Items = new List<InputItem>();
+            skill4Items.Add(new InputItem(InputType.Key, InputCode.Skill4, KeyCode.O.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Skill4, skill4Items));
       
 
-            List<InputItem> itemList15 = new List<InputItem>();
+            List<InputItem> uiOpenItems = new List<InputItem>();
             // Escape is bound to both UIOpen and UICancel, so one press can match both codes.
-            itemList15.Add(new InputItem(InputType.Key, InputCode.UIOpen, KeyCode.Escape.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.UIOpen, itemList15));
+            uiOpenItems.Add(new InputItem(InputType.Key, InputCode.UIOpen, KeyCode.Escape.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.UIOpen, uiOpenItems));
 
-            List<InputItem> itemList16 = new List<InputItem>();
+            List<InputItem> uiEnterItems = new List<InputItem>();
             // KeypadEnter and Return are bound to both UIEnter and GameInteraction.
-            itemList16.Add(new InputItem(InputType.Key, InputCode.UIEnter, KeyCode.KeypadEnter.ToString(), true, false));
-            itemList16.Add(new InputItem(InputType.Key, InputCode.UIEnter, KeyCode.Return.ToString(), false, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.UIEnter, itemList16));
+            uiEnterItems.Add(new InputItem(InputType.Key, InputCode.UIEnter, KeyCode.KeypadEnter.ToString(), true, false));
+            uiEnterItems.Add(new InputItem(InputType.Key, InputCode.UIEnter, KeyCode.Return.ToString(), false, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.UIEnter, uiEnterItems));
 
-            List<InputItem> itemList17 = new List<InputItem>();
-            itemList17.Add(new InputItem(InputType.Key, InputCode.UICancel, KeyCode.Escape.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.UICancel, itemList17));
-
-
-            List<InputItem> itemList18 = new List<InputItem>();
-            itemList18.Add(new InputItem(InputType.Key, InputCode.GameInteraction, KeyCode.KeypadEnter.ToString(), true, false));
-            itemList18.Add(new InputItem(InputType.Key, InputCode.GameInteraction, KeyCode.Return.ToString(),false,false));
-            KeyCodeList.Add(new KeyMapping(InputCode.GameInteraction, itemList18));
-
-            List<InputItem> itemList19 = new List<InputItem>();
-            itemList19.Add(new InputItem(InputType.Key, InputCode.MiniMap, KeyCode.Tab.ToString(), true, false));
-            KeyCodeList.Add(new KeyMapping(InputCode.MiniMap, itemList19));
+            List<InputItem> uiCancelItems = new List<InputItem>();
+            uiCancelItems.Add(new InputItem(InputType.Key, InputCode.UICancel, KeyCode.Escape.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.UICancel, uiCancelItems));
 
 
-            List<InputItem> itemList20 = new List<InputItem>();
+            List<InputItem> gameInteractionItems = new List<InputItem>();
+            gameInteractionItems.Add(new InputItem(InputType.Key, InputCode.GameInteraction, KeyCode.KeypadEnter.ToString(), true, false));
+            gameInteractionItems.Add(new InputItem(InputType.Key, InputCode.GameInteraction, KeyCode.Return.ToString(),false,false));
+            KeyCodeList.Add(new KeyMapping(InputCode.GameInteraction, gameInteractionItems));
+
+            List<InputItem> miniMapItems = new List<InputItem>();
+            miniMapItems.Add(new InputItem(InputType.Key, InputCode.MiniMap, KeyCode.Tab.ToString(), true, false));
+            KeyCodeList.Add(new KeyMapping(InputCode.MiniMap, miniMapItems));
+
+
+            List<InputItem> dodgeItems = new List<InputItem>();
             // Dodge starts with a joystick button and no keyboard key. The entry is built with
             // false in both flags, so SetHandlePlan keeps it and then adds the plan's own Dodge
             // entry when that plan has one.
-            itemList20.Add(new InputItem(InputType.Key, InputCode.Dodge, KeyCode.JoystickButton1.ToString(),false,false));
-            KeyCodeList.Add(new KeyMapping(InputCode.Dodge, itemList20));
+            dodgeItems.Add(new InputItem(InputType.Key, InputCode.Dodge, KeyCode.JoystickButton1.ToString(),false,false));
+            KeyCodeList.Add(new KeyMapping(InputCode.Dodge, dodgeItems));
         }
 
         /// <summary>
@@ -211,9 +211,9 @@ namespace Assets.Scripts.Model.InstanceModel
             {
                 KeyCodeList.Remove(keyMap);
             }
-            List<InputItem> itemList20 = new List<InputItem>();
-            itemList20.Add(new InputItem(InputType.Key, InputCode.JAndK,KeyCode.JoystickButton9.ToString(),false,false));
-            KeyCodeList.Add(new KeyMapping(InputCode.JAndK, itemList20));
+            List<InputItem> jAndKItems = new List<InputItem>();
+            jAndKItems.Add(new InputItem(InputType.Key, InputCode.JAndK,KeyCode.JoystickButton9.ToString(),false,false));
+            KeyCodeList.Add(new KeyMapping(InputCode.JAndK, jAndKItems));
         }
         private void Handle1(KeyMapping keyMapping)
         {
