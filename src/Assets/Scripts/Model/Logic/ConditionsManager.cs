@@ -202,17 +202,17 @@ namespace Assets.Scripts.Model.Logic
                     }
                     // Saved map status is scanned as well as live objects, so a door can be added
                     // twice when it is both loaded and recorded.
-                    foreach (IMStage status1 in StatusManager.Instance.GStatus.MapStatusList)
+                    foreach (IMStage mapStatus in StatusManager.Instance.GStatus.MapStatusList)
                     {
-                        foreach (IMObjectBase obj2 in status1.ObjectStatusList)
+                        foreach (IMObjectBase savedObject in mapStatus.ObjectStatusList)
                         {
-                            if (obj2.Type != "Door")
+                            if (savedObject.Type != "Door")
                             {
                                 continue;
                             }
-                            if (!string.IsNullOrEmpty(parameters) && obj2.Tag == int.Parse(parameters))
+                            if (!string.IsNullOrEmpty(parameters) && savedObject.Tag == int.Parse(parameters))
                             {
-                                doorIdlist.Add(obj2.Name);
+                                doorIdlist.Add(savedObject.Name);
                             }
                         }
                     }
@@ -236,17 +236,17 @@ namespace Assets.Scripts.Model.Logic
                         }
                     }
                     // Same scan as for doors, but over saved objects whose Type is "Switch".
-                    foreach (IMStage status2 in StatusManager.Instance.GStatus.MapStatusList)
+                    foreach (IMStage mapStatus in StatusManager.Instance.GStatus.MapStatusList)
                     {
-                        foreach (IMObjectBase base4 in status2.ObjectStatusList)
+                        foreach (IMObjectBase savedObject in mapStatus.ObjectStatusList)
                         {
-                            if (base4.Type != "Switch")
+                            if (savedObject.Type != "Switch")
                             {
                                 continue;
                             }
-                            if (!string.IsNullOrEmpty(parameters) && base4.Tag == int.Parse(parameters))
+                            if (!string.IsNullOrEmpty(parameters) && savedObject.Tag == int.Parse(parameters))
                             {
-                                switchList.Add(base4.Name);
+                                switchList.Add(savedObject.Name);
                             }
                         }
                     }
