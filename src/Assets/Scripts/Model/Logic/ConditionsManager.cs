@@ -229,10 +229,10 @@ namespace Assets.Scripts.Model.Logic
                             continue;
                         }
 
-                        var obj = item.GetComponent<SwitchObjCtr>();
-                        if (!string.IsNullOrEmpty(parameters) && obj.CurrentStep == int.Parse(parameters))
+                        var switchCtr = item.GetComponent<SwitchObjCtr>();
+                        if (!string.IsNullOrEmpty(parameters) && switchCtr.CurrentStep == int.Parse(parameters))
                         {
-                            switchList.Add(obj.gameObject.name);
+                            switchList.Add(switchCtr.gameObject.name);
                         }
                     }
                     // Same scan as for doors, but over saved objects whose Type is "Switch".
