@@ -815,13 +815,13 @@ namespace Assets.Scripts.Model.Logic
 
             string fiocusPosition = oneEvent.GetParamsValue<string>(0);
             float focusTime = oneEvent.GetParamsValue<float>(1);
-            float d = oneEvent.GetParamsValue<float>(2);
+            float maxMoveSpeed = oneEvent.GetParamsValue<float>(2);
             Vector3 fiocus = new Vector3(
                 float.Parse(fiocusPosition.Split('*')[0], CultureInfo.InvariantCulture),
                 float.Parse(fiocusPosition.Split('*')[1], CultureInfo.InvariantCulture),
                 float.Parse(fiocusPosition.Split('*')[2], CultureInfo.InvariantCulture)
                 );
-            gapCtr.SetCameraFocus(fiocus, focusTime, true, d, true);
+            gapCtr.SetCameraFocus(fiocus, focusTime, true, maxMoveSpeed, true);
         }
 
         /// <summary>
