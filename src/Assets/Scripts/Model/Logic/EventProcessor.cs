@@ -826,7 +826,7 @@ namespace Assets.Scripts.Model.Logic
 
         /// <summary>
         /// Focus is the named object's position plus an "x*y*z" offset from param 1. Param 3 is the
-        /// wait time passed to the camera.
+        /// camera's maximum move speed.
         /// </summary>
         public static void CameraFocusObj(OneEvent oneEvent)
         {
@@ -845,7 +845,7 @@ namespace Assets.Scripts.Model.Logic
 
             string fiocusOffset = oneEvent.GetParamsValue<string>(1);
             float focusTime = oneEvent.GetParamsValue<float>(2);
-            float waitTime = oneEvent.GetParamsValue<float>(3);
+            float maxMoveSpeed = oneEvent.GetParamsValue<float>(3);
             GameObject obj = GameObject.Find(objName);
             Vector3 fiocus = obj.transform.position;
             fiocus += new Vector3(
@@ -853,7 +853,7 @@ namespace Assets.Scripts.Model.Logic
                 float.Parse(fiocusOffset.Split('*')[1], CultureInfo.InvariantCulture),
                 float.Parse(fiocusOffset.Split('*')[2], CultureInfo.InvariantCulture)
                 );
-            gapCtr.SetCameraFocus(fiocus, focusTime, true, waitTime, true);
+            gapCtr.SetCameraFocus(fiocus, focusTime, true, maxMoveSpeed, true);
         }
 
         public static void HandoverTask(OneEvent oneEvent)
