@@ -870,10 +870,10 @@ namespace Assets.Scripts.Model.Logic
         public static void BeginStory(OneEvent oneEvent)
         {
             int storyid = oneEvent.GetParamsValue<int>(0);
-            float g = 0.0f;
+            float delay = 0.0f;
             if (oneEvent.Params.Count > 1)
             {
-                g = oneEvent.GetParamsValue<float>(1);
+                delay = oneEvent.GetParamsValue<float>(1);
             }
 
             // The skip flag is reset to false when not given, so a value from an earlier story
@@ -888,7 +888,7 @@ namespace Assets.Scripts.Model.Logic
             }
 
             UIGlobCtr.Instance.BeginStoryID = storyid;
-            if (g == 0)
+            if (delay == 0)
             {
                 UIGlobCtr.Instance.BeginStory();
             }
@@ -896,7 +896,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 // Invoke finds the method by its name string, so renaming UIGlobCtr.BeginStory
                 // silently stops delayed stories.
-                UIGlobCtr.Instance.Invoke("BeginStory", g);
+                UIGlobCtr.Instance.Invoke("BeginStory", delay);
             }
         }
 
