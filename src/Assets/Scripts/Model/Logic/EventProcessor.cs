@@ -3123,8 +3123,8 @@ namespace Assets.Scripts.Model.Logic
         {
             UIGlobCtr.Instance.DialogGroupName = oneEvent.GetParamsValue<string>(0);
 
-            float g = oneEvent.GetParamsValue<float>(1);
-            if (g == 0.0f)
+            float delay = oneEvent.GetParamsValue<float>(1);
+            if (delay == 0.0f)
             {
                 UIGlobCtr.Instance.ShowDialog();
             }
@@ -3132,7 +3132,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 // Invoke finds ShowDialog by its name string. A delay of 0 shows the dialog at
                 // once.
-                UIGlobCtr.Instance.Invoke("ShowDialog", g);
+                UIGlobCtr.Instance.Invoke("ShowDialog", delay);
             }
         }
 
