@@ -907,7 +907,7 @@ namespace Assets.Scripts.Model.Logic
         public static void ChangeSide(OneEvent oneEvent)
         {
             string objName = oneEvent.GetParamsValue<string>(0);
-            int os = oneEvent.GetParamsValue<int>(1);
+            int side = oneEvent.GetParamsValue<int>(1);
             GameObject obj = GetGeteObj(objName, GateObjectType.NPC);
             CharInstanceModel cim = obj.GetComponent<CharInstanceModel>();
             if (cim == null)
@@ -915,8 +915,8 @@ namespace Assets.Scripts.Model.Logic
                 Debug.Log("CharInstanceModel Can not find Obj " + objName);
                 return;
             }
-            obj.GetComponent<AIContorller>().InitSideNum = (CampType)os;
-            cim.RoleStatus.SideNum = (CampType)os;
+            obj.GetComponent<AIContorller>().InitSideNum = (CampType)side;
+            cim.RoleStatus.SideNum = (CampType)side;
         }
 
         /// <summary>
