@@ -937,8 +937,8 @@ namespace Assets.Scripts.Model.Logic
             IMRole me = obj.GetComponent<CharInstanceModel>().RoleStatus;
             if (oHP > 0)
             {
-                float maxlife = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, obj, null, null);
-                oHP += (int)(oHP * maxlife);
+                float replyAddPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, obj, null, null);
+                oHP += (int)(oHP * replyAddPercent);
 
             }
             me.AddCurHP(oHP);
@@ -968,8 +968,8 @@ namespace Assets.Scripts.Model.Logic
 
             if (plusValue > 0)
             {
-                float maxlife = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, oneEvent.Sender, null, null);
-                plusValue += plusValue * maxlife;
+                float replyAddPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, oneEvent.Sender, null, null);
+                plusValue += plusValue * replyAddPercent;
 
                 cim.RoleStatus.AddCurHP((int)plusValue);
                 // HpFace type 3 shows a heal and type 1 shows damage. The last argument marks
@@ -1513,8 +1513,8 @@ namespace Assets.Scripts.Model.Logic
             plusValue += cim.RoleStatus.FightAttribute.EnergyLimit * percentValue;
             if (plusValue > 0)
             {
-                float maxlife = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, oneEvent.Sender, null, null);
-                plusValue += plusValue * maxlife;
+                float replyAddPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, oneEvent.Sender, null, null);
+                plusValue += plusValue * replyAddPercent;
             }
             if (cim != null)
             {
@@ -2372,8 +2372,8 @@ namespace Assets.Scripts.Model.Logic
 
             if (isHeal)
             {
-                float maxlife = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, state.StatusCaster, null, null);
-                damageOrCureHP += (int)(damageOrCureHP * maxlife);
+                float replyAddPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, state.StatusCaster, null, null);
+                damageOrCureHP += (int)(damageOrCureHP * replyAddPercent);
                 reDamageOrCureHP = damageOrCureHP;
             }
 
