@@ -987,10 +987,10 @@ namespace Assets.Scripts.Model.Logic
             if (oneEvent.Sender.tag != "Player")
             {
                 string roleName = oneEvent.Sender.GetComponent<CharCtr>().m_RoleName;
-                ERole r = LObjectIndex.GetRoleByRoleName(roleName);
+                ERole role = LObjectIndex.GetRoleByRoleName(roleName);
 
                 // 如果是最终btoss则不显示
-                if (r.Type == CharType.Boss)
+                if (role.Type == CharType.Boss)
                 {
                     return;
                 }
@@ -1465,9 +1465,9 @@ namespace Assets.Scripts.Model.Logic
                     launcher = new GameObject();
                     launcher.layer = 8;
                     launcher.name = "LaunchMissileShareChar";
-                    ERole r = LBase.Get<ERole>(8);
+                    ERole role = LBase.Get<ERole>(8);
                     CharCtr ctr = launcher.AddComponent<CharCtr>();
-                    ctr.m_RoleName = r.RoleName;
+                    ctr.m_RoleName = role.RoleName;
                     ctr.IsStatic = true;
                     LPlayerStatus.InitRoleData(launcher, 1);
                 }
