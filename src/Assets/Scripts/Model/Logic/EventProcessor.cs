@@ -1045,11 +1045,11 @@ namespace Assets.Scripts.Model.Logic
 
         public static void PlayerAddStatus(OneEvent oneEvent)
         {
-            int s1 = oneEvent.GetParamsValue<int>(0);
-            GameObject p = LPlayerStatus.GetCurrentPlayer();
-            if (p != null)
+            int statusID = oneEvent.GetParamsValue<int>(0);
+            GameObject player = LPlayerStatus.GetCurrentPlayer();
+            if (player != null)
             {
-                Status.AddStatusToChar(p, p, s1);
+                Status.AddStatusToChar(player, player, statusID);
             }
         }
 
