@@ -1133,16 +1133,16 @@ namespace Assets.Scripts.Model.Logic
             // at a 0.5 height offset.
             if (posx == 0 && posy == 0 && posz == 0)
             {
-                GameObject tmp = Sound.PlaySoundEffect(soundName, obj, true, "SoundClips/Scene/", 0, 0, 0, picth, isMute);
-                tmp.transform.parent = LWeather.GetSoundListener().transform;
-                tmp.transform.localPosition = new UnityEngine.Vector3(0, 0.5f, 0);
+                GameObject soundObj = Sound.PlaySoundEffect(soundName, obj, true, "SoundClips/Scene/", 0, 0, 0, picth, isMute);
+                soundObj.transform.parent = LWeather.GetSoundListener().transform;
+                soundObj.transform.localPosition = new UnityEngine.Vector3(0, 0.5f, 0);
             }
             else
             {
                 Vector3 pos = new Vector3(posx, posy, posz);
-                GameObject tmp = Sound.PlaySoundEffect(soundName, pos, true, "SoundClips/Scene/", picth,0, -1);
-                tmp.transform.parent = LWeather.GetSoundListener().transform;
-                tmp.transform.localPosition = new UnityEngine.Vector3(0, 0.5f, 0);
+                GameObject soundObj = Sound.PlaySoundEffect(soundName, pos, true, "SoundClips/Scene/", picth,0, -1);
+                soundObj.transform.parent = LWeather.GetSoundListener().transform;
+                soundObj.transform.localPosition = new UnityEngine.Vector3(0, 0.5f, 0);
             }
 
         }
