@@ -1595,11 +1595,11 @@ namespace Assets.Scripts.Model.Logic
                 Debug.Log("MainCamera does not have a CameraCtr Component!");
                 return;
             }
-            float shakeParam1 = oneEvent.GetParamsValue<float>(0);
-            float shakeParam2 = oneEvent.GetParamsValue<float>(1);
-            float shakeParam3 = oneEvent.GetParamsValue<float>(2);
-            float shakeParam4 = oneEvent.GetParamsValue<float>(3);
-            cc.SetCameraShake(shakeParam1, shakeParam2, shakeParam3, shakeParam4);
+            float shakeTime = oneEvent.GetParamsValue<float>(0);
+            float shakeRange = oneEvent.GetParamsValue<float>(1);
+            float shakeOffsetY = oneEvent.GetParamsValue<float>(2);
+            float decay = oneEvent.GetParamsValue<float>(3);
+            cc.SetCameraShake(shakeTime, shakeRange, shakeOffsetY, decay);
         }
 
         public static void RadialBlur(OneEvent oneEvent)
