@@ -1668,12 +1668,12 @@ namespace Assets.Scripts.Model.Logic
             // The skill runs only if it is not cooling down. The extra parameter defaults to 1.
             if (!oneEvent.Sender.GetComponent<CharInstanceModel>().IsCoolingTimeOfNoMotionTime(strokeIndex))
             {
-                int ssi = 1;
+                int frame = 1;
                 if (oneEvent.OtherPars.Count > 0)
                 {
-                    ssi = oneEvent.GetOtherParamsValue<int>(0);
+                    frame = oneEvent.GetOtherParamsValue<int>(0);
                 }
-                LCharSkillExecutor.Executor(oneEvent.Sender.GetComponent<CharActionCallBacks>(), oneEvent.Sender.GetComponent<CharCtr>().m_RoleName, strokeIndex, 0, ssi);
+                LCharSkillExecutor.Executor(oneEvent.Sender.GetComponent<CharActionCallBacks>(), oneEvent.Sender.GetComponent<CharCtr>().m_RoleName, strokeIndex, 0, frame);
             }
         }
 
