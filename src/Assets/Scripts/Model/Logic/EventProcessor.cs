@@ -1722,10 +1722,10 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void TreasureBox(OneEvent oneEvent)
         {
-            int OpenType = oneEvent.GetParamsValue<int>(0);
+            int maxNum = oneEvent.GetParamsValue<int>(0);
             string dropInfo = oneEvent.GetParamsValue<string>(1);
             GateController controller = LMapStatus.GetCurrentGateController();
-            controller.StartCoroutine(LazyOpenTreasureBox(oneEvent.Sender, OpenType, dropInfo));
+            controller.StartCoroutine(LazyOpenTreasureBox(oneEvent.Sender, maxNum, dropInfo));
         }
 
         private static IEnumerator LazyOpenTreasureBox(GameObject sender, int maxNum, string dropInfo)
