@@ -1763,8 +1763,8 @@ namespace Assets.Scripts.Model.Logic
                     }
                     else
                     {
-                        Dictionary<int, int> tmp = LPlayerStatus.OneModelDropProps(modelArray[i]);
-                        foreach (var t in tmp)
+                        Dictionary<int, int> modelDrops = LPlayerStatus.OneModelDropProps(modelArray[i]);
+                        foreach (var t in modelDrops)
                         {
                             if (dicRandomProps.ContainsKey(t.Key))
                             {
