@@ -1968,10 +1968,10 @@ namespace Assets.Scripts.Model.Logic
 
         public static void PlayerTeachData(OneEvent oneEvent)
         {
-            int type = oneEvent.GetParamsValue<int>(0);
-            string tips = oneEvent.GetParamsValue<string>(1);
-            int tipsId = oneEvent.GetParamsValue<int>(2);
-            LTeachGate.Instance.TeachBegin(type, tips, tipsId);
+            int masteryNum = oneEvent.GetParamsValue<int>(0);
+            string skillIds = oneEvent.GetParamsValue<string>(1);
+            int taskId = oneEvent.GetParamsValue<int>(2);
+            LTeachGate.Instance.TeachBegin(masteryNum, skillIds, taskId);
         }
 
         public static void PlayerBeforeTeachData(OneEvent oneEvent)
