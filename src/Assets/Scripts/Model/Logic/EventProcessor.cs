@@ -2191,28 +2191,28 @@ namespace Assets.Scripts.Model.Logic
 
         public static void LookAtSomeOneTalk(OneEvent oneEvent)
         {
-            string objName1 = oneEvent.GetParamsValue<string>(0);
-            string objName2 = oneEvent.GetParamsValue<string>(1);
+            string onePersonName = oneEvent.GetParamsValue<string>(0);
+            string targetPersonName = oneEvent.GetParamsValue<string>(1);
             bool isOnly180 = oneEvent.GetParamsValue<bool>(2);
 
-            GameObject onePerson = GameObject.Find(objName1);
+            GameObject onePerson = GameObject.Find(onePersonName);
             if (onePerson == null)
             {
-                Debug.Log("LookAtSomeOneTalk事件，没找到onePerson:" + objName1);
+                Debug.Log("LookAtSomeOneTalk事件，没找到onePerson:" + onePersonName);
                 return;
             }
 
-            GameObject targetPerson = GameObject.Find(objName2);
+            GameObject targetPerson = GameObject.Find(targetPersonName);
             if (targetPerson == null)
             {
-                Debug.Log("LookAtSomeOneTalk事件，没找到targetPerson:" + objName2);
+                Debug.Log("LookAtSomeOneTalk事件，没找到targetPerson:" + targetPersonName);
                 return;
             }
 
             CharCtr ctr = onePerson.GetComponent<CharCtr>();
             if (ctr == null)
             {
-                Debug.Log("LookAtSomeOneTalk事件，onePerson不是角色:" + objName1);
+                Debug.Log("LookAtSomeOneTalk事件，onePerson不是角色:" + onePersonName);
                 return;
             }
             
