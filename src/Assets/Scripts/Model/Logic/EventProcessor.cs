@@ -2272,10 +2272,10 @@ namespace Assets.Scripts.Model.Logic
 
                     // Any existing cast entry for the skill is removed first, so each skill
                     // appears in SkillCastList only once.
-                    var isChange = currentPlayer.SkillCastList.FirstOrDefault(c => c.SkillID == skill.ID);
-                    if (isChange != null)
+                    var skillCast = currentPlayer.SkillCastList.FirstOrDefault(c => c.SkillID == skill.ID);
+                    if (skillCast != null)
                     {
-                        currentPlayer.SkillCastList.Remove(isChange);
+                        currentPlayer.SkillCastList.Remove(skillCast);
                     }
 
                     currentPlayer.SkillCastList.Add(new IMRoleSkillCast()
