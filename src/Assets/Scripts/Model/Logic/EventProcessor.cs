@@ -2627,49 +2627,49 @@ namespace Assets.Scripts.Model.Logic
 
             string detail = onebook.Description;
 
-            // Placeholders look like "{id;n}". r1 finds each one's inner text in order, and r2
-            // replaces the first brace token still in the text. This keeps the two in step. For
-            // example, "Code {7;2}" becomes "Code [ffae00]<Num2 of entry 7>[-]".
-            Regex r1 = new Regex(@"(?i)(?<={)[^{]*(?=})");
-            Regex r2 = new Regex(@"\{[^{]+\}");
-            MatchCollection mcs = r1.Matches(detail);
+            // Placeholders look like "{id;n}". keyRegex finds each one's inner text in order, and
+            // braceRegex replaces the first brace token still in the text. This keeps the two in
+            // step. For example, "Code {7;2}" becomes "Code [ffae00]<Num2 of entry 7>[-]".
+            Regex keyRegex = new Regex(@"(?i)(?<={)[^{]*(?=})");
+            Regex braceRegex = new Regex(@"\{[^{]+\}");
+            MatchCollection mcs = keyRegex.Matches(detail);
 
-            string out1 = detail;
+            string content = detail;
             foreach (Match m in mcs)
             {
                 int id = int.Parse(m.Value.Split(new string[] { ";" }, StringSplitOptions.None)[0]);
-                int lb = int.Parse(m.Value.Split(new string[] { ";" }, StringSplitOptions.None)[1]);
+                int numIndex = int.Parse(m.Value.Split(new string[] { ";" }, StringSplitOptions.None)[1]);
 
-                IMRandomLock rl = StatusManager.Instance.GStatus.RandomLockList.FirstOrDefault(c => c.EntityID == id);
+                IMRandomLock randomLock = StatusManager.Instance.GStatus.RandomLockList.FirstOrDefault(c => c.EntityID == id);
                 // With no matching lock entry, or n outside 1 to 4, the placeholder becomes an
                 // empty colored span.
                 string rand = string.Empty;
 
-                if(rl!=null)
+                if(randomLock!=null)
                 {
-                    switch(lb)
+                    switch(numIndex)
                     {
                         case 1:
-                            rand = rl.Num1.ToString();
+                            rand = randomLock.Num1.ToString();
                             break;
                         case 2:
-                            rand = rl.Num2.ToString();
+                            rand = randomLock.Num2.ToString();
                             break;
                         case 3:
-                            rand = rl.Num3.ToString();
+                            rand = randomLock.Num3.ToString();
                             break;
                         case 4:
-                            rand = rl.Num4.ToString();
+                            rand = randomLock.Num4.ToString();
                             break;
                     }
                 }
 
-                out1 = r2.Replace(out1, m.Result("[ffae00]" + rand + "[-]"), 1);
+                content = braceRegex.Replace(content, m.Result("[ffae00]" + rand + "[-]"), 1);
             }
 
             bookdetail.GetComponent<UILabel>().fontSize = 20;
             // '@' in the description marks a line break.
-            bookdetail.GetComponent<UILabel>().text = out1.Replace('@', '\n');
+            bookdetail.GetComponent<UILabel>().text = content.Replace('@', '\n');
             bookname.GetComponent<UILabel>().fontSize = 20;
             bookname.GetComponent<UILabel>().text = onebook.Name;
             // The sprite name is a random number from 1 to 16, since the maximum is excluded for
