@@ -2916,10 +2916,10 @@ namespace Assets.Scripts.Model.Logic
         public static void KillCharStatusTrigger(OneEvent oneEvent)
         {
             // Only the first StatisticsKillCharByCamp event on the sender is used.
-            var ses = Status.GetCurrentStatusFuncEventList(StatusFuncType.StatisticsKillCharByCamp,oneEvent.Sender);
-            if (ses.Count > 0)
+            var killEvents = Status.GetCurrentStatusFuncEventList(StatusFuncType.StatisticsKillCharByCamp,oneEvent.Sender);
+            if (killEvents.Count > 0)
             {
-                EStatusFuncEvent e = ses[0];
+                EStatusFuncEvent killEvent = killEvents[0];
 
                 int KilledCharCount = LPlayerStatus.GetCurrentPlayerStatus().KilledCharCount;
 
@@ -2927,9 +2927,9 @@ namespace Assets.Scripts.Model.Logic
                 // highest to lowest, the first threshold not above the kill count fires. For
                 // example, "5#A|10#B" gives B at 12 kills, A at 7, and nothing at 3. A repeated
                 // count makes Add throw.
-                if (e.Paramet1.Contains('|'))
+                if (killEvent.Paramet1.Contains('|'))
                 {
-                    string[] info = e.Paramet1.Split('|');
+                    string[] info = killEvent.Paramet1.Split('|');
                     SortedDictionary<int, string> dic = new SortedDictionary<int, string>();
                     for (int i = 0; i < info.Length; i++)
                     {
@@ -2949,7 +2949,7 @@ namespace Assets.Scripts.Model.Logic
                 }
                 else
                 {
-                    string[] info = e.Paramet1.Split('#');
+                    string[] info = killEvent.Paramet1.Split('#');
                     int Require = int.Parse(info[0]);
                     // The single-entry form needs strictly more kills than the threshold. "5#A"
                     // fires at 6 kills.
