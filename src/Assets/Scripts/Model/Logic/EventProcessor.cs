@@ -3013,9 +3013,9 @@ namespace Assets.Scripts.Model.Logic
 
         public static void TimeChange(OneEvent oneEvent)
         {
-            float timer = oneEvent.GetParamsValue<float>(0);
-            float timeDeviation = oneEvent.GetParamsValue<float>(1);
-            SkillEventsAct.TimeChange(timer, timeDeviation);
+            float timeScale = oneEvent.GetParamsValue<float>(0);
+            float lastTime = oneEvent.GetParamsValue<float>(1);
+            SkillEventsAct.TimeChange(timeScale, lastTime);
         }
 
         /// <summary>
