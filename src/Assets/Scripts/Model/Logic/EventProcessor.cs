@@ -3255,8 +3255,8 @@ namespace Assets.Scripts.Model.Logic
         }
         public static void ReclaimOneMastery(OneEvent oneEvent)
         {
-            int num = oneEvent.GetParamsValue<int>(0);
-            LSkillMastery.ReclaimMastery(num);
+            int masteryNum = oneEvent.GetParamsValue<int>(0);
+            LSkillMastery.ReclaimMastery(masteryNum);
         }
     }
 }
