@@ -3102,8 +3102,8 @@ namespace Assets.Scripts.Model.Logic
             {
                 // Stopping clears the velocity and freezes the Animator. Resuming sets the speed
                 // back to 1, not to any earlier value.
-                Rigidbody rag = onePerson.GetComponent<Rigidbody>();
-                rag.velocity = Vector3.zero;
+                Rigidbody rigidbody = onePerson.GetComponent<Rigidbody>();
+                rigidbody.velocity = Vector3.zero;
                 onePerson.GetComponent<Animator>().speed = 0;
             }
             else
