@@ -934,16 +934,16 @@ namespace Assets.Scripts.Model.Logic
                 Debug.Log("ChangeHP Can not find Obj " + cName);
                 return;
             }
-            IMRole me = obj.GetComponent<CharInstanceModel>().RoleStatus;
+            IMRole role = obj.GetComponent<CharInstanceModel>().RoleStatus;
             if (oHP > 0)
             {
                 float replyAddPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, obj, null, null);
                 oHP += (int)(oHP * replyAddPercent);
 
             }
-            me.AddCurHP(oHP);
+            role.AddCurHP(oHP);
             // IsDead is always overwritten from param 2, whatever the resulting HP.
-            me.IsDead = isOIDead;
+            role.IsDead = isOIDead;
 
         }
 
