@@ -643,14 +643,14 @@ namespace Assets.Scripts.Model.Logic
                     return;
                 }
 
-                IMObjectBase immoveBoxUnSaved = LMapStatus.FindObjectStatus<IMObjectBase>(objName);
-                if (immoveBoxUnSaved == null)
+                IMObjectBase imDoorUnSaved = LMapStatus.FindObjectStatus<IMObjectBase>(objName);
+                if (imDoorUnSaved == null)
                 {
                     Debug.Log("没找到门" + objName);
                     return;
                 }
-                immoveBoxUnSaved.Type = "Door";
-                immoveBoxUnSaved.Tag = tagValue;
+                imDoorUnSaved.Type = "Door";
+                imDoorUnSaved.Tag = tagValue;
                 return;
             }
             obj.GetComponent<DoorObj>().Step(tagValue);
