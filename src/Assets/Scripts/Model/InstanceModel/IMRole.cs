@@ -383,7 +383,7 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             int Attack = this.Attribute.Attack;
             int achievenum = 0;
-            int num = 0;
+            int bonusPerPoint = 0;
             //增加属性值未最终界面的属性
             if (this.PropsID == 255)
             {
@@ -394,25 +394,25 @@ namespace Assets.Scripts.Model.InstanceModel
                 // the stat.
                 if (achievenum < 0)
                     achievenum = 0;
-                num = 1;
+                bonusPerPoint = 1;
             }
             else if (this.PropsID == 296)
             {
                 // The bonus is half the current player level, rounded down by integer division.
                 // Level 31 gives +15.
                 achievenum = LPlayerStatus.GetCurrentPlayerStatus().Level / 2;
-                num = 1;
+                bonusPerPoint = 1;
             }
             else if (this.PropsID == 281)
             {
                 // This gives one point per four entries in the collection list. For example, 10
                 // entries gives 2.
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.IllustratedList.Count / 4;
-                num = 1;
+                bonusPerPoint = 1;
             }
-            // For items with none of these IDs, num stays 0 and the stored attack is returned
-            // unchanged.
-            Attack = this.Attribute.Attack+(achievenum * num);
+            // For items with none of these IDs, bonusPerPoint stays 0 and the stored attack is
+            // returned unchanged.
+            Attack = this.Attribute.Attack+(achievenum * bonusPerPoint);
             return Attack;
         }
         /// <summary>
@@ -425,7 +425,7 @@ namespace Assets.Scripts.Model.InstanceModel
             int achievenum = 0;
             // The multiplier is 1 for both defense branches. Items with other IDs get achievenum 0
             // and so no bonus.
-            int num = 1;
+            int bonusPerPoint = 1;
             //增加属性值未最终界面的属性
             if (this.PropsID == 296)
             {
@@ -435,7 +435,7 @@ namespace Assets.Scripts.Model.InstanceModel
             {
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.IllustratedList.Count / 4;
             }
-            Defend = this.Attribute.Defend + (achievenum * num);
+            Defend = this.Attribute.Defend + (achievenum * bonusPerPoint);
             return Defend;
         }
         /// <summary>
@@ -448,7 +448,7 @@ namespace Assets.Scripts.Model.InstanceModel
             int achievenum = 0;
             // The default of 5 life per point applies to the level and collection branches. For
             // example, level 30 gives 15 * 5 = 75.
-            int num = 5;
+            int bonusPerPoint = 5;
             //增加属性值未最终界面的属性
             if (this.PropsID == 296)
             {
@@ -461,10 +461,10 @@ namespace Assets.Scripts.Model.InstanceModel
             else if (this.PropsID == 267)
             {
                 // Each picked-up item entry adds 30 life. For example, 4 entries give 120.
-                num = 30;
+                bonusPerPoint = 30;
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.PickPropsList.Count;
             }
-            LifeLimit = this.Attribute.LifeLimit + (achievenum * num);
+            LifeLimit = this.Attribute.LifeLimit + (achievenum * bonusPerPoint);
             return LifeLimit;
         }
         /// <summary>
@@ -475,18 +475,18 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             double CriticalStrikeOdds = this.Attribute.CriticalStrikeOdds;
             int achievenum = 0;
-            float num = 0f;
+            float bonusPerPoint = 0f;
             //增加属性值未最终界面的属性
             if (this.PropsID == 255)
             {
                 // This adds 0.375% critical odds per achievement over 20. For example, 12 extra
                 // gives 0.045.
-                num = 0.00375f;
+                bonusPerPoint = 0.00375f;
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
                 if (achievenum < 0)
                     achievenum = 0;
             }
-            CriticalStrikeOdds = this.Attribute.CriticalStrikeOdds + (achievenum * num);
+            CriticalStrikeOdds = this.Attribute.CriticalStrikeOdds + (achievenum * bonusPerPoint);
             return CriticalStrikeOdds;
         }
         /// <summary>
@@ -498,18 +498,18 @@ namespace Assets.Scripts.Model.InstanceModel
             double Critical = this.Attribute.Critical;
             int achievenum = 0;
             // The default 0.01 is multiplied by achievenum 0, so only this ID changes the result.
-            float num = 0.01f;
+            float bonusPerPoint = 0.01f;
             //增加属性值未最终界面的属性
             if (this.PropsID == 255)
             {
                 // This adds 0.00625 critical damage per achievement over 20. For example, 12 extra
                 // gives 0.075.
-                num = 0.00625f;
+                bonusPerPoint = 0.00625f;
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
                 if (achievenum < 0)
                     achievenum = 0;
             }
-            Critical = this.Attribute.Critical + (achievenum * num);
+            Critical = this.Attribute.Critical + (achievenum * bonusPerPoint);
             return Critical;
         }
         #endregion
@@ -856,7 +856,7 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             int Attack = this.Attribute.Attack;
             int achievenum = 0;
-            int num = 0;
+            int bonusPerPoint = 0;
             //增加属性值未最终界面的属性
             if (this.PropID == 255)
             {
@@ -864,20 +864,21 @@ namespace Assets.Scripts.Model.InstanceModel
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
                 if (achievenum < 0)
                     achievenum = 0;
-                num = 1;
+                bonusPerPoint = 1;
             }
             else if (this.PropID == 296)
             {
                 achievenum = LPlayerStatus.GetCurrentPlayerStatus().Level / 2;
-                num = 1;
+                bonusPerPoint = 1;
             }
             else if (this.PropID == 281)
             {
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.IllustratedList.Count / 4;
-                num = 1;
+                bonusPerPoint = 1;
             }
-            // IDs outside these branches keep num 0, so the stored attack is returned unchanged.
-            Attack = this.Attribute.Attack + (achievenum * num);
+            // IDs outside these branches keep bonusPerPoint 0, so the stored attack is returned
+            // unchanged.
+            Attack = this.Attribute.Attack + (achievenum * bonusPerPoint);
             return Attack;
         }
         /// <summary>
@@ -888,7 +889,7 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             int Defend = this.Attribute.Defend;
             int achievenum = 0;
-            int num = 1;
+            int bonusPerPoint = 1;
             //增加属性值未最终界面的属性
             if (this.PropID == 296)
             {
@@ -898,7 +899,7 @@ namespace Assets.Scripts.Model.InstanceModel
             {
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.IllustratedList.Count / 4;
             }
-            Defend = this.Attribute.Defend + (achievenum * num);
+            Defend = this.Attribute.Defend + (achievenum * bonusPerPoint);
             return Defend;
         }
         /// <summary>
@@ -909,7 +910,7 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             int LifeLimit = this.Attribute.LifeLimit;
             int achievenum = 0;
-            int num = 5;
+            int bonusPerPoint = 5;
             //增加属性值未最终界面的属性
             if (this.PropID == 296)
             {
@@ -923,10 +924,10 @@ namespace Assets.Scripts.Model.InstanceModel
             {
                 // This gives 30 life per picked-up item entry, replacing the default of 5 per
                 // point.
-                num = 30;
+                bonusPerPoint = 30;
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.PickPropsList.Count;
             }
-            LifeLimit = this.Attribute.LifeLimit + (achievenum * num);
+            LifeLimit = this.Attribute.LifeLimit + (achievenum * bonusPerPoint);
             return LifeLimit;
         }
         /// <summary>
@@ -937,18 +938,18 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             double CriticalStrikeOdds = this.Attribute.CriticalStrikeOdds;
             int achievenum = 0;
-            float num = 0f;
+            float bonusPerPoint = 0f;
             //增加属性值未最终界面的属性
             if (this.PropID == 255)
             {
                 // Per extra achievement this adds 0.00375 to the odds. For example, 8 extra adds
                 // 0.03.
-                num = 0.00375f;
+                bonusPerPoint = 0.00375f;
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
                 if (achievenum < 0)
                     achievenum = 0;
             }
-            CriticalStrikeOdds = this.Attribute.CriticalStrikeOdds + (achievenum * num);
+            CriticalStrikeOdds = this.Attribute.CriticalStrikeOdds + (achievenum * bonusPerPoint);
             return CriticalStrikeOdds;
         }
         /// <summary>
@@ -959,17 +960,17 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             double Critical = this.Attribute.Critical;
             int achievenum = 0;
-            float num = 0.01f;
+            float bonusPerPoint = 0.01f;
             //增加属性值未最终界面的属性
             if (this.PropID == 255)
             {
                 // Per extra achievement this adds 0.00625 to critical damage.
-                num = 0.00625f;
+                bonusPerPoint = 0.00625f;
                 achievenum = SingletonBase<AchievementManager>.Instance.AchievementData.AchievementList.Where(c => c.IsFinished).ToList().Count - 20;
                 if (achievenum < 0)
                     achievenum = 0;
             }
-            Critical = this.Attribute.Critical + (achievenum * num);
+            Critical = this.Attribute.Critical + (achievenum * bonusPerPoint);
             return Critical;
         }
         #endregion
