@@ -106,13 +106,13 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             string Strenthen = null;
             //总攻击力
-            int val = GetAttackValue();
+            int totalValue = GetAttackValue();
             //总攻击力-中间物品值
-            int val1 = Attribute.Attack - BaseAttackValue();
+            int strengthenGain = Attribute.Attack - BaseAttackValue();
 
-            // The result is the base plus the achievement bonus, because val - val1 = base +
-            // bonus. For example, base 130, stored 150 and bonus 12 give 162 - 20 = 142.
-            Strenthen = string.Empty + (val - val1);
+            // The result is the base plus the achievement bonus, because totalValue - strengthenGain =
+            // base + bonus. For example, base 130, stored 150 and bonus 12 give 162 - 20 = 142.
+            Strenthen = string.Empty + (totalValue - strengthenGain);
             return Strenthen;
         }
         /// <summary>
@@ -147,11 +147,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseDefendValue()
         {
             string Strenthen = null;
-            int val = GetDefendValue();
-            int val1 = Attribute.Defend - BaseDefendValue();
+            int totalValue = GetDefendValue();
+            int strengthenGain = Attribute.Defend - BaseDefendValue();
             // This follows the same rule as the attack version: quality-scaled base plus the
             // achievement bonus from GetDefendValue.
-            Strenthen= string.Empty + (val - val1);
+            Strenthen= string.Empty + (totalValue - strengthenGain);
             return Strenthen;
         }
         /// <summary>
@@ -186,11 +186,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseLifeLimit()
         {
             string Strenthen = null;
-            int val = GetLifeLimitValue();
-            int val1= Attribute.LifeLimit - BaseLifeLimit();
+            int totalValue = GetLifeLimitValue();
+            int strengthenGain= Attribute.LifeLimit - BaseLifeLimit();
             // This gives the base plus the level, collection or pickup bonus from
             // GetLifeLimitValue.
-            Strenthen= string.Empty + (val - val1);
+            Strenthen= string.Empty + (totalValue - strengthenGain);
             return Strenthen;
         }
         /// <summary>
@@ -225,11 +225,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseEnergyRevertSpeed()
         {
             string Strenthen = null;
-            // There is no achievement bonus for energy regeneration, so val - val1 reduces to
-            // BaseEnergyRevertSpeed, formatted with one decimal.
-            double val =Attribute.EnergyRevertSpeed;
-            double val1 =(Attribute.EnergyRevertSpeed - BaseEnergyRevertSpeed());
-            Strenthen= string.Empty + (val - val1).ToString("F1");
+            // There is no achievement bonus for energy regeneration, so totalValue - strengthenGain
+            // reduces to BaseEnergyRevertSpeed, formatted with one decimal.
+            double totalValue =Attribute.EnergyRevertSpeed;
+            double strengthenGain =(Attribute.EnergyRevertSpeed - BaseEnergyRevertSpeed());
+            Strenthen= string.Empty + (totalValue - strengthenGain).ToString("F1");
             return Strenthen;
         }
         /// <summary>
@@ -261,9 +261,9 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             string Strenthen = null;
             // As with energy, this reduces to BaseLifeRevertSpeed formatted with one decimal.
-            double val =Attribute.LifeRevertSpeed;
-            double val1 =(Attribute.LifeRevertSpeed - BaseLifeRevertSpeed());
-            Strenthen = string.Empty + (val - val1).ToString("F1");
+            double totalValue =Attribute.LifeRevertSpeed;
+            double strengthenGain =(Attribute.LifeRevertSpeed - BaseLifeRevertSpeed());
+            Strenthen = string.Empty + (totalValue - strengthenGain).ToString("F1");
             return Strenthen;
         }
         /// <summary>
@@ -298,11 +298,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseCriticalStrikeOdds()
         {
             string Strenthen = null;
-            double val =  GetCriticalStrikeOddsValue();
-            double val1 =Attribute.CriticalStrikeOdds -BaseCriticalStrikeOdds();
+            double totalValue =  GetCriticalStrikeOddsValue();
+            double strengthenGain =Attribute.CriticalStrikeOdds -BaseCriticalStrikeOdds();
             // Odds are stored as a fraction and shown as a percentage. For example, 0.045 becomes
             // "4.5%".
-            Strenthen = string.Empty + (((double)(val - val1)*100d).ToString("F1"))+"%";
+            Strenthen = string.Empty + (((double)(totalValue - strengthenGain)*100d).ToString("F1"))+"%";
             return Strenthen;
         }
         /// <summary>
@@ -602,11 +602,11 @@ namespace Assets.Scripts.Model.InstanceModel
         {
             string Strenthen = null;
             //总攻击力
-            int val= GetAttackValue();
+            int totalValue= GetAttackValue();
             //总攻击力-中间物品值
-            int val1 = Attribute.Attack -BaseAttackValue();
+            int strengthenGain = Attribute.Attack -BaseAttackValue();
 
-            Strenthen= string.Empty + (val - val1);
+            Strenthen= string.Empty + (totalValue - strengthenGain);
             return Strenthen;
         }
         /// <summary>
@@ -637,11 +637,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseDefendValue()
         {
             string Strenthen = null;
-            int val = GetDefendValue();
+            int totalValue = GetDefendValue();
             // Unlike the attack version, a stored defense at or below the base counts as no
             // strengthen. The result is then the full total, including any bonus.
-            int val1=  (Attribute.Defend <= BaseDefendValue() ? 0 : Attribute.Defend - BaseDefendValue());
-            Strenthen= string.Empty + (val - val1);
+            int strengthenGain=  (Attribute.Defend <= BaseDefendValue() ? 0 : Attribute.Defend - BaseDefendValue());
+            Strenthen= string.Empty + (totalValue - strengthenGain);
             return Strenthen;
         }
         /// <summary>
@@ -672,11 +672,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseLifeLimit()
         {
             string Strenthen = null;
-            int val = GetLifeLimitValue();
-            int val1 = Attribute.LifeLimit - BaseLifeLimit();
+            int totalValue = GetLifeLimitValue();
+            int strengthenGain = Attribute.LifeLimit - BaseLifeLimit();
             // This returns the base plus the life bonus. It can exceed the stored total minus
             // strengthen when bonuses apply.
-            Strenthen = string.Empty + (val - val1);
+            Strenthen = string.Empty + (totalValue - strengthenGain);
             return Strenthen;
         }
         /// <summary>
@@ -707,10 +707,10 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseEnergyRevertSpeed()
         {
             string Strenthen = null;
-            double val = Attribute.EnergyRevertSpeed;
-            double val1 = Attribute.EnergyRevertSpeed - BaseEnergyRevertSpeed();
+            double totalValue = Attribute.EnergyRevertSpeed;
+            double strengthenGain = Attribute.EnergyRevertSpeed - BaseEnergyRevertSpeed();
             // This reduces to BaseEnergyRevertSpeed with one decimal, since no bonus applies.
-            Strenthen = string.Empty + (val - val1).ToString("F1");
+            Strenthen = string.Empty + (totalValue - strengthenGain).ToString("F1");
             return Strenthen;
         }
         /// <summary>
@@ -741,9 +741,9 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseLifeRevertSpeed()
         {
             string Strenthen = null;
-            double val = Attribute.LifeRevertSpeed;
-            double val1 = Attribute.LifeRevertSpeed - BaseLifeRevertSpeed();
-            Strenthen = string.Empty + (val - val1).ToString("F1");
+            double totalValue = Attribute.LifeRevertSpeed;
+            double strengthenGain = Attribute.LifeRevertSpeed - BaseLifeRevertSpeed();
+            Strenthen = string.Empty + (totalValue - strengthenGain).ToString("F1");
             return Strenthen;
         }
         /// <summary>
@@ -774,11 +774,11 @@ namespace Assets.Scripts.Model.InstanceModel
         public string GetBaseCriticalStrikeOdds()
         {
             string Strenthen = null;
-            double val = GetCriticalStrikeOddsValue();
-            double val1 = Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds();
+            double totalValue = GetCriticalStrikeOddsValue();
+            double strengthenGain = Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds();
             // The display includes the achievement bonus for ID 255, shown as a percentage with
             // one decimal.
-            Strenthen = string.Empty + (((double)(val - val1) * 100d).ToString("F1")) + "%";
+            Strenthen = string.Empty + (((double)(totalValue - strengthenGain) * 100d).ToString("F1")) + "%";
             return Strenthen;
         }
         /// <summary>
