@@ -302,7 +302,7 @@ namespace Assets.Scripts.Model.InstanceModel
             double strengthenGain =Attribute.CriticalStrikeOdds -BaseCriticalStrikeOdds();
             // Odds are stored as a fraction and shown as a percentage. For example, 0.045 becomes
             // "4.5%".
-            Strenthen = string.Empty + (((double)(totalValue - strengthenGain)*100d).ToString("F1"))+"%";
+            Strenthen = string.Empty + (((totalValue - strengthenGain)*100d).ToString("F1"))+"%";
             return Strenthen;
         }
         /// <summary>
@@ -372,7 +372,7 @@ namespace Assets.Scripts.Model.InstanceModel
             // Gains of 0.01 (1%) or less are treated as none. A 0.5% difference returns null, so
             // float noise does not show as a bonus.
             if (Attribute.CriticalStrikeOdds-BaseCriticalStrikeOdds()>0.01f)
-                Strenthen = string.Empty + (((double)(Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds())*100d).ToString("F1"))+"%";
+                Strenthen = string.Empty + (((Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds())*100d).ToString("F1"))+"%";
             return Strenthen;
         }
         /// <summary>
@@ -778,7 +778,7 @@ namespace Assets.Scripts.Model.InstanceModel
             double strengthenGain = Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds();
             // The display includes the achievement bonus for ID 255, shown as a percentage with
             // one decimal.
-            Strenthen = string.Empty + (((double)(totalValue - strengthenGain) * 100d).ToString("F1")) + "%";
+            Strenthen = string.Empty + (((totalValue - strengthenGain) * 100d).ToString("F1")) + "%";
             return Strenthen;
         }
         /// <summary>
@@ -845,7 +845,7 @@ namespace Assets.Scripts.Model.InstanceModel
             string Strenthen = null;
             // Differences of 1% or less return null, matching the equipment version.
             if (Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds() > 0.01f)
-                Strenthen = string.Empty + (((double)(Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds()) * 100d).ToString("F1")) + "%";
+                Strenthen = string.Empty + (((Attribute.CriticalStrikeOdds - BaseCriticalStrikeOdds()) * 100d).ToString("F1")) + "%";
             return Strenthen;
         }
         /// <summary>
