@@ -294,7 +294,7 @@ namespace Assets.Scripts.Model.InstanceModel
             }
             // Clamping and boss-phase handling live in ChangeCurHP; calling it keeps both paths
             // consistent.
-            this.ChangeCurHP(this.CurHP + (int)addHP);
+            this.ChangeCurHP(this.CurHP + addHP);
         }
 
         /// <summary>
