@@ -253,7 +253,7 @@ namespace Assets.Scripts.Model.InstanceModel
 
         public string GetAttributeValueStr(string type, object value)
         {
-            string value1 = null;
+            string valueText = null;
             switch (type)
             {
                 case "LifeLimitScale":
@@ -273,8 +273,8 @@ namespace Assets.Scripts.Model.InstanceModel
                 case "Critical":
                     // Ratio values are shown as percentages with two decimals: 0.125 shows as
                     // "12.50%". A non-numeric string throws.
-                    double p = double.Parse(value.ToString());
-                    value1 = (p * 100).ToString("F2") + "%";
+                    double fraction = double.Parse(value.ToString());
+                    valueText = (fraction * 100).ToString("F2") + "%";
                     break;
                 case "Tolerance":
                 case "LifeRevertSpeed":
@@ -283,7 +283,7 @@ namespace Assets.Scripts.Model.InstanceModel
                 case "Attack":
                 case "Defend":
                 case "LifeLimit":
-                    value1 = value.ToString();
+                    valueText = value.ToString();
                     break;
                 case "ArmorType":
                     // Chinese names are used only under "CH". There, an armor value not in the
@@ -292,23 +292,23 @@ namespace Assets.Scripts.Model.InstanceModel
                     {
                         if ((string)value == ArmorType.Body.ToString())
                         {
-                            value1 = "生物";
+                            valueText = "生物";
                         }
                         else if ((string)value == ArmorType.Armor.ToString())
                         {
-                            value1 = "装甲";
+                            valueText = "装甲";
                         }
                         else if ((string)value == ArmorType.Shield.ToString())
                         {
-                            value1 = "护盾";
+                            valueText = "护盾";
                         }
                     }
                     else
-                        value1 = value.ToString();
+                        valueText = value.ToString();
                     break;
             }
 
-            return value1;
+            return valueText;
         }
     }
 }
