@@ -117,7 +117,7 @@ namespace Assets.Scripts
                     // StartCutoff is read in the order the _Cutoff materials are met across all
                     // SkinnedMeshRenderers, so it holds one entry per such material in that same
                     // order; a different renderer or material order restores the wrong value.
-                    int chir = 0;
+                    int cutoffIndex = 0;
                     foreach (var item in charObj.GetComponentsInChildren<SkinnedMeshRenderer>())
                     {
                         // The materials getter hands back per-renderer instances, so the cutoff
@@ -129,8 +129,8 @@ namespace Assets.Scripts
 
                             if (materials[i].HasProperty("_Cutoff"))
                             {
-                                materials[i].SetFloat("_Cutoff", charObj.GetComponent<CutoffCtr>().StartCutoff[chir]);
-                                chir++;
+                                materials[i].SetFloat("_Cutoff", charObj.GetComponent<CutoffCtr>().StartCutoff[cutoffIndex]);
+                                cutoffIndex++;
                             }
 
                             #endregion
