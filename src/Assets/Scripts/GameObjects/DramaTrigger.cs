@@ -43,17 +43,17 @@ namespace Assets.Scripts.GameObjects
             if (Vector3.Distance(player.transform.position, gameObject.transform.position) < m_DetectionDistance)
             {
                 CharCtr playerCtrl = player.GetComponent<CharCtr>();
-                CharStatesParams m_CharState = playerCtrl.GetCharStateParams();
+                CharStatesParams charState = playerCtrl.GetCharStateParams();
 
                 // While the player is jumping or floating, control is taken away and the player is
                 // pushed down at 50 units per second. The scene can then start on a later frame
                 // once the player has landed.
-                if (m_CharState.m_JumpTimes > 0 || m_CharState.m_FloatPara > 0)
+                if (charState.m_JumpTimes > 0 || charState.m_FloatPara > 0)
                 {
                     player.GetComponent<PlayerController>().enabled = false;
                     playerCtrl.GetCharStateParams().SetMoving(MoveType.None);
-                    m_CharState.m_DisableLastTime = 0.1f;
-                    m_CharState.m_IsDisable = true;
+                    charState.m_DisableLastTime = 0.1f;
+                    charState.m_IsDisable = true;
                     playerCtrl.CancelForceMove();
                     playerCtrl.GetComponent<Rigidbody>().velocity = Vector3.zero;
                     playerCtrl.GetComponent<Rigidbody>().velocity = new Vector3(0, -50f, 0);
