@@ -70,9 +70,9 @@ namespace Assets.Scripts.GameObjects
                     // Set before the conditions are checked, so a failed check is not retried
                     // until the player leaves the detection distance.
                     m_IsTaskTrigger = true;
-                    var dra=LBase.Get<EDrama>(m_DramaID);
+                    var drama=LBase.Get<EDrama>(m_DramaID);
 
-                    if (!ConditionsManager.AllConditionsAgreedEx(dra.Conditions.Select(c=>(EGameCondition)c).ToList()))
+                    if (!ConditionsManager.AllConditionsAgreedEx(drama.Conditions.Select(c=>(EGameCondition)c).ToList()))
                     {
                         return;
                     }
