@@ -23,8 +23,8 @@ namespace Assets.Scripts.Model.DAL
         {
             // A missing file yields an empty string; deserializing it gives null, which falls
             // through to the default status below.
-            string gameSetting = Read();
-            OtherStatus = JsonConvert.DeserializeObject<IMOtherStatus>(gameSetting);
+            string otherStatusJson = Read();
+            OtherStatus = JsonConvert.DeserializeObject<IMOtherStatus>(otherStatusJson);
             // Any null result, from a missing file or literal "null" JSON, is replaced by a fresh
             // status with default input bindings.
             if (OtherStatus == null)
