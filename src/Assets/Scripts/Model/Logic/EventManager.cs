@@ -242,9 +242,9 @@ namespace Assets.Scripts.Model.Logic
                 // Every event receives the same pars values in the same order, each in its own
                 // list. For example, pars (5, "a") gives every OtherPars [5, "a"], read back with
                 // GetOtherParamsValue<int>(0).
-                foreach (object str in pars)
+                foreach (object par in pars)
                 {
-                    one.OtherPars.Add(str);
+                    one.OtherPars.Add(par);
                 }
 
                 // This is an exact type comparison. A class derived from EStatusEvent does not
