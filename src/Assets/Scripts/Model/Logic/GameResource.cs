@@ -29,7 +29,7 @@ namespace Assets.Scripts.Model.Logic
         public static void LoadAsync(UnityEngine.MonoBehaviour behaviour, string path, System.Type type, Action<UnityEngine.Object> onComplated)
         {
             // The language-suffixed path is requested first, then the plain path as default; behaviour hosts the coroutine.
-            behaviour.StartCoroutine(RENNETIXResource.LoadAsync(path + "_" + LGame.CurrentLanguage, type, (Action<UnityEngine.Object>)(result =>
+            behaviour.StartCoroutine(RENNETIXResource.LoadAsync(path + "_" + LGame.CurrentLanguage, type, result =>
             {
                 if (result == null)
                 {
@@ -39,7 +39,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     onComplated(result);
                 }
-            })));
+            }));
         }
     }
 }
