@@ -85,13 +85,13 @@ namespace Assets.Scripts.Model.Logic
 		/// <summary>
 		/// 设置寻找目标的时间
 		/// </summary>
-		/// <param name="t">寻找目标的时间</param>
-		public void SetFightFindTime(float t)
+		/// <param name="findTargetTime">寻找目标的时间</param>
+		public void SetFightFindTime(float findTargetTime)
 		{
 			NPCFightAction action = (NPCFightAction)ActionList.FirstOrDefault(c => c.Type == NPCActionType.Fight);
 			if (action == null)
 				return;
-			action.FindTargetTime = t;
+			action.FindTargetTime = findTargetTime;
 		}
 
 		public void AddToFightHostilityList(GameObject target)
