@@ -72,15 +72,15 @@ namespace Assets.Scripts.Model.Logic
                     string keyName = item.Name.ToLower();
                     if (pressType == KeyPressType.Down)
                     {
-                        isPress = Input.GetKeyDown((KeyCode)keyCodeEnum[keyName]);
+                        isPress = Input.GetKeyDown(keyCodeEnum[keyName]);
                     }
                     else if (pressType == KeyPressType.Up)
                     {
-                        isPress = Input.GetKeyUp((KeyCode)keyCodeEnum[keyName]);
+                        isPress = Input.GetKeyUp(keyCodeEnum[keyName]);
                     }
                     else
                     {
-                        isPress = Input.GetKey((KeyCode)keyCodeEnum[keyName]);
+                        isPress = Input.GetKey(keyCodeEnum[keyName]);
                     }
                 }
                 else if (item.Type == InputType.Button)
