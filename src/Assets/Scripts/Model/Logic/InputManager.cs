@@ -171,30 +171,30 @@ namespace Assets.Scripts.Model.Logic
         /// Raw held state, with no Down or Up handling. The key name is not lowercased here, unlike
         /// in HaveInput.
         /// </summary>
-        static bool IsPress(InputItem p)
+        static bool IsPress(InputItem item)
         {
             bool isPress = false;
-            if (p.Type == InputType.Key)
+            if (item.Type == InputType.Key)
             {
-                isPress = Input.GetKey(keyCodeEnum[p.Name]);
+                isPress = Input.GetKey(keyCodeEnum[item.Name]);
             }
-            else if (p.Type == InputType.Button)
+            else if (item.Type == InputType.Button)
             {
-                isPress = Input.GetButton(p.Name);
+                isPress = Input.GetButton(item.Name);
             }
-            else if (p.Type == InputType.Axis)
+            else if (item.Type == InputType.Axis)
             {
-                isPress = IsAxis(p);
+                isPress = IsAxis(item);
             }
             return isPress;
         }
 
-        static bool IsAxis(InputItem p)
+        static bool IsAxis(InputItem item)
         {
             bool isPress = false;
             // For a stick direction, both axes must leave the dead zone, and the axis queried must
             // be the dominant one, so diagonals resolve to one direction only.
-            if (p.Name == "AxisY")
+            if (item.Name == "AxisY")
             {
                 float axisX = Input.GetAxis("AxisX");
                 float axisY = Input.GetAxis("AxisY");
@@ -206,7 +206,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     isPress = false;
                 }
-                else if (!p.Invert)
+                else if (!item.Invert)
                 {
                     isPress = axisY > 0;
                 }
@@ -215,7 +215,7 @@ namespace Assets.Scripts.Model.Logic
                     isPress = axisY < 0;
                 }
             }
-            else if (p.Name == "AxisX")
+            else if (item.Name == "AxisX")
             {
                 float axisX = Input.GetAxis("AxisX");
                 float axisY = Input.GetAxis("AxisY");
@@ -227,7 +227,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     isPress = false;
                 }
-                else if (!p.Invert)
+                else if (!item.Invert)
                 {
                     isPress = axisX > 0;
                 }
@@ -236,7 +236,7 @@ namespace Assets.Scripts.Model.Logic
                     isPress = axisX < 0;
                 }
             }
-            else if (p.Name == "Axis5")
+            else if (item.Name == "Axis5")
             {
                 float axis4 = Input.GetAxis("Axis4");
                 float axis5 = Input.GetAxis("Axis5");
@@ -250,7 +250,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     isPress = false;
                 }
-                else if (!p.Invert)
+                else if (!item.Invert)
                 {
                     isPress = axis5 > 0;
                 }
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Model.Logic
                     isPress = axis5 < 0;
                 }
             }
-            else if (p.Name == "Axis4")
+            else if (item.Name == "Axis4")
             {
                 float axis4 = Input.GetAxis("Axis4");
                 float axis5 = Input.GetAxis("Axis5");
@@ -271,7 +271,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     isPress = false;
                 }
-                else if (!p.Invert)
+                else if (!item.Invert)
                 {
                     isPress = axis4 > 0;
                 }
@@ -284,13 +284,13 @@ namespace Assets.Scripts.Model.Logic
             {
                 // Any other axis counts as pressed on its sign alone, with no dead zone; Invert
                 // selects the negative direction.
-                if (!p.Invert)
+                if (!item.Invert)
                 {
-                    isPress = Input.GetAxis(p.Name) > 0;
+                    isPress = Input.GetAxis(item.Name) > 0;
                 }
                 else
                 {
-                    isPress = Input.GetAxis(p.Name) < 0;
+                    isPress = Input.GetAxis(item.Name) < 0;
                 }
             }
             return isPress;
