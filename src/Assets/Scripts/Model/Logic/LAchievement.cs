@@ -399,7 +399,7 @@ namespace Assets.Scripts.Model.Logic
             List<EAchievement> targetTypel = LBase.Query<EAchievement>(c => c.Type == AchievementType.AchievementNum);
             // Counted once before the loop, so an entry finished inside the loop does not raise
             // the count for the next one.
-            int num = AchievementManager.Instance.AchievementData.AchievementList.Count(c => c.IsFinished);
+            int finishedCount = AchievementManager.Instance.AchievementData.AchievementList.Count(c => c.IsFinished);
             foreach (EAchievement target in targetTypel)
             {
                 IMAchievement achievement =
@@ -413,8 +413,8 @@ namespace Assets.Scripts.Model.Logic
                 }
                 if (achievement.IsFinished)
                     continue;
-                achievement.Value = num;
-                if (num >= target.Value)
+                achievement.Value = finishedCount;
+                if (finishedCount >= target.Value)
                 {
                     achievement.IsFinished = true;achievement.Value = target.Value;
                     ShowAchievementTips(target.Name);
