@@ -356,8 +356,8 @@ namespace Assets.Scripts.Model.Logic
             target.SetActive(true);
             target.GetComponent<TweenAlpha>().enabled = true;
             target.GetComponent<TweenScale>().enabled = true;
-            var e = target.transform.GetChild(2).GetComponent<UILabel>();
-            e.text = msg;
+            var tipLabel = target.transform.GetChild(2).GetComponent<UILabel>();
+            tipLabel.text = msg;
         }
 
         /// <summary>
