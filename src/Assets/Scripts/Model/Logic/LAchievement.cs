@@ -200,15 +200,15 @@ namespace Assets.Scripts.Model.Logic
                         }
                         break;
                     case AchievementType.GetMasteryNum:
-                        int um = 0;
+                        int masteryNum = 0;
                         if (AchievementManager.Instance.AchievementData.GameMasteryNum.ContainsKey(
                             StatusManager.Instance.GStatus.ID))
                         {
-                            um =
+                            masteryNum =
                                 AchievementManager.Instance.AchievementData.GameMasteryNum[
                                     StatusManager.Instance.GStatus.ID];
                         }
-                        if (um >= target.Value)
+                        if (masteryNum >= target.Value)
                         {
                             achievement.Value = target.Value;
                             achievement.IsFinished = true;
