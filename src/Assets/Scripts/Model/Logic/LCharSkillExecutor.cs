@@ -219,8 +219,8 @@ namespace Assets.Scripts.Model.Logic
             try
             {
                 rbody = charAction.gameObject.GetComponent<Rigidbody>();
-                var charobj = charAction.gameObject.GetComponent<CharCtr>();
-                bCharFacingRight = charobj.GetCharStateParams().IsCharForword;
+                var charCtr = charAction.gameObject.GetComponent<CharCtr>();
+                bCharFacingRight = charCtr.GetCharStateParams().IsCharForword;
             }
             catch
             {
