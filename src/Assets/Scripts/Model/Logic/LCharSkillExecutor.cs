@@ -506,7 +506,7 @@ namespace Assets.Scripts.Model.Logic
 
             var parts = partObjectNames.Split('#');
 
-            foreach (var p in parts)
+            foreach (var partName in parts)
             {
                 GameObject charpart = null;
 
@@ -519,7 +519,7 @@ namespace Assets.Scripts.Model.Logic
                     {
                         continue;
                     }
-                    if (charparts[i].CharPartEntity.Name == p)
+                    if (charparts[i].CharPartEntity.Name == partName)
                     {
                         charpart = charparts[i].gameObject;
                     }
@@ -527,7 +527,7 @@ namespace Assets.Scripts.Model.Logic
 
                 if (charpart == null)
                 {
-                    Debug.Log("Can not find BossPart: " + p + "  eventName: " + paramsinfo.EventModelID + "_" +paramsinfo.SkillID);
+                    Debug.Log("Can not find BossPart: " + partName + "  eventName: " + paramsinfo.EventModelID + "_" +paramsinfo.SkillID);
                     // A missing part aborts the remaining parts, not just this one, while parts
                     // already spawned stay.
                     return;
