@@ -132,7 +132,7 @@ namespace Assets.Scripts.Model.Logic
 
             //暴击概率,最小暴击率,最大暴击率
 
-            var criticalValue = (float)attackerIMRole.FightAttribute.CriticalStrikeOdds + (attackerIMRole.Level - defenderIMRole.Level) * LConfig.Damage_CriticalPunishment;
+            var criticalValue = attackerIMRole.FightAttribute.CriticalStrikeOdds + (attackerIMRole.Level - defenderIMRole.Level) * LConfig.Damage_CriticalPunishment;
             // The level gap shifts the chance, which is clamped to the configured range.
             var criticalMinScale = Mathf.Max(criticalValue, LConfig.Damage_MinCriticalScale);
             var criticalMaxScale = Mathf.Min(criticalMinScale, LConfig.Damage_MaxCriticalScale);
