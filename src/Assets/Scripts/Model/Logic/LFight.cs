@@ -139,9 +139,9 @@ namespace Assets.Scripts.Model.Logic
 
             // The integer Range returns 0 to 99, and the comparison uses <=. So a chance of 0
             // still crits on a roll of 0, a 1% chance in every case.
-            var victory = UnityEngine.Random.Range(0, 100);
+            var roll = UnityEngine.Random.Range(0, 100);
 
-            if (victory <= criticalMaxScale * 100)
+            if (roll <= criticalMaxScale * 100)
             {
                 return attackerIMRole.FightAttribute.Critical;
             }
