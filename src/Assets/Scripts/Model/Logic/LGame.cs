@@ -178,7 +178,7 @@ namespace Assets.Scripts.Model.Logic
                 uiRoot = GameObject.Find("UI Root");
                 if (uiRoot != null)
                 {
-                    uiCamera = (GameObject)uiRoot.transform.GetChild(0).gameObject;
+                    uiCamera = uiRoot.transform.GetChild(0).gameObject;
                     uiCamera.transform.GetChild(0).GetComponent<Camera>().enabled = false;
                 }
             }
@@ -266,7 +266,7 @@ namespace Assets.Scripts.Model.Logic
                 uiRoot = GameObject.Find("UI Root");
                 if (uiRoot != null)
                 {
-                    GameObject uiCamera = (GameObject)uiRoot.transform.GetChild(0).gameObject;
+                    GameObject uiCamera = uiRoot.transform.GetChild(0).gameObject;
                     uiCamera.transform.GetChild(0).GetComponent<Camera>().enabled = true;
                 }
             }
