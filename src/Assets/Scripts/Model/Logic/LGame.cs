@@ -224,25 +224,25 @@ namespace Assets.Scripts.Model.Logic
             foreach (Object cmd in playercmlist) //停止玩家
             {
                 PlayerController obj = (PlayerController)cmd;
-                CharCtr ctrName = obj.GetComponent<CharCtr>();
+                CharCtr charCtr = obj.GetComponent<CharCtr>();
 
                 obj.enabled = false;
 
-                Animator anim = ctrName.GetComponent<Animator>();
+                Animator anim = charCtr.GetComponent<Animator>();
                 anim.SetInteger("Moving", 0);
-                ctrName.GetCharStateParams().SetMoving(MoveType.None);
-                ctrName.CancelForceMove();
+                charCtr.GetCharStateParams().SetMoving(MoveType.None);
+                charCtr.CancelForceMove();
 
-                ctrName.GetCharStateParams().TimeOut = true;
+                charCtr.GetCharStateParams().TimeOut = true;
                 obj.GetComponent<Rigidbody>().velocity = Vector3.zero;
                 obj.GetComponent<CharSkillCtr>().OnSkillEnds(null);
 
                 //禁用角色
-                ctrName.GetCharStateParams().m_IsDisable = true;
+                charCtr.GetCharStateParams().m_IsDisable = true;
                 // Resetting the disable duration to zero keeps the player disabled for the whole
                 // pause instead of a timed stun.
-                ctrName.GetCharStateParams().m_DisableLastTime = 0;
-                charList.Add(ctrName.gameObject);
+                charCtr.GetCharStateParams().m_DisableLastTime = 0;
+                charList.Add(charCtr.gameObject);
             }
         }
 
