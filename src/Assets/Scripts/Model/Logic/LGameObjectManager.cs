@@ -161,10 +161,10 @@ namespace Assets.Scripts.Model.Logic
                         // Both (int)distance < 12 checks truncate, so a target at 11.9 units is
                         // accepted and one at 12.0 is not.
                         var pos = AreaDetectionCtr.GetColliderMiddle(npclist[i]);
-                        var missilePostion2 = new Vector3(pos.x, pos.y, 0);
+                        var targetPosition = new Vector3(pos.x, pos.y, 0);
                         var objPos = new Vector3(realCaster.transform.position.x, realCaster.transform.position.y, 0);
-                        var distance = Vector3.Distance(missilePostion2, objPos);
-                        if ( (int)distance < 12 && !IsHaveBox(objPos, missilePostion2))
+                        var distance = Vector3.Distance(targetPosition, objPos);
+                        if ( (int)distance < 12 && !IsHaveBox(objPos, targetPosition))
                         {
                   
                             characterList.Add(npclist[i]);
@@ -180,10 +180,10 @@ namespace Assets.Scripts.Model.Logic
                             for(int index=0;index< compents.Length; index++)
                             {
                                 var partpos = compents[index].transform.position;
-                                var missilePostion2 = new Vector3(partpos.x, partpos.y, 0);
+                                var targetPosition = new Vector3(partpos.x, partpos.y, 0);
                                 var objPos = new Vector3(realCaster.transform.position.x, realCaster.transform.position.y, 0);
-                                var distance = Vector3.Distance(missilePostion2, objPos);
-                                if ((int)distance < 12 && compents[index].CurrentScale > 0 && !IsHaveBox(objPos,missilePostion2))
+                                var distance = Vector3.Distance(targetPosition, objPos);
+                                if ((int)distance < 12 && compents[index].CurrentScale > 0 && !IsHaveBox(objPos,targetPosition))
                                 {
                                     characterList.Add(compents[index].gameObject);
                                 }
