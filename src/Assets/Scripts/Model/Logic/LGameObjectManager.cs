@@ -339,12 +339,12 @@ namespace Assets.Scripts.Model.Logic
                 //处理随主角Y轴的情况
                 if (nearPlayerY)
                 {
-                    var playerObj = LPlayerStatus.GetCurrentPlayer().GetComponent<CapsuleCollider>();
-                    if (playerObj != null)
+                    var playerCollider = LPlayerStatus.GetCurrentPlayer().GetComponent<CapsuleCollider>();
+                    if (playerCollider != null)
                     {
                         // Raises the missile to half the player's capsule height, roughly the body
                         // centre.
-                        missileObj.transform.position = new Vector3(missileObj.transform.position.x, LPlayerStatus.GetCurrentPlayer().transform.position.y + playerObj.height * 0.5f,
+                        missileObj.transform.position = new Vector3(missileObj.transform.position.x, LPlayerStatus.GetCurrentPlayer().transform.position.y + playerCollider.height * 0.5f,
                                                                          missileObj.transform.position.z);
                     }
                     else
