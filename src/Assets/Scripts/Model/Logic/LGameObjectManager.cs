@@ -429,11 +429,11 @@ namespace Assets.Scripts.Model.Logic
         public static bool IsHaveBox(Vector3 startpos,Vector3 EndPos)
         {
             var dir =  Vector3.Normalize(EndPos- startpos );
-            var d = Vector3.Distance(EndPos, startpos);
+            var distance = Vector3.Distance(EndPos, startpos);
             var ray = new Ray() { origin = startpos, direction = dir };
-            RaycastHit m;
+            RaycastHit hit;
             
-            bool UnWalk = Physics.Raycast(ray, out m, d, 8193);
+            bool UnWalk = Physics.Raycast(ray, out hit, distance, 8193);
             return UnWalk;
         }
         
