@@ -369,7 +369,7 @@ namespace Assets.Scripts.Model.Logic
                 gameObjectBase.MissleCaster = missileCaster;
                 gameObjectBase.AttackTarget = target;
                 // Converts radians to degrees; for example 1.5708 becomes about 90.
-                gameObjectBase.BirthAngle = angle / 3.1415927f * 180;
+                gameObjectBase.BirthAngle = angle / Mathf.PI * 180;
                 gameObjectBase.CastedSkillID = info.SkillID;
                 gameObjectBase.FollowTarget = missleFollowTarget;
                 gameObjectBase.attackForward = (AttackForwad)Enum.Parse(typeof(AttackForwad), attackForward);
