@@ -377,19 +377,19 @@ namespace Assets.Scripts.Model.Logic
             List<EGate> canGoGate = LBase.ListAllObject<EGate>()
                .Where(c => !string.IsNullOrEmpty(gate.CanGoGates) && gate.CanGoGates.Split('|').Contains(c.ID.ToString())).ToList();
 
-            bool rt = true;
+            bool allLoaded = true;
 
             foreach (var g in canGoGate)
             {
                 List<EGameCondition> conditionList = LObjectIndex.ListGameConditionByTypeAndOwnerID(ModelType.Gate, g.ID);
                 if (!LoadedGateList.Contains(g.Name) && ConditionsManager.AllConditionsAgreedEx(conditionList))
                 {
-                    rt = false;
+                    allLoaded = false;
                     break;
                 }
             }
 
-            return rt;
+            return allLoaded;
         }
 
         /// <summary>
