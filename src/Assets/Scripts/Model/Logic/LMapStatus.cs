@@ -235,14 +235,14 @@ namespace Assets.Scripts.Model.Logic
             {
                 SkillEventsAct.BlackScreen(2f, null, true, true, true, () =>
                 {
-                    Vector3 CPos = LWeather.GetGateCamera().transform.position;
+                    Vector3 cameraPosition = LWeather.GetGateCamera().transform.position;
                     LPlayerStatus.GetCurrentPlayer().transform.position = WarpGateTargetPosition;
                     // The camera jumps to the target's x and y and keeps its own z, so its depth
                     // from the scene is unchanged.
                     LWeather.GetGateCamera().transform.position = new Vector3(
                         WarpGateTargetPosition.x,
                         WarpGateTargetPosition.y,
-                        CPos.z);
+                        cameraPosition.z);
 
                     LPlayerStatus.GetCurrentPlayer().GetComponent<CharCtr>().ResetTimeShiftStaus();
                     LPlayerStatus.GetCurrentPlayer().GetComponent<PlayerController>().ActiveRobotBall(true);
