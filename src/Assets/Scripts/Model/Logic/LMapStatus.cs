@@ -953,11 +953,11 @@ namespace Assets.Scripts.Model.Logic
 
                 if (GrowBoundsGrid > 0)
                 {
-                    float minX = (float)mapGrid.StartX - GridWidth * GrowBoundsGrid;
-                    float maxX = (float)mapGrid.StartX + GridWidth * (GrowBoundsGrid + 1);
+                    float minX = mapGrid.StartX - GridWidth * GrowBoundsGrid;
+                    float maxX = mapGrid.StartX + GridWidth * (GrowBoundsGrid + 1);
 
-                    float minY = (float)mapGrid.StartY - GridHeight * GrowBoundsGrid;
-                    float maxY = (float)mapGrid.StartY + GridHeight * (GrowBoundsGrid + 1);
+                    float minY = mapGrid.StartY - GridHeight * GrowBoundsGrid;
+                    float maxY = mapGrid.StartY + GridHeight * (GrowBoundsGrid + 1);
 
                     var roundGrid = stage.MapGridList.Where(c =>
                                 c.StartX >= minX && c.StartX < maxX && c.StartY >= minY && c.StartY < maxY).ToList();
