@@ -1087,8 +1087,8 @@ namespace Assets.Scripts.Model.Logic
                         }
                     case GateObjectType.Missile:
                         {
-                            GameObjectBase behaviorTreeCtr = gameObject.AddComponent<GameObjectBase>();
-                            behaviorTreeCtr.MissileID = int.Parse(gobj.Paramet1);
+                            GameObjectBase gameObjectBase = gameObject.AddComponent<GameObjectBase>();
+                            gameObjectBase.MissileID = int.Parse(gobj.Paramet1);
                             break;
                         }
 
