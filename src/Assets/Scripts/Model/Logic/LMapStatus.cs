@@ -1539,8 +1539,8 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                GameObject nType = allObjList[gobj.Name];
-                if (nType == null)
+                GameObject gateObj = allObjList[gobj.Name];
+                if (gateObj == null)
                 {
                     continue;
                 }
@@ -1552,52 +1552,52 @@ namespace Assets.Scripts.Model.Logic
 
                 var disableDistance = 25f;
 
-                if (nType.GetComponent<CharCtr>() != null && nType.GetComponent<CharCtr>().roleEntity != null)
+                if (gateObj.GetComponent<CharCtr>() != null && gateObj.GetComponent<CharCtr>().roleEntity != null)
                 {
-                    disableDistance = nType.GetComponent<CharCtr>().roleEntity.DisableDistance;
+                    disableDistance = gateObj.GetComponent<CharCtr>().roleEntity.DisableDistance;
                 }
 
-                if (UnityEngine.Mathf.Abs(nType.transform.position.x- cameraPosition.x) > disableDistance 
-                    || UnityEngine.Mathf.Abs(nType.transform.position.y - cameraPosition.y) > playHeight)
+                if (UnityEngine.Mathf.Abs(gateObj.transform.position.x- cameraPosition.x) > disableDistance 
+                    || UnityEngine.Mathf.Abs(gateObj.transform.position.y - cameraPosition.y) > playHeight)
                 {
                     // Move boxes are never hidden by distance. A spawn trigger stays active while
                     // any AI character is still under it. Running skills are ended before an
                     // object is hidden.
-                    if (nType.activeSelf && nType.GetComponent<MoveBoxObj>() == null)
+                    if (gateObj.activeSelf && gateObj.GetComponent<MoveBoxObj>() == null)
                     {
-                        CharSkillCtr skillCtr = nType.GetComponent<CharSkillCtr>();
+                        CharSkillCtr skillCtr = gateObj.GetComponent<CharSkillCtr>();
 
                         if (skillCtr != null)
                         {
                             skillCtr.OnSkillEnds();
                         }
 
-                        NPCBornTrigger nPCBornTrigger = nType.GetComponent<NPCBornTrigger>();
+                        NPCBornTrigger nPCBornTrigger = gateObj.GetComponent<NPCBornTrigger>();
                         if (nPCBornTrigger != null)
                         {
                             int childNum = nPCBornTrigger.GetComponentsInChildren<AIContorller>().Length;
                             if (childNum > 0)
                             {
-                                nType.SetActive(true);
+                                gateObj.SetActive(true);
                             }
                             else
                             {
-                                nType.SetActive(false);
+                                gateObj.SetActive(false);
                             }
 
 
                         }
                         else
                         {
-                            nType.SetActive(false);
+                            gateObj.SetActive(false);
                         }
                     }
                 }
                 else
                 {
-                    if (!nType.activeSelf)
+                    if (!gateObj.activeSelf)
                     {
-                        nType.SetActive(true);
+                        gateObj.SetActive(true);
                     }
                 }
             }
@@ -1610,8 +1610,8 @@ namespace Assets.Scripts.Model.Logic
                 {
                     continue;
                 }
-                GameObject nType = allObjList[gobj.Name];
-                if (nType == null)
+                GameObject gateObj = allObjList[gobj.Name];
+                if (gateObj == null)
                 {
                     continue;
                 }
@@ -1621,7 +1621,7 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                ObjStatus _tmp = nType.GetComponent<ObjStatus>();
+                ObjStatus _tmp = gateObj.GetComponent<ObjStatus>();
                 bool result = true;
 
                 // Stateful objects with an ObjStatus that is not far-disable ignore distance and
@@ -1640,17 +1640,17 @@ namespace Assets.Scripts.Model.Logic
                 {
                     var disableDistance = 25f;
 
-                    if (nType.GetComponent<CharCtr>() != null && nType.GetComponent<CharCtr>().roleEntity != null)
+                    if (gateObj.GetComponent<CharCtr>() != null && gateObj.GetComponent<CharCtr>().roleEntity != null)
                     {
-                        disableDistance = nType.GetComponent<CharCtr>().roleEntity.DisableDistance;
+                        disableDistance = gateObj.GetComponent<CharCtr>().roleEntity.DisableDistance;
                     }
 
-                    if (UnityEngine.Mathf.Abs(nType.transform.position.x - cameraPosition.x) > disableDistance
-                    || UnityEngine.Mathf.Abs(nType.transform.position.y - cameraPosition.y) > playHeight)
+                    if (UnityEngine.Mathf.Abs(gateObj.transform.position.x - cameraPosition.x) > disableDistance
+                    || UnityEngine.Mathf.Abs(gateObj.transform.position.y - cameraPosition.y) > playHeight)
                     {
-                        if (nType.GetComponent<MoveBoxObj>() == null)
+                        if (gateObj.GetComponent<MoveBoxObj>() == null)
                         {
-                            NPCBornTrigger nPCBornTrigger = nType.GetComponent<NPCBornTrigger>();
+                            NPCBornTrigger nPCBornTrigger = gateObj.GetComponent<NPCBornTrigger>();
                             if (nPCBornTrigger != null)
                             {
                                 int childNum = nPCBornTrigger.GetComponentsInChildren<AIContorller>().Length;
@@ -1681,18 +1681,18 @@ namespace Assets.Scripts.Model.Logic
                 }                
 
                 // SetActive is called only when the state actually changes.
-                if (nType.activeSelf != result)
+                if (gateObj.activeSelf != result)
                 {
                     if (!result)
                     {
-                        CharSkillCtr skillCtr = nType.GetComponent<CharSkillCtr>();
+                        CharSkillCtr skillCtr = gateObj.GetComponent<CharSkillCtr>();
 
                         if (skillCtr != null)
                         {
                             skillCtr.OnSkillEnds();
                         }
                     }
-                    nType.SetActive(result);
+                    gateObj.SetActive(result);
                 }
             }
         }
@@ -1719,8 +1719,8 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                GameObject nType = allObjList[gobj.Name];
-                if (nType == null)
+                GameObject gateObj = allObjList[gobj.Name];
+                if (gateObj == null)
                 {
                     continue;
                 }
@@ -1730,18 +1730,18 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                if (Vector3.Distance(nType.transform.position, cameraPosition) > 10f)
+                if (Vector3.Distance(gateObj.transform.position, cameraPosition) > 10f)
                 {
-                    if (nType.activeInHierarchy)
+                    if (gateObj.activeInHierarchy)
                     {
-                        nType.SetActive(false);
+                        gateObj.SetActive(false);
                     }
                 }
                 else
                 {
-                    if (!nType.activeInHierarchy)
+                    if (!gateObj.activeInHierarchy)
                     {
-                        nType.SetActive(true);
+                        gateObj.SetActive(true);
                     }
                 }
             }
@@ -1753,8 +1753,8 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                GameObject nType = allObjList[gobj.Name];
-                if (nType == null)
+                GameObject gateObj = allObjList[gobj.Name];
+                if (gateObj == null)
                 {
                     continue;
                 }
@@ -1764,7 +1764,7 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                ObjStatus _tmp = nType.GetComponent<ObjStatus>();
+                ObjStatus _tmp = gateObj.GetComponent<ObjStatus>();
                 bool result = true;
 
                 if (_tmp != null && !_tmp.IsFarDisable)
@@ -1787,7 +1787,7 @@ namespace Assets.Scripts.Model.Logic
                 }
                 else
                 {
-                    if (Vector3.Distance(nType.transform.position, cameraPosition) > 30f)
+                    if (Vector3.Distance(gateObj.transform.position, cameraPosition) > 30f)
                     {
                         result = false;
                     }
@@ -1800,12 +1800,12 @@ namespace Assets.Scripts.Model.Logic
                     }
                 }
 
-                if (nType.activeSelf != result)
+                if (gateObj.activeSelf != result)
                 {
 
                     if (!result)
                     {
-                        CharSkillCtr skillCtr = nType.GetComponent<CharSkillCtr>();
+                        CharSkillCtr skillCtr = gateObj.GetComponent<CharSkillCtr>();
 
                         if (skillCtr != null)
                         {
@@ -1813,7 +1813,7 @@ namespace Assets.Scripts.Model.Logic
                         }
                     }
 
-                    nType.SetActive(result);
+                    gateObj.SetActive(result);
                 }
             }
 
@@ -1831,24 +1831,24 @@ namespace Assets.Scripts.Model.Logic
 
             for (int i = 0; i < gateController.GateBreakObj.Count; i++)
             {
-                GameObject nType = gateController.GateBreakObj[i];
-                if (nType == null)
+                GameObject breakObj = gateController.GateBreakObj[i];
+                if (breakObj == null)
                 {
                     continue;
                 }
 
-                if (Vector3.Distance(nType.transform.position, cameraPosition) > 15)
+                if (Vector3.Distance(breakObj.transform.position, cameraPosition) > 15)
                 {
-                    if (nType.activeInHierarchy)
+                    if (breakObj.activeInHierarchy)
                     {
-                        nType.SetActive(false);
+                        breakObj.SetActive(false);
                     }
                 }
                 else
                 {
-                    if (!nType.activeInHierarchy)
+                    if (!breakObj.activeInHierarchy)
                     {
-                        nType.SetActive(true);
+                        breakObj.SetActive(true);
                     }
                 }
             }
@@ -2165,12 +2165,12 @@ namespace Assets.Scripts.Model.Logic
         /// <returns></returns>
         public static GameObject CreateObj(GateController gateController, string objName)
         {
-            GameObject nType = CharPoolManager.CreateChar(objName);
-            if (nType != null)
+            GameObject charObj = CharPoolManager.CreateChar(objName);
+            if (charObj != null)
             {
-                CreatedObjList.Add(nType);
+                CreatedObjList.Add(charObj);
             }
-            return nType;
+            return charObj;
         }
 
         /// <summary>
@@ -2181,27 +2181,27 @@ namespace Assets.Scripts.Model.Logic
         /// <returns></returns>
         public static GameObject CreateChar(GateController gateController, string charName, string objName = null, int level = 1)
         {
-            GameObject nType = CreateObj(gateController, charName);
+            GameObject charObj = CreateObj(gateController, charName);
 
-            if (nType == null)
+            if (charObj == null)
             {
                 return null;
             }
 
-            if (nType.GetComponent<CharSkillCtr>() == null)
+            if (charObj.GetComponent<CharSkillCtr>() == null)
             {
-                nType.AddComponent<CharSkillCtr>();
+                charObj.AddComponent<CharSkillCtr>();
             }
 
-            if (nType.GetComponent<CharActionCallBacks>() == null)
+            if (charObj.GetComponent<CharActionCallBacks>() == null)
             {
-                nType.AddComponent<CharActionCallBacks>();
+                charObj.AddComponent<CharActionCallBacks>();
             }
 
-            CharCtr charCtr = nType.GetComponent<CharCtr>();
+            CharCtr charCtr = charObj.GetComponent<CharCtr>();
             if (charCtr == null)
             {
-                charCtr = nType.AddComponent<CharCtr>();
+                charCtr = charObj.AddComponent<CharCtr>();
                 charCtr.Init();
             }
 
@@ -2223,19 +2223,19 @@ namespace Assets.Scripts.Model.Logic
 
             if (!string.IsNullOrEmpty(objName))
             {
-                nType.name = objName;
+                charObj.name = objName;
             }
             else
             {
                 // Unnamed characters get a name unique to the process from a running counter, so
                 // the first unnamed Bat becomes "Bat_new1".
                 NewObjID += 1;
-                nType.name = charName + "_new" + NewObjID;
+                charObj.name = charName + "_new" + NewObjID;
             }
 
-            LPlayerStatus.InitRoleData(nType, level);
+            LPlayerStatus.InitRoleData(charObj, level);
 
-            List<CharPartCtr> parts = nType.GetComponentsInChildren<CharPartCtr>().ToList();
+            List<CharPartCtr> parts = charObj.GetComponentsInChildren<CharPartCtr>().ToList();
 
 
             parts.ForEach(p =>
@@ -2243,12 +2243,12 @@ namespace Assets.Scripts.Model.Logic
                 p.Init();
             });
 
-            if (!nType.activeSelf)
+            if (!charObj.activeSelf)
             {
-                nType.SetActive(true);
+                charObj.SetActive(true);
             }
 
-            return nType;
+            return charObj;
         }
 
         /// <summary>
