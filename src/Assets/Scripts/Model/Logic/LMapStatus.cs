@@ -1621,13 +1621,13 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                ObjStatus _tmp = gateObj.GetComponent<ObjStatus>();
+                ObjStatus objStatus = gateObj.GetComponent<ObjStatus>();
                 bool result = true;
 
                 // Stateful objects with an ObjStatus that is not far-disable ignore distance and
                 // follow their conditions alone. All other stateful objects need to pass both the
                 // distance test and their conditions.
-                if (_tmp != null && !_tmp.IsFarDisable)
+                if (objStatus != null && !objStatus.IsFarDisable)
                 {
                     var conditionList = LObjectIndex.ListGateGameConditionByTypeAndOwnerID(GateModelType.GateObj, gobj.ID);
 
@@ -1764,10 +1764,10 @@ namespace Assets.Scripts.Model.Logic
                     continue;
                 }
 
-                ObjStatus _tmp = gateObj.GetComponent<ObjStatus>();
+                ObjStatus objStatus = gateObj.GetComponent<ObjStatus>();
                 bool result = true;
 
-                if (_tmp != null && !_tmp.IsFarDisable)
+                if (objStatus != null && !objStatus.IsFarDisable)
                 {
                     var conditionList = LObjectIndex.ListGateGameConditionByTypeAndOwnerID(GateModelType.GateObj, gobj.ID);
 
