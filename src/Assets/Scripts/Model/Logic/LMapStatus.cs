@@ -1872,8 +1872,8 @@ namespace Assets.Scripts.Model.Logic
             {
                 return;
             }
-            IMObjectBase tmp = FindObjectStatus<IMObjectBase>(obj.name);
-            if (tmp != null && tmp.IsDead)
+            IMObjectBase savedStatus = FindObjectStatus<IMObjectBase>(obj.name);
+            if (savedStatus != null && savedStatus.IsDead)
             {
                 GameObject.Destroy(obj);
             }
@@ -1925,59 +1925,59 @@ namespace Assets.Scripts.Model.Logic
 
             if (objStatus.GetType() == typeof(IMStageMoveBox))
             {
-                IMStageMoveBox tmp = FindObjectStatus<IMStageMoveBox>(objStatus.Name, suffix);
-                if (tmp == null)
+                IMStageMoveBox savedStatus = FindObjectStatus<IMStageMoveBox>(objStatus.Name, suffix);
+                if (savedStatus == null)
                 {
                     return;
                 }
 
-                tmp.Name = ((IMStageMoveBox)objStatus).Name + suffix;
-                tmp.IsTrigger = ((IMStageMoveBox)objStatus).IsTrigger;
-                tmp.IsDead = ((IMStageMoveBox)objStatus).IsDead;
-                tmp.Tag = ((IMStageMoveBox)objStatus).Tag;
+                savedStatus.Name = ((IMStageMoveBox)objStatus).Name + suffix;
+                savedStatus.IsTrigger = ((IMStageMoveBox)objStatus).IsTrigger;
+                savedStatus.IsDead = ((IMStageMoveBox)objStatus).IsDead;
+                savedStatus.Tag = ((IMStageMoveBox)objStatus).Tag;
 
-                tmp.PositionX = ((IMStageMoveBox)objStatus).PositionX;
-                tmp.PositionY = ((IMStageMoveBox)objStatus).PositionY;
-                tmp.PositionZ = ((IMStageMoveBox)objStatus).PositionZ;
-                tmp.Type = objStatus.Type;
+                savedStatus.PositionX = ((IMStageMoveBox)objStatus).PositionX;
+                savedStatus.PositionY = ((IMStageMoveBox)objStatus).PositionY;
+                savedStatus.PositionZ = ((IMStageMoveBox)objStatus).PositionZ;
+                savedStatus.Type = objStatus.Type;
             }
             else if (objStatus.GetType() == typeof(IMStageTreasureBox))
             {
-                IMStageTreasureBox tmp = FindObjectStatus<IMStageTreasureBox>(objStatus.Name, suffix);
-                if (tmp == null)
+                IMStageTreasureBox savedStatus = FindObjectStatus<IMStageTreasureBox>(objStatus.Name, suffix);
+                if (savedStatus == null)
                 {
                     return;
                 }
 
-                tmp.Name = ((IMStageTreasureBox)objStatus).Name + suffix;
+                savedStatus.Name = ((IMStageTreasureBox)objStatus).Name + suffix;
                 // A treasure box record is always stored as triggered, whatever the passed status
                 // says.
-                tmp.IsTrigger = true;
-                tmp.IsDead = ((IMStageTreasureBox)objStatus).IsDead;
-                tmp.Tag = ((IMStageTreasureBox)objStatus).Tag;
+                savedStatus.IsTrigger = true;
+                savedStatus.IsDead = ((IMStageTreasureBox)objStatus).IsDead;
+                savedStatus.Tag = ((IMStageTreasureBox)objStatus).Tag;
 
-                tmp.IndicatorNum = ((IMStageTreasureBox)objStatus).IndicatorNum;
-                tmp.m_Indicator1_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator1_MaxField;
-                tmp.m_Indicator1_MinField = ((IMStageTreasureBox)objStatus).m_Indicator1_MinField;
-                tmp.m_Indicator2_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator2_MaxField;
-                tmp.m_Indicator2_MinField = ((IMStageTreasureBox)objStatus).m_Indicator2_MinField;
-                tmp.m_Indicator3_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator3_MaxField;
-                tmp.m_Indicator3_MinField = ((IMStageTreasureBox)objStatus).m_Indicator3_MinField;
-                tmp.Type = objStatus.Type;
+                savedStatus.IndicatorNum = ((IMStageTreasureBox)objStatus).IndicatorNum;
+                savedStatus.m_Indicator1_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator1_MaxField;
+                savedStatus.m_Indicator1_MinField = ((IMStageTreasureBox)objStatus).m_Indicator1_MinField;
+                savedStatus.m_Indicator2_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator2_MaxField;
+                savedStatus.m_Indicator2_MinField = ((IMStageTreasureBox)objStatus).m_Indicator2_MinField;
+                savedStatus.m_Indicator3_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator3_MaxField;
+                savedStatus.m_Indicator3_MinField = ((IMStageTreasureBox)objStatus).m_Indicator3_MinField;
+                savedStatus.Type = objStatus.Type;
             }
             else
             {
-                IMObjectBase tmp = FindObjectStatus<IMObjectBase>(objStatus.Name, suffix);
-                if (tmp == null)
+                IMObjectBase savedStatus = FindObjectStatus<IMObjectBase>(objStatus.Name, suffix);
+                if (savedStatus == null)
                 {
                     return;
                 }
 
-                tmp.Name = objStatus.Name + suffix;
-                tmp.IsTrigger = objStatus.IsTrigger;
-                tmp.IsDead = objStatus.IsDead;
-                tmp.Tag = objStatus.Tag;
-                tmp.Type = objStatus.Type;
+                savedStatus.Name = objStatus.Name + suffix;
+                savedStatus.IsTrigger = objStatus.IsTrigger;
+                savedStatus.IsDead = objStatus.IsDead;
+                savedStatus.Tag = objStatus.Tag;
+                savedStatus.Type = objStatus.Type;
             }
         }
 
