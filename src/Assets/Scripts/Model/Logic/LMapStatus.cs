@@ -2326,7 +2326,7 @@ namespace Assets.Scripts.Model.Logic
                 return null;
             }
 
-            List<IMGameTable> gameList1 = StatusManager.Instance.GetGameList();
+            StatusManager.Instance.GetGameList();
 
             return _save;
         }
