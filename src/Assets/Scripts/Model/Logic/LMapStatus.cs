@@ -2410,13 +2410,13 @@ namespace Assets.Scripts.Model.Logic
             List<ERandomLock> list = LBase.ListAll<ERandomLock>();
             foreach (ERandomLock item in list)
             {
-                IMRandomLock ptr = new IMRandomLock();
-                ptr.EntityID = item.ID;
-                ptr.Num1 = UnityEngine.Random.Range(0, 10);
-                ptr.Num2 = UnityEngine.Random.Range(0, 10);
-                ptr.Num3 = UnityEngine.Random.Range(0, 10);
-                ptr.Num4 = UnityEngine.Random.Range(0, 10);
-                StatusManager.Instance.GStatus.RandomLockList.Add(ptr);
+                IMRandomLock randomLock = new IMRandomLock();
+                randomLock.EntityID = item.ID;
+                randomLock.Num1 = UnityEngine.Random.Range(0, 10);
+                randomLock.Num2 = UnityEngine.Random.Range(0, 10);
+                randomLock.Num3 = UnityEngine.Random.Range(0, 10);
+                randomLock.Num4 = UnityEngine.Random.Range(0, 10);
+                StatusManager.Instance.GStatus.RandomLockList.Add(randomLock);
             }
         }
 
