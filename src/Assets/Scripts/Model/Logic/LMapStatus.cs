@@ -2443,31 +2443,31 @@ namespace Assets.Scripts.Model.Logic
 
             // Each gate owns the ID block [gateid * GateStep, (gateid + 1) * GateStep). With a
             // step of S, gate 3 covers 3S to 4S - 1.
-            List<EGateGameEvent> listEGateGameEvent1 = LBase.ListAll<EGateGameEvent>().Where(d => d.ID >= (gateid * EditorGlobal.GateStep) && d.ID < ((gateid + 1) * EditorGlobal.GateStep)).ToList();
+            List<EGateGameEvent> gateEvents = LBase.ListAll<EGateGameEvent>().Where(d => d.ID >= (gateid * EditorGlobal.GateStep) && d.ID < ((gateid + 1) * EditorGlobal.GateStep)).ToList();
 
-            for (int i = 0; i < listEGateGameEvent1.Count; i++)
+            for (int i = 0; i < gateEvents.Count; i++)
             {
-                if (listEGateGameEvent1[i].EventName == GameEventType.PlayEffectBindObj)
+                if (gateEvents[i].EventName == GameEventType.PlayEffectBindObj)
                 {
-                    effects.Add(listEGateGameEvent1[i].Paramet2);
+                    effects.Add(gateEvents[i].Paramet2);
                 }
-                else if (listEGateGameEvent1[i].EventName == GameEventType.PlayEffectOnPosition)
+                else if (gateEvents[i].EventName == GameEventType.PlayEffectOnPosition)
                 {
-                    effects.Add(listEGateGameEvent1[i].Paramet2);
+                    effects.Add(gateEvents[i].Paramet2);
                 }
             }
 
-            List<EStoryEvent> listStoryEvent1 = LBase.ListAll<EStoryEvent>().Where(d => d.ID >= (gateid * EditorGlobal.GateStep) && d.ID < ((gateid + 1) * EditorGlobal.GateStep)).ToList();
+            List<EStoryEvent> storyEvents = LBase.ListAll<EStoryEvent>().Where(d => d.ID >= (gateid * EditorGlobal.GateStep) && d.ID < ((gateid + 1) * EditorGlobal.GateStep)).ToList();
 
-            for (int i = 0; i < listStoryEvent1.Count; i++)
+            for (int i = 0; i < storyEvents.Count; i++)
             {
-                if (listStoryEvent1[i].EventName == GameEventType.PlayEffectBindObj)
+                if (storyEvents[i].EventName == GameEventType.PlayEffectBindObj)
                 {
-                    effects.Add(listStoryEvent1[i].Paramet2);
+                    effects.Add(storyEvents[i].Paramet2);
                 }
-                else if (listStoryEvent1[i].EventName == GameEventType.PlayEffectOnPosition)
+                else if (storyEvents[i].EventName == GameEventType.PlayEffectOnPosition)
                 {
-                    effects.Add(listStoryEvent1[i].Paramet2);
+                    effects.Add(storyEvents[i].Paramet2);
                 }
             }
 
