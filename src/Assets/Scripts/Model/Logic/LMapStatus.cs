@@ -2480,9 +2480,9 @@ namespace Assets.Scripts.Model.Logic
 
             var rmList = effects.Where(c => !gateEffects.Any(b => b.Name.Split('/').LastOrDefault() == c)).ToList();
 
-            float all = gateEffects.Sum(c => c.Size);
+            float totalSize = gateEffects.Sum(c => c.Size);
 
-            Debug.Log(gatename + "总大小:" + all);
+            Debug.Log(gatename + "总大小:" + totalSize);
 
             if (effects.Count == 0)
             {
