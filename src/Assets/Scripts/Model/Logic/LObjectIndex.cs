@@ -167,9 +167,9 @@ namespace Assets.Scripts.Model.Logic
             // decides what that index holds, so keep byName unique per attribute set within a
             // type. Types with the same short Name in different namespaces would share indexes
             // too.
-            var t = typeof(T);
+            var type = typeof(T);
             // 计算键
-            var key = t.Name + "_" + byName;
+            var key = type.Name + "_" + byName;
             // This is the only place an index entry is created. It starts empty and is filled
             // below on first use.
             if (!objectIndex.ContainsKey(key))
@@ -180,14 +180,14 @@ namespace Assets.Scripts.Model.Logic
             var srcDict = objectIndex[key];
 
             // 实际查找时的键
-            var keyTmp = string.Empty;
+            var lookupKey = string.Empty;
             // The lookup key is each key followed by '_', e.g. new[]{"Door", "None"} gives
             // "Door_None_". It has to equal the build key below character for character. So keys
             // must come in the same count and order as attrFunc, and each must equal the
             // ToString() text of the matching attribute: enums by name, ints in decimal.
             for (int i = 0; i < keys.Length; i++)
             {
-                keyTmp += keys[i] + "_";
+                lookupKey += keys[i] + "_";
             }
 
             // The index is built only while it is empty and is never refreshed, so objects added
@@ -201,15 +201,15 @@ namespace Assets.Scripts.Model.Logic
                 var bakDict = new List<KeyValuePair<string, T>>();
                 for (int i = 0; i < list.Count; i++)
                 {
-                    var s = list[i];
-                    var fruitKey = string.Empty;
+                    var item = list[i];
+                    var buildKey = string.Empty;
                     // An attribute that returns null throws here, before anything is added to
                     // srcDict. The index then stays empty and the next call tries the build again.
                     for (int j = 0; j < attrFunc.Length; j++ )
                     {
-                        fruitKey += attrFunc[j](s).ToString() + "_";
+                        buildKey += attrFunc[j](item).ToString() + "_";
                     }
-                    bakDict.Add(new KeyValuePair<string, T>(fruitKey, s));
+                    bakDict.Add(new KeyValuePair<string, T>(buildKey, item));
                 }
                 // 按key分组
                 foreach (var itemGroup in bakDict.GroupBy(c => c.Key))
@@ -223,14 +223,14 @@ namespace Assets.Scripts.Model.Logic
 
             // A key with no matching objects gives an empty list rather than null. Get methods
             // then return null through FirstOrDefault, and List methods return an empty list.
-            if (!srcDict.ContainsKey(keyTmp))
+            if (!srcDict.ContainsKey(lookupKey))
             {
                 return new List<T>();
             }
 
             // A new list is returned on each call, so callers can add to or remove from it without
             // touching the index. The objects inside are the cached instances themselves.
-            return srcDict[keyTmp].Select(x => x as T).ToList();
+            return srcDict[lookupKey].Select(x => x as T).ToList();
         }
 
         /// <summary>
