@@ -856,13 +856,13 @@ namespace Assets.Scripts.Model.Logic
             {
                 // The int overload of Random.Range excludes the upper bound. The + 1 makes
                 // BornMaxGold itself possible.
-                int num = UnityEngine.Random.Range(props.BornMinGold, props.BornMaxGold + 1);
-                LPlayerStatus.ChangeGold(num);
+                int gold = UnityEngine.Random.Range(props.BornMinGold, props.BornMaxGold + 1);
+                LPlayerStatus.ChangeGold(gold);
             }
             else if (props.Type == PropsType.Mastery)    //获得技能点
             {
-                int num = UnityEngine.Random.Range(props.BornMinMastery, props.BornMaxMastery + 1);
-                LPlayerStatus.ChangeMastery(num);
+                int mastery = UnityEngine.Random.Range(props.BornMinMastery, props.BornMaxMastery + 1);
+                LPlayerStatus.ChangeMastery(mastery);
             }
             else
             {
