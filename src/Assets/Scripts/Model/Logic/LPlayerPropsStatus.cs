@@ -949,18 +949,18 @@ namespace Assets.Scripts.Model.Logic
                 // consumed. Without it the item must be held, and no events run in this branch.
                 if (isUseCYD)
                 {
-                    List<OneConditions> conditions0 = new List<OneConditions>();
-                    foreach (EGameCondition condition0 in props.ConditionList)
+                    List<OneConditions> conditions = new List<OneConditions>();
+                    foreach (EGameCondition condition in props.ConditionList)
                     {
-                        conditions0.Add(new OneConditions
+                        conditions.Add(new OneConditions
                         {
-                            Name = condition0.SystemVariable,
-                            CompareType = (CompareType)System.Enum.Parse(typeof(CompareType), condition0.CompareType, true),
-                            TargetValue = condition0.TargetValue,
-                            Parameters = condition0.Parameters
+                            Name = condition.SystemVariable,
+                            CompareType = (CompareType)System.Enum.Parse(typeof(CompareType), condition.CompareType, true),
+                            TargetValue = condition.TargetValue,
+                            Parameters = condition.Parameters
                         });
                     }
-                    bool isAgreed = ConditionsManager.AllConditionsAgreed(conditions0);
+                    bool isAgreed = ConditionsManager.AllConditionsAgreed(conditions);
                     if (!isAgreed) return false;
 
 
