@@ -1665,16 +1665,16 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static int GetPropNum(int propID)
         {
-            int num = 0;
+            int count = 0;
             IMRole roleStatus = LPlayerStatus.FindPlayerStatus(LPlayerStatus.CurrentPlayer);
             for(int i = 0;i<roleStatus.PropsList.Count;i++)
             {
                 if(roleStatus.PropsList[i].PropID == propID)
                 {
-                    num += roleStatus.PropsList[i].Num;
+                    count += roleStatus.PropsList[i].Num;
                 }
             }
-            return num;
+            return count;
         }
 
         /// <summary>
