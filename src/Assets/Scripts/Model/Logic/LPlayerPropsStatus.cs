@@ -1109,13 +1109,13 @@ namespace Assets.Scripts.Model.Logic
             {
                 //根据品质来给附着属性进行加成
                 // 品质对装备属性的系数
-                float quality = 0.15f * ((int)propsStatus.quality - 1);
-                propsAttribute.Attack = (int)(propsAttribute.Attack * (1 + quality));
-                propsAttribute.Defend = (int)(propsAttribute.Defend * (1 + quality));
-                propsAttribute.LifeRevertSpeed = propsAttribute.LifeRevertSpeed * (1 + quality);
-                propsAttribute.EnergyRevertSpeed = propsAttribute.EnergyRevertSpeed * (1 + quality);
-                propsAttribute.LifeLimit = (int)(propsAttribute.LifeLimit * (1 + quality));
-                propsAttribute.CriticalStrikeOdds = propsAttribute.CriticalStrikeOdds * (1 + quality);
+                float qualityRate = 0.15f * ((int)propsStatus.quality - 1);
+                propsAttribute.Attack = (int)(propsAttribute.Attack * (1 + qualityRate));
+                propsAttribute.Defend = (int)(propsAttribute.Defend * (1 + qualityRate));
+                propsAttribute.LifeRevertSpeed = propsAttribute.LifeRevertSpeed * (1 + qualityRate);
+                propsAttribute.EnergyRevertSpeed = propsAttribute.EnergyRevertSpeed * (1 + qualityRate);
+                propsAttribute.LifeLimit = (int)(propsAttribute.LifeLimit * (1 + qualityRate));
+                propsAttribute.CriticalStrikeOdds = propsAttribute.CriticalStrikeOdds * (1 + qualityRate);
             }
 
             // The pool of candidate random attributes depends on the slot, followed by a shared
