@@ -70,11 +70,11 @@ namespace Assets.Scripts.Model.Logic
                 List<IMRoleProps> propsList = player.PropsList.Where(a => a.PropID == keyProps.ID && a.Num < keyProps.PropsMaxNum).ToList();
                 foreach (var item in propsList)
                 {
-                    int num = keyProps.PropsMaxNum - item.Num;
-                    if (num < shortcutKey.Num)
+                    int spaceLeft = keyProps.PropsMaxNum - item.Num;
+                    if (spaceLeft < shortcutKey.Num)
                     {
-                        shortcutKey.Num -= num;
-                        item.Num = item.Num + num;
+                        shortcutKey.Num -= spaceLeft;
+                        item.Num = item.Num + spaceLeft;
                     }
                     else
                     {
