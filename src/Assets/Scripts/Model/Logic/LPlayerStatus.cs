@@ -99,14 +99,14 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void LoadStatus(GameObject player)
         {
-            var prompt = player.GetComponent<CharCtr>();
-            string name = prompt.name;
+            var charCtr = player.GetComponent<CharCtr>();
+            string name = charCtr.name;
             IMRole playerStatus = null;
-            ERole roleInfo = GetBaseInfo(prompt.m_RoleName);
+            ERole roleInfo = GetBaseInfo(charCtr.m_RoleName);
             //如果物体场景中不存在现实的角色
             if (IsHavePlayerStatus(name) == false)
             {
-                playerStatus = CreateRoleStatus(player, name, prompt.m_RoleName);
+                playerStatus = CreateRoleStatus(player, name, charCtr.m_RoleName);
                 //添加新的玩家记录
                 SingletonBase<StatusManager>.Instance.GStatus.RoleStatusList.Add(playerStatus);
 
@@ -217,7 +217,7 @@ namespace Assets.Scripts.Model.Logic
                                                             (float)playerStatus.PositionY,
                                                             (float)playerStatus.PositionZ);
                 }
-                prompt.InitCharForword();
+                charCtr.InitCharForword();
                 //激活被动技能
                 Status.ClearCharAllStatusAboutPassiveSkill(player);
                 foreach (var passiveSkillID in playerStatus.PassiveSkillsList)
@@ -226,7 +226,7 @@ namespace Assets.Scripts.Model.Logic
                 }
             }
             // A double jump allows one extra jump, otherwise none.
-            prompt.m_ExtraJumpingLimit = playerStatus.CanTwiceJump == false ? 0 : 1;
+            charCtr.m_ExtraJumpingLimit = playerStatus.CanTwiceJump == false ? 0 : 1;
 
             //将数据装配到物体组件
             CharInstanceModel charInstanceModel = player.GetComponent<CharInstanceModel>();
