@@ -1621,12 +1621,12 @@ namespace Assets.Scripts.Model.Logic
         /// <param name="passiveSkillID">被动技能ID</param>
         public static void RemovePassiveSkills(int passiveSkillID, bool IsEquipment = false)
         {
-            GameObject prompt = GetCurrentPlayer();
-            if (prompt == null)
+            GameObject player = GetCurrentPlayer();
+            if (player == null)
             {
                 return;
             }
-            IMRole roleStatus = prompt.GetComponent<CharInstanceModel>().RoleStatus;
+            IMRole roleStatus = player.GetComponent<CharInstanceModel>().RoleStatus;
             if (roleStatus == null)
             {
                 return;
@@ -1643,7 +1643,7 @@ namespace Assets.Scripts.Model.Logic
             }
             // Statuses are refreshed right away, so an unequip takes effect without waiting for an
             // attack.
-            Status.UpdateCharStatusForEquipment(prompt, prompt.GetComponent<CharInstanceModel>()); //用于立即更新数据 卸载不仅仅只能在赋予攻击时才能触发更新
+            Status.UpdateCharStatusForEquipment(player, player.GetComponent<CharInstanceModel>()); //用于立即更新数据 卸载不仅仅只能在赋予攻击时才能触发更新
         }
 
         /// <summary>
