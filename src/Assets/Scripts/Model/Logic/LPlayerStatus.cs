@@ -127,9 +127,8 @@ namespace Assets.Scripts.Model.Logic
                     {
                         // InitEquipment is a "|"-separated list of prop IDs. Empty segments are
                         // skipped, and a non-numeric segment throws.
-                        foreach (string propsIDStrTemp in roleInfo.InitEquipment.Split('|'))
+                        foreach (string propsIDStr in roleInfo.InitEquipment.Split('|'))
                         {
-                            string propsIDStr = propsIDStrTemp;
                             if (string.IsNullOrEmpty(propsIDStr))
                             {
                                 continue;
