@@ -239,18 +239,18 @@ namespace Assets.Scripts.Model.Logic
                 // In DLC levels every non-equipment item is removed from the bag. Items whose
                 // config is missing stay. They are collected first because a list cannot be
                 // modified while it is being enumerated.
-                List<IMRoleProps> hprop = new List<IMRoleProps>();
-                foreach (IMRoleProps hp in charInstanceModel.RoleStatus.PropsList)
+                List<IMRoleProps> removedProps = new List<IMRoleProps>();
+                foreach (IMRoleProps roleProps in charInstanceModel.RoleStatus.PropsList)
                 {
-                    EProps epp = LBase.Get<EProps>(hp.PropID);
+                    EProps epp = LBase.Get<EProps>(roleProps.PropID);
                     if (epp != null && epp.Type != PropsType.Equipment)
                     {
-                        hprop.Add(hp);
+                        removedProps.Add(roleProps);
                     }
                 }
-                foreach (IMRoleProps hp in hprop)
+                foreach (IMRoleProps roleProps in removedProps)
                 {
-                    charInstanceModel.RoleStatus.PropsList.Remove(hp);
+                    charInstanceModel.RoleStatus.PropsList.Remove(roleProps);
                 }
             }
 
