@@ -616,15 +616,15 @@ namespace Assets.Scripts.Model.Logic
             //发型装载
             if (equipmentPosition == EquipmentType.Fashion && !string.IsNullOrEmpty(hair))
             {
-                string meshName2 = charname + "_hair";
-                string resName2 = meshName2 + "_" + hair;
-                resName2 = resName2.ToLower();
+                string hairMeshName = charname + "_hair";
+                string hairResName = hairMeshName + "_" + hair;
+                hairResName = hairResName.ToLower();
                 foreach (Transform mtf in obj.GetComponentsInChildren<Transform>(true))
                 {
                     GameObject childObj = mtf.gameObject;
-                    if (childObj.name.ToLower().StartsWith(meshName2 + "_"))
+                    if (childObj.name.ToLower().StartsWith(hairMeshName + "_"))
                     {
-                        if (childObj.name.ToLower() == resName2)
+                        if (childObj.name.ToLower() == hairResName)
                         {
                             childObj.SetActive(true);
                         }
