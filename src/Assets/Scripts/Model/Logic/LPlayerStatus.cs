@@ -1219,9 +1219,9 @@ namespace Assets.Scripts.Model.Logic
             IMRole imid_2 = FindPlayerStatus(id_2);
 
             double favorability1 = imid_1.RoleFavorabilityList.FirstOrDefault(c => c.ID == id_2).FavorabilityNum;
-            Dictionary<CampType, IMCampFavorability> p = SingletonBase<StatusManager>.Instance.GStatus.IMCampFavorabilityDictionary;
+            Dictionary<CampType, IMCampFavorability> campFavorabilities = SingletonBase<StatusManager>.Instance.GStatus.IMCampFavorabilityDictionary;
 
-            IMCampFavorability campind = p[imid_1.SideNum];
+            IMCampFavorability campind = campFavorabilities[imid_1.SideNum];
             if (imid_2.SideNum == default(CampType))
             {
                 favorability = favorability1 + campind.campType;
