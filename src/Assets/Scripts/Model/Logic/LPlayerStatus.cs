@@ -1218,53 +1218,53 @@ namespace Assets.Scripts.Model.Logic
             IMRole imid_1 = FindPlayerStatus(id_1);
             IMRole imid_2 = FindPlayerStatus(id_2);
 
-            double favorability1 = imid_1.RoleFavorabilityList.FirstOrDefault(c => c.ID == id_2).FavorabilityNum;
+            double roleFavorability = imid_1.RoleFavorabilityList.FirstOrDefault(c => c.ID == id_2).FavorabilityNum;
             Dictionary<CampType, IMCampFavorability> campFavorabilities = SingletonBase<StatusManager>.Instance.GStatus.IMCampFavorabilityDictionary;
 
             IMCampFavorability campind = campFavorabilities[imid_1.SideNum];
             if (imid_2.SideNum == default(CampType))
             {
-                favorability = favorability1 + campind.campType;
+                favorability = roleFavorability + campind.campType;
             }
             else if (imid_2.SideNum == CampType.Player)
             {
-                favorability = favorability1 + campind.campType1;
+                favorability = roleFavorability + campind.campType1;
             }
             else if (imid_2.SideNum == CampType.ZYZX)
             {
-                favorability = favorability1 + campind.campType2;
+                favorability = roleFavorability + campind.campType2;
             }
             else if (imid_2.SideNum == CampType.ZEJY)
             {
-                favorability = favorability1 + campind.campType3;
+                favorability = roleFavorability + campind.campType3;
             }
             else if (imid_2.SideNum == CampType.QHZR)
             {
-                favorability = favorability1 + campind.campType4;
+                favorability = roleFavorability + campind.campType4;
             }
             else if (imid_2.SideNum == CampType.LWTWSZWD)
             {
-                favorability = favorability1 + campind.campType5;
+                favorability = roleFavorability + campind.campType5;
             }
             else if (imid_2.SideNum == CampType.HTXGS)
             {
-                favorability = favorability1 + campind.campType6;
+                favorability = roleFavorability + campind.campType6;
             }
             else if (imid_2.SideNum == CampType.BBLZT)
             {
-                favorability = favorability1 + campind.campType7;
+                favorability = roleFavorability + campind.campType7;
             }
             else if (imid_2.SideNum == CampType.LWTWS)
             {
-                favorability = favorability1 + campind.campType8;
+                favorability = roleFavorability + campind.campType8;
             }
             else if (imid_2.SideNum == CampType.CCZ)
             {
-                favorability = favorability1 + campind.campType9;
+                favorability = roleFavorability + campind.campType9;
             }
             else if (imid_2.SideNum == CampType.NonStandPoint)
             {
-                favorability = favorability1 + campind.campType10;
+                favorability = roleFavorability + campind.campType10;
             }
             return (float)favorability;
         }
