@@ -1311,11 +1311,11 @@ namespace Assets.Scripts.Model.Logic
                 GameObject player = GameObject.Find(CurrentPlayer);
                 if (player != null && player.GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.DropPercent))
                 {
-                    float num = (float)Status.TriggerStatusByReturnValue(StatusFuncType.DropPercent, player);
+                    float dropPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.DropPercent, player);
                     // The status value scales the configured rate multiplicatively. For example,
                     // 30 with 0.5 gives 30 + 15 = 45.
-                    dropNum = dropNum + (int)(dropNum * num);
-                    bossDropNum = bossDropNum + (int)(bossDropNum * num);
+                    dropNum = dropNum + (int)(dropNum * dropPercent);
+                    bossDropNum = bossDropNum + (int)(bossDropNum * dropPercent);
                 }
 
                 //世界道具
