@@ -1548,11 +1548,11 @@ namespace Assets.Scripts.Model.Logic
            
             foreach (EDropModel probItem in dropProbList)
             {
-                bool flag = false;
+                bool isDropped = false;
                 //如果设置了必定掉落那么就必定掉落
                 if (probItem.IsMustDrop == true)
                 {
-                    flag = true;
+                    isDropped = true;
                 }
                 else
                 {
@@ -1560,10 +1560,10 @@ namespace Assets.Scripts.Model.Logic
                     // on a boundary picks the earlier entry. For example, with weights 10 and 20
                     // the sum is 30, the roll runs from 0 to 30, a roll of 10 picks the first
                     // entry and a roll of 11 picks the second.
-                    flag = RandomNum >= ToAdd && RandomNum <= ToAdd + probItem.Weight;
+                    isDropped = RandomNum >= ToAdd && RandomNum <= ToAdd + probItem.Weight;
                 }
 
-                if(flag)
+                if(isDropped)
                 {
                     int num = UnityEngine.Random.Range(probItem.MinNum, probItem.MaxNum + 1);
                     if (num > 0)
