@@ -1529,8 +1529,8 @@ namespace Assets.Scripts.Model.Logic
                     {
                         // MaxNum + 1 makes the count inclusive of MaxNum. For example, Min 1 and
                         // Max 3 yields 1, 2 or 3.
-                        int num = UnityEngine.Random.Range(probItem.MinNum, probItem.MaxNum + 1);
-                        props.Add(probItem.PropsID, num);
+                        int count = UnityEngine.Random.Range(probItem.MinNum, probItem.MaxNum + 1);
+                        props.Add(probItem.PropsID, count);
                     }
                 }
                 else
@@ -1565,16 +1565,16 @@ namespace Assets.Scripts.Model.Logic
 
                 if(isDropped)
                 {
-                    int num = UnityEngine.Random.Range(probItem.MinNum, probItem.MaxNum + 1);
-                    if (num > 0)
+                    int count = UnityEngine.Random.Range(probItem.MinNum, probItem.MaxNum + 1);
+                    if (count > 0)
                     {
                         if (props.ContainsKey(probItem.PropsID))
                         {
-                            props[probItem.PropsID] += num;
+                            props[probItem.PropsID] += count;
                         }
                         else
                         {
-                            props.Add(probItem.PropsID, num);
+                            props.Add(probItem.PropsID, count);
                         }
                     }
                     // Only the first entry that passes is taken. An IsMustDrop entry stops the
