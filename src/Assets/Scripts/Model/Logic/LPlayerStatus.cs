@@ -1538,13 +1538,13 @@ namespace Assets.Scripts.Model.Logic
             }
 
 
-            int ZoomSum = dropProbList.MySum(c => c.Weight);
+            int weightSum = dropProbList.MySum(c => c.Weight);
 
             int ToAdd =0;
             // The upper bound of the integer Random.Range is exclusive, so adding 1 lets the roll
-            // reach ZoomSum itself. When no weighted entries remain, the sum is 0 and the roll is
+            // reach weightSum itself. When no weighted entries remain, the sum is 0 and the roll is
             // always 0.
-            int RandomNum = UnityEngine.Random.Range(0,ZoomSum + 1);
+            int RandomNum = UnityEngine.Random.Range(0,weightSum + 1);
            
             foreach (EDropModel probItem in dropProbList)
             {
