@@ -2000,12 +2000,12 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             GameObjectBase[] gameObjectBaseList = UnityEngine.Object.FindObjectsOfType<GameObjectBase>();
-            foreach (GameObjectBase gameObject in gameObjectBaseList)
+            foreach (GameObjectBase gameObjectBase in gameObjectBaseList)
             {
                 //只要不是自身都干掉
-                if (gameObject.SkillCaster != gameObject.gameObject)
+                if (gameObjectBase.SkillCaster != gameObjectBase.gameObject)
                 {
-                    UnityEngine.Object.DestroyImmediate(gameObject.gameObject);
+                    UnityEngine.Object.DestroyImmediate(gameObjectBase.gameObject);
                 }
             }
             //清除各种无敌状态
