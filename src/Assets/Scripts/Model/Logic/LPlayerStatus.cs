@@ -1965,8 +1965,8 @@ namespace Assets.Scripts.Model.Logic
 
                         if (epassiveSkills != null && !String.IsNullOrEmpty(epassiveSkills.CharStatusIDs))
                         {
-                            string[] id = epassiveSkills.CharStatusIDs.Split('|');
-                            foreach (string tid in id)
+                            string[] statusIDs = epassiveSkills.CharStatusIDs.Split('|');
+                            foreach (string tid in statusIDs)
                             {
                                 ECharStatusModel echar = LBase.Get<ECharStatusModel>(int.Parse(tid));
                                 if (echar != null && echar.FightAttribute != null && echar.FightAttribute.ArmorType.GetHashCode() > 0)
