@@ -1485,10 +1485,10 @@ namespace Assets.Scripts.Model.Logic
                             GetCurrentPlayer().GetComponent<CheckObjectTip>().m_InAreaPropObjs.Add(containerObject);
                         }
 
-                        PropsTrigger pt = containerObject.AddComponent<PropsTrigger>();
-                        pt.PropsID = item.Key;
-                        pt.Quality = propQuailty;
-                        pt.Num = item.Value;
+                        PropsTrigger propsTrigger = containerObject.AddComponent<PropsTrigger>();
+                        propsTrigger.PropsID = item.Key;
+                        propsTrigger.Quality = propQuailty;
+                        propsTrigger.Num = item.Value;
                     }
                 }
                 else
