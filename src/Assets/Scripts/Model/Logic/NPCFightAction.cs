@@ -163,7 +163,7 @@ namespace Assets.Scripts.Model.Logic
         public override void UpdateAction()
         {
             CharCtr ctr = GetCharCtr();
-            CharInstanceModel model = ((Component)ctr).gameObject.GetComponent<CharInstanceModel>();
+            CharInstanceModel model = ctr.gameObject.GetComponent<CharInstanceModel>();
             if (model.IsHaveCurrentStatus(StatusFuncType.Fear) || 
                 ctr.GetCharStateParams().m_IsGravity || 
                 ctr.GetCharStateParams().bLastFreamStop ||
@@ -258,13 +258,13 @@ namespace Assets.Scripts.Model.Logic
             }
             base.Action(npcModel);
             CharCtr ctr = GetCharCtr();
-            CharInstanceModel model1 = ((Component)ctr).gameObject.GetComponent<CharInstanceModel>();
+            CharInstanceModel model1 = ctr.gameObject.GetComponent<CharInstanceModel>();
             WarnDetection();
             if (model1.IsHaveCurrentStatus(StatusFuncType.Aura))
             {
                 for (int i = 0; i < HostilityList.Count; i++)
                 {
-                    Status.TriggerStatus(StatusFuncType.Aura, ((Component)ctr).gameObject, HostilityList[i].TargetObj, null);
+                    Status.TriggerStatus(StatusFuncType.Aura, ctr.gameObject, HostilityList[i].TargetObj, null);
                 }
             }
             // Leaving the fight is delayed while FindTargetTime is above 0. In that time only a
@@ -437,16 +437,16 @@ namespace Assets.Scripts.Model.Logic
             if (FightActionState == NPCFightActionState.Skill)
             {
                 NPCSkillAttack(enableSkill, ctr);
-                IMRoleSkillCast willSkillCast = enableSkill.GetSkillCast(((Component)ctr).GetComponent<CharInstanceModel>());
-                IMRoleSkillCast cast = ((Component)ctr).GetComponent<CharInstanceModel>().RoleStatus.SkillCastList
+                IMRoleSkillCast willSkillCast = enableSkill.GetSkillCast(ctr.GetComponent<CharInstanceModel>());
+                IMRoleSkillCast cast = ctr.GetComponent<CharInstanceModel>().RoleStatus.SkillCastList
                     .FirstOrDefault(s => s.SkillID == willSkillCast.SkillID);
                 if (cast != null)
                 {
-                    ((Component)ctr).GetComponent<CharSkillCtr>().SkillBreak(willSkillCast.SkillID, ctr.GetCharStateParams().IsCharForword, 0f, false, false, true, cast.CommandID, false);
+                    ctr.GetComponent<CharSkillCtr>().SkillBreak(willSkillCast.SkillID, ctr.GetCharStateParams().IsCharForword, 0f, false, false, true, cast.CommandID, false);
                 }
                 else 
                 {
-                    ((Component)ctr).GetComponent<CharSkillCtr>().SkillBreak(willSkillCast.SkillID, ctr.GetCharStateParams().IsCharForword, 0f, true, false, false, 0, false);
+                    ctr.GetComponent<CharSkillCtr>().SkillBreak(willSkillCast.SkillID, ctr.GetCharStateParams().IsCharForword, 0f, true, false, false, 0, false);
                 }
                 
             }
@@ -666,7 +666,7 @@ namespace Assets.Scripts.Model.Logic
             NormalSkillChaseInterval -= Time.deltaTime;
             NormalSkillChaseInterval = Mathf.Max(-1, NormalSkillChaseInterval);
             
-            CharInstanceModel model = ((Component)ctr).GetComponent<CharInstanceModel>();
+            CharInstanceModel model = ctr.GetComponent<CharInstanceModel>();
             NPCSkillCommands _enableSkill = GetEnableSkill();
             // When only NextSpecialSkill is present, the SkillOrThink calls below receive null, so
             // the NPC can move toward that skill's range but never casts it.
@@ -892,7 +892,7 @@ namespace Assets.Scripts.Model.Logic
         /// <param name="enableSkill"></param>
         private void ActionByState(CharCtr ctr, NPCSkillCommands enableSkill)
         {
-            CharInstanceModel model = ((Component)ctr).gameObject.GetComponent<CharInstanceModel>();
+            CharInstanceModel model = ctr.gameObject.GetComponent<CharInstanceModel>();
             Vector3 pos = CurrentTargetPosition - Self.transform.position;
             bool isForword = ctr.GetCharStateParams().IsCharForword;
             if (pos.x >= 0)
@@ -1312,7 +1312,7 @@ namespace Assets.Scripts.Model.Logic
             FightBeforeMotionEnd = false;
             CurrentTargetObj = null;
             CharCtr ctr = GetCharCtr();
-            CharInstanceModel model = ((Component)ctr).gameObject.GetComponent<CharInstanceModel>();
+            CharInstanceModel model = ctr.gameObject.GetComponent<CharInstanceModel>();
 
             if (model.IsHaveCurrentStatus(StatusFuncType.Fear))
             {
