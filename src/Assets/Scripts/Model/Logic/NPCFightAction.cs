@@ -258,9 +258,9 @@ namespace Assets.Scripts.Model.Logic
             }
             base.Action(npcModel);
             CharCtr ctr = GetCharCtr();
-            CharInstanceModel model1 = ctr.gameObject.GetComponent<CharInstanceModel>();
+            CharInstanceModel selfModel = ctr.gameObject.GetComponent<CharInstanceModel>();
             WarnDetection();
-            if (model1.IsHaveCurrentStatus(StatusFuncType.Aura))
+            if (selfModel.IsHaveCurrentStatus(StatusFuncType.Aura))
             {
                 for (int i = 0; i < HostilityList.Count; i++)
                 {
@@ -279,7 +279,7 @@ namespace Assets.Scripts.Model.Logic
                     if (!ctr.GetCharStateParams().m_IsInDeadSkill)
                     {
                         EndAction();
-                        if (model1.RoleStatus.Species != SpeciesType.Plant)
+                        if (selfModel.RoleStatus.Species != SpeciesType.Plant)
                         {
                             SelfAICtrNPCData.SetWalkTo(SelfAICtrNPCData.BornPosition, MoveType.Run, false);
                         }
@@ -312,14 +312,14 @@ namespace Assets.Scripts.Model.Logic
             // AttackHeight above the ground point plus the target capsule height. Land units stop
             // MinAttackDistance short of the first non-normal skill, on their own side of the
             // target.
-            if (z > 0.2f && model1.RoleStatus.Species != SpeciesType.Plant)
+            if (z > 0.2f && selfModel.RoleStatus.Species != SpeciesType.Plant)
             {
                 if (!Self.GetComponent<CharCtr>().GetCharStateParams().bLastFreamStop && !Self.GetComponent<CharCtr>().GetCharStateParams().bLastFreamFrozen && Self.GetComponent<Animator>().speed == 0)
                 {
                     
                     Self.GetComponent<Animator>().speed = 1;
                 }
-                if (model1.RoleStatus.Species != SpeciesType.Plant)
+                if (selfModel.RoleStatus.Species != SpeciesType.Plant)
                 {
                     if (SelfAICtrNPCData.ActionRange == SpaceRange.Air)
                     {
@@ -356,7 +356,7 @@ namespace Assets.Scripts.Model.Logic
                 Self.GetComponent<CharCtr>().IgnoreCharCollider(0.3f);
                 return;
             }
-            else if (model1.RoleStatus.Species != SpeciesType.Plant)
+            else if (selfModel.RoleStatus.Species != SpeciesType.Plant)
             {
                 // Within 0.2, snap exactly onto the player's z so that the x-only distance checks
                 // apply.
@@ -373,7 +373,7 @@ namespace Assets.Scripts.Model.Logic
             // cooldown intervals tick. Which interval ticks depends on the kind of the last skill,
             // and neither a new state nor a new skill is chosen.
             if (ctr.GetCharStateParams().m_InSkill || ctr.isPlayRurnTurn() || info1.IsName("Getup") || info1.IsName("Knockdown") || info1.IsName("BoundFloat") ||
-                model1.IsHaveCurrentStatus(StatusFuncType.Fear) || ctr.GetCharStateParams().m_IsGravity ||
+                selfModel.IsHaveCurrentStatus(StatusFuncType.Fear) || ctr.GetCharStateParams().m_IsGravity ||
                 ctr.GetCharStateParams().bLastFreamStop || ctr.GetCharStateParams().bLastFreamFrozen ||
                 ctr.GetCharStateParams().m_IsDisable || ctr.GetCharStateParams().m_BoundFloatLastTime > 0f || ctr.GetCharStateParams().m_bSleepStatus || ctr.IsInterrupt()
                 || !string.IsNullOrEmpty(ctr.GetCharStateParams().m_DeadSkill))
