@@ -368,17 +368,17 @@ namespace Assets.Scripts.Model.Logic
             {
                 EnterFightState(ctr);
             }
-            AnimatorStateInfo info1 = Self.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo stateInfo = Self.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
             // While busy (casting, knocked down, disabled, dead skill and similar), only the
             // cooldown intervals tick. Which interval ticks depends on the kind of the last skill,
             // and neither a new state nor a new skill is chosen.
-            if (ctr.GetCharStateParams().m_InSkill || ctr.isPlayRurnTurn() || info1.IsName("Getup") || info1.IsName("Knockdown") || info1.IsName("BoundFloat") ||
+            if (ctr.GetCharStateParams().m_InSkill || ctr.isPlayRurnTurn() || stateInfo.IsName("Getup") || stateInfo.IsName("Knockdown") || stateInfo.IsName("BoundFloat") ||
                 selfModel.IsHaveCurrentStatus(StatusFuncType.Fear) || ctr.GetCharStateParams().m_IsGravity ||
                 ctr.GetCharStateParams().bLastFreamStop || ctr.GetCharStateParams().bLastFreamFrozen ||
                 ctr.GetCharStateParams().m_IsDisable || ctr.GetCharStateParams().m_BoundFloatLastTime > 0f || ctr.GetCharStateParams().m_bSleepStatus || ctr.IsInterrupt()
                 || !string.IsNullOrEmpty(ctr.GetCharStateParams().m_DeadSkill))
             {
-                if (info1.IsName("Getup") || info1.IsName("BoundFloat") && ctr.roleEntity.ActivityRange == SpaceRange.Air )
+                if (stateInfo.IsName("Getup") || stateInfo.IsName("BoundFloat") && ctr.roleEntity.ActivityRange == SpaceRange.Air )
                 {
                     Self.GetComponent<Rigidbody>().velocity = Vector3.zero;
                     Self.GetComponent<CharCtr>().CancelForceMove(true, true);
@@ -396,7 +396,7 @@ namespace Assets.Scripts.Model.Logic
                     NormalSkillChaseInterval = Mathf.Max(-1,NormalSkillChaseInterval);
                 }
                 //由于当前技能可以打断死亡技能，而又无法打断死亡技能到死亡状态的转换  所以需要在这里进行强制转换
-                if (!string.IsNullOrEmpty(ctr.GetCharStateParams().m_DeadSkill) && !info1.IsName(ctr.GetCharStateParams().m_DeadSkill) && !info1.IsName(ctr.GetCharStateParams().m_DeadSkill + "_End"))
+                if (!string.IsNullOrEmpty(ctr.GetCharStateParams().m_DeadSkill) && !stateInfo.IsName(ctr.GetCharStateParams().m_DeadSkill) && !stateInfo.IsName(ctr.GetCharStateParams().m_DeadSkill + "_End"))
                 {
                     Self.GetComponent<Animator>().Play(ctr.GetCharStateParams().m_DeadSkill, 0, 0f);
                 }                
