@@ -306,13 +306,13 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             float playerZPos = LPlayerStatus.GetCurrentPlayer().transform.position.z;
-            float z = Mathf.Abs(Self.transform.position.z - playerZPos);
+            float zDistance = Mathf.Abs(Self.transform.position.z - playerZPos);
             // More than 0.2 away from the player's z: move to the battle position and ignore
             // character collisions for 0.3 seconds before fighting. Air units aim at the lowest
             // AttackHeight above the ground point plus the target capsule height. Land units stop
             // MinAttackDistance short of the first non-normal skill, on their own side of the
             // target.
-            if (z > 0.2f && selfModel.RoleStatus.Species != SpeciesType.Plant)
+            if (zDistance > 0.2f && selfModel.RoleStatus.Species != SpeciesType.Plant)
             {
                 if (!Self.GetComponent<CharCtr>().GetCharStateParams().bLastFreamStop && !Self.GetComponent<CharCtr>().GetCharStateParams().bLastFreamFrozen && Self.GetComponent<Animator>().speed == 0)
                 {
