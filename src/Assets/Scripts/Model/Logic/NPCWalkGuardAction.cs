@@ -35,14 +35,14 @@ namespace Assets.Scripts.Model.Logic
 
         public override bool CanAction()
         {
-            var vect3 = FindNextPoint();
+            var nextPoint = FindNextPoint();
             // Vector3.zero means "no point left". A real patrol point at the world origin can
             // therefore never be chosen.
-            if (vect3 == Vector3.zero)
+            if (nextPoint == Vector3.zero)
             {
                 return false;
             }
-            CurrentPoint = vect3;
+            CurrentPoint = nextPoint;
             return true;
         }
 
