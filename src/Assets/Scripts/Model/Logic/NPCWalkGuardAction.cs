@@ -109,21 +109,21 @@ namespace Assets.Scripts.Model.Logic
                 return current;
             }
             //无顺序走位
-            var removePointList = new List<Vector3>();
+            var unreachedPoints = new List<Vector3>();
             foreach (var pv in CurrentPointList)
             {
                 if (!IsMoveTo(pv))
                 {
-                    removePointList.Add(pv);
+                    unreachedPoints.Add(pv);
                 }
             }
             //没有可走位置
-            if (removePointList.Count == 0)
+            if (unreachedPoints.Count == 0)
             {
                 return Vector3.zero;
             }
-            var currentRandomIndex = Random.Range(0, removePointList.Count);
-            return removePointList[currentRandomIndex];
+            var currentRandomIndex = Random.Range(0, unreachedPoints.Count);
+            return unreachedPoints[currentRandomIndex];
         }
 
         public override void EndAction()
