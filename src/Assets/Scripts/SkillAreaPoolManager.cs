@@ -244,11 +244,11 @@ namespace Assets.Scripts
             }
             PoolManagerObject = null;
             InitPool();
-            List<GameObject> effects = ListAllSource(null);
-            for (int i = 0; i < effects.Count; i++)
+            List<GameObject> skillAreas = ListAllSource(null);
+            for (int i = 0; i < skillAreas.Count; i++)
             {
-                GameObject effect = effects[i];
-                CreatePrefabPool(SpawnPool, effect.transform, Num);
+                GameObject skillArea = skillAreas[i];
+                CreatePrefabPool(SpawnPool, skillArea.transform, Num);
             }
         }
     }
