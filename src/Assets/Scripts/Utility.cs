@@ -157,15 +157,15 @@ namespace Assets.Scripts
         }
         public static void CreateFile(string path, string name, byte[] info)
         {
-            FileInfo t = new FileInfo(path + "//" + name);
+            FileInfo fileInfo = new FileInfo(path + "//" + name);
             Stream stream;
-            if (!t.Exists)//如果此文件不存在则创建
+            if (!fileInfo.Exists)//如果此文件不存在则创建
             {
-                stream = t.Create();
+                stream = fileInfo.Create();
             }
             else//如果此文件存在则打开
             {
-                stream = t.Open(FileMode.Truncate, FileAccess.Write);
+                stream = fileInfo.Open(FileMode.Truncate, FileAccess.Write);
             }
             stream.Write(info, 0, info.Length);
             stream.Close();
