@@ -476,8 +476,8 @@ public partial class NewUICtr : MonoBehaviour
         // Effect volume is the main volume times the effect volume. For example, 0.8 × 0.5 = 0.4.
         soundSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.EffetVolume;
         soundSource.clip = soundEffect;
-        // soundTime is the delay in seconds before playback starts. 0 plays at once. A clip that
-        // AddAudioSource did not start (already playing) stays silent.
+        // AddAudioSource has already started the clip on this source; it is restarted after
+        // soundTime seconds (0 plays at once). A clip that it did not start stays silent.
         if (soundSource.isPlaying)
         {
             soundSource.Stop();
