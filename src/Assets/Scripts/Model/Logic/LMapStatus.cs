@@ -333,10 +333,10 @@ namespace Assets.Scripts.Model.Logic
         /// <summary>
         /// Queues the neighbours of a gate for additive loading. A neighbour is skipped when it has
         /// conditions and they fail. Only the first neighbour for each MapName is queued, so two
-        /// gates on one map load one scene. jg and the completion action are passed through to
+        /// gates on one map load one scene. loadInterval and the completion action are passed through to
         /// BeginLoadGateList.
         /// </summary>
-        public static void LoadAroundGate(GateController gateController, float jg, Action complatedAction)
+        public static void LoadAroundGate(GateController gateController, float loadInterval, Action complatedAction)
         {
             EGate gate = LBase.ListAllObject<EGate>().FirstOrDefault(c => c.Name == gateController.name);
             List<EGate> canGoGate = LBase.ListAllObject<EGate>()
@@ -363,7 +363,7 @@ namespace Assets.Scripts.Model.Logic
                 added.Add(g.MapName);
             }
 
-            gateController.StartCoroutine(BeginLoadGateList(geteTransformList, jg, complatedAction));
+            gateController.StartCoroutine(BeginLoadGateList(geteTransformList, loadInterval, complatedAction));
         }
 
         /// <summary>
@@ -398,7 +398,7 @@ namespace Assets.Scripts.Model.Logic
         /// loading skips it instead of loading it twice. With an empty list, the completion action
         /// runs at once.
         /// </summary>
-        public static IEnumerator BeginLoadGateList(List<string> geteTransformList, float jg, Action complatedAction)
+        public static IEnumerator BeginLoadGateList(List<string> geteTransformList, float loadInterval, Action complatedAction)
         {
             if (geteTransformList.Count == 0)
             {
@@ -440,14 +440,14 @@ namespace Assets.Scripts.Model.Logic
 
                 if (async.isDone)
                 {
-                    // jg is the pause between loads in seconds. A value of 0 waits one frame.
-                    if (jg == 0)
+                    // loadInterval is the pause between loads in seconds. A value of 0 waits one frame.
+                    if (loadInterval == 0)
                     {
                         yield return 0;
                     }
                     else
                     {
-                        yield return new WaitForSeconds(jg);
+                        yield return new WaitForSeconds(loadInterval);
                     }
                 }
             }
