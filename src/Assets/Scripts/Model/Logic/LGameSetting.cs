@@ -213,7 +213,7 @@ namespace Assets.Scripts.Model.Logic
         /// <summary>
         /// Stores and saves all values, then applies them at once through ReadSetting.
         /// </summary>
-        public static void SaveSetting(float mainVolume, float musicVolume, float effetVolume, int resolutionRatioW, int resolutionRatioH, bool fullScreen,bool ssho,bool dynamicFuzzy, QualityLevel graphicsQuality)
+        public static void SaveSetting(float mainVolume, float musicVolume, float effetVolume, int resolutionRatioW, int resolutionRatioH, bool fullScreen,bool ambientOcclusion,bool dynamicFuzzy, QualityLevel graphicsQuality)
         {
             SingletonBase<GameSettingManager>.Instance.GameSetting.MainVolume = mainVolume;
             SingletonBase<GameSettingManager>.Instance.GameSetting.MusicVolume = musicVolume;
@@ -221,7 +221,7 @@ namespace Assets.Scripts.Model.Logic
             SingletonBase<GameSettingManager>.Instance.GameSetting.ResolutionRatioW = resolutionRatioW;
             SingletonBase<GameSettingManager>.Instance.GameSetting.ResolutionRatioH = resolutionRatioH;
             SingletonBase<GameSettingManager>.Instance.GameSetting.FullScreen = fullScreen;
-            SingletonBase<GameSettingManager>.Instance.GameSetting.SSHO = ssho;
+            SingletonBase<GameSettingManager>.Instance.GameSetting.SSHO = ambientOcclusion;
             SingletonBase<GameSettingManager>.Instance.GameSetting.DynamicFuzzy = dynamicFuzzy;
             SingletonBase<GameSettingManager>.Instance.GameSetting.GraphicsQuality = graphicsQuality;
             SingletonBase<GameSettingManager>.Instance.Save();
