@@ -265,9 +265,9 @@ namespace Assets.Scripts
                 if (p == 50)
                 {
                     //开始创建
-                    scene.StartCoroutine(InstantiateEffectObject(effectManager, effectsResource, (jd) =>
+                    scene.StartCoroutine(InstantiateEffectObject(effectManager, effectsResource, (progress) =>
                     {
-                        onProgress(jd);
+                        onProgress(progress);
                     }));
                 }
             }));
