@@ -140,7 +140,7 @@ public class AnimatorEventTrigger : StateMachineBehaviour {
         }
         // Converts clip length to 60 fps frames; e.g. 1 s at speed 1 gives 60 frames, at speed 0.5
         // gives 30.
-        float totalMvFrame = stateInfo.length * animator.speed / 0.0166666675f;
+        float totalMvFrame = stateInfo.length * animator.speed / Utility.GetStandardFrameTime();
         float curMvFrame = (stateInfo.normalizedTime % 1) * totalMvFrame;
         if (stateInfo.normalizedTime > 1 && !stateInfo.loop) {
             curMvFrame = totalMvFrame;
