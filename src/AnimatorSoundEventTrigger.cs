@@ -1,3 +1,4 @@
+using Assets.Scripts;
 using Assets.Scripts.Model.Logic;
 using System;
 using System.Collections.Generic;
@@ -68,7 +69,7 @@ public class AnimatorSoundEventTrigger : StateMachineBehaviour {
         }
         PreNormalizedTime = stateInfo.normalizedTime;
 
-        float totalMvFrame = stateInfo.length * animator.speed / 0.0166666675f;
+        float totalMvFrame = stateInfo.length * animator.speed / Utility.GetStandardFrameTime();
         // Cast to int, so a frame counts as reached only when fully elapsed.
         int curMvFrame = (int)((stateInfo.normalizedTime % 1) * totalMvFrame);
         if (stateInfo.normalizedTime > 1 && !stateInfo.loop) {
