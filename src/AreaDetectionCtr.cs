@@ -344,10 +344,10 @@ public class AreaDetectionCtr : MonoBehaviour {
                                     bool result = false;
                                     if(!m_IsIgnoreMirror) {
                                         if(m_Father.gameObject.tag == "Player") {
-                                            result = Physics.Raycast(ray, out hit, dis, 67108864);
+                                            result = Physics.Raycast(ray, out hit, dis, 1 << (int)GameLayer.LM_Wall);
                                             if(!result) {
                                                 RaycastHit hit2;
-                                                result = Physics.Raycast(ray, out hit2, dis, 33554432);
+                                                result = Physics.Raycast(ray, out hit2, dis, 1 << (int)GameLayer.LM_Ground);
                                                 if(result && hit2.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>() != null
                                                     && hit2.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>().IsMirror()
                                                     && hit2.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>().IsTriggerSkill(m_FullEventInfoList[0].SkillID)) {
@@ -355,7 +355,7 @@ public class AreaDetectionCtr : MonoBehaviour {
                                                 }
                                             }
                                         } else if(m_Father.gameObject.tag == "NPC") {
-                                            result = Physics.Raycast(ray, out hit, dis, 33554432);
+                                            result = Physics.Raycast(ray, out hit, dis, 1 << (int)GameLayer.LM_Ground);
                                         }
                                     }
                                     // This last mask is tested whenever the earlier casts found
