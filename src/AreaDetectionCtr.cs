@@ -346,11 +346,11 @@ public class AreaDetectionCtr : MonoBehaviour {
                                         if(m_Father.gameObject.tag == "Player") {
                                             result = Physics.Raycast(ray, out hit, dis, 1 << (int)GameLayer.LM_Wall);
                                             if(!result) {
-                                                RaycastHit hit2;
-                                                result = Physics.Raycast(ray, out hit2, dis, 1 << (int)GameLayer.LM_Ground);
-                                                if(result && hit2.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>() != null
-                                                    && hit2.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>().IsMirror()
-                                                    && hit2.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>().IsTriggerSkill(m_FullEventInfoList[0].SkillID)) {
+                                                RaycastHit barrierHit;
+                                                result = Physics.Raycast(ray, out barrierHit, dis, 1 << (int)GameLayer.LM_Ground);
+                                                if(result && barrierHit.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>() != null
+                                                    && barrierHit.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>().IsMirror()
+                                                    && barrierHit.collider.gameObject.GetComponent<ObstacleBaseOnSideCtr>().IsTriggerSkill(m_FullEventInfoList[0].SkillID)) {
                                                     result = true;
                                                 }
                                             }
@@ -361,8 +361,8 @@ public class AreaDetectionCtr : MonoBehaviour {
                                     // This last mask is tested whenever the earlier casts found
                                     // nothing, including when mirrors are ignored.
                                     if(!result) {
-                                        RaycastHit hit2;
-                                        result = Physics.Raycast(ray, out hit2, dis, 532481);
+                                        RaycastHit obstacleHit;
+                                        result = Physics.Raycast(ray, out obstacleHit, dis, 532481);
                                         Debug.DrawLine(startPos, endPos);
                                         if(!result) {
                                             m_InAreaChar.Add(chrArray[i]);
