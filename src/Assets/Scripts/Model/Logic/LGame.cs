@@ -104,7 +104,7 @@ namespace Assets.Scripts.Model.Logic
             }
         }
 
-        private static List<KeyValuePair<int, int>> fblList = new List<KeyValuePair<int, int>>();
+        private static List<KeyValuePair<int, int>> resolutionList = new List<KeyValuePair<int, int>>();
 
         /// <summary>
         /// The static constructor fills both option lists once; initializers run before it in
@@ -114,13 +114,13 @@ namespace Assets.Scripts.Model.Logic
         {
             // Resolutions are width/height pairs in ascending order; the list is returned by
             // reference, so callers that change it change it for everyone.
-            fblList.Add(new KeyValuePair<int, int>(854, 480));
-            fblList.Add(new KeyValuePair<int, int>(1280, 720));
-            fblList.Add(new KeyValuePair<int, int>(1366, 768));
-            fblList.Add(new KeyValuePair<int, int>(1600, 900));
-            fblList.Add(new KeyValuePair<int, int>(1920, 1080));
-            fblList.Add(new KeyValuePair<int, int>(2560, 1440));
-            fblList.Add(new KeyValuePair<int, int>(3840, 2160));
+            resolutionList.Add(new KeyValuePair<int, int>(854, 480));
+            resolutionList.Add(new KeyValuePair<int, int>(1280, 720));
+            resolutionList.Add(new KeyValuePair<int, int>(1366, 768));
+            resolutionList.Add(new KeyValuePair<int, int>(1600, 900));
+            resolutionList.Add(new KeyValuePair<int, int>(1920, 1080));
+            resolutionList.Add(new KeyValuePair<int, int>(2560, 1440));
+            resolutionList.Add(new KeyValuePair<int, int>(3840, 2160));
 
             // Key is the text lookup key for the display text; Value is the stored language code
             // that CurrentRealLanguage holds.
@@ -436,7 +436,7 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static List<KeyValuePair<int, int>> GetResolution()
         {
-            return fblList;
+            return resolutionList;
         }
 
         /// <summary>
