@@ -1908,8 +1908,8 @@ namespace Assets.Scripts.Model.Logic
         public static void PlayBackGroundMusic(OneEvent oneEvent)
         {
             string musicName = oneEvent.GetParamsValue<string>(0);
-            float transTh = oneEvent.GetParamsValue<float>(1);
-            Sound.PlayBackGroundMusic(musicName, transTh);
+            float transitionTime = oneEvent.GetParamsValue<float>(1);
+            Sound.PlayBackGroundMusic(musicName, transitionTime);
         }
 
         public static void CameraMiddleOffset(OneEvent oneEvent)
