@@ -2511,7 +2511,7 @@ namespace Assets.Scripts.Model.Logic
             string AIModeName = oneEvent.GetParamsValue<string>(2);
             CampType camp = (CampType)Enum.Parse(typeof(CampType), oneEvent.GetParamsValue<string>(3));
             Vector3 position = (Vector3)OneParamet.GetParametValue(oneEvent.GetParamsValue<string>(4), "vector3", Vector3.zero);
-            Vector3 angularv3 = (Vector3)OneParamet.GetParametValue(oneEvent.GetParamsValue<string>(5), "vector3", Vector3.zero);
+            Vector3 eulerAngles = (Vector3)OneParamet.GetParametValue(oneEvent.GetParamsValue<string>(5), "vector3", Vector3.zero);
             bool isAllCanHit = false;
             if (oneEvent.Params.Count > 6)
             {
@@ -2529,7 +2529,7 @@ namespace Assets.Scripts.Model.Logic
             m_Gate.allObjList.Remove(charName);
             m_Gate.allObjList.Add(charName, m_RoleInternal);
             m_RoleInternal.transform.position = position;
-            m_RoleInternal.transform.eulerAngles = angularv3;
+            m_RoleInternal.transform.eulerAngles = eulerAngles;
 
             m_RoleInternal.transform.localScale = new Vector3(1f, 1f, 1f);
             m_RoleInternal.tag = "NPC";
