@@ -1530,10 +1530,10 @@ namespace Assets.Scripts.Model.Logic
                         // status value replaces the amount, and energy is left unchanged.
                         if (cim.IsHaveCurrentStatus(StatusFuncType.ERChangeIntoLR))
                         {
-                            float call = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ERChangeIntoLR, oneEvent.Sender, null, null);
-                            if (call > 0)
+                            float statusValue = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ERChangeIntoLR, oneEvent.Sender, null, null);
+                            if (statusValue > 0)
                             {
-                                plusValue = call;
+                                plusValue = statusValue;
                             }
                             cim.RoleStatus.AddCurHP((int)plusValue);
                             SkillEventsAct.HpFace(3, oneEvent.Sender.transform.position, (int)plusValue, false);
