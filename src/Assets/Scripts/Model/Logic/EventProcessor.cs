@@ -551,13 +551,13 @@ namespace Assets.Scripts.Model.Logic
                     return;
                 }
                 // bool.Parse accepts only "True" or "False" in any case. Any other text throws.
-                bool ismuti = bool.Parse(tmpObj.Paramet1);
+                bool saveStatus = bool.Parse(tmpObj.Paramet1);
                 int limitStep = 0;
                 if (!string.IsNullOrEmpty(tmpObj.Paramet8))
                 {
                     limitStep = (int)OneParamet.GetParametValue(tmpObj.Paramet8, "int", 0);
                 }
-                if (!ismuti)
+                if (!saveStatus)
                 {
                     return;
                 }
@@ -597,9 +597,9 @@ namespace Assets.Scripts.Model.Logic
                 {
                     return;
                 }
-                bool ismuti = bool.Parse(tmpObj.Paramet1);
+                bool saveStatus = bool.Parse(tmpObj.Paramet1);
 
-                if (!ismuti)
+                if (!saveStatus)
                 {
                     return;
                 }
@@ -636,9 +636,9 @@ namespace Assets.Scripts.Model.Logic
                 {
                     return;
                 }
-                bool ismuti = bool.Parse(tmpObj.Paramet1);
+                bool saveStatus = bool.Parse(tmpObj.Paramet1);
 
-                if (!ismuti)
+                if (!saveStatus)
                 {
                     return;
                 }
