@@ -925,13 +925,13 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void ChangeHP(OneEvent oneEvent)
         {
-            string cName = oneEvent.GetParamsValue<string>(0);
+            string charName = oneEvent.GetParamsValue<string>(0);
             int oHP = oneEvent.GetParamsValue<int>(1);
             bool isOIDead = oneEvent.GetParamsValue<bool>(2);
-            GameObject obj = GameObject.Find(cName);
+            GameObject obj = GameObject.Find(charName);
             if (obj == null)
             {
-                Debug.Log("ChangeHP Can not find Obj " + cName);
+                Debug.Log("ChangeHP Can not find Obj " + charName);
                 return;
             }
             IMRole role = obj.GetComponent<CharInstanceModel>().RoleStatus;
