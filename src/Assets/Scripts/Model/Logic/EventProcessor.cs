@@ -926,7 +926,7 @@ namespace Assets.Scripts.Model.Logic
         public static void ChangeHP(OneEvent oneEvent)
         {
             string charName = oneEvent.GetParamsValue<string>(0);
-            int oHP = oneEvent.GetParamsValue<int>(1);
+            int hpChange = oneEvent.GetParamsValue<int>(1);
             bool isOIDead = oneEvent.GetParamsValue<bool>(2);
             GameObject obj = GameObject.Find(charName);
             if (obj == null)
@@ -935,13 +935,13 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             IMRole role = obj.GetComponent<CharInstanceModel>().RoleStatus;
-            if (oHP > 0)
+            if (hpChange > 0)
             {
                 float replyAddPercent = (float)Status.TriggerStatusByReturnValue(StatusFuncType.ReplyPropAddPercent, obj, null, null);
-                oHP += (int)(oHP * replyAddPercent);
+                hpChange += (int)(hpChange * replyAddPercent);
 
             }
-            role.AddCurHP(oHP);
+            role.AddCurHP(hpChange);
             // IsDead is always overwritten from param 2, whatever the resulting HP.
             role.IsDead = isOIDead;
 
