@@ -927,7 +927,7 @@ namespace Assets.Scripts.Model.Logic
         {
             string charName = oneEvent.GetParamsValue<string>(0);
             int hpChange = oneEvent.GetParamsValue<int>(1);
-            bool isOIDead = oneEvent.GetParamsValue<bool>(2);
+            bool isDead = oneEvent.GetParamsValue<bool>(2);
             GameObject obj = GameObject.Find(charName);
             if (obj == null)
             {
@@ -943,7 +943,7 @@ namespace Assets.Scripts.Model.Logic
             }
             role.AddCurHP(hpChange);
             // IsDead is always overwritten from param 2, whatever the resulting HP.
-            role.IsDead = isOIDead;
+            role.IsDead = isDead;
 
         }
 
