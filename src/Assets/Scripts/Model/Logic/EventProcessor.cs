@@ -1635,9 +1635,9 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void SkillEventTrigger(OneEvent oneEvent)
         {
-            string strokeIndex = oneEvent.GetParamsValue<string>(0);
+            string clipName = oneEvent.GetParamsValue<string>(0);
 
-            if (string.IsNullOrEmpty(strokeIndex))
+            if (string.IsNullOrEmpty(clipName))
             {
                 return;
             }
@@ -1653,7 +1653,7 @@ namespace Assets.Scripts.Model.Logic
             // name is set.
             if (oneEvent.Sender.name == LPlayerStatus.CurrentPlayer)
             {
-                ESkills onestk = LObjectIndex.GetSkillByClipName(strokeIndex);
+                ESkills onestk = LObjectIndex.GetSkillByClipName(clipName);
                 if (onestk != null && onestk.IsQEReplisome)
                 {
                     if (string.IsNullOrEmpty(oneEvent.Sender.GetComponent<CharCtr>().GetCharStateParams().BreakSkillName))
@@ -1666,14 +1666,14 @@ namespace Assets.Scripts.Model.Logic
             }
 
             // The skill runs only if it is not cooling down. The extra parameter defaults to 1.
-            if (!oneEvent.Sender.GetComponent<CharInstanceModel>().IsCoolingTimeOfNoMotionTime(strokeIndex))
+            if (!oneEvent.Sender.GetComponent<CharInstanceModel>().IsCoolingTimeOfNoMotionTime(clipName))
             {
                 int frame = 1;
                 if (oneEvent.OtherPars.Count > 0)
                 {
                     frame = oneEvent.GetOtherParamsValue<int>(0);
                 }
-                LCharSkillExecutor.Executor(oneEvent.Sender.GetComponent<CharActionCallBacks>(), oneEvent.Sender.GetComponent<CharCtr>().m_RoleName, strokeIndex, 0, frame);
+                LCharSkillExecutor.Executor(oneEvent.Sender.GetComponent<CharActionCallBacks>(), oneEvent.Sender.GetComponent<CharCtr>().m_RoleName, clipName, 0, frame);
             }
         }
 
