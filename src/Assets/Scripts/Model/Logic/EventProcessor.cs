@@ -1653,8 +1653,8 @@ namespace Assets.Scripts.Model.Logic
             // name is set.
             if (oneEvent.Sender.name == LPlayerStatus.CurrentPlayer)
             {
-                ESkills onestk = LObjectIndex.GetSkillByClipName(clipName);
-                if (onestk != null && onestk.IsQEReplisome)
+                ESkills skill = LObjectIndex.GetSkillByClipName(clipName);
+                if (skill != null && skill.IsQEReplisome)
                 {
                     if (string.IsNullOrEmpty(oneEvent.Sender.GetComponent<CharCtr>().GetCharStateParams().BreakSkillName))
                     {
