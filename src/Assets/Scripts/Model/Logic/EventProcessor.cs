@@ -1520,11 +1520,11 @@ namespace Assets.Scripts.Model.Logic
             {
                 if (oneEvent.MasterID > 0)
                 {
-                    CharStatusRes sm = Status.GetStatus(oneEvent.Sender, oneEvent.MasterID);
+                    CharStatusRes masterStatus = Status.GetStatus(oneEvent.Sender, oneEvent.MasterID);
                     // && binds tighter than ||. A prop event qualifies on its own. Otherwise the
                     // status must exist, have no caster skill and lack HitTagger. Either way this
                     // is only checked when MasterID > 0.
-                    if (sm != null && sm.CasterSkillID == 0 && !Status.IsHaveCurStatusFunc(StatusFuncType.HitTagger, sm) || oneEvent.isPropEvent)
+                    if (masterStatus != null && masterStatus.CasterSkillID == 0 && !Status.IsHaveCurStatusFunc(StatusFuncType.HitTagger, masterStatus) || oneEvent.isPropEvent)
                     {
                         // With ERChangeIntoLR the gain goes to HP instead of energy. A positive
                         // status value replaces the amount, and energy is left unchanged.
