@@ -2596,12 +2596,12 @@ namespace Assets.Scripts.Model.Logic
             if (isNormalDrama)
             {
                 GameObject sayObj = new GameObject();
-                NpcSayCtr sm = sayObj.AddComponent<NpcSayCtr>();
-                sm.SayObj = sayObj;
-                sm.SayContent = personalEntity.Context;
-                sm.SaySound = personalEntity.Sound;
-                sm.SayObjName = objName;
-                sm.OneEventID = oneEvent.ID;
+                NpcSayCtr sayCtr = sayObj.AddComponent<NpcSayCtr>();
+                sayCtr.SayObj = sayObj;
+                sayCtr.SayContent = personalEntity.Context;
+                sayCtr.SaySound = personalEntity.Sound;
+                sayCtr.SayObjName = objName;
+                sayCtr.OneEventID = oneEvent.ID;
 
                 GameObject ui = GameObject.Find("UI Root");
                 UIGlobCtr globCtr = ui.GetComponent<UIGlobCtr>();
