@@ -260,7 +260,7 @@ namespace Assets.Scripts.Model.Entity
         /// <returns></returns>
         public double GetCriticalStrikeOddsValue()
         {
-            double cs = this.CriticalStrikeOdds;
+            double criticalStrikeOdds = this.CriticalStrikeOdds;
             int bonusCount = 0;
             // With factor 0 every OwnerID other than 255 returns the base odds unchanged.
             float factor = 0.0f;
@@ -273,8 +273,8 @@ namespace Assets.Scripts.Model.Entity
 
             }
 
-            cs = this.CriticalStrikeOdds + bonusCount * factor;
-            return cs;
+            criticalStrikeOdds = this.CriticalStrikeOdds + bonusCount * factor;
+            return criticalStrikeOdds;
         }
         /// <summary>
         /// 暴击
