@@ -282,7 +282,7 @@ namespace Assets.Scripts.Model.Entity
         /// <returns></returns>
         public double GetCriticalValue()
         {
-            double cr = this.Critical;
+            double critical = this.Critical;
             int bonusCount = 0;
             // The 0.01 default is multiplied by bonusCount, which stays 0 outside the 255 branch, so
             // other owners get no bonus.
@@ -296,8 +296,8 @@ namespace Assets.Scripts.Model.Entity
 
             }
 
-            cr = this.Critical + bonusCount * factor;
-            return cr;
+            critical = this.Critical + bonusCount * factor;
+            return critical;
         }
 
 
