@@ -129,9 +129,7 @@ namespace Assets.Scripts.Model.Logic
              // wins.
              var ret =  ConfigList.FirstOrDefault((c) => c.Key == key);
 
-            var v = ret != null ? ret.Value : string.Empty;
-
-            return v;
+            return ret != null ? ret.Value : string.Empty;
         }
     }
 }
