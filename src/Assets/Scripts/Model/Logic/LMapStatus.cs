@@ -1931,10 +1931,10 @@ namespace Assets.Scripts.Model.Logic
                     return;
                 }
 
-                savedStatus.Name = ((IMStageMoveBox)objStatus).Name + suffix;
-                savedStatus.IsTrigger = ((IMStageMoveBox)objStatus).IsTrigger;
-                savedStatus.IsDead = ((IMStageMoveBox)objStatus).IsDead;
-                savedStatus.Tag = ((IMStageMoveBox)objStatus).Tag;
+                savedStatus.Name = objStatus.Name + suffix;
+                savedStatus.IsTrigger = objStatus.IsTrigger;
+                savedStatus.IsDead = objStatus.IsDead;
+                savedStatus.Tag = objStatus.Tag;
 
                 savedStatus.PositionX = ((IMStageMoveBox)objStatus).PositionX;
                 savedStatus.PositionY = ((IMStageMoveBox)objStatus).PositionY;
@@ -1949,12 +1949,12 @@ namespace Assets.Scripts.Model.Logic
                     return;
                 }
 
-                savedStatus.Name = ((IMStageTreasureBox)objStatus).Name + suffix;
+                savedStatus.Name = objStatus.Name + suffix;
                 // A treasure box record is always stored as triggered, whatever the passed status
                 // says.
                 savedStatus.IsTrigger = true;
-                savedStatus.IsDead = ((IMStageTreasureBox)objStatus).IsDead;
-                savedStatus.Tag = ((IMStageTreasureBox)objStatus).Tag;
+                savedStatus.IsDead = objStatus.IsDead;
+                savedStatus.Tag = objStatus.Tag;
 
                 savedStatus.IndicatorNum = ((IMStageTreasureBox)objStatus).IndicatorNum;
                 savedStatus.m_Indicator1_MaxField = ((IMStageTreasureBox)objStatus).m_Indicator1_MaxField;
