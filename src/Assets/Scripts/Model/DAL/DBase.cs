@@ -190,8 +190,8 @@ namespace Assets.Scripts.Model.DAL
                 return data;
             }
 
-            return data.Where(d => (int)((object)d as EBase).GetValue("ID") >= gate.ID * EditorGlobal.GateStep
-                                   && (int)((object)d as EBase).GetValue("ID") < (gate.ID + 1) * EditorGlobal.GateStep).ToList();
+            return data.Where(d => (int)(d as EBase).GetValue("ID") >= gate.ID * EditorGlobal.GateStep
+                                   && (int)(d as EBase).GetValue("ID") < (gate.ID + 1) * EditorGlobal.GateStep).ToList();
         }
 
         public static void UnLoad<T>()
