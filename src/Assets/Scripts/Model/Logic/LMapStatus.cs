@@ -1313,24 +1313,24 @@ namespace Assets.Scripts.Model.Logic
 
                             // The NPC is spawned at the current difficulty level and takes over
                             // the placeholder's name, transform, parent and allObjList entry.
-                            GameObject REnemy = CreateChar(gateController, _role, gameObject.name, StatusManager.Instance.GStatus.DifficultyLevel);
-                            if (REnemy == null)
+                            GameObject npcObj = CreateChar(gateController, _role, gameObject.name, StatusManager.Instance.GStatus.DifficultyLevel);
+                            if (npcObj == null)
                             {
                                 Debug.Log("创建NPC失败！角色名：" + _role);
                                 break;
                             }
 
-                            REnemy.name = gameObject.name;
+                            npcObj.name = gameObject.name;
                             gateController.allObjList.Remove(gameObject.name);
-                            gateController.allObjList.Add(gameObject.name, REnemy);
+                            gateController.allObjList.Add(gameObject.name, npcObj);
 
-                            REnemy.transform.position = gameObject.transform.position;
-                            REnemy.transform.rotation = gameObject.transform.rotation;
-                            REnemy.transform.localScale = gameObject.transform.localScale;
-                            REnemy.tag = "NPC";
-                            REnemy.transform.parent = gameObject.transform.parent;
+                            npcObj.transform.position = gameObject.transform.position;
+                            npcObj.transform.rotation = gameObject.transform.rotation;
+                            npcObj.transform.localScale = gameObject.transform.localScale;
+                            npcObj.tag = "NPC";
+                            npcObj.transform.parent = gameObject.transform.parent;
 
-                            REnemy.GetComponent<CharCtr>().InitCharForword();
+                            npcObj.GetComponent<CharCtr>().InitCharForword();
 
                             // Destroy takes effect at the end of the frame. Renaming the
                             // placeholder first means a lookup by name this frame finds the new
@@ -1338,10 +1338,10 @@ namespace Assets.Scripts.Model.Logic
                             gameObject.name = gameObject.name + "_Destroy";
                             UnityEngine.Object.Destroy(gameObject);
 
-                            AIContorller component = REnemy.GetComponent<AIContorller>();
+                            AIContorller component = npcObj.GetComponent<AIContorller>();
                             if (component == null)
                             {
-                                component = REnemy.AddComponent<AIContorller>();
+                                component = npcObj.AddComponent<AIContorller>();
                                 component.enabled = true;
                             }
 
@@ -1421,7 +1421,7 @@ namespace Assets.Scripts.Model.Logic
                                 component.DisableAI = bool.Parse(gobj.Paramet17);
                             }
 
-                            LPlayerStatus.ReloadCharLevel(REnemy);
+                            LPlayerStatus.ReloadCharLevel(npcObj);
 
                             break;
                         }
