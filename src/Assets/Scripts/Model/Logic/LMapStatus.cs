@@ -1309,14 +1309,14 @@ namespace Assets.Scripts.Model.Logic
                         }
                     case GateObjectType.NPC:
                         {
-                            String _role = gobj.Paramet1;
+                            String roleName = gobj.Paramet1;
 
                             // The NPC is spawned at the current difficulty level and takes over
                             // the placeholder's name, transform, parent and allObjList entry.
-                            GameObject npcObj = CreateChar(gateController, _role, gameObject.name, StatusManager.Instance.GStatus.DifficultyLevel);
+                            GameObject npcObj = CreateChar(gateController, roleName, gameObject.name, StatusManager.Instance.GStatus.DifficultyLevel);
                             if (npcObj == null)
                             {
-                                Debug.Log("创建NPC失败！角色名：" + _role);
+                                Debug.Log("创建NPC失败！角色名：" + roleName);
                                 break;
                             }
 
