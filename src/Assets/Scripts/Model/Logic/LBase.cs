@@ -161,10 +161,10 @@ namespace Assets.Scripts.Model.Logic
         /// 保存一个对象
         /// 
         /// </summary>
-        private static void SaveOne(Type type, List<object> objlist, object objs, bool isDelete, List<string> notWriteCol = null)
+        private static void SaveOne(Type type, List<object> objlist, object obj, bool isDelete, List<string> notWriteCol = null)
         {
             List<object> _Temp = new List<object>();
-            _Temp.Add(objs);
+            _Temp.Add(obj);
             SaveAll(type, objlist, _Temp, isDelete, notWriteCol);
         }
     
