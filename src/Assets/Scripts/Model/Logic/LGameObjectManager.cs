@@ -148,10 +148,10 @@ namespace Assets.Scripts.Model.Logic
             //先把满足条件的加入LIST
             for (int i = 0; i < npclist.Count; i++)
             {
-                var directionCharinstance = npclist[i].GetComponent<CharInstanceModel>();
+                var candidateCharinstance = npclist[i].GetComponent<CharInstanceModel>();
                 // A candidate counts only if both sides are known, neither is NonStandPoint, the
                 // sides differ, and the candidate has a role entity.
-                if (directionCharinstance != null && realCasterCharinstance != null && realCasterCharinstance.RoleStatus.SideNum != CampType.NonStandPoint && directionCharinstance.RoleStatus.SideNum != CampType.NonStandPoint && realCasterCharinstance.RoleStatus.SideNum != directionCharinstance.RoleStatus.SideNum && npclist[i].GetComponent<CharCtr>().roleEntity != null)
+                if (candidateCharinstance != null && realCasterCharinstance != null && realCasterCharinstance.RoleStatus.SideNum != CampType.NonStandPoint && candidateCharinstance.RoleStatus.SideNum != CampType.NonStandPoint && realCasterCharinstance.RoleStatus.SideNum != candidateCharinstance.RoleStatus.SideNum && npclist[i].GetComponent<CharCtr>().roleEntity != null)
                 {
                     if (npclist[i].name.Contains("_Caster")) continue; //把技能的施放者 另外 计算 替身
                     if (npclist[i].GetComponent<CharCtr>().roleEntity.MainBodyCanBeHit)//脚踩点的方式
