@@ -214,7 +214,7 @@ namespace Assets.Scripts.Model.Logic
 
             // Cycles 0.5, 0, -0.5 across missiles in launch order and is passed as NoTargetMoveY;
             // the index wraps every three missiles.
-            var delayArray = new float[]{ 0.5f, 0, -0.5f };
+            var noTargetMoveYs = new float[]{ 0.5f, 0, -0.5f };
             int j = 0;
             for (int i = 0; i < maxMissileCount; i++)
             {
@@ -240,20 +240,20 @@ namespace Assets.Scripts.Model.Logic
                     // repeat; missiles with an index inside the list take the targets in order.
                     if (i >= characterList.Count)
                     {
-                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[UnityEngine.Random.Range(0, characterList.Count)], pointName, attackForward, addAngle * i, delayArray[j]);
+                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[UnityEngine.Random.Range(0, characterList.Count)], pointName, attackForward, addAngle * i, noTargetMoveYs[j]);
                     }
                     else
                     {
-                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[i], pointName, attackForward, addAngle * i, delayArray[j]);
+                        CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, characterList[i], pointName, attackForward, addAngle * i, noTargetMoveYs[j]);
                     }
                 }
                 else
                 {
                     // With no targets, FollowTarget is null.
-                    CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, null, pointName, attackForward, addAngle * i, delayArray[j]);
+                    CreatObjectOne(skillCaster, missileCaster, objectName, info, missilePosition, angle, nearPlayerX, nearPlayerY, offset, target, missileBronArea, null, pointName, attackForward, addAngle * i, noTargetMoveYs[j]);
                 }
                 j++;
-                if (j >= delayArray.Length)
+                if (j >= noTargetMoveYs.Length)
                 {
                     j = 0;
                 }
