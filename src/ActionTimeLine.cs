@@ -43,7 +43,7 @@ public class ActionTimeLine : MonoBehaviour
 
         int ExcutedFrame = LastFrameExcuted;
 
-        // With a 0.02 s frame time, 0.07 s elapsed gives frame 3.
+        // With the 1/60 s standard frame time, 0.07 s elapsed gives frame 4.
         int NeedExcuteFrame = (int)Mathf.Floor(CurrentLifeTime / Utility.GetStandardFrameTime());
 
 
