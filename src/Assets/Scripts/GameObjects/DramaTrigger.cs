@@ -33,9 +33,9 @@ namespace Assets.Scripts.GameObjects
             if (GameObject.Find("PlotRoot(Clone)") != null) return;
             CharInstanceModel playerRole = player.GetComponent<CharInstanceModel>();
 
-            CharInstanceModel roleStatus = this.GetComponent<CharInstanceModel>();
+            CharInstanceModel selfModel = this.GetComponent<CharInstanceModel>();
             // Opposing sides never trigger; NonStandPoint on either side counts as neutral.
-            if (playerRole != null && roleStatus != null && playerRole.RoleStatus.SideNum != CampType.NonStandPoint && roleStatus.RoleStatus.SideNum != CampType.NonStandPoint && playerRole.RoleStatus.SideNum != roleStatus.RoleStatus.SideNum)
+            if (playerRole != null && selfModel != null && playerRole.RoleStatus.SideNum != CampType.NonStandPoint && selfModel.RoleStatus.SideNum != CampType.NonStandPoint && playerRole.RoleStatus.SideNum != selfModel.RoleStatus.SideNum)
             {
                 return;
             }
