@@ -95,7 +95,7 @@ namespace Assets.Scripts.GameObjects
 
         private void ExcuteTask()
         {
-            var uiObj = GameObject.Find("UI Root").gameObject;
+            var uiObj = GameObject.Find("UI Root");
             var plotRoot = Instantiate(uiObj.GetComponent<UIPool>().PlotRoot);
             // Renamed so the check in TaskDramaTrigger finds it.
             plotRoot.name = "PlotRoot(Clone)";
