@@ -68,7 +68,7 @@ namespace Assets.Scripts
         {
             try
             {
-                var charName = charObj.gameObject.name;
+                var charName = charObj.name;
                 // The two suffixes are stripped in this order, so a name ending in "_Caster_Goust"
                 // comes back to its base name, while "_Goust_Caster" keeps "_Goust".
                 if (charName.EndsWith("_Goust"))
@@ -81,7 +81,7 @@ namespace Assets.Scripts
                 }
                 // The pool finds prefabs by name, so the name has to match the prefab again before
                 // the object goes back.
-                charObj.gameObject.name = charName;
+                charObj.name = charName;
                 if (charObj.GetComponent<CharCtr>() != null)
                 {
                     charObj.GetComponent<CharCtr>().RemoveAllEffect();
