@@ -343,7 +343,7 @@ public class AreaDetectionCtr : MonoBehaviour {
                                     ray.direction = direction;
                                     bool result = false;
                                     if(!m_IsIgnoreMirror) {
-                                        if(m_Father.gameObject.tag == "Player") {
+                                        if(m_Father.tag == "Player") {
                                             result = Physics.Raycast(ray, out hit, dis, 1 << (int)GameLayer.LM_Wall);
                                             if(!result) {
                                                 RaycastHit barrierHit;
@@ -354,7 +354,7 @@ public class AreaDetectionCtr : MonoBehaviour {
                                                     result = true;
                                                 }
                                             }
-                                        } else if(m_Father.gameObject.tag == "NPC") {
+                                        } else if(m_Father.tag == "NPC") {
                                             result = Physics.Raycast(ray, out hit, dis, 1 << (int)GameLayer.LM_Ground);
                                         }
                                     }
