@@ -143,7 +143,7 @@ public class AnimatorSoundEventTrigger : StateMachineBehaviour {
             if (item == null) {
                 continue;
             }
-            GameObject.Destroy(item.gameObject);
+            GameObject.Destroy(item);
         }
         LoopSoundObjList.Clear();
     }
