@@ -126,10 +126,10 @@ namespace Assets.Scripts.Model.Logic
                             // Child 1 of the label carries the sprite that marks the task as main
                             // or side.
                             GameObject taskTypeObj = taskNameObj.transform.GetChild(1).gameObject;
-                            UISoundCtr soundCtr = taskNameObj.gameObject.GetComponent<UISoundCtr>();
+                            UISoundCtr soundCtr = taskNameObj.GetComponent<UISoundCtr>();
                             if (soundCtr == null)
                             {
-                                soundCtr = taskNameObj.gameObject.AddComponent<UISoundCtr>();
+                                soundCtr = taskNameObj.AddComponent<UISoundCtr>();
                             }
                             soundCtr.PlayUISoundClip("Prompt_taskacqu", 0.0f, "SoundClips/UISoundClips/");
                             taskTypeObj.GetComponent<UISprite>().enabled = true;
@@ -3204,10 +3204,10 @@ namespace Assets.Scripts.Model.Logic
 
 
                 GameObject taskNameObj = GameObject.Find("UIMissionsName");
-                UISoundCtr soundCtr = taskNameObj.gameObject.GetComponent<UISoundCtr>();
+                UISoundCtr soundCtr = taskNameObj.GetComponent<UISoundCtr>();
                 if (soundCtr == null)
                 {
-                    soundCtr = taskNameObj.gameObject.AddComponent<UISoundCtr>();
+                    soundCtr = taskNameObj.AddComponent<UISoundCtr>();
                 }
                 soundCtr.PlayUISoundClip("Prompt_Levelup", 0.0f, "SoundClips/UISoundClips/");
             }
