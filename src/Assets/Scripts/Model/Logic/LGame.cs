@@ -378,11 +378,11 @@ namespace Assets.Scripts.Model.Logic
                 }
                 else
                 {
-                    if (CurrentTargetObj.gameObject.tag == "Player")
+                    if (CurrentTargetObj.tag == "Player")
                     {
                         CurrentTargetObj.GetComponent<CharCtr>().ChangeToSelfController(isAlwaysBlend: true);
                     }
-                    if (CurrentTipsObj.gameObject.tag == "Player")
+                    if (CurrentTipsObj.tag == "Player")
                     {
                         CurrentTipsObj.GetComponent<CharCtr>().ChangeToSelfController(isAlwaysBlend: true);
                     }
