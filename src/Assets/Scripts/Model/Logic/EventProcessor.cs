@@ -280,7 +280,7 @@ namespace Assets.Scripts.Model.Logic
             if (plotRoot == null || sender == null)
             {
                 GameObject pr = root.GetComponent<UIPool>().PlotRoot;
-                GameObject prIns = UnityEngine.Object.Instantiate(pr) as GameObject;
+                GameObject prIns = UnityEngine.Object.Instantiate(pr);
                 prIns.name = "PlotRoot(Clone)";
                 prIns.AddComponent<PlotRootCtr>();
                 prIns.GetComponent<PlotRootCtr>().plotN = oneEvent.GetParamsValue<int>(0);
