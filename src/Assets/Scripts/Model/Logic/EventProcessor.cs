@@ -1837,7 +1837,7 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
 
-            GameObject Obj = UnityEngine.Object.Instantiate(animationObj) as GameObject;
+            GameObject Obj = UnityEngine.Object.Instantiate(animationObj);
             Obj.name = animation;
             Obj.transform.localScale = Vector3.one;
 
