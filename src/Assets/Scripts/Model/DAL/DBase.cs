@@ -55,8 +55,7 @@ namespace Assets.Scripts.Model.DAL
         public static List<object> ListAllFromCache(Type type)
         {
             MakeSureToCache(type);
-            var objs = DBManager.Instance.GetAreaALLData(ConfigManager.DefaultArea, type);
-            return objs;
+            return DBManager.Instance.GetAreaALLData(ConfigManager.DefaultArea, type);
         }
 
         private static List<T> ListAllFromCache<T>() where T : class
