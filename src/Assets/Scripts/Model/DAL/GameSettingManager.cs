@@ -41,9 +41,7 @@ namespace Assets.Scripts.Model.DAL
             {
                 return string.Empty;
             }
-            string data = System.IO.File.ReadAllText(fullPath, System.Text.Encoding.UTF8);
-
-            return data;
+            return System.IO.File.ReadAllText(fullPath, System.Text.Encoding.UTF8);
 
         }
 
