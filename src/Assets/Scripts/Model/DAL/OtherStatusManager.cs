@@ -62,8 +62,7 @@ namespace Assets.Scripts.Model.DAL
             {
                 return string.Empty;
             }
-            string result = File.ReadAllText(writePath, Encoding.UTF8);
-            return result;
+            return File.ReadAllText(writePath, Encoding.UTF8);
         }
 
         private void Write(string value)
