@@ -74,8 +74,7 @@ namespace Assets.Scripts.Model.Logic
             }
             if (inputItem.Name.Contains("Keypad"))
             {
-                string result = inputItem.Name.Replace("Keypad", string.Empty);
-                return result;
+                return inputItem.Name.Replace("Keypad", string.Empty);
             }
             return inputItem.Name;
         }
@@ -129,8 +128,7 @@ namespace Assets.Scripts.Model.Logic
             // Keypad names are returned before the gamepad table, so "Keypad5" shows as "5".
             if (inputItem.Name.Contains("Keypad"))
             {
-                string result = inputItem.Name.Replace("Keypad", string.Empty);
-                return result;
+                return inputItem.Name.Replace("Keypad", string.Empty);
             }
             
             string name = inputItem.Name;
