@@ -149,7 +149,7 @@ namespace Assets.Scripts.Model.Entity
 
                                 // AttackHeight is drawn at random once, here, so two conversions
                                 // of the same text can differ.
-                                var temp = new NPCSkillCommands
+                                var command = new NPCSkillCommands
                                 {
                                     SkillCommand = temps[0],
                                     NextSkillDelayTime = float.Parse(temps[1], CultureInfo.InvariantCulture),
@@ -160,10 +160,10 @@ namespace Assets.Scripts.Model.Entity
                                 };
 
                                 if(temps.Length>7)
-                                    temp.IsPrior = bool.Parse(temps[7]);
+                                    command.IsPrior = bool.Parse(temps[7]);
                                 
 
-                                commands.Add(temp);
+                                commands.Add(command);
                             }
                             value = commands;
                         }
