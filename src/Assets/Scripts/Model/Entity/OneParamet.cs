@@ -170,12 +170,12 @@ namespace Assets.Scripts.Model.Entity
                         break;
                     case ("list<vector3>"):
                         {
-                            List<Vector3> temp = new List<Vector3>();
+                            List<Vector3> vectors = new List<Vector3>();
                             // Empty text gives an empty list, not def. Empty entries, such as one
                             // after a trailing '|', are skipped.
                             if (string.IsNullOrEmpty(attValueStr))
                             {
-                                return temp;
+                                return vectors;
                             }
                             var tempList = attValueStr.Split('|').ToList();
                             for (int i = 0; i < tempList.Count; i++)
@@ -186,9 +186,9 @@ namespace Assets.Scripts.Model.Entity
                                     continue;
                                 }
                                 var temps = tempValue.Split('*');
-                                temp.Add(new Vector3(float.Parse(temps[0], CultureInfo.InvariantCulture), float.Parse(temps[1], CultureInfo.InvariantCulture), float.Parse(temps[2], CultureInfo.InvariantCulture)));
+                                vectors.Add(new Vector3(float.Parse(temps[0], CultureInfo.InvariantCulture), float.Parse(temps[1], CultureInfo.InvariantCulture), float.Parse(temps[2], CultureInfo.InvariantCulture)));
                             }
-                            value = temp;
+                            value = vectors;
                         }
                         break;
                     case ("list<keyvalue>"):
