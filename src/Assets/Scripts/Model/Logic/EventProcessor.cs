@@ -156,27 +156,27 @@ namespace Assets.Scripts.Model.Logic
 
                             // The tracker lives at a fixed path (child 3, then child 0) under "UI
                             // Root". Changing the UI hierarchy moves it out of reach.
-                            TextTaskTrack tttTrackCtr = uiroot.transform.GetChild(3).GetChild(0).GetComponent<TextTaskTrack>();
-                            if (tttTrackCtr == null)
+                            TextTaskTrack taskTracker = uiroot.transform.GetChild(3).GetChild(0).GetComponent<TextTaskTrack>();
+                            if (taskTracker == null)
                             {
                                 continue;
                             }
 
                             // The tracker is only pointed at the new task when it already lists
                             // tasks. Main and side tasks are tracked in separate fields.
-                            if (tttTrackCtr.ListTasks.Count > 0)
+                            if (taskTracker.ListTasks.Count > 0)
                             {
                                 if (entity.IsMain)
                                 {
-                                    tttTrackCtr.TaskID = entity.ID.ToString();
-                                    tttTrackCtr.FindTargetTaskUnderway();
+                                    taskTracker.TaskID = entity.ID.ToString();
+                                    taskTracker.FindTargetTaskUnderway();
                                 }
                                 else
                                 {
-                                    tttTrackCtr.UnMainTaskID = entity.ID.ToString();
-                                    tttTrackCtr.FindUnMainTargetTaskUnderway();
+                                    taskTracker.UnMainTaskID = entity.ID.ToString();
+                                    taskTracker.FindUnMainTargetTaskUnderway();
                                 }
-                                tttTrackCtr.NowTrackTask = entity.ID.ToString();
+                                taskTracker.NowTrackTask = entity.ID.ToString();
                             }
                         }
                     }
