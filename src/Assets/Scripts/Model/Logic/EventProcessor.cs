@@ -240,8 +240,8 @@ namespace Assets.Scripts.Model.Logic
 
                 // Each task is finished with its own fresh TaskContext, so no context is shared
                 // between tasks.
-                TaskContext tcExt = new TaskContext();
-                LPlayerTaskStatus.TaskFinish(tcExt, imtask);
+                TaskContext context = new TaskContext();
+                LPlayerTaskStatus.TaskFinish(context, imtask);
             }
         }
 
@@ -859,8 +859,8 @@ namespace Assets.Scripts.Model.Logic
         public static void HandoverTask(OneEvent oneEvent)
         {
             int taskId = oneEvent.GetParamsValue<int>(0);
-            TaskContext tcExt = new TaskContext();
-            LPlayerTaskStatus.TaskGetRewards(tcExt, taskId);
+            TaskContext context = new TaskContext();
+            LPlayerTaskStatus.TaskGetRewards(context, taskId);
         }
 
         /// <summary>
