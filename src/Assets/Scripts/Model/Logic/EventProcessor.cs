@@ -293,13 +293,13 @@ namespace Assets.Scripts.Model.Logic
                 // This path reuses the existing plot root. The old grid is destroyed and the root
                 // is told to rebuild for the new drama id. When no grid is found, pl is left null
                 // and nothing is shown.
-                GameObject prNext = GameObject.Find("PlotRootGridAll(Clone)");
-                root.GetComponent<UIGlobCtr>().pl = prNext;
-                if (prNext != null)
+                GameObject plotGrid = GameObject.Find("PlotRootGridAll(Clone)");
+                root.GetComponent<UIGlobCtr>().pl = plotGrid;
+                if (plotGrid != null)
                 {
                     // Unity's Destroy takes effect at the end of the frame, so the grid still
                     // exists while the root is reconfigured below.
-                    UnityEngine.Object.Destroy(prNext);
+                    UnityEngine.Object.Destroy(plotGrid);
                     plotRoot.GetComponent<PlotRootCtr>().plotN = oneEvent.GetParamsValue<int>(0);
                     plotRoot.GetComponent<PlotRootCtr>().Creat = true;
                     plotRoot.GetComponent<PlotRootCtr>().UseDate = oneEvent.Sender;
