@@ -667,7 +667,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 isExitDramaState = oneEvent.GetParamsValue<bool>(0);
             }
-            GameObject pl = GameObject.Find("PlotRoot(Clone)");
+            GameObject plotRoot = GameObject.Find("PlotRoot(Clone)");
             GameObject ui = GameObject.Find("UI Root");
 
             if (ui == null)
@@ -683,17 +683,17 @@ namespace Assets.Scripts.Model.Logic
 
             // IsExitDramaState is set before the plot root is destroyed, so the controller has the
             // value while it is torn down.
-            if (pl && pl.activeSelf)
+            if (plotRoot && plotRoot.activeSelf)
             {
-                pl.GetComponent<PlotRootCtr>().IsExitDramaState = isExitDramaState;
+                plotRoot.GetComponent<PlotRootCtr>().IsExitDramaState = isExitDramaState;
             }
 
             ui.transform.GetChild(0).gameObject.SetActive(true);
             ui.GetComponentInChildren<Camera>().enabled = true;
             ui.GetComponent<UIGlobCtr>().pl = null;
-            if (pl && pl.activeSelf)
+            if (plotRoot && plotRoot.activeSelf)
             {
-                GameObject.DestroyObject(pl);
+                GameObject.DestroyObject(plotRoot);
 
             }
             // Play resumes before drama state is cleared, and drama state is cleared only when
