@@ -800,12 +800,12 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void CameraFocus(OneEvent oneEvent)
         {
-            GamePlayCameraCtr gapCtr;
+            GamePlayCameraCtr cameraCtr;
             // The catch covers a null camera from GetGateCamera, which would throw when
             // GetComponent is called on it.
             try
             {
-                gapCtr = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
+                cameraCtr = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
             }
             catch
             {
@@ -821,7 +821,7 @@ namespace Assets.Scripts.Model.Logic
                 float.Parse(fiocusPosition.Split('*')[1], CultureInfo.InvariantCulture),
                 float.Parse(fiocusPosition.Split('*')[2], CultureInfo.InvariantCulture)
                 );
-            gapCtr.SetCameraFocus(fiocus, focusTime, true, maxMoveSpeed, true);
+            cameraCtr.SetCameraFocus(fiocus, focusTime, true, maxMoveSpeed, true);
         }
 
         /// <summary>
@@ -830,10 +830,10 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void CameraFocusObj(OneEvent oneEvent)
         {
-            GamePlayCameraCtr gapCtr;
+            GamePlayCameraCtr cameraCtr;
             try
             {
-                gapCtr = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
+                cameraCtr = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
             }
             catch
             {
@@ -853,7 +853,7 @@ namespace Assets.Scripts.Model.Logic
                 float.Parse(fiocusOffset.Split('*')[1], CultureInfo.InvariantCulture),
                 float.Parse(fiocusOffset.Split('*')[2], CultureInfo.InvariantCulture)
                 );
-            gapCtr.SetCameraFocus(fiocus, focusTime, true, maxMoveSpeed, true);
+            cameraCtr.SetCameraFocus(fiocus, focusTime, true, maxMoveSpeed, true);
         }
 
         public static void HandoverTask(OneEvent oneEvent)
