@@ -1009,7 +1009,7 @@ namespace Assets.Scripts.Model.Logic
 
         public static void AddStatus(OneEvent oneEvent)
         {
-            int statusInt = oneEvent.GetParamsValue<int>(0);
+            int statusID = oneEvent.GetParamsValue<int>(0);
 
             // MasterID > 0 means a status raised this event. The new status is recorded as that
             // status's extra, but only if no extra is set yet and the new status lasts more than
@@ -1017,10 +1017,10 @@ namespace Assets.Scripts.Model.Logic
             if (oneEvent.MasterID > 0)
             {
                 CharStatusRes parentsStatus = Status.GetStatus(oneEvent.Sender, oneEvent.MasterID);
-                ECharStatusModel status = LBase.Get<ECharStatusModel>(statusInt);
+                ECharStatusModel status = LBase.Get<ECharStatusModel>(statusID);
                 if (parentsStatus != null && parentsStatus.m_ExtrasStatusID == 0 && status != null && status.LastTime > 100000)
                 {
-                    parentsStatus.m_ExtrasStatusID = statusInt;
+                    parentsStatus.m_ExtrasStatusID = statusID;
                 }
             }
 
@@ -1035,11 +1035,11 @@ namespace Assets.Scripts.Model.Logic
             if ( oneEvent.Sender == null)
             {
                 GameObject player = LPlayerStatus.GetCurrentPlayer();
-                Status.AddStatusToChar(player, player, statusInt, SourceType);
+                Status.AddStatusToChar(player, player, statusID, SourceType);
             }
             else
             {
-                Status.AddStatusToChar(oneEvent.Sender, oneEvent.Sender, statusInt, SourceType);
+                Status.AddStatusToChar(oneEvent.Sender, oneEvent.Sender, statusID, SourceType);
             }
         }
 
