@@ -1166,7 +1166,7 @@ namespace Assets.Scripts.Model.Logic
         public static void ObjectMove(OneEvent oneEvent)
         {
             string objName = oneEvent.GetParamsValue<string>(0);
-            string movetype = oneEvent.GetParamsValue<string>(1);
+            string easeName = oneEvent.GetParamsValue<string>(1);
             string positionInfo = oneEvent.GetParamsValue<string>(2);
             float timeInfo = oneEvent.GetParamsValue<float>(3);
             Vector3 move = new Vector3(
@@ -1179,7 +1179,7 @@ namespace Assets.Scripts.Model.Logic
             float explosiveRadius = oneEvent.GetParamsValue<float>(5);
 
             GameObject obj = GameObject.Find(objName);
-            obj.transform.DOLocalMove(move, timeInfo, false).SetEase((Ease)Enum.Parse(typeof(Ease), movetype)).OnComplete(() =>
+            obj.transform.DOLocalMove(move, timeInfo, false).SetEase((Ease)Enum.Parse(typeof(Ease), easeName)).OnComplete(() =>
             {
                 FracturedObject fracturedObject = obj.GetComponent<FracturedObject>();
                 if (fracturedObject != null)
