@@ -1463,7 +1463,7 @@ namespace Assets.Scripts.Model.Logic
                 if (launcher == null)
                 {
                     launcher = new GameObject();
-                    launcher.layer = 8;
+                    launcher.layer = (int)ModelLayer.Character;
                     launcher.name = "LaunchMissileShareChar";
                     ERole role = LBase.Get<ERole>(8);
                     CharCtr ctr = launcher.AddComponent<CharCtr>();
