@@ -2083,13 +2083,13 @@ namespace Assets.Scripts.Model.Logic
             CharInstanceModel cim = player.GetComponent<CharInstanceModel>();
             if (cim.RoleStatus.Gold >= cost)
             {
-                List<EOtherGameEvent> dramaList = LBase.ListAllObject<EOtherGameEvent>().Where(e => e.OwnerID == successID).ToList();
-                EventManager.ExcuteAllEvent<EOtherGameEvent>(dramaList, oneEvent.Sender);
+                List<EOtherGameEvent> events = LBase.ListAllObject<EOtherGameEvent>().Where(e => e.OwnerID == successID).ToList();
+                EventManager.ExcuteAllEvent<EOtherGameEvent>(events, oneEvent.Sender);
             }
             else
             {
-                List<EOtherGameEvent> dramaList = LBase.ListAllObject<EOtherGameEvent>().Where(e => e.OwnerID == failID).ToList();
-                EventManager.ExcuteAllEvent<EOtherGameEvent>(dramaList, oneEvent.Sender);
+                List<EOtherGameEvent> events = LBase.ListAllObject<EOtherGameEvent>().Where(e => e.OwnerID == failID).ToList();
+                EventManager.ExcuteAllEvent<EOtherGameEvent>(events, oneEvent.Sender);
             }
         }
 
