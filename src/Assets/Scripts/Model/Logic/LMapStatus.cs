@@ -567,8 +567,8 @@ namespace Assets.Scripts.Model.Logic
                 // name must stay as it is.
                 BattleUI.name = "UI Root";
 
-                GameObject gameObject_MUI = BattleUI.transform.Find("TopLeft").gameObject;
-                gameObject_MUI.GetComponent<CharUICtr>().PlayerObject = LPlayerStatus.GetCurrentPlayer();
+                GameObject topLeft = BattleUI.transform.Find("TopLeft").gameObject;
+                topLeft.GetComponent<CharUICtr>().PlayerObject = LPlayerStatus.GetCurrentPlayer();
 
                 Camera camera = BattleUI.transform.Find("Camera").GetComponent<Camera>();
                 camera.enabled = true;
