@@ -814,12 +814,12 @@ namespace Assets.Scripts.Model.Logic
 
             CameraAfterEffectList.Clear();
 
-            foreach (var coms in gameArt.GetComponents<MonoBehaviour>())
+            foreach (var sourceCom in gameArt.GetComponents<MonoBehaviour>())
             {
-                Type type = coms.GetType();
+                Type type = sourceCom.GetType();
                 Component endCom = cameraObj.AddComponent(type);
 
-                AttrCopy(coms, endCom);
+                AttrCopy(sourceCom, endCom);
 
                 CameraAfterEffectList.Add(endCom);
             }
