@@ -1065,7 +1065,7 @@ namespace Assets.Scripts.Model.Logic
         private NPCSkillCommands GetEnableSkill()
         {
             // Distance here is along x only; y is handled by the height checks elsewhere.
-            float xjl = Mathf.Abs(CurrentTargetPosition.x - Self.transform.position.x);
+            float xDistance = Mathf.Abs(CurrentTargetPosition.x - Self.transform.position.x);
             List<NPCSkillCommands> tempList = new List<NPCSkillCommands>();
             List<NPCSkillCommands> selectSkillList = new List<NPCSkillCommands>();
             CharInstanceModel model = Self.GetComponent<CharInstanceModel>();
@@ -1104,7 +1104,7 @@ namespace Assets.Scripts.Model.Logic
                 // still running is not checked here.
                 if (CurrentSpecialSkillChaseInterval <= 0 || NormalSkillChaseInterval <= 0)
                 {
-                    List<NPCSkillCommands> skillCanPriorList = tempList.Where(c => c.IsPrior && xjl >= c.MinAttackDistance && xjl <= c.MaxAttackDistance
+                    List<NPCSkillCommands> skillCanPriorList = tempList.Where(c => c.IsPrior && xDistance >= c.MinAttackDistance && xDistance <= c.MaxAttackDistance
                         && c.IsCoolingTime(SelfAICtr.GetComponent<CharInstanceModel>()) == false).OrderBy(c => c.Index).ToList();
                     if (skillCanPriorList.Count > 0)
                     {
@@ -1166,7 +1166,7 @@ namespace Assets.Scripts.Model.Logic
                 List<NPCSkillCommands> skillList = null;
                 if (IsSelectedSkillByDistance)
                 {
-                    skillList = tempList.Where(c => xjl >= c.MinAttackDistance && xjl <= c.MaxAttackDistance).OrderBy(c => c.MaxAttackDistance).ToList();
+                    skillList = tempList.Where(c => xDistance >= c.MinAttackDistance && xDistance <= c.MaxAttackDistance).OrderBy(c => c.MaxAttackDistance).ToList();
                 }
                 else 
                 {
