@@ -481,11 +481,11 @@ namespace Assets.Scripts.Model.Logic
                 // not match skill 7.
                 if (sfEvent.Paramet1 == string.Empty + skillID)
                 {
-                    int addc = 0;
-                    int.TryParse(sfEvent.Paramet2, out addc);
+                    int extraCount = 0;
+                    int.TryParse(sfEvent.Paramet2, out extraCount);
                     // Bonuses from every matching event add up, for example 1 and 2 give 3 extra
                     // combo points.
-                    count += addc;
+                    count += extraCount;
                 }
             }
 
