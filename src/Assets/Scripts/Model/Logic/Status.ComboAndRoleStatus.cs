@@ -746,11 +746,11 @@ namespace Assets.Scripts.Model.Logic
                 foreach (string skillID in skillIDs)
                 {
                     // Every '|' part must be an integer, or int.Parse throws.
-                    EPassiveSkills kk1 = LBase.Get<EPassiveSkills>(int.Parse(skillID));
+                    EPassiveSkills passiveSkill = LBase.Get<EPassiveSkills>(int.Parse(skillID));
 
-                    if (kk1 != null && !string.IsNullOrEmpty(kk1.CharStatusIDs))
+                    if (passiveSkill != null && !string.IsNullOrEmpty(passiveSkill.CharStatusIDs))
                     {
-                        string[] statusIDs = kk1.CharStatusIDs.Split('|');
+                        string[] statusIDs = passiveSkill.CharStatusIDs.Split('|');
 
                         // Picks the first event whose owner is one of this passive skill's
                         // statuses; when none matches, sEvent is null and null is returned.
