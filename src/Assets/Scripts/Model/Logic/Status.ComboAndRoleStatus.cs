@@ -692,10 +692,10 @@ namespace Assets.Scripts.Model.Logic
                 {
                     IMRoleEquipment equipment = role.EquipmentList.FirstOrDefault(e => e.Slot == EquipmentSlot.Weapon);
                     
-                    EProps esss = null;
+                    EProps weaponProps = null;
                     if (equipment != null)
                     {
-                        esss = LBase.Get<EProps>(equipment.PropsID);
+                        weaponProps = LBase.Get<EProps>(equipment.PropsID);
                     }
 
                     //获取所有符印，并挑选出唯一属性的符印
@@ -717,7 +717,7 @@ namespace Assets.Scripts.Model.Logic
 
                     // The weapon wins over an emphasis item when both change attack type; if
                     // neither does, the result stays null.
-                    if (esss != null && esss.UniqueType == UniquenessType.AttackType)
+                    if (weaponProps != null && weaponProps.UniqueType == UniquenessType.AttackType)
                     {
                         attackType  = GetChangAttackType(equipment, sfEvents);
                     }
