@@ -699,18 +699,18 @@ namespace Assets.Scripts.Model.Logic
                     }
 
                     //获取所有符印，并挑选出唯一属性的符印
-                    IMRoleEquipment equipment1 = null;
-                    EProps esss1 = null;
-                    List<IMRoleEquipment> oes1 = role.EquipmentList.Where(e => e.Slot == EquipmentSlot.EmphasisType1 || e.Slot == EquipmentSlot.EmphasisType2 || e.Slot == EquipmentSlot.EmphasisType3).ToList();
-                    for (int i = 0; i < oes1.Count; i++)
+                    IMRoleEquipment emphasisEquipment = null;
+                    EProps emphasisProps = null;
+                    List<IMRoleEquipment> emphasisEquipments = role.EquipmentList.Where(e => e.Slot == EquipmentSlot.EmphasisType1 || e.Slot == EquipmentSlot.EmphasisType2 || e.Slot == EquipmentSlot.EmphasisType3).ToList();
+                    for (int i = 0; i < emphasisEquipments.Count; i++)
                     {
                         // Each emphasis item's PropsID is looked up without a null check, so an
                         // unknown ID is not guarded before UniqueType is read.
-                        EProps es1 = LBase.Get<EProps>(oes1[i].PropsID);
-                        if (es1.UniqueType == UniquenessType.AttackType)
+                        EProps props = LBase.Get<EProps>(emphasisEquipments[i].PropsID);
+                        if (props.UniqueType == UniquenessType.AttackType)
                         {
-                            equipment1 = oes1[i];
-                            esss1 = es1;
+                            emphasisEquipment = emphasisEquipments[i];
+                            emphasisProps = props;
                             break;
                         }
                     }
@@ -721,9 +721,9 @@ namespace Assets.Scripts.Model.Logic
                     {
                         attackType  = GetChangAttackType(equipment, sfEvents);
                     }
-                    else if (esss1 != null && esss1.UniqueType == UniquenessType.AttackType)
+                    else if (emphasisProps != null && emphasisProps.UniqueType == UniquenessType.AttackType)
                     {
-                        attackType = GetChangAttackType(equipment1, sfEvents);
+                        attackType = GetChangAttackType(emphasisEquipment, sfEvents);
                     }
                 }
             }
