@@ -19,7 +19,7 @@ public partial class CharCtr : MonoBehaviour
     /// Starts a forced move on one axis. Only the X branch sets AddG and always overwrites
     /// m_IsDisable, while the Y branch changes the disable flag only when isDisable is true.
     /// </summary>
-    public void SetForceMove(float distance, float a, float t, bool addg, CharForceMoveType moveType, bool isDisable = false,bool isStopSleepTime=false)
+    public void SetForceMove(float distance, float a, float t, bool addGravity, CharForceMoveType moveType, bool isDisable = false,bool isStopSleepTime=false)
     {
     	// 正在震击或冰冻时，不执行
         if (m_CharStatesParams.m_bLastFreamBound || m_CharStatesParams.bLastFreamFrozen || m_CharStatesParams.bLastFreamStop) return;
@@ -56,7 +56,7 @@ public partial class CharCtr : MonoBehaviour
             // sqrt(4 / 4) = 1. When a is zero, the caller's t is kept, which avoids dividing by
             // zero.
             if (a != 0) t = Mathf.Sqrt(Mathf.Abs(distance) / (Mathf.Abs(a) * 0.5f));
-            GetCharStateParams().MoveState.AddG = addg;
+            GetCharStateParams().MoveState.AddG = addGravity;
             GetCharStateParams().MoveState.MoveXA = a;
             GetCharStateParams().MoveState.MoveXDistance = distance;
             GetCharStateParams().MoveState.MoveXTime = t;
