@@ -1215,54 +1215,54 @@ namespace Assets.Scripts.Model.Logic
         public static float Favorability(string id_1, string id_2)
         {
             double favorability = 0;
-            IMRole imid_1 = FindPlayerStatus(id_1);
-            IMRole imid_2 = FindPlayerStatus(id_2);
+            IMRole firstRole = FindPlayerStatus(id_1);
+            IMRole secondRole = FindPlayerStatus(id_2);
 
-            double roleFavorability = imid_1.RoleFavorabilityList.FirstOrDefault(c => c.ID == id_2).FavorabilityNum;
+            double roleFavorability = firstRole.RoleFavorabilityList.FirstOrDefault(c => c.ID == id_2).FavorabilityNum;
             Dictionary<CampType, IMCampFavorability> campFavorabilities = SingletonBase<StatusManager>.Instance.GStatus.IMCampFavorabilityDictionary;
 
-            IMCampFavorability campind = campFavorabilities[imid_1.SideNum];
-            if (imid_2.SideNum == default(CampType))
+            IMCampFavorability campind = campFavorabilities[firstRole.SideNum];
+            if (secondRole.SideNum == default(CampType))
             {
                 favorability = roleFavorability + campind.campType;
             }
-            else if (imid_2.SideNum == CampType.Player)
+            else if (secondRole.SideNum == CampType.Player)
             {
                 favorability = roleFavorability + campind.campType1;
             }
-            else if (imid_2.SideNum == CampType.ZYZX)
+            else if (secondRole.SideNum == CampType.ZYZX)
             {
                 favorability = roleFavorability + campind.campType2;
             }
-            else if (imid_2.SideNum == CampType.ZEJY)
+            else if (secondRole.SideNum == CampType.ZEJY)
             {
                 favorability = roleFavorability + campind.campType3;
             }
-            else if (imid_2.SideNum == CampType.QHZR)
+            else if (secondRole.SideNum == CampType.QHZR)
             {
                 favorability = roleFavorability + campind.campType4;
             }
-            else if (imid_2.SideNum == CampType.LWTWSZWD)
+            else if (secondRole.SideNum == CampType.LWTWSZWD)
             {
                 favorability = roleFavorability + campind.campType5;
             }
-            else if (imid_2.SideNum == CampType.HTXGS)
+            else if (secondRole.SideNum == CampType.HTXGS)
             {
                 favorability = roleFavorability + campind.campType6;
             }
-            else if (imid_2.SideNum == CampType.BBLZT)
+            else if (secondRole.SideNum == CampType.BBLZT)
             {
                 favorability = roleFavorability + campind.campType7;
             }
-            else if (imid_2.SideNum == CampType.LWTWS)
+            else if (secondRole.SideNum == CampType.LWTWS)
             {
                 favorability = roleFavorability + campind.campType8;
             }
-            else if (imid_2.SideNum == CampType.CCZ)
+            else if (secondRole.SideNum == CampType.CCZ)
             {
                 favorability = roleFavorability + campind.campType9;
             }
-            else if (imid_2.SideNum == CampType.NonStandPoint)
+            else if (secondRole.SideNum == CampType.NonStandPoint)
             {
                 favorability = roleFavorability + campind.campType10;
             }
