@@ -1221,50 +1221,50 @@ namespace Assets.Scripts.Model.Logic
             double roleFavorability = firstRole.RoleFavorabilityList.FirstOrDefault(c => c.ID == id_2).FavorabilityNum;
             Dictionary<CampType, IMCampFavorability> campFavorabilities = SingletonBase<StatusManager>.Instance.GStatus.IMCampFavorabilityDictionary;
 
-            IMCampFavorability campind = campFavorabilities[firstRole.SideNum];
+            IMCampFavorability campFavorability = campFavorabilities[firstRole.SideNum];
             if (secondRole.SideNum == default(CampType))
             {
-                favorability = roleFavorability + campind.campType;
+                favorability = roleFavorability + campFavorability.campType;
             }
             else if (secondRole.SideNum == CampType.Player)
             {
-                favorability = roleFavorability + campind.campType1;
+                favorability = roleFavorability + campFavorability.campType1;
             }
             else if (secondRole.SideNum == CampType.ZYZX)
             {
-                favorability = roleFavorability + campind.campType2;
+                favorability = roleFavorability + campFavorability.campType2;
             }
             else if (secondRole.SideNum == CampType.ZEJY)
             {
-                favorability = roleFavorability + campind.campType3;
+                favorability = roleFavorability + campFavorability.campType3;
             }
             else if (secondRole.SideNum == CampType.QHZR)
             {
-                favorability = roleFavorability + campind.campType4;
+                favorability = roleFavorability + campFavorability.campType4;
             }
             else if (secondRole.SideNum == CampType.LWTWSZWD)
             {
-                favorability = roleFavorability + campind.campType5;
+                favorability = roleFavorability + campFavorability.campType5;
             }
             else if (secondRole.SideNum == CampType.HTXGS)
             {
-                favorability = roleFavorability + campind.campType6;
+                favorability = roleFavorability + campFavorability.campType6;
             }
             else if (secondRole.SideNum == CampType.BBLZT)
             {
-                favorability = roleFavorability + campind.campType7;
+                favorability = roleFavorability + campFavorability.campType7;
             }
             else if (secondRole.SideNum == CampType.LWTWS)
             {
-                favorability = roleFavorability + campind.campType8;
+                favorability = roleFavorability + campFavorability.campType8;
             }
             else if (secondRole.SideNum == CampType.CCZ)
             {
-                favorability = roleFavorability + campind.campType9;
+                favorability = roleFavorability + campFavorability.campType9;
             }
             else if (secondRole.SideNum == CampType.NonStandPoint)
             {
-                favorability = roleFavorability + campind.campType10;
+                favorability = roleFavorability + campFavorability.campType10;
             }
             return (float)favorability;
         }
