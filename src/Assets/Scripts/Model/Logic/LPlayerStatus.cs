@@ -1011,13 +1011,13 @@ namespace Assets.Scripts.Model.Logic
 
             foreach (int attributeID in imRole.FightAttributeList)
             {
-            	EFightRoleAttribute tmpattr = LBase.Get<EFightRoleAttribute>(attributeID);
-            	if(tmpattr == null)
+            	EFightRoleAttribute fightAttribute = LBase.Get<EFightRoleAttribute>(attributeID);
+            	if(fightAttribute == null)
             	{
             		continue;	
             	}
             	
-            	roleFightAttribute += tmpattr;
+            	roleFightAttribute += fightAttribute;
             }     
 
             //替身属性不以人物属性为准，而是以装备的攻击方式判断
