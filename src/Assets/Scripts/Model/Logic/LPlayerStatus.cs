@@ -242,8 +242,8 @@ namespace Assets.Scripts.Model.Logic
                 List<IMRoleProps> removedProps = new List<IMRoleProps>();
                 foreach (IMRoleProps roleProps in charInstanceModel.RoleStatus.PropsList)
                 {
-                    EProps epp = LBase.Get<EProps>(roleProps.PropID);
-                    if (epp != null && epp.Type != PropsType.Equipment)
+                    EProps props = LBase.Get<EProps>(roleProps.PropID);
+                    if (props != null && props.Type != PropsType.Equipment)
                     {
                         removedProps.Add(roleProps);
                     }
