@@ -598,9 +598,9 @@ namespace Assets.Scripts.Model.Logic
             resName = resName.ToLower();
 
             //便利组件包含的所有物体，然后进行装备
-            foreach (Transform mtf in obj.GetComponentsInChildren<Transform>(true))
+            foreach (Transform childTransform in obj.GetComponentsInChildren<Transform>(true))
             {
-                GameObject childObj = mtf.gameObject;
+                GameObject childObj = childTransform.gameObject;
                 if (childObj.name.ToLower().StartsWith(meshName + "_"))
                 {
                     if (childObj.name.ToLower() == resName)
@@ -619,9 +619,9 @@ namespace Assets.Scripts.Model.Logic
                 string hairMeshName = charname + "_hair";
                 string hairResName = hairMeshName + "_" + hair;
                 hairResName = hairResName.ToLower();
-                foreach (Transform mtf in obj.GetComponentsInChildren<Transform>(true))
+                foreach (Transform childTransform in obj.GetComponentsInChildren<Transform>(true))
                 {
-                    GameObject childObj = mtf.gameObject;
+                    GameObject childObj = childTransform.gameObject;
                     if (childObj.name.ToLower().StartsWith(hairMeshName + "_"))
                     {
                         if (childObj.name.ToLower() == hairResName)
