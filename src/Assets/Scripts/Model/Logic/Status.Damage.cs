@@ -787,12 +787,12 @@ namespace Assets.Scripts.Model.Logic
                 {
                     curEvent.Paramet1 = "0";
                 }
-                var bf = Int32.Parse(curEvent.Paramet1);
+                var eventMaxDamage = Int32.Parse(curEvent.Paramet1);
                 // Keeps the smallest cap among the events, with 0 meaning no event has set one
                 // yet. The result is 0 when no event executes.
-                if (damage > bf || damage == 0)
+                if (damage > eventMaxDamage || damage == 0)
                 {
-                    damage = bf;
+                    damage = eventMaxDamage;
                 }
             }
             return damage;
