@@ -361,10 +361,10 @@ namespace Assets.Scripts.Model.Logic
                     {
                         curEvent.Paramet2 = "1";
                     }
-                    var disperse1 = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
-                    if (disperse < disperse1)
+                    var eventDisperse = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
+                    if (disperse < eventDisperse)
                     {
-                        disperse = disperse1;
+                        disperse = eventDisperse;
                     }
                 }
             }
