@@ -125,7 +125,7 @@ namespace Assets.Scripts.Model.Logic
 
         public static float GetWeaponAttackScale(GameObject Launcher, int skillID)
         {
-            float value1 = 0;
+            float totalScale = 0;
             List<EStatusFuncEvent> list = GetCurrentStatusFuncEventList(StatusFuncType.SkillRelatedWeaponAttack, Launcher);
             foreach (EStatusFuncEvent eStatus in list)
             {
@@ -136,10 +136,10 @@ namespace Assets.Scripts.Model.Logic
                 float value = float.Parse(eStatus.Paramet2, CultureInfo.InvariantCulture);
                 if (eventSkillID == 0 || skillID == eventSkillID)
                 {
-                    value1 += value;
+                    totalScale += value;
                 }
             }
-            return value1;
+            return totalScale;
         }
 
         //开启技能
