@@ -13,11 +13,11 @@ public class BoosHpCtr : MonoBehaviour {
     private string BoosName;
     private float now;
     private float max;
-    private CharInstanceModel cism;
+    private CharInstanceModel charInstanceModel;
 	// Use this for initialization
 	void Start () {
         Player = LPlayerStatus.GetCurrentPlayer();
-        cism = this.gameObject.GetComponent<CharInstanceModel>();
+        charInstanceModel = this.gameObject.GetComponent<CharInstanceModel>();
         BoosName = this.gameObject.GetComponent<CharCtr>().roleEntity.NickName;
 	}
 
@@ -62,14 +62,14 @@ public class BoosHpCtr : MonoBehaviour {
                 return;
             }
 
-            if (cism == null || cism.RoleStatus == null)
+            if (charInstanceModel == null || charInstanceModel.RoleStatus == null)
             {
                 BoosHPUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = 0;
                 return;
             }
-            this.now = cism.RoleStatus.CurHP;            //血量
-            this.max = cism.RoleStatus.FightAttribute.LifeLimit;
-            // max of zero gives Infinity or NaN. cism is checked for null above, before it is
+            this.now = charInstanceModel.RoleStatus.CurHP;            //血量
+            this.max = charInstanceModel.RoleStatus.FightAttribute.LifeLimit;
+            // max of zero gives Infinity or NaN. charInstanceModel is checked for null above, before it is
             // dereferenced here.
             float showHP = now / max;
             // When the health fraction is below the AI's LimitHP the bar shows empty. Example:
@@ -81,7 +81,7 @@ public class BoosHpCtr : MonoBehaviour {
             }
             BoosHPUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = showHP;      //血量百分比
             BoosHPUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text = BoosName;                //boos名称
-            if (cism == null || cism.RoleStatus == null)
+            if (charInstanceModel == null || charInstanceModel.RoleStatus == null)
             {
                 BoosHPUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = 0;
                 return;
