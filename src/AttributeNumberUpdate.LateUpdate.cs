@@ -185,12 +185,12 @@ public partial class AttributeNumberUpdate : MonoBehaviour
 		else if (prop.GetType() == typeof(IMRoleEquipment))
 		{
 			IMRoleEquipment iMRoleEquipment = (IMRoleEquipment)prop;
-			EProps eProps2 = LBase.Get<EProps>(iMRoleEquipment.PropsID);
-			if (eProps2 == null)
+			EProps eProps = LBase.Get<EProps>(iMRoleEquipment.PropsID);
+			if (eProps == null)
 			{
 				return black;
 			}
-			if (eProps2.Type == PropsType.Equipment)
+			if (eProps.Type == PropsType.Equipment)
 			{
 				if (iMRoleEquipment.Quality == QualityType.Legend)
 				{
