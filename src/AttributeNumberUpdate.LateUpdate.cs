@@ -153,16 +153,16 @@ public partial class AttributeNumberUpdate : MonoBehaviour
 	/// </summary>
 	public Color GetPropColor(object prop)
 	{
-		// The default is opaque white despite the variable name. It is returned for unknown types,
-		// unknown prop IDs and non-equipment items.
-		Color black = new Color(1f, 1f, 1f);
+		// The default is opaque white. It is returned for unknown types, unknown prop IDs and
+		// non-equipment items.
+		Color color = new Color(1f, 1f, 1f);
 		if (prop.GetType() == typeof(IMRoleProps))
 		{
 			IMRoleProps iMRoleProps = (IMRoleProps)prop;
 			EProps eProps = LBase.Get<EProps>(iMRoleProps.PropID);
 			if (eProps == null)
 			{
-				return black;
+				return color;
 			}
 			if (eProps.Type == PropsType.Equipment)
 			{
@@ -170,15 +170,15 @@ public partial class AttributeNumberUpdate : MonoBehaviour
 				// quality is light blue.
 				if (iMRoleProps.quality == QualityType.Legend)
 				{
-					black = new Color(1f, 0.588f, 0.023f, 1f);
+					color = new Color(1f, 0.588f, 0.023f, 1f);
 				}
 				else if (iMRoleProps.quality == QualityType.Ordinary)
 				{
-					black = new Color(1f, 1f, 1f, 1f);
+					color = new Color(1f, 1f, 1f, 1f);
 				}
 				else
 				{
-					black = new Color(0.537f, 0.812f, 1f, 1f);
+					color = new Color(0.537f, 0.812f, 1f, 1f);
 				}
 			}
 		}
@@ -188,24 +188,24 @@ public partial class AttributeNumberUpdate : MonoBehaviour
 			EProps eProps = LBase.Get<EProps>(iMRoleEquipment.PropsID);
 			if (eProps == null)
 			{
-				return black;
+				return color;
 			}
 			if (eProps.Type == PropsType.Equipment)
 			{
 				if (iMRoleEquipment.Quality == QualityType.Legend)
 				{
-					black = new Color(1f, 0.588f, 0.023f, 1f);
+					color = new Color(1f, 0.588f, 0.023f, 1f);
 				}
 				else if (iMRoleEquipment.Quality == QualityType.Ordinary)
 				{
-					black = new Color(1f, 1f, 1f, 1f);
+					color = new Color(1f, 1f, 1f, 1f);
 				}
 				else
 				{
-					black = new Color(0.537f, 0.812f, 1f, 1f);
+					color = new Color(0.537f, 0.812f, 1f, 1f);
 				}
 			}
 		}
-		return black;
+		return color;
 	}
 }
