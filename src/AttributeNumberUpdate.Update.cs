@@ -491,8 +491,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                             this.AttributeIntroduces.transform.GetChild(5).GetComponent<UISprite>().alpha = 0f;
                             this.AttributeIntroduces.transform.GetChild(3).GetComponent<UISprite>().alpha = 1f;
                             this.AttributeIntroduces.transform.GetChild(2).GetComponent<UISprite>().alpha = 1f;
-                            string otherAttributes2 = this.SelectimroleProps.Attribute.GetOtherAttributes();
-                            this.AttributeIntroduces.transform.GetChild(7).GetComponent<UILabel>().text = otherAttributes2;
+                            string otherAttributes = this.SelectimroleProps.Attribute.GetOtherAttributes();
+                            this.AttributeIntroduces.transform.GetChild(7).GetComponent<UILabel>().text = otherAttributes;
                             if (LGame.CurrentLanguage == "EN")
                             {
                                 typeName = "Corpo";
@@ -552,8 +552,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                             this.AttributeIntroduces.transform.GetChild(2).GetComponent<UISprite>().alpha = 1f;
                             this.AttributeIntroduces.transform.GetChild(2).transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_DEF") + ":" + bootsDefendText;
                             this.AttributeIntroduces.transform.GetChild(3).transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_EnergyRegeneration") + ":" + energyRevertText;
-                            string otherAttributes3 = this.SelectimroleProps.Attribute.GetOtherAttributes();
-                            this.AttributeIntroduces.transform.GetChild(7).GetComponent<UILabel>().text = otherAttributes3;
+                            string otherAttributes = this.SelectimroleProps.Attribute.GetOtherAttributes();
+                            this.AttributeIntroduces.transform.GetChild(7).GetComponent<UILabel>().text = otherAttributes;
                             if (LGame.CurrentLanguage == "EN")
                             {
                                 typeName = "Botas";
@@ -577,8 +577,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                             this.AttributeIntroduces.transform.GetChild(5).GetComponent<UISprite>().alpha = 0f;
                             this.AttributeIntroduces.transform.GetChild(3).GetComponent<UISprite>().alpha = 0f;
                             this.AttributeIntroduces.transform.GetChild(2).GetComponent<UISprite>().alpha = 0f;
-                            string otherAttributes4 = this.SelectimroleProps.Attribute.GetOtherAttributes();
-                            this.AttributeIntroduces.transform.GetChild(7).GetComponent<UILabel>().text = otherAttributes4;
+                            string otherAttributes = this.SelectimroleProps.Attribute.GetOtherAttributes();
+                            this.AttributeIntroduces.transform.GetChild(7).GetComponent<UILabel>().text = otherAttributes;
                             if (LGame.CurrentLanguage == "EN")
                             {
                                 typeName = "Componente Extensor";
