@@ -512,8 +512,8 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                             int bootsDefendValue = this.SelectimroleProps.GetDefendValue();
                             string bootsDefendValueText = bootsDefendValue.ToString();
                             bootsDefendText = bootsDefendValueText;
-                            string strengthenDefendValue2 = this.SelectimroleProps.GetStrengthenDefendValue();
-                            if (!string.IsNullOrEmpty(strengthenDefendValue2) && strengthenDefendValue2 != "0")
+                            string strengthenDefendValue = this.SelectimroleProps.GetStrengthenDefendValue();
+                            if (!string.IsNullOrEmpty(strengthenDefendValue) && strengthenDefendValue != "0")
                             {
                                 bootsDefendText = string.Concat(new string[]
                                 {
@@ -521,7 +521,7 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                                     "  (",
                                     bootsBaseDefendValue,
                                     "[54FF38FF]+",
-                                    strengthenDefendValue2,
+                                    strengthenDefendValue,
                                     "[-])"
                                 });
                             }
