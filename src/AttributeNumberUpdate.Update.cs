@@ -424,7 +424,7 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                         {
                             string defendText = string.Empty;
                             string lifeLimitText = string.Empty;
-                            string tipValueAdd2 = string.Empty;
+                            string lifeRevertText = string.Empty;
                             string baseDefendValue = this.SelectimroleProps.GetBaseDefendValue();
                             int defendValue = this.SelectimroleProps.GetDefendValue();
                             string defendValueText = defendValue.ToString();
@@ -464,13 +464,13 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                             // base and bonus strings come from their own getters.
                             float lifeRevertSpeed = this.SelectimroleProps.Attribute.ConvertToEntity(0f).LifeRevertSpeed;
                             string lifeRevertSpeedText = lifeRevertSpeed.ToString("f1");
-                            tipValueAdd2 = lifeRevertSpeedText;
+                            lifeRevertText = lifeRevertSpeedText;
                             string strengthenLifeRevertSpeed = this.SelectimroleProps.GetStrengthenLifeRevertSpeed();
                             if (!string.IsNullOrEmpty(strengthenLifeRevertSpeed) && strengthenLifeRevertSpeed != "0")
                             {
-                                tipValueAdd2 = string.Concat(new string[]
+                                lifeRevertText = string.Concat(new string[]
                                 {
-                                    tipValueAdd2,
+                                    lifeRevertText,
                                     "  (",
                                     baseLifeRevertSpeed,
                                     "[54FF38FF]+",
@@ -478,7 +478,7 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                                     "[-])"
                                 });
                             }
-                            this.AttributeIntroduces.transform.GetChild(4).transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_LifeRegeneration") + ":" + tipValueAdd2;
+                            this.AttributeIntroduces.transform.GetChild(4).transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_LifeRegeneration") + ":" + lifeRevertText;
                             this.AttributeIntroduces.transform.GetChild(2).transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_DEF") + ":" + defendText;
                             this.AttributeIntroduces.transform.GetChild(3).transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_HP") + ":" + lifeLimitText;
                             // Body armour uses three chips: defence, HP and regeneration. Chip 5
