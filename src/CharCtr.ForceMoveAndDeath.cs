@@ -295,25 +295,25 @@ public partial class CharCtr : MonoBehaviour
                 }
                 if (eventId > 0)
                 {
-                    EModelEvents eme = Assets.Scripts.Model.Logic.LBase.Get<EModelEvents>(eventId);
-                    if (eme != null)
+                    EModelEvents modelEvent = Assets.Scripts.Model.Logic.LBase.Get<EModelEvents>(eventId);
+                    if (modelEvent != null)
                     {
                         float time = 0f;
                         string decalaName = "None";
                         bool IsGrasp = false;
-                        if (!string.IsNullOrEmpty(eme.Paramet6))
+                        if (!string.IsNullOrEmpty(modelEvent.Paramet6))
                         {
-                            time = float.Parse(eme.Paramet6, CultureInfo.InvariantCulture);
+                            time = float.Parse(modelEvent.Paramet6, CultureInfo.InvariantCulture);
                         }
-                        if (!string.IsNullOrEmpty(eme.Paramet7))
+                        if (!string.IsNullOrEmpty(modelEvent.Paramet7))
                         {
-                            decalaName = eme.Paramet7;
+                            decalaName = modelEvent.Paramet7;
                         }
-                        if (!string.IsNullOrEmpty(eme.Paramet8))
+                        if (!string.IsNullOrEmpty(modelEvent.Paramet8))
                         {
-                            IsGrasp = bool.Parse(eme.Paramet8);
+                            IsGrasp = bool.Parse(modelEvent.Paramet8);
                         }
-                        GraspTheCastEnd(this.gameObject, eme.Paramet5, int.Parse(eme.Paramet2), float.Parse(eme.Paramet3, CultureInfo.InvariantCulture), float.Parse(eme.Paramet4, CultureInfo.InvariantCulture), time,
+                        GraspTheCastEnd(this.gameObject, modelEvent.Paramet5, int.Parse(modelEvent.Paramet2), float.Parse(modelEvent.Paramet3, CultureInfo.InvariantCulture), float.Parse(modelEvent.Paramet4, CultureInfo.InvariantCulture), time,
                             decalaName, IsGrasp);
                     }
                     else
