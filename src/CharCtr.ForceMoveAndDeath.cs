@@ -479,7 +479,7 @@ public partial class CharCtr : MonoBehaviour
             }
             if (obj != null)
             {
-                ERoleBaseAttributeList rba = null;
+                ERoleBaseAttributeList roleBaseAttribute = null;
                 obj.transform.parent = null;
                 obj.SetActive(true);
                 obj.transform.position = transform.position;
@@ -495,11 +495,11 @@ public partial class CharCtr : MonoBehaviour
 
                 //死亡刀砍 分部死亡的特效
 
-                rba = LObjectIndex.GetRoleBaseAttributeByRoleName(m_RoleName);
+                roleBaseAttribute = LObjectIndex.GetRoleBaseAttributeByRoleName(m_RoleName);
 
                 // Only roles with no special death status and body armour get the blade-cut
                 // effect.
-                if (rba != null && rba.m_DeadStatusID == 0)//无特殊死亡的敌人采用原本的刀砍死亡
+                if (roleBaseAttribute != null && roleBaseAttribute.m_DeadStatusID == 0)//无特殊死亡的敌人采用原本的刀砍死亡
                 {
                     if (model != null && model.RoleStatus.FightAttribute.ArmorType == ArmorType.Body)
                     {
