@@ -521,17 +521,17 @@ public partial class CharCtr : MonoBehaviour
             {
                 // Every ragdoll rigidbody under the pelvis gets the same random velocity, 5 to 11
                 // on x and 4 to 8 on y. The x value is mirrored by the way the killer faces.
-                float bx = UnityEngine.Random.Range(5f, 11f);
-                float by = UnityEngine.Random.Range(4f, 8f);
+                float velocityX = UnityEngine.Random.Range(5f, 11f);
+                float velocityY = UnityEngine.Random.Range(4f, 8f);
                 foreach (var rigidbody in pelvis.GetComponentsInChildren<Rigidbody>())
                 {
                     if (Killer.GetComponent<CharCtr>().GetCharStateParams().IsCharForword)
                     {
-                        rigidbody.AddForce(new Vector3(bx, by), ForceMode.VelocityChange);
+                        rigidbody.AddForce(new Vector3(velocityX, velocityY), ForceMode.VelocityChange);
                     }
                     else
                     {
-                        rigidbody.AddForce(new Vector3(-bx, by), ForceMode.VelocityChange);
+                        rigidbody.AddForce(new Vector3(-velocityX, velocityY), ForceMode.VelocityChange);
                     }
                 }
             }
