@@ -542,10 +542,10 @@ public partial class CharCtr : MonoBehaviour
             {
                 var posstr = gameObject.transform.position.x + "*" + gameObject.transform.position.y;
                 StatManager.SetStringStat("playerdead_dress_"+System.DateTime.Now.ToString("yyyyMMddHHmmss"), Assets.Scripts.Model.Logic.LMapStatus.GetCurrentGate().Name, posstr);
-                var bk = obj.transform.Find("Lachesis_Dekd");
-                if (bk != null)
+                var corpseModel = obj.transform.Find("Lachesis_Dekd");
+                if (corpseModel != null)
                 {
-                    LPlayerStatus.RefreshPlayerFigure(bk.gameObject);
+                    LPlayerStatus.RefreshPlayerFigure(corpseModel.gameObject);
                 }
                 LAchievement.DoAchievement(AchievementType.DeadNum, 1);
                 if (!AchievementManager.Instance.AchievementData.GameDeadTimes.ContainsKey(StatusManager.Instance.GStatus.ID))
