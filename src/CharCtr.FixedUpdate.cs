@@ -479,8 +479,8 @@ public partial class CharCtr : MonoBehaviour
 
 	public void ForceSetClimbTarget ()
 	{
-		Vector3 p0 = this.gameObject.transform.FindChild ("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand").position;
-		Vector3 p1 = this.gameObject.transform.position;
+		Vector3 handPosition = this.gameObject.transform.FindChild ("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand").position;
+		Vector3 rootPosition = this.gameObject.transform.position;
 		float targetY = 0, targetX = 0;
 		if (m_CharStatesParams.m_ClimbTrigger1TouchObj != null) {
 			BoxCollider col = m_CharStatesParams.m_ClimbTrigger1TouchObj.GetComponent<BoxCollider> ();
@@ -490,10 +490,10 @@ public partial class CharCtr : MonoBehaviour
 				// The target is the top corner of the ledge object, computed from its scale. The
 				// body is offset by the hand-to-root vector, so the right hand lands on the
 				// corner, with small fixed nudges of 0.04 in X and 0.1 in Y.
-				this.gameObject.transform.position = new Vector3 (targetX + p1.x - p0.x - 0.04f, targetY + p1.y - p0.y - 0.1f, p1.z);
+				this.gameObject.transform.position = new Vector3 (targetX + rootPosition.x - handPosition.x - 0.04f, targetY + rootPosition.y - handPosition.y - 0.1f, rootPosition.z);
 			} else {
 				targetX = m_CharStatesParams.m_ClimbTrigger1TouchObj.transform.position.x + 0.5f * m_CharStatesParams.m_ClimbTrigger1TouchObj.transform.localScale.x; 
-				this.gameObject.transform.position = new Vector3 (targetX + p1.x - p0.x + 0.04f, targetY + p1.y - p0.y - 0.1f, p1.z);
+				this.gameObject.transform.position = new Vector3 (targetX + rootPosition.x - handPosition.x + 0.04f, targetY + rootPosition.y - handPosition.y - 0.1f, rootPosition.z);
 			}
 		}
 	}
