@@ -347,12 +347,12 @@ namespace Assets.Scripts.Model.Logic
             {
                 return;
             }
-            IMRoleSkillCast irs = charInstanceModel.RoleStatus.SkillCastList.FirstOrDefault(s => s.SkillID == skillID);
-            if (irs == null)
+            IMRoleSkillCast skillCast = charInstanceModel.RoleStatus.SkillCastList.FirstOrDefault(s => s.SkillID == skillID);
+            if (skillCast == null)
             {
                 return;
             }
-            int commandID = irs.CommandID;
+            int commandID = skillCast.CommandID;
             List<EStatusFuncEvent> events = new List<EStatusFuncEvent>();
             if (charInstanceModel.IsHaveCurrentStatus(StatusFuncType.SkillSpecialEvent))
             {
@@ -570,10 +570,10 @@ namespace Assets.Scripts.Model.Logic
             if (skillID > 0)
             {
                 // The counter fires only if the character owns that skill in SkillCastList.
-                IMRoleSkillCast irs = charInstanceModel.RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == skillID);
-                if (irs != null)
+                IMRoleSkillCast skillCast = charInstanceModel.RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == skillID);
+                if (skillCast != null)
                 {
-                    Launcher.GetComponent<CharSkillCtr>().SkillBreak(irs.SkillID, isBack, 10000, true, true, false, 0, false, false);
+                    Launcher.GetComponent<CharSkillCtr>().SkillBreak(skillCast.SkillID, isBack, 10000, true, true, false, 0, false, false);
                     return true;
                 }
             }
