@@ -626,7 +626,7 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             int defendSkillID = 0;
-            int MaxValue = 0;
+            int minThreshold = 0;
             CharStatusRes selectCR = null;
             List<CharStatusRes> charResList = GetCharStatusInfo(StatusFuncType.LoseLifeValueDefend, launcher);
             if (charResList.Count > 0)
@@ -654,17 +654,17 @@ namespace Assets.Scripts.Model.Logic
                         if (string.IsNullOrEmpty(attack) || attack == attackType)
                         {
                             // The lowest life-loss threshold among the matching events wins. If
-                            // the first match has a threshold of 0, MaxValue stays 0 and the next
+                            // the first match has a threshold of 0, minThreshold stays 0 and the next
                             // match takes its place.
-                            if (MaxValue == 0)
+                            if (minThreshold == 0)
                             {
-                                MaxValue = lifeLoseValue;
+                                minThreshold = lifeLoseValue;
                                 selectCR = cr;
                                 defendSkillID = skillID;
                             }
-                            else if (MaxValue > lifeLoseValue)
+                            else if (minThreshold > lifeLoseValue)
                             {
-                                MaxValue = lifeLoseValue;
+                                minThreshold = lifeLoseValue;
                                 selectCR = cr;
                                 defendSkillID = skillID;
                             }
@@ -672,7 +672,7 @@ namespace Assets.Scripts.Model.Logic
                     }
                 }
             }
-            if (selectCR == null || MaxValue == 0 || defendSkillID == 0)
+            if (selectCR == null || minThreshold == 0 || defendSkillID == 0)
             {
                 return;
             }
@@ -681,7 +681,7 @@ namespace Assets.Scripts.Model.Logic
             selectCR.loseLifeValCount += Mathf.Abs(changeHP);
             // The counter keeps growing across hits until it reaches the threshold. The defence
             // then fires only when the cooldown has run out and the skill is not silenced.
-            if (selectCR.loseLifeValCount >= MaxValue)
+            if (selectCR.loseLifeValCount >= minThreshold)
             {
                 if (selectCR.m_CountCoolingTime <= 0 && !IsSilenceSkill(launcher, defendSkillID))
                 {
@@ -694,9 +694,9 @@ namespace Assets.Scripts.Model.Logic
                     {
                         ESkills eSkill = LBase.Get<ESkills>(defendSkillID);
                         launcher.GetComponent<CharCtr>().GetCharStateParams().m_CurrentDefendSkill = eSkill.ClipName;
-                        if (loseValCount > MaxValue)
+                        if (loseValCount > minThreshold)
                         {
-                            changeHP = changeHP + (loseValCount - MaxValue);
+                            changeHP = changeHP + (loseValCount - minThreshold);
                         }
                         // The cooldown restarts only when the defence skill actually played.
                         selectCR.m_CountCoolingTime = selectCR.GetModel().CountCoolingTime;
@@ -721,7 +721,7 @@ namespace Assets.Scripts.Model.Logic
                 return;
             }
             int defendSkillID = 0;
-            float MaxValue = 0;
+            float minThreshold = 0;
             CharStatusRes selectCR = null;
             List<CharStatusRes> charResList = GetCharStatusInfo(StatusFuncType.LoseLifeDefend, launcher);
             if (charResList.Count > 0)
@@ -748,17 +748,17 @@ namespace Assets.Scripts.Model.Logic
                         if (string.IsNullOrEmpty(attack) || attack == attackType)
                         {
                             // The smallest non-zero threshold among the matching events wins. The
-                            // first match is always taken because MaxValue starts at 0. A
-                            // threshold of 0 leaves MaxValue at 0, so the next match replaces it.
-                            if (MaxValue == 0)
+                            // first match is always taken because minThreshold starts at 0. A
+                            // threshold of 0 leaves minThreshold at 0, so the next match replaces it.
+                            if (minThreshold == 0)
                             {
-                                MaxValue = lifeLoseValue;
+                                minThreshold = lifeLoseValue;
                                 selectCR = cr;
                                 defendSkillID = skillID;
                             }
-                            else if (MaxValue > lifeLoseValue)
+                            else if (minThreshold > lifeLoseValue)
                             {
-                                MaxValue = lifeLoseValue;
+                                minThreshold = lifeLoseValue;
                                 selectCR = cr;
                                 defendSkillID = skillID;
                             }
@@ -766,7 +766,7 @@ namespace Assets.Scripts.Model.Logic
                     }
                 }
             }
-            if (selectCR == null || MaxValue == 0)
+            if (selectCR == null || minThreshold == 0)
             {
                 return;
             }
@@ -775,7 +775,7 @@ namespace Assets.Scripts.Model.Logic
             // a LifeLimit of 1000 gives 0.35, which is compared with the fractional threshold.
             float lifeCount = (float)selectCR.loseLifeCount / (float)charInstanceModel.RoleStatus.FightAttribute.LifeLimit;
 
-            if (lifeCount >= MaxValue)
+            if (lifeCount >= minThreshold)
             {
                 // A skill ID that failed to parse stays 0 and never starts a defence. The
                 // accumulated loss is then kept, not reset.
@@ -792,7 +792,7 @@ namespace Assets.Scripts.Model.Logic
                         // The loss beyond the threshold goes back into changeHP. With LifeLimit
                         // 1000, lifeCount 0.35 and threshold 0.3, this adds 50. It uses the local
                         // lifeCount, so the counter reset above does not affect it.
-                        int preLifeCount = (int)((lifeCount - MaxValue) * charInstanceModel.RoleStatus.FightAttribute.LifeLimit);
+                        int preLifeCount = (int)((lifeCount - minThreshold) * charInstanceModel.RoleStatus.FightAttribute.LifeLimit);
                         changeHP = changeHP + preLifeCount;
                         selectCR.m_CountCoolingTime = selectCR.GetModel().CountCoolingTime;
                         ExcuteStatusTriggerEvent(StatusFuncType.LoseLifeDefend, launcher);
