@@ -19,7 +19,7 @@ public class CameraTrigger : MonoBehaviour {
 		
 		// Layer 21 is shared by all trigger zones in these scripts; collisions depend on the
 		// project's layer matrix.
-		this.gameObject.layer = 21;
+		this.gameObject.layer = (int)GameLevel.ObstacleTrigger;
 	}
 
 	void OnTriggerEnter(Collider collider)
