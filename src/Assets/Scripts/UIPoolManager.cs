@@ -19,18 +19,18 @@ namespace Assets.Scripts
                 return;
             }
             IsLoaded = true;
-            UnityEngine.Object _CJXQobj = GameResource.Load("Prefabs/UI/CJXQObj");
+            UnityEngine.Object cjxqObj = GameResource.Load("Prefabs/UI/CJXQObj");
             // Each pool's first argument is its size, e.g. 300 for Prop and 20 for each damage
             // text colour.
-            ObjectPoolManager.Instance.AddPool(100, _CJXQobj, null);
-            UnityEngine.Object _TJRoleUIObjobj = GameResource.Load("Prefabs/UI/TJRoleUIObj");
-            ObjectPoolManager.Instance.AddPool(100, _TJRoleUIObjobj, null);
-            UnityEngine.Object _Propobj = GameResource.Load("Prefabs/UI/Prop");
-            ObjectPoolManager.Instance.AddPool(300, _Propobj, null);
-            UnityEngine.Object _PassiveSkillsObjobj = GameResource.Load("Prefabs/UI/PassiveSkillsObj");
-            ObjectPoolManager.Instance.AddPool(50, _PassiveSkillsObjobj, null);
-            UnityEngine.Object _PassiveSkillsObjotherobj = GameResource.Load("Prefabs/UI/PassiveSkillsObjOther");
-            ObjectPoolManager.Instance.AddPool(50, _PassiveSkillsObjotherobj, null);
+            ObjectPoolManager.Instance.AddPool(100, cjxqObj, null);
+            UnityEngine.Object tjRoleUIObj = GameResource.Load("Prefabs/UI/TJRoleUIObj");
+            ObjectPoolManager.Instance.AddPool(100, tjRoleUIObj, null);
+            UnityEngine.Object prop = GameResource.Load("Prefabs/UI/Prop");
+            ObjectPoolManager.Instance.AddPool(300, prop, null);
+            UnityEngine.Object passiveSkillsObj = GameResource.Load("Prefabs/UI/PassiveSkillsObj");
+            ObjectPoolManager.Instance.AddPool(50, passiveSkillsObj, null);
+            UnityEngine.Object passiveSkillsObjOther = GameResource.Load("Prefabs/UI/PassiveSkillsObjOther");
+            ObjectPoolManager.Instance.AddPool(50, passiveSkillsObjOther, null);
             UnityEngine.Object damageTextWhite = GameResource.Load("Prefabs/UI/DamageTextWhite");
             ObjectPoolManager.Instance.AddPool(20, damageTextWhite, null);
             UnityEngine.Object damageText = GameResource.Load("Prefabs/UI/DamageText");
