@@ -8,9 +8,6 @@ public class CarculateDir : MonoBehaviour {
     public Vector3 m_DirResult = Vector3.zero;
 
     void Start() {
-        Vector3 one = new Vector3(0, 0, 0);
-        Vector3 two = new Vector3(5, 5, 5);
-        float f = 3.0f;
     }
     void Update() {
         m_DirResult = Vector3.Normalize(this.gameObject.transform.position - this.gameObject.transform.parent.position);
