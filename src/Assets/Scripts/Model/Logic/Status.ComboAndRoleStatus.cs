@@ -786,16 +786,16 @@ namespace Assets.Scripts.Model.Logic
                     }
                     // Paramet1 says whether the event applies to gold drops; each event adds only
                     // to the kind that was asked for.
-                    bool isG = bool.Parse(sfEvent.Paramet1);
-                    float p = float.Parse(sfEvent.Paramet2, CultureInfo.InvariantCulture);
-                    if (isG && isGold)
+                    bool isGoldEvent = bool.Parse(sfEvent.Paramet1);
+                    float eventPercent = float.Parse(sfEvent.Paramet2, CultureInfo.InvariantCulture);
+                    if (isGoldEvent && isGold)
                     {
                         // Percentages add up, for example 0.2 and 0.3 give 0.5 for gold.
-                        percent += p;
+                        percent += eventPercent;
                     }
-                    else if (!isG && !isGold)
+                    else if (!isGoldEvent && !isGold)
                     {
-                        percent += p;
+                        percent += eventPercent;
                     }
                  }
             }
