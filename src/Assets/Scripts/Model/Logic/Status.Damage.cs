@@ -766,10 +766,10 @@ namespace Assets.Scripts.Model.Logic
                 {
                     continue;
                 }
-                float p = 0;
+                float eventPercent = 0;
                 // Unparsable values count as 0, and the result is never below 0.
-                Single.TryParse(curEvent.Paramet1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out p);
-                percent = Math.Max(percent, p);
+                Single.TryParse(curEvent.Paramet1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out eventPercent);
+                percent = Math.Max(percent, eventPercent);
             }
             return percent;
         }
