@@ -42,26 +42,26 @@ namespace Assets.Scripts.Model.Logic
                     // hidden.
                     if (maxPriorityList.Contains(itemList[j])) continue; 
                     //不相同优先级的状态的特效就隐藏.
-                    var go = charCtr.GetStatusEffect(itemList[j].MoldeID);
-                    for (int m = 0; m < go.Count; m++)
+                    var effectObjs = charCtr.GetStatusEffect(itemList[j].MoldeID);
+                    for (int m = 0; m < effectObjs.Count; m++)
                     {
-                        go[m].SetActive(false);
+                        effectObjs[m].SetActive(false);
                     }
                 }
                 int effectCount = 0;
                 for (int j = 0; j < maxPriorityList.Count; j++)
                 {
-                    var go = charCtr.GetStatusEffect(maxPriorityList[j].MoldeID);//优先级最高的状态的特效显示， 如果优先级相同，就其它的隐藏一个.
-                    if (go.Count > 0)
+                    var effectObjs = charCtr.GetStatusEffect(maxPriorityList[j].MoldeID);//优先级最高的状态的特效显示， 如果优先级相同，就其它的隐藏一个.
+                    if (effectObjs.Count > 0)
                     {
                         // Among statuses that tie at the top priority, the first one that has any
                         // effect objects is shown. Statuses with no objects are passed over. The
                         // loop stops after that first one, so later ties keep whatever state they
                         // already had.
                         bool active = effectCount == 0 ? true : false;
-                        for (int m = 0; m < go.Count; m++)
+                        for (int m = 0; m < effectObjs.Count; m++)
                         {
-                            go[m].SetActive(active);
+                            effectObjs[m].SetActive(active);
                         }
                         effectCount ++;
                     }
