@@ -82,7 +82,7 @@ namespace Assets.Scripts.Model.Logic
             
         }
 
-        public void TeachBegin(int xi,string skillIds,int taskId)
+        public void TeachBegin(int masteryNum,string skillIds,int taskId)
         {
             _TaskID = taskId;
             BeforeEnterTeach = LPlayerStatus.GetCurrentPlayerStatus();
@@ -101,8 +101,8 @@ namespace Assets.Scripts.Model.Logic
 
             var roleEntity = LBase.Get<ERole>(AfterEnterTeach.RoleID);
 
-            // Masteries are opened in Location order for this role at level xi.
-            var masteryList = LBase.Query<ESkillMastery>(c => c.RoleName == roleEntity.RoleName && c.MasteryNum == xi).OrderBy(c=>c.Location).ToList();
+            // Masteries are opened in Location order for this role at level masteryNum.
+            var masteryList = LBase.Query<ESkillMastery>(c => c.RoleName == roleEntity.RoleName && c.MasteryNum == masteryNum).OrderBy(c=>c.Location).ToList();
             foreach (var item in masteryList)
             {
                 var selected = 0;
