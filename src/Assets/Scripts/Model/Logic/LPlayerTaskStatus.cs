@@ -140,8 +140,8 @@ namespace Assets.Scripts.Model.Logic
 			{
 				return;
 			}
-			bool rev= AddTaskTemplate(taskTemplate);
-			if (rev==true)
+			bool isAdded= AddTaskTemplate(taskTemplate);
+			if (isAdded==true)
 			{
 				// Finds the first free notice label out of four. A slot that is busy with a
 				// different name passes on to the next slot. If the busy slot already shows this
