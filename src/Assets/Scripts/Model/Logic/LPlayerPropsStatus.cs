@@ -485,18 +485,18 @@ namespace Assets.Scripts.Model.Logic
         {
             T[] arys = new T[inputList.Count];
             inputList.CopyTo(arys);
-            List<T> oldIndexList = new List<T>();
-            oldIndexList.AddRange(arys);
+            List<T> remainingItems = new List<T>();
+            remainingItems.AddRange(arys);
             List<T> randomPlayList = new List<T>();
             System.Random rnd = new System.Random(System.DateTime.Now.Millisecond);
-            while (oldIndexList.Count > 0) //随机挑选(并删除已经挑选的索引)
+            while (remainingItems.Count > 0) //随机挑选(并删除已经挑选的索引)
             {
-                var tmpIndex = rnd.Next(0, oldIndexList.Count - 1);
-                var tmpOld = oldIndexList[tmpIndex];
-                // Remove takes out the first equal element, not the element at tmpIndex. With
+                var pickedIndex = rnd.Next(0, remainingItems.Count - 1);
+                var pickedItem = remainingItems[pickedIndex];
+                // Remove takes out the first equal element, not the element at pickedIndex. With
                 // duplicate IDs that is the same value, so the content of the result is unchanged.
-                oldIndexList.Remove(tmpOld);
-                randomPlayList.Add(tmpOld);
+                remainingItems.Remove(pickedItem);
+                randomPlayList.Add(pickedItem);
             }
             return randomPlayList;
         }
