@@ -255,13 +255,13 @@ namespace Assets.Scripts.Model.Logic
                 var eventList = GetCurrentStatusFuncEventList(StatusFuncType.InjuredCount, Launcher);
                 for (int i = 0; i < eventList.Count; i++)
                 {
-                    var f = eventList[i];
+                    var curEvent = eventList[i];
 
                     //条件
-                    var condition = int.Parse(f.Paramet1);
+                    var condition = int.Parse(curEvent.Paramet1);
 
                     //攻击距离类型
-                    var AttackType = f.Paramet4;
+                    var AttackType = curEvent.Paramet4;
 
                     //总受击次数
                     var totalCount = 0;
@@ -301,7 +301,7 @@ namespace Assets.Scripts.Model.Logic
                             // The count is checked before IsExecuteEvent, so counters are reset
                             // only when the event actually runs. Otherwise the hits keep
                             // accumulating.
-                            if (!IsExecuteEvent(f, Launcher))
+                            if (!IsExecuteEvent(curEvent, Launcher))
                                 continue;
 
                             // Reset exactly the counters that were summed, so the next trigger
@@ -333,16 +333,16 @@ namespace Assets.Scripts.Model.Logic
                             }
 
 
-                            if (!string.IsNullOrEmpty(f.Paramet2))
+                            if (!string.IsNullOrEmpty(curEvent.Paramet2))
                             {
                                 // Paramet2 is an action name run through the skill executor.
-                                LCharSkillExecutor.Executor(Launcher.GetComponent<CharActionCallBacks>(), Launcher.GetComponent<CharCtr>().m_RoleName, f.Paramet2,
+                                LCharSkillExecutor.Executor(Launcher.GetComponent<CharActionCallBacks>(), Launcher.GetComponent<CharCtr>().m_RoleName, curEvent.Paramet2,
                                     0, 1);
                             }
 
-                            if (!string.IsNullOrEmpty(f.Paramet3))
+                            if (!string.IsNullOrEmpty(curEvent.Paramet3))
                             {
-                                var tigSkillId = int.Parse(f.Paramet3);
+                                var tigSkillId = int.Parse(curEvent.Paramet3);
                                 var currentDefendSkill = Launcher.GetComponent<CharCtr>().GetCharStateParams().m_CurrentDefendSkill;
                                 // A defend skill is started only when none is active and the skill
                                 // is not silenced. Its clip name is stored as the marker that
@@ -383,38 +383,38 @@ namespace Assets.Scripts.Model.Logic
                 var eventList = GetCurrentStatusFuncEventList(StatusFuncType.EnergyTransform, Launcher);
                 for (int i = 0; i < eventList.Count; i++)
                 {
-                    var f = eventList[i];
+                    var curEvent = eventList[i];
                     // Paramet1 is a skill ID. It keys skillInfoList, the skill table lookup and
                     // the transform record.
-                    var energyType = int.Parse(f.Paramet1);					//目标身上能量类型(转化基数)
-                    var currentStatus = GetCurrentCharStatusInfo(f, Launcher);			//状态信息
+                    var energyType = int.Parse(curEvent.Paramet1);					//目标身上能量类型(转化基数)
+                    var currentStatus = GetCurrentCharStatusInfo(curEvent, Launcher);			//状态信息
                     // Only the first executable event is processed, because the method returns
                     // inside the loop.
                     if (!IsExecuteEvent(currentStatus))
                         continue;
 
-                    var addTime = float.Parse(f.Paramet2, CultureInfo.InvariantCulture);			//触发状态时间
-                    var attackAdd = float.Parse(f.Paramet3, CultureInfo.InvariantCulture);			//攻击增加基数
-                    var defendAdd = float.Parse(f.Paramet4, CultureInfo.InvariantCulture);			//防御增加基数
+                    var addTime = float.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);			//触发状态时间
+                    var attackAdd = float.Parse(curEvent.Paramet3, CultureInfo.InvariantCulture);			//攻击增加基数
+                    var defendAdd = float.Parse(curEvent.Paramet4, CultureInfo.InvariantCulture);			//防御增加基数
                     // All fifteen parameters must be present and must parse, or this throws.
-                    var criticalstrike = float.Parse(f.Paramet5, CultureInfo.InvariantCulture);	   //命中增加基数
-                    var critical = float.Parse(f.Paramet6, CultureInfo.InvariantCulture);			   //暴击增加基数
-                    var tolerance = float.Parse(f.Paramet7, CultureInfo.InvariantCulture);           //韧性增加基数
-                    var sunder = float.Parse(f.Paramet8, CultureInfo.InvariantCulture);              //无视抗性增加基数
-                    var penetrate = float.Parse(f.Paramet9, CultureInfo.InvariantCulture);           //破防增加基数
-                    var swordDamageAdd = float.Parse(f.Paramet10, CultureInfo.InvariantCulture);     //剑属性增伤增加基数
-                    var blowDamageAdd = float.Parse(f.Paramet11, CultureInfo.InvariantCulture);      //根属性增伤增加基数
-                    var energyDamageAdd = float.Parse(f.Paramet12, CultureInfo.InvariantCulture);    //气属性增伤增加基数
-                    var swordDamageDerate = float.Parse(f.Paramet13, CultureInfo.InvariantCulture);  //剑属性减伤增加基数
-                    var blowDamageDerate = float.Parse(f.Paramet14, CultureInfo.InvariantCulture);   //根属性减伤增加基数
-                    var energyDamageDerate = float.Parse(f.Paramet15, CultureInfo.InvariantCulture); //气属性减伤增加基数
+                    var criticalstrike = float.Parse(curEvent.Paramet5, CultureInfo.InvariantCulture);	   //命中增加基数
+                    var critical = float.Parse(curEvent.Paramet6, CultureInfo.InvariantCulture);			   //暴击增加基数
+                    var tolerance = float.Parse(curEvent.Paramet7, CultureInfo.InvariantCulture);           //韧性增加基数
+                    var sunder = float.Parse(curEvent.Paramet8, CultureInfo.InvariantCulture);              //无视抗性增加基数
+                    var penetrate = float.Parse(curEvent.Paramet9, CultureInfo.InvariantCulture);           //破防增加基数
+                    var swordDamageAdd = float.Parse(curEvent.Paramet10, CultureInfo.InvariantCulture);     //剑属性增伤增加基数
+                    var blowDamageAdd = float.Parse(curEvent.Paramet11, CultureInfo.InvariantCulture);      //根属性增伤增加基数
+                    var energyDamageAdd = float.Parse(curEvent.Paramet12, CultureInfo.InvariantCulture);    //气属性增伤增加基数
+                    var swordDamageDerate = float.Parse(curEvent.Paramet13, CultureInfo.InvariantCulture);  //剑属性减伤增加基数
+                    var blowDamageDerate = float.Parse(curEvent.Paramet14, CultureInfo.InvariantCulture);   //根属性减伤增加基数
+                    var energyDamageDerate = float.Parse(curEvent.Paramet15, CultureInfo.InvariantCulture); //气属性减伤增加基数
 
                     bool triggerAllEnergyType = false;
 
                     //特殊处理，是否触发目标角色当前所有能量,兼容老版本，超出索引按照false处理。
-                    if (!string.IsNullOrEmpty(f.Paramet17))
+                    if (!string.IsNullOrEmpty(curEvent.Paramet17))
                     {
-                        triggerAllEnergyType = bool.Parse(f.Paramet17);
+                        triggerAllEnergyType = bool.Parse(curEvent.Paramet17);
                     }
 
                     var skillInfo = LBase.Get<ESkills>(energyType);
@@ -449,7 +449,7 @@ namespace Assets.Scripts.Model.Logic
                         charModel.m_CharEnergyTransformList.Add(transFormInfo);
                         transFormInfo.ID = Guid.NewGuid().ToString();
                         transFormInfo.m_SkillID = energyType;
-                        transFormInfo.m_AddBufferSkill = f.Paramet16;
+                        transFormInfo.m_AddBufferSkill = curEvent.Paramet16;
                     }
 
                     //如果之前目标身上能量消耗等于0或者目标身上能量变化大于0时并且之前消耗大于当前能量，重新填充转换基数
