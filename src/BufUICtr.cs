@@ -40,7 +40,7 @@ public class BufUICtr : MonoBehaviour {
 			else
 			{
 				idLis.Add(modelid);
-				var remainingTime = GetStatus(modelid);
+				var remainingTime = GetRemainingTime(modelid);
 				// Buffs with under 5 seconds left blink through TweenAlpha; others stay fully
 				// opaque.
 				if (remainingTime < 5)
@@ -100,7 +100,7 @@ public class BufUICtr : MonoBehaviour {
 	/// above the 5-second blink limit, so it never blinks. Example: times 2 and 3 with a count of 2
 	/// give 6.
 	/// </summary>
-	private float GetStatus(int modelid)
+	private float GetRemainingTime(int modelid)
 	{
 		var mLastTime = 0f;
 		for (var i = 0; i < this.playerInstanceModel.m_CharStatusResList.Count; i++)
