@@ -18,7 +18,7 @@ public class ButtonCallBack : MonoBehaviour
         GameObject Grid = GameObject.Find("Panel/SceneListHead/SceneListBack/ScrollList/Grid");
         if (Grid != null)
             for (int i = 0; i < Grid.transform.childCount; i++)
-                UIEventListener.Get(Grid.transform.GetChild(i).gameObject).onHover = ButtonClick;
+                UIEventListener.Get(Grid.transform.GetChild(i).gameObject).onHover = ButtonHover;
         else
             Debug.Log("Can not find Grid");
     }
@@ -35,7 +35,7 @@ public class ButtonCallBack : MonoBehaviour
             GameObject Grid = GameObject.Find("Panel/SceneListHead/SceneListBack/ScrollList/Grid");
             if (Grid != null)
                 for (int i = 0; i < Grid.transform.childCount; i++)
-                    UIEventListener.Get(Grid.transform.GetChild(i).gameObject).onHover = ButtonClick;
+                    UIEventListener.Get(Grid.transform.GetChild(i).gameObject).onHover = ButtonHover;
             else
                 Debug.Log("Can not find Grid");
         }
@@ -45,7 +45,7 @@ public class ButtonCallBack : MonoBehaviour
     /// isHovered is true on hover enter; on exit a button named "clock" goes back to a separate sprite,
     /// and every other button goes back to the normal one.
     /// </summary>
-    void ButtonClick(GameObject button, bool isHovered)
+    void ButtonHover(GameObject button, bool isHovered)
     {
         if (isHovered)
             button.GetComponent<UISprite>().spriteName = "anniuhuaguo";
