@@ -59,11 +59,11 @@ public class CharAttributeCtr : MonoBehaviour
         {
             // The label is created once under UI Root and then reused; the prefab's local position
             // is copied because reparenting would keep its world position instead.
-            var oldLab = RENNETIXResource.Load("Prefabs/UI/UIStatusLable") as GameObject;
-            lab = GameObject.Instantiate(oldLab) as GameObject;
+            var labPrefab = RENNETIXResource.Load("Prefabs/UI/UIStatusLable") as GameObject;
+            lab = GameObject.Instantiate(labPrefab) as GameObject;
             var uiroot = GameObject.Find("UI Root");
             lab.transform.parent = uiroot.transform;
-            lab.transform.localPosition = oldLab.transform.localPosition;
+            lab.transform.localPosition = labPrefab.transform.localPosition;
             lab.transform.localScale = Vector3.one;
             //发生战斗的状态
             if (ShowType == 2)
