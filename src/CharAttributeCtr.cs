@@ -60,7 +60,7 @@ public class CharAttributeCtr : MonoBehaviour
             // The label is created once under UI Root and then reused; the prefab's local position
             // is copied because reparenting would keep its world position instead.
             var labPrefab = RENNETIXResource.Load("Prefabs/UI/UIStatusLable") as GameObject;
-            lab = GameObject.Instantiate(labPrefab) as GameObject;
+            lab = GameObject.Instantiate(labPrefab);
             var uiroot = GameObject.Find("UI Root");
             lab.transform.parent = uiroot.transform;
             lab.transform.localPosition = labPrefab.transform.localPosition;
