@@ -1425,7 +1425,7 @@ namespace Assets.Scripts.Model.Logic
                     GameObject PropDrowObj = RENNETIXResource.Load("Prefabs/UI/PropDrowObj") as GameObject;
                     if (null != PropDrowObj)
                     {
-                        GameObject containerObject = GameObject.Instantiate(PropDrowObj) as GameObject;
+                        GameObject containerObject = GameObject.Instantiate(PropDrowObj);
                         // A GUID suffix keeps the names of drops from the same model unique in the
                         // scene.
                         containerObject.name = prop.Model + System.Guid.NewGuid().ToString();
