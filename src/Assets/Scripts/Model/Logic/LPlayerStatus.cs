@@ -1781,7 +1781,7 @@ namespace Assets.Scripts.Model.Logic
             if (obj == null)
             {
                 GameObject subTitles = GameResource.Load("Prefabs/UI/PlotRoot") as GameObject;
-                obj = GameObject.Instantiate(subTitles) as GameObject;
+                obj = GameObject.Instantiate(subTitles);
                 obj.name = "SubtitlesObject";
                 GameObject.Find("PRTalkNamePic").SetActive(false);
             }
