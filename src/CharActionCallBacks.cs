@@ -360,7 +360,7 @@ public class CharActionCallBacks : MonoBehaviour
             Debug.Log("Can not Load Area Obj: " + _EventInfo.AreaParams.m_AreaName);
             return;
         }
-        GameObject _AreaObj = Instantiate(_Obj as GameObject) as GameObject;
+        GameObject _AreaObj = Instantiate(_Obj as GameObject);
         if (_AreaObj == null)
         {
             Debug.Log("Can not find SkillArea Object named: " + _EventInfo.AreaParams.m_AreaName);
