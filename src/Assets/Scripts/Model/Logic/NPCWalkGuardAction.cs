@@ -110,11 +110,11 @@ namespace Assets.Scripts.Model.Logic
             }
             //无顺序走位
             var unreachedPoints = new List<Vector3>();
-            foreach (var pv in CurrentPointList)
+            foreach (var point in CurrentPointList)
             {
-                if (!IsMoveTo(pv))
+                if (!IsMoveTo(point))
                 {
-                    unreachedPoints.Add(pv);
+                    unreachedPoints.Add(point);
                 }
             }
             //没有可走位置
