@@ -232,8 +232,8 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkill(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("skillid");
-            if (int.Parse(excute.TargetValue) != curMoldeId)
+            int skillID = context.GetParamsValue<int>("skillid");
+            if (int.Parse(excute.TargetValue) != skillID)
             {
                 return false;
             }
@@ -243,8 +243,8 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkillWithState(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("skillid");
-            if (int.Parse(excute.TargetValue) != curMoldeId)
+            int skillID = context.GetParamsValue<int>("skillid");
+            if (int.Parse(excute.TargetValue) != skillID)
             {
                 return false;
             }
@@ -274,8 +274,8 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkillHit(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("skillid");
-            if (int.Parse(excute.TargetValue) != curMoldeId)
+            int skillID = context.GetParamsValue<int>("skillid");
+            if (int.Parse(excute.TargetValue) != skillID)
             {
                 return false;
             }
@@ -284,9 +284,9 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkillHitWithTargetState(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("skillid");
+            int skillID = context.GetParamsValue<int>("skillid");
             CharInstanceModel targetModel = context.GetParamsValue<CharInstanceModel>("enemyModel");
-            if (int.Parse(excute.TargetValue) != curMoldeId)
+            if (int.Parse(excute.TargetValue) != skillID)
             {
                 return false;
             }
@@ -311,9 +311,9 @@ namespace Assets.Scripts.Model.Logic
 
         public static bool PlayerUseSkillHitWithTargetDown(TaskContext context, IMRoleTask task, ETaskExcute excute)
         {
-            int curMoldeId = context.GetParamsValue<int>("skillid");
+            int skillID = context.GetParamsValue<int>("skillid");
             CharCtr targetCharCtr = context.GetParamsValue<CharCtr>("enemyChar");
-            if (int.Parse(excute.TargetValue) != curMoldeId)
+            if (int.Parse(excute.TargetValue) != skillID)
             {
                 return false;
             }
