@@ -250,7 +250,7 @@ namespace Assets.Scripts.Model.Logic
             }
             // OtherInfo has the form "statusId|stackCount". Both parts must match one status on
             // the player exactly, so a status with more stacks does not count.
-            int molde = int.Parse(excute.OtherInfo.Split('|')[0]);
+            int statusID = int.Parse(excute.OtherInfo.Split('|')[0]);
             int addBuffCount = int.Parse(excute.OtherInfo.Split('|')[1]);
 
             bool isHave = false;
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Model.Logic
             for (int i = 0; i < model.m_CharStatusResList.Count; i++)
             {
                 CharStatusRes res = model.m_CharStatusResList[i];
-                if (res.MoldeID == molde && res.m_AddBufferCount == addBuffCount)
+                if (res.MoldeID == statusID && res.m_AddBufferCount == addBuffCount)
                 {
                     isHave = true;
                     break;
@@ -291,12 +291,12 @@ namespace Assets.Scripts.Model.Logic
                 return false;
             }
             // For the target, only the status id matters. Any number of stacks is accepted.
-            int targetMolde = int.Parse(excute.OtherInfo);
+            int statusID = int.Parse(excute.OtherInfo);
             bool isHave = false;
             for (int i = 0; i < targetModel.m_CharStatusResList.Count; i++)
             {
                 CharStatusRes res = targetModel.m_CharStatusResList[i];
-                if (res.MoldeID == targetMolde)
+                if (res.MoldeID == statusID)
                 {
                     isHave = true;
                     break;
@@ -330,14 +330,14 @@ namespace Assets.Scripts.Model.Logic
         {
             // OtherInfo has the form "statusId|stackCount". The killed target must carry a status
             // that matches both parts.
-            int molde = int.Parse(excute.OtherInfo.Split('|')[0]);
+            int statusID = int.Parse(excute.OtherInfo.Split('|')[0]);
             int addBuffCount = int.Parse(excute.OtherInfo.Split('|')[1]);
             CharInstanceModel targetModel = context.GetParamsValue<CharInstanceModel>("enemyModel");
             bool isHave = false;
             for (int i = 0; i < targetModel.m_CharStatusResList.Count; i++)
             {
                 CharStatusRes res = targetModel.m_CharStatusResList[i];
-                if (res.MoldeID == molde && res.m_AddBufferCount == addBuffCount)
+                if (res.MoldeID == statusID && res.m_AddBufferCount == addBuffCount)
                 {
                     isHave = true;
                     break;
