@@ -117,10 +117,10 @@ namespace Assets.Scripts.Model.Logic
             // kill exactly on the radius still counts, because only a greater distance rejects it.
             if (!string.IsNullOrEmpty(excute.OtherInfo))
             {
-                GameObject bekilledTf = context.GetParamsValue<GameObject>("bekilled");
+                GameObject killedObj = context.GetParamsValue<GameObject>("bekilled");
                 string[] args = excute.OtherInfo.Split('|');
                 Vector3 maxPos = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
-                if (Vector3.Distance(bekilledTf.transform.position, maxPos) > float.Parse(args[1], CultureInfo.InvariantCulture))
+                if (Vector3.Distance(killedObj.transform.position, maxPos) > float.Parse(args[1], CultureInfo.InvariantCulture))
                 {
                     return false;
                 }
