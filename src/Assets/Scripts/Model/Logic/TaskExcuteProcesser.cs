@@ -119,8 +119,8 @@ namespace Assets.Scripts.Model.Logic
             {
                 GameObject killedObj = context.GetParamsValue<GameObject>("bekilled");
                 string[] args = excute.OtherInfo.Split('|');
-                Vector3 maxPos = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
-                if (Vector3.Distance(killedObj.transform.position, maxPos) > float.Parse(args[1], CultureInfo.InvariantCulture))
+                Vector3 center = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
+                if (Vector3.Distance(killedObj.transform.position, center) > float.Parse(args[1], CultureInfo.InvariantCulture))
                 {
                     return false;
                 }
@@ -215,8 +215,8 @@ namespace Assets.Scripts.Model.Logic
             if (!string.IsNullOrEmpty(excute.OtherInfo))
             {
                 string[] args = excute.OtherInfo.Split('|');
-                Vector3 maxPos = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
-                if (Vector3.Distance(LPlayerStatus.GetCurrentPlayer().transform.position, maxPos) > float.Parse(args[1], CultureInfo.InvariantCulture))
+                Vector3 center = (Vector3)OneParamet.GetParametValue(args[0], "vector3", Vector3.zero);
+                if (Vector3.Distance(LPlayerStatus.GetCurrentPlayer().transform.position, center) > float.Parse(args[1], CultureInfo.InvariantCulture))
                 {
                     return false;
                 }
