@@ -227,9 +227,9 @@ namespace Assets.Scripts
                 go.transform.localScale = new Vector3(1, 1, 1);
                 go.transform.localPosition = new Vector3(-1900, 310, 0);
             }
-            Component com = go.transform.FindChild("TitleboxLabel");
-            com.GetComponent<UILabel>().fontSize = 20;
-            com.GetComponent<UILabel>().text = content;
+            Component titleLabel = go.transform.FindChild("TitleboxLabel");
+            titleLabel.GetComponent<UILabel>().fontSize = 20;
+            titleLabel.GetComponent<UILabel>().text = content;
             if (lifeTime != null)
                 go.AddComponent<EffectCtr>().lasttime = (float)lifeTime;
         }
