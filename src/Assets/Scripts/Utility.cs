@@ -242,10 +242,10 @@ namespace Assets.Scripts
         /// <param name="effectObj"></param>
         public static void EffectBegin(GameObject effectObj,bool isPlayerEffect = false)
         {
-            RayLineEffectCtr[] rlecs = effectObj.GetComponentsInChildren<RayLineEffectCtr>(true);
-            foreach (RayLineEffectCtr rlec in rlecs)
+            RayLineEffectCtr[] rayLineEffects = effectObj.GetComponentsInChildren<RayLineEffectCtr>(true);
+            foreach (RayLineEffectCtr rayLineEffect in rayLineEffects)
             {
-                rlec.Init();
+                rayLineEffect.Init();
             }
 
             Delay[] delayList = effectObj.GetComponentsInChildren<Delay>();
