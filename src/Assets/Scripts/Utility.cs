@@ -258,10 +258,10 @@ namespace Assets.Scripts
                 delayItem.DelayStart();
             }
 
-            EffectCtr ectr = effectObj.GetComponent<EffectCtr>();
-            if (ectr != null)
+            EffectCtr effectCtr = effectObj.GetComponent<EffectCtr>();
+            if (effectCtr != null)
             {
-                ectr.Begin();
+                effectCtr.Begin();
             }
         }
 
