@@ -572,13 +572,13 @@ namespace Assets.Scripts.Model.Logic
                     EStatusFuncEvent sfEvent = sfEvents[i];
                     if (sfEvent.Paramet1 == string.Empty + skillID)
                     {
-                        int aC = 0;
-                        int.TryParse(sfEvent.Paramet2, out aC);
-                        count += aC;
+                        int eventAttack = 0;
+                        int.TryParse(sfEvent.Paramet2, out eventAttack);
+                        count += eventAttack;
 
-                        float aP = 0f;
-                        float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out aP);
-                        per += aP;
+                        float eventAttackPer = 0f;
+                        float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out eventAttackPer);
+                        per += eventAttackPer;
                     }
                 }
 
@@ -863,13 +863,13 @@ namespace Assets.Scripts.Model.Logic
                     EStatusFuncEvent sfEvent = sfEvents[i];
                     if (sfEvent.Paramet1 == string.Empty + skillID)
                     {
-                        int aC = 0;
-                        int.TryParse(sfEvent.Paramet2, out aC);
-                        count += aC;
+                        int eventAttack = 0;
+                        int.TryParse(sfEvent.Paramet2, out eventAttack);
+                        count += eventAttack;
 
-                        float aP = 0f;
-                        float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out aP);
-                        per += aP;
+                        float eventAttackPer = 0f;
+                        float.TryParse(sfEvent.Paramet3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out eventAttackPer);
+                        per += eventAttackPer;
                     }
                 }
 
