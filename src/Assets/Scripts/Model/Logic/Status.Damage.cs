@@ -245,15 +245,15 @@ namespace Assets.Scripts.Model.Logic
                     {
                         continue;
                     }
-                    var bAdd = false;
+                    var isAdditive = false;
                     // Paramet2 true puts the event in an additive pool. Otherwise it competes on
                     // its own value.
                     if (!String.IsNullOrEmpty(curEvent.Paramet2))
                     {
-                        bAdd = Boolean.Parse(curEvent.Paramet2);
+                        isAdditive = Boolean.Parse(curEvent.Paramet2);
                     }
 
-                    if (bAdd)
+                    if (isAdditive)
                     {
                         derate += charStatusRes.StatusScale.EnergyConsumeDeratePerent;
                     }
