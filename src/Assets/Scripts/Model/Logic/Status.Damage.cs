@@ -576,11 +576,11 @@ namespace Assets.Scripts.Model.Logic
                 {
                     curEvent.Paramet1 = "0";
                 }
-                var bUseW = false;
-                Boolean.TryParse(curEvent.Paramet3, out bUseW);
+                var useWeaponAttack = false;
+                Boolean.TryParse(curEvent.Paramet3, out useWeaponAttack);
                 // Paramet3 true reflects the receiver's weapon attack value and bypasses the
                 // Paramet2 attack-type filter. An empty weapon slot adds nothing.
-                if (bUseW)
+                if (useWeaponAttack)
                 {
                     var roleEquipment = Recevier.GetComponent<CharInstanceModel>().RoleStatus.EquipmentList.FirstOrDefault(e => e.Slot == EquipmentSlot.Weapon);
                     if (roleEquipment != null)
