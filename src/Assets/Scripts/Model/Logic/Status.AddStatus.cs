@@ -16,14 +16,14 @@ namespace Assets.Scripts.Model.Logic
         //清除指定状态
         public static void ClearCurrentStatus(int modelID, GameObject Receiver)
         {
-            CharInstanceModel cIm = Receiver.GetComponent<CharInstanceModel>();
-            if (cIm == null)
+            CharInstanceModel charInstanceModel = Receiver.GetComponent<CharInstanceModel>();
+            if (charInstanceModel == null)
             {
                 if (Receiver.GetComponent<CharPartCtr>() != null)
                 {
-                    cIm = Receiver.GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
+                    charInstanceModel = Receiver.GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
                 }
-                if (cIm == null)
+                if (charInstanceModel == null)
                 {
                     Debug.Log("Find CharInstanceModel faild in gameobject: " + Receiver.name);
                     return;
@@ -32,7 +32,7 @@ namespace Assets.Scripts.Model.Logic
 
             // Only the first entry with this model ID is cleared. Its time is set to 0 rather than
             // removing it, which leaves removal to whatever handles expired entries.
-            CharStatusRes curStatus = cIm.m_CharStatusResList.FirstOrDefault(s => s.MoldeID == modelID);
+            CharStatusRes curStatus = charInstanceModel.m_CharStatusResList.FirstOrDefault(s => s.MoldeID == modelID);
             if (curStatus != null)
             {
                 if (curStatus.PassiveSkillID > 0)
@@ -249,8 +249,8 @@ namespace Assets.Scripts.Model.Logic
 
         private static void AddStatusToChar(GameObject Launcher, GameObject Receiver, ECharStatusModel Model, int PassiveSkillID, int skillID)
         {
-            CharInstanceModel cIm = Receiver.GetComponent<CharInstanceModel>();
-            if (cIm == null)
+            CharInstanceModel charInstanceModel = Receiver.GetComponent<CharInstanceModel>();
+            if (charInstanceModel == null)
             {
                 Debug.Log("Find CharInstanceModel faild in gameobject: " + Receiver.name);
                 return;
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Model.Logic
             // Invincibility blocks only debuffs, and only when the launcher has no status that
             // cancels invincibility.
             if (Launcher.GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.InvalidInvincible) == false &&
-                    cIm.IsHaveCurrentStatus(StatusFuncType.Invincible) == true && Model.isBuff == false)
+                    charInstanceModel.IsHaveCurrentStatus(StatusFuncType.Invincible) == true && Model.isBuff == false)
             {
                 return;
             }
@@ -278,9 +278,9 @@ namespace Assets.Scripts.Model.Logic
 
             bool isAdd = false;
             //如果有此状态，且状态未过时，则不添加
-            for (int i = 0; i < cIm.m_CharStatusResList.Count; i++)
+            for (int i = 0; i < charInstanceModel.m_CharStatusResList.Count; i++)
             {
-                CharStatusRes cStatRes = cIm.m_CharStatusResList[i];
+                CharStatusRes cStatRes = charInstanceModel.m_CharStatusResList[i];
                 if (cStatRes.MoldeID == Model.ID && PassiveSkillID == cStatRes.PassiveSkillID)
                 {
                     // Only non-passive entries that are still running are refreshed. An expired or
@@ -324,7 +324,7 @@ namespace Assets.Scripts.Model.Logic
                                     // the layer change so that per-layer values take effect.
                                     cStatRes.m_AddBufferCount = Mathf.Min(cStatRes.m_AddBufferCount, cStatRes.MaxTriggerLayer);
                                     //更新属性
-                                    cIm.RoleStatus.FightAttribute = LPlayerStatus.RecalculateRoleAttribute(cIm.RoleStatus, cIm);
+                                    charInstanceModel.RoleStatus.FightAttribute = LPlayerStatus.RecalculateRoleAttribute(charInstanceModel.RoleStatus, charInstanceModel);
                                     //添加层数
                                     TriggerLayerEvent(Receiver, cStatRes);
                                 }
@@ -405,7 +405,7 @@ namespace Assets.Scripts.Model.Logic
             // tolerance must strictly exceed the receiver's tolerance, and the roll must pass.
             // Range(int,int) excludes its upper bound, so randPercent is 1..99 and an
             // AddSuccessScale of 99 or more always passes.
-            if (!isAdd && totalAddBuffTolerance > cIm.RoleStatus.FightAttribute.Tolerance && randPercent <= Model.AddSuccessScale)
+            if (!isAdd && totalAddBuffTolerance > charInstanceModel.RoleStatus.FightAttribute.Tolerance && randPercent <= Model.AddSuccessScale)
             {
                 CharStatusRes NewRes = new CharStatusRes();
                 NewRes.MoldeID = Model.ID;
@@ -452,7 +452,7 @@ namespace Assets.Scripts.Model.Logic
                 #endregion
                 // A time-stop status is not added again while one is already active, and the
                 // method returns before any other side effect.
-                if (cIm.IsHaveCurrentStatus(StatusFuncType.TimeStop))
+                if (charInstanceModel.IsHaveCurrentStatus(StatusFuncType.TimeStop))
                 {
                     if (IsHaveCurStatusFunc(StatusFuncType.TimeStop, NewRes))
                     {
@@ -527,7 +527,7 @@ namespace Assets.Scripts.Model.Logic
                 #region 移除动作索引栏数值
                 // Injured counters are reset only when this is the first InjuredCount status. An
                 // empty Paramet4 resets all four counters. An unknown value resets none.
-                if (cIm.IsHaveCurrentStatus(StatusFuncType.InjuredCount) == false && IsHaveCurStatusFunc(StatusFuncType.InjuredCount, NewRes))
+                if (charInstanceModel.IsHaveCurrentStatus(StatusFuncType.InjuredCount) == false && IsHaveCurStatusFunc(StatusFuncType.InjuredCount, NewRes))
                 {
                     List<EStatusFuncEvent> statusFuncs = NewRes.statusFuncEventList[StatusFuncType.InjuredCount];
                     for (int x = 0; x < statusFuncs.Count; x++)
@@ -566,7 +566,7 @@ namespace Assets.Scripts.Model.Logic
                 #region 触发增加UI活动技能数
                 // The hot-bar slot is granted only on the first AddHotBarNum status, so stacked
                 // statuses do not add extra slots.
-                if (cIm.IsHaveCurrentStatus(StatusFuncType.AddHotBarNum) == false)
+                if (charInstanceModel.IsHaveCurrentStatus(StatusFuncType.AddHotBarNum) == false)
                 {
                     if (IsHaveCurStatusFunc(StatusFuncType.AddHotBarNum, NewRes))
                     {
@@ -578,8 +578,8 @@ namespace Assets.Scripts.Model.Logic
                 // Silence is checked before the new entry is added. After the add,
                 // IsHaveCurrentStatus would already see the new silence, and the running skill
                 // would not be cancelled.
-                bool isSilence = cIm.IsHaveCurrentStatus(StatusFuncType.Silence);
-                cIm.m_CharStatusResList.Add(NewRes);
+                bool isSilence = charInstanceModel.IsHaveCurrentStatus(StatusFuncType.Silence);
+                charInstanceModel.m_CharStatusResList.Add(NewRes);
 
                 //触发沉默状态
                 if (isSilence == false && IsHaveCurStatusFunc(StatusFuncType.Silence, NewRes))
@@ -608,7 +608,7 @@ namespace Assets.Scripts.Model.Logic
                 // skill not in SkillCastList is skipped.
                 if (NewRes.StatusScale != null && NewRes.StatusScale.SkillID > 0)
                 {
-                    Assets.Scripts.Model.InstanceModel.IMRoleSkillCast imSkillCast = cIm.RoleStatus.SkillCastList.FirstOrDefault(s => s.SkillID == NewRes.StatusScale.SkillID);
+                    Assets.Scripts.Model.InstanceModel.IMRoleSkillCast imSkillCast = charInstanceModel.RoleStatus.SkillCastList.FirstOrDefault(s => s.SkillID == NewRes.StatusScale.SkillID);
                     if (imSkillCast != null)
                     {
                         imSkillCast.CastCount = 0;
@@ -617,7 +617,7 @@ namespace Assets.Scripts.Model.Logic
                 #endregion
 
                 //增加属性
-                cIm.RoleStatus.FightAttribute = LPlayerStatus.RecalculateRoleAttribute(cIm.RoleStatus, cIm);
+                charInstanceModel.RoleStatus.FightAttribute = LPlayerStatus.RecalculateRoleAttribute(charInstanceModel.RoleStatus, charInstanceModel);
                 PlayStatusEffect(Receiver, Model.Effects, Model.ID, Model.EffectPlayPosition, 1, false);
                 if (NewRes.effPositionType == EffectPlayPositionType.BoneNode)
                 {
