@@ -814,7 +814,7 @@ namespace Assets.Scripts.Model.Logic
             {
                 return 0;
             }
-            int _Limit = 0;
+            int maxLimit = 0;
             if (charInstanceModel.IsHaveCurrentStatus(StatusFuncType.EnergyLimit))
             {
                 List<EStatusFuncEvent> eventList = GetCurrentStatusFuncEventList(StatusFuncType.EnergyLimit, Launcher);
@@ -823,13 +823,13 @@ namespace Assets.Scripts.Model.Logic
                     int limit = int.Parse(e.Paramet1);
                     // The largest Paramet1 is used, not the sum, so stacked statuses do not add
                     // their limits.
-                    if (_Limit < limit)
+                    if (maxLimit < limit)
                     {
-                        _Limit = limit;
+                        maxLimit = limit;
                     }
                 }
             }
-            return _Limit;
+            return maxLimit;
         }
 
         /// <summary>
