@@ -298,7 +298,7 @@ namespace Assets.Scripts.Model.Logic
                     // Among all LoseHP events, the one with the smallest HP-loss step wins. Ties
                     // go to the later event, because Min returns the same value.
                     float value = float.Parse(list[i].Paramet1, CultureInfo.InvariantCulture);
-                    int _addStatus = int.Parse(list[i].Paramet2);
+                    int eventAddStatus = int.Parse(list[i].Paramet2);
                     if (minHPRate == 0)
                     {
                         minHPRate = value;
@@ -308,7 +308,7 @@ namespace Assets.Scripts.Model.Logic
                     {
                         minHPRate = temp;
                         statusID = list[i].OwnerID;
-                        addStatus = _addStatus;
+                        addStatus = eventAddStatus;
                     }
                 }
                 // Lost HP fraction: 300 of 1000 HP gives 0.7 lost. With a step of 0.2, addCount is
