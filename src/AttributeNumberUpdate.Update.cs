@@ -766,10 +766,10 @@ public partial class AttributeNumberUpdate : MonoBehaviour
                     }
                 }
             }
-            // This writes this.one and this.two to the two main labels. It only runs on paths that
-            // fall through to this line; the branches above that return early skip it.
-            this.AttributeNumberMain.GetComponent<UILabel>().text = this.one;
-            this.AttributeNumberSecondary.GetComponent<UILabel>().text = this.two;
+            // This writes this.levelTitle and this.expTitle to the two main labels. It only runs on
+            // paths that fall through to this line; the branches above that return early skip it.
+            this.AttributeNumberMain.GetComponent<UILabel>().text = this.levelTitle;
+            this.AttributeNumberSecondary.GetComponent<UILabel>().text = this.expTitle;
         }
         catch
         {

@@ -19,7 +19,7 @@ public partial class AttributeNumberUpdate : MonoBehaviour
     public GameObject AttributeNumberUILvLable;
     public GameObject AttributeNumberUIEXPLable;
     public GameObject AttributeNumberUILvSprite;
-    private string one, two;
+    private string levelTitle, expTitle;
     private string AH, AH1;
     private string AM, AM1;
     private string AA, AA1;
@@ -50,9 +50,9 @@ public partial class AttributeNumberUpdate : MonoBehaviour
         //从表读取文本
         EMainInterface = LBase.ListAllObject<EMainInterface>();
         //等级
-        one = EMainInterface.FirstOrDefault(c => c.ID == 85).Text;
+        levelTitle = EMainInterface.FirstOrDefault(c => c.ID == 85).Text;
         //经验
-        two = EMainInterface.FirstOrDefault(c => c.ID == 86).Text;
+        expTitle = EMainInterface.FirstOrDefault(c => c.ID == 86).Text;
         //生命
         AH = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberHp").Text;
         //魔法
