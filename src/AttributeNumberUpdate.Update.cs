@@ -87,41 +87,41 @@ public partial class AttributeNumberUpdate : MonoBehaviour
             // own label is the caption, child 0 under it is the value, and, for HP and energy,
             // child 3 is the fill bar. Reordering these children in the scene moves values into
             // the wrong rows.
-            this.AttributeNumberMain.transform.GetChild(0).GetComponent<UILabel>().text = this.AH;
+            this.AttributeNumberMain.transform.GetChild(0).GetComponent<UILabel>().text = this.hpTitle;
             float lifeLimit = this.RoleStatus.FightAttribute.LifeLimit;
             float curHP = this.RoleStatus.CurHP;
             this.AttributeNumberMain.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = (curHP.ToString("f0") + "/" + lifeLimit.ToString("f0"));
             // If lifeLimit is 0, curHP / lifeLimit gives NaN or Infinity here, not an exception,
             // so the bar receives that value.
             this.AttributeNumberMain.transform.GetChild(0).GetChild(3).GetComponent<UISprite>().fillAmount = curHP / lifeLimit;
-            this.AttributeNumberMain.transform.GetChild(1).GetComponent<UILabel>().text = this.AM;
+            this.AttributeNumberMain.transform.GetChild(1).GetComponent<UILabel>().text = this.mpTitle;
             float energyLimit = this.RoleStatus.FightAttribute.EnergyLimit;
             float curMP = (float)this.RoleStatus.CurMP;
             this.AttributeNumberMain.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = (curMP.ToString("f0") + "/" + energyLimit.ToString("f0"));
             this.AttributeNumberMain.transform.GetChild(1).GetChild(3).GetComponent<UISprite>().fillAmount = curMP / energyLimit;
-            this.AttributeNumberMain.transform.GetChild(2).GetComponent<UILabel>().text = this.AA;
+            this.AttributeNumberMain.transform.GetChild(2).GetComponent<UILabel>().text = this.attackTitle;
             this.AttributeNumberMain.transform.GetChild(2).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.Attack.ToString();
-            this.AttributeNumberMain.transform.GetChild(3).GetComponent<UILabel>().text = this.AD;
+            this.AttributeNumberMain.transform.GetChild(3).GetComponent<UILabel>().text = this.defenceTitle;
             this.AttributeNumberMain.transform.GetChild(3).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.Defend.ToString();
-            this.AttributeNumberMain.transform.GetChild(4).GetComponent<UILabel>().text = this.AC;
+            this.AttributeNumberMain.transform.GetChild(4).GetComponent<UILabel>().text = this.criticalTitle;
             // The stored values are fractions shown as percentages with one decimal place. For
             // example, 0.125 becomes "12.5%".
             this.AttributeNumberMain.transform.GetChild(4).GetChild(0).GetComponent<UILabel>().text = (this.RoleStatus.FightAttribute.CriticalStrikeOdds * 100.0).ToString("F1") + "%";
-            this.AttributeNumberMain.transform.GetChild(5).GetComponent<UILabel>().text = this.ACN;
+            this.AttributeNumberMain.transform.GetChild(5).GetComponent<UILabel>().text = this.criticalNumberTitle;
             this.AttributeNumberMain.transform.GetChild(5).GetChild(0).GetComponent<UILabel>().text = (this.RoleStatus.FightAttribute.Critical * 100.0).ToString("F1") + "%";
-            this.AttributeNumberMain.transform.GetChild(6).GetComponent<UILabel>().text = this.AT;
+            this.AttributeNumberMain.transform.GetChild(6).GetComponent<UILabel>().text = this.toleranceTitle;
             this.AttributeNumberMain.transform.GetChild(6).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.Tolerance.ToString();
-            this.AttributeNumberMain.transform.GetChild(7).GetComponent<UILabel>().text = this.ADestory;
+            this.AttributeNumberMain.transform.GetChild(7).GetComponent<UILabel>().text = this.destroyTitle;
             this.AttributeNumberMain.transform.GetChild(7).GetChild(0).GetComponent<UILabel>().text = (this.RoleStatus.FightAttribute.PenetrateScale * 100.0).ToString("F1") + "%";
-            this.AttributeNumberMain.transform.GetChild(8).GetComponent<UILabel>().text = this.AS;
+            this.AttributeNumberMain.transform.GetChild(8).GetComponent<UILabel>().text = this.sunderTitle;
             this.AttributeNumberMain.transform.GetChild(8).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.Sunder.ToString();
-            this.AttributeNumberMain.transform.GetChild(9).GetComponent<UILabel>().text = this.AHR;
+            this.AttributeNumberMain.transform.GetChild(9).GetComponent<UILabel>().text = this.hpRevertSpeedTitle;
             this.AttributeNumberMain.transform.GetChild(9).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.LifeRevertSpeed.ToString("F1");
-            this.AttributeNumberMain.transform.GetChild(10).GetComponent<UILabel>().text = this.AMR;
+            this.AttributeNumberMain.transform.GetChild(10).GetComponent<UILabel>().text = this.mpRevertSpeedTitle;
             this.AttributeNumberMain.transform.GetChild(10).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.EnergyRevertSpeed.ToString("F1");
-            this.AttributeNumberMain.transform.GetChild(11).GetComponent<UILabel>().text = this.AMS;
+            this.AttributeNumberMain.transform.GetChild(11).GetComponent<UILabel>().text = this.moveSpeedTitle;
             this.AttributeNumberMain.transform.GetChild(11).GetChild(0).GetComponent<UILabel>().text = (this.RoleStatus.FightAttribute.MoveSpeed * 100.0).ToString("F1") + "%";
-            this.AttributeNumberMain.transform.GetChild(12).GetComponent<UILabel>().text = this.AJN;
+            this.AttributeNumberMain.transform.GetChild(12).GetComponent<UILabel>().text = this.jumpNumberTitle;
             // Both jump heights are shown in one cell. For example, 3 and 2 are shown as "3+2".
             this.AttributeNumberMain.transform.GetChild(12).GetChild(0).GetComponent<UILabel>().text = this.RoleStatus.FightAttribute.Jump1Height.ToString() + "+" + this.RoleStatus.FightAttribute.Jump2Height.ToString();
             // Children 16 and 17 hold gold and stage name, and they are written before 13 and 14.

@@ -20,22 +20,22 @@ public partial class AttributeNumberUpdate : MonoBehaviour
     public GameObject AttributeNumberUIEXPLable;
     public GameObject AttributeNumberUILvSprite;
     private string levelTitle, expTitle;
-    private string AH, AH1;
-    private string AM, AM1;
-    private string AA, AA1;
-    private string AD, AD1;
-    private string AC, AC1;
-    private string ACN, ACN1;
-    private string AT, AT1;
-    private string ADestory, ADestory1;
-    private string AS, AS1;
-    private string AHR, AHR1;
-    private string AMR, AMR1;
-    private string AMS, AMS1;
-    private string AJN, AJN1;
-    private string ASA, ASA1;
-    private string ABA, ABA1;
-    private string ABD, ABD1;
+    private string hpTitle, AH1;
+    private string mpTitle, AM1;
+    private string attackTitle, AA1;
+    private string defenceTitle, AD1;
+    private string criticalTitle, AC1;
+    private string criticalNumberTitle, ACN1;
+    private string toleranceTitle, AT1;
+    private string destroyTitle, ADestory1;
+    private string sunderTitle, AS1;
+    private string hpRevertSpeedTitle, AHR1;
+    private string mpRevertSpeedTitle, AMR1;
+    private string moveSpeedTitle, AMS1;
+    private string jumpNumberTitle, AJN1;
+    private string swordDamageAddTitle, ASA1;
+    private string blowDamageAddTitle, ABA1;
+    private string blowDamageDerateTitle, ABD1;
     private string DamageAdd;
     private string DamageDerate;
     private bool countBool = true;
@@ -54,37 +54,37 @@ public partial class AttributeNumberUpdate : MonoBehaviour
         //经验
         expTitle = EMainInterface.FirstOrDefault(c => c.ID == 86).Text;
         //生命
-        AH = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberHp").Text;
+        hpTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberHp").Text;
         //魔法
-        AM = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberMp").Text;
+        mpTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberMp").Text;
         //攻击
-        AA = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberAttack").Text;
+        attackTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberAttack").Text;
         //防御
-        AD = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberDefence").Text;
+        defenceTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberDefence").Text;
         //暴击
-        AC = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberCritial").Text;
+        criticalTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberCritial").Text;
         //暴击伤害
-        ACN = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberCritialNumber").Text;
+        criticalNumberTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberCritialNumber").Text;
         //韧性
-        AT = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberTolerance").Text;
+        toleranceTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberTolerance").Text;
         //破坏
-        ADestory = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberDestory").Text;
+        destroyTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberDestory").Text;
         //穿透
-        AS = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberSunder").Text;
+        sunderTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberSunder").Text;
         //自动回血速度
-        AHR = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberHpRevertSpeed").Text;
+        hpRevertSpeedTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberHpRevertSpeed").Text;
         //自动回蓝速度
-        AMR = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberMpRevertSpeed").Text;
+        mpRevertSpeedTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberMpRevertSpeed").Text;
         //移动速度
-        AMS = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberMoveSpeed").Text;
+        moveSpeedTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberMoveSpeed").Text;
         //跳跃次数
-        AJN = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberJumpNumber").Text;
+        jumpNumberTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberJumpNumber").Text;
         //翻滚伤害
-        ASA = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberSwordDamageAdd").Text;
+        swordDamageAddTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberSwordDamageAdd").Text;
         //挣脱伤害
-        ABA = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberBlowDamageAdd").Text;
+        blowDamageAddTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberBlowDamageAdd").Text;
         //被挣脱伤害
-        ABD = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberBlowDamageDerate").Text;
+        blowDamageDerateTitle = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberBlowDamageDerate").Text;
         //伤害加成
         DamageAdd = EMainInterface.FirstOrDefault(c => c.Name == "AttributeNumberDamageAdd").Text;
         // The damage-reduction label is looked up by Name like the other attributes, so a missing
