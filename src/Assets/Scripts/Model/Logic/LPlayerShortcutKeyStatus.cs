@@ -37,16 +37,16 @@ namespace Assets.Scripts.Model.Logic
                 IsSelected = false,
                 Position = position
             };
-            int have = 0;
+            int hotBarBonus = 0;
             if (LPlayerStatus.GetCurrentPlayer().GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.AddHotBarNum))
-                have = 2;
+                hotBarBonus = 2;
             // The slot takes at most ShortcutMaxNum plus 2 when the AddHotBarNum status is active.
             // For example, a stack of 150 with the bonus puts 101 in the slot and leaves 49 in the
             // inventory.
-            if (rolepProps.Num > ep.ShortcutMaxNum + have)
+            if (rolepProps.Num > ep.ShortcutMaxNum + hotBarBonus)
             {
-                rolepProps.Num = rolepProps.Num - (ep.ShortcutMaxNum + have);
-                newShortcutKey.Num = ep.ShortcutMaxNum + have;
+                rolepProps.Num = rolepProps.Num - (ep.ShortcutMaxNum + hotBarBonus);
+                newShortcutKey.Num = ep.ShortcutMaxNum + hotBarBonus;
             }
             else
             {
