@@ -657,10 +657,10 @@ namespace Assets.Scripts.Model.Logic
                             curEvent.Paramet2 = "0";
                         }
                         var amount = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
-                        var scidType = Int32.Parse(typeParam);
+                        var eventSkillID = Int32.Parse(typeParam);
                         // Paramet1 is a skill ID, where 0 means any skill. Only positive amounts
                         // count, and each is multiplied by the status stack count.
-                        if (scidType == 0 || skillID == scidType)
+                        if (eventSkillID == 0 || skillID == eventSkillID)
                         {
                             if (amount > 0)
                             {
@@ -731,8 +731,8 @@ namespace Assets.Scripts.Model.Logic
                             curEvent.Paramet2 = "0";
                         }
                         var amount = Single.Parse(curEvent.Paramet2, CultureInfo.InvariantCulture);
-                        var scidType = Int32.Parse(typeParam);
-                        if (scidType == 0 || skillID == scidType)
+                        var eventSkillID = Int32.Parse(typeParam);
+                        if (eventSkillID == 0 || skillID == eventSkillID)
                         {
                             // Only negative amounts are reductions here, scaled by stack count.
                             if (amount < 0)
