@@ -138,10 +138,10 @@ namespace Assets.Scripts.Model.Logic
                 // the larger added time wins.
                 Dictionary<string, string> statAddTimeDics = new Dictionary<string, string>();
 
-                var ftList = GetCurrentStatusFuncEventList(StatusFuncType.AddStatusTime, Launcher);
-                for (int i = 0; i < ftList.Count; i++)
+                var eventList = GetCurrentStatusFuncEventList(StatusFuncType.AddStatusTime, Launcher);
+                for (int i = 0; i < eventList.Count; i++)
                 {
-                    var e = ftList[i];
+                    var e = eventList[i];
 
                     //判断是否执行增加时间功能
                     if (!IsExecuteEvent(e, Launcher))
