@@ -180,10 +180,10 @@ namespace Assets.Scripts.Model.Logic
                             }
                             else if (IsHaveCurStatusFunc(StatusFuncType.ReplisomeTriggerEvent, cRes))
                             {
-                                var rep_list = GetTriggerReplisomeEventObjs(Receiver,cRes);
-                                for (int j = 0; j < rep_list.Count; j++)
+                                var replisomeObjs = GetTriggerReplisomeEventObjs(Receiver,cRes);
+                                for (int j = 0; j < replisomeObjs.Count; j++)
                                 {
-                                    ExcuteStatusEvent(ModelType.StatusLoopEvent, cModel.ID, rep_list[j], 1);
+                                    ExcuteStatusEvent(ModelType.StatusLoopEvent, cModel.ID, replisomeObjs[j], 1);
                                 }
                             }
                             else
