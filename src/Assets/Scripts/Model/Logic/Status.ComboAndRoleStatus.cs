@@ -23,10 +23,10 @@ namespace Assets.Scripts.Model.Logic
         /// <returns></returns>
         public static List<GameObject> GetTriggerReplisomeEventObjs(GameObject Launcher, CharStatusRes cRes)
         {
-            List<GameObject> oSpecialEffectLst = new List<GameObject>();
+            List<GameObject> triggerReplisomeObjs = new List<GameObject>();
             CharInstanceModel cModel = Launcher.GetComponent<CharInstanceModel>();
             if (null == cModel)
-                return oSpecialEffectLst;
+                return triggerReplisomeObjs;
 
             //这里“替身攻击者”是触发的替身攻击者，由此开始过滤起来，一定有替身攻击者，否则不会飞来飞去了。
             List<GameObject> replisomeObjs = cModel.GetSpecialReplisomeList();
@@ -51,7 +51,7 @@ namespace Assets.Scripts.Model.Logic
                 {
                     // This hands back the model's own list rather than a copy, so a caller that
                     // edits the result edits what GetSpecialReplisomeList returned.
-                    oSpecialEffectLst = replisomeObjs;
+                    triggerReplisomeObjs = replisomeObjs;
                 }
                 else
                 {
@@ -61,19 +61,19 @@ namespace Assets.Scripts.Model.Logic
 
                         for (int k = 0; k < replisomeObjs.Count; k++)
                         {
-                            if (isNear && replisomeObjs[k].GetComponent<ReplisomeObj>().isNearAttackReplisome && !oSpecialEffectLst.Contains(replisomeObjs[k]))
+                            if (isNear && replisomeObjs[k].GetComponent<ReplisomeObj>().isNearAttackReplisome && !triggerReplisomeObjs.Contains(replisomeObjs[k]))
                             {
-                                oSpecialEffectLst.Add(replisomeObjs[k]);
+                                triggerReplisomeObjs.Add(replisomeObjs[k]);
                             }
-                            else if (!isNear && !replisomeObjs[k].GetComponent<ReplisomeObj>().isNearAttackReplisome && !oSpecialEffectLst.Contains(replisomeObjs[k]))
+                            else if (!isNear && !replisomeObjs[k].GetComponent<ReplisomeObj>().isNearAttackReplisome && !triggerReplisomeObjs.Contains(replisomeObjs[k]))
                             {
-                                oSpecialEffectLst.Add(replisomeObjs[k]);
+                                triggerReplisomeObjs.Add(replisomeObjs[k]);
                             }
                         }
                     }
                 }
             }
-            return oSpecialEffectLst;
+            return triggerReplisomeObjs;
         }
 
         /// <summary>
