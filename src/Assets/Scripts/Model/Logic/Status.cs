@@ -648,7 +648,7 @@ namespace Assets.Scripts.Model.Logic
             return fightAttrResult;
         }
 
-        private static EFightRoleAttribute AddBufferFightAttribute(CharInstanceModel charInstanceModel,int percent, int account, EFightRoleAttribute fightAttrResult, EStatusFightAttribute addFight)
+        private static EFightRoleAttribute AddBufferFightAttribute(CharInstanceModel charInstanceModel,int percent, int addCount, EFightRoleAttribute fightAttrResult, EStatusFightAttribute addFight)
         {
             int tempSuccess = UnityEngine.Random.Range(0, 100);
             if (tempSuccess <= percent)
@@ -657,7 +657,7 @@ namespace Assets.Scripts.Model.Logic
                 // status.
                 if (addFight.PreStatus == StatusFuncType.None || (addFight.PreStatus != StatusFuncType.None && charInstanceModel.IsHaveCurrentStatus(addFight.PreStatus)))
                 {
-                    fightAttrResult = fightAttrResult + addFight.ConvertToEntity(account);
+                    fightAttrResult = fightAttrResult + addFight.ConvertToEntity(addCount);
                 }
             }
 
