@@ -685,15 +685,15 @@ namespace Assets.Scripts.Model.Logic
             for (int i = 0; i < cmodel.m_CharStatusResList.Count; i++)
             {
                 CharStatusRes cRes = cmodel.m_CharStatusResList[i];
-                List<EStatusFuncEvent> FairCount = null;
+                List<EStatusFuncEvent> statusEvents = null;
                 // Only events of the requested type are gathered, across all statuses, whether or
                 // not they have expired.
                 if (cRes.statusFuncEventList != null && cRes.statusFuncEventList.ContainsKey(type))
                 {
-                    FairCount = cRes.statusFuncEventList[type];
-                    if (FairCount.Count > 0)
+                    statusEvents = cRes.statusFuncEventList[type];
+                    if (statusEvents.Count > 0)
                     {
-                        StatusFuncList.AddRange(FairCount);
+                        StatusFuncList.AddRange(statusEvents);
                     }
                 }
             }
