@@ -114,13 +114,13 @@ public partial class CharCtr : MonoBehaviour
                         // The character is snapped to the near face of the ladder: the ladder's
                         // center minus half its X scale, minus the capsule radius. This assumes
                         // the ladder's scale matches its visible width.
-                        float tmp = CurrentLadder.transform.position.x - CurrentLadder.transform.localScale.x / 2 - GetComponent<CapsuleCollider>().radius;
-                        gameObject.transform.position = new Vector3(tmp, gameObject.transform.position.y, gameObject.transform.position.z);
+                        float snapX = CurrentLadder.transform.position.x - CurrentLadder.transform.localScale.x / 2 - GetComponent<CapsuleCollider>().radius;
+                        gameObject.transform.position = new Vector3(snapX, gameObject.transform.position.y, gameObject.transform.position.z);
                     }
                 } else {
                     if (CurrentLadder.transform.position.x < gameObject.transform.position.x) {
-                        float tmp = CurrentLadder.transform.position.x + CurrentLadder.transform.localScale.x / 2 + GetComponent<CapsuleCollider>().radius;
-                        gameObject.transform.position = new Vector3(tmp, gameObject.transform.position.y, gameObject.transform.position.z);
+                        float snapX = CurrentLadder.transform.position.x + CurrentLadder.transform.localScale.x / 2 + GetComponent<CapsuleCollider>().radius;
+                        gameObject.transform.position = new Vector3(snapX, gameObject.transform.position.y, gameObject.transform.position.z);
                     }
                 }
             }
