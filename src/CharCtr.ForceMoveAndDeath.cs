@@ -213,10 +213,10 @@ public partial class CharCtr : MonoBehaviour
                     // and the id is cleared so this runs only once.
                     if (GetCharStateParams().m_DeadStatus > 0)
                     {
-                        CharStatusRes bigstatue = Status.GetStatus(this.gameObject, GetCharStateParams().m_DeadStatus);
-                        if (bigstatue != null)
+                        CharStatusRes deadStatus = Status.GetStatus(this.gameObject, GetCharStateParams().m_DeadStatus);
+                        if (deadStatus != null)
                         {
-                            bigstatue.m_CurLastTime = 0f;
+                            deadStatus.m_CurLastTime = 0f;
                         }
                         GetCharStateParams().m_DeadStatus = 0;
                     }
@@ -237,10 +237,10 @@ public partial class CharCtr : MonoBehaviour
             GetComponent<CharInstanceModel>().RoleStatus.CurHP = 0;
             if (GetCharStateParams().m_DeadStatus > 0)
             {
-                CharStatusRes bigstatue = Status.GetStatus(this.gameObject, GetCharStateParams().m_DeadStatus);
-                if (bigstatue != null)
+                CharStatusRes deadStatus = Status.GetStatus(this.gameObject, GetCharStateParams().m_DeadStatus);
+                if (deadStatus != null)
                 {
-                    bigstatue.m_CurLastTime = 0f;
+                    deadStatus.m_CurLastTime = 0f;
                 }
                 GetCharStateParams().m_DeadStatus = 0;
             }
