@@ -137,8 +137,8 @@ public partial class CharCtr : MonoBehaviour
                 // then left unchanged.
                 return;
             }
-            CharSkillCtr sschar = gameObject.GetComponent<CharSkillCtr>();
-            if (sschar == null)
+            CharSkillCtr charSkillCtr = gameObject.GetComponent<CharSkillCtr>();
+            if (charSkillCtr == null)
             {
                 Debug.Log("Find CharSkillCtr Faild in gameobject: " + gameObject.name);
                 return;
@@ -156,7 +156,7 @@ public partial class CharCtr : MonoBehaviour
                     {
                         currclip = currclip + "_End";
                         animator.Play(currclip, 0);
-                        sschar.OnSkillEnds(null, false, false);
+                        charSkillCtr.OnSkillEnds(null, false, false);
                     }
                 }
             }//在技能状态 则根据不同动作结束技能
@@ -164,11 +164,11 @@ public partial class CharCtr : MonoBehaviour
             {
                 if (m_CharStatesParams.m_IsMoving)
                 {
-                    sschar.OnSkillEnds(null, false, false);
+                    charSkillCtr.OnSkillEnds(null, false, false);
                 }
                 else
                 {
-                    sschar.OnSkillEnds(null, false, false);
+                    charSkillCtr.OnSkillEnds(null, false, false);
                 }
             }
             else//玩家击飞空中状态结束后，强制向地面掉落准备执行倒地
