@@ -339,8 +339,8 @@ namespace Assets.Scripts.Model.Logic
 						if (excuteTemplate.ExcuteType == TaskExcuteType.PlayerKillWithTimeAndNum)
 						{
 							TaskCtr taskCtr = context.GetParamsValue<TaskCtr>("TaskCtr");
-							float nesTargetValue = float.Parse(excuteTemplate.TargetValue, CultureInfo.InvariantCulture);
-							if (taskCtr.PlayerKillWithTime > nesTargetValue)
+							float timeLimit = float.Parse(excuteTemplate.TargetValue, CultureInfo.InvariantCulture);
+							if (taskCtr.PlayerKillWithTime > timeLimit)
 							{
 								excuteStatus.TargetValue = string.Empty;
 								excuteStatus.TargetNum = 0;
