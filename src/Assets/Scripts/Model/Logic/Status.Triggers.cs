@@ -439,18 +439,18 @@ namespace Assets.Scripts.Model.Logic
         {
             // Each Aura event rolls on its own, so one holder can apply several aura statuses to
             // the same receiver in a single call.
-            List<EStatusFuncEvent> gEvents_Add = GetCurrentStatusFuncEventList(StatusFuncType.Aura, Launcher);
-            if (gEvents_Add.Count == 0)
+            List<EStatusFuncEvent> eventList = GetCurrentStatusFuncEventList(StatusFuncType.Aura, Launcher);
+            if (eventList.Count == 0)
             {
                 return;
             }
-            for (int i = 0; i < gEvents_Add.Count; i++)
+            for (int i = 0; i < eventList.Count; i++)
             {
-                if (IsExecuteEvent(gEvents_Add[i], Launcher) == false)
+                if (IsExecuteEvent(eventList[i], Launcher) == false)
                 {
                     continue;
                 }
-                int auraStatus = int.Parse(gEvents_Add[i].Paramet1);
+                int auraStatus = int.Parse(eventList[i].Paramet1);
                 AddStatusToChar(Launcher, Recevier, auraStatus);
 
             }
@@ -466,8 +466,8 @@ namespace Assets.Scripts.Model.Logic
             // Statuses are read from the attacker. A hit on a part (CharPartCtr) is redirected to
             // the character that owns the part, and is flagged so that status 418 does not fire
             // its own event from a part hit.
-            List<EStatusFuncEvent> gEvents_Add = GetCurrentStatusFuncEventList(StatusFuncType.HitTagger, Launcher);
-            if (gEvents_Add.Count == 0)
+            List<EStatusFuncEvent> eventList = GetCurrentStatusFuncEventList(StatusFuncType.HitTagger, Launcher);
+            if (eventList.Count == 0)
             {
                 return;
             }
@@ -477,15 +477,15 @@ namespace Assets.Scripts.Model.Logic
                 sliderHit = true;
                 Recevier = Recevier.GetComponent<CharPartCtr>().CharObj; 
             }
-            for (int i = 0; i < gEvents_Add.Count; i++)
+            for (int i = 0; i < eventList.Count; i++)
             {
-                if (IsExecuteEvent(gEvents_Add[i], Launcher) == false)
+                if (IsExecuteEvent(eventList[i], Launcher) == false)
                 {
                     continue;
                 }
-                CharStatusRes cRes = GetCurrentCharStatusInfo(gEvents_Add[i], Launcher);
+                CharStatusRes cRes = GetCurrentCharStatusInfo(eventList[i], Launcher);
                 bool isHitTrigger = false;
-                bool.TryParse(gEvents_Add[i].Paramet3, out isHitTrigger);
+                bool.TryParse(eventList[i].Paramet3, out isHitTrigger);
                 // It needs a status record and a ready delay (zero or below), then either a true
                 // Paramet3, no CasterSkillID or a match with curSkillID.
                 if (cRes != null && cRes.TriggerDelayTime <= 0 && ((cRes.CasterSkillID > 0 && cRes.CasterSkillID == curSkillID) || cRes.CasterSkillID == 0 || isHitTrigger))
@@ -493,8 +493,8 @@ namespace Assets.Scripts.Model.Logic
                     // Paramet1 decides who receives the buff and the event: true means the
                     // attacker, false means the target. Paramet2 is a status ID to add, and 0 or
                     // below adds nothing. Both fields must parse, or an exception is thrown.
-                    bool isOwner = bool.Parse(gEvents_Add[i].Paramet1);
-                    int operatorBuff = int.Parse(gEvents_Add[i].Paramet2);
+                    bool isOwner = bool.Parse(eventList[i].Paramet1);
+                    int operatorBuff = int.Parse(eventList[i].Paramet2);
                     if (isOwner)
                     {
                         if (operatorBuff > 0)
@@ -535,22 +535,22 @@ namespace Assets.Scripts.Model.Logic
         {
             // Statuses are read from the character being hit. Paramet1 set to true runs the event
             // on that character, and false runs it on the attacker.
-            List<EStatusFuncEvent> gEvents_Add = GetCurrentStatusFuncEventList(StatusFuncType.GetHitTrigger, Recevier);
-            if (gEvents_Add.Count == 0)
+            List<EStatusFuncEvent> eventList = GetCurrentStatusFuncEventList(StatusFuncType.GetHitTrigger, Recevier);
+            if (eventList.Count == 0)
             {
                 return;
             }
-            for (int i = 0; i < gEvents_Add.Count; i++)
+            for (int i = 0; i < eventList.Count; i++)
             {
-                if (IsExecuteEvent(gEvents_Add[i], Recevier) == false)
+                if (IsExecuteEvent(eventList[i], Recevier) == false)
                 {
                     continue;
                 }
-                CharStatusRes cRes = GetCurrentCharStatusInfo(gEvents_Add[i], Recevier);
+                CharStatusRes cRes = GetCurrentCharStatusInfo(eventList[i], Recevier);
                 // A status that is still in its delay is skipped, even after its roll has passed.
                 if (cRes.TriggerDelayTime > 0)
                 { continue; }
-                bool isOwner = bool.Parse(gEvents_Add[i].Paramet1);
+                bool isOwner = bool.Parse(eventList[i].Paramet1);
                 if (isOwner)
                 {
                     ExcuteStatusEvent(ModelType.StatusTrigger, cRes.MoldeID, Recevier);
@@ -573,22 +573,22 @@ namespace Assets.Scripts.Model.Logic
         /// <param name="Recevier">状态接受者.</param>
         public static void TriggerInterrupt(StatusFuncType type, GameObject Launcher, GameObject Recevier)
         {
-            List<EStatusFuncEvent> gEvents_Add = GetCurrentStatusFuncEventList(type, Launcher);
-            if (gEvents_Add.Count == 0)
+            List<EStatusFuncEvent> eventList = GetCurrentStatusFuncEventList(type, Launcher);
+            if (eventList.Count == 0)
             {
                 return;
             }
-            for (int i = 0; i < gEvents_Add.Count; i++)
+            for (int i = 0; i < eventList.Count; i++)
             {
-                if (IsExecuteEvent(gEvents_Add[i], Launcher) == false)
+                if (IsExecuteEvent(eventList[i], Launcher) == false)
                 {
                     continue;
                 }
                 bool isOwner = false;
                 // A missing or unreadable Paramet1 counts as false, so the event then runs on the
                 // receiver. Interrupt triggers do not use a delay.
-                bool.TryParse(gEvents_Add[i].Paramet1, out isOwner);
-                CharStatusRes cRes = GetCurrentCharStatusInfo(gEvents_Add[i], Launcher);
+                bool.TryParse(eventList[i].Paramet1, out isOwner);
+                CharStatusRes cRes = GetCurrentCharStatusInfo(eventList[i], Launcher);
                 if (!isOwner)
                 {
                     ExcuteStatusEvent(ModelType.StatusTrigger, cRes.MoldeID, Recevier);
@@ -608,8 +608,8 @@ namespace Assets.Scripts.Model.Logic
         /// </summary>
         public static void DeadTrigger(GameObject Launcher, int curDamage)
         {
-            List<EStatusFuncEvent> gEvents_Add = GetCurrentStatusFuncEventList(StatusFuncType.DeadTagger, Launcher);
-            if (gEvents_Add.Count == 0)
+            List<EStatusFuncEvent> eventList = GetCurrentStatusFuncEventList(StatusFuncType.DeadTagger, Launcher);
+            if (eventList.Count == 0)
             {
                 return;
             }
@@ -625,9 +625,9 @@ namespace Assets.Scripts.Model.Logic
                     // While airborne, the death trigger goes on only if at least one DeadTagger
                     // event has Paramet2 set to true. One such event lets every event through,
                     // including the ones marked false.
-                    for (int i = 0; i < gEvents_Add.Count; i++)
+                    for (int i = 0; i < eventList.Count; i++)
                     {
-                        var gEvent = gEvents_Add[i];
+                        var gEvent = eventList[i];
                         bool onFloat = bool.Parse(gEvent.Paramet2);
                         if (onFloat)
                         {
@@ -639,9 +639,9 @@ namespace Assets.Scripts.Model.Logic
                     { return; }
                 }
             }
-            for (int i = 0; i < gEvents_Add.Count; i++)
+            for (int i = 0; i < eventList.Count; i++)
             {
-                EStatusFuncEvent gEvent = gEvents_Add[i];
+                EStatusFuncEvent gEvent = eventList[i];
                 if (IsExecuteEvent(gEvent, Launcher) == false)
                 {
                     continue;
