@@ -402,10 +402,10 @@ namespace Assets.Scripts.Model.Logic
             int maxEmphasisID = 0;
             if (charModel.IsHaveCurrentStatus(StatusFuncType.SelfSkillEmphasis))
             {
-                var gEvents = GetCurrentStatusFuncEventList(StatusFuncType.SelfSkillEmphasis, Recevier);
-                for (int i = 0; i < gEvents.Count; i++)
+                var eventList = GetCurrentStatusFuncEventList(StatusFuncType.SelfSkillEmphasis, Recevier);
+                for (int i = 0; i < eventList.Count; i++)
                 {
-                    EStatusFuncEvent gEvent = gEvents[i];
+                    EStatusFuncEvent gEvent = eventList[i];
                     int emphasisID = int.Parse(gEvent.Paramet1);
                     ESkillEmphasis skillEmp = LBase.Get<ESkillEmphasis>(emphasisID);
                     // From the active emphases that match skillID, the one with the highest Level
