@@ -330,14 +330,14 @@ namespace Assets.Scripts.Model.Logic
                 }
                 else
                 {
-                    CharStatusRes vStatus = GetStatus(launcher, addStatus);
-                    if (vStatus != null)
+                    CharStatusRes stackedStatus = GetStatus(launcher, addStatus);
+                    if (stackedStatus != null)
                     {
                         // Stacks are added one AddStatusToChar call at a time to close the gap.
                         // When HP has recovered, the layer count is lowered directly instead.
-                        if (vStatus.m_AddBufferCount < addCount)
+                        if (stackedStatus.m_AddBufferCount < addCount)
                         {
-                            int difCount = addCount - vStatus.m_AddBufferCount;
+                            int difCount = addCount - stackedStatus.m_AddBufferCount;
                             while (difCount > 0)
                             {
                                 difCount--;
@@ -346,14 +346,14 @@ namespace Assets.Scripts.Model.Logic
                         }
                         else
                         {
-                            vStatus.m_AddBufferCount = addCount;
+                            stackedStatus.m_AddBufferCount = addCount;
                         }
                         // With no stacks left, the link is cleared and the stacked status's time
                         // is set to 0.
-                        if (vStatus.m_AddBufferCount == 0)
+                        if (stackedStatus.m_AddBufferCount == 0)
                         {
                             cStatus.m_ExtrasStatusID = 0;
-                            vStatus.m_CurLastTime = 0;
+                            stackedStatus.m_CurLastTime = 0;
                         }
                     }
                     else
