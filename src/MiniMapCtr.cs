@@ -892,10 +892,10 @@ public class MiniMapCtr : MonoBehaviour
         this.Mapobj.transform.parent = panel.transform;
         // The factor 5 is Scale / 2. This offsets the sprite so its centre lines up with a map of
         // MapWidth * Scale pixels.
-        float mmoj = map.width / 2 - gate.MapWidth * 5;
-        float mnoj = map.height / 2 - gate.MapHeight * 5;
+        float mapOffsetX = map.width / 2 - gate.MapWidth * 5;
+        float mapOffsetY = map.height / 2 - gate.MapHeight * 5;
         this.Mapobj.transform.localPosition = new Vector3(0, 0, 0);
-        this.Mapobj.transform.localPosition = new Vector3(Mapobj.transform.localPosition.x + mmoj, Mapobj.transform.localPosition.y + mnoj, 0);
+        this.Mapobj.transform.localPosition = new Vector3(Mapobj.transform.localPosition.x + mapOffsetX, Mapobj.transform.localPosition.y + mapOffsetY, 0);
         for (int u = 0; u < stageIM.MapGridList.Count; u++)
         {
             stageIM.MapGridList[u].ID = u;
