@@ -899,24 +899,24 @@ public class MiniMapCtr : MonoBehaviour
         for (int u = 0; u < stageIM.MapGridList.Count; u++)
         {
             stageIM.MapGridList[u].ID = u;
-            float ARX = stageIM.MapGridList[u].StartX - start.x;
-            int ARXW = (int)(stageIM.MapGridList[u].Width * Scale);
-            float ARY = stageIM.MapGridList[u].StartY - start.y;
-            int ARYH = (int)(stageIM.MapGridList[u].Height * Scale);
+            float gridOffsetX = stageIM.MapGridList[u].StartX - start.x;
+            int gridWidth = (int)(stageIM.MapGridList[u].Width * Scale);
+            float gridOffsetY = stageIM.MapGridList[u].StartY - start.y;
+            int gridHeight = (int)(stageIM.MapGridList[u].Height * Scale);
             bool ARBoHB = stageIM.MapGridList[u].HaveBeenTo;
-            int ARXXZ = (int)(ARX * Scale);
-            int ARYXZ = (int)(ARY * Scale);
+            int gridPixelX = (int)(gridOffsetX * Scale);
+            int gridPixelY = (int)(gridOffsetY * Scale);
             GameObject nBlack = null;
             nBlack = Instantiate(GameResource.Load("Prefabs/UI/MapBlack")) as GameObject;
             nBlack.transform.parent = this.Mapobj.transform;
             // Tiles are drawn at twice the grid size (i = 2) and stay centred on the grid.
-            nBlack.GetComponent<UISprite>().width = ARXW * i;
-            nBlack.GetComponent<UISprite>().height = ARYH * i;
+            nBlack.GetComponent<UISprite>().width = gridWidth * i;
+            nBlack.GetComponent<UISprite>().height = gridHeight * i;
             nBlack.GetComponent<UISprite>().depth = 5;
-            nBlack.transform.GetChild(0).GetComponent<UISprite>().width = ARXW * i;
-            nBlack.transform.GetChild(0).GetComponent<UISprite>().height = ARYH * i;
+            nBlack.transform.GetChild(0).GetComponent<UISprite>().width = gridWidth * i;
+            nBlack.transform.GetChild(0).GetComponent<UISprite>().height = gridHeight * i;
             nBlack.transform.localScale = new Vector3(1, 1, 1);
-            nBlack.transform.localPosition = new Vector3((ARXXZ + ARXW / 2) - map.width / 2, (ARYXZ + ARYH / 2) - map.height / 2);
+            nBlack.transform.localPosition = new Vector3((gridPixelX + gridWidth / 2) - map.width / 2, (gridPixelY + gridHeight / 2) - map.height / 2);
             nBlack.transform.GetChild(0).GetComponent<UISprite>().depth = 5;
             nBlack.name = stageIM.MapGridList[u].ID.ToString();
             if (ARBoHB)
