@@ -903,7 +903,7 @@ public class MiniMapCtr : MonoBehaviour
             int gridWidth = (int)(stageIM.MapGridList[u].Width * Scale);
             float gridOffsetY = stageIM.MapGridList[u].StartY - start.y;
             int gridHeight = (int)(stageIM.MapGridList[u].Height * Scale);
-            bool ARBoHB = stageIM.MapGridList[u].HaveBeenTo;
+            bool haveBeenTo = stageIM.MapGridList[u].HaveBeenTo;
             int gridPixelX = (int)(gridOffsetX * Scale);
             int gridPixelY = (int)(gridOffsetY * Scale);
             GameObject nBlack = null;
@@ -919,7 +919,7 @@ public class MiniMapCtr : MonoBehaviour
             nBlack.transform.localPosition = new Vector3((gridPixelX + gridWidth / 2) - map.width / 2, (gridPixelY + gridHeight / 2) - map.height / 2);
             nBlack.transform.GetChild(0).GetComponent<UISprite>().depth = 5;
             nBlack.name = stageIM.MapGridList[u].ID.ToString();
-            if (ARBoHB)
+            if (haveBeenTo)
             {
                 nBlack.GetComponent<UISprite>().alpha = 0f;
             }
