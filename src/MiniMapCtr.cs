@@ -886,9 +886,9 @@ public class MiniMapCtr : MonoBehaviour
         UISprite map = this.Mapobj.GetComponent<UISprite>();
         GameObject up = Mapobj.transform.parent.gameObject;
         GameObject panel = Mapobj.transform.parent.gameObject;
-        UIPanel panelll = panel.GetComponent<UIPanel>();
+        UIPanel clipPanel = panel.GetComponent<UIPanel>();
         // The clip region is sized to the whole map at Scale, plus a 10 px margin.
-        panelll.baseClipRegion = new Vector4(panelll.baseClipRegion.x, panelll.baseClipRegion.y, (float)(gate.MapWidth * Scale) + 10, (float)(gate.MapHeight * Scale) + 10);
+        clipPanel.baseClipRegion = new Vector4(clipPanel.baseClipRegion.x, clipPanel.baseClipRegion.y, (float)(gate.MapWidth * Scale) + 10, (float)(gate.MapHeight * Scale) + 10);
         this.Mapobj.transform.parent = panel.transform;
         // The factor 5 is Scale / 2. This offsets the sprite so its centre lines up with a map of
         // MapWidth * Scale pixels.
