@@ -888,7 +888,7 @@ public class MiniMapCtr : MonoBehaviour
         GameObject panel = Mapobj.transform.parent.gameObject;
         UIPanel clipPanel = panel.GetComponent<UIPanel>();
         // The clip region is sized to the whole map at Scale, plus a 10 px margin.
-        clipPanel.baseClipRegion = new Vector4(clipPanel.baseClipRegion.x, clipPanel.baseClipRegion.y, (float)(gate.MapWidth * Scale) + 10, (float)(gate.MapHeight * Scale) + 10);
+        clipPanel.baseClipRegion = new Vector4(clipPanel.baseClipRegion.x, clipPanel.baseClipRegion.y, gate.MapWidth * Scale + 10, gate.MapHeight * Scale + 10);
         this.Mapobj.transform.parent = panel.transform;
         // The factor 5 is Scale / 2. This offsets the sprite so its centre lines up with a map of
         // MapWidth * Scale pixels.
