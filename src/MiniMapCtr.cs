@@ -780,11 +780,11 @@ public class MiniMapCtr : MonoBehaviour
 
         Vector3 start = (Vector3)OneParamet.GetParametValue(gate.MapStartPosition, "vector3", Vector3.zero);
 
-        float faXixang = realMapObjPosition.x - start.x;
-        float faYixang = realMapObjPosition.y - start.y;
+        float offsetX = realMapObjPosition.x - start.x;
+        float offsetY = realMapObjPosition.y - start.y;
 
-        int miniMapObjX = (int)(faXixang * Scale);
-        int miniMapObjY = (int)(faYixang * Scale);
+        int miniMapObjX = (int)(offsetX * Scale);
+        int miniMapObjY = (int)(offsetY * Scale);
 
         // Only the player marker drives auto-scroll. While the menu is open and the user has
         // scrolled manually, the map stays where the user left it.
