@@ -1551,13 +1551,13 @@ public class MiniMapCtr : MonoBehaviour
 
         foreach (KeyValuePair<int, ReturnData> item in returnTaskIDToWorpData)
         {
-            var tsak = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == item.Key);
+            var task = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == item.Key);
 
-            if (tsak != null && tsak.State == IMRoleTaskState.GetRewards)
+            if (task != null && task.State == IMRoleTaskState.GetRewards)
             {
                 // Task 8000003 is skipped once 8000006 is also rewarded and qualifies, so the later
                 // entry for the same area takes over.
-                if (tsak.TaskTemplateID == 8000003)
+                if (task.TaskTemplateID == 8000003)
                 {
                     var nextTask = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == 8000006);
                     var laterTask = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == 15000003);
@@ -1569,7 +1569,7 @@ public class MiniMapCtr : MonoBehaviour
                 }
                 // Task 8000006 is skipped while task 15000003 exists and is not yet rewarded. If
                 // 15000003 is absent from the list, 8000006 still qualifies.
-                if (tsak.TaskTemplateID == 8000006)
+                if (task.TaskTemplateID == 8000006)
                 {
                     var laterTask = currentPlayerStatus.TaskList.FirstOrDefault(c => c.TaskTemplateID == 15000003);
                     if (laterTask != null && laterTask.State != IMRoleTaskState.GetRewards)
