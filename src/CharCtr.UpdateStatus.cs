@@ -560,7 +560,7 @@ public partial class CharCtr : MonoBehaviour {
         // point is removed every m_SpecialCountCoolingTime seconds, and the count is floored at 0.
         if (m_CharStatesParams.m_SpecialCountCoolingTime > 0.0f)
         {
-            var temp = m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime;
+            var previousDeltaTime = m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime;
             m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime -= curTime;
             m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime = Mathf.Max(-1, m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime);
 
@@ -570,7 +570,7 @@ public partial class CharCtr : MonoBehaviour {
                 m_CharStatesParams.m_CurrentSpecialCountCoolingTime = Mathf.Max(0, m_CharStatesParams.m_CurrentSpecialCountCoolingTime);
             }
 
-            if(temp > 0.0f && m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime <= 0.0f)
+            if(previousDeltaTime > 0.0f && m_CharStatesParams.m_CurrentSpecialCountCoolingDeltaTime <= 0.0f)
             {
                 m_CharStatesParams.m_CurrentSpecialCountCoolingTime = m_CharStatesParams.m_SpecialCountCoolingTime;
             }
