@@ -76,8 +76,8 @@ public partial class CharCtr : MonoBehaviour {
         // in neither CS_BossOracleS_5 nor CS_BossOracleS_5_End.
         if (GetCharStateParams().m_IsExcuteSpecialDeadSkill)
         {
-            AnimatorStateInfo asi1 = gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-            if (!asi1.IsName("CS_BossOracleS_5"))
+            AnimatorStateInfo specialDeadState = gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
+            if (!specialDeadState.IsName("CS_BossOracleS_5"))
             {
                 if (!(gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CS_BossOracleS_5_End")))
                 {
