@@ -534,7 +534,7 @@ public class CharSkillCtr : MonoBehaviour
                 if (tmpSkill.IsBreakOther && !tmpSkill.IsReplaceSkill)
                 {
                     //根据当前角度和技能CD判断当前技能是否能打断当前播放技能
-                    bool isbreak = SkillBreak(tmpCast.SkillID, cparams.IsCharForword,disableTime:0,isCasted: true, isqe: false, isSetKeyCode: true, CommandID: LastComm);
+                    bool isbreak = SkillBreak(tmpCast.SkillID, cparams.IsCharForword,disableTime:0,isCasted: true, isQESkill: false, isSetKeyCode: true, CommandID: LastComm);
                     if (isbreak)
                     {
                         castedSkill = tmpCast;
@@ -791,7 +791,7 @@ public class CharSkillCtr : MonoBehaviour
         return returnValue;
     }
 
-    public bool SkillBreak(int skillid, bool charForword, float disableTime = 0, bool isCasted = true, bool isqe = false, bool isSetKeyCode = false, int CommandID = 0,bool isCombo = false, bool isReplaceSkill = false)
+    public bool SkillBreak(int skillid, bool charForword, float disableTime = 0, bool isCasted = true, bool isQESkill = false, bool isSetKeyCode = false, int CommandID = 0,bool isCombo = false, bool isReplaceSkill = false)
     {
         CharInstanceModel charModel = GetComponent<CharInstanceModel>();
         CharCtr charCtr = GetComponent<CharCtr>();
@@ -824,8 +824,8 @@ public class CharSkillCtr : MonoBehaviour
             charModel.RoleStatus.SkillCastList.Add(skillCast);
         }
 
-        // This reads as (isqe && !IsEnable) || isReplaceSkill.
-        if (isqe && !skillCast.IsEnable || isReplaceSkill)
+        // This reads as (isQESkill && !IsEnable) || isReplaceSkill.
+        if (isQESkill && !skillCast.IsEnable || isReplaceSkill)
         {
             skillCast.IsEnable = true;
         }
@@ -878,7 +878,7 @@ public class CharSkillCtr : MonoBehaviour
 
                     // Records the facing before the turn attempt below.
                     charCtr.GetCharStateParams().BreakSkillForward = charCtr.GetCharStateParams().IsCharForword;
-                    bool turned = charCtr.SetCharForword(charForword,true, isqe, true);
+                    bool turned = charCtr.SetCharForword(charForword,true, isQESkill, true);
                     // A failed turn only aborts for roles that need to turn.
                     if (!turned && charCtr.roleEntity.NeedTurn)
                     {
@@ -953,7 +953,7 @@ public class CharSkillCtr : MonoBehaviour
                     SetInSkill(true);
                     
                     //如果是QE技能顺滑，那么我们强制把转身设为0，已经是朝向主角了
-                    if (isqe)
+                    if (isQESkill)
                     {
                         charCtr.GetCharStateParams().m_ForbidChangeForwardTime = 0.1f;
                     }
@@ -986,7 +986,7 @@ public class CharSkillCtr : MonoBehaviour
                     ani.Play(skill.ClipName, 0, 0f);
 
 
-                    if (isqe)
+                    if (isQESkill)
                     {
                         UIGlobCtr.Instance.QEInfoObj.UseQE();
                     }
