@@ -68,7 +68,7 @@ public class GateController : MonoBehaviour
     /// </summary>
     private static bool IsLoadMainUI = false;
     private BlackCtr BlackCtr;
-    private int bfb = 0;
+    private int loadingPercent = 0;
 
     void Start()
     {
@@ -102,7 +102,7 @@ public class GateController : MonoBehaviour
 
     /// <summary>
     /// Loads the gate in stages, yielding briefly between them so the loading screen can redraw;
-    /// bfb is the percentage shown; after object creation it goes 5, 6 (neighbours queued), 8.
+    /// loadingPercent is the percentage shown; after object creation it goes 5, 6 (neighbours queued), 8.
     /// </summary>
     IEnumerator LoadGate()
     {
@@ -123,44 +123,44 @@ public class GateController : MonoBehaviour
         if (GateSceneUpdate != null)
             GateSceneUpdate.transform.parent = ActiveObjects.transform;
 
-        // bfb is copied to the loading screen in Update each frame.
-        bfb = 1;
+        // loadingPercent is copied to the loading screen in Update each frame.
+        loadingPercent = 1;
         yield return new WaitForSeconds(0.04f);
         CreateSkillAreaPool();
         UIPoolManager.LoadPoolManager();
 
-        bfb = 2;
+        loadingPercent = 2;
         yield return new WaitForSeconds(0.02f);
         DeleteAUXChar();
 
-        bfb = 3;
+        loadingPercent = 3;
         yield return new WaitForSeconds(0.02f);
         LoadDebugOrTeachData();
 
-        bfb = 4;
+        loadingPercent = 4;
         yield return new WaitForSeconds(0.02f);
         LoadBGMusic();
 
-        bfb = 5;
+        loadingPercent = 5;
         yield return new WaitForSeconds(0.02f);
         CreateGateObj();
         // Asset bundles are released once gate objects exist, before NPCs are mounted.
         RENNETIXResource.UnLoadAllAssetBundle();
 
         // The first gate of an entry queues its neighbours once its own InitGate is done.
-        bfb = 6;
+        loadingPercent = 6;
         yield return new WaitForSeconds(0.02f);
         LoadAroundGate();
 
-        bfb = 8;
+        loadingPercent = 8;
         yield return new WaitForSeconds(0.02f);
         ActiveAndMountAllNPC();
 
-        bfb = 9;
+        loadingPercent = 9;
         yield return new WaitForSeconds(0.02f);
         AddBreakObject();
 
-        bfb = 10;
+        loadingPercent = 10;
         yield return new WaitForSeconds(0.02f);
         CreateEffectPool();
     }
@@ -320,7 +320,7 @@ public class GateController : MonoBehaviour
                 // Maps effect progress p from 0 to 100 onto the remaining part of the bar, so p =
                 // 50 shows 10 + 45 = 55 and p = 100 shows 100; integer division drops the
                 // fraction.
-                bfb = 10 + 90 * p / 100;
+                loadingPercent = 10 + 90 * p / 100;
                 if (p == 100)
                 {
                     Utility.DebugLog("加载特效资源，创建特效缓存模型耗时" + (DateTime.Now - preTime).TotalMilliseconds);
@@ -407,7 +407,7 @@ public class GateController : MonoBehaviour
     {
         if(BlackCtr != null)
         {
-            BlackCtr.BFB = bfb;
+            BlackCtr.BFB = loadingPercent;
         }
         // Loading percentage is still pushed while the game is stopped; the periodic checks are
         // not.
