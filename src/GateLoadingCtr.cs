@@ -25,13 +25,13 @@ public class GateLoadingCtr : MonoBehaviour
     [SerializeField]
     public UILabel CutTip;
 
-    private int bfb;
+    private int loadingPercent;
 
     AsyncOperation async;
     // Use this for initialization
     void Start()
     {
-        bfb = 0;
+        loadingPercent = 0;
         BeginInitAllIndex();
 
         var path = LCut.GetCutImage();
@@ -47,7 +47,7 @@ public class GateLoadingCtr : MonoBehaviour
     void Update()
     {
         text.fontSize = 25;
-        text.text = bfb+" %";
+        text.text = loadingPercent+" %";
     }
 
     private void BeginInitAllIndex()
@@ -55,7 +55,7 @@ public class GateLoadingCtr : MonoBehaviour
         StartCoroutine(Assets.Scripts.Model.Logic.LObjectIndex.InitAllIndex(p =>
         {
             // Index loading fills 0-50%; integer math, so p=50 gives 25.
-            bfb = 50 * p / 100;
+            loadingPercent = 50 * p / 100;
             if (p == 100)
             {
                 BeginCreateEffectAndSkillArea();
@@ -72,7 +72,7 @@ public class GateLoadingCtr : MonoBehaviour
         // Effects fill 50-80%; p=50 gives 50+15=65.
         effectManager = EffectPoolManager.CreateShareEffectSource(this, p =>
                     {
-                        bfb = 50 + 30 * p / 100;
+                        loadingPercent = 50 + 30 * p / 100;
                         if (p == 100)
                         {
                             // The 1.5 second pause delays pool creation and sound loading after
@@ -89,7 +89,7 @@ public class GateLoadingCtr : MonoBehaviour
         StartCoroutine(SoundPoolManager.Instance.LoadPools(p =>
         {
             // Sounds fill the last 80-100%; only p==100 starts the scene load.
-            bfb = 80 + 20 * p / 100;
+            loadingPercent = 80 + 20 * p / 100;
             if (p == 100)
             {
                 StartCoroutine(LoadScene());
