@@ -545,14 +545,14 @@ public partial class CharCtr : MonoBehaviour
 
             for (int i = 0; i < mss.Length; i++)
             {
-                Material[] mts2 = mss[i].materials;
+                Material[] mts = mss[i].materials;
 
-                CharDefaultMaterialData data2 = new CharDefaultMaterialData();
+                CharDefaultMaterialData data = new CharDefaultMaterialData();
 
-                data2.mts = mts2;
-                data2.MeshObjName = mss[i].gameObject.name;
+                data.mts = mts;
+                data.MeshObjName = mss[i].gameObject.name;
 
-                defaultMaterialList.Add(data2);
+                defaultMaterialList.Add(data);
 
                 List<Material> materials = new List<Material>();
                 for (int j = 0; j < mss[i].materials.Length; j++)
@@ -618,14 +618,14 @@ public partial class CharCtr : MonoBehaviour
 
             for (int i = 0; i < mss.Length; i++)
             {
-                Material[] mts2 = mss[i].materials;
+                Material[] mts = mss[i].materials;
 
-                CharDefaultMaterialData data2 = new CharDefaultMaterialData();
+                CharDefaultMaterialData data = new CharDefaultMaterialData();
 
-                data2.mts = mts2;
-                data2.MeshObjName = mss[i].gameObject.name;
+                data.mts = mts;
+                data.MeshObjName = mss[i].gameObject.name;
 
-                defaultMaterialList.Add(data2);
+                defaultMaterialList.Add(data);
             }
         }
 
@@ -859,10 +859,10 @@ public partial class CharCtr : MonoBehaviour
         {
             for (int j = 0; j < defaultMaterialList.Count; j++)
             {
-                CharDefaultMaterialData data2 = defaultMaterialList[j] as CharDefaultMaterialData;
-                if (data2.MeshObjName == mss[i].gameObject.name)
+                CharDefaultMaterialData data = defaultMaterialList[j] as CharDefaultMaterialData;
+                if (data.MeshObjName == mss[i].gameObject.name)
                 {
-                    mss[i].materials = data2.mts;
+                    mss[i].materials = data.mts;
 
                     if (gameObject.tag == "NPC")
                     {
