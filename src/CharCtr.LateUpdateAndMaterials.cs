@@ -685,24 +685,24 @@ public partial class CharCtr : MonoBehaviour
                         break;
                     }
 
-                    Color mssc = msmts[j].GetColor(colorName);
+                    Color c = msmts[j].GetColor(colorName);
 
-                    float alpha = mssc.a;
+                    float alpha = c.a;
                     alpha += type * (0.25f / 255);
-                    mssc.a = alpha;
+                    c.a = alpha;
 
-                    msmts[j].SetColor(colorName, mssc);
+                    msmts[j].SetColor(colorName, c);
 
                     if (type < 0)//渐隐
                     {
-                        if (mssc.a > (97f / 255))
+                        if (c.a > (97f / 255))
                         {
                             isFadeOutEnd = false;
                         }
                     }
                     else// 渐现
                     {
-                        if (mssc.a < (127f / 255))
+                        if (c.a < (127f / 255))
                         {
                             isFadeOutEnd = false;
                         }
@@ -781,10 +781,10 @@ public partial class CharCtr : MonoBehaviour
                     {
                         if (msmts[j].HasProperty(colorName))
                         {
-                            Color msmc = msmts[j].GetColor(colorName);
-                            msmc.a = 97f / 255;
+                            Color c = msmts[j].GetColor(colorName);
+                            c.a = 97f / 255;
 
-                            msmts[j].SetColor(colorName, msmc);
+                            msmts[j].SetColor(colorName, c);
                         }
                     }
                 }
@@ -872,10 +872,10 @@ public partial class CharCtr : MonoBehaviour
                         {
                             if (msmts[n].HasProperty(colorName))
                             {
-                                Color msmc = msmts[n].GetColor(colorName);
-                                msmc.a = 127f / 255;
+                                Color c = msmts[n].GetColor(colorName);
+                                c.a = 127f / 255;
 
-                                msmts[n].SetColor(colorName, msmc);
+                                msmts[n].SetColor(colorName, c);
                             }
                         }
                     }
