@@ -418,31 +418,31 @@ public class CharSkillCtr : MonoBehaviour
 
                 //判断MP是否足够释放该技能,如果足够则返回该技能
                 //判断能量是否足够
-                float ec = 0;
+                float energyCost = 0;
                 if (skill != null)
                 {
-                    ec = skill.EnergyValue;
+                    energyCost = skill.EnergyValue;
 
                     if (Status.TriggerEnergyConservation(gameObject, skill.ID, true))
                     {
-                        ec = 0;
+                        energyCost = 0;
                     }
                     else
                     {
-                        float ecPert = 0;
+                        float energyDerate = 0;
                         if (charModel.IsHaveCurrentStatus(StatusFuncType.SkillEnergyDerate))
                         {
-                            ecPert = Status.GetSkillEnergyDeratePerent(gameObject, skill.ID);
+                            energyDerate = Status.GetSkillEnergyDeratePerent(gameObject, skill.ID);
                         }
 
                         // For example, EnergyValue 40 with a 0.25 derate costs 30.
-                        ec = ec * (1 - ecPert);
+                        energyCost = energyCost * (1 - energyDerate);
                     }
 
                 }
 
 
-                if (charModel.RoleStatus.CurMP >= ec)
+                if (charModel.RoleStatus.CurMP >= energyCost)
                 {
                     if (!skill.IsPreCheckArea || (skill.IsPreCheckArea && IsCheckAreaEnemy(skill.IsPreCheckFriendlyObj, skill.IsPreCheckKnockDownObj, skill.PreCheckAreaX, skill.PreCheckAreaY)))
                     {
@@ -451,13 +451,13 @@ public class CharSkillCtr : MonoBehaviour
                         // the same input.
                         if (skill.ClipName.StartsWith("SC"))
                         {
-                            charModel.RoleStatus.CurMP -= ec;
+                            charModel.RoleStatus.CurMP -= energyCost;
 
                             GameObject labelMp = GameObject.Find("LoseMpLabe");
                             // Costs of 2 or less do not show the lost-MP label.
-                            if (labelMp != null && ec > 2)
+                            if (labelMp != null && energyCost > 2)
                             {
-                                labelMp.gameObject.GetComponent<UILabel>().text = "-" + ec.ToString("f0");
+                                labelMp.gameObject.GetComponent<UILabel>().text = "-" + energyCost.ToString("f0");
                                 labelMp.GetComponent<LoseMpLabeCtr>().ShowTime = 0;
                                 // This path depends on the UI child order under UIGlobCtr.
                                 GameObject go = UIGlobCtr.Instance.gameObject.transform.GetChild(1).GetChild(10).GetChild(0).gameObject;
@@ -475,15 +475,15 @@ public class CharSkillCtr : MonoBehaviour
                             // Keeps the last energy actually paid for each skill id.
                             if (charModel.skillInfoList.ContainsKey(skill.ID))
                             {
-                                charModel.skillInfoList[skill.ID] = ec;
+                                charModel.skillInfoList[skill.ID] = energyCost;
                             }
                             else
                             {
-                                charModel.skillInfoList.Add(skill.ID, ec);
+                                charModel.skillInfoList.Add(skill.ID, energyCost);
                             }
 
                             // The int casts truncate, so for example 29.7 becomes 29.
-                            Status.TriggerMoreEnergyConsume(gameObject.gameObject, (int)ec, false, (int)ec);
+                            Status.TriggerMoreEnergyConsume(gameObject.gameObject, (int)energyCost, false, (int)energyCost);
 
                         }
                         else
@@ -830,20 +830,20 @@ public class CharSkillCtr : MonoBehaviour
             skillCast.IsEnable = true;
         }
 
-        float ec = skill.EnergyValue;
+        float energyCost = skill.EnergyValue;
         if (Status.TriggerEnergyConservation(gameObject, skill.ID, true))
         {
-            ec = 0;
+            energyCost = 0;
         }
         else
         {
-            float ecPert = 0;
+            float energyDerate = 0;
             if (charModel.IsHaveCurrentStatus(StatusFuncType.SkillEnergyDerate))
             {
-                ecPert = Status.GetSkillEnergyDeratePerent(gameObject, skill.ID);
+                energyDerate = Status.GetSkillEnergyDeratePerent(gameObject, skill.ID);
             }
 
-            ec = ec * (1 - ecPert);
+            energyCost = energyCost * (1 - energyDerate);
         }
 
         if (skill!=null&& skillCast.IsEnable)
@@ -851,7 +851,7 @@ public class CharSkillCtr : MonoBehaviour
             // A non-breaking skill may still cut in during Ukemi if IsCanBreakUkmei is set.
             if(skill.IsBreakOther||(!skill.IsBreakOther && gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Ukemi") && skill.IsCanBreakUkmei))
             {
-                if ((charModel.RoleStatus.CurMP >= ec && skillCast.CurrentCoolingTime <= 0 && !InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Press) &&
+                if ((charModel.RoleStatus.CurMP >= energyCost && skillCast.CurrentCoolingTime <= 0 && !InputManager.HaveInput(InputCode.UIEnter, KeyPressType.Press) &&
                     charCtr.GetCharStateParams().m_JumpCrushWall != 1) && 
                     !charCtr.GetCharStateParams().m_bSleepStatus)
                 {
