@@ -483,7 +483,7 @@ public class CharSkillCtr : MonoBehaviour
                             }
 
                             // The int casts truncate, so for example 29.7 becomes 29.
-                            Status.TriggerMoreEnergyConsume(gameObject.gameObject, (int)energyCost, false, (int)energyCost);
+                            Status.TriggerMoreEnergyConsume(gameObject, (int)energyCost, false, (int)energyCost);
 
                         }
                         else
