@@ -674,13 +674,13 @@ public class CharSkillCtr : MonoBehaviour
         }
         
 
-        AreaDetectionCtr[] ACS = gameObject.GetComponentsInChildren<AreaDetectionCtr>();
-        for (int i = 0; i < ACS.Length; i++)
+        AreaDetectionCtr[] areas = gameObject.GetComponentsInChildren<AreaDetectionCtr>();
+        for (int i = 0; i < areas.Length; i++)
         {
             // Areas named with "JN" and friendly-event areas outlive the skill.
-            if (!ACS[i].name.Contains("JN") && !ACS[i].m_IsFriendlyEvent)
+            if (!areas[i].name.Contains("JN") && !areas[i].m_IsFriendlyEvent)
             {
-                ACS[i].DestoryArea();
+                areas[i].DestoryArea();
             }
 
         }
