@@ -212,9 +212,9 @@ public class ImageDialogBox : MonoBehaviour
     void BeginShow()
     {
         // A missing atlas quietly cancels the tip, and the game is not paused in that case.
-        UIAtlas td = RENNETIXResource.Load<UIAtlas>("Prefabs/Atlas/" + SpriteName);
+        UIAtlas atlas = RENNETIXResource.Load<UIAtlas>("Prefabs/Atlas/" + SpriteName);
 
-        if (td == null)
+        if (atlas == null)
         {
             return;
         }
@@ -244,7 +244,7 @@ public class ImageDialogBox : MonoBehaviour
         }
 
         gameObject.transform.parent.parent.parent.gameObject.SetActive(true);
-        Image.atlas = td;
+        Image.atlas = atlas;
         
         // Paging always starts at sprite "1".
         Image.spriteName = "1";
