@@ -338,9 +338,9 @@ public class Effect
         string charName = charCtr.m_RoleName;
 
         List<EFBX> mlist = LObjectIndex.ListFBXEffectByCharName(charName);
-        foreach (EFBX mEbox in mlist)
+        foreach (EFBX fbxEffect in mlist)
         {
-            Transform partTransform = targetObj.transform.FindChild(mEbox.PartName);
+            Transform partTransform = targetObj.transform.FindChild(fbxEffect.PartName);
             if (partTransform == null)
             {
                 continue;
@@ -372,10 +372,10 @@ public class Effect
                 shape.skinnedMeshRenderer = mSkin;
                 // This multiplies the pooled particle system's own start size, so the scaling
                 // compounds if a pooled instance is reused without being reset.
-                mpar.startSize = mpar.startSize * mEbox.ParticleSizeScale;
+                mpar.startSize = mpar.startSize * fbxEffect.ParticleSizeScale;
             }
             EffectCtr effectCtr = NewEff.GetComponent<EffectCtr>();
-            effectCtr.ParticleScale = mEbox.ParticleScale;
+            effectCtr.ParticleScale = fbxEffect.ParticleScale;
             effectCtr.SetLayer(layer);
         }
     }
