@@ -364,15 +364,15 @@ public class Effect
             {
                 continue;
             }
-            foreach (ParticleSystem mpar in allpars)
+            foreach (ParticleSystem particle in allpars)
             {
-                ParticleSystem.ShapeModule shape = mpar.shape;
+                ParticleSystem.ShapeModule shape = particle.shape;
                 // 因为Mash指代的大小必须是角色身上的网格 缩放值有贴合Box 要么太小变态
                 shape.shapeType = ParticleSystemShapeType.SkinnedMeshRenderer;
                 shape.skinnedMeshRenderer = mSkin;
                 // This multiplies the pooled particle system's own start size, so the scaling
                 // compounds if a pooled instance is reused without being reset.
-                mpar.startSize = mpar.startSize * fbxEffect.ParticleSizeScale;
+                particle.startSize = particle.startSize * fbxEffect.ParticleSizeScale;
             }
             EffectCtr effectCtr = NewEff.GetComponent<EffectCtr>();
             effectCtr.ParticleScale = fbxEffect.ParticleScale;
