@@ -81,7 +81,7 @@ public class EqumentFilterUICtr : MonoBehaviour {
                     SelectProp = LBase.Get<EProps>(int.Parse(fatherObj.transform.GetChild(i).name));
                     //获取当前身上的武器
                     var equList = player.GetComponent<CharInstanceModel>().RoleStatus.EquipmentList;
-                    var gEqu = equList.FirstOrDefault(c => c.Type == SelectProp.EquippedPart);
+                    var equipped = equList.FirstOrDefault(c => c.Type == SelectProp.EquippedPart);
                     EFightRoleAttribute att = null;
                     if (SelectProp.EquippedPart == EquipmentType.Weapon) //武器
                     {
@@ -134,17 +134,17 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         // equipped value is higher, the row shows RedDown. If it is lower, the row
                         // shows GreenUp. If they are equal, the sprite name is cleared, so no
                         // arrow is shown.
-                        if (gEqu != null)//武器对比
+                        if (equipped != null)//武器对比
                         {
                             Tongyongshuxing1.GetComponent<UISprite>().alpha = 1;
                             Tongyongshuxing2.GetComponent<UISprite>().alpha = 1;
 
 
-                            if (gEqu.Attribute.ConvertToEntity(0f).GetAttackValue() > EquipmentAttackValue)
+                            if (equipped.Attribute.ConvertToEntity(0f).GetAttackValue() > EquipmentAttackValue)
                             {
                                 Tongyongshuxing1.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).GetAttackValue() < EquipmentAttackValue)
+                            else if (equipped.Attribute.ConvertToEntity(0f).GetAttackValue() < EquipmentAttackValue)
                             {
                                 Tongyongshuxing1.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
@@ -155,11 +155,11 @@ public class EqumentFilterUICtr : MonoBehaviour {
 
                             Tongyongshuxing1.transform.GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_ATK") + ":" + AttackValueWithPlus;
 
-                            if (gEqu.Attribute.ConvertToEntity(0f).GetCriticalStrikeOddsValue() > EquipmentCriticalStrikeOddsValue)
+                            if (equipped.Attribute.ConvertToEntity(0f).GetCriticalStrikeOddsValue() > EquipmentCriticalStrikeOddsValue)
                             {
                                 Tongyongshuxing2.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).GetCriticalStrikeOddsValue() < EquipmentCriticalStrikeOddsValue)
+                            else if (equipped.Attribute.ConvertToEntity(0f).GetCriticalStrikeOddsValue() < EquipmentCriticalStrikeOddsValue)
                             {
                                 Tongyongshuxing2.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
@@ -235,14 +235,14 @@ public class EqumentFilterUICtr : MonoBehaviour {
 
 
                         imagename = "Icon_YF";
-                        if (gEqu != null)//护甲对比
+                        if (equipped != null)//护甲对比
                         {
                             Tongyongshuxing1.GetComponent<UISprite>().alpha = 1;
-                            if (gEqu.Attribute.ConvertToEntity(0f).GetDefendValue() > EquipmentDefendValue)
+                            if (equipped.Attribute.ConvertToEntity(0f).GetDefendValue() > EquipmentDefendValue)
                             {
                                 Tongyongshuxing1.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).GetDefendValue() < EquipmentDefendValue)
+                            else if (equipped.Attribute.ConvertToEntity(0f).GetDefendValue() < EquipmentDefendValue)
                             {
                                 Tongyongshuxing1.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
@@ -252,11 +252,11 @@ public class EqumentFilterUICtr : MonoBehaviour {
                             }
 
                             Tongyongshuxing2.GetComponent<UISprite>().alpha = 1;
-                            if (gEqu.Attribute.ConvertToEntity(0f).GetLifeLimitValue() > EquipmentLifeLimitValue)
+                            if (equipped.Attribute.ConvertToEntity(0f).GetLifeLimitValue() > EquipmentLifeLimitValue)
                             {
                                 Tongyongshuxing2.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).GetLifeLimitValue() < EquipmentLifeLimitValue)
+                            else if (equipped.Attribute.ConvertToEntity(0f).GetLifeLimitValue() < EquipmentLifeLimitValue)
                             {
                                 Tongyongshuxing2.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
@@ -266,11 +266,11 @@ public class EqumentFilterUICtr : MonoBehaviour {
                             }
 
                             Tongyongshuxing3.GetComponent<UISprite>().alpha = 1;
-                            if (gEqu.Attribute.ConvertToEntity(0f).LifeRevertSpeed > EquipmentLifeRevertSpeed)
+                            if (equipped.Attribute.ConvertToEntity(0f).LifeRevertSpeed > EquipmentLifeRevertSpeed)
                             {
                                 Tongyongshuxing3.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).LifeRevertSpeed < EquipmentLifeRevertSpeed)
+                            else if (equipped.Attribute.ConvertToEntity(0f).LifeRevertSpeed < EquipmentLifeRevertSpeed)
                             {
                                 Tongyongshuxing3.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
@@ -339,14 +339,14 @@ public class EqumentFilterUICtr : MonoBehaviour {
                         }
 
                         imagename = "Icon_XZ";
-                        if (gEqu != null)//鞋子对比
+                        if (equipped != null)//鞋子对比
                         {
                             Tongyongshuxing1.GetComponent<UISprite>().alpha = 1;
-                            if (gEqu.Attribute.ConvertToEntity(0f).GetDefendValue() > EquipmentDefendValue)
+                            if (equipped.Attribute.ConvertToEntity(0f).GetDefendValue() > EquipmentDefendValue)
                             {
                                 Tongyongshuxing1.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).GetDefendValue() < EquipmentDefendValue)
+                            else if (equipped.Attribute.ConvertToEntity(0f).GetDefendValue() < EquipmentDefendValue)
                             {
                                 Tongyongshuxing1.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
@@ -356,11 +356,11 @@ public class EqumentFilterUICtr : MonoBehaviour {
                             }
 
                             Tongyongshuxing2.GetComponent<UISprite>().alpha = 1;
-                            if (gEqu.Attribute.ConvertToEntity(0f).EnergyRevertSpeed > EquipmentEnergyRevertSpeedValue)
+                            if (equipped.Attribute.ConvertToEntity(0f).EnergyRevertSpeed > EquipmentEnergyRevertSpeedValue)
                             {
                                 Tongyongshuxing2.GetComponent<UISprite>().spriteName = "RedDown";
                             }
-                            else if (gEqu.Attribute.ConvertToEntity(0f).EnergyRevertSpeed < EquipmentEnergyRevertSpeedValue)
+                            else if (equipped.Attribute.ConvertToEntity(0f).EnergyRevertSpeed < EquipmentEnergyRevertSpeedValue)
                             {
                                 Tongyongshuxing2.GetComponent<UISprite>().spriteName = "GreenUp";
                             }
