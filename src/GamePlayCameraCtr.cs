@@ -345,15 +345,15 @@ public class GamePlayCameraCtr : MonoBehaviour
 
         // This is the fraction of shake time left, which drives rumble strength from 0.6 down to
         // 0. Below 5%, the rumble is cut to zero.
-        float speRate = m_ShakeChangeLastTime / m_RawShakeChangeLastTime;
-        if (speRate < 0.05f)
+        float shakeTimeLeft = m_ShakeChangeLastTime / m_RawShakeChangeLastTime;
+        if (shakeTimeLeft < 0.05f)
         {
-            speRate = 0;
+            shakeTimeLeft = 0;
         }
 
         if (SingletonBase<GameSettingManager>.Instance.GameSetting.IsControllerShaking)
         {
-            GamePad.SetVibration(PlayerIndex.One, speRate * 0.6f, speRate * 0.6f);
+            GamePad.SetVibration(PlayerIndex.One, shakeTimeLeft * 0.6f, shakeTimeLeft * 0.6f);
         }
 
         m_LastShakeForword = !m_LastShakeForword;
