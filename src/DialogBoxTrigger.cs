@@ -21,7 +21,7 @@ public class DialogBoxTrigger : MonoBehaviour {
             collider = this.gameObject.AddComponent<BoxCollider> ();
         }
         collider.isTrigger = true;
-        this.gameObject.layer = 21;
+        this.gameObject.layer = (int)GameLevel.ObstacleTrigger;
         LMapStatus.CheckObjectTriggerLife (this, this.gameObject.name, SaveStatus, ("_DialogBox" + this.groupName));
         player = GameObject.FindGameObjectWithTag ("Player");
         uiroot = GameObject.Find ("UI Root");
