@@ -35,7 +35,7 @@ public partial class CharCtr : MonoBehaviour
     //对话转身用时
     private const float LookAtSomeOneTurnTime = 0.3f;
     //地面和墙的层
-    private const int GroundLayerMask = 1 << 13 | 1 << 0;
+    private const int GroundLayerMask = 1 << (int)LayerEnum.PlatForm_BackgroundSolid | 1 << (int)LayerEnum.BasicScenery;
 
     #endregion
 
