@@ -74,7 +74,7 @@ public class CollisionDestroyTrigger : MonoBehaviour
         // triggering.
         if (goBase != null && goBase.GetMissleInfo().IsBoomerang)
         {
-            if (other.gameObject.layer == 0)//遇到墙壁类型的碰撞体
+            if (other.gameObject.layer == (int)LayerEnum.BasicScenery)//遇到墙壁类型的碰撞体
             {
                 goBase.MoveBack();
                 Destroy(this);
@@ -87,7 +87,7 @@ public class CollisionDestroyTrigger : MonoBehaviour
         }
         else if (goBase != null && goBase.GetMissleInfo().MoveWay == MoveWay.Follow) //追踪
         {
-            if (other.gameObject.layer == 0)//遇到墙壁类型的碰撞体
+            if (other.gameObject.layer == (int)LayerEnum.BasicScenery)//遇到墙壁类型的碰撞体
             {
                 Destroy(transform.parent.gameObject);
             }
@@ -104,7 +104,7 @@ public class CollisionDestroyTrigger : MonoBehaviour
         else if (goBase != null && goBase.GetMissleInfo().MoveWay == MoveWay.GroundRoll)   //地面滚动
         {
             // Ground-rolling projectiles ignore walls and end on anything else.
-            if (other.gameObject.layer != 0)
+            if (other.gameObject.layer != (int)LayerEnum.BasicScenery)
                 Destroy(transform.parent.gameObject);
         }
         else
