@@ -792,11 +792,11 @@ public class CheckObjectTip : MonoBehaviour
                         if (findobj)
                         {
                             float currentDis = Mathf.Abs(objList[i].transform.position.x - Player.transform.position.x);
-                            float objDis1 = Mathf.Abs(hitInfo.collider.gameObject.transform.position.x - Player.transform.position.x);
-                            float objDis2 = Mathf.Abs(hitInfo.collider.gameObject.transform.position.x - objList[i].transform.position.x);
+                            float hitToPlayer = Mathf.Abs(hitInfo.collider.gameObject.transform.position.x - Player.transform.position.x);
+                            float hitToLadder = Mathf.Abs(hitInfo.collider.gameObject.transform.position.x - objList[i].transform.position.x);
                             // A hit only hides the tip if it lies between the player and the
                             // ladder horizontally and is more than 1 unit from the ladder.
-                            if (hitInfo.collider.gameObject != objList[i] && currentDis > objDis1 && currentDis > objDis2 && objDis2 > 1)
+                            if (hitInfo.collider.gameObject != objList[i] && currentDis > hitToPlayer && currentDis > hitToLadder && hitToLadder > 1)
                             {
                                 tipList[i].gameObject.SetActive(false);
                             }
