@@ -843,8 +843,8 @@ public class CheckObjectTip : MonoBehaviour
                             targetpos = new Vector3(Player.transform.position.x, objList[i].transform.position.y, Player.transform.position.z);
                             ray.origin = oringiPos;
                             ray.direction = targetpos - oringiPos;
-                            bool findobj1 = Physics.Raycast(ray, Vector3.Distance(targetpos, oringiPos), 8193);
-                            if (findobj1)
+                            bool firstLegHit = Physics.Raycast(ray, Vector3.Distance(targetpos, oringiPos), 8193);
+                            if (firstLegHit)
                             {
                                 tipList[i].gameObject.SetActive(false);
                                 continue;
@@ -855,8 +855,8 @@ public class CheckObjectTip : MonoBehaviour
                                 targetpos = targetpos = objList[i].transform.position + Vector3.up * 0.5f; ;
                                 ray.origin = oringiPos;
                                 ray.direction = targetpos - oringiPos;
-                                bool findobj2 = Physics.Raycast(ray, out hitInfo, Vector3.Distance(targetpos, oringiPos), 8193);
-                                if (findobj2)
+                                bool secondLegHit = Physics.Raycast(ray, out hitInfo, Vector3.Distance(targetpos, oringiPos), 8193);
+                                if (secondLegHit)
                                 {
                                     if (hitInfo.collider.gameObject != objList[i] && (hitInfo.collider.gameObject.transform.parent == null || hitInfo.collider.gameObject.transform.parent.gameObject != objList[i]))
                                     {
@@ -872,8 +872,8 @@ public class CheckObjectTip : MonoBehaviour
                             targetpos = new Vector3(objList[i].transform.position.x, oringiPos.y, oringiPos.z);
                             ray.origin = oringiPos;
                             ray.direction = targetpos - oringiPos;
-                            bool findobj1 = Physics.Raycast(ray, Vector3.Distance(targetpos, oringiPos), 8193);
-                            if (findobj1)
+                            bool firstLegHit = Physics.Raycast(ray, Vector3.Distance(targetpos, oringiPos), 8193);
+                            if (firstLegHit)
                             {
                                 tipList[i].gameObject.SetActive(false);
                                 continue;
@@ -884,8 +884,8 @@ public class CheckObjectTip : MonoBehaviour
                                 targetpos = targetpos = objList[i].transform.position + Vector3.up * 0.5f; ;
                                 ray.origin = oringiPos;
                                 ray.direction = targetpos - oringiPos;
-                                bool findobj2 = Physics.Raycast(ray, out hitInfo, Vector3.Distance(targetpos, oringiPos), 8193);
-                                if (findobj2)
+                                bool secondLegHit = Physics.Raycast(ray, out hitInfo, Vector3.Distance(targetpos, oringiPos), 8193);
+                                if (secondLegHit)
                                 {
                                     if (hitInfo.collider.gameObject != objList[i] && (hitInfo.collider.gameObject.transform.parent == null || hitInfo.collider.gameObject.transform.parent.gameObject != objList[i]))
                                     {
