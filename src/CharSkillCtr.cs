@@ -761,10 +761,10 @@ public class CharSkillCtr : MonoBehaviour
         double returnValue = 0;
 
         string curRoleName = roleName;
-        string roleRelx = LPlayerStatus.GetSkillRelatedRoleName(roleName);
-        if (!string.IsNullOrEmpty(roleRelx))
+        string relatedRoleName = LPlayerStatus.GetSkillRelatedRoleName(roleName);
+        if (!string.IsNullOrEmpty(relatedRoleName))
         {
-            curRoleName = roleRelx;
+            curRoleName = relatedRoleName;
         }
 
         List<ESkills> skills = LObjectIndex.ListSkillByCharName(curRoleName);
