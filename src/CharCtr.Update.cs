@@ -89,9 +89,9 @@ public partial class CharCtr : MonoBehaviour
             func.EventName = StatusFuncType.DamageAdd;
             func.Paramet1 = "0";
             func.Paramet2 = "-0.99";
-            List<EStatusFuncEvent> el = new List<EStatusFuncEvent>();
-            el.Add(func);
-            status.statusFuncEventList.Add(StatusFuncType.DamageAdd, el);
+            List<EStatusFuncEvent> funcEvents = new List<EStatusFuncEvent>();
+            funcEvents.Add(func);
+            status.statusFuncEventList.Add(StatusFuncType.DamageAdd, funcEvents);
 
             model.m_CharStatusResList.Add(status);
 
