@@ -164,11 +164,11 @@ public class DismantleCtr : MonoBehaviour {
                 if (errResult == 0) {
                     string PropID = EquipmentGrid.transform.GetChild(SelectEquipNum).name;
                     if (RoleStatus.PropsList.Any(p => p.ID == PropID)) {
-                        IMRoleProps IM = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+                        IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
                         // After decomposing, every row is destroyed and rebuilt. Destroy is
                         // deferred to the end of the frame, so old and new rows coexist until
                         // then, and the info refresh waits for the next frame.
-                        LPlayerPropsStatus.DecomposeEquipment(false, IM);
+                        LPlayerPropsStatus.DecomposeEquipment(false, roleProp);
                         int rowCount = EquipmentGrid.transform.childCount;
                         for (int i = 0; i < rowCount; i++) {
                             Destroy(EquipmentGrid.transform.GetChild(i).gameObject);
@@ -273,24 +273,24 @@ public class DismantleCtr : MonoBehaviour {
         string PropID = EquipmentGrid.transform.GetChild(SelectEquipNum).name;
         QualityType quality;
         if (RoleStatus.PropsList.Any(p => p.ID == PropID)) {
-            IMRoleProps IM = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+            IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
             // The refund list is the materials logged during enhancement, plus the item itself
             // once when its level is above zero.
-            nowMaterial.AddRange(IM.IntensifyMaterialLog);
-            quality = IM.quality;
-            if (IM.Level > 0) {
+            nowMaterial.AddRange(roleProp.IntensifyMaterialLog);
+            quality = roleProp.quality;
+            if (roleProp.Level > 0) {
                 nowMaterial.Add(new IMIntensifyMaterial() {
-                    MaterialID = IM.PropID,
+                    MaterialID = roleProp.PropID,
                     Num = 1
                 });
             }
         } else {
-            IMRoleEquipment IM = RoleStatus.EquipmentList.FirstOrDefault(c => c.PropsID == int.Parse(PropID));
-            nowMaterial.AddRange(IM.IntensifyMaterialLog);
-            quality = IM.Quality;
-            if (IM.Level > 0) {
+            IMRoleEquipment roleEquipment = RoleStatus.EquipmentList.FirstOrDefault(c => c.PropsID == int.Parse(PropID));
+            nowMaterial.AddRange(roleEquipment.IntensifyMaterialLog);
+            quality = roleEquipment.Quality;
+            if (roleEquipment.Level > 0) {
                 nowMaterial.Add(new IMIntensifyMaterial() {
-                    MaterialID = IM.PropsID,
+                    MaterialID = roleEquipment.PropsID,
                     Num = 1
                 });
             }
@@ -464,8 +464,8 @@ public class DismantleCtr : MonoBehaviour {
     public int ErrorTips() {
         string PropID = EquipmentGrid.transform.GetChild(SelectEquipNum).name;
         if (RoleStatus.PropsList.Any(p => p.ID == PropID)) {
-            IMRoleProps IM = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
-            if (IM.Level == 0) {
+            IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+            if (roleProp.Level == 0) {
                 return 6;
             }
             int cost = int.Parse(m_Cost.text);
@@ -486,15 +486,15 @@ public class DismantleCtr : MonoBehaviour {
         // ID of a worn item.
         QualityType quality = QualityType.Legend;
         if (RoleStatus.PropsList.Any(p => p.ID == PropID)) {
-            IMRoleProps IM = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
-            ep = LBase.Get<EProps>(IM.PropID);
-            level = IM.Level;
-            quality = IM.quality;
+            IMRoleProps roleProp = RoleStatus.PropsList.FirstOrDefault(c => c.ID == PropID);
+            ep = LBase.Get<EProps>(roleProp.PropID);
+            level = roleProp.Level;
+            quality = roleProp.quality;
         } else {
-            IMRoleEquipment IM = RoleStatus.EquipmentList.FirstOrDefault(c => c.PropsID == int.Parse(PropID));
-            ep = LBase.Get<EProps>(IM.PropsID);
-            level = IM.Level;
-            quality = IM.Quality;
+            IMRoleEquipment roleEquipment = RoleStatus.EquipmentList.FirstOrDefault(c => c.PropsID == int.Parse(PropID));
+            ep = LBase.Get<EProps>(roleEquipment.PropsID);
+            level = roleEquipment.Level;
+            quality = roleEquipment.Quality;
         }
         float intensifyRatio = float.Parse(LConfig.GetValue("IntensifyGoldBase"), CultureInfo.InvariantCulture);
         float intensifyLevelRatio = float.Parse(LConfig.GetValue("IntensifyGoldLevel"), CultureInfo.InvariantCulture);
