@@ -205,11 +205,11 @@ public class DismantleCtr : MonoBehaviour {
         RoleStatus = Player.GetComponent<CharInstanceModel>().RoleStatus;
         int y = 0;
         for (int i = 0; i < RoleStatus.EquipmentList.Count; i++) {
-            IMRoleEquipment imrole = RoleStatus.EquipmentList[i];
+            IMRoleEquipment roleEquipment = RoleStatus.EquipmentList[i];
             // Emphasis slots and fashion are skipped; only regular worn gear is listed, and it
             // goes first.
-            if (imrole.Slot != EquipmentSlot.EmphasisType1 && imrole.Slot != EquipmentSlot.EmphasisType2 && imrole.Slot != EquipmentSlot.EmphasisType3 && imrole.Slot != EquipmentSlot.Fashion) {
-                int id = imrole.PropsID;
+            if (roleEquipment.Slot != EquipmentSlot.EmphasisType1 && roleEquipment.Slot != EquipmentSlot.EmphasisType2 && roleEquipment.Slot != EquipmentSlot.EmphasisType3 && roleEquipment.Slot != EquipmentSlot.Fashion) {
+                int id = roleEquipment.PropsID;
                 EProps ep = LBase.Get<EProps>(id);
                 GameObject GO = Instantiate(GameResource.Load("Prefabs/UI/StrengthenProp")) as GameObject;
                 GO.transform.parent = EquipmentGrid.transform;
@@ -217,13 +217,13 @@ public class DismantleCtr : MonoBehaviour {
                 GO.transform.localPosition = new Vector3(0, y * -39, 0);
                 y++;
 
-                if (imrole.Level > 0) {
-                    GO.transform.GetChild(1).GetComponent<UILabel>().text = ep.Name + " + " + imrole.Level;
+                if (roleEquipment.Level > 0) {
+                    GO.transform.GetChild(1).GetComponent<UILabel>().text = ep.Name + " + " + roleEquipment.Level;
                 } else {
                     GO.transform.GetChild(1).GetComponent<UILabel>().text = ep.Name;
                 }
                 GO.transform.GetChild(5).GetComponent<UILabel>().text = string.Empty;
-                GO.transform.GetChild(1).GetComponent<UILabel>().color = GetPropColor(imrole);
+                GO.transform.GetChild(1).GetComponent<UILabel>().color = GetPropColor(roleEquipment);
                 GO.transform.GetChild(2).GetComponent<UISprite>().spriteName = LPlayerPropsStatus.GetPropIconName(id);
                 GO.transform.GetChild(3).GetComponent<UISprite>().alpha = 1;
                 // Equipped rows are named by the prop's numeric ID, while bag rows use the
