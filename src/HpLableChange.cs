@@ -6,7 +6,7 @@ public class HpLableChange : MonoBehaviour {
 
     private GameObject player;
     private float MaxHp;
-    private float Hplb;
+    private float barHP;
     public  float t;
     // Use this for initialization
     void Start()
@@ -44,8 +44,8 @@ public class HpLableChange : MonoBehaviour {
 
     public void HpLableChangeFunction()
     {
-        Hplb = HpBarPanel.GetComponent<HpUIChange>().CurrentHP;
-        t = Mathf.Round(MaxHp - MaxHp * (Hplb / -276));
+        barHP = HpBarPanel.GetComponent<HpUIChange>().CurrentHP;
+        t = Mathf.Round(MaxHp - MaxHp * (barHP / -276));
         // The shown number comes from RoleStatus.CurHP, not from the bar's CurrentHP.
         this.gameObject.GetComponent<UILabel>().text =player.GetComponent<CharInstanceModel>().RoleStatus.CurHP.ToString() ;
     }
