@@ -645,11 +645,11 @@ public class MiniMapCtr : MonoBehaviour
     /// <summary>
     /// Rebuilds all per-gate data: the object lists by category, the background sprite, the marker
     /// children and the fog grid. The gate is always read from the current gate controller, not
-    /// from g; g is only used for the early-out.
+    /// from newGate; newGate is only used for the early-out.
     /// </summary>
-    private void ChangeMap(EGate g)
+    private void ChangeMap(EGate newGate)
     {
-        if (gate != null && gate.ID == g.ID)
+        if (gate != null && gate.ID == newGate.ID)
         {
             return;
         }
