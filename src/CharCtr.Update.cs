@@ -424,7 +424,7 @@ public partial class CharCtr : MonoBehaviour
             // including the move-speed bonus. For example, a standard speed of 5 with a 0.2 bonus
             // gives 6, and moving at 3 plays the clip at 0.5. Speed never goes below the minimum
             // step value. The climb branch does the same on the Y axis.
-            float standardVelocity = (float)(m_StandardRunVelocity * (1 + model.RoleStatus.FightAttribute.MoveSpeed));   //当前角色速度
+            float standardVelocity = m_StandardRunVelocity * (1 + model.RoleStatus.FightAttribute.MoveSpeed);   //当前角色速度
             standardVelocity /= GetTimeScale();
 
             Vector3 charVelocity = gameObject.GetComponent<Rigidbody>().velocity;
@@ -440,7 +440,7 @@ public partial class CharCtr : MonoBehaviour
         }
         else if (CurInfo.IsName("Climb")|| CurInfo.IsName("ClimbDown"))
         {
-            float standardVelocity = (float)m_StandardClimbVelocity;//当前角色速度
+            float standardVelocity = m_StandardClimbVelocity;//当前角色速度
             standardVelocity /= GetTimeScale();
 
             Vector3 charVelocity = gameObject.GetComponent<Rigidbody>().velocity;
