@@ -454,7 +454,7 @@ public partial class CharCtr : MonoBehaviour
         {
             return 1f;
         }
-        return (float)(1 + charModel.RoleStatus.FightAttribute.MoveSpeed);
+        return 1 + charModel.RoleStatus.FightAttribute.MoveSpeed;
     }
 
     /// <summary>
