@@ -27,7 +27,7 @@ public class DialogCrt : MonoBehaviour
         var uiView = GameObject.Find("UI Root").gameObject;
         // Lines play in the order the list returns them.
         dialogLines = LBase.ListAllObject<ETelnetDialog>().Where(c => c.Group == dialogtagnu).ToList();
-        dialogbox = Instantiate(uiView.GetComponent<UIPool>().DialogBox) as GameObject;
+        dialogbox = Instantiate(uiView.GetComponent<UIPool>().DialogBox);
         if (dialogbox == null)
         {
             Debug.Log("Can not instantiate DialogBox");
