@@ -89,7 +89,7 @@ public class ItemsLableCtr : MonoBehaviour {
             if(props[2] == "1")
             {
                 itemsShow = GameResource.Load("Prefabs/UI/ItemsOtherShow") as GameObject;
-                go = GameObject.Instantiate(itemsShow) as GameObject;
+                go = GameObject.Instantiate(itemsShow);
                 go.name = "ItemsOtherShow";
                 go.transform.parent = gameObject.transform;
                 go.transform.localScale = Vector3.one;
@@ -105,7 +105,7 @@ public class ItemsLableCtr : MonoBehaviour {
             else
             {
                 itemsShow = GameResource.Load("Prefabs/UI/ItemsLable_1") as GameObject;
-                go = GameObject.Instantiate(itemsShow) as GameObject;
+                go = GameObject.Instantiate(itemsShow);
                 go.transform.parent = gameObject.transform;
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = new Vector3(-580, -246, 0);
@@ -129,7 +129,7 @@ public class ItemsLableCtr : MonoBehaviour {
         else
         {
             itemsShow = GameResource.Load("Prefabs/UI/ItemsLable_1") as GameObject;
-            go = GameObject.Instantiate(itemsShow) as GameObject;
+            go = GameObject.Instantiate(itemsShow);
             go.transform.parent = gameObject.transform;
             go.transform.localScale = Vector3.one;
            
