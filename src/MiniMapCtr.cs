@@ -884,7 +884,6 @@ public class MiniMapCtr : MonoBehaviour
         Vector3 start = (Vector3)OneParamet.GetParametValue(gate.MapStartPosition, "vector3", Vector3.zero);
 
         UISprite map = this.Mapobj.GetComponent<UISprite>();
-        GameObject up = Mapobj.transform.parent.gameObject;
         GameObject panel = Mapobj.transform.parent.gameObject;
         UIPanel clipPanel = panel.GetComponent<UIPanel>();
         // The clip region is sized to the whole map at Scale, plus a 10 px margin.
