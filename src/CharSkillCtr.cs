@@ -691,10 +691,10 @@ public class CharSkillCtr : MonoBehaviour
             // Obstacle effects are kept while ReboundKnife is active.
             if (!gameObject.GetComponent<CharInstanceModel>().IsHaveCurrentStatus(StatusFuncType.ReboundKnife))
             {
-                TriggerObstacleEffectCtr[] TriggerObs = gameObject.GetComponentsInChildren<TriggerObstacleEffectCtr>();
-                for (int i = 0; i < TriggerObs.Length; i++)
+                TriggerObstacleEffectCtr[] obstacleEffects = gameObject.GetComponentsInChildren<TriggerObstacleEffectCtr>();
+                for (int i = 0; i < obstacleEffects.Length; i++)
                 {
-                    SkillAreaPoolManager.Destroy(TriggerObs[i].transform);
+                    SkillAreaPoolManager.Destroy(obstacleEffects[i].transform);
                 }
             }
         }
