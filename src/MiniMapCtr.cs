@@ -43,7 +43,7 @@ public class MiniMapCtr : MonoBehaviour
 
     public GameObject Mapobj;
     private IMStage stageIM;
-    private GameObject usesizbool;
+    private GameObject mainInterface;
     private GameObject ShowPool;
     private List<IMMapGrid> ipgList;
     private string MapNameChick;
@@ -580,9 +580,9 @@ public class MiniMapCtr : MonoBehaviour
             viewClipY = miniMapHeigth / 2 - y;
         }
         // When the main interface exists and is active, the map is shifted down 80 px.
-        if (usesizbool != null)
+        if (mainInterface != null)
         {
-            if (usesizbool.activeInHierarchy == true)
+            if (mainInterface.activeInHierarchy == true)
             {
                 viewClipY -= 80;
             }
@@ -866,7 +866,7 @@ public class MiniMapCtr : MonoBehaviour
     /// </summary>
     private void CreatMapBlack()
     {
-        usesizbool = GameObject.Find("MainInterface(Clone)");
+        mainInterface = GameObject.Find("MainInterface(Clone)");
         ShowPool = new GameObject();
         ShowPool.transform.position = Mapobj.transform.position;
         EGate gate = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == LMapStatus.CurrentGateName);
@@ -953,7 +953,7 @@ public class MiniMapCtr : MonoBehaviour
             // Every grid ID must be in blackList. That holds only if CreatMapBlack ran for this
             // same gate.
             GameObject nblack = this.blackList[ipgList[i].ID];
-            if (!usesizbool)
+            if (!mainInterface)
             {
                 Vector3 tilePos = nblack.transform.localPosition;
                 if (tilePos.x < playerPicPos.x - 500 || tilePos.x > playerPicPos.x + 500 || tilePos.y < playerPicPos.y - 200 || tilePos.y > playerPicPos.y + 200)
