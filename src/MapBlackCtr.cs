@@ -12,7 +12,7 @@ public class MapBlackCtr : MonoBehaviour
     IMStage stageIM;//关卡存储
     bool IsCreated;//地图是否被生成
     GameObject usesizbool;//获得地图画布、后用来计算格子长宽
-    List<IMMapGrid> ipgList;//获得所需显示数目的的格子
+    List<IMMapGrid> mapGridList;//获得所需显示数目的的格子
     Dictionary<int, GameObject> blackList = new Dictionary<int, GameObject>();
     string MapNameChick;//控制跳转
     float Scale = 10;

@@ -45,7 +45,7 @@ public class MiniMapCtr : MonoBehaviour
     private IMStage stageIM;
     private GameObject mainInterface;
     private GameObject ShowPool;
-    private List<IMMapGrid> ipgList;
+    private List<IMMapGrid> mapGridList;
     private string MapNameChick;
 
     private Dictionary<int, GameObject> blackList = new Dictionary<int, GameObject>();
@@ -928,7 +928,7 @@ public class MiniMapCtr : MonoBehaviour
         this.Mapobj.SetActive(false);
         this.Mapobj.SetActive(true);
 
-        ipgList = StatusManager.Instance.GStatus.MapStatusList.FirstOrDefault(c => c.Name.ToLower() == LMapStatus.CurrentGateName.ToLower()).MapGridList;
+        mapGridList = StatusManager.Instance.GStatus.MapStatusList.FirstOrDefault(c => c.Name.ToLower() == LMapStatus.CurrentGateName.ToLower()).MapGridList;
     }
     /// <summary>
     /// Keeps fog tiles near the player active and hides far ones, but only when the main interface
@@ -944,15 +944,15 @@ public class MiniMapCtr : MonoBehaviour
         }
         if (Time.frameCount % 10 == 0)
         {
-            ipgList = StatusManager.Instance.GStatus.MapStatusList.FirstOrDefault(c => c.Name.ToLower() == LMapStatus.CurrentGateName.ToLower()).MapGridList;
+            mapGridList = StatusManager.Instance.GStatus.MapStatusList.FirstOrDefault(c => c.Name.ToLower() == LMapStatus.CurrentGateName.ToLower()).MapGridList;
         }
         Vector3 playerPicPos = playerPic.transform.localPosition;
-        for (int i = 0; i < ipgList.Count; i++)
+        for (int i = 0; i < mapGridList.Count; i++)
         {
-            bool have = ipgList[i].HaveBeenTo;
+            bool have = mapGridList[i].HaveBeenTo;
             // Every grid ID must be in blackList. That holds only if CreatMapBlack ran for this
             // same gate.
-            GameObject nblack = this.blackList[ipgList[i].ID];
+            GameObject nblack = this.blackList[mapGridList[i].ID];
             if (!mainInterface)
             {
                 Vector3 tilePos = nblack.transform.localPosition;
@@ -960,14 +960,14 @@ public class MiniMapCtr : MonoBehaviour
                 {
                     if (nblack.activeInHierarchy)
                     {
-                        this.blackList[ipgList[i].ID].SetActive(false);
+                        this.blackList[mapGridList[i].ID].SetActive(false);
                     }
                 }
                 else
                 {
                     if (!nblack.activeInHierarchy)
                     {
-                        this.blackList[ipgList[i].ID].SetActive(true);
+                        this.blackList[mapGridList[i].ID].SetActive(true);
                     }
                 }
             }
@@ -975,7 +975,7 @@ public class MiniMapCtr : MonoBehaviour
             {
                 if (nblack.activeInHierarchy == false)
                 {
-                    this.blackList[ipgList[i].ID].SetActive(true);
+                    this.blackList[mapGridList[i].ID].SetActive(true);
                 }
             }
             if (have == true)
