@@ -86,13 +86,13 @@ public class EffectMgr: MonoBehaviour
             (m_PausedScaleList[i] as PlayingEffInfo).IsScale = false;
         }
         m_PausedScaleList.Clear();
-        float LastTime = Time.deltaTime;
+        float deltaTime = Time.deltaTime;
         // Real-time fades use unscaled delta, so slow motion does not stretch them.
         if (IsRealTime)
         {
-            LastTime = Time.unscaledDeltaTime; ;
+            deltaTime = Time.unscaledDeltaTime; ;
         }
-        m_ColorCorrectEffLastTime -= LastTime;
+        m_ColorCorrectEffLastTime -= deltaTime;
         // Clamped at -1 so the timer cannot drift without bound. Any value of 0 or below means
         // expired.
         m_ColorCorrectEffLastTime = Mathf.Max(m_ColorCorrectEffLastTime, -1);
@@ -106,7 +106,7 @@ public class EffectMgr: MonoBehaviour
                 {
                     // Saturation falls at 1 per second, so a full fade from 1 takes about one
                     // second, after which the component is switched off.
-                    ColorCompenent.saturation -= LastTime;
+                    ColorCompenent.saturation -= deltaTime;
                     if (ColorCompenent.saturation <= 0)
                     {
                         ColorCompenent.saturation = 0;
@@ -124,7 +124,7 @@ public class EffectMgr: MonoBehaviour
                 {
                     // Rises at 1 per second. At 60 fps that is about 0.0167 per frame, or roughly
                     // 60 frames from 0 to 1.
-                    ColorCompenent.saturation += LastTime;
+                    ColorCompenent.saturation += deltaTime;
                     if (ColorCompenent.saturation > 1)
                     {
                         ColorCompenent.saturation = 1;
@@ -233,13 +233,13 @@ public class EffectMgr: MonoBehaviour
 
     void NegativeColorUpdate()
     {
-        float LastTime = Time.deltaTime;
+        float deltaTime = Time.deltaTime;
         if (IsNegativeRealTime)
         {
-            LastTime = Time.unscaledDeltaTime;
+            deltaTime = Time.unscaledDeltaTime;
         }
        
-        NegativeLastTime -= LastTime;
+        NegativeLastTime -= deltaTime;
         NegativeLastTime = Mathf.Max(NegativeLastTime, -1);
 
         // The timer above keeps counting down even when the camera has no Negative component.
@@ -251,7 +251,7 @@ public class EffectMgr: MonoBehaviour
         {
             if (NegativeCompenent.enabled)
             {
-                NegativeCompenent.Amount -= LastTime *2;
+                NegativeCompenent.Amount -= deltaTime *2;
                 if (NegativeCompenent.Amount <= 0)
                 {
                     NegativeCompenent.Amount = 0;
@@ -268,7 +268,7 @@ public class EffectMgr: MonoBehaviour
             }
             if (NegativeCompenent.Amount < 1)
             {
-                NegativeCompenent.Amount += LastTime*5;
+                NegativeCompenent.Amount += deltaTime*5;
                 if (NegativeCompenent.Amount > 1)
                 {
                     NegativeCompenent.Amount = 1;
