@@ -627,10 +627,10 @@ public class EnhanceCtr : MonoBehaviour
                     GameObject pro = MaterialGrid.transform.GetChild(i).gameObject;
                     if (i < Materials.Count)
                     {
-                        var Founds = Materials[i];
-                        IMRoleProps roleProp = Founds.Key;
+                        var material = Materials[i];
+                        IMRoleProps roleProp = material.Key;
                         EProps eProps = LBase.Get<EProps>(roleProp.PropID);
-                        bool isCanEnhance = Founds.Value;
+                        bool isCanEnhance = material.Value;
 
                         pro.transform.parent = MaterialGrid.transform;
                         pro.transform.localScale = new Vector3(1, 1, 1);
@@ -639,7 +639,7 @@ public class EnhanceCtr : MonoBehaviour
                         propCount += 1;
                         pro.transform.GetChild(1).GetComponent<UILabel>().text = eProps.Name;
                         // Dark red marks an unusable material. Update reads white to mean usable.
-                        if (!Founds.Value)
+                        if (!material.Value)
                             pro.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.745f, 0.01f, 0.01f, 1.0f);
                         else
                             pro.transform.GetChild(1).GetComponent<UILabel>().color = Color.white;
@@ -674,10 +674,10 @@ public class EnhanceCtr : MonoBehaviour
                     else
                         pro = (GameObject)GameObject.Instantiate(GameResource.Load("Prefabs/UI/StrengthenProp"));
 
-                    var Founds = Materials[i];
-                    IMRoleProps roleProp = Founds.Key;
+                    var material = Materials[i];
+                    IMRoleProps roleProp = material.Key;
                     EProps eProps = LBase.Get<EProps>(roleProp.PropID);
-                    bool isCanEnhance = Founds.Value;
+                    bool isCanEnhance = material.Value;
 
                     pro.transform.parent = MaterialGrid.transform;
                     pro.transform.localScale = new Vector3(1, 1, 1);
@@ -685,7 +685,7 @@ public class EnhanceCtr : MonoBehaviour
 
                     propCount += 1;
                     pro.transform.GetChild(1).GetComponent<UILabel>().text = eProps.Name;
-                    if (!Founds.Value)
+                    if (!material.Value)
                         pro.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.745f, 0.01f, 0.01f, 1.0f);
                     else
                         pro.transform.GetChild(1).GetComponent<UILabel>().color = Color.white;
