@@ -145,7 +145,7 @@ public class CheckObjectTip : MonoBehaviour
         //获取当前场景门控制器
         gateController = LMapStatus.GetCurrentGateController();
         //寻找ClimbObject根物体
-        Transform ClimbObjecRoot = gateController.transform.parent.transform.Find("Art/ClimbObject");
+        Transform ClimbObjecRoot = gateController.transform.parent.Find("Art/ClimbObject");
         if (ClimbObjecRoot != null)
         {
             ClimbRootObj = ClimbObjecRoot.gameObject;
