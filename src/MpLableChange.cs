@@ -9,7 +9,7 @@ public class MpLableChange : MonoBehaviour
     GameObject MpBarPanel;
     GameObject player;
     float MaxMp;
-    float mplb;
+    float barOffset;
     public float t;
     // Use this for initialization
     void Start()
@@ -44,10 +44,10 @@ public class MpLableChange : MonoBehaviour
 
     public void MpLableChangeFunction()
     {
-        mplb = MpBarPanel.GetComponent<MpUIChange>().h;
+        barOffset = MpBarPanel.GetComponent<MpUIChange>().h;
         // t maps the bar offset h to an energy amount against a -276 span: with MaxMp 100 and h
         // -138, t is 150.
-        t = Mathf.Round(MaxMp - MaxMp * (mplb / -276));
+        t = Mathf.Round(MaxMp - MaxMp * (barOffset / -276));
         // The cast truncates toward zero, so 12.9 energy shows as "12".
         this.gameObject.GetComponent<UILabel>().text = string.Empty + (int)player.GetComponent<CharInstanceModel>().RoleStatus.CurMP;
     }
