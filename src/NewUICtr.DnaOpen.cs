@@ -216,38 +216,38 @@ public partial class NewUICtr : MonoBehaviour
             #region 动态天赋图标
             for (int i = 0; i < SkillDNAOneNew.transform.childCount; i++)
             {
-                var KL = SkillDNAOneNew.transform.GetChild(i).gameObject;
+                var slot = SkillDNAOneNew.transform.GetChild(i).gameObject;
                 // Turning the slot off and on again in the same frame resets it before it is
                 // moved.
-                KL.SetActive(false);                                 //先进行刷新
-                KL.SetActive(true);                                  //刷新
+                slot.SetActive(false);                                 //先进行刷新
+                slot.SetActive(true);                                  //刷新
                 // Slots are stacked 90 units apart from top to bottom. For example, slot 4 sits at
                 // y = -360, and the x position is kept.
-                KL.transform.localPosition = new Vector3(KL.transform.localPosition.x, i * -90, 0f);//刷新到容器的具体位置（动态位移）
-                KL.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
+                slot.transform.localPosition = new Vector3(slot.transform.localPosition.x, i * -90, 0f);//刷新到容器的具体位置（动态位移）
+                slot.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
                 // Slot names must follow the pattern "tier#location", such as "1#3". int.Parse
                 // throws on any other name, and a name without '#' throws on name[1].
-                var name = KL.name.Split('#');
+                var name = slot.name.Split('#');
                 if (int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
                     // A null icon is replaced with an empty sprite name, while a null Name still
                     // gets the trailing space.
-                    KL.transform.GetChild(1).GetComponent<UISprite>().spriteName = skillMasterylist[j].Icon != null ? skillMasterylist[j].Icon : string.Empty;//刷新图标
-                    KL.transform.GetChild(2).GetComponent<UILabel>().text = skillMasterylist[j].Name + " ";                                         //刷新名字（数据里默认有一个空格，后期可以删除）
+                    slot.transform.GetChild(1).GetComponent<UISprite>().spriteName = skillMasterylist[j].Icon != null ? skillMasterylist[j].Icon : string.Empty;//刷新图标
+                    slot.transform.GetChild(2).GetComponent<UILabel>().text = skillMasterylist[j].Name + " ";                                         //刷新名字（数据里默认有一个空格，后期可以删除）
                     // Child names serve as storage: child 0 gets ChoosablePassivity, child 1 gets
                     // SkillID, child 3 gets the talent ID and child 5 gets the kill cost. The
                     // state pass below reads the ID back from child 3.
-                    KL.transform.GetChild(0).name = skillMasterylist[j].ChoosablePassivity;                                                         //每个容器自带一个状态类初始化时刷新
-                    KL.transform.GetChild(1).name = skillMasterylist[j].SkillID;                                                                    //强化技能补充UI
-                    KL.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                              //天赋ID
-                    KL.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                     //天赋精通击杀数量
+                    slot.transform.GetChild(0).name = skillMasterylist[j].ChoosablePassivity;                                                         //每个容器自带一个状态类初始化时刷新
+                    slot.transform.GetChild(1).name = skillMasterylist[j].SkillID;                                                                    //强化技能补充UI
+                    slot.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                              //天赋ID
+                    slot.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                     //天赋精通击杀数量
 
                     //树枝转折点天赋刷新时加上上一级的
-                    if (KL.name == "1#3" || KL.name == "1#6" || KL.name == "1#9" || KL.name == "1#12" || KL.name == "1#15" || KL.name == "1#18")
+                    if (slot.name == "1#3" || slot.name == "1#6" || slot.name == "1#9" || slot.name == "1#12" || slot.name == "1#15" || slot.name == "1#18")
                     {
                         if (!string.IsNullOrEmpty(skillMasterylist[j].AttachIcon))
                         {
-                            KL.transform.GetChild(8).gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = skillMasterylist[j].AttachIcon;
+                            slot.transform.GetChild(8).gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = skillMasterylist[j].AttachIcon;
                         }
                     }
                 }
@@ -257,26 +257,26 @@ public partial class NewUICtr : MonoBehaviour
             #region 动态天赋图标
             for (int w = 0; w < SkillDNATwoNew.transform.childCount; w++)
             {
-                var KL = SkillDNATwoNew.transform.GetChild(w).gameObject;
-                KL.SetActive(false);                                 //先进行刷新
-                KL.SetActive(true);                                  //刷新
-                KL.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
-                KL.transform.localPosition = new Vector3(KL.transform.localPosition.x, w * -90, 0f);//刷新到容器的具体位置（动态位移）
-                var name = KL.name.Split('#');
+                var slot = SkillDNATwoNew.transform.GetChild(w).gameObject;
+                slot.SetActive(false);                                 //先进行刷新
+                slot.SetActive(true);                                  //刷新
+                slot.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
+                slot.transform.localPosition = new Vector3(slot.transform.localPosition.x, w * -90, 0f);//刷新到容器的具体位置（动态位移）
+                var name = slot.name.Split('#');
                 if (int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
-                    KL.transform.GetChild(1).GetComponent<UISprite>().spriteName = skillMasterylist[j].Icon != null ? skillMasterylist[j].Icon : string.Empty;//刷新图标
-                    KL.transform.GetChild(2).GetComponent<UILabel>().text = skillMasterylist[j].Name + " ";                                         //刷新名字（数据里默认有一个空格，后期可以删除）
-                    KL.transform.GetChild(0).name = skillMasterylist[j].ChoosablePassivity;                                                         //每个容器自带一个状态类初始化时刷新
-                    KL.transform.GetChild(1).name = skillMasterylist[j].SkillID;                                                                    //强化技能补充UI
-                    KL.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                              //天赋ID
-                    KL.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                     //天赋精通击杀数量
+                    slot.transform.GetChild(1).GetComponent<UISprite>().spriteName = skillMasterylist[j].Icon != null ? skillMasterylist[j].Icon : string.Empty;//刷新图标
+                    slot.transform.GetChild(2).GetComponent<UILabel>().text = skillMasterylist[j].Name + " ";                                         //刷新名字（数据里默认有一个空格，后期可以删除）
+                    slot.transform.GetChild(0).name = skillMasterylist[j].ChoosablePassivity;                                                         //每个容器自带一个状态类初始化时刷新
+                    slot.transform.GetChild(1).name = skillMasterylist[j].SkillID;                                                                    //强化技能补充UI
+                    slot.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                              //天赋ID
+                    slot.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                     //天赋精通击杀数量
                 }
-                if ((KL.name == "2#3" || KL.name == "2#6" || KL.name == "2#9" || KL.name == "2#12" || KL.name == "2#15" || KL.name == "2#18") && int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
+                if ((slot.name == "2#3" || slot.name == "2#6" || slot.name == "2#9" || slot.name == "2#12" || slot.name == "2#15" || slot.name == "2#18") && int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
                     if (!string.IsNullOrEmpty(skillMasterylist[j].AttachIcon))
                     {
-                        KL.transform.GetChild(8).gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = skillMasterylist[j].AttachIcon;
+                        slot.transform.GetChild(8).gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = skillMasterylist[j].AttachIcon;
                     }
                 }
             }
@@ -285,26 +285,26 @@ public partial class NewUICtr : MonoBehaviour
             #region 动态天赋图标
             for (int i = 0; i < SkillDNAThreeNew.transform.childCount; i++)
             {
-                var KL = SkillDNAThreeNew.transform.GetChild(i).gameObject;
-                KL.SetActive(false);                                 //先进行刷新
-                KL.SetActive(true);                                  //刷新
-                KL.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
-                KL.transform.localPosition = new Vector3(KL.transform.localPosition.x, i * -90, 0f);//刷新到容器的具体位置（动态位移）
-                var name = KL.name.Split('#');
+                var slot = SkillDNAThreeNew.transform.GetChild(i).gameObject;
+                slot.SetActive(false);                                 //先进行刷新
+                slot.SetActive(true);                                  //刷新
+                slot.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
+                slot.transform.localPosition = new Vector3(slot.transform.localPosition.x, i * -90, 0f);//刷新到容器的具体位置（动态位移）
+                var name = slot.name.Split('#');
                 if (int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
-                    KL.transform.GetChild(1).GetComponent<UISprite>().spriteName = skillMasterylist[j].Icon != null ? skillMasterylist[j].Icon : string.Empty;    //刷新图标
-                    KL.transform.GetChild(2).GetComponent<UILabel>().text = skillMasterylist[j].Name + " ";                                                         //刷新名字（数据里默认有一个空格，后期可以删除）
-                    KL.transform.GetChild(0).name = skillMasterylist[j].ChoosablePassivity;                                                                         //每个容器自带一个状态类初始化时刷新
-                    KL.transform.GetChild(1).name = skillMasterylist[j].SkillID;                                                                                    //强化技能补充UI
-                    KL.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                                              //天赋ID
-                    KL.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                                      //天赋精通击杀数量
+                    slot.transform.GetChild(1).GetComponent<UISprite>().spriteName = skillMasterylist[j].Icon != null ? skillMasterylist[j].Icon : string.Empty;    //刷新图标
+                    slot.transform.GetChild(2).GetComponent<UILabel>().text = skillMasterylist[j].Name + " ";                                                         //刷新名字（数据里默认有一个空格，后期可以删除）
+                    slot.transform.GetChild(0).name = skillMasterylist[j].ChoosablePassivity;                                                                         //每个容器自带一个状态类初始化时刷新
+                    slot.transform.GetChild(1).name = skillMasterylist[j].SkillID;                                                                                    //强化技能补充UI
+                    slot.transform.GetChild(3).name = skillMasterylist[j].ID.ToString();                                                                              //天赋ID
+                    slot.transform.GetChild(5).name = skillMasterylist[j].ConsumeValue.ToString();                                                                      //天赋精通击杀数量
                 }
-                if ((KL.name == "3#3" || KL.name == "3#6" || KL.name == "3#9" || KL.name == "3#12" || KL.name == "3#15" || KL.name == "3#18") && int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
+                if ((slot.name == "3#3" || slot.name == "3#6" || slot.name == "3#9" || slot.name == "3#12" || slot.name == "3#15" || slot.name == "3#18") && int.Parse(name[0]) == skillMasterylist[j].MasteryNum && int.Parse(name[1]) == skillMasterylist[j].Location)
                 {
                     if (!string.IsNullOrEmpty(skillMasterylist[j].AttachIcon))
                     {
-                        KL.transform.GetChild(8).gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = skillMasterylist[j].AttachIcon;
+                        slot.transform.GetChild(8).gameObject.transform.GetChild(0).GetComponent<UISprite>().spriteName = skillMasterylist[j].AttachIcon;
                     }
                 }
             }
