@@ -388,7 +388,7 @@ public partial class NewUICtr : MonoBehaviour
             // is moved, because every branch ends in break.
             if (Go.GetComponent<UIToggle>().value && i!=dropdonLists.Count-1)
             {
-                GameObject Goo = dropdonLists[i];
+                GameObject previousEntry = dropdonLists[i];
                 Go.GetComponent<UIToggle>().value = false;
                 Go = dropdonLists[i + 1];
                 Go.GetComponent<UIToggle>().value =true;
@@ -396,7 +396,7 @@ public partial class NewUICtr : MonoBehaviour
                 // The list is only scrolled when both the old and the new entry have a first child
                 // named "BDSkillName", so stepping onto the list from another control leaves its
                 // position unchanged.
-                if (Go.transform.GetChild(0).gameObject.name== "BDSkillName" && Goo.transform.GetChild(0).gameObject.name== "BDSkillName")
+                if (Go.transform.GetChild(0).gameObject.name== "BDSkillName" && previousEntry.transform.GetChild(0).gameObject.name== "BDSkillName")
                 {
                     if (GameButton.transform.GetChild(0).GetChild(0).childCount > 6)
                     {
