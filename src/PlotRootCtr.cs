@@ -772,8 +772,8 @@ public class PlotRootCtr : MonoBehaviour
 
 	void Close()
 	{
-		GameObject uigl = GameObject.Find("UI Root");
-		if (uigl.GetComponent<UIGlobCtr>().SmithyUI != null)
+		GameObject root = GameObject.Find("UI Root");
+		if (root.GetComponent<UIGlobCtr>().SmithyUI != null)
 		{
 			return;
 		}
@@ -798,7 +798,7 @@ public class PlotRootCtr : MonoBehaviour
 			TransAlpha.enabled = true;
 			TransAlpha.ResetToBeginning();
 			Destroy(gameObject, 0.2f);
-			uigl.GetComponent<UIGlobCtr>().pl = null;
+			root.GetComponent<UIGlobCtr>().pl = null;
 		}
 	}
 
