@@ -43,24 +43,24 @@ public partial class NewUICtr : MonoBehaviour
         //选择技能的详细信息
         ESkillMastery skil = LBase.Get<ESkillMastery>(skillid);
         //开始判断前置技能已经解锁，并且MP参数也达到解锁标准
-        bool testhhchangeinfo01= false;
+        bool isOpened= false;
         //判断是否是非被动技能
         if (string.IsNullOrEmpty(skil.ChoosablePassivity))
         {
             // A skill with no choosable passives is opened with passive 0. A passive skill passes
             // the passive ID stored as the name of its child 0.
-            testhhchangeinfo01 = LSkillMastery.OpenMastery(RoleStatus, skillid, 0);
+            isOpened = LSkillMastery.OpenMastery(RoleStatus, skillid, 0);
         }
         //如果选择技能是被动技能
         else
         {
             // Child 0 is renamed to the chosen passive ID elsewhere, so this parse relies on that
             // rename having happened first.
-            testhhchangeinfo01 = LSkillMastery.OpenMastery(RoleStatus, skillid, int.Parse(choiseskill.transform.GetChild(0).name));
+            isOpened = LSkillMastery.OpenMastery(RoleStatus, skillid, int.Parse(choiseskill.transform.GetChild(0).name));
         } 
 
         //本技能开启成功
-        if (testhhchangeinfo01)
+        if (isOpened)
         {
             //开启主动被动技能开启状态变化
             PlayUISoundClip("open-skills-interface", 0f, "SoundClips/UISoundClips/");
