@@ -187,10 +187,10 @@ public partial class NewUICtr : MonoBehaviour
                 }
             }
         }
-        // After every move the ring rotation goes back to star and the DNA effect is stopped with
+        // After every move the ring rotation goes back to ringStartRotation and the DNA effect is stopped with
         // its timer at zero.
         DNAEffectCtr DnaEffectCtrObj = CombatSkillsEffectDNAPanel.GetComponent<DNAEffectCtr>();
-        SkillYuanHuan.transform.localRotation = star;
+        SkillYuanHuan.transform.localRotation = ringStartRotation;
         DnaEffectCtrObj.useeffect = false;
         DnaEffectCtrObj.time = 0;
     }
@@ -361,7 +361,7 @@ public partial class NewUICtr : MonoBehaviour
             }
             SkillDNATwo.transform.GetChild(0).GetComponent<UIToggle>().value = true;
         }
-        SkillYuanHuan.transform.localRotation = star;
+        SkillYuanHuan.transform.localRotation = ringStartRotation;
         DNAEffectCtr DnaEffectCtrObj = CombatSkillsEffectDNAPanel.GetComponent<DNAEffectCtr>();
         DnaEffectCtrObj.useeffect = false;
         DnaEffectCtrObj.time = 0;

@@ -116,7 +116,7 @@ public partial class NewUICtr : MonoBehaviour
 
      public GameObject ItemShowUI;
      public GameObject SkillsOptionGrid;
-     private Quaternion star;
+     private Quaternion ringStartRotation;
      public GameObject BlackPicture;
 
      public GameObject SkillYuanHuan;
@@ -342,7 +342,7 @@ public partial class NewUICtr : MonoBehaviour
          // Start overrides the serialized value.
          MoveNum = 99;//proceduers高度  
          // The ring's starting rotation is stored so it can be put back after it turns.
-         star = SkillYuanHuan.transform.localRotation;
+         ringStartRotation = SkillYuanHuan.transform.localRotation;
 
          EachievementList = LBase.ListAllObject<EAchievement>();
 
