@@ -482,11 +482,11 @@ public partial class NewUICtr : MonoBehaviour
         if (HomeButton.Down != string.Empty)
         {
             // When the selection is 74, the down move ignores the table. It stays on 74 if the
-            // item in itid cannot be used, and otherwise goes to 76.
+            // item in selectedPropID cannot be used, and otherwise goes to 76.
             if (SelectID == 74)
             {
                 GameObject Propgrid = GameObject.Find("PropGrid");
-                var tprop = LBase.Get<EProps>(itid);
+                var tprop = LBase.Get<EProps>(selectedPropID);
                 if (tprop != null && !tprop.CanUse)
                 {
                     if (SelectID == 74)
@@ -555,7 +555,7 @@ public partial class NewUICtr : MonoBehaviour
             // it can. As in the down move, an item that is not found counts as usable.
             if (SelectID == 77)
             {
-                var tprop = LBase.Get<EProps>(itid);
+                var tprop = LBase.Get<EProps>(selectedPropID);
                 if (tprop != null && !tprop.CanUse)
                 {
                     if (SelectID == 77)

@@ -55,7 +55,7 @@ public partial class NewUICtr : MonoBehaviour
             // The slot's GameObject name must be the numeric item id; a non-numeric name makes
             // int.Parse throw.
             EProps eprops = LBase.Get<EProps>(int.Parse(GoChild.name));
-            itid = eprops.ID;
+            selectedPropID = eprops.ID;
             // Equipment opens its menu even when CanUse is false; any other unusable item only
             // plays the invalid sound and the menu stays closed.
             if (!eprops.CanUse&&eprops.Type!= PropsType.Equipment)

@@ -149,7 +149,7 @@ public partial class NewUICtr : MonoBehaviour
      public EProps props;
      public ETask task;
 
-     private int itid;
+     private int selectedPropID;
      private string[] CommonParas;
      private string[] MHString;
      public bool showTaskBool = false;//是否显示任务追踪的图片旗帜 true为可见
