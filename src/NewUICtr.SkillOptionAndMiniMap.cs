@@ -407,8 +407,8 @@ public partial class NewUICtr : MonoBehaviour
             int y = (childcount - 6) * 38 + 72;    /*多少差部*/
             // This is integer division before the float conversion. With 10 items, y = (10 - 6) *
             // 38 + 72 = 224, and 224 / 10 gives 22, not 22.4.
-            float y2 = y / childcount;
-            this.EqumentUI.transform.GetChild(2).GetChild(0).GetChild(0).transform.DOLocalMoveY(componentHeight + y2, 0.1f).SetUpdate(true);
+            float scrollStep = y / childcount;
+            this.EqumentUI.transform.GetChild(2).GetChild(0).GetChild(0).transform.DOLocalMoveY(componentHeight + scrollStep, 0.1f).SetUpdate(true);
         }
     }
 
@@ -448,8 +448,8 @@ public partial class NewUICtr : MonoBehaviour
             int y = (childcount - 6) * 38 + 72;
             // Uses the same integer division as MoveDownEqmentUI. With 10 items the grid moves
             // down by 22 over 0.2s.
-            float y2 = y / childcount;
-            this.EqumentUI.transform.GetChild(2).GetChild(0).GetChild(0).transform.DOLocalMoveY(componentHeight - y2, 0.2f).SetUpdate(true);
+            float scrollStep = y / childcount;
+            this.EqumentUI.transform.GetChild(2).GetChild(0).GetChild(0).transform.DOLocalMoveY(componentHeight - scrollStep, 0.2f).SetUpdate(true);
         }
 
 
