@@ -112,9 +112,9 @@ public class NPCBorn : MonoBehaviour {
 
         //生成随机数判断是否产生怪物    产生了的话第二段会循环到怪物名称时暂停循环  产生随机等级怪物
         int roll = UnityEngine.Random.Range(1, count + 1); 
-        for (int i2 = 0; i2 < m_MaybeEnemyList.Length; i2++)
+        for (int j = 0; j < m_MaybeEnemyList.Length; j++)
         {
-            Comma(m_MaybeEnemyList[i2]);
+            Comma(m_MaybeEnemyList[j]);
             roll = roll - int.Parse(m_number[2]);
             if (roll <= 0)
             {
