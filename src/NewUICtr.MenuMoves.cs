@@ -53,8 +53,8 @@ public partial class NewUICtr : MonoBehaviour
         if(data.Right != String.Empty)
         {
             SelectID = int.Parse(data.Right);
-            EMainInterface data2 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-            String nextname = data2.Name;
+            EMainInterface nextData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+            String nextname = nextData.Name;
             GameObject nowTag = GameObject.Find(nowname);
             if(nowTag == null)
             {
@@ -71,7 +71,7 @@ public partial class NewUICtr : MonoBehaviour
             nowTag.GetComponent<UIToggle>().value = false;
             nextTag.GetComponent<UIToggle>().value = true;
             Select = nextname;
-            FatherID = data2.FatherID;
+            FatherID = nextData.FatherID;
             // The inputs under the third child of the new tab's grandparent are switched off and
             // deselected, so they don't take keyboard focus while the tab is being navigated.
             UIInput[] ChoiseThreeInputList = nextTag.transform.parent.parent.GetChild(2).GetComponentsInChildren<UIInput>(true);
