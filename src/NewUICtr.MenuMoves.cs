@@ -99,71 +99,71 @@ public partial class NewUICtr : MonoBehaviour
         // unchanged here.
         if(FatherID == "8")
         {
-            EMainInterface data3 = EMainInterface.FirstOrDefault(c => c.ID == ID);
-            String nowname1 = data3.Name;
-            EMainInterface data4 = EMainInterface.FirstOrDefault(c => c.ID == ID);
-            SelectID = int.Parse(data4.Lift);
-            EMainInterface data5 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-            String nextname1 = data5.Name;
-            GameObject nowTag1 = GameObject.Find(nowname1);
-            GameObject nextTag1 = GameObject.Find(nextname1);
-            nowTag1.GetComponent<UIToggle>().value = false;
-            nextTag1.GetComponent<UIToggle>().value = true;
-            Select = nextname1;
+            EMainInterface data = EMainInterface.FirstOrDefault(c => c.ID == ID);
+            String nowname = data.Name;
+            EMainInterface liftData = EMainInterface.FirstOrDefault(c => c.ID == ID);
+            SelectID = int.Parse(liftData.Lift);
+            EMainInterface nextData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+            String nextname = nextData.Name;
+            GameObject nowTag = GameObject.Find(nowname);
+            GameObject nextTag = GameObject.Find(nextname);
+            nowTag.GetComponent<UIToggle>().value = false;
+            nextTag.GetComponent<UIToggle>().value = true;
+            Select = nextname;
             return;   
         }
         // Leaving the intensive skills tab while it is the remembered selection goes to its Lift
         // neighbour and takes that entry's FatherID.
         if(Select == "UIIntensiveSkills" && SelectID == 9 &&FatherID == "2" && SameSelect == "UIIntensiveSkills")
         {
-            EMainInterface data6 = EMainInterface.FirstOrDefault(c => c.ID == ID);
-            String nowname2 = data6.Name;
-            EMainInterface data7 = EMainInterface.FirstOrDefault(c => c.ID == ID);
-            SelectID = int.Parse(data7.Lift);
-            EMainInterface data8 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-            String nextname2 = data8.Name;
-            GameObject nowTag2 = GameObject.Find(nowname2);
-            GameObject nextTag2 = GameObject.Find(nextname2);
-            nowTag2.GetComponent<UIToggle>().value = false;
-            nextTag2.GetComponent<UIToggle>().value = true;
-            Select = nextname2;
-            EMainInterface data9 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-            FatherID = data9.FatherID;
+            EMainInterface data = EMainInterface.FirstOrDefault(c => c.ID == ID);
+            String nowname = data.Name;
+            EMainInterface liftData = EMainInterface.FirstOrDefault(c => c.ID == ID);
+            SelectID = int.Parse(liftData.Lift);
+            EMainInterface nextData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+            String nextname = nextData.Name;
+            GameObject nowTag = GameObject.Find(nowname);
+            GameObject nextTag = GameObject.Find(nextname);
+            nowTag.GetComponent<UIToggle>().value = false;
+            nextTag.GetComponent<UIToggle>().value = true;
+            Select = nextname;
+            EMainInterface fatherData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+            FatherID = fatherData.FatherID;
             return;   
         }
         else
         {
-            EMainInterface data10 = EMainInterface.FirstOrDefault(c => c.ID == ID);
-            String nowname3 = data10.Name;
-            EMainInterface data11 = EMainInterface.FirstOrDefault(c => c.ID == ID);
+            EMainInterface data = EMainInterface.FirstOrDefault(c => c.ID == ID);
+            String nowname = data.Name;
+            EMainInterface liftData = EMainInterface.FirstOrDefault(c => c.ID == ID);
             // An empty Lift field, or a remembered intensive skills selection, skips this plain
             // step.
-            if(data11.Lift != String.Empty && SameSelect != "UIIntensiveSkills")
+            if(liftData.Lift != String.Empty && SameSelect != "UIIntensiveSkills")
             {
-                SelectID = int.Parse(data11.Lift);
-                EMainInterface data12 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-                String nextname3 = data12.Name;
-                GameObject nowTag3 = GameObject.Find(nowname3);
-                GameObject nextTag3 = GameObject.Find(nextname3);
-                nowTag3.GetComponent<UIToggle>().value = false;
-                nextTag3.GetComponent<UIToggle>().value = true;
-                Select = nextname3;
-                EMainInterface data13 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-                FatherID = data13.FatherID;
+                SelectID = int.Parse(liftData.Lift);
+                EMainInterface nextData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+                String nextname = nextData.Name;
+                GameObject nowTag = GameObject.Find(nowname);
+                GameObject nextTag = GameObject.Find(nextname);
+                nowTag.GetComponent<UIToggle>().value = false;
+                nextTag.GetComponent<UIToggle>().value = true;
+                Select = nextname;
+                EMainInterface fatherData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+                FatherID = fatherData.FatherID;
             }
             else if(Select == "UICombatSkills" && SameSelect == "UIIntensiveSkills")
             {
-                EMainInterface data14 = EMainInterface.FirstOrDefault(c => c.ID == ID);
-                SelectID = int.Parse(data14.Lift);
-                EMainInterface data15 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-                String nextname4 = data15.Name;
-                GameObject nowTag4 = GameObject.Find(nowname3);
-                GameObject nextTag4 = GameObject.Find(nextname4);
-                nowTag4.GetComponent<UIToggle>().value = false;
-                nextTag4.GetComponent<UIToggle>().value = true;
-                Select = nextname4;
-                EMainInterface data16 = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
-                FatherID = data16.FatherID;
+                EMainInterface combatSkillsData = EMainInterface.FirstOrDefault(c => c.ID == ID);
+                SelectID = int.Parse(combatSkillsData.Lift);
+                EMainInterface nextData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+                String nextname = nextData.Name;
+                GameObject nowTag = GameObject.Find(nowname);
+                GameObject nextTag = GameObject.Find(nextname);
+                nowTag.GetComponent<UIToggle>().value = false;
+                nextTag.GetComponent<UIToggle>().value = true;
+                Select = nextname;
+                EMainInterface fatherData = EMainInterface.FirstOrDefault(c => c.ID == SelectID);
+                FatherID = fatherData.FatherID;
             }
             else if(Select == "EqumentUIPassiveSkills")
             {
@@ -179,10 +179,10 @@ public partial class NewUICtr : MonoBehaviour
             }
             else
             {
-                GameObject nowTag5 = GameObject.Find(Select);
-                GameObject nextTag5 = GameObject.Find("UITask");
-                nowTag5.GetComponent<UIToggle>().value = false;
-                nextTag5.GetComponent<UIToggle>().value = true;
+                GameObject nowTag = GameObject.Find(Select);
+                GameObject nextTag = GameObject.Find("UITask");
+                nowTag.GetComponent<UIToggle>().value = false;
+                nextTag.GetComponent<UIToggle>().value = true;
                 Select = "UITask";
                 SelectID = 4;
                 FatherID = "4";
