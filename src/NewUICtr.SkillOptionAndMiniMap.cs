@@ -167,12 +167,12 @@ public partial class NewUICtr : MonoBehaviour
         // Clears the option toggles and slides the option panel out before the option grid is
         // hidden.
         SkillOptionEsc();
-        GameObject skillOption2 = this.SkillsOption.transform.GetChild(1).GetChild(1).GetChild(0).gameObject;
-        for (int i = 0; i < skillOption2.transform.childCount; i++)
+        GameObject optionGrid = this.SkillsOption.transform.GetChild(1).GetChild(1).GetChild(0).gameObject;
+        for (int i = 0; i < optionGrid.transform.childCount; i++)
         {
             // Option entries are hidden rather than destroyed, and skillcreatone is set false so
             // they are built again next time.
-            skillOption2.transform.GetChild(i).gameObject.SetActive(false);
+            optionGrid.transform.GetChild(i).gameObject.SetActive(false);
         }
         this.skillcreatone = false;                                           // 确定ff按钮没有创建
         /*重新读取 */
