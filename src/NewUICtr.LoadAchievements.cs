@@ -18,8 +18,8 @@ public partial class NewUICtr : MonoBehaviour
     //! Coroutine load Eachievement ,if coroutine is UI then StartCoroutine("CoroutineLoadEachievement")
     private IEnumerator CoroutineLoadEachievement()
     {
-        var EachievementListAll = new List<EAchievement>();//已获得
-        var EachievementListAll2 = new List<EAchievement>();//未获得
+        var finished = new List<EAchievement>();//已获得
+        var unfinished = new List<EAchievement>();//未获得
         var IMAchievementList = LAchievement.AchievementList();
         for (int i = 0; i < EachievementList.Count; i++)
         {
@@ -30,19 +30,19 @@ public partial class NewUICtr : MonoBehaviour
             var imAchievement = IMAchievementList.FirstOrDefault(c => c.ID == ecment.ID);
             if (imAchievement != null && imAchievement.IsFinished)
             {
-                EachievementListAll.Add(ecment);
+                finished.Add(ecment);
             }
         }
         // Each group is sorted by ID on its own, so every earned entry comes before every entry
         // not yet earned.
-        EachievementListAll = EachievementListAll.OrderBy(c => c.ID).ToList();
+        finished = finished.OrderBy(c => c.ID).ToList();
         for (int i = 0; i < EachievementList.Count; i++)
         {
             var ecment = EachievementList[i];
             var imAchievement = IMAchievementList.FirstOrDefault(c => c.ID == ecment.ID);
             if (imAchievement != null && !imAchievement.IsFinished)
             {
-                EachievementListAll2.Add(ecment);
+                unfinished.Add(ecment);
             }
         }
         for (int i = 0; i < EachievementList.Count; i++)
@@ -51,16 +51,16 @@ public partial class NewUICtr : MonoBehaviour
             var imAchievement = IMAchievementList.FirstOrDefault(c => c.ID == ecment.ID);
             if (imAchievement == null)
             {
-                EachievementListAll2.Add(ecment);
+                unfinished.Add(ecment);
             }
         }
         // The unfinished entries and the entries with no record are merged here and sorted by ID
         // together.
-        EachievementListAll2 = EachievementListAll2.OrderBy(c => c.ID).ToList();
+        unfinished = unfinished.OrderBy(c => c.ID).ToList();
         #region 已获得显示
         int step = 10;
         int count = 0;
-        for (int i = 0; i < EachievementListAll.Count; i++)
+        for (int i = 0; i < finished.Count; i++)
         {
             var tCJXQUIObj = ObjectPoolManager.Instance.SpawnObject("CJXQObj",
                     CJXQUI.transform.GetChild(0).GetChild(0));
@@ -69,7 +69,7 @@ public partial class NewUICtr : MonoBehaviour
             // second loop, so with 3 earned rows the first not-earned row lands at y = -240.
             tCJXQUIObj.transform.localPosition = new Vector3(0, (float)(count * (-80)), 0);
             count++;
-            var ecment = EachievementListAll[i];
+            var ecment = finished[i];
             tCJXQUIObj.name = ecment.ID.ToString();
             //icon
             tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
@@ -193,14 +193,14 @@ public partial class NewUICtr : MonoBehaviour
         #region 未获得显示
         // This loop places the not-earned rows right after the earned ones, in the same parent and
         // the same layout as the first loop.
-        for (int i = 0; i < EachievementListAll2.Count; i++)
+        for (int i = 0; i < unfinished.Count; i++)
         {
             var tCJXQUIObj = ObjectPoolManager.Instance.SpawnObject("CJXQObj",
                     CJXQUI.transform.GetChild(0).GetChild(0));
             tCJXQUIObj.transform.localScale = new Vector3(1, 1, 1);
             tCJXQUIObj.transform.localPosition = new Vector3(0, (float)(count * (-80)), 0);
             count++;
-            var ecment = EachievementListAll2[i];
+            var ecment = unfinished[i];
             tCJXQUIObj.name = ecment.ID.ToString();
             //icon
             tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
