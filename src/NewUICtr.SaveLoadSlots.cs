@@ -47,41 +47,41 @@ public partial class NewUICtr : MonoBehaviour
             // If no EGate matches the saved MapName, the saved MapName is shown instead.
             var eGate = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == saveStatus.MapName);
             item.name = "SaveItem_" + (eGate != null ? eGate.Name.ToString() : saveStatus.MapName);
-            string Str1 = string.Empty;
+            string levelLabel = string.Empty;
             if (LGame.CurrentLanguage == "CH")
             {
-                Str1 = " 等级: ";
+                levelLabel = " 等级: ";
             }
             else
             {
-                Str1 = " Nível: ";
+                levelLabel = " Nível: ";
         }
-            string Str2 = string.Empty;
+            string hpLabel = string.Empty;
             if (LGame.CurrentLanguage == "CH")
             {
-                Str2 = " 生命值: ";
+                hpLabel = " 生命值: ";
             }
             else
             {
-                Str2 = " Vida: ";
+                hpLabel = " Vida: ";
         }
-            string Str3 = string.Empty;
+            string playTimeLabel = string.Empty;
             if (LGame.CurrentLanguage=="CH")
             {
-                Str3 = " 游戏进行时间: ";
+                playTimeLabel = " 游戏进行时间: ";
             }
             else
             {
-                Str3 = " Tempo de Jogo: ";
+                playTimeLabel = " Tempo de Jogo: ";
             }
             item.transform.GetChild(0).gameObject.SetActive(true);
             item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().fontSize = 20;
             item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = (eGate != null ? eGate.UIShowName : saveStatus.MapName) + " (" + showTitle + ")";
             item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().fontSize = 20;
             item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = " " 
-                + Str1 + saveStatus.PlayerLevel + "    " 
-                + Str2 + saveStatus.PlayerHp +"     "
-                + Str3 + PlayTimer.GetTime(saveStatus.PlayTime);
+                + levelLabel + saveStatus.PlayerLevel + "    " 
+                + hpLabel + saveStatus.PlayerHp +"     "
+                + playTimeLabel + PlayTimer.GetTime(saveStatus.PlayTime);
             item.transform.FindChild("Time").gameObject.GetComponent<UILabel>().fontSize = 20;
             item.transform.FindChild("Time").gameObject.GetComponent<UILabel>().alignment = NGUIText.Alignment.Right;
             item.transform.FindChild("Time").gameObject.GetComponent<UILabel>().text = saveStatus.SaveTime.ToString("yyyy-MM-dd HH:mm:ss");
@@ -233,38 +233,38 @@ public partial class NewUICtr : MonoBehaviour
         var eGate = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == saveStatus.MapName);
         item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().fontSize = 24;
         item.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = eGate.UIShowName + " (" + SavePointLable + ")";
-        string Str1 = string.Empty;
+        string levelLabel = string.Empty;
         if (LGame.CurrentLanguage == "CH")
         {
-            Str1 = " 等级: ";
+            levelLabel = " 等级: ";
         }
         else
         {
-            Str1 = " Nível: ";
+            levelLabel = " Nível: ";
         }
-        string Str2 = string.Empty;
+        string hpLabel = string.Empty;
         if (LGame.CurrentLanguage == "CH")
         {
-            Str2 = " 生命值: ";
+            hpLabel = " 生命值: ";
         }
         else
         {
-            Str2 = " Vida: ";
+            hpLabel = " Vida: ";
         }
-        string Str3 = string.Empty;
+        string playTimeLabel = string.Empty;
         if (LGame.CurrentLanguage == "CH")
         {
-            Str3 = " 游戏进行时间: ";
+            playTimeLabel = " 游戏进行时间: ";
         }
         else
         {
-            Str3 = " Tempo de Jogo: ";
+            playTimeLabel = " Tempo de Jogo: ";
         }
         item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().fontSize = 20;
         item.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = " "
-                + Str1 + saveStatus.PlayerLevel + "    "
-                + Str2 + saveStatus.PlayerHp + "     "
-                + Str3 + PlayTimer.GetTime(saveStatus.PlayTime);
+                + levelLabel + saveStatus.PlayerLevel + "    "
+                + hpLabel + saveStatus.PlayerHp + "     "
+                + playTimeLabel + PlayTimer.GetTime(saveStatus.PlayTime);
         item.transform.FindChild("Time").gameObject.GetComponent<UILabel>().fontSize = 20;
         item.transform.FindChild("Time").gameObject.GetComponent<UILabel>().alignment = NGUIText.Alignment.Right;
         item.transform.FindChild("Time").gameObject.GetComponent<UILabel>().text = saveStatus.SaveTime.ToString("yyyy-MM-dd HH:mm:ss");
