@@ -199,7 +199,7 @@ public partial class NewUICtr : MonoBehaviour
             return;
         }
 
-        var PointNum1 = 0;
+        var slotIndex = 0;
         // Picks the same slot again, to get its GameObject. If no toggle is set, SkillPoint is
         // left as the last child while the title uses slot 0.
         for (int j = 0; j < SaveGameGrid.transform.childCount; j++)
@@ -207,16 +207,16 @@ public partial class NewUICtr : MonoBehaviour
             SkillPoint = SaveGameGrid.transform.GetChild(j).gameObject;
             if (SkillPoint.GetComponent<UIToggle>().value)
             {
-                PointNum1 = j;
+                slotIndex = j;
                 break;
             }
         }
-        string showTitle = "存档槽" + PointNum1;
+        string showTitle = "存档槽" + slotIndex;
         if (LGame.CurrentLanguage == "EN")
         {
-            showTitle = "Salvo-" + PointNum1;
+            showTitle = "Salvo-" + slotIndex;
         }
-        if (PointNum1 == 0)
+        if (slotIndex == 0)
         {
             showTitle = "自动存档";
             if (LGame.CurrentLanguage == "EN")
