@@ -131,25 +131,25 @@ public partial class NewUICtr : MonoBehaviour
                     var item = loadGrid.transform.GetChild(i).gameObject;
                     if (item.GetComponent<UIToggle>().value)
                     {
-                        IMGameTable isg;
+                        IMGameTable saveStatus;
                         // Slot 0 maps to the save ID "AutoSaveGameStatus" and slot i to
                         // "SaveGameStatus"+i, so grid order must match the slot numbers.
                         if (i == 0)
                         {
-                             isg = StatusManager.Instance.GetGameList().Where(c => c.ID == "AutoSaveGameStatus").FirstOrDefault();
+                             saveStatus = StatusManager.Instance.GetGameList().Where(c => c.ID == "AutoSaveGameStatus").FirstOrDefault();
                         }
                         else
                         {
-                            isg= StatusManager.Instance.GetGameList().Where(c => c.ID == "SaveGameStatus"+i).FirstOrDefault();
+                            saveStatus= StatusManager.Instance.GetGameList().Where(c => c.ID == "SaveGameStatus"+i).FirstOrDefault();
                         }
-                        if (isg!=null)
+                        if (saveStatus!=null)
                         {
                             PlayUISoundClip("Gamestart", 0, "SoundClips/UISoundClips/");
                             item.GetComponent<UIToggle>().value = false;
                             PointNum = i;
                             // Only the first toggled slot with existing data is loaded; an empty
                             // toggled slot plays the invalid sound and the loop keeps going.
-                            StartCoroutine(CoroutineLoadEnter(isg.MapName, Vector3.zero,isg.ID));
+                            StartCoroutine(CoroutineLoadEnter(saveStatus.MapName, Vector3.zero,saveStatus.ID));
                             return;
                         }
                         else
@@ -192,8 +192,8 @@ public partial class NewUICtr : MonoBehaviour
         }
         // Writing happens before the slot UI is touched; if the write returns null, the item keeps
         // its old contents.
-        IMGameTable isg = LMapStatus.SaveStatus(i);
-        if (isg == null)
+        IMGameTable saveStatus = LMapStatus.SaveStatus(i);
+        if (saveStatus == null)
         {
             Debug.Log("Save Game Data Faild!");
             return;
@@ -226,7 +226,7 @@ public partial class NewUICtr : MonoBehaviour
         }
         // Mirrors the filled branch of CreateItem, but with a name font size of 24 and the sprite
         // switched to "SLweixianzhong".
-        ChangeItem(isg, SkillPoint, showTitle);
+        ChangeItem(saveStatus, SkillPoint, showTitle);
     }
     private void ChangeItem(IMGameTable saveStatus, GameObject item,string SavePointLable)
     {
