@@ -14,23 +14,23 @@ public partial class NewUICtr : MonoBehaviour {
 	/// zero so those slots fade out.
 	/// </summary>
 	public void MoveDNAUp(){
-		GameObject Tp = null;
+		GameObject toMoveGameObject = null;
 		// The three containers are checked in a fixed order, and the first active one wins. Every
 		// later step works only on that container.
 		if (SkillDNAOne.activeInHierarchy) {
-			Tp = SkillDNAOne;
+			toMoveGameObject = SkillDNAOne;
 		} else if (SkillDNATwo.activeInHierarchy) {
-			Tp = SkillDNATwo;
+			toMoveGameObject = SkillDNATwo;
 		} else if (SkillDNAThree.activeInHierarchy) {
-			Tp = SkillDNAThree;
+			toMoveGameObject = SkillDNAThree;
 		}
 		
 
 		// Only the first toggled child is acted on, because both branches end in break or return.
 		// If that child is index 0, nothing moves and the selection does not wrap to the last
 		// slot. The MoveNum stepping and fades below still run.
-		for (int i = 0; i < Tp.transform.childCount; i++) {
-			GameObject Obj = Tp.transform.GetChild (i).gameObject;
+		for (int i = 0; i < toMoveGameObject.transform.childCount; i++) {
+			GameObject Obj = toMoveGameObject.transform.GetChild (i).gameObject;
 			if (Obj.GetComponent<UIToggle> ().value) {
 				if (i == 0) {
 					break;
@@ -49,7 +49,7 @@ public partial class NewUICtr : MonoBehaviour {
 						// Slots after it go 1, 0.7, 0.4, 0.1 at scale 0.7. Unlike the general
 						// path, "from" is not set here, so each tween starts from whatever "from"
 						// it already holds.
-						GameObject tp = Tp.transform.GetChild (i-5).gameObject;
+						GameObject tp = toMoveGameObject.transform.GetChild (i-5).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -58,7 +58,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.1f;
 
-						tp = Tp.transform.GetChild (i-4).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-4).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -67,7 +67,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.4f;
 
-						tp = Tp.transform.GetChild (i-3).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-3).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -76,7 +76,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.7f;
 
-						tp = Tp.transform.GetChild (i-2).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-2).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -85,7 +85,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 1f;
 
-						tp = Tp.transform.GetChild (i-1).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-1).gameObject;
 						tp.GetComponent<UIToggle> ().value = true;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -94,7 +94,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 1f;
 
-						tp = Tp.transform.GetChild (i).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -103,7 +103,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 1f;
 
-						tp = Tp.transform.GetChild (i+1).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i+1).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -112,7 +112,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.7f;
 
-						tp = Tp.transform.GetChild (i+2).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i+2).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -121,7 +121,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.4f;
 
-						tp = Tp.transform.GetChild (i+3).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i+3).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -141,7 +141,7 @@ public partial class NewUICtr : MonoBehaviour {
 						// returns early.
 						MoveNum=-11;
 
-						GameObject tp = Tp.transform.GetChild (i-5).gameObject;
+						GameObject tp = toMoveGameObject.transform.GetChild (i-5).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -150,7 +150,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.1f;
 
-						tp = Tp.transform.GetChild (i-4).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-4).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -159,7 +159,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.4f;
 
-						tp = Tp.transform.GetChild (i-3).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-3).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -168,7 +168,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.7f;
 
-						tp = Tp.transform.GetChild (i-2).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-2).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -177,7 +177,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 1f;
 
-						tp = Tp.transform.GetChild (i-1).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i-1).gameObject;
 						tp.GetComponent<UIToggle> ().value = true;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -187,7 +187,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<UISprite> ().alpha = 1f;
 						
 
-						tp = Tp.transform.GetChild (i).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -196,7 +196,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 1f;
 						
-						tp = Tp.transform.GetChild (i+1).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i+1).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -205,7 +205,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.7f;
 
-						tp = Tp.transform.GetChild (i+2).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i+2).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -214,7 +214,7 @@ public partial class NewUICtr : MonoBehaviour {
 						tp.GetComponent<TweenScale> ().ResetToBeginning();
 						tp.GetComponent<UISprite> ().alpha = 0.4f;
 
-						tp = Tp.transform.GetChild (i+3).gameObject;
+						tp = toMoveGameObject.transform.GetChild (i+3).gameObject;
 						tp.GetComponent<UIToggle> ().value = false;
 						tp.GetComponent<TweenScale> ().delay = 0.05f;
 						tp.GetComponent<TweenScale> ().duration = 0.14f;
@@ -239,7 +239,7 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenScale> ().ResetToBeginning();
 
 
-					Obj = Tp.transform.GetChild (i-1).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i-1).gameObject;
 
 					Obj.GetComponent<UIToggle> ().value = true;
 					Obj.GetComponent<TweenScale> ().delay = 0.05f;
@@ -313,8 +313,8 @@ public partial class NewUICtr : MonoBehaviour {
 		// Every child gets a TweenAlpha, so the loops below can read it without a null check. Each
 		// fade starts from the sprite's current alpha and defaults to 0.1. Only the slots near the
 		// selection are raised after this.
-		for (int i = 0; i < Tp.transform.childCount; i++) {
-			GameObject Obj = Tp.transform.GetChild (i).gameObject;
+		for (int i = 0; i < toMoveGameObject.transform.childCount; i++) {
+			GameObject Obj = toMoveGameObject.transform.GetChild (i).gameObject;
 
 				TweenAlpha Ta = Obj.GetComponent<TweenAlpha> ();
 				if (Ta == null) {
@@ -333,8 +333,8 @@ public partial class NewUICtr : MonoBehaviour {
 		// This pass runs after the selection has moved, so the highlighted child is the new slot.
 		// Alpha runs 1 on the selection and its two nearest neighbours, then 0.8, then 0.4, three
 		// slots on each side.
-		for (int i = 0; i < Tp.transform.childCount; i++) {
-			GameObject Obj = Tp.transform.GetChild (i).gameObject;
+		for (int i = 0; i < toMoveGameObject.transform.childCount; i++) {
+			GameObject Obj = toMoveGameObject.transform.GetChild (i).gameObject;
 			Obj.GetComponent<TweenAlpha> ().delay = 0f;
 			Obj.GetComponent<TweenAlpha> ().from = Obj.GetComponent<UISprite> ().alpha;
 			if (Obj.GetComponent<UIToggle> ().value) {
@@ -346,37 +346,37 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 					
-					Obj = Tp.transform.GetChild (1).gameObject; 
+					Obj = toMoveGameObject.transform.GetChild (1).gameObject; 
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
-					Obj = Tp.transform.GetChild (2).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (2).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (3).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (3).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f; 
 
 					
-					Obj = Tp.transform.GetChild (15).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (15).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f; 
 
 
-					Obj = Tp.transform.GetChild (16).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (16).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 
 					
-					Obj = Tp.transform.GetChild (17).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (17).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
@@ -388,35 +388,35 @@ public partial class NewUICtr : MonoBehaviour {
 
 
 					
-					Obj = Tp.transform.GetChild (16).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (16).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
 
 
 					
-					Obj = Tp.transform.GetChild (17).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (17).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
-					Obj = Tp.transform.GetChild (0).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (0).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 		
-					Obj = Tp.transform.GetChild (2).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (2).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 
-					Obj = Tp.transform.GetChild (3).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (3).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 					
-					Obj = Tp.transform.GetChild (4).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (4).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
@@ -428,37 +428,37 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 					
-					Obj = Tp.transform.GetChild (17).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (17).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
 
 				
-					Obj = Tp.transform.GetChild (0).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (0).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (1).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (1).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to =1f;
 
 
-					Obj = Tp.transform.GetChild (3).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (3).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to =1f;
 
 
-					Obj = Tp.transform.GetChild (4).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (4).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (5).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (5).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to =  0.4f;
@@ -470,39 +470,39 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenAlpha> ().to =  1f;
 
 				
-					Obj = Tp.transform.GetChild (16).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (16).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 				
-					Obj = Tp.transform.GetChild (17).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (17).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (0).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (0).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
 
 
 				
-					Obj = Tp.transform.GetChild (14).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (14).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 					
-					Obj = Tp.transform.GetChild (13).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (13).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 
 					
-					Obj = Tp.transform.GetChild (12).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (12).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
@@ -513,39 +513,39 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 				
-					Obj = Tp.transform.GetChild (17).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (17).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 
 				
-					Obj = Tp.transform.GetChild (0).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (0).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (1).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (1).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
 
 
 					
-					Obj = Tp.transform.GetChild (15).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (15).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 
-					Obj = Tp.transform.GetChild (14).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (14).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 			
-					Obj = Tp.transform.GetChild (13).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (13).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
@@ -555,39 +555,39 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to =1f;
 	
-					Obj = Tp.transform.GetChild (16).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (16).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 
 				
-					Obj = Tp.transform.GetChild (15).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (15).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (14).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (14).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
 
 
 					
-					Obj = Tp.transform.GetChild (0).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (0).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 
-					Obj = Tp.transform.GetChild (1).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (1).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 				
-					Obj = Tp.transform.GetChild (2).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (2).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
@@ -597,36 +597,36 @@ public partial class NewUICtr : MonoBehaviour {
 					Obj.GetComponent<TweenAlpha> ().duration =  0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 					
-					Obj = Tp.transform.GetChild (i - 1).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i - 1).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 				
-					Obj = Tp.transform.GetChild (i-2).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i-2).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 					
-					Obj = Tp.transform.GetChild (i-3).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i-3).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
 
 
-					Obj = Tp.transform.GetChild (i+1).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i+1).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 1f;
 
 					
-					Obj = Tp.transform.GetChild (i+2).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i+2).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration =0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.8f;
 
 			
-					Obj = Tp.transform.GetChild (i+3).gameObject;
+					Obj = toMoveGameObject.transform.GetChild (i+3).gameObject;
 
 					Obj.GetComponent<TweenAlpha> ().duration = 0.15f;
 					Obj.GetComponent<TweenAlpha> ().to = 0.4f;
@@ -699,8 +699,8 @@ public partial class NewUICtr : MonoBehaviour {
 				GameObject Objss;
 				// All fades are enabled together after every "from" and "to" is final, so the
 				// slots fade in one step.
-				for (int i = 0; i < Tp.transform.childCount; i++) {
-					Objss = Tp.transform.GetChild (i).gameObject;
+				for (int i = 0; i < toMoveGameObject.transform.childCount; i++) {
+					Objss = toMoveGameObject.transform.GetChild (i).gameObject;
 						Objss.GetComponent<TweenAlpha> ().enabled = true;
 					
 				}
