@@ -35,10 +35,10 @@ public class MoveBoxObj : MonoBehaviour
     private bool clearVelocity;
     /// <summary>
     /// Seconds left of coasting after a push ends; FixedUpdate counts it down and holds the box at
-    /// ExitPushBoxSD until it reaches zero.
+    /// ExitPushBoxVelocity until it reaches zero.
     /// </summary>
     private float ExitPushBoxContinueTime;
-    private Vector2 ExitPushBoxSD;
+    private Vector2 ExitPushBoxVelocity;
     /// <summary>
     /// NPCs on layer 8 that the box is touching; CheckCollisionChar stops horizontal motion toward
     /// any of them.
@@ -159,7 +159,7 @@ public class MoveBoxObj : MonoBehaviour
                             ExitPushBoxContinueTime = 0.5f;
                             // The coast speed is twice the box's speed at release, e.g. 1.5 on X
                             // becomes 3 for 0.5 seconds.
-                            ExitPushBoxSD = GetComponent<Rigidbody>().velocity * 2;
+                            ExitPushBoxVelocity = GetComponent<Rigidbody>().velocity * 2;
                         }
                     }
                     else
@@ -190,7 +190,7 @@ public class MoveBoxObj : MonoBehaviour
                 if (playerChar.GetCharStateParams().PushBox)
                 {
                     ExitPushBoxContinueTime = 0.5f;
-                    ExitPushBoxSD = GetComponent<Rigidbody>().velocity * 2;
+                    ExitPushBoxVelocity = GetComponent<Rigidbody>().velocity * 2;
                 }
                 else
                 {
@@ -288,7 +288,7 @@ public class MoveBoxObj : MonoBehaviour
         ExitPushBoxContinueTime -= Time.deltaTime;
         if (ExitPushBoxContinueTime > 0)
         {
-            GetComponent<Rigidbody>().velocity = ExitPushBoxSD;
+            GetComponent<Rigidbody>().velocity = ExitPushBoxVelocity;
         }
         if (fixTime > 0 && ExitPushBoxContinueTime <= 0)
         {
