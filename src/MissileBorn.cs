@@ -166,29 +166,29 @@ public class MissileBorn : MonoBehaviour
             return;
         }
         List<GameObject> removeList = new List<GameObject>();
-        foreach (GameObject gB in CreatedObjectList)
+        foreach (GameObject createdObject in CreatedObjectList)
         {
             // Compares the string form as well, since a destroyed Unity object can print "null"
             // while the reference is not plain null.
-            if (gB.ToString() == "null" || gB == null)
+            if (createdObject.ToString() == "null" || createdObject == null)
             {
-                removeList.Add(gB);
+                removeList.Add(createdObject);
             }
             else
             {
                 // Objects more than 30 units from the player are both destroyed and dropped from
                 // tracking.
-                if (Vector3.Distance(LPlayerStatus.GetCurrentPlayer().transform.position, gB.transform.position) > 30f)
+                if (Vector3.Distance(LPlayerStatus.GetCurrentPlayer().transform.position, createdObject.transform.position) > 30f)
                 {
-                    removeList.Add(gB);
-                    DestroyObject(gB);
+                    removeList.Add(createdObject);
+                    DestroyObject(createdObject);
                 }
             }
         }
         // Removal is deferred to a second loop because the first is enumerating the same list.
-        foreach (GameObject gB in removeList)
+        foreach (GameObject createdObject in removeList)
         {
-            CreatedObjectList.Remove(gB);
+            CreatedObjectList.Remove(createdObject);
         }
         
     }
