@@ -84,13 +84,13 @@ public class NPCBornTrigger : MonoBehaviour {
 
     void Born()
     {
-        NPCBorn[] nbs = gameObject.GetComponentsInChildren<NPCBorn>();
-        for (int i = 0; i < nbs.Length; i++)
+        NPCBorn[] spawners = gameObject.GetComponentsInChildren<NPCBorn>();
+        for (int i = 0; i < spawners.Length; i++)
         {
             // Only spawners that have no live enemies are allowed to create again.
-            if (nbs[i].npc == null || nbs[i].npc.Count == 0)
+            if (spawners[i].npc == null || spawners[i].npc.Count == 0)
             {
-                nbs[i].canCreate = true;
+                spawners[i].canCreate = true;
             }
         }
         CurrentCoolingTime = CoolingTime;
