@@ -155,7 +155,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
 
     void OnTriggerEnter(Collider coll)
     {
-        if (coll.gameObject.layer == 8)
+        if (coll.gameObject.layer == (int)ModelLayer.Character)
         {
 
             CharInstanceModel charinstancemodel;
@@ -177,7 +177,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
             }  
         }
         //镜鬼忽略角色无敌碰撞
-        if (coll.gameObject.layer == 12 || coll.gameObject.layer == 24)
+        if (coll.gameObject.layer == (int)ModelLayer.CharacterPart || coll.gameObject.layer == 24)
         {
             CharInstanceModel partOwnerModel = null;
             if (coll.gameObject.layer == 24)
@@ -222,8 +222,8 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
                 // On layer 25 the barrier destroys projectiles not cast by the Player. On layer 26
                 // it destroys those not cast by an NPC. Boomerang projectiles and projectiles
                 // marked IgnoreMirror always survive.
-                if (gameObject.layer == 25 && Obj.GetComponent<GameObjectBase>().SkillCaster.tag != "Player" ||
-                    gameObject.layer == 26 && Obj.GetComponent<GameObjectBase>().SkillCaster.tag != "NPC")
+                if (gameObject.layer == (int)GameLayer.LM_Ground && Obj.GetComponent<GameObjectBase>().SkillCaster.tag != "Player" ||
+                    gameObject.layer == (int)GameLayer.LM_Wall && Obj.GetComponent<GameObjectBase>().SkillCaster.tag != "NPC")
                 {
                     if (!Obj.GetComponent<GameObjectBase>().GetMissleInfo().IsBoomerang && !Obj.GetComponent<GameObjectBase>().GetMissleInfo().IsIgnoreMirror)
                     {
@@ -249,7 +249,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
                     Obj = coll.transform.parent.gameObject;
                 }
                 // Only player projectiles hitting a layer-25 barrier are handed to TriggerEvent.
-                if (gameObject.layer == 25 && Obj.GetComponent<GameObjectBase>().SkillCaster.tag == "Player")
+                if (gameObject.layer == (int)GameLayer.LM_Ground && Obj.GetComponent<GameObjectBase>().SkillCaster.tag == "Player")
                 {
                     TriggerEvent(Obj.GetComponent<GameObjectBase>().CastedSkillID, Obj.GetComponent<GameObjectBase>().SkillCaster);
                 }
@@ -260,7 +260,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
             {
                 try
                 {
-                    if (coll.gameObject.GetComponent<AreaDetectionCtr>().m_FullEventInfoList.Count>0 && gameObject.layer == 25 && coll.gameObject.GetComponent<AreaDetectionCtr>().m_Father.tag == "Player")
+                    if (coll.gameObject.GetComponent<AreaDetectionCtr>().m_FullEventInfoList.Count>0 && gameObject.layer == (int)GameLayer.LM_Ground && coll.gameObject.GetComponent<AreaDetectionCtr>().m_Father.tag == "Player")
                     {
                         CharCtr Object = coll.gameObject.GetComponent<AreaDetectionCtr>().m_Father.GetComponent<CharCtr>();
                         if (Object == null)
@@ -301,7 +301,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
 
     void OnTriggerExit(Collider coll)
     {
-        if (coll.gameObject.layer == 8)
+        if (coll.gameObject.layer == (int)ModelLayer.Character)
         {
             CharInstanceModel charinstancemodel;
             charinstancemodel = coll.GetComponent<CharInstanceModel>();
@@ -322,7 +322,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
 	   
     public void TriggerEvent(int skillID,GameObject launcher) 
     {
-        if (SideLayer == 25 && !string.IsNullOrEmpty(MirrorTriggerSkillIDs) && MirrorTriggerSkillIDs.Contains(string.Empty + skillID))
+        if (SideLayer == (int)GameLayer.LM_Ground && !string.IsNullOrEmpty(MirrorTriggerSkillIDs) && MirrorTriggerSkillIDs.Contains(string.Empty + skillID))
         {
 
                 GameObject CChar = launcher;
