@@ -100,7 +100,7 @@ public class MissileBorn : MonoBehaviour
             if (go == null)
             {
                 go = new GameObject();
-                go.layer = 8;
+                go.layer = (int)ModelLayer.Character;
                 go.name = "LaunchMissileShareChar";
                 ERole startRole = LBase.Get<ERole>(8);
                 CharCtr ctr = go.AddComponent<CharCtr>();
