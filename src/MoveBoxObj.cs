@@ -462,7 +462,7 @@ public class MoveBoxObj : MonoBehaviour
     {
         // The object must be on layer 8 and tagged NPC; the Contains check stops it being added
         // twice.
-        if (collision.gameObject.layer == 8 && collision.gameObject.tag.CompareTo("NPC") == 0
+        if (collision.gameObject.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character && collision.gameObject.tag.CompareTo("NPC") == 0
             && !CollisionObjectList.Contains(collision.gameObject))
         {
             CollisionObjectList.Add(collision.gameObject);
