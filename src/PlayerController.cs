@@ -876,7 +876,7 @@ public class PlayerController : MonoBehaviour
                 else
                 {
                     GameObject robotPrefab = RENNETIXResource.Load<GameObject>("Prefabs/Other/Lachesis_1009");
-                    robatBall = (GameObject)GameObject.Instantiate(robotPrefab);
+                    robatBall = GameObject.Instantiate(robotPrefab);
                     robatBall.transform.localScale = Vector3.one;
                     if (robatBall.GetComponent<Rigidbody>() == null)
                     {
