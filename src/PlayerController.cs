@@ -920,8 +920,8 @@ public class PlayerController : MonoBehaviour
                 // Without an anchor ball, the robot goes 2 units to the side it is already on and
                 // 1 unit up. Example: player at x = 10, robot at x = 5, so the robot moves to x =
                 // 8.
-                Vector3 dic = this.gameObject.transform.position;
-                if (dic.x > robatBall.transform.position.x)
+                Vector3 playerPosition = this.gameObject.transform.position;
+                if (playerPosition.x > robatBall.transform.position.x)
                 {
                     robatBall.transform.position = new Vector3(this.gameObject.transform.position.x - 2.0f, this.gameObject.transform.position.y + 1.0f, this.gameObject.transform.position.z);
                 }
