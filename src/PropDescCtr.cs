@@ -115,7 +115,7 @@ public class PropDescCtr : MonoBehaviour
         // blanked without a preview.
         // EnhanceLv is not cleared and still holds the previous item's level.
         propInfo = null;
-        var mId = 0;
+        var materialPropID = 0;
 
         if (!string.IsNullOrEmpty(propID) && propID != "return")
         {
@@ -144,9 +144,9 @@ public class PropDescCtr : MonoBehaviour
                         propAttr = SelectProp.Attribute;
                     }
                 }
-                // mId is read from PropsList even when the target is equipment, because the
+                // materialPropID is read from PropsList even when the target is equipment, because the
                 // material always comes from the inventory.
-                mId = instance.RoleStatus.PropsList.FirstOrDefault(e => e.ID == mid).PropID;
+                materialPropID = instance.RoleStatus.PropsList.FirstOrDefault(e => e.ID == mid).PropID;
             }
         }
         if (propInfo == null)
@@ -235,16 +235,16 @@ public class PropDescCtr : MonoBehaviour
                 // The offered material is added only if it is not already listed and its trait is
                 // not yet granted. SelectProp is tested first, and at most one of the two
                 // selections is set.
-                if (!enhances.Any(m => m == mId))
+                if (!enhances.Any(m => m == materialPropID))
                 {
-                    var attrInfo = LBase.Get<EProps>(mId).GetRandomAttribute(propInfo.EquippedPart);
+                    var attrInfo = LBase.Get<EProps>(materialPropID).GetRandomAttribute(propInfo.EquippedPart);
                     if (SelectProp != null && !SelectProp.IntensifyLevelMaterialLog.Contains(string.Empty + attrInfo.AttributeName))
                     {
-                        enhances.Add(mId);
+                        enhances.Add(materialPropID);
                     }
                     else if (SelectEquipment != null && !SelectEquipment.IntensifyLevelMaterialLog.Contains(string.Empty + attrInfo.AttributeName))
                     {
-                        enhances.Add(mId);
+                        enhances.Add(materialPropID);
                     }
                 }
                 string values = string.Empty;
