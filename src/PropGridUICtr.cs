@@ -594,9 +594,9 @@ public class PropGridUICtr : MonoBehaviour
                         }
                         // By default the description goes 25 units under the first stat row.
                         var _y = Tongyongshuxing1.transform.localPosition.y - 25;
-                        var _lbc = PropDetailed.GetComponent<UILabel>();
-                        float y = _lbc.localSize.y;
-                        float _fontsize = _lbc.fontSize;
+                        var _detailedLabel = PropDetailed.GetComponent<UILabel>();
+                        float y = _detailedLabel.localSize.y;
+                        float _fontsize = _detailedLabel.fontSize;
                         // The line count is the label height divided by the font size, truncated.
                         // Example: height 70, size 20 gives 3 lines.
                         int _lineCount = (int)(y / _fontsize);
