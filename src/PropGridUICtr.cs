@@ -623,12 +623,12 @@ public class PropGridUICtr : MonoBehaviour
                         // Stat rows are parent children 2 to 5 laid out in a chain. Each row's
                         // label is centred at width/2 + 10, and the next row starts at this row's
                         // x + label width + 30. Example: x 0, width 80 puts the next row at x 110.
-                        for (int bb = 0; bb < 3; bb++)
+                        for (int row = 0; row < 3; row++)
                         {
-                            var _width = _transform.GetChild(2 + bb).GetChild(0).GetComponent<UILabel>().width;
-                            _transform.GetChild(2 + bb).GetChild(0).localPosition = new Vector3((_width) / 2 + 10, 1);
-                            float _x = _transform.GetChild(2 + bb).localPosition.x;
-                            _transform.GetChild(3 + bb).localPosition = new Vector3(_x + _width + 30, 46);
+                            var _width = _transform.GetChild(2 + row).GetChild(0).GetComponent<UILabel>().width;
+                            _transform.GetChild(2 + row).GetChild(0).localPosition = new Vector3((_width) / 2 + 10, 1);
+                            float _x = _transform.GetChild(2 + row).localPosition.x;
+                            _transform.GetChild(3 + row).localPosition = new Vector3(_x + _width + 30, 46);
                         }
 
 
