@@ -382,14 +382,14 @@ public class ReplisomeObj : MonoBehaviour {
 
                             Vector3 dir = Vector3.Normalize(end - start);
                             float lenght = Vector3.Distance(end, start);
-                            RaycastHit dh;
-                            bool ray = Physics.Raycast(new Ray() { origin = start, direction = dir }, out dh, lenght, (1 << 24) + (1 << 0));
+                            RaycastHit hit;
+                            bool ray = Physics.Raycast(new Ray() { origin = start, direction = dir }, out hit, lenght, (1 << 24) + (1 << 0));
                             if (!ray) {
                                 atTargets.Add(partCtrs[j].gameObject);
                             } else {
                                 // A blocker whose name contains "_Obs" does not block sight here.
                                 // The body branch below has no such exception.
-                                if (dh.collider.gameObject.name.Contains("_Obs")) {
+                                if (hit.collider.gameObject.name.Contains("_Obs")) {
                                     atTargets.Add(partCtrs[j].gameObject);
                                 }
                             }
