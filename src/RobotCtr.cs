@@ -91,8 +91,8 @@ public class RobotCtr : MonoBehaviour
 
 
         Vector3 cur = new Vector3(CurrentPosition.x, 0, 0);
-        Vector3 ePosbb = new Vector3(player.transform.position.x, 0, 0);
-        float horizontalGap= Vector3.Distance(cur, ePosbb);
+        Vector3 playerXPos = new Vector3(player.transform.position.x, 0, 0);
+        float horizontalGap= Vector3.Distance(cur, playerXPos);
 
         float hoverPointGap = Vector3.Distance(CurrentPosition, new Vector3(player.transform.position.x, player.transform.position.y + DeltY, player.transform.position.z));
 
