@@ -62,19 +62,19 @@ public partial class NewUICtr : MonoBehaviour
         int count = 0;
         for (int i = 0; i < finished.Count; i++)
         {
-            var tCJXQUIObj = ObjectPoolManager.Instance.SpawnObject("CJXQObj",
+            var row = ObjectPoolManager.Instance.SpawnObject("CJXQObj",
                     CJXQUI.transform.GetChild(0).GetChild(0));
-            tCJXQUIObj.transform.localScale = new Vector3(1, 1, 1);
+            row.transform.localScale = new Vector3(1, 1, 1);
             // Rows are stacked 80 units apart, going down from the top. count is shared with the
             // second loop, so with 3 earned rows the first not-earned row lands at y = -240.
-            tCJXQUIObj.transform.localPosition = new Vector3(0, (float)(count * (-80)), 0);
+            row.transform.localPosition = new Vector3(0, (float)(count * (-80)), 0);
             count++;
             var ecment = finished[i];
-            tCJXQUIObj.name = ecment.ID.ToString();
+            row.name = ecment.ID.ToString();
             //icon
-            tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
+            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
             //name
-            tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().text = ecment.Description;
+            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment.Description;
             //奖励
             if (ecment.AwardPropsID != 0)
             {
@@ -109,12 +109,12 @@ public partial class NewUICtr : MonoBehaviour
                     }
                     
                 }
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().fontSize = 18;
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().text = s;
+                row.transform.GetChild(2).GetComponent<UILabel>().fontSize = 18;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = s;
             }
             else
             {
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
             var achievement = IMAchievementList.FirstOrDefault(c => c.ID == ecment.ID);
             if (achievement == null)
@@ -130,11 +130,11 @@ public partial class NewUICtr : MonoBehaviour
                     || ecment.Type == AchievementType.OpenBoxNum
                     )
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = "0" + "/" + ecment.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0" + "/" + ecment.Value.ToString();
                 }
                 else
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             else
@@ -147,11 +147,11 @@ public partial class NewUICtr : MonoBehaviour
                     || ecment.Type == AchievementType.OpenBoxNum
                     )
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = achievement.Value.ToString() + "/" + ecment.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = achievement.Value.ToString() + "/" + ecment.Value.ToString();
                 }
                 else
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             #region 是否已获得这个成就
@@ -162,25 +162,25 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (achievement.IsFinished)
                 {
-                    tCJXQUIObj.transform.GetChild(4).gameObject.SetActive(true);
-                    tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1, 1, 1);
-                    tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1, 1, 1);
-                    tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1, 1, 1);
+                    row.transform.GetChild(4).gameObject.SetActive(true);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1, 1, 1);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1, 1, 1);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1, 1, 1);
                 }
                 else
                 {
-                    tCJXQUIObj.transform.GetChild(4).gameObject.SetActive(false);
-                    tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
-                    tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
-                    tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                    row.transform.GetChild(4).gameObject.SetActive(false);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
                 }
             }
             else
             {
-                tCJXQUIObj.transform.GetChild(4).gameObject.SetActive(false);
-                tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
-                tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                row.transform.GetChild(4).gameObject.SetActive(false);
+                row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
+                row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
             }
             #endregion
             // Yields once for every 10 rows placed (step = 10), so a long list fills over several
@@ -195,17 +195,17 @@ public partial class NewUICtr : MonoBehaviour
         // the same layout as the first loop.
         for (int i = 0; i < unfinished.Count; i++)
         {
-            var tCJXQUIObj = ObjectPoolManager.Instance.SpawnObject("CJXQObj",
+            var row = ObjectPoolManager.Instance.SpawnObject("CJXQObj",
                     CJXQUI.transform.GetChild(0).GetChild(0));
-            tCJXQUIObj.transform.localScale = new Vector3(1, 1, 1);
-            tCJXQUIObj.transform.localPosition = new Vector3(0, (float)(count * (-80)), 0);
+            row.transform.localScale = new Vector3(1, 1, 1);
+            row.transform.localPosition = new Vector3(0, (float)(count * (-80)), 0);
             count++;
             var ecment = unfinished[i];
-            tCJXQUIObj.name = ecment.ID.ToString();
+            row.name = ecment.ID.ToString();
             //icon
-            tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
+            row.transform.GetChild(0).GetComponent<UISprite>().spriteName = ecment.Icon;
             //name
-            tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().text = ecment.Description;
+            row.transform.GetChild(1).GetComponent<UILabel>().text = ecment.Description;
             //奖励
             if (ecment.AwardPropsID != 0)
             {
@@ -220,11 +220,11 @@ public partial class NewUICtr : MonoBehaviour
                 {
                     s = "奖励 " + tProp.Name;
                 }
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().text = s;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = s;
             }
             else
             {
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
+                row.transform.GetChild(2).GetComponent<UILabel>().text = string.Empty;
             }
             var achievement = IMAchievementList.FirstOrDefault(c => c.ID == ecment.ID);
             if (achievement == null)
@@ -237,11 +237,11 @@ public partial class NewUICtr : MonoBehaviour
                     || ecment.Type == AchievementType.OpenBoxNum
                     )
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = "0" + "/" + ecment.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = "0" + "/" + ecment.Value.ToString();
                 }
                 else
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             else
@@ -254,11 +254,11 @@ public partial class NewUICtr : MonoBehaviour
                     || ecment.Type == AchievementType.OpenBoxNum
                     )
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = achievement.Value.ToString() + "/" + ecment.Value.ToString();
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = achievement.Value.ToString() + "/" + ecment.Value.ToString();
                 }
                 else
                 {
-                    tCJXQUIObj.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
+                    row.transform.GetChild(3).GetComponent<UILabel>().text = string.Empty;
                 }
             }
             #region 是否已获得这个成就
@@ -266,25 +266,25 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (achievement.IsFinished)
                 {
-                    tCJXQUIObj.transform.GetChild(4).gameObject.SetActive(true);
-                    tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1, 1, 1);
-                    tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1, 1, 1);
-                    tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1, 1, 1);
+                    row.transform.GetChild(4).gameObject.SetActive(true);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1, 1, 1);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(1, 1, 1);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(1, 1, 1);
                 }
                 else
                 {
-                    tCJXQUIObj.transform.GetChild(4).gameObject.SetActive(false);
-                    tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
-                    tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
-                    tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                    row.transform.GetChild(4).gameObject.SetActive(false);
+                    row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
+                    row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                    row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
                 }
             }
             else
             {
-                tCJXQUIObj.transform.GetChild(4).gameObject.SetActive(false);
-                tCJXQUIObj.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
-                tCJXQUIObj.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
-                tCJXQUIObj.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                row.transform.GetChild(4).gameObject.SetActive(false);
+                row.transform.GetChild(0).GetComponent<UISprite>().color = new Color(0.505f, 0.505f, 0.505f);
+                row.transform.GetChild(1).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
+                row.transform.GetChild(2).GetComponent<UILabel>().color = new Color(0.505f, 0.505f, 0.505f);
             }
             #endregion
             if (count % step == 0)
