@@ -82,11 +82,11 @@ public partial class NewUICtr : MonoBehaviour
                 var player = LPlayerStatus.GetCurrentPlayerStatus();
                 // The reward is marked as already owned if the player holds it as a prop or as
                 // equipment.
-                var isUser = false;
+                var alreadyOwned = false;
                 if (player.PropsList.Any(c => c.PropID == ecment.AwardPropsID) ||
                     player.EquipmentList.Any(c => c.PropsID == ecment.AwardPropsID))
                 {
-                    isUser = true;
+                    alreadyOwned = true;
                 }
                 string s = string.Empty;
                 // Only the "EN" language setting uses these strings. Every other language falls
@@ -94,7 +94,7 @@ public partial class NewUICtr : MonoBehaviour
                 if (LGame.CurrentLanguage == "EN")
                 {
                     s = "[00ff00]Obter " + tProp.Name + "[-]";
-                    if (isUser)
+                    if (alreadyOwned)
                     {
                         s = "[ff0000] " + tProp.Name + "(Foi obtido)[-]";
                     }
@@ -103,7 +103,7 @@ public partial class NewUICtr : MonoBehaviour
                 else
                 {
                     s = "[00ff00]奖励 " + tProp.Name + "[-]";
-                    if (isUser)
+                    if (alreadyOwned)
                     {
                         s = "[ff0000]奖励 " + tProp.Name + "(已获得)[-]";
                     }
