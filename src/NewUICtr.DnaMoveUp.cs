@@ -642,17 +642,17 @@ public partial class NewUICtr : MonoBehaviour {
 		// come too late.
 		for (int i = 0; i < SkillDNAOne.transform.childCount; i++) {
 			if (SkillDNAOne.activeInHierarchy) {
-				GameObject Objs = SkillDNAOne.transform.GetChild (i).gameObject;
+				GameObject slot = SkillDNAOne.transform.GetChild (i).gameObject;
 			
 				if (!DNAMoveTwoBool) {
 					if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i !=5) {
-						Objs.GetComponent<TweenAlpha> ().to = 0f;
+						slot.GetComponent<TweenAlpha> ().to = 0f;
 					}
 				}
 
 				if (!DNAMoveTreeBool) {
 					if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5 && i != 6 && i != 7 && i != 8 && i != 9 && i != 10 && i != 11) {
-						Objs.GetComponent<TweenAlpha> ().to = 0f;
+						slot.GetComponent<TweenAlpha> ().to = 0f;
 					}
 				}
 			}
@@ -661,17 +661,17 @@ public partial class NewUICtr : MonoBehaviour {
 		// This is the same tier rule for the second container, using its own flags.
 		for (int i = 0; i < SkillDNATwo.transform.childCount; i++) {
 			if (SkillDNATwo.activeInHierarchy) {
-				GameObject Objs = SkillDNATwo.transform.GetChild (i).gameObject;
+				GameObject slot = SkillDNATwo.transform.GetChild (i).gameObject;
 				if (!DNAMoveTwoBool02) {
 					if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i !=5) {
-						Objs.GetComponent<TweenAlpha> ().to = 0f;
+						slot.GetComponent<TweenAlpha> ().to = 0f;
 					}
 				}
 
 
 				if (!DNAMoveTreeBool02) {
 					if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5 && i != 6 && i != 7 && i != 8 && i != 9 && i != 10 && i != 11) {
-						Objs.GetComponent<TweenAlpha> ().to = 0f;
+						slot.GetComponent<TweenAlpha> ().to = 0f;
 					}
 				}
 			}
@@ -680,17 +680,17 @@ public partial class NewUICtr : MonoBehaviour {
 				// This is the same tier rule for the third container, using its own flags.
 				for (int i = 0; i < SkillDNAThree.transform.childCount; i++) {
 					if (SkillDNAThree.activeInHierarchy) {
-						GameObject Objs = SkillDNAThree.transform.GetChild (i).gameObject;
+						GameObject slot = SkillDNAThree.transform.GetChild (i).gameObject;
 						if (!DNAMoveTwoBool03) {
 							if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i !=5) {
-								Objs.GetComponent<TweenAlpha> ().to = 0f;
+								slot.GetComponent<TweenAlpha> ().to = 0f;
 							}
 						}
 			
 						
 						if (!DNAMoveTreeBool03) {
 							if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5 && i != 6 && i != 7 && i != 8 && i != 9 && i != 10 && i != 11) {
-								Objs.GetComponent<TweenAlpha> ().to = 0f;
+								slot.GetComponent<TweenAlpha> ().to = 0f;
 							}
 						}
 					}
