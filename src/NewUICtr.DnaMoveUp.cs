@@ -696,12 +696,12 @@ public partial class NewUICtr : MonoBehaviour {
 					}
 				}
 
-				GameObject Objss;
+				GameObject movedSlot;
 				// All fades are enabled together after every "from" and "to" is final, so the
 				// slots fade in one step.
 				for (int i = 0; i < toMoveGameObject.transform.childCount; i++) {
-					Objss = toMoveGameObject.transform.GetChild (i).gameObject;
-						Objss.GetComponent<TweenAlpha> ().enabled = true;
+					movedSlot = toMoveGameObject.transform.GetChild (i).gameObject;
+						movedSlot.GetComponent<TweenAlpha> ().enabled = true;
 					
 				}
 
