@@ -166,10 +166,9 @@ public partial class NewUICtr : MonoBehaviour
             CombatSkillsEffectPropDiscardUI.transform.GetChild(2).GetChild(0).GetComponent<UIToggle>().value = true;
             Operation = EnumOperation.CSEffectPropDiscardUI;
             PlayUISoundClip("confirm-window", 0f, "SoundClips/UISoundClips/");
-            GameObject gametwo = SkillsOptionGrid;
-            for (int j = 0; j < gametwo.transform.childCount; j++)
+            for (int j = 0; j < SkillsOptionGrid.transform.childCount; j++)
             {
-                gametwo.transform.GetChild(j).gameObject.SetActive(false);
+                SkillsOptionGrid.transform.GetChild(j).gameObject.SetActive(false);
             }
 
             // Clearing skillcreatone and hiding every option in SkillsOptionGrid makes the skill
