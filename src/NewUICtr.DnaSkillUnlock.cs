@@ -492,7 +492,7 @@ public partial class NewUICtr : MonoBehaviour
         
         GameObject dnaObj = null;
         GameObject dnapathway = null;
-        int SkillsMasteryIDl = 0;
+        int masteryID = 0;
         if (SkillDNAOne.activeInHierarchy)
         {
             dnaObj = SkillDNAOne;
@@ -510,15 +510,15 @@ public partial class NewUICtr : MonoBehaviour
             dnapathway = dnaObj.transform.GetChild(i).gameObject;
             if (dnapathway.GetComponent<UIToggle>().value)
             {
-                SkillsMasteryIDl = int.Parse(dnapathway.transform.GetChild(3).name);
+                masteryID = int.Parse(dnapathway.transform.GetChild(3).name);
                 break;
             }
         }
         // EnumOperationSelect must hold a numeric object name set by the keyboard moves, because
         // int.Parse throws on empty or non-numeric text.
-        if (LSkillMastery.OpenMastery(RoleStatus, SkillsMasteryIDl, int.Parse(EnumOperationSelect)))
+        if (LSkillMastery.OpenMastery(RoleStatus, masteryID, int.Parse(EnumOperationSelect)))
         {
-            string[] pathwaylist = LBase.Get<ESkillMastery>(SkillsMasteryIDl).ChoosablePassivity.Split('|');
+            string[] pathwaylist = LBase.Get<ESkillMastery>(masteryID).ChoosablePassivity.Split('|');
             // Renaming child 0 to the chosen passive ID records the choice on the node itself, so
             // later reads of the node see which option was taken.
             dnapathway.transform.GetChild(0).gameObject.name = EnumOperationSelect;
