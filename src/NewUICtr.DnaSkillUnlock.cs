@@ -557,19 +557,19 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     public void enumSkillsConfigurationCtr()
     {
-        // Sealr is true when any configuration slot toggle is on. Only then does the skill option
+        // anySlotSelected is true when any configuration slot toggle is on. Only then does the skill option
         // list open, with its first entry selected and the scroll bar reset to the top.
-        bool Sealr = false;
+        bool anySlotSelected = false;
         GameObject TiShuGrid = SkillsConfiguration.transform.GetChild(0).gameObject;
         for (int i = 0; i < TiShuGrid.transform.childCount; i++)
         {
             if (TiShuGrid.transform.GetChild(i).gameObject.GetComponent<UIToggle>().value)
             {
-                Sealr = true;
+                anySlotSelected = true;
                 break;
             }
         }
-        if (Sealr)
+        if (anySlotSelected)
         {
             GameObject SkillsAllList = GameObject.Find("SkillsOptionGrid");
             // With an empty option list, Operation is left unchanged. The select sound still
