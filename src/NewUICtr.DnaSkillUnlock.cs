@@ -212,9 +212,9 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     public void CombatSkillsEffectPropDiscardUITips()
     {
-        GameObject cChildGobject = CombatSkillsEffectPropDiscardUI.transform.GetChild(2).gameObject;
+        GameObject choiceButtons = CombatSkillsEffectPropDiscardUI.transform.GetChild(2).gameObject;
         //用户点击确定按钮
-        if (cChildGobject.transform.GetChild(0).GetComponent<UIToggle>().value)
+        if (choiceButtons.transform.GetChild(0).GetComponent<UIToggle>().value)
         {
             CombatSkillsEffectPropDiscardUI.transform.GetChild(2).GetChild(0).GetComponent<UIToggle>().value = false;
             CombatSkillsEffectPropDiscardUI.SetActive(false);
@@ -255,7 +255,7 @@ public partial class NewUICtr : MonoBehaviour
         {
             PlayUISoundClip("confirm-window-no", 0f, "SoundClips/UISoundClips/");
             Operation = EnumOperation.SkillGridding;
-            cChildGobject.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+            choiceButtons.transform.GetChild(1).GetComponent<UIToggle>().value = false;
             CombatSkillsEffectPropDiscardUI.SetActive(false);
         }
         
@@ -274,16 +274,16 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     public void CombatSkillsEffectPropDiscardUITipsMoveCtr()
     {
-        GameObject cChildGobject = CombatSkillsEffectPropDiscardUI.transform.GetChild(2).gameObject;
-        if (cChildGobject.transform.GetChild(0).GetComponent<UIToggle>().value)
+        GameObject choiceButtons = CombatSkillsEffectPropDiscardUI.transform.GetChild(2).gameObject;
+        if (choiceButtons.transform.GetChild(0).GetComponent<UIToggle>().value)
         {
-            cChildGobject.transform.GetChild(0).GetComponent<UIToggle>().value = false;
-            cChildGobject.transform.GetChild(1).GetComponent<UIToggle>().value = true;
+            choiceButtons.transform.GetChild(0).GetComponent<UIToggle>().value = false;
+            choiceButtons.transform.GetChild(1).GetComponent<UIToggle>().value = true;
         }
         else
         {
-            cChildGobject.transform.GetChild(0).GetComponent<UIToggle>().value = true;
-            cChildGobject.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+            choiceButtons.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+            choiceButtons.transform.GetChild(1).GetComponent<UIToggle>().value = false;
         }
     }
     /// <summary>
@@ -291,15 +291,15 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     public void CombatSkillsEffectPropDiscardUIReturn()
     {
-        GameObject cChildGobject = CombatSkillsEffectPropDiscardUI.transform.GetChild(2).gameObject;
+        GameObject choiceButtons = CombatSkillsEffectPropDiscardUI.transform.GetChild(2).gameObject;
         //用户点击确定按钮
-        if (cChildGobject.transform.GetChild(0).GetComponent<UIToggle>().value)
+        if (choiceButtons.transform.GetChild(0).GetComponent<UIToggle>().value)
         {
             CombatSkillsEffectPropDiscardUITips();
             // The toggles are reset to confirm after the close, so the next opening of the pop-up
             // starts on confirm.
-            cChildGobject.transform.GetChild(0).GetComponent<UIToggle>().value = true;
-            cChildGobject.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+            choiceButtons.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+            choiceButtons.transform.GetChild(1).GetComponent<UIToggle>().value = false;
             CombatSkillsEffectPropDiscardUI.SetActive(false);
 
         }
