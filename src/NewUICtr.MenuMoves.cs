@@ -226,10 +226,10 @@ public partial class NewUICtr : MonoBehaviour
             
             for(Int32 i = 0;i < grid.transform.childCount;i++)
             {
-                GameObject versuall = grid.transform.GetChild(i).gameObject;
-                if(versuall.GetComponent<UIToggle>().value == true)
+                GameObject entry = grid.transform.GetChild(i).gameObject;
+                if(entry.GetComponent<UIToggle>().value == true)
                 {
-                    versuall.GetComponent<UIToggle>().value = false;
+                    entry.GetComponent<UIToggle>().value = false;
                     // Wrapping to the first entry also resets the bar to the top.
                     if(i == grid.transform.childCount - 1)
                     {
@@ -324,10 +324,10 @@ public partial class NewUICtr : MonoBehaviour
             // first.
             for(Int32 j = 0;j < grid.transform.childCount;j++)
             {
-                GameObject versuall = grid.transform.GetChild(j).gameObject;
-                if(versuall.GetComponent<UIToggle>().value == true)
+                GameObject entry = grid.transform.GetChild(j).gameObject;
+                if(entry.GetComponent<UIToggle>().value == true)
                 {
-                    versuall.GetComponent<UIToggle>().value = false;
+                    entry.GetComponent<UIToggle>().value = false;
                     if(j == grid.transform.childCount - 1)
                     {
                         grid.transform.GetChild(0).gameObject.GetComponent<UIToggle>().value = true;
@@ -361,10 +361,10 @@ public partial class NewUICtr : MonoBehaviour
             
             for(Int32 i = 0;i < grid.transform.childCount;i++)
             {
-                GameObject versuall = grid.transform.GetChild(i).gameObject;
-                if(versuall.GetComponent<UIToggle>().value == true)
+                GameObject entry = grid.transform.GetChild(i).gameObject;
+                if(entry.GetComponent<UIToggle>().value == true)
                 {
-                    versuall.GetComponent<UIToggle>().value = false;
+                    entry.GetComponent<UIToggle>().value = false;
                     if(i > 0)
                     {
                         grid.transform.GetChild(i - 1).gameObject.GetComponent<UIToggle>().value = true;
@@ -453,7 +453,7 @@ public partial class NewUICtr : MonoBehaviour
                             }
                             else
                             {
-                                versuall.GetComponent<UIToggle>().value = true;
+                                entry.GetComponent<UIToggle>().value = true;
                             }
                             // Return early so the generic wrap below doesn't run against the grid
                             // that was swapped in.
@@ -492,10 +492,10 @@ public partial class NewUICtr : MonoBehaviour
         {
             for(Int32 j = 0;j < grid.transform.childCount;j++)
             {
-                GameObject versuall = grid.transform.GetChild(j).gameObject;
-                if(versuall.GetComponent<UIToggle>().value == true)
+                GameObject entry = grid.transform.GetChild(j).gameObject;
+                if(entry.GetComponent<UIToggle>().value == true)
                 {
-                    versuall.GetComponent<UIToggle>().value = false;
+                    entry.GetComponent<UIToggle>().value = false;
                     if(j > 0)
                     {
                         grid.transform.GetChild(j - 1).gameObject.GetComponent<UIToggle>().value = true;
@@ -536,10 +536,10 @@ public partial class NewUICtr : MonoBehaviour
         }
         for(Int32 i = 0;i < grid.transform.childCount;i++)
         {
-            GameObject versuall = grid.transform.GetChild(i).gameObject;
-            if(versuall.GetComponent<UIToggle>().value == true)
+            GameObject entry = grid.transform.GetChild(i).gameObject;
+            if(entry.GetComponent<UIToggle>().value == true)
             {
-                versuall.GetComponent<UIToggle>().value = false;
+                entry.GetComponent<UIToggle>().value = false;
                 if(i > oldGame)
                 {
                     grid.transform.GetChild(i - 1).gameObject.GetComponent<UIToggle>().value = true;
@@ -575,10 +575,10 @@ public partial class NewUICtr : MonoBehaviour
         UIScrollBar scroll = scrollbar.GetComponent<UIScrollBar>();
         for(Int32 i = 0;i < grid.transform.childCount;i++)
         {
-            GameObject versuall = grid.transform.GetChild(i).gameObject;
-            if(versuall.GetComponent<UIToggle>().value == true)
+            GameObject entry = grid.transform.GetChild(i).gameObject;
+            if(entry.GetComponent<UIToggle>().value == true)
             {
-                versuall.GetComponent<UIToggle>().value = false;
+                entry.GetComponent<UIToggle>().value = false;
                 if(i == grid.transform.childCount - 1)
                 {
                     // Wrapping down returns to the first selectable slot. In SaveGameGrid that is
