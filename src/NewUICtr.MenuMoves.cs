@@ -371,22 +371,22 @@ public partial class NewUICtr : MonoBehaviour
                         EnumOperationSelect = grid.transform.GetChild(i - 1).gameObject.name;
                         if(GridName == "TaskUnderwayGrid")
                         {
-                            GameObject Attemper = TaskPandectUI.transform.GetChild(4).gameObject;
+                            GameObject top = TaskPandectUI.transform.GetChild(4).gameObject;
                             GameObject ALLGrid = GameObject.Find("TaskALLGrid");
                             // Same combined-size step as in EnumDown: 6 + 4 tasks give 0.1, so
                             // each move subtracts 0.2.
                             Single interval = 1f / (grid.transform.childCount + ALLGrid.transform.childCount);
-                            if(grid.transform.GetChild(i - 1).position.y > Attemper.transform.position.y)
+                            if(grid.transform.GetChild(i - 1).position.y > top.transform.position.y)
                             {
                                 scrollbar.value = scrollbar.value - interval * 2f;
                             }
                         }
                         else if(GridName == "TaskALLGrid")
                         {
-                            GameObject Attemper = TaskPandectUI.transform.GetChild(4).gameObject;
+                            GameObject top = TaskPandectUI.transform.GetChild(4).gameObject;
                             GameObject UnderwayGrid = GameObject.Find("TaskUnderwayGrid");
                             Single interval = 1f / (grid.transform.childCount + UnderwayGrid.transform.childCount);
-                            if(grid.transform.GetChild(i - 1).position.y > Attemper.transform.position.y)
+                            if(grid.transform.GetChild(i - 1).position.y > top.transform.position.y)
                             {
                                 scrollbar.value = scrollbar.value - interval * 2f;
                             }
