@@ -243,7 +243,7 @@ public partial class NewUICtr : MonoBehaviour
                         EnumOperationSelect = grid.transform.GetChild(i + 1).gameObject.name;
                         if(GridName == "TaskUnderwayGrid")
                         {
-                            GameObject Understanding = TaskPandectUI.transform.GetChild(5).gameObject;
+                            GameObject bottom = TaskPandectUI.transform.GetChild(5).gameObject;
                             GameObject ALLGrid = GameObject.Find("TaskALLGrid");
                             // The task list scrolls as one view over both task grids, so the step
                             // is based on their combined size and doubled per move. For example, 6
@@ -251,28 +251,28 @@ public partial class NewUICtr : MonoBehaviour
                             Single interval = 1f / (grid.transform.childCount + ALLGrid.transform.childCount);
                             // Scroll only once the new entry falls below the sixth child of
                             // TaskPandectUI, which acts as the lower edge of the visible area.
-                            if(grid.transform.GetChild(i+1).position.y < Understanding.transform.position.y)
+                            if(grid.transform.GetChild(i+1).position.y < bottom.transform.position.y)
                             {
                                 scrollbar.value = scrollbar.value + interval * 2f;
                             }
                         }
                         else if(GridName == "TaskALLGrid")
                         {
-                            GameObject Understanding = TaskPandectUI.transform.GetChild(5).gameObject;
+                            GameObject bottom = TaskPandectUI.transform.GetChild(5).gameObject;
                             GameObject UnderwayGrid = GameObject.Find("TaskUnderwayGrid");
                             Single interval = 1f / (grid.transform.childCount + UnderwayGrid.transform.childCount);
-                            if(grid.transform.GetChild(i+1).position.y < Understanding.transform.position.y)
+                            if(grid.transform.GetChild(i+1).position.y < bottom.transform.position.y)
                             {
                                 scrollbar.value = scrollbar.value + interval * 2f;
                             }
                         }
                         else if(GridName == "EqumentFilterGrid")
                         {
-                            GameObject FilterFour = EqumentFilterUI.transform.GetChild(9).gameObject;
+                            GameObject bottom = EqumentFilterUI.transform.GetChild(9).gameObject;
                             // Up to 14 entries fit without scrolling, so the bar only moves when
                             // the list is longer and the new entry is below the tenth child of the
                             // panel.
-                            if(grid.transform.GetChild(i+1).position.y < FilterFour.transform.position.y && grid.transform.childCount > 14)
+                            if(grid.transform.GetChild(i+1).position.y < bottom.transform.position.y && grid.transform.childCount > 14)
                             {
                                 // With 20 entries the step is 1/(20 - 15) = 0.2 per move.
                                 Single interval = 1f / (grid.transform.childCount - 15);
@@ -281,10 +281,10 @@ public partial class NewUICtr : MonoBehaviour
                         }
                         else if(GridName == "PropGrid" || GridName == "MatPropGrid" || GridName == "OthPropGrid" || GridName == "EquPropGrid" || GridName == "BookPropGrid")
                         {
-                            GameObject FilterFour = PropUI.transform.GetChild(9).gameObject;
+                            GameObject bottom = PropUI.transform.GetChild(9).gameObject;
                             // Same rule as the equipment filter list: no scrolling at 14 entries
                             // or fewer, and the lower edge is the tenth child of PropUI.
-                            if(grid.transform.GetChild(i+1).position.y < FilterFour.transform.position.y && grid.transform.childCount > 14)
+                            if(grid.transform.GetChild(i+1).position.y < bottom.transform.position.y && grid.transform.childCount > 14)
                             {
                                 Single interval = 1f / (grid.transform.childCount - 15);
                                 scrollbar.value = scrollbar.value + interval;
@@ -292,10 +292,10 @@ public partial class NewUICtr : MonoBehaviour
                         }
                         else if(GridName == "SkillsOptionGrid")
                         {
-                            GameObject FilterFour = SkillsGriddingUI.transform.GetChild(1).GetChild(1).GetChild(3).gameObject;
+                            GameObject bottom = SkillsGriddingUI.transform.GetChild(1).GetChild(1).GetChild(3).gameObject;
                             // The skills list shows 11 entries, so scrolling starts only past that
                             // count and only when the entry is below the marker object.
-                            if(grid.transform.GetChild(i+1).position.y < FilterFour.transform.position.y && grid.transform.childCount > 11)
+                            if(grid.transform.GetChild(i+1).position.y < bottom.transform.position.y && grid.transform.childCount > 11)
                             {
                                 // With 15 skills the step is 1/(15 - 11) = 0.25.
                                 Single interval = 1f / (grid.transform.childCount - 11f);
