@@ -436,7 +436,7 @@ public partial class NewUICtr : MonoBehaviour
                         if(GridName == "TaskUnderwayGrid")
                         {
                             grid = GameObject.Find("TaskALLGrid");
-                            GameObject ChoiceThree = TaskPandectUI.transform.GetChild(5).gameObject;
+                            GameObject bottom = TaskPandectUI.transform.GetChild(5).gameObject;
                             // If the other grid is empty, the entry just cleared is turned back
                             // on, so one task always stays highlighted.
                             if(grid.transform.childCount - 1 >= 0)
@@ -445,7 +445,7 @@ public partial class NewUICtr : MonoBehaviour
                                 EnumOperationSelect = grid.transform.GetChild(grid.transform.childCount - 1).gameObject.name;
                                 // Jump to the bottom only if the target entry is below the lower
                                 // edge of the visible area.
-                                if(grid.transform.GetChild(grid.transform.childCount - 1).position.y < ChoiceThree.transform.position.y)
+                                if(grid.transform.GetChild(grid.transform.childCount - 1).position.y < bottom.transform.position.y)
                                 {
                                     scrollbar.value = 1f;
                                 }
