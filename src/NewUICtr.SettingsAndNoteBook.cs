@@ -394,10 +394,10 @@ public partial class NewUICtr : MonoBehaviour
             GameObject NoteBook = NoteBookUI.transform.GetChild(0).gameObject;
             for (int k = 0; k < NoteBook.transform.childCount; k++)
             {
-                GameObject NoteBook1 = NoteBook.transform.GetChild(k).gameObject;
-                if (NoteBook1.GetComponent<UIToggle>().value == true)
+                GameObject tab = NoteBook.transform.GetChild(k).gameObject;
+                if (tab.GetComponent<UIToggle>().value == true)
                 {
-                    NoteBook1.GetComponent<UIToggle>().value = false;
+                    tab.GetComponent<UIToggle>().value = false;
                 }
             }
             Select = "UINoteBook";
