@@ -41,12 +41,12 @@ public partial class NewUICtr : MonoBehaviour
     public void TJMasterEnter()
     {
         GameObject pc = PictureCJAllUI.transform.GetChild(1).gameObject;
-        GameObject rs = PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
+        GameObject grid = PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
         // An empty main-quest list gets no selected row. The operation mode still switches to
         // TJMasterGrid.
-        if (rs.transform.childCount > 0)
+        if (grid.transform.childCount > 0)
         {
-            rs.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+            grid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
         }
         PictureCJAllUI.transform.GetChild(0).gameObject.GetComponent<UIScrollBar>().value = 0;
         Operation = EnumOperation.TJMasterGrid;
@@ -58,12 +58,12 @@ public partial class NewUICtr : MonoBehaviour
     public void TJMasterEsc()
     {
         GameObject pc = PictureCJAllUI.transform.GetChild(1).gameObject;
-        GameObject rs = PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
+        GameObject grid = PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
         Operation = EnumOperation.Common;
         PictureCJAllUI.transform.GetChild(0).gameObject.GetComponent<UIScrollBar>().value = 0;
-        for (int i = 0; i < rs.transform.childCount; i++)
+        for (int i = 0; i < grid.transform.childCount; i++)
         {
-            GameObject assemble = rs.transform.GetChild(i).gameObject;
+            GameObject assemble = grid.transform.GetChild(i).gameObject;
             assemble.gameObject.GetComponent<UIToggle>().value = false;
         }
     }
