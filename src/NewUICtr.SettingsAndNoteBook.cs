@@ -40,7 +40,6 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     public void TJMasterEnter()
     {
-        GameObject pc = PictureCJAllUI.transform.GetChild(1).gameObject;
         GameObject grid = PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
         // An empty main-quest list gets no selected row. The operation mode still switches to
         // TJMasterGrid.
@@ -57,7 +56,6 @@ public partial class NewUICtr : MonoBehaviour
     /// </summary>
     public void TJMasterEsc()
     {
-        GameObject pc = PictureCJAllUI.transform.GetChild(1).gameObject;
         GameObject grid = PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
         Operation = EnumOperation.Common;
         PictureCJAllUI.transform.GetChild(0).gameObject.GetComponent<UIScrollBar>().value = 0;
