@@ -16,7 +16,7 @@ public partial class NewUICtr : MonoBehaviour
         GameObject skilselect = this.SkillsOption.transform.GetChild(1).GetChild(1).GetChild(0).gameObject;
         GameObject selectskillbj = null;              //  选择技能框技能
         GameObject choiseskillobj = null;             //  要选择的技能
-        GameObject aweakspring = null;              // 你选择的技能框 父物体
+        GameObject selectedSlot = null;              // 你选择的技能框 父物体
         GameObject notip = this.SkillsConfiguration.transform.GetChild(0).gameObject;
 
         for (int i = 0; i < notip.transform.childCount; i++)
@@ -30,7 +30,7 @@ public partial class NewUICtr : MonoBehaviour
                 // The slot toggle is cleared here. Every exit path below either sets it again
                 // directly or sets it through choiseCount.
                 notip.transform.GetChild(i).GetComponent<UIToggle>().value = false;
-                aweakspring = notip.transform.GetChild(i).gameObject;
+                selectedSlot = notip.transform.GetChild(i).gameObject;
             }
             else
             {
@@ -50,7 +50,7 @@ public partial class NewUICtr : MonoBehaviour
                 // 选择当前的技能未解锁
                 if(skilselect.transform.GetChild(i).GetChild(4).gameObject.activeInHierarchy)
                 {
-                    aweakspring.GetComponent<UIToggle>().value = true;
+                    selectedSlot.GetComponent<UIToggle>().value = true;
                     SkillOptionEsc();
                     return;
                 }
