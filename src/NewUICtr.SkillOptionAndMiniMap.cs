@@ -81,11 +81,11 @@ public partial class NewUICtr : MonoBehaviour
                 IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID ==int.Parse(choiseskillobj.name));      
                 // Every skill in the chosen skill's display group takes the command and loses its
                 // new flag, not just the clicked skill.
-                List<IMRoleSkillCast> NewSkill2 = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
 
-                if (NewSkill2.Count != 0)
+                if (sameGroupSkills.Count != 0)
                 {
-                    foreach (IMRoleSkillCast item in NewSkill2)
+                    foreach (IMRoleSkillCast item in sameGroupSkills)
                     {
                         item.IsNew = false;
                         item.CommandID = 3;
@@ -106,10 +106,10 @@ public partial class NewUICtr : MonoBehaviour
                     }
                 }
                 IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
-                List<IMRoleSkillCast> NewSkill2 = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
-                if (NewSkill2.Count != 0)
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                if (sameGroupSkills.Count != 0)
                 {
-                    foreach (IMRoleSkillCast item in NewSkill2)
+                    foreach (IMRoleSkillCast item in sameGroupSkills)
                     {
                         item.IsNew = false;
                         item.CommandID = 4;
@@ -128,10 +128,10 @@ public partial class NewUICtr : MonoBehaviour
                     }
                 }
                 IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
-                List<IMRoleSkillCast> NewSkill2 = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
-                if (NewSkill2.Count != 0)
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                if (sameGroupSkills.Count != 0)
                 {
-                    foreach (IMRoleSkillCast item in NewSkill2)
+                    foreach (IMRoleSkillCast item in sameGroupSkills)
                     {
                         item.IsNew = false;
                         item.CommandID = 9;
@@ -151,10 +151,10 @@ public partial class NewUICtr : MonoBehaviour
                     }
                 }
                 IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
-                List<IMRoleSkillCast> NewSkill2 = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
-                if (NewSkill2.Count != 0)
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                if (sameGroupSkills.Count != 0)
                 {
-                    foreach (IMRoleSkillCast item in NewSkill2)
+                    foreach (IMRoleSkillCast item in sameGroupSkills)
                     {
                         item.IsNew = false;
                         item.CommandID = 12;
