@@ -78,10 +78,10 @@ public partial class NewUICtr : MonoBehaviour
                 }
                 // The option object's name is parsed as the skill ID, so every child of the option
                 // grid must be named with a plain integer or int.Parse throws.
-                IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID ==int.Parse(choiseskillobj.name));      
+                IMRoleSkillCast chosenSkill = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID ==int.Parse(choiseskillobj.name));      
                 // Every skill in the chosen skill's display group takes the command and loses its
                 // new flag, not just the clicked skill.
-                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == chosenSkill.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
 
                 if (sameGroupSkills.Count != 0)
                 {
@@ -105,8 +105,8 @@ public partial class NewUICtr : MonoBehaviour
                         it.CommandID = 0;
                     }
                 }
-                IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
-                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                IMRoleSkillCast chosenSkill = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == chosenSkill.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
                 if (sameGroupSkills.Count != 0)
                 {
                     foreach (IMRoleSkillCast item in sameGroupSkills)
@@ -127,8 +127,8 @@ public partial class NewUICtr : MonoBehaviour
                         it.CommandID = 0;
                     }
                 }
-                IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
-                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                IMRoleSkillCast chosenSkill = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == chosenSkill.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
                 if (sameGroupSkills.Count != 0)
                 {
                     foreach (IMRoleSkillCast item in sameGroupSkills)
@@ -150,8 +150,8 @@ public partial class NewUICtr : MonoBehaviour
                         it.CommandID = 0;
                     }
                 }
-                IMRoleSkillCast newskillkid = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
-                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == newskillkid.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
+                IMRoleSkillCast chosenSkill = RoleStatus.SkillCastList.FirstOrDefault(c => c.SkillID == int.Parse(choiseskillobj.name));
+                List<IMRoleSkillCast> sameGroupSkills = RoleStatus.SkillCastList.Where(c => c.DisplayGroup == chosenSkill.DisplayGroup).ToList();  // 将同系列的 设定为  鼠标技能
                 if (sameGroupSkills.Count != 0)
                 {
                     foreach (IMRoleSkillCast item in sameGroupSkills)
