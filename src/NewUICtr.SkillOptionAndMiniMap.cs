@@ -264,18 +264,18 @@ public partial class NewUICtr : MonoBehaviour
 
                 if (changesizex)
                 {
-                    float leftsizey = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().width / 2;   //小地图宽和长的一半
-                    float leftsizex = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().width / 2;
-                    float leftsizexish = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.x;        //当前小地图的坐标
-                    float leftsizeyish = MiniMapWindow.transform.GetChild(0).localPosition.x;
+                    float mapHalfWidth = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().width / 2;   //小地图宽和长的一半
+                    float viewHalfWidth = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().width / 2;
+                    float mapX = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.x;        //当前小地图的坐标
+                    float viewX = MiniMapWindow.transform.GetChild(0).localPosition.x;
 
 
                     // Pan limits are computed only on the first press after a change of direction.
                     // The flags below make the opposite key compute them again.
-                    MaxMapRight = leftsizey - (leftsizex - (leftsizexish - leftsizeyish));                        //计算出边界出死值
+                    MaxMapRight = mapHalfWidth - (viewHalfWidth - (mapX - viewX));                        //计算出边界出死值
                     MapRight = MaxMapRight;
                     MaxMapRight = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.x - MaxMapRight;
-                    MaxMapLift = leftsizey - (leftsizex - (leftsizeyish - leftsizexish));
+                    MaxMapLift = mapHalfWidth - (viewHalfWidth - (viewX - mapX));
                     MapLift = MaxMapRight;
                     MaxMapLift = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.x + MaxMapRight;
 
@@ -296,15 +296,15 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (changesizey)
                 {
-                    float leftsizey = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().width / 2;
-                    float leftsizex = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().width / 2;
-                    float leftsizexish = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.x;
-                    float leftsizeyish = MiniMapWindow.transform.GetChild(0).localPosition.x;
+                    float mapHalfWidth = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().width / 2;
+                    float viewHalfWidth = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().width / 2;
+                    float mapX = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.x;
+                    float viewX = MiniMapWindow.transform.GetChild(0).localPosition.x;
 
-                    MaxMapLift = leftsizey - (leftsizex - (leftsizexish - leftsizeyish));
+                    MaxMapLift = mapHalfWidth - (viewHalfWidth - (mapX - viewX));
                     MapLift = MaxMapLift;
                     MaxMapLift = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.x - MaxMapLift;
-                    MaxMapLift = leftsizey - (leftsizex - (leftsizeyish - leftsizexish));
+                    MaxMapLift = mapHalfWidth - (viewHalfWidth - (viewX - mapX));
                     MapLift = MaxMapLift;
                     MaxMapLift = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.x + MaxMapLift;
 
@@ -323,16 +323,16 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (changesizeup)
                 {
-                    float leftupheight = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().height / 2;
-                    float leftupheightish = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().height / 2;
+                    float mapHalfHeight = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().height / 2;
+                    float viewHalfHeight = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().height / 2;
 
-                    float leftsizexish = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.y;
-                    float leftsizeyish = MiniMapWindow.transform.GetChild(0).localPosition.y;
+                    float mapY = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.y;
+                    float viewY = MiniMapWindow.transform.GetChild(0).localPosition.y;
 
-                    MaxMapUp = leftupheight - (leftupheightish - (leftsizexish - leftsizeyish));
+                    MaxMapUp = mapHalfHeight - (viewHalfHeight - (mapY - viewY));
                     MapUp = MaxMapUp;
                     MaxMapUp = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.y - MaxMapUp;
-                    MaxMapDown = leftupheight - (leftupheightish - (leftsizeyish - leftsizexish));
+                    MaxMapDown = mapHalfHeight - (viewHalfHeight - (viewY - mapY));
                     MapDown = MaxMapUp;
                     MaxMapDown = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.y + MaxMapDown;
 
@@ -351,16 +351,16 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (changesizedown)
                 {
-                    float leftupheight = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().height / 2;
-                    float leftupheightish = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().height / 2;
+                    float mapHalfHeight = MiniMapWindow.transform.GetChild(0).GetChild(0).GetComponent<UIPanel>().height / 2;
+                    float viewHalfHeight = MiniMapWindow.transform.GetChild(0).GetComponent<UIPanel>().height / 2;
 
-                    float leftsizexish = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.y;
-                    float leftsizeyish = MiniMapWindow.transform.GetChild(0).localPosition.y;
+                    float mapY = MiniMapWindow.transform.GetChild(0).GetChild(0).transform.localPosition.y;
+                    float viewY = MiniMapWindow.transform.GetChild(0).localPosition.y;
 
-                    MaxMapUp = leftupheight - (leftupheightish - (leftsizexish - leftsizeyish));
+                    MaxMapUp = mapHalfHeight - (viewHalfHeight - (mapY - viewY));
                     MapUp = MaxMapUp;
                     MaxMapUp = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.y - MaxMapUp;
-                    MaxMapDown = leftupheight - (leftupheightish - (leftsizeyish - leftsizexish));
+                    MaxMapDown = mapHalfHeight - (viewHalfHeight - (viewY - mapY));
                     MapDown = MaxMapDown;
                     MaxMapDown = MiniMapWindow.transform.GetChild(0).GetChild(0).localPosition.y + MaxMapDown;
 
