@@ -504,11 +504,11 @@ public partial class NewUICtr : MonoBehaviour
     public void IllustratedUp()
     {
         GameObject scrollBar = this.CJXQUI.transform.GetChild(1).gameObject;
-        GameObject UIGridll = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
+        GameObject grid = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
         GameObject topMark = this.CJXQUI.transform.GetChild(2).gameObject;
-        for (int i = 0; i < UIGridll.transform.childCount; i++)
+        for (int i = 0; i < grid.transform.childCount; i++)
         {
-            GameObject a = UIGridll.transform.GetChild(i).gameObject;
+            GameObject a = grid.transform.GetChild(i).gameObject;
             if (a.GetComponent<UIToggle>().value)
             {
                 if (i == 0)
@@ -516,21 +516,21 @@ public partial class NewUICtr : MonoBehaviour
                     a.GetComponent<UIToggle>().value = false;
                     // Up on the first entry wraps to the last one. The bar jumps to the end only
                     // when the list holds more than 8 items.
-                    UIGridll.transform.GetChild(UIGridll.transform.childCount - 1).GetComponent<UIToggle>().value = true;
-                    if (UIGridll.transform.childCount > 8)
+                    grid.transform.GetChild(grid.transform.childCount - 1).GetComponent<UIToggle>().value = true;
+                    if (grid.transform.childCount > 8)
                     {
                         scrollBar.GetComponent<UIScrollBar>().value = 1f;       //跳到最后一项
                     }
                     break;
                 }
                 a.GetComponent<UIToggle>().value = false;
-                UIGridll.transform.GetChild(i - 1).GetComponent<UIToggle>().value = true;
+                grid.transform.GetChild(i - 1).GetComponent<UIToggle>().value = true;
                 // The list is treated as showing 8 rows, so each hidden row is one step. With 12
                 // items, step = 1 / 4 = 0.25.
-                float step = 1f / (UIGridll.transform.childCount - 8);
+                float step = 1f / (grid.transform.childCount - 8);
                 // Scrolls only when the newly selected row sits above the top marker, so moves
                 // inside the visible area leave the bar alone.
-                if (UIGridll.transform.GetChild(i - 1).position.y > topMark.transform.position.y)
+                if (grid.transform.GetChild(i - 1).position.y > topMark.transform.position.y)
                 {
                     scrollBar.GetComponent<UIScrollBar>().value -= step;
                 }
@@ -543,32 +543,32 @@ public partial class NewUICtr : MonoBehaviour
     public void IllustratedDown()
     {
         GameObject scrollBar = this.CJXQUI.transform.GetChild(1).gameObject;
-        GameObject UIGridll = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
+        GameObject grid = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
         GameObject bottomMark = this.CJXQUI.transform.GetChild(3).gameObject;
-        for (int i = 0; i < UIGridll.transform.childCount; i++)
+        for (int i = 0; i < grid.transform.childCount; i++)
         {
-            GameObject a = UIGridll.transform.GetChild(i).gameObject;
+            GameObject a = grid.transform.GetChild(i).gameObject;
             if (a.GetComponent<UIToggle>().value)
             {
-                if (i == UIGridll.transform.childCount - 1)
+                if (i == grid.transform.childCount - 1)
                 {
                     a.GetComponent<UIToggle>().value = false;
                     // Down on the last entry wraps to the first one and sends the bar back to the
                     // top.
-                    UIGridll.transform.GetChild(0).GetComponent<UIToggle>().value = true;
-                    if (UIGridll.transform.childCount > 8)
+                    grid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+                    if (grid.transform.childCount > 8)
                     {
                         scrollBar.GetComponent<UIScrollBar>().value = 0f;       //回到第一项
                     }
                     break;
                 }
                 a.GetComponent<UIToggle>().value = false;
-                UIGridll.transform.GetChild(i + 1).GetComponent<UIToggle>().value = true;
+                grid.transform.GetChild(i + 1).GetComponent<UIToggle>().value = true;
                 // Same step as IllustratedUp. With 12 items, each move past the bottom mark adds
                 // 0.25 to the scroll bar.
-                float step = 1f / (UIGridll.transform.childCount - 8);
+                float step = 1f / (grid.transform.childCount - 8);
                 // Scrolls only when the newly selected row sits below the bottom marker.
-                if (UIGridll.transform.GetChild(i + 1).position.y < bottomMark.transform.position.y)
+                if (grid.transform.GetChild(i + 1).position.y < bottomMark.transform.position.y)
                 {
                     scrollBar.GetComponent<UIScrollBar>().value += step;
                 }
@@ -581,12 +581,12 @@ public partial class NewUICtr : MonoBehaviour
     public void IllustratedEsc()
     {
         Operation = EnumOperation.Common;
-        GameObject UIGridll = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
-        for (int i = 0; i < UIGridll.transform.childCount; i++)
+        GameObject grid = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
+        for (int i = 0; i < grid.transform.childCount; i++)
         {
             // Clears every selection so that the next Illustrated call starts with only the first
             // entry selected.
-            UIGridll.transform.GetChild(i).gameObject.GetComponent<UIToggle>().value = false;
+            grid.transform.GetChild(i).gameObject.GetComponent<UIToggle>().value = false;
         }
         this.CJXQUI.transform.GetChild(1).GetComponent<UIScrollBar>().value = 0;          //把滚动条拉到最上面
     }
@@ -594,18 +594,18 @@ public partial class NewUICtr : MonoBehaviour
     /*销毁图鉴*/
     public void DestoryIllustrated()
     {
-        GameObject UIGridll = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
+        GameObject grid = this.CJXQUI.transform.GetChild(0).GetChild(0).gameObject;
         // An empty list returns early, so coroutines keep running and the scroll bar is not reset.
-        if (UIGridll.transform.childCount == 0)
+        if (grid.transform.childCount == 0)
         {
             return;
         }
         // Stops every coroutine on this component, not just list work, before the items go back to
         // the pool.
         StopAllCoroutines();
-        while (UIGridll.transform.childCount != 0)
+        while (grid.transform.childCount != 0)
         {
-            GameObject a = UIGridll.transform.GetChild(0).gameObject;
+            GameObject a = grid.transform.GetChild(0).gameObject;
             // This loop ends only if DespawnObject takes the item out of this grid. An item left
             // under the grid stays at index 0 and is picked again forever.
             ObjectPoolManager.Instance.DespawnObject(a);
@@ -616,16 +616,16 @@ public partial class NewUICtr : MonoBehaviour
     /*销毁资料库*/
     public void DestoryMaster()
     {
-        GameObject UIGridll = this.PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
-        if (UIGridll.transform.childCount == 0)
+        GameObject grid = this.PictureCJAllUI.transform.GetChild(1).GetChild(3).GetChild(0).gameObject;
+        if (grid.transform.childCount == 0)
         {
             return;
         }
         // Stops every coroutine on this component before the archive items go back to the pool.
         StopAllCoroutines();
-        while (UIGridll.transform.childCount != 0)
+        while (grid.transform.childCount != 0)
         {
-            GameObject a = UIGridll.transform.GetChild(0).gameObject;
+            GameObject a = grid.transform.GetChild(0).gameObject;
             // This loop ends only if DespawnObject takes the item out of this grid, the same as in
             // DestoryIllustrated.
             ObjectPoolManager.Instance.DespawnObject(a);
