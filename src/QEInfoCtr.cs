@@ -154,9 +154,9 @@ public class QEInfoCtr : MonoBehaviour
     {
         for (int i = 0; i < PointList.Count; i++)
         {
-            UISprite q = PointList[i];
+            UISprite point = PointList[i];
 
-            if (!q)
+            if (!point)
             {
                 continue;
             }
@@ -167,21 +167,21 @@ public class QEInfoCtr : MonoBehaviour
             if (i >= Count)
             {
                 //大于总数秘书
-                q.gameObject.SetActive(false);
+                point.gameObject.SetActive(false);
             }
             else
             {
                 if (i >= m_CurrentCount)
                 {
                     //小于总数大于现有数量
-                    q.enabled = false;
+                    point.enabled = false;
                 }
                 else
                 {
-                    q.enabled = true;
+                    point.enabled = true;
                 }
 
-                q.gameObject.SetActive(true);
+                point.gameObject.SetActive(true);
 
 
             }
