@@ -202,18 +202,18 @@ public class RENNETIXResource
     /// <returns></returns>
     public static GameObject CreateGateDesignUpdate(string gateName)
     {
-        var gn = gateName + "_Design";
+        var assetName = gateName + "_Design";
 
         // The bundle file name is lower-cased while the asset name keeps its case. For example,
         // "Gate1" opens bundle "gate1_design" and loads asset "Gate1_Design".
-        var path = Utility.GetStramingAssetsPath() + LConfig.Version + "/" + gn.ToLower();
+        var path = Utility.GetStramingAssetsPath() + LConfig.Version + "/" + assetName.ToLower();
 
         var ab = LoadAssetBundleByPath(path);
         if (ab == null)
         {
             return null;
         }
-        var obj = ab.LoadAsset(gn);
+        var obj = ab.LoadAsset(assetName);
         if (obj == null)
         {
             return null;
@@ -229,16 +229,16 @@ public class RENNETIXResource
     /// <returns></returns>
     public static GameObject CreateGateSceneUpdate(string gateName)
     {
-        var gn = gateName + "_Scene";
+        var assetName = gateName + "_Scene";
 
-        var path = Utility.GetStramingAssetsPath() + LConfig.Version + "/" + gn.ToLower();
+        var path = Utility.GetStramingAssetsPath() + LConfig.Version + "/" + assetName.ToLower();
 
         var ab = LoadAssetBundleByPath(path);
         if (ab == null)
         {
             return null;
         }
-        var obj = ab.LoadAsset(gn);
+        var obj = ab.LoadAsset(assetName);
         if (obj == null)
         {
             return null;
