@@ -521,7 +521,7 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
             {
                 Caster.GetComponent<LifeTimeCtr>().m_LifeTime = Mathf.Max(paramsinfo.AreaParams.m_LifeTime, Caster.GetComponent<LifeTimeCtr>().m_LifeTime);
             }
-            AreaDetectionCtr ctr = go.AddComponent<AreaDetectionCtr>() as AreaDetectionCtr;
+            AreaDetectionCtr ctr = go.AddComponent<AreaDetectionCtr>();
             ctr.Init(Caster);
             ctr.m_LifeTime = paramsinfo.AreaParams.m_LifeTime;
             ctr.m_EffCountLimit = paramsinfo.AreaParams.m_LimitEffCount;
