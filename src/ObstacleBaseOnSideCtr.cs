@@ -325,24 +325,23 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
         if (SideLayer == (int)GameLayer.LM_Ground && !string.IsNullOrEmpty(MirrorTriggerSkillIDs) && MirrorTriggerSkillIDs.Contains(string.Empty + skillID))
         {
 
-                GameObject CChar = launcher;
-            if (CChar == null)
+            if (launcher == null)
             {
                 return;
             }
             // A positive dis means the launcher is left of the barrier. Combined with the
             // barrier's stored facing, this picks the front or back event.
-            float dis = this.transform.parent.position.x - CChar.transform.position.x;
+            float dis = this.transform.parent.position.x - launcher.transform.position.x;
             if (dis > 0)
             {
                 if (m_Forward)
                 {
 
-                    TriggerMirrorEvent(CChar, MirrorBackTriggerEvent);
+                    TriggerMirrorEvent(launcher, MirrorBackTriggerEvent);
                 }
                 else
                 {
-                    TriggerMirrorEvent(CChar,MirrorFrontTriggerEvent);
+                    TriggerMirrorEvent(launcher,MirrorFrontTriggerEvent);
                 }
 
             }
@@ -350,11 +349,11 @@ public class ObstacleBaseOnSideCtr : MonoBehaviour
             {
                 if (m_Forward)
                 {
-                    TriggerMirrorEvent(CChar, MirrorFrontTriggerEvent);
+                    TriggerMirrorEvent(launcher, MirrorFrontTriggerEvent);
                 }
                 else
                 {
-                    TriggerMirrorEvent(CChar, MirrorBackTriggerEvent);
+                    TriggerMirrorEvent(launcher, MirrorBackTriggerEvent);
                 }
             }
         }
