@@ -314,13 +314,13 @@ public partial class NewUICtr : MonoBehaviour
                             // one is found in PropsList.
                             var wornProps = LBase.Get<EProps>(wornEquipment.PropsID);
                             selectedRow.name = wornProps.ID.ToString();
-                            var PropsLista = RoleStatus.PropsList.FirstOrDefault(c => c.PropID == wornProps.ID);
-                            if (PropsLista != null)
+                            var inventoryEntry = RoleStatus.PropsList.FirstOrDefault(c => c.PropID == wornProps.ID);
+                            if (inventoryEntry != null)
                             {
-                                selectedRow.transform.GetChild(2).name = PropsLista.ID;
+                                selectedRow.transform.GetChild(2).name = inventoryEntry.ID;
                                 // This count is overwritten by the name on the next line. Only the
                                 // name stays visible.
-                                selectedRow.transform.GetChild(0).GetComponent<UILabel>().text = PropsLista.Num.ToString();
+                                selectedRow.transform.GetChild(0).GetComponent<UILabel>().text = inventoryEntry.Num.ToString();
                             }
                             selectedRow.transform.GetChild(0).GetComponent<UILabel>().text = wornProps.Name;
                             this.Operation = EnumOperation.PropGrid;
