@@ -392,26 +392,26 @@ public partial class NewUICtr : MonoBehaviour
             string name = obj.transform.GetChild(1).gameObject.name;
             string[] Skillpointaandlocation = name.Split('#');
             //技能点和栅格位置都对应上的属性
-            var VessertName = skillMasterylist
+            var mastery = skillMasterylist
                     .FirstOrDefault(c => c.MasteryNum == int.Parse(Skillpointaandlocation[0])
                                          && c.Location == int.Parse(Skillpointaandlocation[1]));
-            if (VessertName != null)
+            if (mastery != null)
             {
                 // The fixed child slots carry data through their names: 0 holds the prerequisite
                 // ID, 2 the mastery ID, 3 the skill ID, 4 the choosable passive. Later code reads
                 // them back by these same indexes.
-                obj.transform.GetChild(0).name = VessertName.PrepositionID.ToString();
-                obj.transform.GetChild(2).name = VessertName.ID.ToString();
-                obj.transform.GetChild(3).name = VessertName.SkillID;
+                obj.transform.GetChild(0).name = mastery.PrepositionID.ToString();
+                obj.transform.GetChild(2).name = mastery.ID.ToString();
+                obj.transform.GetChild(3).name = mastery.SkillID;
                
-                obj.transform.GetChild(4).name = VessertName.ChoosablePassivity;
-                obj.GetComponent<UISprite>().spriteName = VessertName.Icon;
+                obj.transform.GetChild(4).name = mastery.ChoosablePassivity;
+                obj.GetComponent<UISprite>().spriteName = mastery.Icon;
                 obj.GetComponent<UISprite>().MakePixelPerfect();
                 // Only cells with seven or more children have the attached icon in slot 6; every
                 // access to slot 6 is guarded this way.
                 if (obj.transform.childCount >= 7)
                 {
-                    obj.transform.GetChild(6).GetComponent<UISprite>().spriteName = VessertName.AttachIcon;
+                    obj.transform.GetChild(6).GetComponent<UISprite>().spriteName = mastery.AttachIcon;
                 }
                 
             }
@@ -494,7 +494,7 @@ public partial class NewUICtr : MonoBehaviour
     {
         GameObject WillUseGridding = null;
         
-        var vessert = new ESkillMastery();
+        var mastery = new ESkillMastery();
         // Only the first toggled cell after child 0 is used; when nothing is selected the method
         // does nothing.
         for (int i = 0; i < SkillsGriddingGrid.transform.childCount; i++)
@@ -516,13 +516,13 @@ public partial class NewUICtr : MonoBehaviour
             // This relies on SkillGriddingCtr having already written the mastery ID into child 2's
             // name.
             int masterystoneID = int.Parse(WillUseGridding.transform.GetChild(2).name);
-            vessert = LBase.Get<ESkillMastery>(masterystoneID);
+            mastery = LBase.Get<ESkillMastery>(masterystoneID);
             //判断技能是否可以解锁
             bool OpenMasteryBool;
             
                 // With no choosable passive, option 0 is passed; otherwise the chosen option is
                 // read from child 4's name, which must be an integer.
-                if (String.IsNullOrEmpty(vessert.ChoosablePassivity)) //判断技能内有无可选项
+                if (String.IsNullOrEmpty(mastery.ChoosablePassivity)) //判断技能内有无可选项
                 {
                     OpenMasteryBool = LSkillMastery.OpenMastery(RoleStatus, masterystoneID, 0);
                 }
@@ -601,7 +601,7 @@ public partial class NewUICtr : MonoBehaviour
                 {
                     // Too few points, counting zero, shows message 01; otherwise the failure has
                     // some other cause and message 02 is shown.
-                    if (RoleStatus.MasteryNum == 0 || RoleStatus.MasteryNum < vessert.ConsumeValue)
+                    if (RoleStatus.MasteryNum == 0 || RoleStatus.MasteryNum < mastery.ConsumeValue)
                     {
                         CombatSkillsEffectPropNum0UI.transform.GetChild(1).GetComponent<UILabel>().fontSize = 20;
                         CombatSkillsEffectPropNum0UI.transform.GetChild(1).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_Num0UILable_01");
