@@ -642,7 +642,7 @@ public partial class NewUICtr : MonoBehaviour
                 break;
             }
 
-            var getThisGamification = SkillDNAOne.transform.GetChild(i).gameObject;
+            var slot = SkillDNAOne.transform.GetChild(i).gameObject;
             // While the section starting at 6 is locked, indices 6 and up are faded to 0 whatever
             // the neighbour pass chose. For example, after a move from 3 to 4, children 6 and 7
             // would get 0.8 and 0.4 but get 0 here. This has to run before the enabling loop to
@@ -651,7 +651,7 @@ public partial class NewUICtr : MonoBehaviour
             {
                 if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5)
                 {
-                    getThisGamification.GetComponent<TweenAlpha>().to = 0f;
+                    slot.GetComponent<TweenAlpha>().to = 0f;
                 }
             }
 
@@ -662,7 +662,7 @@ public partial class NewUICtr : MonoBehaviour
                 if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5 && i != 6 && i != 7 && i != 8 && i != 9
                     && i != 10 && i != 11)
                 {
-                    getThisGamification.GetComponent<TweenAlpha>().to = 0f;
+                    slot.GetComponent<TweenAlpha>().to = 0f;
                 }
             }
         }
@@ -675,13 +675,13 @@ public partial class NewUICtr : MonoBehaviour
                 break;
             }
 
-            var getThisGamification = SkillDNATwo.transform.GetChild(i).gameObject;
+            var slot = SkillDNATwo.transform.GetChild(i).gameObject;
             // Same masking for the second chain, using its own flags.
             if (DNAMoveTwoBool02 == false)
             {
                 if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5)
                 {
-                    getThisGamification.GetComponent<TweenAlpha>().to = 0f;
+                    slot.GetComponent<TweenAlpha>().to = 0f;
                 }
             }
 
@@ -690,7 +690,7 @@ public partial class NewUICtr : MonoBehaviour
                 if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5 && i != 6 && i != 7 && i != 8 && i != 9
                     && i != 10 && i != 11)
                 {
-                    getThisGamification.GetComponent<TweenAlpha>().to = 0f;
+                    slot.GetComponent<TweenAlpha>().to = 0f;
                 }
             }
         }
@@ -703,13 +703,13 @@ public partial class NewUICtr : MonoBehaviour
                 break;
             }
 
-            var getThisGamification = SkillDNAThree.transform.GetChild(i).gameObject;
+            var slot = SkillDNAThree.transform.GetChild(i).gameObject;
             // Same masking for the third chain, using its own flags.
             if (DNAMoveTwoBool03 == false)
             {
                 if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5)
                 {
-                    getThisGamification.GetComponent<TweenAlpha>().to = 0f;
+                    slot.GetComponent<TweenAlpha>().to = 0f;
                 }
             }
 
@@ -718,7 +718,7 @@ public partial class NewUICtr : MonoBehaviour
                 if (i != 0 && i != 1 && i != 2 && i != 3 && i != 4 && i != 5 && i != 6 && i != 7 && i != 8 && i != 9
                     && i != 10 && i != 11)
                 {
-                    getThisGamification.GetComponent<TweenAlpha>().to = 0f;
+                    slot.GetComponent<TweenAlpha>().to = 0f;
                 }
             }
         }
