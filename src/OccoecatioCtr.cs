@@ -89,9 +89,9 @@ public class OccoecatioCtr : MonoBehaviour {
     /// <summary>
     /// 开启黑幕
     /// </summary>
-    /// <param name="time1">开启效果的延迟时间</param>
-    /// <param name="time2">渐变时间</param>
-    public static void OpenOccoecatio(float time1,float time2) {
+    /// <param name="delay">开启效果的延迟时间</param>
+    /// <param name="duration">渐变时间</param>
+    public static void OpenOccoecatio(float delay,float duration) {
         var imageObject = GameObject.Find("OccoecatioPic");
         if (imageObject == null)
         {
@@ -103,16 +103,16 @@ public class OccoecatioCtr : MonoBehaviour {
         {
             imageObject.GetComponent<UISprite>().enabled = true;
             var tween = imageObject.GetComponent<TweenAlpha>();
-            tween.delay = time1;//延迟开启时间
-            tween.duration = time2;//渐变时间
+            tween.delay = delay;//延迟开启时间
+            tween.duration = duration;//渐变时间
             tween.enabled = true;
             tween.ResetToBeginning();
         }
         else {
             imageObject.GetComponent<UISprite>().alpha = 1;//重置状态
             var tween=imageObject.GetComponent<TweenAlpha>();
-            tween.delay = time1;//延迟开启时间
-            tween.duration = time2;//渐变时间
+            tween.delay = delay;//延迟开启时间
+            tween.duration = duration;//渐变时间
             tween.enabled = true;
             tween.ResetToBeginning();
         }
