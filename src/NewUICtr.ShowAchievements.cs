@@ -258,26 +258,26 @@ public partial class NewUICtr : MonoBehaviour
         {
             // The catalogue is split into discovered and undiscovered entries, keeping the order
             // returned by ListAllObject.
-            List<EIllustrated> allilllist = LBase.ListAllObject<EIllustrated>();
-            List<int> illist = AchievementManager.Instance.AchievementData.IllustratedList;
+            List<EIllustrated> IllustratedAllList = LBase.ListAllObject<EIllustrated>();
+            List<int> IllustratedList = AchievementManager.Instance.AchievementData.IllustratedList;
             List<EIllustrated> alreadyLight = new List<EIllustrated>();
             List<EIllustrated> noneLight = new List<EIllustrated>();
-            for (int roleIndex = 0; roleIndex < allilllist.Count; roleIndex++)
+            for (int roleIndex = 0; roleIndex < IllustratedAllList.Count; roleIndex++)
             {
                 bool none = true;
-                for (int i = 0; i < illist.Count; i++)
+                for (int i = 0; i < IllustratedList.Count; i++)
                 {
                     // The Contains check stops an ID that appears several times in IllustratedList
                     // from adding the same entry twice.
-                    if (illist[i] == allilllist[roleIndex].ID && !alreadyLight.Contains(allilllist[roleIndex]))
+                    if (IllustratedList[i] == IllustratedAllList[roleIndex].ID && !alreadyLight.Contains(IllustratedAllList[roleIndex]))
                     {
-                        alreadyLight.Add(allilllist[roleIndex]);
+                        alreadyLight.Add(IllustratedAllList[roleIndex]);
                         none = false;
                     }
                 }
-                if (none && !noneLight.Contains(allilllist[roleIndex]))
+                if (none && !noneLight.Contains(IllustratedAllList[roleIndex]))
                 {
-                    noneLight.Add(allilllist[roleIndex]);
+                    noneLight.Add(IllustratedAllList[roleIndex]);
                 }
             }
             // Catalogue rows restart their own counter and are spaced 55 units apart.
