@@ -589,11 +589,10 @@ public partial class NewUICtr : MonoBehaviour
                     PlayUISoundClip("confirm-window", 0f, "SoundClips/UISoundClips/");
                     
                    
-                 GameObject Options = SkillsOptionGrid; 
-                   for (int i = 0; i < Options.transform.childCount; i++)
+                   for (int i = 0; i < SkillsOptionGrid.transform.childCount; i++)
                    {
                        // All skill option entries are hidden while the discard dialog is open.
-                       Options.transform.GetChild(i).gameObject.SetActive(false);
+                       SkillsOptionGrid.transform.GetChild(i).gameObject.SetActive(false);
                    }
                    skillcreatone = false;
                 }
