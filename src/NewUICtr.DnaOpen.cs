@@ -202,9 +202,6 @@ public partial class NewUICtr : MonoBehaviour
         CombatSkillsEffect.SetActive(true);//激活该窗口
 
         #region 召唤天赋树效果
-        var SkillDNAOneNew = SkillDNAOne;
-        var SkillDNATwoNew = SkillDNATwo;
-        var SkillDNAThreeNew = SkillDNAThree;
 
         // The outer loop runs over records and the inner loops run over slots, so every slot is
         // deactivated, reactivated and repositioned once per record. A slot only takes data from a
@@ -214,9 +211,9 @@ public partial class NewUICtr : MonoBehaviour
         for (int j = 0; j < skillMasterylist.Count; j++)
         {
             #region 动态天赋图标
-            for (int i = 0; i < SkillDNAOneNew.transform.childCount; i++)
+            for (int i = 0; i < SkillDNAOne.transform.childCount; i++)
             {
-                var slot = SkillDNAOneNew.transform.GetChild(i).gameObject;
+                var slot = SkillDNAOne.transform.GetChild(i).gameObject;
                 // Turning the slot off and on again in the same frame resets it before it is
                 // moved.
                 slot.SetActive(false);                                 //先进行刷新
@@ -255,9 +252,9 @@ public partial class NewUICtr : MonoBehaviour
             #endregion
 
             #region 动态天赋图标
-            for (int w = 0; w < SkillDNATwoNew.transform.childCount; w++)
+            for (int w = 0; w < SkillDNATwo.transform.childCount; w++)
             {
-                var slot = SkillDNATwoNew.transform.GetChild(w).gameObject;
+                var slot = SkillDNATwo.transform.GetChild(w).gameObject;
                 slot.SetActive(false);                                 //先进行刷新
                 slot.SetActive(true);                                  //刷新
                 slot.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
@@ -283,9 +280,9 @@ public partial class NewUICtr : MonoBehaviour
             #endregion
 
             #region 动态天赋图标
-            for (int i = 0; i < SkillDNAThreeNew.transform.childCount; i++)
+            for (int i = 0; i < SkillDNAThree.transform.childCount; i++)
             {
-                var slot = SkillDNAThreeNew.transform.GetChild(i).gameObject;
+                var slot = SkillDNAThree.transform.GetChild(i).gameObject;
                 slot.SetActive(false);                                 //先进行刷新
                 slot.SetActive(true);                                  //刷新
                 slot.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);                        //设置子集的容器位置（防止刷新后被上次位移刷下来）
@@ -315,21 +312,21 @@ public partial class NewUICtr : MonoBehaviour
 
         #region 序列化保存天赋状态
         //序列化保存天赋状态SkillDNAOne
-        for (int i = 1; i < SkillDNAOneNew.transform.childCount + 1; i++)
+        for (int i = 1; i < SkillDNAOne.transform.childCount + 1; i++)
         {
             // A child 3 name of "SkillAnyLable" or "ID" means no record filled this slot, so the
             // slot is hidden.
-            if (SkillDNAOneNew.transform.GetChild(i - 1).GetChild(3).name == "SkillAnyLable" || SkillDNAOneNew.transform.GetChild(i - 1).GetChild(3).name == "ID")//补充技能状态不合法
+            if (SkillDNAOne.transform.GetChild(i - 1).GetChild(3).name == "SkillAnyLable" || SkillDNAOne.transform.GetChild(i - 1).GetChild(3).name == "ID")//补充技能状态不合法
             {
-                SkillDNAOneNew.transform.GetChild(i - 1).gameObject.SetActive(false);
+                SkillDNAOne.transform.GetChild(i - 1).gameObject.SetActive(false);
             }
             // OpenMasteryList entries are compared as strings against the talent ID stored in
             // child 3's name. A duplicate entry repeats the same styling and does no other harm.
             for (int j = 0; j < OpenMasteryList.Count; j++)
             {
-                if (OpenMasteryList[j].ToString() == SkillDNAOneNew.transform.GetChild(i - 1).GetChild(3).name)//开启的记录
+                if (OpenMasteryList[j].ToString() == SkillDNAOne.transform.GetChild(i - 1).GetChild(3).name)//开启的记录
                 {
-                    var That = SkillDNAOneNew.transform.GetChild(i - 1).gameObject;
+                    var That = SkillDNAOne.transform.GetChild(i - 1).gameObject;
                     That.GetComponent<UISprite>().spriteName = "GeneCommon";
                     That.transform.GetChild(1).GetComponent<UISprite>().atlas = skillColor;
                     That.transform.GetChild(7).GetChild(0).gameObject.SetActive(true);
@@ -350,7 +347,7 @@ public partial class NewUICtr : MonoBehaviour
                     }
                     // The ID is parsed from child 3's name. It is numeric only because it matched
                     // an OpenMasteryList entry.
-                    var ID = int.Parse(SkillDNAOneNew.transform.GetChild(i - 1).GetChild(3).name);//上层补充
+                    var ID = int.Parse(SkillDNAOne.transform.GetChild(i - 1).GetChild(3).name);//上层补充
                     // Every record that names this talent as its PrepositionID is marked as
                     // reachable but not yet open. The record's Location is one-based, so Location
                     // 1 means child 0. Location must fall between 1 and the tier's child count, or
@@ -364,10 +361,10 @@ public partial class NewUICtr : MonoBehaviour
                             // in the loop. Because slots are visited in order, a follow-up placed
                             // after its prerequisite is restyled when its own turn comes, if it is
                             // open itself.
-                            SkillDNAOneNew.transform.GetChild(skillMasterylist[d].Location - 1).GetComponent<UISprite>().spriteName = "SkillUnusePic";
-                            SkillDNAOneNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(4).GetComponent<UISprite>().spriteName = "UnusePic";
-                            SkillDNAOneNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(0).gameObject.SetActive(false);
-                            SkillDNAOneNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(1).gameObject.SetActive(true);
+                            SkillDNAOne.transform.GetChild(skillMasterylist[d].Location - 1).GetComponent<UISprite>().spriteName = "SkillUnusePic";
+                            SkillDNAOne.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(4).GetComponent<UISprite>().spriteName = "UnusePic";
+                            SkillDNAOne.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(0).gameObject.SetActive(false);
+                            SkillDNAOne.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(1).gameObject.SetActive(true);
                         }
                     }
                 }
@@ -375,9 +372,9 @@ public partial class NewUICtr : MonoBehaviour
             // Kill-reward slots have exactly nine children, and their child 8 is not the
             // "SkillGrop" branch group. Their marker at child 8/1 is hidden only if that object is
             // named "OpenSkill".
-            if (SkillDNAOneNew.transform.GetChild(i - 1).transform.childCount == 9 && SkillDNAOneNew.transform.GetChild(i - 1).transform.GetChild(8).name != "SkillGrop")//是击杀奖励并且不是转折点
+            if (SkillDNAOne.transform.GetChild(i - 1).transform.childCount == 9 && SkillDNAOne.transform.GetChild(i - 1).transform.GetChild(8).name != "SkillGrop")//是击杀奖励并且不是转折点
             {
-                var KillDNA = SkillDNAOneNew.transform.GetChild(i - 1).GetChild(8).GetChild(1).gameObject;
+                var KillDNA = SkillDNAOne.transform.GetChild(i - 1).GetChild(8).GetChild(1).gameObject;
                 if (KillDNA.name == "OpenSkill")
                 {
                     KillDNA.SetActive(false);
@@ -390,24 +387,24 @@ public partial class NewUICtr : MonoBehaviour
             // The open indicator at child 7/0, set just above, is switched off again at the end of
             // each slot. As a result, open slots keep only the "GeneCommon" background and atlas
             // change. activeInHierarchy is false for a hidden slot, so those slots skip this step.
-            if (SkillDNAOneNew.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.activeInHierarchy)//刷新击杀奖励出现提示
+            if (SkillDNAOne.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.activeInHierarchy)//刷新击杀奖励出现提示
             {
-                SkillDNAOneNew.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.SetActive(false);
+                SkillDNAOne.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.SetActive(false);
             }
         }
 
         //序列化保存天赋状态SkillDNATwo
-        for (int i = 1; i < SkillDNATwoNew.transform.childCount + 1; i++)
+        for (int i = 1; i < SkillDNATwo.transform.childCount + 1; i++)
         {
-            if (SkillDNATwoNew.transform.GetChild(i - 1).GetChild(3).name == "SkillAnyLable" || SkillDNATwoNew.transform.GetChild(i - 1).GetChild(3).name == "ID")
+            if (SkillDNATwo.transform.GetChild(i - 1).GetChild(3).name == "SkillAnyLable" || SkillDNATwo.transform.GetChild(i - 1).GetChild(3).name == "ID")
             {
-                SkillDNATwoNew.transform.GetChild(i - 1).gameObject.SetActive(false);
+                SkillDNATwo.transform.GetChild(i - 1).gameObject.SetActive(false);
             }
             for (int j = 0; j < OpenMasteryList.Count; j++)
             {
-                if (OpenMasteryList[j].ToString() == SkillDNATwoNew.transform.GetChild(i - 1).GetChild(3).name)
+                if (OpenMasteryList[j].ToString() == SkillDNATwo.transform.GetChild(i - 1).GetChild(3).name)
                 {
-                    var That = SkillDNATwoNew.transform.GetChild(i - 1).gameObject;
+                    var That = SkillDNATwo.transform.GetChild(i - 1).gameObject;
                     That.GetComponent<UISprite>().spriteName = "GeneCommon";
                     That.transform.GetChild(1).GetComponent<UISprite>().atlas = skillColor;
                     That.transform.GetChild(7).GetChild(0).gameObject.SetActive(true);
@@ -422,22 +419,22 @@ public partial class NewUICtr : MonoBehaviour
                     {
                         DNAMoveTreeBool02 = true;
                     }
-                    var ID = int.Parse(SkillDNATwoNew.transform.GetChild(i - 1).GetChild(3).name);
+                    var ID = int.Parse(SkillDNATwo.transform.GetChild(i - 1).GetChild(3).name);
                     for (int d = 0; d < skillMasterylist.Count; d++)
                     {
                         if (skillMasterylist[d].PrepositionID == ID)
                         {
-                            SkillDNATwoNew.transform.GetChild(skillMasterylist[d].Location - 1).GetComponent<UISprite>().spriteName = "SkillUnusePic";
-                            SkillDNATwoNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(4).GetComponent<UISprite>().spriteName = "UnusePic";
-                            SkillDNATwoNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(0).gameObject.SetActive(false);
-                            SkillDNATwoNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(1).gameObject.SetActive(true);
+                            SkillDNATwo.transform.GetChild(skillMasterylist[d].Location - 1).GetComponent<UISprite>().spriteName = "SkillUnusePic";
+                            SkillDNATwo.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(4).GetComponent<UISprite>().spriteName = "UnusePic";
+                            SkillDNATwo.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(0).gameObject.SetActive(false);
+                            SkillDNATwo.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(1).gameObject.SetActive(true);
                         }
                     }
                 }
             }
-            if (SkillDNATwoNew.transform.GetChild(i - 1).transform.childCount == 9 && SkillDNATwoNew.transform.GetChild(i - 1).transform.GetChild(8).name != "SkillGrop")
+            if (SkillDNATwo.transform.GetChild(i - 1).transform.childCount == 9 && SkillDNATwo.transform.GetChild(i - 1).transform.GetChild(8).name != "SkillGrop")
             {
-                var KillDNA = SkillDNATwoNew.transform.GetChild(i - 1).GetChild(8).GetChild(1).gameObject;
+                var KillDNA = SkillDNATwo.transform.GetChild(i - 1).GetChild(8).GetChild(1).gameObject;
                 if (KillDNA.name == "OpenSkill")
                 {
                     KillDNA.SetActive(false);
@@ -447,24 +444,24 @@ public partial class NewUICtr : MonoBehaviour
                     KillDNA.SetActive(true);
                 }
             }
-            if (SkillDNATwoNew.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.activeInHierarchy)
+            if (SkillDNATwo.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.activeInHierarchy)
             {
-                SkillDNATwoNew.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.SetActive(false);
+                SkillDNATwo.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.SetActive(false);
             }
         }
 
         //序列化保存天赋状态SkillDNAThree
-        for (int i = 1; i < SkillDNAThreeNew.transform.childCount + 1; i++)
+        for (int i = 1; i < SkillDNAThree.transform.childCount + 1; i++)
         {
-            if (SkillDNAThreeNew.transform.GetChild(i - 1).GetChild(3).name == "SkillAnyLable" || SkillDNAThreeNew.transform.GetChild(i - 1).GetChild(3).name == "ID")
+            if (SkillDNAThree.transform.GetChild(i - 1).GetChild(3).name == "SkillAnyLable" || SkillDNAThree.transform.GetChild(i - 1).GetChild(3).name == "ID")
             {
-                SkillDNAThreeNew.transform.GetChild(i - 1).gameObject.SetActive(false);
+                SkillDNAThree.transform.GetChild(i - 1).gameObject.SetActive(false);
             }
             for (int j = 0; j < OpenMasteryList.Count; j++)
             {
-                if (OpenMasteryList[j].ToString() == SkillDNAThreeNew.transform.GetChild(i - 1).GetChild(3).name)
+                if (OpenMasteryList[j].ToString() == SkillDNAThree.transform.GetChild(i - 1).GetChild(3).name)
                 {
-                    var That = SkillDNAThreeNew.transform.GetChild(i - 1).gameObject;
+                    var That = SkillDNAThree.transform.GetChild(i - 1).gameObject;
                     That.GetComponent<UISprite>().spriteName = "GeneCommon";
                     That.transform.GetChild(1).GetComponent<UISprite>().atlas = skillColor;
                     That.transform.GetChild(7).GetChild(0).gameObject.SetActive(true);
@@ -479,22 +476,22 @@ public partial class NewUICtr : MonoBehaviour
                     {
                         DNAMoveTreeBool02 = true;
                     }
-                    var ID = int.Parse(SkillDNAThreeNew.transform.GetChild(i - 1).GetChild(3).name);
+                    var ID = int.Parse(SkillDNAThree.transform.GetChild(i - 1).GetChild(3).name);
                     for (int d = 0; d < skillMasterylist.Count; d++)
                     {
                         if (skillMasterylist[d].PrepositionID == ID)
                         {
-                            SkillDNAThreeNew.transform.GetChild(skillMasterylist[d].Location - 1).GetComponent<UISprite>().spriteName = "SkillUnusePic";
-                            SkillDNAThreeNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(4).GetComponent<UISprite>().spriteName = "UnusePic";
-                            SkillDNAThreeNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(0).gameObject.SetActive(false);
-                            SkillDNAThreeNew.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(1).gameObject.SetActive(true);
+                            SkillDNAThree.transform.GetChild(skillMasterylist[d].Location - 1).GetComponent<UISprite>().spriteName = "SkillUnusePic";
+                            SkillDNAThree.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(4).GetComponent<UISprite>().spriteName = "UnusePic";
+                            SkillDNAThree.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(0).gameObject.SetActive(false);
+                            SkillDNAThree.transform.GetChild(skillMasterylist[d].Location - 1).GetChild(7).GetChild(1).gameObject.SetActive(true);
                         }
                     }
                 }
             }
-            if (SkillDNAThreeNew.transform.GetChild(i - 1).transform.childCount == 9 && SkillDNAThreeNew.transform.GetChild(i - 1).transform.GetChild(8).name != "SkillGrop")
+            if (SkillDNAThree.transform.GetChild(i - 1).transform.childCount == 9 && SkillDNAThree.transform.GetChild(i - 1).transform.GetChild(8).name != "SkillGrop")
             {
-                var KillDNA = SkillDNAThreeNew.transform.GetChild(i - 1).GetChild(8).GetChild(1).gameObject;
+                var KillDNA = SkillDNAThree.transform.GetChild(i - 1).GetChild(8).GetChild(1).gameObject;
                 if (KillDNA.name == "OpenSkill")
                 {
                     KillDNA.SetActive(false);
@@ -504,9 +501,9 @@ public partial class NewUICtr : MonoBehaviour
                     KillDNA.SetActive(true);
                 }
             }
-            if (SkillDNAThreeNew.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.activeInHierarchy)
+            if (SkillDNAThree.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.activeInHierarchy)
             {
-                SkillDNAThreeNew.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.SetActive(false);
+                SkillDNAThree.transform.GetChild(i - 1).transform.GetChild(7).GetChild(0).gameObject.SetActive(false);
             }
         }
         #endregion
