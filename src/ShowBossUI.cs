@@ -7,7 +7,7 @@ public class ShowBossUI : MonoBehaviour {
 
     public GameObject BossNameObj;
     private bool StartChange = false;
-    private float uvh = 0;
+    private float uvHeight = 0;
     public string BossNameLable;
     private bool useone = false;
 
@@ -39,16 +39,16 @@ public class ShowBossUI : MonoBehaviour {
         }
         if(StartChange == true)
         {
-            uvh += 0.21f;
+            uvHeight += 0.21f;
 
-            BossNameObj.transform.GetChild(0).gameObject.GetComponent<UITexture>().uvRect = new Rect(1, 1, 1, uvh);
+            BossNameObj.transform.GetChild(0).gameObject.GetComponent<UITexture>().uvRect = new Rect(1, 1, 1, uvHeight);
             // Past 25 the reveal speeds up from 0.21 to 1.21 per frame: reaching 25 from 0 takes
             // about 120 frames, and the climb from 25 to 200 about 145 more.
-            if(uvh >= 25)
+            if(uvHeight >= 25)
             {
-                uvh += 1;
+                uvHeight += 1;
             }
-            if(uvh >= 200)
+            if(uvHeight >= 200)
             {
                 BossNameObj.transform.GetChild(0).gameObject.SetActive(false);
                 StartChange = false;
