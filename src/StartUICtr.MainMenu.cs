@@ -277,8 +277,8 @@ public partial class StartUICtr : MonoBehaviour
                 float vol = (float)GameSettingManager.Instance.GameSetting.MainVolume;
                 setUI.transform.GetChild(1).GetChild(0).GetChild(0).GetComponent<UISprite>().fillAmount = vol;
 
-                float beff = (float)GameSettingManager.Instance.GameSetting.EffetVolume;
-                setUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = beff;
+                float effectVolume = (float)GameSettingManager.Instance.GameSetting.EffetVolume;
+                setUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = effectVolume;
 
                 float mvol = (float)GameSettingManager.Instance.GameSetting.MusicVolume;
                 setUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UISprite>().fillAmount = mvol;
