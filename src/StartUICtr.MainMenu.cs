@@ -280,8 +280,8 @@ public partial class StartUICtr : MonoBehaviour
                 float effectVolume = (float)GameSettingManager.Instance.GameSetting.EffetVolume;
                 setUI.transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<UISprite>().fillAmount = effectVolume;
 
-                float mvol = (float)GameSettingManager.Instance.GameSetting.MusicVolume;
-                setUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UISprite>().fillAmount = mvol;
+                float musicVolume = (float)GameSettingManager.Instance.GameSetting.MusicVolume;
+                setUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UISprite>().fillAmount = musicVolume;
 
                 int bw = GameSettingManager.Instance.GameSetting.ResolutionRatioW;
                 int bh = GameSettingManager.Instance.GameSetting.ResolutionRatioH;
