@@ -283,10 +283,10 @@ public partial class StartUICtr : MonoBehaviour
                 float musicVolume = (float)GameSettingManager.Instance.GameSetting.MusicVolume;
                 setUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UISprite>().fillAmount = musicVolume;
 
-                int bw = GameSettingManager.Instance.GameSetting.ResolutionRatioW;
-                int bh = GameSettingManager.Instance.GameSetting.ResolutionRatioH;
+                int width = GameSettingManager.Instance.GameSetting.ResolutionRatioW;
+                int height = GameSettingManager.Instance.GameSetting.ResolutionRatioH;
                 // The resolution is shown as width/height, for example 1920/1080.
-                setUI.transform.GetChild(1).GetChild(3).GetChild(0).GetComponent<UILabel>().text = bw.ToString() + "/" + bh.ToString();
+                setUI.transform.GetChild(1).GetChild(3).GetChild(0).GetComponent<UILabel>().text = width.ToString() + "/" + height.ToString();
 
                 // Under child(1) the rows are 4 SSHO, 5 DynamicFuzzy, 6 quality, 7 full screen and
                 // 8 isVBlank. The on-screen order does not follow the order these assignments run
