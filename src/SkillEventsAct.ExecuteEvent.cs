@@ -1659,8 +1659,8 @@ public partial class SkillEventsAct
                     {
                         followTarget = info.GetEventParams<bool>(1);
                     }
-                    var csc = ActChar.GetComponent<CharCtr>();
-                    if (csc != null)
+                    var charCtr = ActChar.GetComponent<CharCtr>();
+                    if (charCtr != null)
                     {
                         if (followTarget)
                         {
@@ -1671,18 +1671,18 @@ public partial class SkillEventsAct
                             {
                                 if (ActChar.transform.position.x > player.transform.position.x)
                                 {
-                                    csc.SetCharForword(false, true, true, true);
+                                    charCtr.SetCharForword(false, true, true, true);
                                 }
                                 else
                                 {
-                                    csc.SetCharForword(true, true, true, true);
+                                    charCtr.SetCharForword(true, true, true, true);
                                 }
                             }
                         }
                         else
                         {
                             // Without followTarget, the first parameter sets the facing directly.
-                            csc.SetCharForword(_bool, true, true, true);
+                            charCtr.SetCharForword(_bool, true, true, true);
                         }
                         
                     }
