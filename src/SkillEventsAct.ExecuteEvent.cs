@@ -1652,7 +1652,7 @@ public partial class SkillEventsAct
                 }
             case "SetForward":
                 {
-                    var _bool = info.GetEventParams<bool>(0);
+                    var isForward = info.GetEventParams<bool>(0);
 
                     var followTarget = false;
                     if (info.EventParams.Count > 1 && !string.IsNullOrEmpty(info.GetEventParams<string>(1)))
@@ -1682,7 +1682,7 @@ public partial class SkillEventsAct
                         else
                         {
                             // Without followTarget, the first parameter sets the facing directly.
-                            charCtr.SetCharForword(_bool, true, true, true);
+                            charCtr.SetCharForword(isForward, true, true, true);
                         }
                         
                     }
