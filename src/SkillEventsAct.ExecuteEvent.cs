@@ -2501,8 +2501,8 @@ public partial class SkillEventsAct
 
                     // true clears every debuff. Otherwise parameter 1 lists StatusFuncType names
                     // separated by '|', and each one must parse.
-                    var _bool = info.GetEventParams<bool>(0);
-                    if (_bool)
+                    var clearAll = info.GetEventParams<bool>(0);
+                    if (clearAll)
                     {
                         Assets.Scripts.Model.Logic.Status.ClearAllDebuffer(ActChar);
                     }
