@@ -2511,11 +2511,11 @@ public partial class SkillEventsAct
                         var s = info.GetEventParams<string>(1);
                         if (!string.IsNullOrEmpty(s))
                         {
-                            var ss = s.Split('|');
+                            var typeNames = s.Split('|');
 
-                            for (int i = 0; i < ss.Length; i++)
+                            for (int i = 0; i < typeNames.Length; i++)
                             {
-                                var e = (Assets.Scripts.Model.Entity.StatusFuncType)System.Enum.Parse(typeof(Assets.Scripts.Model.Entity.StatusFuncType), ss[i]);
+                                var e = (Assets.Scripts.Model.Entity.StatusFuncType)System.Enum.Parse(typeof(Assets.Scripts.Model.Entity.StatusFuncType), typeNames[i]);
 
                                 var p = Assets.Scripts.Model.Logic.Status.GetCharStatusInfo(e, ActChar);
                                 foreach (var j in p)
