@@ -2814,10 +2814,10 @@ public partial class SkillEventsAct
                         bValue2 = info.GetEventParams<bool>(4);
                     }
 
-                    var einshIeffct = string.Empty;
+                    var frontEvent = string.Empty;
                     if (info.EventParams.Count > 5 && !string.IsNullOrEmpty(info.GetEventParams<string>(5)))
                     {
-                        einshIeffct = info.GetEventParams<string>(5);
+                        frontEvent = info.GetEventParams<string>(5);
                     }
 
                     var cntrEffct = string.Empty;
@@ -2852,11 +2852,11 @@ public partial class SkillEventsAct
 
                     if (ActChar == null)
                     {
-                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, einshIeffct, cntrEffct, sEfct, time, ampl,hotSdNm);
+                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, cntrEffct, sEfct, time, ampl,hotSdNm);
                     }
                     else
                     {
-                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, einshIeffct, cntrEffct,sEfct,time,ampl,hotSdNm);
+                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, cntrEffct,sEfct,time,ampl,hotSdNm);
                     }
 
                     break;
