@@ -2820,10 +2820,10 @@ public partial class SkillEventsAct
                         frontEvent = info.GetEventParams<string>(5);
                     }
 
-                    var cntrEffct = string.Empty;
+                    var backEvent = string.Empty;
                     if (info.EventParams.Count > 6 && !string.IsNullOrEmpty(info.GetEventParams<string>(6)))
                     {
-                        cntrEffct = info.GetEventParams<string>(6);
+                        backEvent = info.GetEventParams<string>(6);
                     }
 
                     var time = 0f;
@@ -2852,11 +2852,11 @@ public partial class SkillEventsAct
 
                     if (ActChar == null)
                     {
-                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, cntrEffct, sEfct, time, ampl,hotSdNm);
+                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, sEfct, time, ampl,hotSdNm);
                     }
                     else
                     {
-                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, cntrEffct,sEfct,time,ampl,hotSdNm);
+                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,sEfct,time,ampl,hotSdNm);
                     }
 
                     break;
