@@ -2838,10 +2838,10 @@ public partial class SkillEventsAct
                         ampl = info.GetEventParams<float>(8);
                     }
 
-                    var sEfct = string.Empty;
+                    var skillIDs = string.Empty;
                     if (info.EventParams.Count > 9 && !string.IsNullOrEmpty(info.GetEventParams<string>(9)))
                     {
-                        sEfct = info.GetEventParams<string>(9);
+                        skillIDs = info.GetEventParams<string>(9);
                     }
 
                     var hotSdNm = string.Empty;
@@ -2852,11 +2852,11 @@ public partial class SkillEventsAct
 
                     if (ActChar == null)
                     {
-                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, sEfct, time, ampl,hotSdNm);
+                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, time, ampl,hotSdNm);
                     }
                     else
                     {
-                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,sEfct,time,ampl,hotSdNm);
+                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,time,ampl,hotSdNm);
                     }
 
                     break;
