@@ -2832,10 +2832,10 @@ public partial class SkillEventsAct
                         time = info.GetEventParams<float>(7);
                     }
 
-                    var ampl = 0f;
+                    var backCoolTime = 0f;
                     if (info.EventParams.Count > 8 && !string.IsNullOrEmpty(info.GetEventParams<string>(8)))
                     {
-                        ampl = info.GetEventParams<float>(8);
+                        backCoolTime = info.GetEventParams<float>(8);
                     }
 
                     var skillIDs = string.Empty;
@@ -2852,11 +2852,11 @@ public partial class SkillEventsAct
 
                     if (ActChar == null)
                     {
-                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, time, ampl,hotSdNm);
+                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, time, backCoolTime,hotSdNm);
                     }
                     else
                     {
-                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,time,ampl,hotSdNm);
+                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,time,backCoolTime,hotSdNm);
                     }
 
                     break;
