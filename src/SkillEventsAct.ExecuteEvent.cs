@@ -2844,19 +2844,19 @@ public partial class SkillEventsAct
                         skillIDs = info.GetEventParams<string>(9);
                     }
 
-                    var hotSdNm = string.Empty;
+                    var destoryEvent = string.Empty;
                     if (info.EventParams.Count > 10)
                     {
-                        hotSdNm = info.GetEventParams<string>(10);
+                        destoryEvent = info.GetEventParams<string>(10);
                     }
 
                     if (ActChar == null)
                     {
-                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, time, backCoolTime,hotSdNm);
+                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, time, backCoolTime,destoryEvent);
                     }
                     else
                     {
-                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,time,backCoolTime,hotSdNm);
+                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,time,backCoolTime,destoryEvent);
                     }
 
                     break;
