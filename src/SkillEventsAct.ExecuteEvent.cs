@@ -2826,10 +2826,10 @@ public partial class SkillEventsAct
                         backEvent = info.GetEventParams<string>(6);
                     }
 
-                    var time = 0f;
+                    var frontCoolTime = 0f;
                     if (info.EventParams.Count > 7 && !string.IsNullOrEmpty(info.GetEventParams<string>(7)))
                     {
-                        time = info.GetEventParams<float>(7);
+                        frontCoolTime = info.GetEventParams<float>(7);
                     }
 
                     var backCoolTime = 0f;
@@ -2852,11 +2852,11 @@ public partial class SkillEventsAct
 
                     if (ActChar == null)
                     {
-                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, time, backCoolTime,destoryEvent);
+                        ObstacleBaseOnSide(behaviour.gameObject, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent, skillIDs, frontCoolTime, backCoolTime,destoryEvent);
                     }
                     else
                     {
-                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,time,backCoolTime,destoryEvent);
+                        ObstacleBaseOnSide(ActChar, behaviour.gameObject, fValue1, bValue1, sName1, bValue3, bValue2, frontEvent, backEvent,skillIDs,frontCoolTime,backCoolTime,destoryEvent);
                     }
 
                     break;
