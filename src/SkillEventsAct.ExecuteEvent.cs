@@ -1886,9 +1886,9 @@ public partial class SkillEventsAct
 
                     // These five positions are fixed; all of them are required.
                     var fValue1 = info.GetEventParams<float>(0); // time
-                    var sName1 = info.GetEventParams<string>(1); // VoiceName
-                    var bValue1 = info.GetEventParams<bool>(2);  // vload
-                    var sName2 = info.GetEventParams<string>(3); // curSkillVoice
+                    var sName1 = info.GetEventParams<string>(1); // sphere
+                    var bValue1 = info.GetEventParams<bool>(2);  // isClearMissle
+                    var sName2 = info.GetEventParams<string>(3); // name
                     var bValue2 = info.GetEventParams<bool>(4);
 
                     if (ActChar == null)
@@ -2804,11 +2804,11 @@ public partial class SkillEventsAct
                     }
 
                     var fValue1 = info.GetEventParams<float>(0); // time
-                    var sName1 = info.GetEventParams<string>(1); // VoiceName
-                    var bValue1 = info.GetEventParams<bool>(2);  // vload
-                    var bValue3 = info.GetEventParams<bool>(3);  // isInverse
+                    var sName1 = info.GetEventParams<string>(1); // name
+                    var bValue1 = info.GetEventParams<bool>(2);  // isClearMissle
+                    var bValue3 = info.GetEventParams<bool>(3);  // isFollow
 
-                    var bValue2 = false;  // curSkillVoice
+                    var bValue2 = false;  // isMirror
                     if (info.EventParams.Count > 4 && !string.IsNullOrEmpty(info.GetEventParams<string>(4)))
                     {
                         bValue2 = info.GetEventParams<bool>(4);
