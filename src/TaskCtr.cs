@@ -127,38 +127,38 @@ public class TaskCtr : MonoBehaviour
         var ui = canvasObj.GetComponent<UIGlobCtr>().ui;
         ui.SetActive(true);
 
-        var tnc = ui.GetComponent<NewUICtr>();
+        var newUICtr = ui.GetComponent<NewUICtr>();
 
-        tnc.Operation = NewUICtr.EnumOperation.Common;
+        newUICtr.Operation = NewUICtr.EnumOperation.Common;
         // Unticks the toggle of the previously selected main-interface entry before the selection
         // changes to 4.
-        EMainInterface p = LBase.ListAll<EMainInterface>().FirstOrDefault(c => c.ID == tnc.SelectID);
+        EMainInterface p = LBase.ListAll<EMainInterface>().FirstOrDefault(c => c.ID == newUICtr.SelectID);
         var obj = GameObject.Find(p.Name);
         if (obj != null && obj.GetComponent<UIToggle>() != null)
         {
             obj.GetComponent<UIToggle>().value = false;
         }
 
-        tnc.Select = "UITask";
-        tnc.SelectID = 4;
-        tnc.FatherID = "4";
-        tnc.PlayUISoundClip("open-ui", 0, "SoundClips/UISoundClips/");
+        newUICtr.Select = "UITask";
+        newUICtr.SelectID = 4;
+        newUICtr.FatherID = "4";
+        newUICtr.PlayUISoundClip("open-ui", 0, "SoundClips/UISoundClips/");
         // Child 5 of ChoiseOneGrid is taken as the task tab, so this relies on the child order in
         // the scene.
-        tnc.ChoiseOneGrid.transform.GetChild(5).gameObject.GetComponent<UIToggle>().value = true;
-        tnc.MiniMapWindow.SetActive(true);
-        tnc.TaskPandectUI.SetActive(true);
-        tnc.TaskDetailsUI.SetActive(true);
-        tnc.showTaskBool = true;
+        newUICtr.ChoiseOneGrid.transform.GetChild(5).gameObject.GetComponent<UIToggle>().value = true;
+        newUICtr.MiniMapWindow.SetActive(true);
+        newUICtr.TaskPandectUI.SetActive(true);
+        newUICtr.TaskDetailsUI.SetActive(true);
+        newUICtr.showTaskBool = true;
 
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         // Player input is switched off and the game is stopped while the task screen is shown.
         player.GetComponent<PlayerController>().enabled = false;
 
-        var minimap = tnc.MiniMapWindow.GetComponent<MiniMapCtr>();
+        var minimap = newUICtr.MiniMapWindow.GetComponent<MiniMapCtr>();
         if (minimap == null)
         {
-            minimap = tnc.MiniMapWindow.AddComponent<MiniMapCtr>();
+            minimap = newUICtr.MiniMapWindow.AddComponent<MiniMapCtr>();
             minimap.IsInMenu = true;
         }
         canvasObj.GetComponent<UIGlobCtr>().manimapbool = true;
@@ -218,28 +218,28 @@ public class TaskCtr : MonoBehaviour
         ug.pl = null;
         ug.manimapbool = true;
         GameObject ui = canvasObj.GetComponent<UIGlobCtr>().ui;
-        NewUICtr tnc = ui.GetComponent<NewUICtr>();
+        NewUICtr newUICtr = ui.GetComponent<NewUICtr>();
 
-        tnc.Select = "SavaGame";
-        tnc.SelectID = 79;
-        tnc.FatherID = "78";
-        tnc.Operation = NewUICtr.EnumOperation.SaveGameGrid;
+        newUICtr.Select = "SavaGame";
+        newUICtr.SelectID = 79;
+        newUICtr.FatherID = "78";
+        newUICtr.Operation = NewUICtr.EnumOperation.SaveGameGrid;
         ui.SetActive(true);
         // All first-level tabs are unticked, then the first entry of the third-level grid is
         // ticked.
-        for (int i = 0; i < tnc.ChoiseOneGrid.transform.childCount; i++)
+        for (int i = 0; i < newUICtr.ChoiseOneGrid.transform.childCount; i++)
         {
-            var t = tnc.ChoiseOneGrid.transform.GetChild(i).gameObject;
+            var t = newUICtr.ChoiseOneGrid.transform.GetChild(i).gameObject;
             t.GetComponent<UIToggle>().value = false;
         }
-        tnc.ChoiseThreeGrid.SetActive(true);
-        tnc.ChoiseThreeGrid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
-        tnc.SaveLoadUI.SetActive(false);
-        tnc.PropAttributeNumberUI.SetActive(false);
-        tnc.EqumentFilterUI.SetActive(false);
-        tnc.SaveGameUI.SetActive(true);
+        newUICtr.ChoiseThreeGrid.SetActive(true);
+        newUICtr.ChoiseThreeGrid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+        newUICtr.SaveLoadUI.SetActive(false);
+        newUICtr.PropAttributeNumberUI.SetActive(false);
+        newUICtr.EqumentFilterUI.SetActive(false);
+        newUICtr.SaveGameUI.SetActive(true);
         // Restores the stored scroll position of the save list.
-        tnc.SaveGameUI.transform.GetChild(0).GetComponent<UIScrollBar>().value = tnc.barvalue;
+        newUICtr.SaveGameUI.transform.GetChild(0).GetComponent<UIScrollBar>().value = newUICtr.barvalue;
         MiniMapCtr.Close();
         LGame.Stop();
         LPlayerStatus.GetCurrentPlayer().GetComponent<PlayerController>().enabled = false;
