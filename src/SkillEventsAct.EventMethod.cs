@@ -140,7 +140,7 @@ public partial class SkillEventsAct
     }
 
 
-    private static void NetherImp(GameObject ActChar, string key, string roleName, int level, float minJL, float maxJL, float offsetY, 
+    private static void NetherImp(GameObject ActChar, string key, string roleName, int level, float minDistance, float maxDistance, float offsetY, 
         int newFightAction, float lifeTime, float attackPer, float damagePer, bool isPlayerAttack)
     {
         var imp = LMapStatus.CreateChar(LMapStatus.GetCurrentGateController(), roleName,null, level);
@@ -154,9 +154,9 @@ public partial class SkillEventsAct
         imp.name = imp.GetComponent<CharInstanceModel>().RoleStatus.Name;
         imp.SetActive(true);
 
-        // The distance is rolled between minJL and maxJL, then mirrored to the left when the
+        // The distance is rolled between minDistance and maxDistance, then mirrored to the left when the
         // caster faces backward.
-        float disX = UnityEngine.Random.Range(minJL, maxJL);
+        float disX = UnityEngine.Random.Range(minDistance, maxDistance);
 
         if (!ActChar.GetComponent<CharCtr>().GetCharStateParams().IsCharForword)
         {
