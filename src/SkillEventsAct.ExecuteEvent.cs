@@ -1742,8 +1742,8 @@ public partial class SkillEventsAct
                         n32MaxNumber = 100;
                     }
                     var createNum = info.GetEventParams<int>(3);
-                    var dif = info.GetEventParams<float>(4);
-                    var sub = info.GetEventParams<float>(5);
+                    var minDistance = info.GetEventParams<float>(4);
+                    var maxDistance = info.GetEventParams<float>(5);
                     var voices = string.Empty;
                     if (info.EventParams.Count > 6)
                     {
@@ -1775,9 +1775,9 @@ public partial class SkillEventsAct
                         imp.name = imp.GetComponent<CharInstanceModel>().RoleStatus.Name;
                         imp.SetActive(true);
 
-                        var offsetX = Random.Range(dif, sub);
-                        // The spawn offset is mirrored when the caster faces backward. With dif 1
-                        // and sub 3, an offset of 2 becomes -2.
+                        var offsetX = Random.Range(minDistance, maxDistance);
+                        // The spawn offset is mirrored when the caster faces backward. With minDistance 1
+                        // and maxDistance 3, an offset of 2 becomes -2.
                         if (!ActChar.GetComponent<CharCtr>().GetCharStateParams().IsCharForword)
                         {
                             offsetX = -offsetX;
@@ -3354,8 +3354,8 @@ public partial class SkillEventsAct
 
                     var createNum = info.GetEventParams<int>(3);
 
-                    var dif = info.GetEventParams<float>(4);
-                    var sub = info.GetEventParams<float>(5);
+                    var minDistance = info.GetEventParams<float>(4);
+                    var maxDistance = info.GetEventParams<float>(5);
 
                     var voices = string.Empty;
                     if (info.EventParams.Count > 6)
@@ -3454,7 +3454,7 @@ public partial class SkillEventsAct
                             }                         
                             for (var i = 0; i < difNum; i++)
                             {
-                                NetherImp(ActChar, summonName, impName, impLevel, dif, sub, lifeTime, delHP, masHP, atkDis, watDis, lowDis);
+                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, lifeTime, delHP, masHP, atkDis, watDis, lowDis);
                                 createSuccess = true;
                             }
                         }
@@ -3470,7 +3470,7 @@ public partial class SkillEventsAct
                             {
                                 break;
                             }
-                            NetherImp(ActChar, summonName, impName, impLevel, dif, sub, lifeTime, delHP, masHP, atkDis, watDis,lowDis);
+                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, lifeTime, delHP, masHP, atkDis, watDis,lowDis);
                             createSuccess = true;
                         }
                     }
