@@ -3369,10 +3369,10 @@ public partial class SkillEventsAct
                         createStatus = info.GetEventParams<bool>(7);
                     }
 
-                    var lifeTime = 0f;
+                    var offsetY = 0f;
                     if (info.EventParams.Count > 8 && !string.IsNullOrEmpty(info.GetEventParams<string>(8)))
                     {
-                        lifeTime = info.GetEventParams<float>(8);
+                        offsetY = info.GetEventParams<float>(8);
                     }
                     bool jumpFade = false;
                     if (info.EventParams.Count > 9 && !string.IsNullOrEmpty(info.GetEventParams<string>(9)))
@@ -3454,7 +3454,7 @@ public partial class SkillEventsAct
                             }                         
                             for (var i = 0; i < difNum; i++)
                             {
-                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, lifeTime, delHP, masHP, atkDis, watDis, lowDis);
+                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, masHP, atkDis, watDis, lowDis);
                                 createSuccess = true;
                             }
                         }
@@ -3470,7 +3470,7 @@ public partial class SkillEventsAct
                             {
                                 break;
                             }
-                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, lifeTime, delHP, masHP, atkDis, watDis,lowDis);
+                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, masHP, atkDis, watDis,lowDis);
                             createSuccess = true;
                         }
                     }
