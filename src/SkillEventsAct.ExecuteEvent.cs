@@ -3394,10 +3394,10 @@ public partial class SkillEventsAct
                     // TryParse leaves delHP at 0 when the string is null or not a number. The same
                     // holds for the float and bool parses below.
                     int.TryParse(lmiLifeStatus, out delHP);
-                    var masHP = 0f;
+                    var lifeTime = 0f;
                     if (info.EventParams.Count > 11)
                     {
-                        float.TryParse(info.GetEventParams<string>(11), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out masHP);
+                        float.TryParse(info.GetEventParams<string>(11), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out lifeTime);
                     }
 
                     var atkDis = 0f;
@@ -3454,7 +3454,7 @@ public partial class SkillEventsAct
                             }                         
                             for (var i = 0; i < difNum; i++)
                             {
-                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, masHP, atkDis, watDis, lowDis);
+                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, lifeTime, atkDis, watDis, lowDis);
                                 createSuccess = true;
                             }
                         }
@@ -3470,7 +3470,7 @@ public partial class SkillEventsAct
                             {
                                 break;
                             }
-                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, masHP, atkDis, watDis,lowDis);
+                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, lifeTime, atkDis, watDis,lowDis);
                             createSuccess = true;
                         }
                     }
