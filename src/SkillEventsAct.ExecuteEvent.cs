@@ -3380,20 +3380,20 @@ public partial class SkillEventsAct
                         jumpFade = info.GetEventParams<bool>(9);
                     }
 
-                    string lmiLifeStatus = null;
+                    string newFightActionText = null;
                     if (info.EventParams.Count > 10)
                     {
-                        lmiLifeStatus = info.GetEventParams<string>(10);
+                        newFightActionText = info.GetEventParams<string>(10);
                     } 
 
                     // The imp level always comes from the current difficulty level; parameter 1 is
                     // never read.
                     impLevel = Assets.Scripts.Model.DAL.StatusManager.Instance.GStatus.DifficultyLevel;
 
-                    var delHP = 0;
-                    // TryParse leaves delHP at 0 when the string is null or not a number. The same
+                    var newFightAction = 0;
+                    // TryParse leaves newFightAction at 0 when the string is null or not a number. The same
                     // holds for the float and bool parses below.
-                    int.TryParse(lmiLifeStatus, out delHP);
+                    int.TryParse(newFightActionText, out newFightAction);
                     var lifeTime = 0f;
                     if (info.EventParams.Count > 11)
                     {
@@ -3454,7 +3454,7 @@ public partial class SkillEventsAct
                             }                         
                             for (var i = 0; i < difNum; i++)
                             {
-                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, lifeTime, atkDis, watDis, lowDis);
+                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, newFightAction, lifeTime, atkDis, watDis, lowDis);
                                 createSuccess = true;
                             }
                         }
@@ -3470,7 +3470,7 @@ public partial class SkillEventsAct
                             {
                                 break;
                             }
-                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, delHP, lifeTime, atkDis, watDis,lowDis);
+                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, newFightAction, lifeTime, atkDis, watDis,lowDis);
                             createSuccess = true;
                         }
                     }
