@@ -3400,22 +3400,22 @@ public partial class SkillEventsAct
                         float.TryParse(info.GetEventParams<string>(11), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out lifeTime);
                     }
 
-                    var atkDis = 0f;
+                    var attackPer = 0f;
                     if (info.EventParams.Count > 12)
                     {
-                        float.TryParse(info.GetEventParams<string>(12), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out atkDis);
+                        float.TryParse(info.GetEventParams<string>(12), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out attackPer);
                     }
 
-                    var watDis = 0f;
+                    var damagePer = 0f;
                     if (info.EventParams.Count > 13)
                     {
-                        float.TryParse(info.GetEventParams<string>(13), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out watDis);
+                        float.TryParse(info.GetEventParams<string>(13), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out damagePer);
                     }
 
-                    var lowDis = false;
+                    var isPlayerAttack = false;
                     if (info.EventParams.Count > 14)
                     {
-                        bool.TryParse(info.GetEventParams<string>(14),out lowDis);
+                        bool.TryParse(info.GetEventParams<string>(14),out isPlayerAttack);
                     }
 
                     bool createSuccess = false;
@@ -3454,7 +3454,7 @@ public partial class SkillEventsAct
                             }                         
                             for (var i = 0; i < difNum; i++)
                             {
-                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, newFightAction, lifeTime, atkDis, watDis, lowDis);
+                                NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, newFightAction, lifeTime, attackPer, damagePer, isPlayerAttack);
                                 createSuccess = true;
                             }
                         }
@@ -3470,7 +3470,7 @@ public partial class SkillEventsAct
                             {
                                 break;
                             }
-                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, newFightAction, lifeTime, atkDis, watDis,lowDis);
+                            NetherImp(ActChar, summonName, impName, impLevel, minDistance, maxDistance, offsetY, newFightAction, lifeTime, attackPer, damagePer,isPlayerAttack);
                             createSuccess = true;
                         }
                     }
