@@ -169,7 +169,7 @@ public partial class SkillEventsAct
     {
         // Only objects on layer 8 have their warning areas cleared. Every AreaDetectionCtr below
         // such an object is destroyed, including nested ones.
-        if (tar.layer != 8) return;
+        if (tar.layer != (int)ModelLayer.Character) return;
         AreaDetectionCtr[] list = tar.GetComponentsInChildren<AreaDetectionCtr>();
         if (list.Length > 0)
         {
@@ -563,7 +563,7 @@ public partial class SkillEventsAct
             r.origin = middlePosition1;
             // Only layers 12 and 8 are tested. If several hits belong to the receiver, the last
             // one in the array is used.
-            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, middlePosition2), 1 << 12 | 1 << 8);
+            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, middlePosition2), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
             Debug.DrawLine(middlePosition1, middlePosition2);
             for (int i = 0; i < rhArray.Length; i++)
             {
@@ -637,7 +637,7 @@ public partial class SkillEventsAct
 
                 //计算碰撞点
                 RaycastHit[] rhArray = new RaycastHit[0];
-                rhArray = Physics.RaycastAll(pointA, dir, dis, 1 << 12 | 1 << 8);
+                rhArray = Physics.RaycastAll(pointA, dir, dis, 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
 
                 for (int i = 0; i < rhArray.Length; i++)
                 {
@@ -680,7 +680,7 @@ public partial class SkillEventsAct
             Ray r = new Ray();
             r.direction = dir;
             r.origin = middlePosition1;
-            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, middlePosition2), 1 << 12 | 1 << 8);
+            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, middlePosition2), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
             Debug.DrawLine(middlePosition1, middlePosition2);
             for (int i = 0; i < rhArray.Length; i++)
             {
