@@ -20,7 +20,7 @@ public partial class SkillEventsAct
     {
         // Only objects on layer 8 can be grasped; any other receiver is left untouched, with
         // nothing logged.
-        if (receiver.layer != 8)
+        if (receiver.layer != (int)ModelLayer.Character)
             return;
         CharCtr rct = receiver.GetComponent<CharCtr>();
         CharSkillCtr rsc = receiver.GetComponent<CharSkillCtr>();
@@ -74,7 +74,7 @@ public partial class SkillEventsAct
     
     static public void BoundFloat(GameObject Launcher, GameObject Receiver, float FloatForce, float Height, float LastTime,float Distance, float MoveTime,float SpeedChange = 0, bool IsJudgeTorlence = true,bool isRelatedCombo = false,int MaxForce = 0, int MinForce = 0,string attackForward = "None", bool isInvalidOfGroundNPC = false)
     {
-        if (Receiver.layer != 8)
+        if (Receiver.layer != (int)ModelLayer.Character)
             return;
         CharCtr rct = Receiver.GetComponent<CharCtr>();
         CharSkillCtr rsc = Receiver.GetComponent<CharSkillCtr>();
@@ -195,7 +195,7 @@ public partial class SkillEventsAct
     {
         // Receiver.layer is read before the null checks, so a null Receiver throws here instead of
         // reaching the log below.
-        if (Receiver.layer != 8)
+        if (Receiver.layer != (int)ModelLayer.Character)
             return;
         if(Launcher == null || Receiver == null)
         {
@@ -264,7 +264,7 @@ public partial class SkillEventsAct
     static public void AddForceToSelf(GameObject Launcher, GameObject Receiver, Vector3 ForceDir, float Force, string RelativeStr)
     {
         // Layer 12 launchers are refused; the log message names them as boss parts.
-        if(Launcher.gameObject.layer == 12)
+        if(Launcher.gameObject.layer == (int)ModelLayer.CharacterPart)
         {
             Debug.Log("can not addforce to self when launcher is a bosspart!");
             return;
@@ -367,7 +367,7 @@ public partial class SkillEventsAct
     static public void CameraFocus(GameObject Launcher, Vector3 FocusRelativePos, float FocusLastTime)
     {
         // 这两个条件的意思应该是：只有角色才能调用
-        if (Launcher.layer != 8 || Launcher.tag != "Player")
+        if (Launcher.layer != (int)ModelLayer.Character || Launcher.tag != "Player")
             return;
         GamePlayCameraCtr gpcc;
         try
