@@ -207,11 +207,11 @@ public partial class SkillEventsAct
 	/// </summary>
 	public static void EnergyChange(GameObject Launcher, GameObject Receiver, int Change)
 	{
-		if (Launcher != null && Launcher.layer != 8)
+		if (Launcher != null && Launcher.layer != (int)ModelLayer.Character)
 		{
 			return;
 		}
-		if (Receiver != null && Receiver.layer != 8)
+		if (Receiver != null && Receiver.layer != (int)ModelLayer.Character)
 		{
 			return;
 		} 
@@ -262,7 +262,7 @@ public partial class SkillEventsAct
 	/// </summary>
 	public static void Interuption(GameObject Launcher, GameObject Receiver, int InteruptForce, float DisableTime, bool isIgnoreInvincible = false, bool isJudgeTorlence = true, bool isRelatedCombo = false, int MaxForce = 0, int MinForce = 0)
 	{
-		if (Receiver != null && Receiver.layer != 8)
+		if (Receiver != null && Receiver.layer != (int)ModelLayer.Character)
 		{
 			return;
 		}
@@ -406,7 +406,7 @@ public partial class SkillEventsAct
 	/// </summary>
 	public static void Knockback(GameObject Launcher, GameObject Receiver, int InteruptForce, float Distance, float DisableTime, float MoveTime, bool isIgnoreInvincible, float SpeedChange = 0f, bool isJudgeTorlence = true, bool isRelatedCombo = false, int MaxForce = 0, int MinForce = 0, string attackForward = "None")
 	{
-		if (Receiver.layer != 8)
+		if (Receiver.layer != (int)ModelLayer.Character)
 		{
 			return;
 		}
@@ -564,7 +564,7 @@ public partial class SkillEventsAct
 	/// </summary>
 	public static void Knockdown(GameObject Launcher, GameObject Receiver, int InteruptForce, float Distance, float DisableTime, float MoveTime, bool isIgnoreInvincible, float SpeedChange = 0f, bool isJudgeTorlence = true, bool isRelatedCombo = false, int MaxForce = 0, int MinForce = 0, string attackForward = "None")
 	{
-		if (Receiver.layer != 8)
+		if (Receiver.layer != (int)ModelLayer.Character)
 		{
 			return;
 		}
