@@ -439,7 +439,7 @@ public partial class SkillEventsAct
                                 // owner. Layer 8 receivers are read directly.
                                 for (int i = 0; i < ReceiveChar.Count; i++)
                                 {
-                                    if (ReceiveChar[i].layer == 12)
+                                    if (ReceiveChar[i].layer == (int)Assets.Scripts.Model.Entity.ModelLayer.CharacterPart)
                                     {
                                         var entityModel = ReceiveChar[i].GetComponent<CharPartCtr>().CharObj.GetComponent<CharInstanceModel>();
                                         // The time change is blocked if any receiver is
@@ -449,7 +449,7 @@ public partial class SkillEventsAct
                                             isFind = true;
                                         }
                                     }
-                                    else if (ReceiveChar[i].layer == 8)
+                                    else if (ReceiveChar[i].layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                                     {
                                         var entityModel = ReceiveChar[i].GetComponent<CharInstanceModel>();
                                         if (entityModel != null && !ActChar.GetComponent<CharInstanceModel>().IsHaveCurrentStatus(Assets.Scripts.Model.Entity.StatusFuncType.InvalidInvincible) && entityModel.IsHaveCurrentStatus(Assets.Scripts.Model.Entity.StatusFuncType.Invincible))
@@ -747,7 +747,7 @@ public partial class SkillEventsAct
                     {
                         // Layer 8 casters may have the effect name replaced by one of their
                         // statuses.
-                        if (ActChar.layer == 8)
+                        if (ActChar.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                         {
                             effectName = Assets.Scripts.Model.Logic.Status.GetNewEffectName(ActChar, effectName);
                         }
@@ -819,7 +819,7 @@ public partial class SkillEventsAct
 
                     if (!info.BaseOnArea)
                     {
-                        if (ActChar.layer == 8)
+                        if (ActChar.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                         {
                             effectName = Assets.Scripts.Model.Logic.Status.GetNewEffectName(ActChar, effectName);
                         }
@@ -1118,7 +1118,7 @@ public partial class SkillEventsAct
                         for (int i = 0; i < ReceiveChar.Count; i++)
                         {
                             // Only layer 8 receivers are floated.
-                            if (ReceiveChar[i].layer != 8)
+                            if (ReceiveChar[i].layer != (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                             {
                                 continue;
                             }
@@ -1159,7 +1159,7 @@ public partial class SkillEventsAct
                             Assets.Scripts.Model.Logic.Status.AddStatusToChar(ActChar, ReceiveChar[i], statusId, info.SkillID);
                         }
                     }
-                    else if (ActChar.layer == 8)
+                    else if (ActChar.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                     {
                         Assets.Scripts.Model.Logic.Status.AddStatusToChar(ActChar, ActChar, statusId, info.SkillID);
                     }
@@ -1294,7 +1294,7 @@ public partial class SkillEventsAct
                         var fadeTime = info.GetEventParams<float>(2);
                         // Only layer 8 casters play the illusion. Parameters 3 to 6 are required
                         // by the guard but never read.
-                        if (ActChar.layer == 8)
+                        if (ActChar.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                         {
                             var charmCtr = ActChar.GetComponent<CharCtr>();
                             charmCtr.ContinuingIllusion(illusionTime, colorValue, fadeTime);
@@ -2262,7 +2262,7 @@ public partial class SkillEventsAct
 
                     var timeInterval = info.GetEventParams<float>(0);
 
-                    if (ActChar != null && ActChar.layer == 8)
+                    if (ActChar != null && ActChar.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                     {
                         // m_CanBlack makes the black screen fire once until something sets it
                         // again. The current clip and its normalized time are saved so the
