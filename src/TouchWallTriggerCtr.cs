@@ -110,14 +110,14 @@ public class TouchWallTriggerCtr : MonoBehaviour {
             }
         }
 
-        if (collider.gameObject.layer == 8)
+        if (collider.gameObject.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
         {
             // The inner layer check is always true here, so the else branch never runs.
             if (collider.gameObject.tag.CompareTo("Player") == 0 || collider.gameObject.tag.CompareTo("NPC") == 0)
             {
                 CharCtr charCollider = null;
                 Transform parent = null;
-                if (collider.gameObject.layer == 8)
+                if (collider.gameObject.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
                 {
                     charCollider = collider.gameObject.GetComponent<CharCtr>();
                     parent = gameObject.transform.parent;
@@ -264,7 +264,7 @@ public class TouchWallTriggerCtr : MonoBehaviour {
             SetTouchWall(charCtr, false);
             animator.SetInteger("TouchWallJumpTimes", 0);
         }
-        if (collider.gameObject.layer == 8)
+        if (collider.gameObject.layer == (int)Assets.Scripts.Model.Entity.ModelLayer.Character)
         {
             charCtr.m_IsTouchWallCancelMove = false;
         }
