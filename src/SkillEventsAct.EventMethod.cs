@@ -632,11 +632,11 @@ public partial class SkillEventsAct
 
         if (Launcher.tag == "Player")
         {
-            selfLayer = 25;
+            selfLayer = (int)GameLayer.LM_Ground;
         }
         else
         {
-            selfLayer = 26;
+            selfLayer = (int)GameLayer.LM_Wall;
         }
         //单面障碍体 用于进行反弹行为判定
         GameObject singleDirctionObs = UnityEngine.Object.Instantiate(prefab);
