@@ -613,8 +613,8 @@ public partial class SkillEventsAct
                 // These are half of the box's x length, rotated by its local z angle. For example,
                 // size.x 2, scale 1 and angle 0 give offX 1 and offY 0, so the ends sit at ±1 in
                 // x.
-                float offX = bs.size.x * 0.5f * bs.gameObject.transform.lossyScale.x * Mathf.Cos( bs.gameObject.transform.localRotation.eulerAngles.z* 3.14159265f/180);
-                float offY = bs.size.x * 0.5f * bs.gameObject.transform.lossyScale.y * Mathf.Sin(bs.gameObject.transform.localRotation.eulerAngles.z * 3.14159265f / 180);
+                float offX = bs.size.x * 0.5f * bs.gameObject.transform.lossyScale.x * Mathf.Cos( bs.gameObject.transform.localRotation.eulerAngles.z* Mathf.PI/180);
+                float offY = bs.size.x * 0.5f * bs.gameObject.transform.lossyScale.y * Mathf.Sin(bs.gameObject.transform.localRotation.eulerAngles.z * Mathf.PI / 180);
 
                 Vector3 whole = ShootArea.gameObject.transform.position - new Vector3(offX, offY, 0);
                 Vector3 fix = ShootArea.gameObject.transform.position + new Vector3(offX, offY, 0);
