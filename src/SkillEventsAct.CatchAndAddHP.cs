@@ -546,7 +546,7 @@ public partial class SkillEventsAct
         {
             #region==消息的命中特效中间方法。这里修改命中的特殊特效===
             Vector3 middlePosition = AreaDetectionCtr.GetColliderMiddle(launcher);
-            Vector3 middlePosition2 = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
+            Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
 
 
             Vector3 middlePosition1;
@@ -563,8 +563,8 @@ public partial class SkillEventsAct
             r.origin = middlePosition1;
             // Only layers 12 and 8 are tested. If several hits belong to the receiver, the last
             // one in the array is used.
-            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, middlePosition2), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
-            Debug.DrawLine(middlePosition1, middlePosition2);
+            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, receiverMiddle), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
+            Debug.DrawLine(middlePosition1, receiverMiddle);
             for (int i = 0; i < rhArray.Length; i++)
             {
                 if (rhArray[i].collider.gameObject == orgiReceiver) {
@@ -665,7 +665,7 @@ public partial class SkillEventsAct
         {
             #region==消息的命中特效中间方法。非表面命中特效均绑定于对方中心===
             Vector3 middlePosition = AreaDetectionCtr.GetColliderMiddle(launcher);
-            Vector3 middlePosition2 = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
+            Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
 
 
             Vector3 middlePosition1;
@@ -680,8 +680,8 @@ public partial class SkillEventsAct
             Ray r = new Ray();
             r.direction = dir;
             r.origin = middlePosition1;
-            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, middlePosition2), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
-            Debug.DrawLine(middlePosition1, middlePosition2);
+            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, receiverMiddle), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
+            Debug.DrawLine(middlePosition1, receiverMiddle);
             for (int i = 0; i < rhArray.Length; i++)
             {
                 if (rhArray[i].collider.gameObject == orgiReceiver) {
