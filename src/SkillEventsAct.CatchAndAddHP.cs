@@ -549,22 +549,22 @@ public partial class SkillEventsAct
             Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
 
 
-            Vector3 middlePosition1;
+            Vector3 rayStart;
             if (orgiReceiver.transform.position.x - launcher.transform.position.x >= 0)
-                middlePosition1 = middlePosition;
+                rayStart = middlePosition;
             else
-                middlePosition1 = middlePosition;
+                rayStart = middlePosition;
 
 
             Vector3 dir = Vector3.Normalize(orgiReceiver.transform.position - launcher.transform.position);
             RaycastHit[] rhArray = new RaycastHit[0];
             Ray r = new Ray();
             r.direction = dir;
-            r.origin = middlePosition1;
+            r.origin = rayStart;
             // Only layers 12 and 8 are tested. If several hits belong to the receiver, the last
             // one in the array is used.
-            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, receiverMiddle), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
-            Debug.DrawLine(middlePosition1, receiverMiddle);
+            rhArray = Physics.RaycastAll(rayStart, dir, Vector3.Distance(rayStart, receiverMiddle), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
+            Debug.DrawLine(rayStart, receiverMiddle);
             for (int i = 0; i < rhArray.Length; i++)
             {
                 if (rhArray[i].collider.gameObject == orgiReceiver) {
@@ -668,20 +668,20 @@ public partial class SkillEventsAct
             Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
 
 
-            Vector3 middlePosition1;
+            Vector3 rayStart;
             if (orgiReceiver.transform.position.x - launcher.transform.position.x >= 0)
-                middlePosition1 = middlePosition;
+                rayStart = middlePosition;
             else
-                middlePosition1 = middlePosition;
+                rayStart = middlePosition;
 
 
             Vector3 dir = Vector3.Normalize(orgiReceiver.transform.position - launcher.transform.position);
             RaycastHit[] rhArray = new RaycastHit[0];
             Ray r = new Ray();
             r.direction = dir;
-            r.origin = middlePosition1;
-            rhArray = Physics.RaycastAll(middlePosition1, dir, Vector3.Distance(middlePosition1, receiverMiddle), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
-            Debug.DrawLine(middlePosition1, receiverMiddle);
+            r.origin = rayStart;
+            rhArray = Physics.RaycastAll(rayStart, dir, Vector3.Distance(rayStart, receiverMiddle), 1 << (int)ModelLayer.CharacterPart | 1 << (int)ModelLayer.Character);
+            Debug.DrawLine(rayStart, receiverMiddle);
             for (int i = 0; i < rhArray.Length; i++)
             {
                 if (rhArray[i].collider.gameObject == orgiReceiver) {
