@@ -545,15 +545,15 @@ public partial class SkillEventsAct
         if (specifys[1] == "Default")
         {
             #region==消息的命中特效中间方法。这里修改命中的特殊特效===
-            Vector3 middlePosition = AreaDetectionCtr.GetColliderMiddle(launcher);
+            Vector3 launcherMiddle = AreaDetectionCtr.GetColliderMiddle(launcher);
             Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
 
 
             Vector3 rayStart;
             if (orgiReceiver.transform.position.x - launcher.transform.position.x >= 0)
-                rayStart = middlePosition;
+                rayStart = launcherMiddle;
             else
-                rayStart = middlePosition;
+                rayStart = launcherMiddle;
 
 
             Vector3 dir = Vector3.Normalize(orgiReceiver.transform.position - launcher.transform.position);
@@ -664,15 +664,15 @@ public partial class SkillEventsAct
         else
         {
             #region==消息的命中特效中间方法。非表面命中特效均绑定于对方中心===
-            Vector3 middlePosition = AreaDetectionCtr.GetColliderMiddle(launcher);
+            Vector3 launcherMiddle = AreaDetectionCtr.GetColliderMiddle(launcher);
             Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle(orgiReceiver);
 
 
             Vector3 rayStart;
             if (orgiReceiver.transform.position.x - launcher.transform.position.x >= 0)
-                rayStart = middlePosition;
+                rayStart = launcherMiddle;
             else
-                rayStart = middlePosition;
+                rayStart = launcherMiddle;
 
 
             Vector3 dir = Vector3.Normalize(orgiReceiver.transform.position - launcher.transform.position);
