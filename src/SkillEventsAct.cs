@@ -532,7 +532,7 @@ public partial class SkillEventsAct
 				launchPosition = launchMid;
 			}
 			
-			Vector3 cFrontMid = AreaDetectionCtr.GetColliderMiddle (recCharObj);
+			Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle (recCharObj);
 			Vector3 direction = Vector3.Normalize (recCharObj.transform.position - launcher.transform.position);
 			
 			RaycastHit[] hits = new RaycastHit[0];
@@ -541,9 +541,9 @@ public partial class SkillEventsAct
 			ray.origin = launchPosition;
 			// The ray only reaches the receiver's collider middle. When several hits match, the
 			// last one in the array sets the point.
-			hits = Physics.RaycastAll(launchPosition,direction, Vector3.Distance(launchPosition,cFrontMid), 4352);
+			hits = Physics.RaycastAll(launchPosition,direction, Vector3.Distance(launchPosition,receiverMiddle), 4352);
 			
-			Debug.DrawLine(launchPosition,cFrontMid);
+			Debug.DrawLine(launchPosition,receiverMiddle);
 			
 			for(int i = 0 ; i < hits.Length; i++)
 			{
@@ -675,16 +675,16 @@ public partial class SkillEventsAct
 				launchPosition = launchMid;
 			}
 			
-			Vector3 cFrontMid = AreaDetectionCtr.GetColliderMiddle (recCharObj);
+			Vector3 receiverMiddle = AreaDetectionCtr.GetColliderMiddle (recCharObj);
 			Vector3 direction = Vector3.Normalize (recCharObj.transform.position - launcher.transform.position);
 			
 			RaycastHit[] hits = new RaycastHit[0];
 			Ray ray = new Ray();
 			ray.direction = direction;
 			ray.origin = launchPosition;
-			hits = Physics.RaycastAll(launchPosition,direction, Vector3.Distance(launchPosition,cFrontMid), 4352);
+			hits = Physics.RaycastAll(launchPosition,direction, Vector3.Distance(launchPosition,receiverMiddle), 4352);
 			
-			Debug.DrawLine(launchPosition,cFrontMid);
+			Debug.DrawLine(launchPosition,receiverMiddle);
 			
 			for(int i = 0 ; i < hits.Length; i++)
 			{
