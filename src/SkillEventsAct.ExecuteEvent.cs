@@ -3143,7 +3143,7 @@ public partial class SkillEventsAct
                         {
                             var isCrash = false;
 
-                            var radius = 0f;
+                            var landingX = 0f;
 
 
                             var charInfo = nearestChar.GetComponent<CharCtr>();
@@ -3159,7 +3159,7 @@ public partial class SkillEventsAct
                             {
                                 objIsAheadly = !objIsAheadly;
                             }
-                            // radius is the x the caster will stand on: 1.5 units below the
+                            // landingX is the x the caster will stand on: 1.5 units below the
                             // target's x when the target faces forward, 1.5 units above otherwise.
                             // isCrash marks the case where the caster has to pass the target to
                             // get there.
@@ -3168,13 +3168,13 @@ public partial class SkillEventsAct
                                 if (objIsAheadly)
                                 {
                                     isAheadly = -1;
-                                    radius = nearestChar.transform.position.x - 1.5f;
+                                    landingX = nearestChar.transform.position.x - 1.5f;
                                 }
                                 else
                                 {
                                     isAheadly = 1;
                                     isCrash = true;
-                                    radius = nearestChar.transform.position.x + 1.5f;
+                                    landingX = nearestChar.transform.position.x + 1.5f;
                                 }
                             }
                             else
@@ -3183,12 +3183,12 @@ public partial class SkillEventsAct
                                 {
                                     isAheadly = -1;
                                     isCrash = true;
-                                    radius = nearestChar.transform.position.x - 1.5f;
+                                    landingX = nearestChar.transform.position.x - 1.5f;
                                 }
                                 else
                                 {
                                     isAheadly = 1;
-                                    radius = nearestChar.transform.position.x + 1.5f;
+                                    landingX = nearestChar.transform.position.x + 1.5f;
                                 }
                             }
 
@@ -3197,10 +3197,10 @@ public partial class SkillEventsAct
                             //重新定义射线方向,设置射线头部起点与尾部终点
                             //起点位置增加Y轴加成高度,以便射线打到脚底
                             var ray_A_vec = ActChar.transform.position + Vector3.up * ActChar.GetComponent<CapsuleCollider>().height;
-                            var ray_B_vec = new Vector3(radius, nearestChar.transform.position.y, nearestChar.transform.position.z);
+                            var ray_B_vec = new Vector3(landingX, nearestChar.transform.position.y, nearestChar.transform.position.z);
                             if (nearestChar.GetComponent<CapsuleCollider>() != null)
                             {
-                                ray_B_vec = new Vector3(radius, nearestChar.transform.position.y, nearestChar.transform.position.z) + Vector3.up * nearestChar.GetComponent<CapsuleCollider>().height;
+                                ray_B_vec = new Vector3(landingX, nearestChar.transform.position.y, nearestChar.transform.position.z) + Vector3.up * nearestChar.GetComponent<CapsuleCollider>().height;
                             }
 
                             Ray ray = new Ray
@@ -3233,11 +3233,11 @@ public partial class SkillEventsAct
                                 // height.
                                 if (charInfo.roleEntity !=null &&  charInfo.roleEntity.ActivityRange == Assets.Scripts.Model.SpaceRange.Land && nearestChar.GetComponent<CharPartCtr>() == null)
                                 {
-                                    ActChar.transform.position = new Vector3(radius, nearestChar.transform.position.y, ActChar.transform.position.z);
+                                    ActChar.transform.position = new Vector3(landingX, nearestChar.transform.position.y, ActChar.transform.position.z);
                                 }
                                 else
                                 {
-                                    ActChar.transform.position = new Vector3(radius, ActChar.transform.position.y, ActChar.transform.position.z);
+                                    ActChar.transform.position = new Vector3(landingX, ActChar.transform.position.y, ActChar.transform.position.z);
                                 }
 
                                 // A short interrupt-invincibility of 0.7 s follows the jump. The
@@ -3266,10 +3266,10 @@ public partial class SkillEventsAct
                                         ActChar.GetComponent<Rigidbody>().velocity = Vector3.zero;
                                         // isAheadly -1 gives the target's x plus 0.8; isAheadly 1
                                         // gives the target's x minus 0.8.
-                                        radius = nearestChar.transform.position.x - isAheadly * 0.8f;
+                                        landingX = nearestChar.transform.position.x - isAheadly * 0.8f;
                                         // The caster is turned so that it faces the target from
                                         // the side it lands on.
-                                        if ((radius > nearestChar.transform.position.x && objIsAheadly) || (radius < nearestChar.transform.position.x && !objIsAheadly))
+                                        if ((landingX > nearestChar.transform.position.x && objIsAheadly) || (landingX < nearestChar.transform.position.x && !objIsAheadly))
                                         {
                                             ActChar.GetComponent<CharCtr>().SetCharForword(!objIsAheadly, false, false, true);
                                         }
@@ -3277,7 +3277,7 @@ public partial class SkillEventsAct
                                         {
                                             ActChar.GetComponent<CharCtr>().SetCharForword(objIsAheadly, false, false, true);
                                         }
-                                        ActChar.transform.position = new Vector3(radius, ActChar.transform.position.y, ActChar.transform.position.z);
+                                        ActChar.transform.position = new Vector3(landingX, ActChar.transform.position.y, ActChar.transform.position.z);
                                         ActChar.GetComponent<CharCtr>().AddInterruptInvincibleStatus(false, 0.7f);
                                     }
                                 }
