@@ -3146,16 +3146,16 @@ public partial class SkillEventsAct
                             var landingX = 0f;
 
 
-                            var charInfo = nearestChar.GetComponent<CharCtr>();
-                            if (charInfo == null)
+                            var targetCtr = nearestChar.GetComponent<CharCtr>();
+                            if (targetCtr == null)
                             {
-                                charInfo = nearestChar.GetComponent<CharPartCtr>().CharObj.GetComponent<CharCtr>();
+                                targetCtr = nearestChar.GetComponent<CharPartCtr>().CharObj.GetComponent<CharCtr>();
                             }
 
-                            var objIsAheadly = charInfo.GetCharStateParams().IsCharForword;
+                            var objIsAheadly = targetCtr.GetCharStateParams().IsCharForword;
                             // While the target plays its turn animation, its facing is treated as
                             // already reversed.
-                            if (charInfo.isPlayRurnTurn())
+                            if (targetCtr.isPlayRurnTurn())
                             {
                                 objIsAheadly = !objIsAheadly;
                             }
@@ -3231,7 +3231,7 @@ public partial class SkillEventsAct
                                 // Only normal-range whole characters also give their y to the
                                 // caster. Part-based or other targets keep the caster's own
                                 // height.
-                                if (charInfo.roleEntity !=null &&  charInfo.roleEntity.ActivityRange == Assets.Scripts.Model.SpaceRange.Land && nearestChar.GetComponent<CharPartCtr>() == null)
+                                if (targetCtr.roleEntity !=null &&  targetCtr.roleEntity.ActivityRange == Assets.Scripts.Model.SpaceRange.Land && nearestChar.GetComponent<CharPartCtr>() == null)
                                 {
                                     ActChar.transform.position = new Vector3(landingX, nearestChar.transform.position.y, ActChar.transform.position.z);
                                 }
