@@ -3250,15 +3250,15 @@ public partial class SkillEventsAct
                                 if (isCrash)
                                 {
                                     var hitPos = hitinfo.collider.transform.position;
-                                    var crashA = Mathf.Abs(hitPos.x - nearestChar.transform.position.x);
+                                    var hitToTargetDis = Mathf.Abs(hitPos.x - nearestChar.transform.position.x);
                                     var crashDis = Mathf.Abs(ActChar.transform.position.x - nearestChar.transform.position.x);
-                                    var crashE = Mathf.Abs(ActChar.transform.position.x - hitinfo.collider.transform.position.x);
-                                    var abs = crashE + crashA;
+                                    var casterToHitDis = Mathf.Abs(ActChar.transform.position.x - hitinfo.collider.transform.position.x);
+                                    var viaHitDis = casterToHitDis + hitToTargetDis;
                                     // The two partial distances add up to the caster-to-target
                                     // distance only when the hit collider lies between them on x.
                                     // Otherwise, with 3 + 2 against 4 for example, the caster is
                                     // placed 0.8 units from the target instead.
-                                    if (abs - crashDis != 0)
+                                    if (viaHitDis - crashDis != 0)
                                     {
                                         //获取碰撞点，以目标为中心，向锁定方向相反方向平移
                                         //向左：-1；向右：1
