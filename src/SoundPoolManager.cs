@@ -34,9 +34,9 @@ public class SoundPoolManager : MonoBehaviour
 
         // Pauses about every 1% of the list: 250 clips give an interval of 2, and under 100 pause
         // after every clip.
-        int jdInterval = list.Count / 100;
-        if (jdInterval < 1)
-            jdInterval = 1;
+        int pauseInterval = list.Count / 100;
+        if (pauseInterval < 1)
+            pauseInterval = 1;
 
         // An empty list still reports 100 so the caller sees completion.
         if (list.Count == 0)
@@ -54,7 +54,7 @@ public class SoundPoolManager : MonoBehaviour
             int joindu = (int)((i + 1) * 100.0f / list.Count);
             onProcessed(joindu);
 
-            if (i % jdInterval == 0)
+            if (i % pauseInterval == 0)
                 yield return new WaitForSeconds(0.016f);
         }
     }
