@@ -681,14 +681,14 @@ public class UIGlobCtr : MonoBehaviour
 		MatchCollection matches = regOne.Matches(result);
 		string replaced = result;
 		// The "SB_" prefix is dropped when HandlePlan is 0.
-		string sb_s = "SB_";
+		string prefix = "SB_";
 		if(Lemon.SingletonBase<OtherStatusManager>.Instance.OtherStatus.HandlePlan == 0)
 		{
-			sb_s = string.Empty;
+			prefix = string.Empty;
 		}
 		foreach (Match item in matches)
 		{
-			string s = sb_s + ReturnCodeString(item.Value);
+			string s = prefix + ReturnCodeString(item.Value);
 			//替换成对应图片
 			replaced = regTwo.Replace(replaced, item.Result(s), 1);
 		}
