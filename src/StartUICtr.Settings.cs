@@ -443,11 +443,11 @@ public partial class StartUICtr : MonoBehaviour
                 {
                     GameSettingManager.Instance.GameSetting.MainVolume -= 0.1;
                     var obj = GameObject.Find("StartSecene");
-                    var ad = obj.transform.GetChild(1).GetComponent<AudioSource>();
+                    var musicSource = obj.transform.GetChild(1).GetComponent<AudioSource>();
                     // The menu music's AudioSource volume is main volume times music volume. For
                     // example, 0.8 × 0.5 = 0.4. It is recomputed after both main and music
                     // changes, and it must be, because either factor changes the product.
-                    ad.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
+                    musicSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
                     // The bar's fill moves by the same 0.1 as the setting but is not computed from
                     // it. The bar matches the value only if the two started in step.
                     setUI.transform.GetChild(1).GetChild(0).GetChild(0).GetComponent<UISprite>().fillAmount -= 0.1f;
@@ -472,8 +472,8 @@ public partial class StartUICtr : MonoBehaviour
                 {
                     GameSettingManager.Instance.GameSetting.MusicVolume -= 0.1;
                     var obj = GameObject.Find("StartSecene");
-                    var ad = obj.transform.GetChild(1).GetComponent<AudioSource>();
-                    ad.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
+                    var musicSource = obj.transform.GetChild(1).GetComponent<AudioSource>();
+                    musicSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
                     setUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UISprite>().fillAmount -= 0.1f;
                 }
                 this.UISoundCtr.PlayUISoundClip("browse-talent");
@@ -788,8 +788,8 @@ public partial class StartUICtr : MonoBehaviour
                 {
                     GameSettingManager.Instance.GameSetting.MainVolume += 0.1;
                     var obj = GameObject.Find("StartSecene");
-                    var ad = obj.transform.GetChild(1).GetComponent<AudioSource>();
-                    ad.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
+                    var musicSource = obj.transform.GetChild(1).GetComponent<AudioSource>();
+                    musicSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
                     setUI.transform.GetChild(1).GetChild(0).GetChild(0).GetComponent<UISprite>().fillAmount += 0.1f;
                     // On Right, the adjust sound plays only when a step actually happens, unlike
                     // the Left branch.
@@ -811,8 +811,8 @@ public partial class StartUICtr : MonoBehaviour
                 {
                     GameSettingManager.Instance.GameSetting.MusicVolume += 0.1;
                     var obj = GameObject.Find("StartSecene");
-                    var ad = obj.transform.GetChild(1).GetComponent<AudioSource>();
-                    ad.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
+                    var musicSource = obj.transform.GetChild(1).GetComponent<AudioSource>();
+                    musicSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
                     setUI.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<UISprite>().fillAmount += 0.1f;
                     this.UISoundCtr.PlayUISoundClip("browse-talent");
                 }
