@@ -164,45 +164,45 @@ public partial class StartUICtr : MonoBehaviour
          // The continue button stays visible only if one of these is found: the autosave, or a
          // slot from 1 to 9, tried in that order. Slots 10 to 19 are not checked here, so a save
          // in only those slots still hides continue.
-         var autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "AutoSaveGameStatus");
-        if (autosave1 == null)
+         var continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "AutoSaveGameStatus");
+        if (continueSave == null)
         {
-         autosave1= SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus1");
+         continueSave= SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus1");
          }
-        if (autosave1==null)
+        if (continueSave==null)
         {
-            autosave1= SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus2");
+            continueSave= SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus2");
         }
-        if(autosave1==null)
+        if(continueSave==null)
         {
-            autosave1= SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus3");
+            continueSave= SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus3");
         }
-        if (autosave1 == null)
+        if (continueSave == null)
         {
-            autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus4");
+            continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus4");
         }
-        if (autosave1 == null)
+        if (continueSave == null)
         {
-            autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus5");
+            continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus5");
         }
-        if (autosave1 == null)
+        if (continueSave == null)
         {
-            autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus6");
+            continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus6");
         }
-        if (autosave1 == null)
+        if (continueSave == null)
         {
-            autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus7");
+            continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus7");
         }
-        if (autosave1 == null)
+        if (continueSave == null)
         {
-            autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus8");
+            continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus8");
         }
-        if (autosave1 == null)
+        if (continueSave == null)
         {
-            autosave1 = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus9");
+            continueSave = SingletonBase<StatusManager>.Instance.GetGameList().FirstOrDefault(c => c.ID == "SaveGameStatus9");
         }
         
-        if (autosave1 == null)
+        if (continueSave == null)
         {
             con.SetActive(false);
             // NoPoint records that continue was hidden, for use outside this method.
