@@ -475,10 +475,10 @@ public partial class StartUICtr : MonoBehaviour
                     else
                     {
                         Grid.transform.GetChild(i + 1).gameObject.GetComponent<UIToggle>().value = true;
-                        Vector3 pD = Detail.transform.position;
+                        Vector3 detailPosition = Detail.transform.position;
                         // The list scrolls only when the next slot lies below the lower marker
                         // (Detail). Each step moves the scroll bar by 0.063 of its range.
-                        if (pD.y > Grid.transform.GetChild(i + 1).position.y)
+                        if (detailPosition.y > Grid.transform.GetChild(i + 1).position.y)
                             LoadGameScrollBar.GetComponent<UIScrollBar>().value += 0.063f;
                     }
                     break;
@@ -498,10 +498,10 @@ public partial class StartUICtr : MonoBehaviour
                     if (i > 0)
                     {
                         Grid.transform.GetChild(i - 1).gameObject.GetComponent<UIToggle>().value = true;
-                        Vector3 pD = Detail.transform.position;
+                        Vector3 detailPosition = Detail.transform.position;
                         // This mirrors the Down case using the upper marker. Going up from slot 0
                         // wraps to the last slot and scrolls to the bottom (1).
-                        if (pD.y < Grid.transform.GetChild(i - 1).position.y)
+                        if (detailPosition.y < Grid.transform.GetChild(i - 1).position.y)
                             LoadGameScrollBar.GetComponent<UIScrollBar>().value -= 0.063f;
                     }
                     else if (i == 0)
