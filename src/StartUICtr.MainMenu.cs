@@ -551,57 +551,57 @@ public partial class StartUICtr : MonoBehaviour
             // the MapName when none matches.
             EGate MapData = LBase.ListAll<EGate>().FirstOrDefault(c => c.Name == saveStatus.MapName);
             Loadgame.name = "SaveItem_" + (MapData != null ? MapData.Name : saveStatus.MapName);
-            string chString = string.Empty;
-            string hString = string.Empty;
-            string tString = string.Empty;
-            string pString = string.Empty;
+            string levelLabel = string.Empty;
+            string hpLabel = string.Empty;
+            string saveTimeLabel = string.Empty;
+            string playTimeLabel = string.Empty;
 
             // Any language other than CH gets the non-Chinese labels below.
             if (LGame.CurrentLanguage == "CH")
             {
-                chString = " 等级: ";
+                levelLabel = " 等级: ";
             }
             else
             {
-                chString = " Nível: ";
+                levelLabel = " Nível: ";
             }
 
             if (LGame.CurrentLanguage == "CH")
             {
-                hString = " 生命值: ";
+                hpLabel = " 生命值: ";
             }
             else
             {
-                hString = " Vida: ";
+                hpLabel = " Vida: ";
             }
 
             if (LGame.CurrentLanguage == "CH")
             {
-                tString = " 时间: ";
+                saveTimeLabel = " 时间: ";
             }
             else
             {
-                tString = " Data e Hora: ";
+                saveTimeLabel = " Data e Hora: ";
             }
 
             if (LGame.CurrentLanguage == "CH")
             {
-                pString = " 游戏进行时间: ";
+                playTimeLabel = " 游戏进行时间: ";
             }
             else
             {
-                pString = " Tempo de Jogo: ";
+                playTimeLabel = " Tempo de Jogo: ";
             }
 
             Loadgame.transform.FindChild("Name").gameObject.GetComponent<UILabel>().fontSize = 20;
             Loadgame.transform.FindChild("Name").gameObject.GetComponent<UILabel>().text = (MapData != null ? MapData.UIShowName : saveStatus.MapName) + " (" + playerNumber + ")";
             Loadgame.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().fontSize = 20;
-            Loadgame.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = chString + saveStatus.PlayerLevel + "    "
-                + hString + saveStatus.PlayerHp + "     " + pString + PlayTimer.GetTime(saveStatus.PlayTime);
+            Loadgame.transform.FindChild("explanation").gameObject.GetComponent<UILabel>().text = levelLabel + saveStatus.PlayerLevel + "    "
+                + hpLabel + saveStatus.PlayerHp + "     " + playTimeLabel + PlayTimer.GetTime(saveStatus.PlayTime);
             Loadgame.transform.FindChild("Time").gameObject.GetComponent<UILabel>().fontSize = 20;
             Loadgame.transform.FindChild("Time").gameObject.GetComponent<UILabel>().alignment = NGUIText.Alignment.Center;//修改存档时间左对齐是文本居中
             // The save time is shown to the second, for example 2024-01-31 18:05:09.
-            Loadgame.transform.FindChild("Time").gameObject.GetComponent<UILabel>().text = tString + saveStatus.SaveTime.ToString("yyyy-MM-dd HH:mm:ss");
+            Loadgame.transform.FindChild("Time").gameObject.GetComponent<UILabel>().text = saveTimeLabel + saveStatus.SaveTime.ToString("yyyy-MM-dd HH:mm:ss");
             // The screenshot is loaded in a coroutine, so the picture shows up after the item has
             // been filled in. The callback receives the item back to set the texture.
             if (!string.IsNullOrEmpty(saveStatus.Screenshot))
