@@ -2464,14 +2464,14 @@ public partial class SkillEventsAct
                 }
             case "ExchangeHPAndMP":
                 {
-                    var info1 = ActChar.GetComponent<CharInstanceModel>();
-                    if (info1 != null)
+                    var actCharModel = ActChar.GetComponent<CharInstanceModel>();
+                    if (actCharModel != null)
                     {
-                        var fMp = info1.RoleStatus.CurMP;
+                        var fMp = actCharModel.RoleStatus.CurMP;
                         // The float cast is needed; integer division would give 0 for any HP below
                         // LifeLimit.
-                        var fHpPercent = (float)info1.RoleStatus.CurHP / info1.RoleStatus.FightAttribute.LifeLimit;
-                        var fMpPercent = (float)info1.RoleStatus.CurMP / info1.RoleStatus.FightAttribute.EnergyLimit;
+                        var fHpPercent = (float)actCharModel.RoleStatus.CurHP / actCharModel.RoleStatus.FightAttribute.LifeLimit;
+                        var fMpPercent = (float)actCharModel.RoleStatus.CurMP / actCharModel.RoleStatus.FightAttribute.EnergyLimit;
 
                         // Clamping keeps the swapped HP at no less than 10% of LifeLimit, so an
                         // empty energy bar cannot drop the character to zero HP through this swap.
@@ -2483,14 +2483,14 @@ public partial class SkillEventsAct
                         // The HP and energy ratios are swapped. HP 50/100 with MP 20/200 gives
                         // fHpPercent 0.5 and fMpPercent 0.1, so CurHP becomes 10 and CurMP becomes
                         // 100. The int cast truncates HP toward zero.
-                        info1.RoleStatus.CurHP = (int)(info1.RoleStatus.FightAttribute.LifeLimit * fMpPercent);
-                        info1.RoleStatus.CurMP = info1.RoleStatus.FightAttribute.EnergyLimit * fHpPercent;
+                        actCharModel.RoleStatus.CurHP = (int)(actCharModel.RoleStatus.FightAttribute.LifeLimit * fMpPercent);
+                        actCharModel.RoleStatus.CurMP = actCharModel.RoleStatus.FightAttribute.EnergyLimit * fHpPercent;
 
                         // The energy lost by the swap. From 20 before to 100 after this gives -80,
                         // so a gain comes out negative.
-                        var iValue = (int)(fMp - info1.RoleStatus.CurMP);
+                        var iValue = (int)(fMp - actCharModel.RoleStatus.CurMP);
 
-                        Assets.Scripts.Model.Logic.Status.TriggerMoreEnergyConsume(info1.gameObject, iValue, false, iValue);
+                        Assets.Scripts.Model.Logic.Status.TriggerMoreEnergyConsume(actCharModel.gameObject, iValue, false, iValue);
                     }
 
 
