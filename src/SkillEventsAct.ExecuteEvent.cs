@@ -2599,9 +2599,9 @@ public partial class SkillEventsAct
                                         // else is logged and skipped.
                                         if (arg.Contains("#") && arg.Contains("-"))
                                         {
-                                            var split1 = arg.Split('#');
-                                            var args = split1[0].Split('-');
-                                            var statusId = split1[1];
+                                            var entryParts = arg.Split('#');
+                                            var args = entryParts[0].Split('-');
+                                            var statusId = entryParts[1];
 
                                             // Bands are inclusive at both ends and the first
                                             // matching band wins. With "0-0.3#501|0.3-1#502" at
