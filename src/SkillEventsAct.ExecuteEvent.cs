@@ -1617,7 +1617,7 @@ public partial class SkillEventsAct
 
                     // Objects named "_Goust" never spawn replicas. The check comes after all
                     // parameters are read.
-                    if (((Object)ActChar).name.Contains("_Goust"))
+                    if (ActChar.name.Contains("_Goust"))
                     {
                         break;
                     }
@@ -1641,7 +1641,7 @@ public partial class SkillEventsAct
                             ReplisomeObj.GenerateReplisome(ActChar, ActChar.transform.position, ActChar,
                             new Vector3(dSkillHurt, 0, 0), fLifeTime, showName, addNewStatusName, disappearStartEffect, isXMoveContinue, forceType, replisomeAni, effectChangeSpeed, effectSpeed, isHeal, effectSpeedUp, effectName, isDisableForward);
                         }
-                        else if (behaviour != null && behaviour.gameObject.activeInHierarchy && !((Object)behaviour.gameObject).name.Contains("_Goust"))
+                        else if (behaviour != null && behaviour.gameObject.activeInHierarchy && !behaviour.gameObject.name.Contains("_Goust"))
                         {
                             ReplisomeObj.GenerateReplisome(behaviour.gameObject, ActChar.transform.position, behaviour.gameObject,
                             new Vector3(dSkillHurt, 0, 0), fLifeTime, showName, addNewStatusName, disappearStartEffect, isXMoveContinue, forceType, replisomeAni, effectChangeSpeed, effectSpeed, isHeal, effectSpeedUp, effectName, isDisableForward);
