@@ -1054,9 +1054,9 @@ public class StrengthenCtr : MonoBehaviour
         if (ep.EquippedPart == EquipmentType.Weapon)
         {
             string nextLevelAtk = string.Empty;
-            string nextLevelCck = string.Empty;
+            string nextLevelCrit = string.Empty;
             string currentAtk = string.Empty;
-            string currentCck = string.Empty;
+            string currentCrit = string.Empty;
             float intensifyValue = 0f;
             int nextLevel = 0;
 
@@ -1067,12 +1067,12 @@ public class StrengthenCtr : MonoBehaviour
                 currentAtk = IMEquip.Attribute.Attack.ToString();
                 
                 // Critical odds are stored as fractions, so 0.053 is shown as "5.3%".
-                currentCck = ( IMEquip.Attribute.CriticalStrikeOdds * 100 ).ToString("f1") + "%";
+                currentCrit = ( IMEquip.Attribute.CriticalStrikeOdds * 100 ).ToString("f1") + "%";
                 
                 // Attack gain is a seventh of the base attack rounded to an integer. For example,
                 // base 70 gives 10, shown as "10.00".
                 nextLevelAtk = Mathf.RoundToInt(AttributeList.Attack * 1f / 7f).ToString("f2");
-                nextLevelCck = "1%";
+                nextLevelCrit = "1%";
                 // Levels 1, 4 and 7 also grant an extra attribute from the material's
                 // WeaponIntensify entry, sized by item quality: Legend, Ordinary, or rare for
                 // anything else. On other levels eRandomAttribute stays null and the extra row is
@@ -1113,10 +1113,10 @@ public class StrengthenCtr : MonoBehaviour
                 nextLevel = IMProps.Level + 1;
                 currentAtk = IMProps.Attribute.Attack.ToString();
                 
-                currentCck = ( IMProps.Attribute.CriticalStrikeOdds * 100 ).ToString("f1") + "%";
+                currentCrit = ( IMProps.Attribute.CriticalStrikeOdds * 100 ).ToString("f1") + "%";
                 
                 nextLevelAtk = Mathf.RoundToInt(AttributeList.Attack * 1f / 7f).ToString("f2");
-                nextLevelCck = "1%";
+                nextLevelCrit = "1%";
                 switch (nextLevel)
                 {
                     case 1:
@@ -1151,8 +1151,8 @@ public class StrengthenCtr : MonoBehaviour
             Attributes.transform.GetChild(1).GetChild(1).GetComponent<UILabel>().text = "(+" + nextLevelAtk + ")";
 
             Attributes.transform.GetChild(2).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_CCK");
-            Attributes.transform.GetChild(2).GetChild(0).GetComponent<UILabel>().text = currentCck;
-            Attributes.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text = "(+" + nextLevelCck + ")";
+            Attributes.transform.GetChild(2).GetChild(0).GetComponent<UILabel>().text = currentCrit;
+            Attributes.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text = "(+" + nextLevelCrit + ")";
             // At the level-7 cap only the current level is shown and the gain labels are cleared.
             if (nextLevel == 8)
             {
