@@ -1291,8 +1291,8 @@ public class StrengthenCtr : MonoBehaviour
         }
         else if (ep.EquippedPart == EquipmentType.Boots)
         {
-            string nextAtkS = string.Empty;
-            string currentAtkS = string.Empty;
+            string nextLevelDef = string.Empty;
+            string currentDef = string.Empty;
             float intensifyValue = 0f;
             int nextLevel = 0;
 
@@ -1300,9 +1300,9 @@ public class StrengthenCtr : MonoBehaviour
             {
                 IMRoleEquipment IMEquip = RoleStatus.EquipmentList.FirstOrDefault(c => c.PropsID == ID);
                 nextLevel = IMEquip.Level + 1;
-                currentAtkS = IMEquip.Attribute.Defend.ToString("f2");
+                currentDef = IMEquip.Attribute.Defend.ToString("f2");
                 // Boots gain a flat 4 defence per level.
-                nextAtkS = 4.ToString("f2");
+                nextLevelDef = 4.ToString("f2");
 
                 switch (nextLevel)
                 {
@@ -1338,8 +1338,8 @@ public class StrengthenCtr : MonoBehaviour
                 string ListID = toggleWeapon.transform.GetChild(2).gameObject.name;
                 IMRoleProps IMProps = RoleStatus.PropsList.FirstOrDefault(c => c.ID == ListID);
                 nextLevel = IMProps.Level + 1;
-                currentAtkS = IMProps.Attribute.Defend.ToString();
-                nextAtkS = 4.ToString();
+                currentDef = IMProps.Attribute.Defend.ToString();
+                nextLevelDef = 4.ToString();
 
                 switch (nextLevel)
                 {
@@ -1371,8 +1371,8 @@ public class StrengthenCtr : MonoBehaviour
                 }
             }
             Attributes.transform.GetChild(1).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("AttributeIntroduces_DEF");
-            Attributes.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = currentAtkS;
-            Attributes.transform.GetChild(1).GetChild(1).GetComponent<UILabel>().text = "(+" + nextAtkS + ")";
+            Attributes.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = currentDef;
+            Attributes.transform.GetChild(1).GetChild(1).GetComponent<UILabel>().text = "(+" + nextLevelDef + ")";
 
             if (nextLevel == 8)
             {
