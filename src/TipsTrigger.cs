@@ -294,17 +294,17 @@ public class TipsTrigger : MonoBehaviour
 
                 // Child index paths into the PlotRoot prefab; they break if its hierarchy is
                 // reordered.
-                GameObject sHandMoutheff = obj.gameObject.transform.GetChild(0).GetChild(2).GetChild(3).gameObject;
-                GameObject sLeftMoutheff = obj.gameObject.transform.GetChild(0).GetChild(2).GetChild(5).gameObject;
+                GameObject keyboardTips = obj.gameObject.transform.GetChild(0).GetChild(2).GetChild(3).gameObject;
+                GameObject padTips = obj.gameObject.transform.GetChild(0).GetChild(2).GetChild(5).gameObject;
                 if (SingletonBase<OtherStatusManager>.Instance.OtherStatus.HandlePlan == 0)//0RightHand 右手
                 {
-                    sHandMoutheff.SetActive(true);
-                    sLeftMoutheff.SetActive(false);
+                    keyboardTips.SetActive(true);
+                    padTips.SetActive(false);
                 }
                 else//1LeftHand 左手
                 {
-                    sHandMoutheff.SetActive(false);
-                    sLeftMoutheff.SetActive(true);
+                    keyboardTips.SetActive(false);
+                    padTips.SetActive(true);
                 }
 
                 Transform plotContent = obj.transform.FindChild("PlotRootCenter/MainDialog/MainDialogLabel");
