@@ -85,13 +85,13 @@ public class UIOpenAttackCtr : MonoBehaviour
             // again.
             FatherUI.GetComponent<NewUICtr>().ChoiseOneGrid.transform.GetChild(n).GetComponent<UIToggle>().value = false;
         }
-        var tmpH = FatherUI.GetComponent<NewUICtr>();
-        tmpH.CombatSkillsEffect.SetActive(false);
-        tmpH.ChoiseOne.SetActive(true);
+        var newUICtr = FatherUI.GetComponent<NewUICtr>();
+        newUICtr.CombatSkillsEffect.SetActive(false);
+        newUICtr.ChoiseOne.SetActive(true);
         #endregion
         // 取消装备各部位
-        tmpH.Operation = NewUICtr.EnumOperation.Common;
-        var tmploc_EqumentUI = tmpH.EqumentUI;
+        newUICtr.Operation = NewUICtr.EnumOperation.Common;
+        var tmploc_EqumentUI = newUICtr.EqumentUI;
 
         #region 解除角色选装部位选项选中状态
 
@@ -125,46 +125,46 @@ public class UIOpenAttackCtr : MonoBehaviour
         #endregion
 
         // The filter is only shifted back while the equipment panel is visible.
-        if (tmpH.EqumentUI.activeInHierarchy)
+        if (newUICtr.EqumentUI.activeInHierarchy)
         {
-            tmpH.EqumentFilterLift();
+            newUICtr.EqumentFilterLift();
         }
 
-        tmpH.EqumentFilterUI.SetActive(false);
+        newUICtr.EqumentFilterUI.SetActive(false);
         #region 技能部分UI处理
         //回到初始状态技能选择页面
-        if (tmpH.SkillsConfiguration.activeInHierarchy)
+        if (newUICtr.SkillsConfiguration.activeInHierarchy)
         {
             // Fixed child paths: the first child holds four toggles and the second and third
             // children are toggles too. Changing the prefab layout breaks these indices.
-            tmpH.SkillsConfiguration.transform.GetChild(0).GetChild(0).GetComponent<UIToggle>().value = false;
-            tmpH.SkillsConfiguration.transform.GetChild(0).GetChild(1).GetComponent<UIToggle>().value = false;
-            tmpH.SkillsConfiguration.transform.GetChild(0).GetChild(2).GetComponent<UIToggle>().value = false;
-            tmpH.SkillsConfiguration.transform.GetChild(0).GetChild(3).GetComponent<UIToggle>().value=false;
-            tmpH.SkillsConfiguration.transform.GetChild(1).GetComponent<UIToggle>().value = false;
-            tmpH.SkillsConfiguration.transform.GetChild(2).GetComponent<UIToggle>().value = false;
+            newUICtr.SkillsConfiguration.transform.GetChild(0).GetChild(0).GetComponent<UIToggle>().value = false;
+            newUICtr.SkillsConfiguration.transform.GetChild(0).GetChild(1).GetComponent<UIToggle>().value = false;
+            newUICtr.SkillsConfiguration.transform.GetChild(0).GetChild(2).GetComponent<UIToggle>().value = false;
+            newUICtr.SkillsConfiguration.transform.GetChild(0).GetChild(3).GetComponent<UIToggle>().value=false;
+            newUICtr.SkillsConfiguration.transform.GetChild(1).GetComponent<UIToggle>().value = false;
+            newUICtr.SkillsConfiguration.transform.GetChild(2).GetComponent<UIToggle>().value = false;
         }
 
-        tmpH.SkillsOption.SetActive(false);
-        var tmpCSEffect = tmpH.CombatSkillsEffect;
+        newUICtr.SkillsOption.SetActive(false);
+        var tmpCSEffect = newUICtr.CombatSkillsEffect;
         if (tmpCSEffect != null)
         {
-            tmpH.CombatSkillsEffectEsc();
-            tmpH.SkillYuanHuan.GetComponent<Animator>().Play("Start");
-            tmpH.SkillYuanHuan.GetComponent<Animator>().SetInteger("MoveNum", 0);
+            newUICtr.CombatSkillsEffectEsc();
+            newUICtr.SkillYuanHuan.GetComponent<Animator>().Play("Start");
+            newUICtr.SkillYuanHuan.GetComponent<Animator>().SetInteger("MoveNum", 0);
             // 99 is the value MoveNum is parked at after the wheel animator is reset to its start
             // state with MoveNum 0.
-            tmpH.MoveNum = 99;
+            newUICtr.MoveNum = 99;
 
             tmpCSEffect.SetActive(false);
 
-            tmpH.ElementObj.SetActive(false);
+            newUICtr.ElementObj.SetActive(false);
 
-            tmpH.SkillGame.SetActive(true);
+            newUICtr.SkillGame.SetActive(true);
 
-            for (int i = 0; i < tmpH.SkillDNAOne.transform.childCount; i++)
+            for (int i = 0; i < newUICtr.SkillDNAOne.transform.childCount; i++)
             {
-                var cur = tmpH.SkillDNAOne.transform.GetChild(i).gameObject;
+                var cur = newUICtr.SkillDNAOne.transform.GetChild(i).gameObject;
 
                 // Child 1 of each wheel slot is either the icon or the name, so its name decides
                 // which one is cleared.
@@ -223,22 +223,22 @@ public class UIOpenAttackCtr : MonoBehaviour
         }
         #region 物品总部分UI处理
 
-        if (tmpH.PropDiscardUI.activeInHierarchy)
+        if (newUICtr.PropDiscardUI.activeInHierarchy)
         {
-            tmpH.PropDiscardUI.SetActive(false);
+            newUICtr.PropDiscardUI.SetActive(false);
         }
         //回到初始物品选择页面
-        if (tmpH.PropOperationUI.activeInHierarchy)
+        if (newUICtr.PropOperationUI.activeInHierarchy)
         {
-            tmpH.PropOperationUI.transform.GetChild(1).GetChild(0).GetComponent<UIToggle>().value = false;
-            tmpH.PropOperationUI.transform.GetChild(1).GetChild(1).GetComponent<UIToggle>().value = false;
-            tmpH.PropOperationUI.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value = false;
-            tmpH.PropOperationUI.transform.GetChild(1).GetChild(3).GetComponent<UIToggle>().value = false;
+            newUICtr.PropOperationUI.transform.GetChild(1).GetChild(0).GetComponent<UIToggle>().value = false;
+            newUICtr.PropOperationUI.transform.GetChild(1).GetChild(1).GetComponent<UIToggle>().value = false;
+            newUICtr.PropOperationUI.transform.GetChild(1).GetChild(2).GetComponent<UIToggle>().value = false;
+            newUICtr.PropOperationUI.transform.GetChild(1).GetChild(3).GetComponent<UIToggle>().value = false;
             // Assumes an active ItemShowUI exists while the item page is open; GameObject.Find
             // returns null otherwise and SetActive would throw.
             GameObject.Find(("ItemShowUI")).SetActive(false);
 
-            tmpH.PropOperationUI.SetActive(false);
+            newUICtr.PropOperationUI.SetActive(false);
         }
         #endregion
         #endregion
