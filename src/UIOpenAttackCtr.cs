@@ -91,15 +91,15 @@ public class UIOpenAttackCtr : MonoBehaviour
         #endregion
         // 取消装备各部位
         newUICtr.Operation = NewUICtr.EnumOperation.Common;
-        var tmploc_EqumentUI = newUICtr.EqumentUI;
+        var equmentUI = newUICtr.EqumentUI;
 
         #region 解除角色选装部位选项选中状态
 
         // Only the first child of the equipment panel holds the slot toggles; its children are
         // unchecked one by one.
-        for (int i = 0; i < tmploc_EqumentUI.transform.GetChild(0).childCount; i++)
+        for (int i = 0; i < equmentUI.transform.GetChild(0).childCount; i++)
         {
-            var cur = tmploc_EqumentUI.transform.GetChild(0).GetChild(i).gameObject;
+            var cur = equmentUI.transform.GetChild(0).GetChild(i).gameObject;
             if (cur.GetComponent<UIToggle>().value)
             {
                 cur.GetComponent<UIToggle>().value = false;
