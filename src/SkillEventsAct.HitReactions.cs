@@ -22,47 +22,47 @@ public partial class SkillEventsAct
 			return;
 		}
 		Transform transform = go.transform;
-		GameObject oriobj = null;
+		GameObject damageText = null;
 		if (i == 1)
 		{
-			oriobj = (ObjectPoolManager.Instance.SpawnObject("DamageTextWhite", go.transform));
+			damageText = (ObjectPoolManager.Instance.SpawnObject("DamageTextWhite", go.transform));
 			if (isPlayer)
 			{
-				oriobj.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.1019608f, 0f, 1f);
-				oriobj.GetComponent<UILabel>().gradientTop = new Color(1f, 0.1019608f, 0f, 1f);
+				damageText.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.1019608f, 0f, 1f);
+				damageText.GetComponent<UILabel>().gradientTop = new Color(1f, 0.1019608f, 0f, 1f);
 			}
 			else
 			{
-				oriobj.GetComponent<UILabel>().gradientBottom = Color.white;
-				oriobj.GetComponent<UILabel>().gradientTop = Color.white;
+				damageText.GetComponent<UILabel>().gradientBottom = Color.white;
+				damageText.GetComponent<UILabel>().gradientTop = Color.white;
 			}
 		}
 		else if (i == 2)
 		{
-			oriobj = (ObjectPoolManager.Instance.SpawnObject("DamageText", go.transform));
+			damageText = (ObjectPoolManager.Instance.SpawnObject("DamageText", go.transform));
 			if (!isPlayer)
 			{
-				oriobj.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.7215686f, 0.3372549f, 1f);
-				oriobj.GetComponent<UILabel>().gradientTop = new Color(1f, 0.7215686f, 0.3372549f, 1f);
+				damageText.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.7215686f, 0.3372549f, 1f);
+				damageText.GetComponent<UILabel>().gradientTop = new Color(1f, 0.7215686f, 0.3372549f, 1f);
 			}
 			else
 			{
-				oriobj.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.1019608f, 0f, 1f);
-				oriobj.GetComponent<UILabel>().gradientTop = new Color(1f, 0.1019608f, 0f, 1f);
+				damageText.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.1019608f, 0f, 1f);
+				damageText.GetComponent<UILabel>().gradientTop = new Color(1f, 0.1019608f, 0f, 1f);
 			}
 		}
 		else if (i == 3)
 		{
-			oriobj = ObjectPoolManager.Instance.SpawnObject("DamageTextGreen", go.transform);
+			damageText = ObjectPoolManager.Instance.SpawnObject("DamageTextGreen", go.transform);
 		}
-		DamageTextCtr obj = oriobj.AddComponent<DamageTextCtr>();
+		DamageTextCtr obj = damageText.AddComponent<DamageTextCtr>();
 		obj.m_Startpos = position;
 		// Raises the number above the hit point.
 		obj.m_Offset = new Vector3(0f, 0.6f, 0f);
-		oriobj.GetComponent<UILabel>().text = HpNumber.ToString();
-		oriobj.transform.SetParent(transform, true);
-		oriobj.transform.localScale = new Vector3(1f, 1f, 1f);
-		oriobj.transform.localPosition = new Vector3(0f, 0f, 0f);
+		damageText.GetComponent<UILabel>().text = HpNumber.ToString();
+		damageText.transform.SetParent(transform, true);
+		damageText.transform.localScale = new Vector3(1f, 1f, 1f);
+		damageText.transform.localPosition = new Vector3(0f, 0f, 0f);
 	}
 
 	/// <summary>
@@ -75,34 +75,34 @@ public partial class SkillEventsAct
 			return;
 		}
 		Transform transform = GameObject.Find("UI Root").transform;
-        GameObject oriobj = null;
+        GameObject damageText = null;
 		if (i == 1)
         {
-			oriobj = (ObjectPoolManager.Instance.SpawnObject("DamageTextWhite", transform));
-			oriobj.GetComponent<UILabel>().gradientBottom = Color.white;
-			oriobj.GetComponent<UILabel>().gradientTop = Color.white;
+			damageText = (ObjectPoolManager.Instance.SpawnObject("DamageTextWhite", transform));
+			damageText.GetComponent<UILabel>().gradientBottom = Color.white;
+			damageText.GetComponent<UILabel>().gradientTop = Color.white;
 		}
 		else if (i == 2)
 		{
-			oriobj = (ObjectPoolManager.Instance.SpawnObject("DamageText", transform));
-			oriobj.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.7215686f, 0.3372549f, 1f);
-			oriobj.GetComponent<UILabel>().gradientTop = new Color(1f, 0.7215686f, 0.3372549f, 1f);
+			damageText = (ObjectPoolManager.Instance.SpawnObject("DamageText", transform));
+			damageText.GetComponent<UILabel>().gradientBottom = new Color(1f, 0.7215686f, 0.3372549f, 1f);
+			damageText.GetComponent<UILabel>().gradientTop = new Color(1f, 0.7215686f, 0.3372549f, 1f);
 		}
 		else if (i == 3)
 		{
-			oriobj = ObjectPoolManager.Instance.SpawnObject("DamageTextGreen", transform);
+			damageText = ObjectPoolManager.Instance.SpawnObject("DamageTextGreen", transform);
 		}
-		DamageTextCtr obj = oriobj.AddComponent<DamageTextCtr>();
+		DamageTextCtr obj = damageText.AddComponent<DamageTextCtr>();
         // The start position is set only when a camera sits at child 0 of child 0 of the UI root.
         if (transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Camera>() != null)
 		{
 			obj.m_Startpos = pos;
 		} 
 		obj.m_Offset = new Vector3(0f, 0f, 0f);
-		oriobj.GetComponent<UILabel>().text = HpNumber.ToString();
-		oriobj.transform.SetParent(transform, true);
-		oriobj.transform.localScale = new Vector3(1f, 1f, 1f);
-		oriobj.transform.localPosition = new Vector3(0f, 0f, 0f);
+		damageText.GetComponent<UILabel>().text = HpNumber.ToString();
+		damageText.transform.SetParent(transform, true);
+		damageText.transform.localScale = new Vector3(1f, 1f, 1f);
+		damageText.transform.localPosition = new Vector3(0f, 0f, 0f);
 	}
 
 	/// <summary>
