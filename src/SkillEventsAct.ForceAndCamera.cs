@@ -22,11 +22,11 @@ public partial class SkillEventsAct
         // nothing logged.
         if (receiver.layer != (int)ModelLayer.Character)
             return;
-        CharCtr rct = receiver.GetComponent<CharCtr>();
-        CharSkillCtr rsc = receiver.GetComponent<CharSkillCtr>();
-        Animator roa = receiver.GetComponent<Animator>();
-        CharInstanceModel rim = receiver.GetComponent<CharInstanceModel>();
-        if (rct == null || roa == null || rsc == null || rim == null)
+        CharCtr receiverCtr = receiver.GetComponent<CharCtr>();
+        CharSkillCtr receiverSkill = receiver.GetComponent<CharSkillCtr>();
+        Animator receiverAnimator = receiver.GetComponent<Animator>();
+        CharInstanceModel receiverStatus = receiver.GetComponent<CharInstanceModel>();
+        if (receiverCtr == null || receiverAnimator == null || receiverSkill == null || receiverStatus == null)
         {
             Debug.Log("Knockdown faild!");
             return;
@@ -34,10 +34,10 @@ public partial class SkillEventsAct
         // The receiver's current skill is ended before the grasp animation plays, and its jump
         // state is reset, so the grab motion is not overridden by a skill or jump that was already
         // running.
-        rsc.OnSkillEnds(null, true, false);
-        rct.GetCharStateParams().m_InJumpping = false;
-        rct.GetCharStateParams().m_JumpTimes = 0;
-        roa.Play(motionName, 0, 0f);
+        receiverSkill.OnSkillEnds(null, true, false);
+        receiverCtr.GetCharStateParams().m_InJumpping = false;
+        receiverCtr.GetCharStateParams().m_JumpTimes = 0;
+        receiverAnimator.Play(motionName, 0, 0f);
 
         // Enum.Parse throws on any string that is not an AttackForwad member name, and the check
         // is case-sensitive, so attForward must match a name exactly.
@@ -48,28 +48,28 @@ public partial class SkillEventsAct
             // launcher's facing flag. If the launcher has no CharCtr, the receiver keeps its
             // facing.
             if (launcher.GetComponent<CharCtr>() != null)
-                rct.SetCharForword(!launcher.GetComponent<CharCtr>().GetCharStateParams().IsCharForword, true, false, true);
+                receiverCtr.SetCharForword(!launcher.GetComponent<CharCtr>().GetCharStateParams().IsCharForword, true, false, true);
         }
         else if (attForwardE == AttackForwad.Left)
         {
-            rct.SetCharForword(true, true, false, true);
+            receiverCtr.SetCharForword(true, true, false, true);
         }
         else
         {
-            rct.SetCharForword(false, true, false, true);
+            receiverCtr.SetCharForword(false, true, false, true);
         }
         // The reflect flip is applied after the direction is chosen, so it inverts whichever
         // facing was just set, including an explicit Left or Right.
         if (isReflectForward)
         {
-            rct.SetCharForword(!rct.GetCharStateParams().IsCharForword, true, false, true);
+            receiverCtr.SetCharForword(!receiverCtr.GetCharStateParams().IsCharForword, true, false, true);
         }
 
         // The disable duration is written before the flag is raised, so the receiver is never
         // marked disabled with a stale duration.
-        rct.GetCharStateParams().m_DisableLastTime = disableTime;
-        rct.GetCharStateParams().m_IsDisable = true;
-        rct.SetForceMove(distance, speedChange, moveTime, true, CharForceMoveType.X, true, false);
+        receiverCtr.GetCharStateParams().m_DisableLastTime = disableTime;
+        receiverCtr.GetCharStateParams().m_IsDisable = true;
+        receiverCtr.SetForceMove(distance, speedChange, moveTime, true, CharForceMoveType.X, true, false);
     }
     
     static public void BoundFloat(GameObject Launcher, GameObject Receiver, float FloatForce, float Height, float LastTime,float Distance, float MoveTime,float SpeedChange = 0, bool IsJudgeTorlence = true,bool isRelatedCombo = false,int MaxForce = 0, int MinForce = 0,string attackForward = "None", bool isInvalidOfGroundNPC = false)
