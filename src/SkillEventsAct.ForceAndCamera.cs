@@ -76,11 +76,11 @@ public partial class SkillEventsAct
     {
         if (Receiver.layer != (int)ModelLayer.Character)
             return;
-        CharCtr rct = Receiver.GetComponent<CharCtr>();
-        CharSkillCtr rsc = Receiver.GetComponent<CharSkillCtr>();
-        Animator roa = Receiver.GetComponent<Animator>();
-        CharInstanceModel rim = Receiver.GetComponent<CharInstanceModel>();
-        if (rct == null || roa == null || rsc == null || rim == null || rct.IsGrasped || rct.GetCharStateParams().m_IsInDeadSkill)
+        CharCtr receiverCtr = Receiver.GetComponent<CharCtr>();
+        CharSkillCtr receiverSkill = Receiver.GetComponent<CharSkillCtr>();
+        Animator receiverAnimator = Receiver.GetComponent<Animator>();
+        CharInstanceModel receiverStatus = Receiver.GetComponent<CharInstanceModel>();
+        if (receiverCtr == null || receiverAnimator == null || receiverSkill == null || receiverStatus == null || receiverCtr.IsGrasped || receiverCtr.GetCharStateParams().m_IsInDeadSkill)
         {
             Debug.Log("BoundFloat faild!");
             return;
@@ -88,17 +88,17 @@ public partial class SkillEventsAct
 
         // Receivers whose activity range is Air cannot be floated. They get a knockback instead,
         // with FloatForce truncated to an int as the knockback force.
-        if (rct.roleEntity != null && rct.roleEntity.ActivityRange == SpaceRange.Air)
+        if (receiverCtr.roleEntity != null && receiverCtr.roleEntity.ActivityRange == SpaceRange.Air)
         {
             SkillEventsAct.Knockback(Launcher, Receiver, (int)FloatForce, Distance, LastTime, MoveTime, true, SpeedChange, IsJudgeTorlence, isRelatedCombo, MaxForce, MinForce, attackForward);
             return;
         }
         // A receiver without a roleEntity does not count as a ground NPC here.
-        if (isInvalidOfGroundNPC && rct.roleEntity != null && rct.roleEntity.ActivityRange == SpaceRange.Ground && rct.GetCharStateParams().m_FloatPara == 0)
+        if (isInvalidOfGroundNPC && receiverCtr.roleEntity != null && receiverCtr.roleEntity.ActivityRange == SpaceRange.Ground && receiverCtr.GetCharStateParams().m_FloatPara == 0)
             return;
         // The tolerance check only applies when m_FloatPara is 0. Any other value skips the check,
         // so the float always goes through.
-        if (rct.GetCharStateParams().m_FloatPara == 0)
+        if (receiverCtr.GetCharStateParams().m_FloatPara == 0)
         {
             if (IsJudgeTorlence == true)
             {
@@ -115,25 +115,25 @@ public partial class SkillEventsAct
                     // resists.
                     if (finalTolerance > MaxForce)
                         finalTolerance = MaxForce;
-                    if (rim.RoleStatus.FightAttribute.Tolerance >= finalTolerance)
+                    if (receiverStatus.RoleStatus.FightAttribute.Tolerance >= finalTolerance)
                         return;
                 }
                 else
                 {
-                    if (rim.RoleStatus.FightAttribute.Tolerance >= FloatForce + Launcher.GetComponent<CharInstanceModel>().RoleStatus.FightAttribute.Sunder)
+                    if (receiverStatus.RoleStatus.FightAttribute.Tolerance >= FloatForce + Launcher.GetComponent<CharInstanceModel>().RoleStatus.FightAttribute.Sunder)
                         return;
                 }
             }
         }
         //被操控
-        if (rim.IsHaveCurrentStatus(StatusFuncType.InvalidParaAndDel))
+        if (receiverStatus.IsHaveCurrentStatus(StatusFuncType.InvalidParaAndDel))
         {
             // Random.Range with int bounds excludes the upper bound and returns 0 to 99, so values
             // from 50 up give a 50% chance to ignore the float.
             if (UnityEngine.Random.Range(0, 100) >= 50)
                 return;
         }
-        if (rim.IsHaveCurrentStatus(StatusFuncType.Sleep))
+        if (receiverStatus.IsHaveCurrentStatus(StatusFuncType.Sleep))
         {
             Status.ClearCurrentStatusFuncEventList(StatusFuncType.Sleep, Receiver);
         }
@@ -143,43 +143,43 @@ public partial class SkillEventsAct
         if(Launcher.tag == "NPC" && Receiver.tag == "Player")
         {
             // When an NPC launches the player, the remaining gravity time is cleared.
-            rct.GetCharStateParams().m_GravityLastTime = 0;
+            receiverCtr.GetCharStateParams().m_GravityLastTime = 0;
         }
         
         // If attackForward matches none of None, Left or Right, the receiver keeps its current
         // facing.
         if(attackForward == AttackForwad.None.ToString())
         {
-            rct.SetCharForword(!Launcher.GetComponent<CharCtr>().GetCharStateParams().IsCharForword, true, false, true);
+            receiverCtr.SetCharForword(!Launcher.GetComponent<CharCtr>().GetCharStateParams().IsCharForword, true, false, true);
         }
         else if(attackForward == AttackForwad.Left.ToString())
         {
-            rct.SetCharForword(true, true, false, true);
+            receiverCtr.SetCharForword(true, true, false, true);
         }
         else if(attackForward == AttackForwad.Right.ToString())
         {
-            rct.SetCharForword(false, true, false, true);
+            receiverCtr.SetCharForword(false, true, false, true);
         }
-        rsc.OnSkillEnds(null, true, false);
-        rct.GetCharStateParams().m_InJumpping = false;
-        rct.GetCharStateParams().m_JumpTimes = 0;
+        receiverSkill.OnSkillEnds(null, true, false);
+        receiverCtr.GetCharStateParams().m_InJumpping = false;
+        receiverCtr.GetCharStateParams().m_JumpTimes = 0;
         // A paralysed receiver does not switch to the BoundFloat clip, but the bool, timers and
         // forced moves below still apply.
-        if (!rim.IsHaveCurrentStatus(StatusFuncType.Paralysis))
-            roa.Play("BoundFloat", 0, 0f);
-        rct.GetCharStateParams().m_BoundFloatLastTime = LastTime;
+        if (!receiverStatus.IsHaveCurrentStatus(StatusFuncType.Paralysis))
+            receiverAnimator.Play("BoundFloat", 0, 0f);
+        receiverCtr.GetCharStateParams().m_BoundFloatLastTime = LastTime;
         // The target height is absolute: the current y plus Height. For example, standing at y 1.5
         // with Height 3 gives a target of 4.5.
-        rct.GetCharStateParams().m_BoundFloatTargetHeight = Receiver.transform.position.y + Height;
+        receiverCtr.GetCharStateParams().m_BoundFloatTargetHeight = Receiver.transform.position.y + Height;
 
-        roa.SetBool("BoundFloat", true);
+        receiverAnimator.SetBool("BoundFloat", true);
        
         // The vertical move runs over a fixed 0.1s, and the horizontal move uses the configured
         // time and speed change.
-        if (rct.roleEntity == null || rct.roleEntity.ActivityRange != SpaceRange.Air)
+        if (receiverCtr.roleEntity == null || receiverCtr.roleEntity.ActivityRange != SpaceRange.Air)
         {
-            rct.SetForceMove(Height, 0, 0.1f, false, CharForceMoveType.Y, true, false);
-            rct.SetForceMove(Distance, SpeedChange, MoveTime, false, CharForceMoveType.X, true, true);
+            receiverCtr.SetForceMove(Height, 0, 0.1f, false, CharForceMoveType.Y, true, false);
+            receiverCtr.SetForceMove(Distance, SpeedChange, MoveTime, false, CharForceMoveType.X, true, true);
         }
         Status.TriggerStatus(StatusFuncType.BoundFloatTrigger, Launcher, Receiver, null);
     }
