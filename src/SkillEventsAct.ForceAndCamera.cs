@@ -326,8 +326,8 @@ public partial class SkillEventsAct
     static public void LockPos(GameObject ActChar, string LockDir, int LockLastFream)
     {
         Rigidbody rigbody = ActChar.GetComponent<Rigidbody>();
-        CharCtr rct = ActChar.GetComponent<CharCtr>();
-        if(rigbody == null || rct == null)
+        CharCtr charCtr = ActChar.GetComponent<CharCtr>();
+        if(rigbody == null || charCtr == null)
         {
             Debug.Log("LockPosError!");
             return;
@@ -355,7 +355,7 @@ public partial class SkillEventsAct
             Debug.Log("Invalid LockPos Params in GameObject: " + ActChar.name);
         }
         // The lock duration is counted in frames.
-        rct.GetCharStateParams().m_LockPosLastFream = LockLastFream;
+        charCtr.GetCharStateParams().m_LockPosLastFream = LockLastFream;
     }
 
     /// <summary>
