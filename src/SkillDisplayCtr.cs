@@ -34,7 +34,7 @@ public class SkillDisplayCtr : MonoBehaviour
     /// configuration scan that finds no toggled child reuses the previous frame's ID.
     /// </summary>
     private int id;
-    private NewUICtr tn;
+    private NewUICtr newUICtr;
     /// <summary>
     /// While true, the command slots are rebuilt once on the next frame the configuration grid is
     /// active. After that rebuild it stays false until one of the menu keys is pressed.
@@ -47,9 +47,9 @@ public class SkillDisplayCtr : MonoBehaviour
     private bool UseOne = true;
     void Start()
     {
-        // Expects NewUICtr on the same GameObject. Update dereferences tn with no check, so a
+        // Expects NewUICtr on the same GameObject. Update dereferences newUICtr with no check, so a
         // missing component throws every frame.
-        tn = this.gameObject.GetComponent<NewUICtr>();
+        newUICtr = this.gameObject.GetComponent<NewUICtr>();
     }
 
     // Update is called once per frame
@@ -57,7 +57,7 @@ public class SkillDisplayCtr : MonoBehaviour
     {
         // Only runs while UseOne is set. It is cleared only after a skill is actually shown, so
         // the empty-panel branch repeats each frame until a selection appears.
-        if (tn.Operation == NewUICtr.EnumOperation.SkillsOption && UseOne == true)
+        if (newUICtr.Operation == NewUICtr.EnumOperation.SkillsOption && UseOne == true)
         {
             for (int i = 0; i < SkillsOptionGrid.transform.childCount; i++)
             {
@@ -105,12 +105,12 @@ public class SkillDisplayCtr : MonoBehaviour
             }
         }
 
-        if (tn.Operation == NewUICtr.EnumOperation.enumSkillsConfiguration)
+        if (newUICtr.Operation == NewUICtr.EnumOperation.enumSkillsConfiguration)
         {
             // These three selections are group headers, not skills. They clear the panel and
             // return early, which also skips the slot refresh and the key check later in this
             // frame.
-            if (tn.SkillSelect == "SkillsConfigurationButton")
+            if (newUICtr.SkillSelect == "SkillsConfigurationButton")
             {
                 SkillgriddingIntroducePanel.SetActive(false);
                 SkillgriddingIntroduceName.GetComponent<UILabel>().text = string.Empty;
@@ -122,7 +122,7 @@ public class SkillDisplayCtr : MonoBehaviour
                 SkillgriddingIntroduceSkillDestoryNum.GetComponent<UILabel>().text = string.Empty;
                 return;
             }
-            if (tn.SkillSelect == "PassiveSkills")
+            if (newUICtr.SkillSelect == "PassiveSkills")
             {
                 SkillgriddingIntroducePanel.SetActive(false);
                 SkillgriddingIntroduceName.GetComponent<UILabel>().text = string.Empty;
@@ -134,7 +134,7 @@ public class SkillDisplayCtr : MonoBehaviour
                 SkillgriddingIntroduceSkillDestoryNum.GetComponent<UILabel>().text = string.Empty;
                 return;
             }
-            if (tn.SkillSelect == "TishuSkills")
+            if (newUICtr.SkillSelect == "TishuSkills")
             {
                 SkillgriddingIntroducePanel.SetActive(false);
                 SkillgriddingIntroduceName.GetComponent<UILabel>().text = string.Empty;
@@ -200,20 +200,20 @@ public class SkillDisplayCtr : MonoBehaviour
             }
         }
 
-        if (tn.Operation == NewUICtr.EnumOperation.NoBodySkills)
+        if (newUICtr.Operation == NewUICtr.EnumOperation.NoBodySkills)
         {
             // Child index 2 of the configuration root holds the passive list, three levels deep.
             // The index and the depth must match the prefab layout.
-            GameObject noBodyskill = tn.SkillsConfiguration.transform.GetChild(2).GetChild(0).GetChild(0).gameObject;
+            GameObject noBodyskill = newUICtr.SkillsConfiguration.transform.GetChild(2).GetChild(0).GetChild(0).gameObject;
             if (noBodyskill.activeInHierarchy && noBodyskill.transform.childCount > 0)
             {
                 // FindChild returns null when no child has that name. Skillgrid is then null and
                 // the check below skips the panel update.
-                GameObject Skillgrid = noBodyskill.transform.FindChild(tn.SkillSelect) != null ? noBodyskill.transform.FindChild(tn.SkillSelect).gameObject : null;
+                GameObject Skillgrid = noBodyskill.transform.FindChild(newUICtr.SkillSelect) != null ? noBodyskill.transform.FindChild(newUICtr.SkillSelect).gameObject : null;
                 if (Skillgrid != null)
                 {
-                    // Here tn.SkillSelect must be a numeric ID, or int.Parse throws.
-                    EPassiveSkills droleSkill = LBase.Get<EPassiveSkills>(int.Parse(tn.SkillSelect));
+                    // Here newUICtr.SkillSelect must be a numeric ID, or int.Parse throws.
+                    EPassiveSkills droleSkill = LBase.Get<EPassiveSkills>(int.Parse(newUICtr.SkillSelect));
                     SkillgriddingIntroducePanel.SetActive(true);
                     SkillgriddingIntroducePanel.transform.GetChild(1).gameObject.SetActive(false);
                     SkillgriddingIntroduceName.GetComponent<UILabel>().text = droleSkill.Name;
@@ -231,15 +231,15 @@ public class SkillDisplayCtr : MonoBehaviour
             }
         }
 
-        if (tn.Operation == NewUICtr.EnumOperation.BodySkills)
+        if (newUICtr.Operation == NewUICtr.EnumOperation.BodySkills)
         {
             // Child index 3 holds the active list. The same prefab-layout rule applies as for the
             // passive list.
-            GameObject Bodyskill = tn.SkillsConfiguration.transform.GetChild(3).GetChild(0).GetChild(0).gameObject;
+            GameObject Bodyskill = newUICtr.SkillsConfiguration.transform.GetChild(3).GetChild(0).GetChild(0).gameObject;
 
             if (Bodyskill.activeInHierarchy && Bodyskill.transform.childCount > 0)
             {
-                GameObject Skillgrid = Bodyskill.transform.FindChild(tn.SkillSelect) != null ? Bodyskill.transform.FindChild(tn.SkillSelect).gameObject : null;
+                GameObject Skillgrid = Bodyskill.transform.FindChild(newUICtr.SkillSelect) != null ? Bodyskill.transform.FindChild(newUICtr.SkillSelect).gameObject : null;
                 if (Skillgrid != null)
                 {
                     // The entry's first child name decides which table is tried first.
@@ -248,7 +248,7 @@ public class SkillDisplayCtr : MonoBehaviour
                     // or has an empty name.
                     if (Skillgrid.transform.GetChild(0).name == "BDSkillName")
                     {
-                        EPassiveSkills LSkill = LBase.Get<EPassiveSkills>(int.Parse(tn.SkillSelect));
+                        EPassiveSkills LSkill = LBase.Get<EPassiveSkills>(int.Parse(newUICtr.SkillSelect));
                         if (LSkill != null && !string.IsNullOrEmpty(LSkill.Name))
                         {
                             SkillgriddingIntroducePanel.SetActive(true);
@@ -263,7 +263,7 @@ public class SkillDisplayCtr : MonoBehaviour
                         }
                         else
                         {
-                            ESkills Bskill = LBase.Get<ESkills>(int.Parse(tn.SkillSelect));
+                            ESkills Bskill = LBase.Get<ESkills>(int.Parse(newUICtr.SkillSelect));
                             if (Bskill != null)
                             {
                                 SkillgriddingIntroducePanel.SetActive(true);
@@ -286,7 +286,7 @@ public class SkillDisplayCtr : MonoBehaviour
                     }
                     else if (Skillgrid.transform.GetChild(0).name == "BodySkillName")
                     {
-                        ESkills Bskill = LBase.Get<ESkills>(int.Parse(tn.SkillSelect));
+                        ESkills Bskill = LBase.Get<ESkills>(int.Parse(newUICtr.SkillSelect));
                         if (Bskill != null && !string.IsNullOrEmpty(Bskill.Name))
                         {
                             SkillgriddingIntroducePanel.SetActive(true);
@@ -301,7 +301,7 @@ public class SkillDisplayCtr : MonoBehaviour
                         }
                         else
                         {
-                            EPassiveSkills LSkill = LBase.Get<EPassiveSkills>(int.Parse(tn.SkillSelect));
+                            EPassiveSkills LSkill = LBase.Get<EPassiveSkills>(int.Parse(newUICtr.SkillSelect));
                             if (LSkill != null)
                             {
                                 SkillgriddingIntroducePanel.SetActive(true);
@@ -342,7 +342,7 @@ public class SkillDisplayCtr : MonoBehaviour
         // entry, the slot is left empty, and it is renamed "Skill_Configuration_N".
         if (SkillsConfiguration.activeInHierarchy && Refsh)
         {
-            List<IMRoleSkillCast> cast = tn.RoleStatus.SkillCastList;
+            List<IMRoleSkillCast> cast = newUICtr.RoleStatus.SkillCastList;
             // The else branch clears the slot on every non-matching entry before the match. The
             // slot is overwritten only when a matching entry follows, and the break keeps later
             // entries from clearing it again.
