@@ -28,7 +28,7 @@ public class SkillDisplayCtr : MonoBehaviour
     /// so once a toggle has been seen, an empty selection still takes the branch that shows the
     /// panel.
     /// </summary>
-    private bool use ;
+    private bool hasSelected ;
     /// <summary>
     /// Shared by the option and configuration modes. It keeps its last value across frames, so a
     /// configuration scan that finds no toggled child reuses the previous frame's ID.
@@ -67,11 +67,11 @@ public class SkillDisplayCtr : MonoBehaviour
                     // Grid children must be named by their numeric skill ID. Any other name makes
                     // int.Parse throw.
                     id = int.Parse(SkillUISprite.name);
-                    use = true;
+                    hasSelected = true;
                     break;
                 }
             }
-            if (SkillsOptionGrid.transform.childCount != 0 && use == true)
+            if (SkillsOptionGrid.transform.childCount != 0 && hasSelected == true)
             {
                 ESkills skillInfo = LBase.Get<ESkills>(id);
                 SkillgriddingIntroducePanel.SetActive(true);
