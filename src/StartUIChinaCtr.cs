@@ -9,7 +9,7 @@ using Assets.Scripts.Model.DAL;
 public class StartUIChinaCtr : MonoBehaviour
 {
     public float time;
-    private UISprite con, cont, ng, ngt, eg, egt;
+    private UISprite con, continueText, newGame, newGameText, exitGame, exitGameText;
 
     private int number = 1;
 
@@ -23,11 +23,11 @@ public class StartUIChinaCtr : MonoBehaviour
     {
         mark = GameObject.Find("Mark");
         con = GameObject.Find("continue").GetComponent<UISprite>();
-        cont = GameObject.Find("continuetxt").GetComponent<UISprite>();
-        ng = GameObject.Find("newgame").GetComponent<UISprite>();
-        ngt = GameObject.Find("newgametxt").GetComponent<UISprite>();
-        eg = GameObject.Find("exitgame").GetComponent<UISprite>();
-        egt = GameObject.Find("exitgametxt").GetComponent<UISprite>();
+        continueText = GameObject.Find("continuetxt").GetComponent<UISprite>();
+        newGame = GameObject.Find("newgame").GetComponent<UISprite>();
+        newGameText = GameObject.Find("newgametxt").GetComponent<UISprite>();
+        exitGame = GameObject.Find("exitgame").GetComponent<UISprite>();
+        exitGameText = GameObject.Find("exitgametxt").GetComponent<UISprite>();
         ChangeTime = 1f;
     }
     void Update()
@@ -68,12 +68,12 @@ public class StartUIChinaCtr : MonoBehaviour
         switch (number)
         {
             case 1:
-                ng.spriteName = "putong";
-                ngt.spriteName = "xinyouxi-bukeyong";
-                eg.spriteName = "putong";
-                egt.spriteName = "likaiyouxi-jiben";
+                newGame.spriteName = "putong";
+                newGameText.spriteName = "xinyouxi-bukeyong";
+                exitGame.spriteName = "putong";
+                exitGameText.spriteName = "likaiyouxi-jiben";
                 con.spriteName = "huaguo";
-                cont.spriteName = "kaishishiwan-huaguo";
+                continueText.spriteName = "kaishishiwan-huaguo";
                 mark.transform.localPosition = new Vector3(-795f, 319f,0f);
 
                 // Only the continue entry reacts to enter; exit has no action here.
@@ -89,12 +89,12 @@ public class StartUIChinaCtr : MonoBehaviour
                 }
                 break;
             case 2:
-                ng.spriteName = "putong";
-                ngt.spriteName = "xinyouxi-bukeyong";
+                newGame.spriteName = "putong";
+                newGameText.spriteName = "xinyouxi-bukeyong";
                 con.spriteName = "putong";
-                cont.spriteName = "kaishishiwan-jiben";
-                eg.spriteName = "huaguo";
-                egt.spriteName = "likaiyoiuxi-huaguo";
+                continueText.spriteName = "kaishishiwan-jiben";
+                exitGame.spriteName = "huaguo";
+                exitGameText.spriteName = "likaiyoiuxi-huaguo";
                 mark.transform.localPosition = new Vector3(-795f, 17f, 0f);
                 break;
             default:
