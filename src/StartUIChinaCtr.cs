@@ -82,9 +82,9 @@ public class StartUIChinaCtr : MonoBehaviour
                     startChangeSence = true;
 
                     // Each enter press adds another fade component while the countdown is running.
-                    TweenAlpha twa= gameObject.AddComponent<TweenAlpha>();
-                    twa.to = 0;
-                    twa.duration = 1.5f;
+                    TweenAlpha fade= gameObject.AddComponent<TweenAlpha>();
+                    fade.to = 0;
+                    fade.duration = 1.5f;
                     
                 }
                 break;
