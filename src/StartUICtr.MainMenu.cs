@@ -327,29 +327,29 @@ public partial class StartUICtr : MonoBehaviour
                     setUI.transform.GetChild(1).GetChild(8).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_No");
                 }
                 // A quality level not listed here leaves the label unchanged.
-                QualityLevel bq = GameSettingManager.Instance.GameSetting.GraphicsQuality;
-                if (bq == QualityLevel.Simple)
+                QualityLevel quality = GameSettingManager.Instance.GameSetting.GraphicsQuality;
+                if (quality == QualityLevel.Simple)
                 {
                     setUI.transform.GetChild(1).GetChild(6).GetChild(0).GetComponent<UILabel>().text =LOtherLanguageInfo.GetValue("NewUICtr_Simple");
                 }
-                else if (bq == QualityLevel.Good)
+                else if (quality == QualityLevel.Good)
                 {
                     setUI.transform.GetChild(1).GetChild(6).GetChild(0).GetComponent<UILabel>().text =LOtherLanguageInfo.GetValue("NewUICtr_Good");	//хорошо
 
                 }
-                else if (bq == QualityLevel.Fast)
+                else if (quality == QualityLevel.Fast)
                 {
                     setUI.transform.GetChild(1).GetChild(6).GetChild(0).GetComponent<UILabel>().text =LOtherLanguageInfo.GetValue("NewUICtr_Fast");
                 }
-                else if (bq == QualityLevel.Fastest)
+                else if (quality == QualityLevel.Fastest)
                 {
                     setUI.transform.GetChild(1).GetChild(6).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_Fastest");
                 }
-                else if (bq == QualityLevel.Beautiful)
+                else if (quality == QualityLevel.Beautiful)
                 {
                     setUI.transform.GetChild(1).GetChild(6).GetChild(0).GetComponent<UILabel>().text = LOtherLanguageInfo.GetValue("NewUICtr_Beautiful");
                 }
-                else if (bq == QualityLevel.Fantastic)
+                else if (quality == QualityLevel.Fantastic)
                 {
                     setUI.transform.GetChild(1).GetChild(6).GetChild(0).GetComponent<UILabel>().text =LOtherLanguageInfo.GetValue("NewUICtr_Fantastic");
                 }
