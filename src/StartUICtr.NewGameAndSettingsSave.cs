@@ -265,8 +265,6 @@ public partial class StartUICtr : MonoBehaviour
 		float master = setUI.transform.GetChild (1).GetChild (0).GetChild(0).GetComponent<UISprite> ().fillAmount;
 		float music = setUI.transform.GetChild (1).GetChild (2).GetChild(0).GetComponent<UISprite> ().fillAmount;
 		float effect = setUI.transform.GetChild (1).GetChild (1).GetChild(0).GetComponent<UISprite> ().fillAmount;
-		int w = W;
-		int h = H;
 		bool fullScreen = false;
 		// On/off options are read by comparing the label text with the localized "Yes". The labels
 		// must therefore show text in the current language, or the option saves as off.
@@ -294,7 +292,7 @@ public partial class StartUICtr : MonoBehaviour
 		// The language label is mapped back to a language value, with "CH" given as the default.
 		SingletonBase<GameSettingManager>.Instance.GameSetting.Language = LGame.GetLanguageValue (SetLanguage.transform.GetChild (0).GetComponent<UILabel>().text,"CH");
 		SingletonBase<GameSettingManager>.Instance.GameSetting.isVBlank = isVBlank;
-		LGameSetting.SaveSetting (master, music, effect, w, h, fullScreen, isUseSsao, isUseMotionBlur, values);
+		LGameSetting.SaveSetting (master, music, effect, W, H, fullScreen, isUseSsao, isUseMotionBlur, values);
 	}
 
 	/// <summary>
