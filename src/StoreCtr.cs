@@ -358,14 +358,14 @@ public class StoreCtr: MonoBehaviour
                 // Closing the shop puts the other UI back, removes this screen from the UI stack,
                 // destroys it and resumes the game. This is the counterpart of LGame.Stop in
                 // Start.
-                UIGlobCtr yui = GameObject.FindObjectOfType<UIGlobCtr>();
-                if (yui != null)
+                UIGlobCtr globCtr = GameObject.FindObjectOfType<UIGlobCtr>();
+                if (globCtr != null)
                 {
-                    if (yui.pl != null)
+                    if (globCtr.pl != null)
                     {
-                        yui.pl.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
+                        globCtr.pl.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
                     }
-                    yui.UIList.Remove(gameObject);
+                    globCtr.UIList.Remove(gameObject);
                 }
                 GameObject go = GameObject.Find("UI Root").transform.GetChild(0).gameObject;
                 go.SetActive(true);
