@@ -793,8 +793,8 @@ public class StoreCtr: MonoBehaviour
                 m_Attribute4.transform.GetChild(0).localPosition = new Vector3(width / 2 + 10, 0, 0);
 
                 float posY = m_Attribute1.transform.localPosition.y - 20;//装备属性面板位置
-                UILabel ul = m_EquipmentDesc.GetComponent<UILabel>();
-                float height = ul.localSize.y;
+                UILabel descLabel = m_EquipmentDesc.GetComponent<UILabel>();
+                float height = descLabel.localSize.y;
                 // When no attribute row is shown, the description moves up to take its place.
                 if (!m_Attribute1.activeInHierarchy)
                 {
