@@ -202,21 +202,21 @@ public class TaskCtr : MonoBehaviour
     /// </summary>
     public static void OpenSaveGame()
     {
-        // Fades in from the black overlay, ends any drama, and resumes with ug.pl before
+        // Fades in from the black overlay, ends any drama, and resumes with globCtr.pl before
         // destroying it. It then shows the save-game page and stops the game.
         GameObject canvasObj = GameObject.Find("UI Root");
         canvasObj.transform.GetChild(0).gameObject.SetActive(false);
-        UIGlobCtr ug = canvasObj.GetComponent<UIGlobCtr>();
-        ug.BalckPic.SetActive(true);
-        ug.BalckPic.GetComponent<TweenAlpha>().ResetToBeginning();
-        ug.BalckPic.GetComponent<UIPanel>().alpha = 1;
-        ug.BalckPic.GetComponent<TweenAlpha>().enabled = true;
-        ug.TimeDelayBool = true;
+        UIGlobCtr globCtr = canvasObj.GetComponent<UIGlobCtr>();
+        globCtr.BalckPic.SetActive(true);
+        globCtr.BalckPic.GetComponent<TweenAlpha>().ResetToBeginning();
+        globCtr.BalckPic.GetComponent<UIPanel>().alpha = 1;
+        globCtr.BalckPic.GetComponent<TweenAlpha>().enabled = true;
+        globCtr.TimeDelayBool = true;
         LGame.SetDrama(false);
-        LGame.Resume(ug.pl);
-        Destroy(ug.pl);
-        ug.pl = null;
-        ug.manimapbool = true;
+        LGame.Resume(globCtr.pl);
+        Destroy(globCtr.pl);
+        globCtr.pl = null;
+        globCtr.manimapbool = true;
         GameObject ui = canvasObj.GetComponent<UIGlobCtr>().ui;
         NewUICtr newUICtr = ui.GetComponent<NewUICtr>();
 
