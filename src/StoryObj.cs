@@ -178,9 +178,9 @@ public class StoryObj : MonoBehaviour {
         // Skip cleanup only runs when skipping was allowed, which puts the time scale back to 1
         // and hides the black screen.
         if (m_CanSkip) {
-            ShowBossUI sb = FindObjectOfType<ShowBossUI>();
-            if (sb != null)
-                sb.EscChange();
+            ShowBossUI showBossUI = FindObjectOfType<ShowBossUI>();
+            if (showBossUI != null)
+                showBossUI.EscChange();
             UIGlobCtr.Instance.ssu = null;
             UIGlobCtr.Instance.HideSkipTip();
             HideBlackScreen();
