@@ -199,9 +199,9 @@ public class StoryObj : MonoBehaviour {
         // 开启主摄像机
         LWeather.GetGateCamera().GetComponent<Camera>().cullingMask = -33;//所有层除去第5层
 
-        GamePlayCameraCtr gpc = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
-        if (gpc != null)
-            gpc.ClearState();
+        GamePlayCameraCtr cameraCtr = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
+        if (cameraCtr != null)
+            cameraCtr.ClearState();
 
         // 放开暂停
         if (!LGame.IsPaused)
