@@ -208,10 +208,10 @@ public class StoryObj : MonoBehaviour {
             LGame.Pause(gameObject, true);
         LGame.InDrama = false;
         LGame.Resume(gameObject, true);
-        CharCtr cc = LPlayerStatus.GetCurrentPlayer().GetComponent<CharCtr>();
-        if (cc != null) {
-            cc.CancelLookAtSomeOne();
-            List<EffectInfo> effects = cc.GetEffectList(2);
+        CharCtr playerCtr = LPlayerStatus.GetCurrentPlayer().GetComponent<CharCtr>();
+        if (playerCtr != null) {
+            playerCtr.CancelLookAtSomeOne();
+            List<EffectInfo> effects = playerCtr.GetEffectList(2);
             for (int i = 0; i < effects.Count; i++) {
                 if (!effects[i].effObj.activeInHierarchy)
                     effects[i].effObj.SetActive(true);
