@@ -452,15 +452,15 @@ public class Sound
         if (string.IsNullOrEmpty(resName))
             return false;
 
-        GlobalSoundSettings gss = GetSoundMgr();
-        if (gss == null)
+        GlobalSoundSettings soundMgr = GetSoundMgr();
+        if (soundMgr == null)
         {
             Debug.Log("Find global sound settings failed!");
             return false;
         }
 
         // Asking for the clip already playing does nothing and returns false.
-        if (gss.CurrentBackGroundMusicClip != null && gss.CurrentBackGroundMusicClip.name == resName)
+        if (soundMgr.CurrentBackGroundMusicClip != null && soundMgr.CurrentBackGroundMusicClip.name == resName)
         {
             return false;
         }
@@ -482,8 +482,8 @@ public class Sound
             soundSource = soundObject.AddComponent<AudioSource>();
 
             soundSource.volume = (float)GameSettingManager.Instance.GameSetting.MainVolume * (float)GameSettingManager.Instance.GameSetting.MusicVolume;
-            soundSource.panStereo = gss.StereoPan;
-            soundSource.pitch = gss.Pitch;
+            soundSource.panStereo = soundMgr.StereoPan;
+            soundSource.pitch = soundMgr.Pitch;
             soundSource.loop = true;
             soundSource.dopplerLevel = 0;
             soundSource.spatialBlend = 1f;
@@ -496,7 +496,7 @@ public class Sound
         }
         else
         {
-            gss.PlayBackGroundMusic(excessiveTime, clip);
+            soundMgr.PlayBackGroundMusic(excessiveTime, clip);
         }
 
         // With music volume at 0 the source is stopped. The current clip and saved status are then
@@ -507,7 +507,7 @@ public class Sound
             return false;
         }
 
-        gss.CurrentBackGroundMusicClip = clip;
+        soundMgr.CurrentBackGroundMusicClip = clip;
 
         // The name is stored in game status only when asked, so temporary music can play without
         // being saved.
