@@ -71,8 +71,8 @@ public class SoundCtr : MonoBehaviour {
         {
             return;
         }
-		GlobalSoundSettings gs = obj.GetComponent<GlobalSoundSettings> ();
-		if(gs.GetPlayingSounds().Contains(gameObject.gameObject))
-			gs.GetPlayingSounds().Remove(gameObject.gameObject);	
+		GlobalSoundSettings soundMgr = obj.GetComponent<GlobalSoundSettings> ();
+		if(soundMgr.GetPlayingSounds().Contains(gameObject.gameObject))
+			soundMgr.GetPlayingSounds().Remove(gameObject.gameObject);	
 	}
 }
