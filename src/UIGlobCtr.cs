@@ -516,8 +516,8 @@ public class UIGlobCtr : MonoBehaviour
         ui.transform.GetChild(1).gameObject.SetActive(false);
         // GameObject.Find returns only active objects, so "UIEqment" must be active once ui is
         // enabled.
-        GameObject tf = GameObject.Find("UIEqment");
-        tf.GetComponent<UIToggle>().value = true;
+        GameObject eqmentToggle = GameObject.Find("UIEqment");
+        eqmentToggle.GetComponent<UIToggle>().value = true;
         BalckPic.GetComponent<TweenAlpha>().enabled = true;
         TimeDelayBool = true;//开始启动黑幕 
         if (NewUICtr.UIPlaye() != null)
