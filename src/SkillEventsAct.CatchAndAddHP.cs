@@ -373,7 +373,7 @@ public partial class SkillEventsAct
         {
             Debug.Log("Load BlackScreen Failed!"); return;
         }
-        GameObject _black = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        GameObject _black = UnityEngine.Object.Instantiate(prefab);
         // BlackScreenClose finds the overlay by this exact name.
         _black.name = "BlackCtr";
         _black.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
