@@ -386,18 +386,18 @@ public partial class SkillEventsAct
         }
         // The pause is tied to this overlay object; BlackScreenClose resumes with the same object.
         if (isPauseGame) LGame.Pause(_black);
-        BlackCtr chr = _black.AddComponent<BlackCtr>();
-        chr.LifeTime = time;
-        chr.ShowCut = showCut;
-        chr.isShowLoading = showLoading;
-        chr.isFade = isFade;
-        chr.isPauseGame = isPauseGame;
+        BlackCtr blackCtr = _black.AddComponent<BlackCtr>();
+        blackCtr.LifeTime = time;
+        blackCtr.ShowCut = showCut;
+        blackCtr.isShowLoading = showLoading;
+        blackCtr.isFade = isFade;
+        blackCtr.isPauseGame = isPauseGame;
         if (ColorCode == null)
             ColorCode = "0*0*0";
-        chr.ColorCode = ColorCode;
-        chr.isFadeStart = isFadeStart;
-        chr.onOpenComplated = onComplated;
-        chr.SetLoadText(loadText);
+        blackCtr.ColorCode = ColorCode;
+        blackCtr.isFadeStart = isFadeStart;
+        blackCtr.onOpenComplated = onComplated;
+        blackCtr.SetLoadText(loadText);
         _black.SetActive(true);
     }
 
