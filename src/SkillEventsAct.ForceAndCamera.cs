@@ -369,20 +369,20 @@ public partial class SkillEventsAct
         // 这两个条件的意思应该是：只有角色才能调用
         if (Launcher.layer != (int)ModelLayer.Character || Launcher.tag != "Player")
             return;
-        GamePlayCameraCtr gpcc;
+        GamePlayCameraCtr cameraCtr;
         try
         {
             // The catch turns any exception from finding the camera or its component into a log
             // and an early return. A missing component alone returns null without throwing, and
-            // gpcc would then be null below.
-            gpcc = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
+            // cameraCtr would then be null below.
+            cameraCtr = LWeather.GetGateCamera().GetComponent<GamePlayCameraCtr>();
         }
         catch
         {
             Debug.Log("Faid to find main camera!");
             return;
         }
-        gpcc.SetCameraFocus(Launcher, FocusLastTime, FocusRelativePos, true, 0.8f, true);
+        cameraCtr.SetCameraFocus(Launcher, FocusLastTime, FocusRelativePos, true, 0.8f, true);
     }
 
     /// <summary>
