@@ -2671,8 +2671,8 @@ public partial class SkillEventsAct
             //角色透明
             case "PlayerVisable":
                 {
-                    var vb = info.GetEventParams<bool>(0);
-                    Assets.Scripts.Model.Logic.LPlayerStatus.GetCurrentPlayer().GetComponent<CharCtr>().Visable(vb);
+                    var isVisable = info.GetEventParams<bool>(0);
+                    Assets.Scripts.Model.Logic.LPlayerStatus.GetCurrentPlayer().GetComponent<CharCtr>().Visable(isVisable);
                     break;
                 }
             case "ExcuteOtherSkill":
