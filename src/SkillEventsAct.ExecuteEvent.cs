@@ -2324,8 +2324,8 @@ public partial class SkillEventsAct
                         var direction = (Assets.Scripts.Model.Entity.DirectionType)System.Enum.Parse(typeof(Assets.Scripts.Model.Entity.DirectionType), sDirection);
                         var nearestChar = (GameObject)null;
                         var distance = Vector3.Distance(ActChar.transform.position, ReceiveChar[0].transform.position);
-                        var charInfo = ActChar.GetComponent<CharCtr>();
-                        var isAheadly = charInfo.GetCharStateParams().IsCharForword;
+                        var charCtr = ActChar.GetComponent<CharCtr>();
+                        var isAheadly = charCtr.GetCharStateParams().IsCharForword;
 
                         nearestChar = GetNearestCharObj(ActChar, ReceiveChar);
 
@@ -2352,16 +2352,16 @@ public partial class SkillEventsAct
                                 // direction.
                                 if (isAheadly && pos.x < 0)
                                 {
-                                    charInfo.SetCharForword(false, true, true, true);
+                                    charCtr.SetCharForword(false, true, true, true);
                                 }
                                 else if (!isAheadly && pos.x > 0)
                                 {
-                                    charInfo.SetCharForword(true, true, true, true);
+                                    charCtr.SetCharForword(true, true, true, true);
                                 }
 
                                 // Facing is locked for the same time as the move so the character
                                 // does not turn away mid-dash.
-                                charInfo.GetCharStateParams().m_ForbidChangeForwardTime = ft;
+                                charCtr.GetCharStateParams().m_ForbidChangeForwardTime = ft;
 
                                 // The move stops 1.5 units short of the target. A target 5 units
                                 // ahead gives a move of 3.5, and one 5 units behind gives -3.5.
@@ -2374,11 +2374,11 @@ public partial class SkillEventsAct
                                     pos.x += 1.5f;
                                 }
 
-                                charInfo.SetForceMove(Mathf.Abs(pos.x), forcex, ft, iMovetype, CharForceMoveType.X, attackRange, false);
+                                charCtr.SetForceMove(Mathf.Abs(pos.x), forcex, ft, iMovetype, CharForceMoveType.X, attackRange, false);
 
                                 if (changeYPosisiton)
                                 {
-                                    charInfo.SetForceMove(pos.y, 0, ft, iMovetype, CharForceMoveType.Y, attackRange, false);
+                                    charCtr.SetForceMove(pos.y, 0, ft, iMovetype, CharForceMoveType.Y, attackRange, false);
                                 }
                             }
                         }
