@@ -153,11 +153,11 @@ public class SharedBattleCtr : MonoBehaviour
                 break;
         }
 
-        GameObject cgameobject = LWeather.GetGateCamera();
+        GameObject gateCamera = LWeather.GetGateCamera();
         ImageEffect_RadialBlur m_RadialBlur = null;
-        if (cgameobject != null)
+        if (gateCamera != null)
         {
-            m_RadialBlur = cgameobject.GetComponent<ImageEffect_RadialBlur>();
+            m_RadialBlur = gateCamera.GetComponent<ImageEffect_RadialBlur>();
         }
 
         if (m_RadialBlur != null)
