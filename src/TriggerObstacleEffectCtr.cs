@@ -49,7 +49,7 @@ public class TriggerObstacleEffectCtr : MonoBehaviour {
 	}
 	public void PlayObstacleEffect(GameObject AttackObj)
 	{
-		float delPos;
+		float attackObjX;
 		//移动目标为角色
 		if(AttackObj == null)
 		{
@@ -60,8 +60,8 @@ public class TriggerObstacleEffectCtr : MonoBehaviour {
 		else
 		{
 		//移动目标为障碍物
-         delPos = AttackObj.transform.position.x ;
-		 Effect.PlayEffectByWorldPos(EffectName,new Vector3(delPos,AttackObj.transform.position.y,Caster.gameObject.transform.position.z), Caster, false, true,0);
+         attackObjX = AttackObj.transform.position.x ;
+		 Effect.PlayEffectByWorldPos(EffectName,new Vector3(attackObjX,AttackObj.transform.position.y,Caster.gameObject.transform.position.z), Caster, false, true,0);
 		}
 	}
 }
