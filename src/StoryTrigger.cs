@@ -96,8 +96,8 @@ public class StoryTrigger : MonoBehaviour {
 
             GameObject obj = new GameObject();
             obj.name = "StoryObj";
-            StoryObj s = obj.AddComponent<StoryObj>();
-            s.SetStory(m_StoryID, m_CanSkip);
+            StoryObj storyObj = obj.AddComponent<StoryObj>();
+            storyObj.SetStory(m_StoryID, m_CanSkip);
             m_CurrentTriggerTimes++;
             // A story that starts adds one. With m_CanTriggerTimes 1 or less, this component is
             // removed after the first story.
