@@ -91,9 +91,9 @@ public class SkillObstacleCtr : MonoBehaviour {
         }
 
 
-        AreaDetectionCtr[] Ctr=  GameObject.FindObjectsOfType<AreaDetectionCtr>();
+        AreaDetectionCtr[] areaCtrs=  GameObject.FindObjectsOfType<AreaDetectionCtr>();
 
-        foreach (AreaDetectionCtr item in Ctr)
+        foreach (AreaDetectionCtr item in areaCtrs)
         {
             // The area spans position.x ± localScale.x/2. At x 10 with scale 4 it spans 8..12, so
             // a barrier at 0 with range 7 skips it.
