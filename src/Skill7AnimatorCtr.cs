@@ -56,23 +56,23 @@ public class Skill7AnimatorCtr : MonoBehaviour {
                 // Clearing every item toggle leaves no item selected while the menu is closed.
                 for (int i = 0; i < gameObject.transform.GetChild(0).GetChild(0).GetChild(0).childCount; i++)
                 {
-                    GameObject Gui = gameObject.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(i).gameObject;
-                    Gui.transform.GetChild(6).gameObject.SetActive(false);
-                    Gui.GetComponent<UIToggle>().value = false;
+                    GameObject menuItem = gameObject.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(i).gameObject;
+                    menuItem.transform.GetChild(6).gameObject.SetActive(false);
+                    menuItem.GetComponent<UIToggle>().value = false;
                 }
             }
 
             //选中灰色
             for (int i = 0; i < gameObject.transform.GetChild(0).GetChild(0).GetChild(0).childCount; i++)
             {
-                GameObject Gui = gameObject.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(i).gameObject;
-                if (Gui.GetComponent<UIToggle>().value)
+                GameObject menuItem = gameObject.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(i).gameObject;
+                if (menuItem.GetComponent<UIToggle>().value)
                 {
-                    Gui.transform.GetChild(6).gameObject.SetActive(true);
+                    menuItem.transform.GetChild(6).gameObject.SetActive(true);
                 }
                 else
                 {
-                    Gui.transform.GetChild(6).gameObject.SetActive(false);
+                    menuItem.transform.GetChild(6).gameObject.SetActive(false);
                 }
             }
 
