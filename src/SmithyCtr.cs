@@ -238,13 +238,13 @@ public class SmithyCtr : MonoBehaviour {
         {
             GameObject obj = Instantiate(RENNETIXResource.Load("Prefabs/UI/peifangObj")) as GameObject;
             obj.transform.parent = peifangGrid.transform;
-            var Formul = propsFormulaList[i];
-            obj.name = "propsFormulaObj_" + Formul.ID;
+            var Formula = propsFormulaList[i];
+            obj.name = "propsFormulaObj_" + Formula.ID;
             obj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
             //Text
-            obj.transform.GetChild(3).GetComponent<Text>().text = Formul.Name;
-            obj.transform.GetChild(4).GetComponent<Text>().text = Formul.NeedGlod.ToString();
+            obj.transform.GetChild(3).GetComponent<Text>().text = Formula.Name;
+            obj.transform.GetChild(4).GetComponent<Text>().text = Formula.NeedGlod.ToString();
 
             obj.GetComponent<Toggle>().group = peifangGrid.GetComponent<ToggleGroup>();
 
