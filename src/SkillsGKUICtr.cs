@@ -73,23 +73,23 @@ public class SkillsGKUICtr :MonoBehaviour  {
       // spent gives 9.
       totalPoints = RoleStatus.MasteryNum + level2Cost + otherLevelCost + level3Cost + level1Cost;
 
-      string fString = string.Empty;
+      string unusedPointsLabel = string.Empty;
       // Any first-child name other than "CH" gets the second text.
       if (fatherui.transform.GetChild(0).name == "CH")
       {
-          fString = " 剩余点数: ";
+          unusedPointsLabel = " 剩余点数: ";
       }
       else {
-          fString = "Pontos Não Usados:";
+          unusedPointsLabel = "Pontos Não Usados:";
       }
         // The remaining points are shown in red when the parent's PointSkill is greater than the
         // points left.
         if (fatherui.GetComponent<NewUICtr>().PointSkill > RoleStatus.MasteryNum)
         {
-            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = totalPoints + " ([FF0000FF]" + fString + RoleStatus.MasteryNum + "[-])";
+            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = totalPoints + " ([FF0000FF]" + unusedPointsLabel + RoleStatus.MasteryNum + "[-])";
         }
         else {
-            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = totalPoints + " (" + fString + RoleStatus.MasteryNum + ")";
+            gameObject.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = totalPoints + " (" + unusedPointsLabel + RoleStatus.MasteryNum + ")";
         }
     }
 }
