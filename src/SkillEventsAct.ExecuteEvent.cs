@@ -1386,7 +1386,7 @@ public partial class SkillEventsAct
                     var blurSpreadSize = 0f;
                     var blurDistance = 0f;
                     var blurActiveTime = 0f;
-                    Vector2 vec = Vector2.zero;
+                    Vector2 blurCenter = Vector2.zero;
                     if (info.EventParams.Count > 4)
                     {
                         // A fifth parameter is a bone name, not a blur setting, so it is taken off
@@ -1415,7 +1415,7 @@ public partial class SkillEventsAct
                         // centre gives an offset around zero. A bone at viewport (0.75, 0.5) gives
                         // a blur centre of (0.25, 0). The z component is dropped when the result
                         // is stored in the Vector2.
-                        vec = point - new Vector3(0.5f, 0.5f, 0);
+                        blurCenter = point - new Vector3(0.5f, 0.5f, 0);
                     }
                     // The parameter count decides how many blur values come from config; the rest
                     // keep these defaults. The defaults are iterations 1, spread 1.2, distance 0
@@ -1429,7 +1429,7 @@ public partial class SkillEventsAct
                                 blurDistance = 0f;
                                 blurActiveTime = 0.03f;
 
-                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, vec.x, vec.y);
+                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, blurCenter.x, blurCenter.y);
                                 break;
                             }
                         case 1:
@@ -1439,7 +1439,7 @@ public partial class SkillEventsAct
                                 blurDistance = 0f;
                                 blurActiveTime = 0.03f;
 
-                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, vec.x, vec.y);
+                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, blurCenter.x, blurCenter.y);
                             }
                             break;
                         case 2:
@@ -1449,7 +1449,7 @@ public partial class SkillEventsAct
                                 blurDistance = 0f;
                                 blurActiveTime = 0.03f;
 
-                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, vec.x, vec.y);
+                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, blurCenter.x, blurCenter.y);
                             }
                             break;
                         case 3:
@@ -1459,7 +1459,7 @@ public partial class SkillEventsAct
                                 blurDistance = info.GetEventParams<float>(2);
                                 blurActiveTime = 0.03f;
 
-                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, vec.x, vec.y);
+                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, blurCenter.x, blurCenter.y);
                             }
                             break;
                         case 4:
@@ -1469,7 +1469,7 @@ public partial class SkillEventsAct
                                 blurDistance = info.GetEventParams<float>(2);
                                 blurActiveTime = info.GetEventParams<float>(3);
 
-                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, vec.x, vec.y);
+                                m_SatshInst.RadialBlur(iterationCount, blurSpreadSize, blurDistance, blurActiveTime, blurCenter.x, blurCenter.y);
                             }
                             break;
                     }
