@@ -2535,11 +2535,11 @@ public partial class SkillEventsAct
                     var obj = ActChar.GetComponent<GameObjectBase>();
                     if (obj != null)
                     {
-                        var m = obj.GetMissleInfo();
-                        if (m != null)
+                        var missleInfo = obj.GetMissleInfo();
+                        if (missleInfo != null)
                         {
                             // Only boomerang or follow missiles pause.
-                            if (m.IsBoomerang || obj.GetMissleInfo().MoveWay == Assets.Scripts.Model.MoveWay.Follow)
+                            if (missleInfo.IsBoomerang || obj.GetMissleInfo().MoveWay == Assets.Scripts.Model.MoveWay.Follow)
                             {
                                 obj.PauseMoveTime = Time;
                             }
