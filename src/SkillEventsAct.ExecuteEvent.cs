@@ -3494,16 +3494,16 @@ public partial class SkillEventsAct
                     var castTime = info.GetEventParams<float>(2);
 
                     // Without ActChar, behaviour's object hosts the trigger.
-                    var o = ActChar == null ? behaviour.gameObject : ActChar;
-                    var t = o.GetComponentInChildren<TriggerObstacleEffectCtr>();
+                    var host = ActChar == null ? behaviour.gameObject : ActChar;
+                    var existingTrigger = host.GetComponentInChildren<TriggerObstacleEffectCtr>();
 
                     // One trigger per host. A later call with one already present does nothing.
-                    if (t == null)
+                    if (existingTrigger == null)
                     {
                         var effectObj = Assets.Scripts.SkillAreaPoolManager.Create(bindName);
                         var effectPos = effectObj.transform.position;
                         var effectAngles = effectObj.transform.localEulerAngles;
-                        effectObj.transform.SetParent(o.transform);
+                        effectObj.transform.SetParent(host.transform);
                         // The pooled object's world position and angles are reused as local values
                         // under the host.
                         effectObj.transform.localPosition = effectPos;
@@ -3516,7 +3516,7 @@ public partial class SkillEventsAct
                             triggerCmp = effectObj.AddComponent<TriggerObstacleEffectCtr>();
                         }
 
-                        triggerCmp.Caster = o;
+                        triggerCmp.Caster = host;
                         triggerCmp.EffectName = effName;
                         triggerCmp.m_LifeTime = castTime;
                     }
