@@ -223,12 +223,12 @@ public partial class SkillEventsAct
                                 {
                                     // 格式为    浮点数#整数
                                     var extraComboInfo = Assets.Scripts.Model.Logic.Status.GetSkillExtraComboAttack(ActChar, info.SkillID, j);
-                                    var att = extraComboInfo.Split('#');
+                                    var comboParts = extraComboInfo.Split('#');
                                     // A part that fails to parse leaves its variable at 0.
                                     float comboFloatValue;
                                     int comboValue;
-                                    float.TryParse(att[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out comboFloatValue);
-                                    int.TryParse(att[1], out comboValue);
+                                    float.TryParse(comboParts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out comboFloatValue);
+                                    int.TryParse(comboParts[1], out comboValue);
 
                                     HPChange(ActChar, ReceiveChar[i], i == ReceiveChar.Count - 1, comboValue, comboFloatValue, info.SkillID, UnityEngine.Random.Range(range1, range2)
                                    , voices, effectName, AreaObj, ReceiveChar, 0f, effectTime, attackNum, lastTime, isDot, isTimeRatio, effectDelay, playHitEffect);
