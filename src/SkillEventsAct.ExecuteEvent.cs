@@ -2980,21 +2980,21 @@ public partial class SkillEventsAct
                                     // With int arguments Random.Range excludes the upper bound, so
                                     // this returns -1 or 0. The mapping below turns 0 into 1 and
                                     // -1 into -1, which gives an even left or right pick.
-                                    var d = Random.Range(-1,1);
-                                    if (d >= 0)
+                                    var side = Random.Range(-1,1);
+                                    if (side >= 0)
                                     {
-                                        d = 1;
+                                        side = 1;
                                     }
                                     else
                                     {
-                                        d = -1;
+                                        side = -1;
                                     }
                                     delay = eff.GetComponent<EffectCtr>().lasttime;
                                     // The effect is shifted 1.2 units to the chosen side. It is
                                     // turned to yaw 180 when placed on the right and to yaw 0 when
                                     // placed on the left.
-                                    eff.transform.position += new Vector3((d) * 1.2f, 0f, 0f);
-                                    if (d < 0)
+                                    eff.transform.position += new Vector3((side) * 1.2f, 0f, 0f);
+                                    if (side < 0)
                                     {
                                         eff.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
                                     }
