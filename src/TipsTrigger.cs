@@ -285,8 +285,8 @@ public class TipsTrigger : MonoBehaviour
                     // the Find checks here and in CloseTips can locate it.
                     GameObject rootObj = GameObject.Find("UI Root").gameObject;
                     UIPool pool = rootObj.GetComponent<UIPool>();
-                    GameObject msg = pool.PlotRoot;
-                    obj = GameObject.Instantiate(msg);
+                    GameObject plotRootPrefab = pool.PlotRoot;
+                    obj = GameObject.Instantiate(plotRootPrefab);
                     obj.name = "SubtitlesObject";
                     GameObject lblname = GameObject.Find("PRTalkNamePic");
                     lblname.SetActive(false);
