@@ -679,20 +679,20 @@ public class StrengthenCtr : MonoBehaviour
         {
             KeyValuePair<IMRoleProps, bool> kv = listRoleProps[j];
             IMRoleProps IMRoleEqu = kv.Key;
-            EProps NEPropEP = LBase.Get<EProps>(IMRoleEqu.PropID);
+            EProps eProp = LBase.Get<EProps>(IMRoleEqu.PropID);
             bool isIntensifyMaterial = listRoleProps[j].Value;
             GameObject go = Instantiate(GameResource.Load("Prefabs/UI/StrengthenProp")) as GameObject;
             go.transform.parent = MaterialPanel.transform.GetChild(0);
             go.transform.localScale = new Vector3(1, 1, 1);
             go.transform.localPosition = new Vector3(0, i * -38, 0);
             i++;
-            go.GetComponent<UILabel>().text = NEPropEP.Name;
+            go.GetComponent<UILabel>().text = eProp.Name;
             if (!isIntensifyMaterial)
                 go.GetComponent<UILabel>().color = new Color(190f/255f, 2.55f/255f, 2.55f/255f, 255f/255f);
-            go.transform.GetChild(0).gameObject.name = NEPropEP.ID.ToString();
+            go.transform.GetChild(0).gameObject.name = eProp.ID.ToString();
             go.transform.GetChild(1).gameObject.name = "false";
             go.transform.GetChild(1).GetComponent<UILabel>().text = IMRoleEqu.Num.ToString();
-            go.transform.GetChild(3).GetComponent<UISprite>().spriteName = LPlayerPropsStatus.GetPropIconName(NEPropEP.ID);
+            go.transform.GetChild(3).GetComponent<UISprite>().spriteName = LPlayerPropsStatus.GetPropIconName(eProp.ID);
             // Child 4 keeps the bag entry ID so that Refreshmateria can find the same stack after
             // a rebuild. On material rows, child 1 is named "false" and also serves as the count
             // label.
