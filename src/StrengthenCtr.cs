@@ -678,8 +678,8 @@ public class StrengthenCtr : MonoBehaviour
         for (int j = 0; j < listRoleProps.Count; j++)
         {
             KeyValuePair<IMRoleProps, bool> kv = listRoleProps[j];
-            IMRoleProps IMRoleEqu = kv.Key;
-            EProps eProp = LBase.Get<EProps>(IMRoleEqu.PropID);
+            IMRoleProps roleProp = kv.Key;
+            EProps eProp = LBase.Get<EProps>(roleProp.PropID);
             bool isIntensifyMaterial = listRoleProps[j].Value;
             GameObject go = Instantiate(GameResource.Load("Prefabs/UI/StrengthenProp")) as GameObject;
             go.transform.parent = MaterialPanel.transform.GetChild(0);
@@ -691,12 +691,12 @@ public class StrengthenCtr : MonoBehaviour
                 go.GetComponent<UILabel>().color = new Color(190f/255f, 2.55f/255f, 2.55f/255f, 255f/255f);
             go.transform.GetChild(0).gameObject.name = eProp.ID.ToString();
             go.transform.GetChild(1).gameObject.name = "false";
-            go.transform.GetChild(1).GetComponent<UILabel>().text = IMRoleEqu.Num.ToString();
+            go.transform.GetChild(1).GetComponent<UILabel>().text = roleProp.Num.ToString();
             go.transform.GetChild(3).GetComponent<UISprite>().spriteName = LPlayerPropsStatus.GetPropIconName(eProp.ID);
             // Child 4 keeps the bag entry ID so that Refreshmateria can find the same stack after
             // a rebuild. On material rows, child 1 is named "false" and also serves as the count
             // label.
-            go.transform.GetChild(4).gameObject.name = IMRoleEqu.ID;
+            go.transform.GetChild(4).gameObject.name = roleProp.ID;
         }
         if (listRoleProps.Count == 0)
         {
