@@ -46,7 +46,7 @@ public class StoreCtr: MonoBehaviour
     private int itemIndex = 0;					//选中道具索引
     private int OldItemIndex = 0;				//上一次选中索引
     private List<GameObject> removeObjs = new List<GameObject> { };
-    private Vector3 trans;
+    private Vector3 selectedRowPosition;
     private int CurrentPropNum = 1;				//当前道具数量（买/卖道具数+）
     private int MinIndex = 0;					//道具列表显示最低道具下标
     private int MaxIndex = 8;					//道具列表显示最高道具下标
@@ -375,7 +375,7 @@ public class StoreCtr: MonoBehaviour
         }
         // The selected row is found by its y position. Rows sit at multiples of -deltHeight, so
         // index n matches the row whose localPosition is (0, -n*deltHeight, 0).
-        trans = new Vector3(0, 0 - itemIndex * deltHeight, 0);
+        selectedRowPosition = new Vector3(0, 0 - itemIndex * deltHeight, 0);
     }
 
     void UpdateUI()
@@ -400,9 +400,9 @@ public class StoreCtr: MonoBehaviour
             {
                 for (int i = 0; i < myPropGrid.transform.childCount; i++)
                 {
-                    // Matches by exact Vector3 equality against trans. A row whose x or z differs
+                    // Matches by exact Vector3 equality against selectedRowPosition. A row whose x or z differs
                     // from 0 is never selected.
-                    if (myPropGrid.transform.GetChild(i) != null && myPropGrid.transform.GetChild(i).transform.localPosition == trans)
+                    if (myPropGrid.transform.GetChild(i) != null && myPropGrid.transform.GetChild(i).transform.localPosition == selectedRowPosition)
                     {
                         targetPropID = myPropGrid.transform.GetChild(i).gameObject.name;
                         EProps eProp = GetPropInfo() as EProps;
@@ -434,7 +434,7 @@ public class StoreCtr: MonoBehaviour
         {
             for (int i = 0, j = storePropGrid.transform.childCount; i < j; i++)
             {
-                if (storePropGrid.transform.GetChild(i).transform.localPosition == trans)
+                if (storePropGrid.transform.GetChild(i).transform.localPosition == selectedRowPosition)
                 {
                     targetPropID = storePropGrid.transform.GetChild(i).gameObject.name;
                     EStoreProps eStoreProp = GetPropInfo() as EStoreProps;
