@@ -1240,15 +1240,15 @@ public class StoreCtr: MonoBehaviour
         for (int i = 0; i < player.GetComponent<CharInstanceModel>().RoleStatus.TaskList.Count; i++)
         {
             IMRoleTask roleTask = player.GetComponent<CharInstanceModel>().RoleStatus.TaskList[i];
-            ETask tmp = LBase.Get<ETask>(roleTask.TaskTemplateID);
+            ETask task = LBase.Get<ETask>(roleTask.TaskTemplateID);
             //排除已经完成的
             if (roleTask.State != Assets.Scripts.Model.InstanceModel.IMRoleTaskState.Progress)
                 continue;
-            if (tmp.ExcuteList == null)
+            if (task.ExcuteList == null)
                 continue;
-            for (int j = 0; j < tmp.ExcuteList.Count; j++)
+            for (int j = 0; j < task.ExcuteList.Count; j++)
             {
-                ETaskExcute taskE = tmp.ExcuteList[j];
+                ETaskExcute taskE = task.ExcuteList[j];
                 
                 // A prop is marked when an unfinished task has a GetProps step whose target equals
                 // the template ID as a string.
