@@ -222,17 +222,17 @@ public partial class SkillEventsAct
     {
         // Both branches pick the same point, so the ray always starts at the launcher's collider
         // middle whichever side the target is on.
-        Vector3 yourCollier = AreaDetectionCtr.GetColliderMiddle(Launcher);
+        Vector3 launcherMiddle = AreaDetectionCtr.GetColliderMiddle(Launcher);
         Vector3 LauncherCollier;
 
         Vector3 targetPosition = target.transform.position;
         if (targetPosition.x - Launcher.transform.position.x >= 0.0f)
         {
-            LauncherCollier = yourCollier;
+            LauncherCollier = launcherMiddle;
         }
         else
         {
-            LauncherCollier = yourCollier;
+            LauncherCollier = launcherMiddle;
         }
 
         Vector3 realColier = AreaDetectionCtr.GetRealColliderMiddle(Launcher, target);
