@@ -564,22 +564,22 @@ public partial class SkillEventsAct
 			effectPoint += offectSet;
 			
 			Vector3 pos = recCharObj.transform.position - launcher.transform.position;
-			bool tmpBool = true;
+			bool isRight = true;
 
 			// The facing flag is false when the receiver lies left of the launcher, so the effect
 			// is mirrored.
 			if(pos.x < 0)
-				tmpBool = false;
+				isRight = false;
 			
-			Effect.AutoPlayOnHitEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,tmpBool);
-			Status.TriggerEquipmentEffect(launcher,recCharObj,effectPoint,tmpBool);
+			Effect.AutoPlayOnHitEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,isRight);
+			Status.TriggerEquipmentEffect(launcher,recCharObj,effectPoint,isRight);
 			//播放死亡攻击几种类型不同的受击
 			if(roleBaseByName != null && 
 			   roleBaseByName.m_DeadStatusID == 0 && 
 			   receiverModel.RoleStatus.CurHP <= 0 && 
 			   receiverModel.GetComponent<ReplisomeObj>() == null)
 			{
-				Effect.AutoPlayOnHitDeadEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,tmpBool);
+				Effect.AutoPlayOnHitDeadEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,isRight);
 			}
 		}
 		
@@ -622,10 +622,10 @@ public partial class SkillEventsAct
 				
 				float distance = Vector3.Distance (rayEnd,rayStart);
 				Vector3 pos = recCharObj.transform.position - launcher.transform.position;
-				bool tmpBool = true;
+				bool isRight = true;
 			
 				if(pos.x < 0)
-					tmpBool = false;
+					isRight = false;
 				
 				RaycastHit[] hits = Physics.RaycastAll(rayStart,direction, distance, 4352);
 				
@@ -637,21 +637,21 @@ public partial class SkillEventsAct
 					{
 						if(shootEffectName == "Default")
 						{
-							Effect.AutoPlayOnHitEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),hits[i].point,recCharObj,tmpBool);
+							Effect.AutoPlayOnHitEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),hits[i].point,recCharObj,isRight);
 						}
 						else
 						{
-							Effect.PlayEffectByWorldPos(shootEffectName,hits[i].point,recCharObj,false,tmpBool);
+							Effect.PlayEffectByWorldPos(shootEffectName,hits[i].point,recCharObj,false,isRight);
 						}
 						effectPoint = hits[i].point;
-						Status.TriggerEquipmentEffect(launcher,recCharObj,effectPoint,tmpBool);
+						Status.TriggerEquipmentEffect(launcher,recCharObj,effectPoint,isRight);
 						//播放死亡攻击几种类型不同的受击
 						if(roleBaseByName != null && 
 						   roleBaseByName.m_DeadStatusID == 0 && 
 						   receiverModel.RoleStatus.CurHP <= 0 && 
 						   receiverModel.GetComponent<ReplisomeObj>() == null)
 						{
-							Effect.AutoPlayOnHitDeadEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,tmpBool);
+							Effect.AutoPlayOnHitDeadEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,isRight);
 						}
 					}
 				}
@@ -703,20 +703,20 @@ public partial class SkillEventsAct
 			effectPoint += offectSet;
 			
 			Vector3 pos = recCharObj.transform.position - launcher.transform.position;
-			bool tmpBool = true;
+			bool isRight = true;
 			
 			if(pos.x < 0)
-				tmpBool = false;
+				isRight = false;
 			
-			Effect.PlayEffectByWorldPos(parTempStr[1],effectPoint,recCharObj, true, tmpBool);
-			Status.TriggerEquipmentEffect(launcher,recCharObj,effectPoint,tmpBool);
+			Effect.PlayEffectByWorldPos(parTempStr[1],effectPoint,recCharObj, true, isRight);
+			Status.TriggerEquipmentEffect(launcher,recCharObj,effectPoint,isRight);
 			//播放死亡攻击几种类型不同的受击
 			if(roleBaseByName != null && 
 			   roleBaseByName.m_DeadStatusID == 0 && 
 			   receiverModel.RoleStatus.CurHP <= 0 && 
 			   receiverModel.GetComponent<ReplisomeObj>() == null)
 			{
-				Effect.AutoPlayOnHitDeadEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,tmpBool);
+				Effect.AutoPlayOnHitDeadEffect(attMaterialType,((ArmorType)receiverModel.RoleStatus.FightAttribute.ArmorType).ToString(),effectPoint,recCharObj,isRight);
 			}
 		}
 
