@@ -36,13 +36,13 @@ public partial class SkillEventsAct
 				return;
 			}	
 		}
-		CharPartCtr tempCtr = null;
+		CharPartCtr partCtr = null;
 		// From here on, receiverChar is the owning character when a body part was hit. recCharObj
 		// keeps the part itself, so the sound, ray and effects land on the part.
 		GameObject recCharObj = receiverChar;
 		if (receiverChar.GetComponent<CharPartCtr>() != null) {
-			tempCtr = receiverChar.GetComponent<CharPartCtr>();
-			receiverChar = tempCtr.CharObj;
+			partCtr = receiverChar.GetComponent<CharPartCtr>();
+			receiverChar = partCtr.CharObj;
 		}
 		if (launcher.tag == "Player" && launcher.GetComponent<ReplisomeObj>() == null) {
 			if (UIGlobCtr.Instance.CharAttributeObj != null)
@@ -136,9 +136,9 @@ public partial class SkillEventsAct
 		
 		// The hit part takes the full damage, and the owner gets only the part's share. For
 		// example, -200 at CurrentScale 0.5 means the part loses 200 and the owner loses 100.
-		if (tempCtr != null) {
-			tempCtr.ChangeLife (damage);
-			damage = (int)(damage*tempCtr.CurrentScale);
+		if (partCtr != null) {
+			partCtr.ChangeLife (damage);
+			damage = (int)(damage*partCtr.CurrentScale);
 		}
 		
 		// specify is "sound#effect", and the part after '#' picks the effect mode: "Default",
@@ -210,9 +210,9 @@ public partial class SkillEventsAct
 				tempTriggerEffectCtr = receiverModel.GetComponentInChildren<TriggerObstacleEffectCtr>();
 				if(tempTriggerEffectCtr != null)
 				{	
-					if(tempCtr != null)
+					if(partCtr != null)
 					{
-						tempTriggerEffectCtr.PlayObstacleEffect(tempCtr.gameObject);
+						tempTriggerEffectCtr.PlayObstacleEffect(partCtr.gameObject);
 					}
 					else
 					{
@@ -376,9 +376,9 @@ public partial class SkillEventsAct
 			valueList.Add (skillID);
 			valueList.Add (((StatusFuncType)StatusFuncType.ComboCount).ToString());
 			//套用替身
-			if(tempCtr != null)
+			if(partCtr != null)
 			{
-				Status.TriggerStatus(StatusFuncType.HitTagger,launcher,tempCtr.gameObject,valueList);
+				Status.TriggerStatus(StatusFuncType.HitTagger,launcher,partCtr.gameObject,valueList);
 			}
 			else
 			{
@@ -504,9 +504,9 @@ public partial class SkillEventsAct
 
         ///////////////////////  Hit处理 //////////////////////////  
 		if (receiverModel.RoleStatus.CurHP >= 0) {
-			if(tempCtr != null)
+			if(partCtr != null)
 			{
-				Sound.PlaySoundByTag(parTempStr[0], attMaterialType, tempCtr.CharPartEntity.MaterialType, recCharObj, volumeRatio, "SoundClips/HitSound/");
+				Sound.PlaySoundByTag(parTempStr[0], attMaterialType, partCtr.CharPartEntity.MaterialType, recCharObj, volumeRatio, "SoundClips/HitSound/");
 			}
 			else
 			{
