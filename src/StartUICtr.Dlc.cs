@@ -209,38 +209,38 @@ public partial class StartUICtr : MonoBehaviour
         {
             for (int i = dlcGidCount; i < generateCount; i++)
             {
-                var test = Instantiate(GameResource.Load("Prefabs/UI/DLCItem")) as GameObject;
-                test.GetComponentInChildren<UILabel>().text = "关卡" + (1 + i);
+                var dlcItem = Instantiate(GameResource.Load("Prefabs/UI/DLCItem")) as GameObject;
+                dlcItem.GetComponentInChildren<UILabel>().text = "关卡" + (1 + i);
 
                 if(LGame.CurrentLanguage == "EN")
                 {
-                    test.GetComponentInChildren<UILabel>().text = "Nível " + (1 + i);
+                    dlcItem.GetComponentInChildren<UILabel>().text = "Nível " + (1 + i);
                 }
 
                 // The label's object name carries the bare level number. DlcMoveCtr reads it back
                 // into SelectDlcGateNum.
-                test.GetComponentInChildren<UILabel>().gameObject.name = string.Empty + (1 + i);
+                dlcItem.GetComponentInChildren<UILabel>().gameObject.name = string.Empty + (1 + i);
                 if (IsPassDlc(i + 1))
                 {
-                    test.GetComponentInChildren<UILabel>().color = Color.white;
+                    dlcItem.GetComponentInChildren<UILabel>().color = Color.white;
                 }
                 else
                 {
-                    test.GetComponentInChildren<UILabel>().color = UnSelectColor;
+                    dlcItem.GetComponentInChildren<UILabel>().color = UnSelectColor;
                 }
-                test.name = "DLCItem" + (1 + i);
-                test.transform.parent = DlcGrid.transform;
+                dlcItem.name = "DLCItem" + (1 + i);
+                dlcItem.transform.parent = DlcGrid.transform;
                 // Rows are 40 units apart, top to bottom, by index.
-                test.transform.localPosition = new Vector3(0, (-40) * i, 0);
-                test.transform.localScale = Vector3.one;
+                dlcItem.transform.localPosition = new Vector3(0, (-40) * i, 0);
+                dlcItem.transform.localScale = Vector3.one;
 
                 if(i == SelectDlcNum)
                 {
-                    test.GetComponent<UIToggle>().value = true;
+                    dlcItem.GetComponent<UIToggle>().value = true;
                 }
                 else
                 {
-                    test.GetComponent<UIToggle>().value = false;
+                    dlcItem.GetComponent<UIToggle>().value = false;
                 }
             }
         }
