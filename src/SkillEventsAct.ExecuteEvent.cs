@@ -2636,9 +2636,9 @@ public partial class SkillEventsAct
                                     var arg = r[j];
                                     if (arg.Contains("#") && arg.Contains("-"))
                                     {
-                                        var split1 = arg.Split('#');
-                                        var args = split1[0].Split('-');
-                                        var statusId = split1[1];
+                                        var entryParts = arg.Split('#');
+                                        var args = entryParts[0].Split('-');
+                                        var statusId = entryParts[1];
 
                                         if (float.Parse(args[0], CultureInfo.InvariantCulture) <= hp && float.Parse(args[1], CultureInfo.InvariantCulture) >= hp)
                                         {
