@@ -3638,11 +3638,11 @@ public partial class SkillEventsAct
                         {
                             // Target names are '#'-separated and empty parts are skipped. Any
                             // character whose name contains one of them matches.
-                            var err = targetName.Split('#');
+                            var targetNames = targetName.Split('#');
                             var list = new List<GameObject>();
-                            for (int i = 0; i < err.Length; i++)
+                            for (int i = 0; i < targetNames.Length; i++)
                             {
-                                var target = err[i];
+                                var target = targetNames[i];
                                 if (string.IsNullOrEmpty(target))
                                 {
                                     continue;
