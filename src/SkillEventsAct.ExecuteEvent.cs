@@ -401,9 +401,9 @@ public partial class SkillEventsAct
                     var ignoreSharedBattleCtrSpeed = info.GetEventParams<int>(2);
 
                     // Objects with a ReplisomeObj never change time scale.
-                    var p = ActChar.GetComponent<ReplisomeObj>();
+                    var replisome = ActChar.GetComponent<ReplisomeObj>();
 
-                    if (p == null)
+                    if (replisome == null)
                     {
                         if (!info.BaseOnArea)
                         {
