@@ -1839,14 +1839,14 @@ public partial class SkillEventsAct
                     ActChar.GetComponent<CharCtr>().InvisiableSkinnedMesh();
 
                     // BOSS连击计数器消除
-                    var p = GameObject.FindObjectsOfType<ComboPointCtr>();
-                    foreach (var i in p)
+                    var comboPoints = GameObject.FindObjectsOfType<ComboPointCtr>();
+                    foreach (var comboPoint in comboPoints)
                     {
-                        if (i.Enemy == ActChar)
+                        if (comboPoint.Enemy == ActChar)
                         {
                             // Combo counters bound to this caster get a large useTime, ending
                             // them.
-                            i.useTime = 1000;
+                            comboPoint.useTime = 1000;
                         }
                     }
                     break;
