@@ -2517,10 +2517,10 @@ public partial class SkillEventsAct
                             {
                                 var e = (Assets.Scripts.Model.Entity.StatusFuncType)System.Enum.Parse(typeof(Assets.Scripts.Model.Entity.StatusFuncType), typeNames[i]);
 
-                                var p = Assets.Scripts.Model.Logic.Status.GetCharStatusInfo(e, ActChar);
-                                foreach (var j in p)
+                                var statuses = Assets.Scripts.Model.Logic.Status.GetCharStatusInfo(e, ActChar);
+                                foreach (var status in statuses)
                                 {
-                                    Assets.Scripts.Model.Logic.Status.ClearCurrentStatus(j.MoldeID, ActChar);
+                                    Assets.Scripts.Model.Logic.Status.ClearCurrentStatus(status.MoldeID, ActChar);
                                 }
                             }
                         }
