@@ -2869,25 +2869,25 @@ public partial class SkillEventsAct
                         var ids = new List<int>();
                         for (int i = 0; i < ReceiveChar.Count; i++)
                         {
-                            GameObject charModel = null;
+                            GameObject charObj = null;
                             if (ReceiveChar[i].GetComponent<CharPartCtr>() != null)
                             {
-                                charModel = ReceiveChar[i].GetComponent<CharPartCtr>().CharObj;
+                                charObj = ReceiveChar[i].GetComponent<CharPartCtr>().CharObj;
                             }
                             else
                             {
-                                charModel = ReceiveChar[i];
+                                charObj = ReceiveChar[i];
                             }
 
                             // Parts are resolved to their owner. Inactive owners are skipped.
-                            if (charModel == null || !charModel.activeInHierarchy)
+                            if (charObj == null || !charObj.activeInHierarchy)
                             {
                                 continue;
                             }
 
-                            for (int j = 0; j < charModel.GetComponent<CharInstanceModel>().m_CharStatusResList.Count; j++)
+                            for (int j = 0; j < charObj.GetComponent<CharInstanceModel>().m_CharStatusResList.Count; j++)
                             {
-                                var r = charModel.GetComponent<CharInstanceModel>().m_CharStatusResList[j];
+                                var r = charObj.GetComponent<CharInstanceModel>().m_CharStatusResList[j];
                                 // Only statuses whose name contains "ZT_" plus the caster's role
                                 // name are copied. For each id the highest stack count seen is
                                 // kept.
