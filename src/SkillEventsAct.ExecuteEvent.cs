@@ -2887,23 +2887,23 @@ public partial class SkillEventsAct
 
                             for (int j = 0; j < charObj.GetComponent<CharInstanceModel>().m_CharStatusResList.Count; j++)
                             {
-                                var r = charObj.GetComponent<CharInstanceModel>().m_CharStatusResList[j];
+                                var status = charObj.GetComponent<CharInstanceModel>().m_CharStatusResList[j];
                                 // Only statuses whose name contains "ZT_" plus the caster's role
                                 // name are copied. For each id the highest stack count seen is
                                 // kept.
-                                if (r.GetModel().Name.Contains("ZT_" + ActChar.GetComponent<CharCtr>().m_RoleName))
+                                if (status.GetModel().Name.Contains("ZT_" + ActChar.GetComponent<CharCtr>().m_RoleName))
                                 {
-                                    if (!dic.ContainsKey(r.MoldeID))
+                                    if (!dic.ContainsKey(status.MoldeID))
                                     {
-                                        dic.Add(r.MoldeID, r.m_AddBufferCount);
+                                        dic.Add(status.MoldeID, status.m_AddBufferCount);
                                     }
-                                    else if(dic[r.MoldeID] < r.m_AddBufferCount)
+                                    else if(dic[status.MoldeID] < status.m_AddBufferCount)
                                     {
-                                        dic[r.MoldeID] = r.m_AddBufferCount;
+                                        dic[status.MoldeID] = status.m_AddBufferCount;
                                     }
-                                    if (!ids.Contains(r.MoldeID))
+                                    if (!ids.Contains(status.MoldeID))
                                     {
-                                        ids.Add(r.MoldeID);
+                                        ids.Add(status.MoldeID);
                                     }
                                 }
                             }
