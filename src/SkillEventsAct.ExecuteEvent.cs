@@ -2865,7 +2865,7 @@ public partial class SkillEventsAct
                 {
                     if (info.BaseOnArea)
                     {
-                        var dic = new Dictionary<int, int>();
+                        var stackCounts = new Dictionary<int, int>();
                         var ids = new List<int>();
                         for (int i = 0; i < ReceiveChar.Count; i++)
                         {
@@ -2893,13 +2893,13 @@ public partial class SkillEventsAct
                                 // kept.
                                 if (status.GetModel().Name.Contains("ZT_" + ActChar.GetComponent<CharCtr>().m_RoleName))
                                 {
-                                    if (!dic.ContainsKey(status.MoldeID))
+                                    if (!stackCounts.ContainsKey(status.MoldeID))
                                     {
-                                        dic.Add(status.MoldeID, status.m_AddBufferCount);
+                                        stackCounts.Add(status.MoldeID, status.m_AddBufferCount);
                                     }
-                                    else if(dic[status.MoldeID] < status.m_AddBufferCount)
+                                    else if(stackCounts[status.MoldeID] < status.m_AddBufferCount)
                                     {
-                                        dic[status.MoldeID] = status.m_AddBufferCount;
+                                        stackCounts[status.MoldeID] = status.m_AddBufferCount;
                                     }
                                     if (!ids.Contains(status.MoldeID))
                                     {
@@ -2918,7 +2918,7 @@ public partial class SkillEventsAct
                                 behaviour.gameObject.AddComponent<CopyStatusBaseAreaCtr>();
                             }
 
-                            behaviour.gameObject.GetComponent<CopyStatusBaseAreaCtr>().CopyStatusToObj(ReceiveChar, dic, ids, ActChar, info.SkillID);
+                            behaviour.gameObject.GetComponent<CopyStatusBaseAreaCtr>().CopyStatusToObj(ReceiveChar, stackCounts, ids, ActChar, info.SkillID);
                         }
                     }
 
