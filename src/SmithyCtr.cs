@@ -59,7 +59,7 @@ public class SmithyCtr : MonoBehaviour {
 
         LGame.Pause(Player, false, true);
 
-        CreatPF();
+        CreatPeifang();
 
     }
 
@@ -232,7 +232,7 @@ public class SmithyCtr : MonoBehaviour {
     /// Builds one row per recipe, named "propsFormulaObj_ID". The first row is toggled on, so a
     /// recipe is selected from the start. With no recipes nothing gets selected.
     /// </summary>
-    void CreatPF()
+    void CreatPeifang()
     {
         for (int i = 0; i < propsFormulaList.Count; i++)
         {
