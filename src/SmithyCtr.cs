@@ -37,7 +37,7 @@ public class SmithyCtr : MonoBehaviour {
 
 
     /// <summary>
-    /// While true, CreatCL rebuilds the material rows on the next Update. It is set when the recipe
+    /// While true, CreatCailiao rebuilds the material rows on the next Update. It is set when the recipe
     /// changes and after a craft, so the owned counts get refreshed.
     /// </summary>
     bool ChangePeifang = true;
@@ -106,9 +106,9 @@ public class SmithyCtr : MonoBehaviour {
             }
         }
 
-        // CreatCL runs after the selection loops, so it reads the recipe that was just selected
+        // CreatCailiao runs after the selection loops, so it reads the recipe that was just selected
         // this frame.
-        CreatCL();
+        CreatCailiao();
         MoveCL();
 
         MoveChangeCLPF();
@@ -167,7 +167,7 @@ public class SmithyCtr : MonoBehaviour {
 
     }
     /// <summary>
-    /// CreatCL only deactivates old material rows. They are destroyed here instead. Destroy is
+    /// CreatCailiao only deactivates old material rows. They are destroyed here instead. Destroy is
     /// deferred, so childCount stays stable during the loop.
     /// </summary>
     void LateUpdate()
@@ -258,7 +258,7 @@ public class SmithyCtr : MonoBehaviour {
     /// Rebuilds the material rows for the selected recipe, showing owned/needed counts such as
     /// "3/5". It returns early until a recipe is selected and ChangePeifang is set.
     /// </summary>
-    void CreatCL()
+    void CreatCailiao()
     {
         if (string.IsNullOrEmpty(Selectpeifang))
         {
@@ -497,7 +497,7 @@ public class SmithyCtr : MonoBehaviour {
             if (InputManager.HaveInput(InputCode.Right, KeyPressType.Down))
             {
                 // Right hides every material row and clears material focus. ChangePeifang then
-                // lets CreatCL rebuild the rows for the same recipe.
+                // lets CreatCailiao rebuild the rows for the same recipe.
                 if (cailiaoGrid.transform.childCount > 0 && !string.IsNullOrEmpty(Selectcailiao))
                 {
                     for (int i = 0; i < cailiaoGrid.transform.childCount; i++)
