@@ -69,7 +69,7 @@ public class SmithyCtr : MonoBehaviour {
         // Player is fetched again every frame, so the owned counts and gold always come from the
         // current character.
         Player = LPlayerStatus.GetCurrentPlayer();
-        MovePF();
+        MovePeifang();
 
         for (int i = 0; i < cailiaoGrid.transform.childCount; i++)
         {
@@ -322,7 +322,7 @@ public class SmithyCtr : MonoBehaviour {
         ChangePeifang = false;
     }
 
-    void MovePF()
+    void MovePeifang()
     {
         if(InputManager.HaveInput(InputCode.Up,KeyPressType.Down))
         {
