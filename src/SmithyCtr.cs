@@ -109,7 +109,7 @@ public class SmithyCtr : MonoBehaviour {
         // CreatCailiao runs after the selection loops, so it reads the recipe that was just selected
         // this frame.
         CreatCailiao();
-        MoveCL();
+        MoveCailiao();
 
         MoveChangeCLPF();
         if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
@@ -408,7 +408,7 @@ public class SmithyCtr : MonoBehaviour {
         
     }
 
-    void MoveCL()
+    void MoveCailiao()
     {
 
         if (InputManager.HaveInput(InputCode.Up, KeyPressType.Down))
