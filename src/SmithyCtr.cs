@@ -78,7 +78,7 @@ public class SmithyCtr : MonoBehaviour {
             if (obj.GetComponent<Toggle>().isOn)
             {
                 // Selectcailiao tracks the material toggle that is on. Empty means the recipe list
-                // has focus. Only Right (MoveChangeCLPF) and Start clear it, so that input is the
+                // has focus. Only Right (MoveChangeCailiaoPeifang) and Start clear it, so that input is the
                 // only way back to the recipe list.
                 Selectcailiao = obj.name;
 
@@ -111,7 +111,7 @@ public class SmithyCtr : MonoBehaviour {
         CreatCailiao();
         MoveCailiao();
 
-        MoveChangeCLPF();
+        MoveChangeCailiaoPeifang();
         if (InputManager.HaveInput(InputCode.UICancel, KeyPressType.Down))
         {
 
@@ -479,7 +479,7 @@ public class SmithyCtr : MonoBehaviour {
         }
     }
 
-    void MoveChangeCLPF()
+    void MoveChangeCailiaoPeifang()
     {
         if (!TanchuKuang.activeInHierarchy)
         {
