@@ -132,8 +132,8 @@ public class TaskCtr : MonoBehaviour
         newUICtr.Operation = NewUICtr.EnumOperation.Common;
         // Unticks the toggle of the previously selected main-interface entry before the selection
         // changes to 4.
-        EMainInterface p = LBase.ListAll<EMainInterface>().FirstOrDefault(c => c.ID == newUICtr.SelectID);
-        var obj = GameObject.Find(p.Name);
+        EMainInterface selectedEntry = LBase.ListAll<EMainInterface>().FirstOrDefault(c => c.ID == newUICtr.SelectID);
+        var obj = GameObject.Find(selectedEntry.Name);
         if (obj != null && obj.GetComponent<UIToggle>() != null)
         {
             obj.GetComponent<UIToggle>().value = false;
