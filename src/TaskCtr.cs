@@ -229,8 +229,8 @@ public class TaskCtr : MonoBehaviour
         // ticked.
         for (int i = 0; i < newUICtr.ChoiseOneGrid.transform.childCount; i++)
         {
-            var t = newUICtr.ChoiseOneGrid.transform.GetChild(i).gameObject;
-            t.GetComponent<UIToggle>().value = false;
+            var tab = newUICtr.ChoiseOneGrid.transform.GetChild(i).gameObject;
+            tab.GetComponent<UIToggle>().value = false;
         }
         newUICtr.ChoiseThreeGrid.SetActive(true);
         newUICtr.ChoiseThreeGrid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
