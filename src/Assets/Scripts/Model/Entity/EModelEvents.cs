@@ -180,10 +180,6 @@ namespace Assets.Scripts.Model.Entity
             this.ParamList.Add(this.Paramet6);
             this.ParamList.Add(this.Paramet7);
             this.ParamList.Add(this.Paramet8);
-            // Paramet9 is added twice, so the list holds 21 entries and every parameter after
-            // Paramet9 sits one index later than its number: Paramet10 is at index 10, Paramet20
-            // at index 20.
-            this.ParamList.Add(this.Paramet9);
             this.ParamList.Add(this.Paramet9);
             this.ParamList.Add(this.Paramet10);
             this.ParamList.Add(this.Paramet11);
