@@ -87,15 +87,14 @@ public class AttributeNumberUpdate : MonoBehaviour {
         _textAttribute14 = GetComponent<UIManager>()
             .EMainInterfaceConfigs.Find(c => c.Name == "AttributeNumberBlowDamageDerate").GameObject
             .GetComponent<Text>();
+        // MainInterface.csv has no label of its own for the field above, so it shares this one,
+        // and this field's later write in Update is what the label shows.
         _textAttribute15 = GetComponent<UIManager>()
-            .EMainInterfaceConfigs.Find(c => c.Name == "AttributeNumberDamageAdd").GameObject.GetComponent<Text>();
+            .EMainInterfaceConfigs.Find(c => c.Name == "AttributeNumberBlowDamageDerate").GameObject.GetComponent<Text>();
         // Config names must match exactly, including their spelling, because Find compares them
         // with ==.
         _textAttribute16 = GetComponent<UIManager>()
-            .EMainInterfaceConfigs.Find(c => c.Name == "AttributeNumberDamageDerate").GameObject.GetComponent<Text>();
-        // This looks up the same config name as the line above, so both fields refer to the same
-        // Text when that name resolves to one object. Whichever of their assignments in Update
-        // runs last decides what that label shows.
+            .EMainInterfaceConfigs.Find(c => c.Name == "AttributeNumberDamageAdd").GameObject.GetComponent<Text>();
         _textAttribute17 = GetComponent<UIManager>()
             .EMainInterfaceConfigs.Find(c => c.Name == "AttributeNumberDamageDerate").GameObject.GetComponent<Text>();
     }
