@@ -32,9 +32,8 @@ public class SkillLableTipsCtr : MonoBehaviour {
                     GameObject toggleObj = gameObject.transform.GetChild(0).GetChild(j).gameObject;
                     if (toggleObj.GetComponent<UIToggle>().value == true)
                     {
-                        // Toggles 0 to 5 are decided by child 2 of the first tab, and toggles 6 to
-                        // 11 by child 8 of the first tab, whichever tab is active. Any index from
-                        // 12 up gives 0.
+                        // Toggles 0 to 5 are decided by child 2 of their tab, and toggles 6 to 11
+                        // by child 8 of their tab. Any index from 12 up gives 0.
                         if (j >= 0 && j <= 5)
                         {
                             // A sprite named "GeneCommon" gives the open arrow; any other sprite
@@ -67,8 +66,7 @@ public class SkillLableTipsCtr : MonoBehaviour {
             }
             else if (gameObject.transform.GetChild(1).gameObject.activeInHierarchy)
             {
-                // Same scan as the first tab, and it still reads its sprites from the first tab's
-                // children.
+                // Same scan as the first tab, with sprites read from this tab.
                 for (int j = 0; j < gameObject.transform.GetChild(1).childCount; j++)
                 {
                     GameObject toggleObj = gameObject.transform.GetChild(1).GetChild(j).gameObject;
@@ -76,8 +74,7 @@ public class SkillLableTipsCtr : MonoBehaviour {
                     {
                         if (j >= 0 && j <= 5)
                         {
-                            // Reads child 2 of the first tab, not of this tab.
-                            if (gameObject.transform.GetChild(0).GetChild(2).GetComponent<UISprite>().spriteName == "GeneCommon")
+                            if (gameObject.transform.GetChild(1).GetChild(2).GetComponent<UISprite>().spriteName == "GeneCommon")
                             {
                                 MoveNum = 2;
                                 break;
@@ -87,7 +84,7 @@ public class SkillLableTipsCtr : MonoBehaviour {
                         }
                         else if (j >= 6 && j <= 11)
                         {
-                            if (gameObject.transform.GetChild(0).GetChild(8).GetComponent<UISprite>().spriteName == "GeneCommon")
+                            if (gameObject.transform.GetChild(1).GetChild(8).GetComponent<UISprite>().spriteName == "GeneCommon")
                             {
                                 MoveNum = 2;
                                 break;
@@ -105,7 +102,7 @@ public class SkillLableTipsCtr : MonoBehaviour {
             }
             else if (gameObject.transform.GetChild(2).gameObject.activeInHierarchy)
             {
-                // Same scan again for the third tab, with sprites read from the first tab.
+                // Same scan again for the third tab, with sprites read from this tab.
                 for (int j = 0; j < gameObject.transform.GetChild(2).childCount; j++)
                 {
                     GameObject toggleObj = gameObject.transform.GetChild(2).GetChild(j).gameObject;
@@ -113,7 +110,7 @@ public class SkillLableTipsCtr : MonoBehaviour {
                     {
                         if (j >= 0 && j <= 5)
                         {
-                            if (gameObject.transform.GetChild(0).GetChild(2).GetComponent<UISprite>().spriteName == "GeneCommon")
+                            if (gameObject.transform.GetChild(2).GetChild(2).GetComponent<UISprite>().spriteName == "GeneCommon")
                             {
                                 MoveNum = 2;
                                 break;
@@ -123,7 +120,7 @@ public class SkillLableTipsCtr : MonoBehaviour {
                         }
                         else if (j >= 6 && j <= 11)
                         {
-                            if (gameObject.transform.GetChild(0).GetChild(8).GetComponent<UISprite>().spriteName == "GeneCommon")
+                            if (gameObject.transform.GetChild(2).GetChild(8).GetComponent<UISprite>().spriteName == "GeneCommon")
                             {
                                 MoveNum = 2;
                                 break;
