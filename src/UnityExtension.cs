@@ -39,16 +39,16 @@ public static class UnityExtension
                 }
                 else if (isdesc)
                 {
-                    // A positive result means currentItem is greater than list[i], so the smaller
-                    // item is taken for descending. The flag names are inverted in effect.
-                    if (Compare(currentItem, list[i], keySelector) > 0)
+                    // A negative result means currentItem is less than list[i], so the greater
+                    // item is taken for descending.
+                    if (Compare(currentItem, list[i], keySelector) < 0)
                     {
                         currentItem = list[i];
                     }
                 }
                 else
                 {
-                    if (Compare(currentItem, list[i], keySelector) < 0)
+                    if (Compare(currentItem, list[i], keySelector) > 0)
                     {
                         currentItem = list[i];
                     }
@@ -103,6 +103,10 @@ public static class UnityExtension
         if ((typeof(TKey) == typeof(Guid)))
         {
             return keySelector(xitem).ToString().CompareTo(keySelector(yitem).ToString());
+        }
+        if (typeof(TKey) == typeof(Double) || typeof(TKey) == typeof(Int64) || typeof(TKey) == typeof(Decimal))
+        {
+            return Comparer<TKey>.Default.Compare(keySelector(xitem), keySelector(yitem));
         }
         return 0;
     }
